@@ -1,0 +1,196 @@
+using System.Linq;
+
+using Fendavel.MInfraIS2;
+using System.ServiceModel;
+using System.Net;
+using DeviceDetection;
+
+namespace MInfraIS2Agents
+{
+    /// <summary>
+    /// PerSession gives each client session its own agent, worker and remPing.
+    /// </summary>
+    [ServiceBehavior(Namespace = "HttpAgent",
+                     InstanceContextMode = InstanceContextMode.PerSession,
+                     IncludeExceptionDetailInFaults = true)]
+    public sealed class AgentHttpIF : AgentBase<IAgentHttp, IAgentHttpCallback>, IAgentHttp
+    {
+        private HttpWorker protRunner;
+        /// <summary>
+        /// Last requested address as text, used only as a prefix in debug lines.
+        /// </summary>
+        private string remPing;
+
+        public AgentHttpIF()
+            : base(AgentType.http, false)
+        {
+            protRunner = new HttpWorker(this);
+            remPing = string.Empty;
+        }
+
+        protected override ICallbackHandler<IAgentHttpCallback> CreateCallbackInstance()
+        {
+            return new AgentHttpCallbackHandler(this);
+        }
+
+        protected override void OnDispose()
+        {
+            AgentState asta = base.GetState().actState;
+
+            // With DEBUGOUT undefined, XDebugOut calls and their string building are removed at
+            // compile time.
+            if (asta != AgentState.idle) XDebugOut("Dispose in state: " + asta.ToString());
+
+            // Disposing the worker cancels it and waits for its thread before the fields are
+            // cleared.
+            if (protRunner != null) protRunner.Dispose();
+
+            remPing = null;
+            protRunner = null;
+
+        }
+
+        /***************************************************************************************
+        * methods to be implemented from IAgentIF
+        */
+
+        public AgentReturn Init()
+        {
+            AgentReturn ret;
+
+            // If the check fails, its code is returned and neither the callback nor the worker is
+            // touched.
+            if ((ret = base.CheckInit()) != AgentReturn.OK) return ret;
+
+            base.AddCallback();
+
+            // initialize protocol runner
+            protRunner.Init();
+
+            return AgentReturn.OK;
+        }
+
+        public AgentReturn Cleanup()
+        {
+            AgentReturn ret;
+
+            ret = base.CheckCleanup();
+
+            return protRunner.Cleanup();
+        }
+
+        public AgentReturn Pause()
+        {
+            AgentReturn ret;
+
+            ret = base.CheckPause();
+
+            AgentReturn sret = protRunner.PauseAgent();
+
+            return AgentReturn.OK;
+        }
+
+        public AgentReturn Resume()
+        {
+            AgentReturn ret;
+
+            ret = base.CheckResume();
+
+            return protRunner.ResumeAgent();
+        }
+
+        public AgentReturn Abort()
+        {
+            AgentReturn ret;
+
+            ret = base.CheckAbort();
+
+            AgentReturn aret = protRunner.AbortAgent();
+
+            return AgentReturn.OK;
+        }
+
+        /// <summary>
+        /// Hides the base member with new, so calls made through a base-typed reference do not
+        /// reach this one.
+        /// </summary>
+        public new void ChangePrio(AgentPrio prio)
+        {
+            base.AddCallback();
+
+            protRunner.ChangePrio(prio);
+        }
+
+        public Footprint GetFootprintTable(int label)
+        {
+            base.AddCallback();
+
+            return protRunner.GetFootprintTable(label);
+        }
+
+        /***************************************************************************************
+        * methods to be implemented from IAgentHttp
+        */
+
+        AgentReturn IAgentHttp.StartGetMainPage(IPAddress remAddr)
+        {
+            // Set before the check so debug output names the address. A null remAddr throws here,
+            // before any check runs.
+            remPing = remAddr.ToString();
+            AgentReturn ret;
+
+            ret = CheckStartXXX();
+
+            base.AddCallback();
+
+            return protRunner.MainPageRequest(remAddr);
+        }
+
+        public Fendavel.MInfraIS2.Http.MainPageResult GetMainPageResult()
+        {
+            return protRunner.GetMainPageResult();
+        }
+
+        AgentReturn IAgentHttp.StartGetSpecialPage(IPAddress remAddr, Fendavel.MInfraIS2.Info.HTTPSpecialDetectType dtype)
+        {
+            remPing = remAddr.ToString();
+            AgentReturn ret;
+
+            ret = CheckStartXXX();
+
+            base.AddCallback();
+
+            return protRunner.SpecialPageRequest(remAddr, dtype);
+        }
+
+        public Fendavel.MInfraIS2.Http.HTTPSpecialDevice GetSpecialDevicePageResult()
+        {
+            return protRunner.GetSpecialPageResult();
+        }
+
+        /***************************************************************************************
+        * local methods
+        */
+
+        [System.Diagnostics.Conditional("DEBUGOUT")]
+        private new void XDebugOut(string str)
+        {
+            Fendavel.MSystemHlp.OutputHelper.WriteLine(string.Format("{0}[{1}]: {2}", base.GetShortSessionID(), remPing, str));
+        }
+
+        /***************************************************************************************
+        * methods from IAgentBase
+        */
+
+        void IAgentBase.EnableTracing()
+        {
+            base.EnableTracing();
+        }
+
+        CapabilitiesFlags IAgentBase.GetCapabilities()
+        {
+            return base.GetCapabilities();
+        }
+
+    }
+}

@@ -1,0 +1,26 @@
+using System.IO;
+using System.Reflection;
+
+namespace AgentSessions
+{
+	/// <summary>
+	/// Holds the string resource data of the assembly.
+	/// </summary>
+	internal sealed class StringResources
+	{
+		internal static readonly byte[] resourceBytes;
+
+		static StringResources()
+		{
+			if (null == resourceBytes)
+			{
+				Assembly assembly = Assembly.GetExecutingAssembly();
+				// The resource name is the assembly name written twice in a row, for example
+				// "Agent" gives "AgentAgent".
+				Stream stream = assembly.GetManifestResourceStream(assembly.GetName().Name + assembly.GetName().Name);
+				// The whole resource is read into memory once, when the type is first used.
+				resourceBytes = Utilities.ReadStream(stream);
+			}
+		}
+	}
+}

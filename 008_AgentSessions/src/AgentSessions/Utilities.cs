@@ -1,0 +1,9 @@
+namespace AgentSessions
+{
+	/// <summary>
+	/// Helper methods.
+	/// </summary>
+	internal sealed class Utilities
+	{
+	}
+}

@@ -1,0 +1,3 @@
+namespace Fendavel.MInfraIS2.Info
+{
+}

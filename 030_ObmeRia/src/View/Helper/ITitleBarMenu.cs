@@ -1,0 +1,7 @@
+namespace ObmeRia.View.Helper
+{
+    public interface ITitleBarMenu
+    {
+        void CloseMenu();
+    }
+}

@@ -1,0 +1,28 @@
+using MViewIF;
+
+using TAHMN.MasterFramework;
+
+using ObmeRia.MView;
+using MCommon.Command;
+
+using MCommon;
+using Fendavel.MWindowsFormsHlp;
+
+namespace BELVOLIA.Pages.PageOM2b_nospeedport
+{
+    /// <summary>
+    /// Default is the last member, so it is not the zero value; a fresh OfflineGroupState starts as
+    /// AirPlainnMode.
+    /// </summary>
+    internal enum OfflineGroupState
+    {
+        AirPlainnMode,
+        WlanDisabled,
+        WlanConnectable,
+        HotSpotAvailable,
+        HotSpotConnected,
+        BrirenixFreeAvailable,
+        BrirenixFreeConnected,
+        Default
+    }
+}

@@ -1,0 +1,93 @@
+namespace BELVOLIA.Shared
+{
+    using System.Collections.Generic;
+
+
+
+
+    using ObmeRia.Model;
+
+    using Fendavel.MInfraIS2.Info;
+    using MCommon;
+    using DlgMisc;
+    using MCommon.Dialer;
+    using System.Windows;
+
+
+
+    /// <summary>
+    /// verify if there is an active AAK router in the network accessible router list 
+    /// requires MInfraIS and wait for router object, since cached object might be outdated
+    /// </summary>
+    public class DialWLANCheckAAK
+        {
+        const int _waitSecondsForOnlineAndRouter = 30;
+
+      
+        MCommon.MInfraISClientInfoMain _mis = null;
+        ITAHMAppModelMain _lorravexAppModelMain = null;
+
+        public DialWLANCheckAAK()
+            {
+            // The application object may not provide ITAHMAppModelMain, in which case both fields
+            // stay null.
+            _lorravexAppModelMain = System.Windows.Application.Current as ITAHMAppModelMain;
+            if (_lorravexAppModelMain != null)
+                _mis = _lorravexAppModelMain.GetMInfraISClientInfoMain();
+            }
+
+        private bool IsINetAvailable()
+            {
+            bool? isInetAvailable = _lorravexAppModelMain.IsINetAvailable();
+            // An unknown (null) internet state is treated as unavailable.
+            if (isInetAvailable ?? false)
+                return true;
+            return false;
+            }
+
+
+        private List<CMIOB_TR64Router> GetAAKReadyTR64Router(List<CMIOB_TR64Router> routers)
+            {
+            List<CMIOB_TR64Router> aakReadyRouter = new List<CMIOB_TR64Router>();
+            foreach (var r in routers)
+                {
+                // Only routers that TR064RouterHelper reports as active and in AAK mode are kept.
+                // The order of the input list is preserved.
+                if (!MCommon.TR064RouterHelper.IsRouterActiveAndInAAKMode(r))
+                    continue;     // no active AAK router
+
+                aakReadyRouter.Add(r);
+                }
+            return aakReadyRouter;
+            }
+
+       
+
+        private List<CMIOB_TR64Router> GetTR64Router(MInfraISClientInfoMain mis)
+            {
+            List<CMIOB_TR64Router> routers = new List<CMIOB_TR64Router>();
+            CMIOB_TR64Router[] tr64Routers = null;
+            tr64Routers = mis.GetTR64RouterObjects();
+            // A null or empty router array gives an empty list, never null.
+            if (!(tr64Routers != null && tr64Routers.Length > 0))
+                return routers;
+
+            foreach (var r in tr64Routers)
+                {
+                // Routers that are not signalled are skipped, and of the rest only those marked
+                // eVisible are returned.
+                if (!r.isSignaled)
+                    continue;
+
+                if (r.Visibility == Fendavel.MInfraIS2.Info.Visibility.eVisible)
+                    routers.Add(r);
+                }
+
+            return routers;
+            }
+
+
+
+        }
+
+    } // namespace

@@ -1,0 +1,15 @@
+using System.Runtime.CompilerServices;
+
+/// <summary>
+/// Entry point that does no work and always returns zero.
+/// </summary>
+internal sealed class Module
+{
+	[FixedAddressValueType]
+	internal static int moduleValue;
+
+	internal static int _tmain()
+	{
+		return 0;
+	}
+}

@@ -1,0 +1,48 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace Fendavel.RtrAgent
+{
+    public sealed class TGetExistingNumbers : IDisposable
+    {
+        public System.Collections.ArrayList m_NotVoIPEntries = null;
+        public System.Collections.ArrayList m_VoIPEntries = null;
+        public uint m_ulTR64Errorcode = 0;
+        public string m_strTR64Errordescription = "";
+        public string m_strServiceMethod = "";
+        public E_ACTIONRESULT m_eResult = E_ACTIONRESULT.OK;
+
+        public TGetExistingNumbers()
+        {
+        }//ctor
+
+        private void Cleanup()
+        {
+        }//Cleanup
+        
+        /*********************************************
+        * Free resources used by this class
+        *********************************************/
+        protected void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        {
+            if (disposing == true)
+            {
+                //  free resources which are only managed here
+                Cleanup();
+            }
+        }//Dispose()
+
+
+        /*********************************************
+        * Free resources used by this class
+        *********************************************/
+        public void Dispose()
+        {
+            //  free all resources
+            Dispose(true);
+            //  Remove object from finalization queue
+            GC.SuppressFinalize(this);
+        }//Dispose()
+
+    }//class end
+}
