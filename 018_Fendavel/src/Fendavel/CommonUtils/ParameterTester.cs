@@ -39,12 +39,11 @@ namespace Fendavel.CommonUtils
         }
 
         /// <summary>
-        /// The params array goes to the single-object overload, so only a null array itself throws.
-        /// Null elements inside the array are never checked.
+        /// Checks each element. One null argument throws ArgumentNullException.
         /// </summary>
         public static void TestObjectArgumentsOnNull(params object[] args)
         {
-            TestObjectArgumentsOnNull(args, _tracer.Writeline);
+            TestObjectArgumentsOnNull(_tracer.Writeline, args);
         }
 
         /// <summary>
