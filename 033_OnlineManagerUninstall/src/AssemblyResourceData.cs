@@ -34,5 +34,13 @@ namespace OnlineManager.Uninstall
     public AssemblyResourceData ()
     {
     }
+
+    /// <summary>
+    /// Stand-in for the hidden string table: decodes nothing and gives "#" and the id.
+    /// </summary>
+    internal static string GetString (int id)
+    {
+      return "#" + id;
+    }
   }
 }

@@ -15,6 +15,34 @@ namespace OnlineManager.Uninstall
     /// Goes after /unregister or /cleanup to choose the "All" task values.
     /// </summary>
     private const string AllArgument = "all";
+
+    /// <summary>
+    /// One switch, optionally followed by "all" where the task has an "All" form; anything else is an
+    /// invalid command line.
+    /// </summary>
+    internal static NMAppAdmin.OMAppAdminTasks Parse (string[] args)
+    {
+      if (args == null || args.Length == 0 || args.Length > 2)
+        return NMAppAdmin.OMAppAdminTasks.InvalidCmdLine;
+      bool all = args.Length == 2;
+      if (all && !string.Equals (args[1], AllArgument, System.StringComparison.OrdinalIgnoreCase))
+        return NMAppAdmin.OMAppAdminTasks.InvalidCmdLine;
+      switch (args[0].ToLowerInvariant ())
+      {
+        case InitSwitch:
+          return all ? NMAppAdmin.OMAppAdminTasks.InvalidCmdLine : NMAppAdmin.OMAppAdminTasks.Init;
+        case RegisterSwitch:
+          return all ? NMAppAdmin.OMAppAdminTasks.InvalidCmdLine : NMAppAdmin.OMAppAdminTasks.Register;
+        case UnregisterSwitch:
+          return all ? NMAppAdmin.OMAppAdminTasks.UnregisterAll : NMAppAdmin.OMAppAdminTasks.Unregister;
+        case CleanupSwitch:
+          return all ? NMAppAdmin.OMAppAdminTasks.CleanupAll : NMAppAdmin.OMAppAdminTasks.Cleanup;
+        case ForceShutdownSwitch:
+          return all ? NMAppAdmin.OMAppAdminTasks.InvalidCmdLine : NMAppAdmin.OMAppAdminTasks.ForceShutdown;
+        default:
+          return NMAppAdmin.OMAppAdminTasks.InvalidCmdLine;
+      }
+    }
   }
 }
 

@@ -8,5 +8,19 @@ namespace OnlineManager.Uninstall
     public StreamHelper ()
     {
     }
+
+    /// <summary>
+    /// All bytes of a resource stream; null when there is no resource.
+    /// </summary>
+    internal static byte[] ReadAllBytes (System.IO.Stream stream)
+    {
+      if (stream == null)
+        return null;
+      using (System.IO.MemoryStream buffer = new System.IO.MemoryStream ())
+      {
+        stream.CopyTo (buffer);
+        return buffer.ToArray ();
+      }
+    }
   }
 }

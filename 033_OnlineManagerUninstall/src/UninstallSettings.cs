@@ -8,7 +8,7 @@ using Fendavel.MSystemHlp;
 
 namespace OnlineManager.Uninstall
 {
-  internal static class UninstallSettings
+  internal static partial class UninstallSettings
   {
 
     /// <summary>
