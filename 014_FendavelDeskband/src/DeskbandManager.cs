@@ -108,7 +108,7 @@ namespace Fendavel.Deskband
                 /// Starts as online, so a deskband that connects before any SignalStatus call is
                 /// shown as online.
                 /// </summary>
-                private OM22Stati _lastStatus = OM22Stati.eOnline;
+                private OM22Stati _lastStatus = OM22Stati.OM22_ONLINE;
 
                 private DeskbandManager(ITraceFactory tFactory, DeskbandUtilitiesShell communication, IDeskbandCommands deskBandCommands, IRegisterForTransferRate transfer)
                 {
@@ -207,7 +207,7 @@ namespace Fendavel.Deskband
                         {
                                 this.StartCommunication();
                                 
-                                this.FireVisibiltyChangedEvent(DeskbandStatus.eShow);
+                                this.FireVisibiltyChangedEvent(DeskbandStatus.MDU_STATUS_DESKBAND_VISIBLE);
                         });
                 }
 
@@ -267,7 +267,7 @@ namespace Fendavel.Deskband
                         }
 
                         // A reset shows zero rates instead of leaving the last values on display.
-                        this.UpdateDeskband(0, 0, 0, TransferRate_Source.Undefined);
+                        this.UpdateDeskband(0, 0, 0, TransferRate_Source.notConnected);
                 }
 
                 private double NormTokBitperSecond(double value)
@@ -324,10 +324,10 @@ namespace Fendavel.Deskband
                 private void SetupDeskbandCommandHandler()
                 {
                         this._deskbandCommandHandlers = new Dictionary<OM22DeskbandCommands, Action>();
-                        this._deskbandCommandHandlers.Add(OM22DeskbandCommands.eOM22Launch, this._deskbandCommands.OpenOM22);
-                        this._deskbandCommandHandlers.Add(OM22DeskbandCommands.eOM22Stats, this._deskbandCommands.ShowStatistics);
-                        this._deskbandCommandHandlers.Add(OM22DeskbandCommands.eOM22Info, this._deskbandCommands.ShowInfo);
-                        this._deskbandCommandHandlers.Add(OM22DeskbandCommands.eOM22Quit, this._deskbandCommands.CloseOM22);
+                        this._deskbandCommandHandlers.Add(OM22DeskbandCommands.OPEN_OM22, this._deskbandCommands.OpenOM22);
+                        this._deskbandCommandHandlers.Add(OM22DeskbandCommands.SHOW_STATISTICS, this._deskbandCommands.ShowStatistics);
+                        this._deskbandCommandHandlers.Add(OM22DeskbandCommands.SHOW_INFO, this._deskbandCommands.ShowInfo);
+                        this._deskbandCommandHandlers.Add(OM22DeskbandCommands.CLOSE_OM22, this._deskbandCommands.CloseOM22);
                 }
 
                 private void CallDeskbandCommandHandler(OM22DeskbandCommands comm)
@@ -351,7 +351,7 @@ namespace Fendavel.Deskband
                         // The connection is removed at once on the calling thread, before the
                         // command is queued. The active flag is therefore cleared before any later
                         // rate or status call checks it.
-                        if(comm == OM22DeskbandCommands.eOM22Gone)
+                        if(comm == OM22DeskbandCommands.DESKBAND_IS_CLOSING)
                         {
                                 this.RemoveDeskbandConnection();
                         }
@@ -371,7 +371,7 @@ namespace Fendavel.Deskband
 
                         this.Unregister();
 
-                        this.FireVisibiltyChangedEvent(DeskbandStatus.eHide);
+                        this.FireVisibiltyChangedEvent(DeskbandStatus.MDU_STATUS_DESKBAND_NOT_VISIBLE);
                 }
 
                 /// <summary>
@@ -471,7 +471,7 @@ namespace Fendavel.Deskband
 
                         private DeskbandVisibility(DeskbandStatus stat)
                         {
-                                this.IsVisible = stat == DeskbandStatus.eShow;
+                                this.IsVisible = stat == DeskbandStatus.MDU_STATUS_DESKBAND_VISIBLE;
                         }
 
                         public static DeskbandVisibility Create(DeskbandStatus stat)

@@ -5,7 +5,7 @@ using Fendavel.MSystemHlp.OS;
 using Fendavel.MSystemHlp.Web;
 using Fendavel.MSystemHlp.HSDB;
 using Fendavel.MSystemHlp.SELROLIA.Firmware;
-using Fendavel.MSystemHlp.SELROLIA.Firmware.Manager;
+using static Fendavel.MSystemHlp.SELROLIA.Firmware.Manager;
 using LORRAVEX.Model.INetAvailManager.Components;
 
 namespace LORRAVEX.Model.INetAvailManager

@@ -4,7 +4,7 @@ namespace LORRAVEX.Model.INetAvailManager
     using System.Threading;
 
     using Fendavel.MSystemHlp.OS;
-    using Fendavel.MSystemHlp.HSDB.HotspotDB;
+    using static Fendavel.MSystemHlp.HSDB.HotspotDB;
     using LORRAVEX.Model.INetAvailManager.Components;
 
     internal class HSDBUpdateComp : ComponentBase, IComponent, IHSDBUpdateSignal, IHSDBUpdateSignalExternal

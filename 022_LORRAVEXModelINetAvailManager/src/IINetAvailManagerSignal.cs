@@ -1,4 +1,5 @@
 using Fendavel.MSystemHlp;
+using OS = Fendavel.MSystemHlp.OS;
 using Fendavel.MSystemHlp.NMUpdate;
 using System;
 

@@ -4,7 +4,7 @@ using System.Diagnostics;
 using Fendavel.CommonUtils;
 using Fendavel.MSystemHlp;
 using Fendavel.MSystemHlp.OS;
-using Fendavel.MSystemHlp.HSDB.HotspotDB;
+using static Fendavel.MSystemHlp.HSDB.HotspotDB;
 using Fendavel.MSystemHlp.NMUpdate;
 using Fendavel.MSystemHlp.Encryption;
 
@@ -122,6 +122,10 @@ namespace LORRAVEX.Model.INetAvailManager
 # region Component :: HSDBUpdateComp
         public void ActivateHSDBUpdateComponent()
         {
+            if (null != _Comp_HSDBUpdate)
+            {
+                _Comp_HSDBUpdate.Check = true;
+            }
         }
 # endregion
 

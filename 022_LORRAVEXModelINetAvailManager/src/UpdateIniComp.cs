@@ -1,8 +1,7 @@
 using System.Windows;
 
-using Fendavel.MSystemHlp.NMDownload;
 using Fendavel.MSystemHlp.NMUpdate;
-using Fendavel.MSystemHlp.NMUpdate.InstallAware;
+using static Fendavel.MSystemHlp.NMUpdate.InstallAware;
 using Fendavel.MSystemHlp.OS;
 
 using LORRAVEX.Model.INetAvailManager.Components;

@@ -230,7 +230,7 @@ namespace MInfraIS2Mgmt
 		public ManagerState GetAlive( Boolean WithCallback, ServiceState ServiceState )
         {
             m_refManagMIOBSignalsCallbackHandler.IsAlive();
-            return ManagerState.Initialized;
+            return ManagerState.Init;
         }		
 
 
@@ -351,7 +351,6 @@ namespace MInfraIS2Mgmt.MIOBSignals
     using Fendavel.MInfraIS2;
     using System.Diagnostics;
     using Fendavel.MInfraIS2.Info;
-    using Fendavel.TextTablesHelper;
     using Fendavel.MSystemHlp;
 
 #region Signaltransmition
@@ -383,7 +382,7 @@ namespace MInfraIS2Mgmt.MIOBSignals
                 // Stays ShowChanging when the item already exists in the store; it switches to
                 // ShowInitializing only when this report is the first for its key, so subscribers
                 // can tell a new item from an update.
-                SignalTyp eSignalTyp = SignalTyp.ShowChanging;
+                SignalTyp eSignalTyp = SignalTyp.Update;
 
                 CMIOB_Adapter refCMIOB_Adapter = Managers.MioDatabase4Signal.FindCMIOB_Adapter( adapter.DeviceID );
 
@@ -393,7 +392,7 @@ namespace MInfraIS2Mgmt.MIOBSignals
                 // ShowInitializing.
                 if( refCMIOB_Adapter == null )
                 {
-                    eSignalTyp = SignalTyp.ShowInitializing;
+                    eSignalTyp = SignalTyp.New;
                     Trace( Strings.PCMIOBSignals + Strings.Adapter + adapter.DeviceID.ToString() );
                     refCMIOB_Adapter = Managers.MioDatabase4Signal.GetOrCreateCMIOB_Adapter( adapter.DeviceID );
                 }
@@ -438,11 +437,11 @@ namespace MInfraIS2Mgmt.MIOBSignals
             Int32 iSignalTransmitionContrLocal = m_SignalTransmitionContr;
             try
             {
-                SignalTyp eSignalTyp = SignalTyp.ShowChanging;
+                SignalTyp eSignalTyp = SignalTyp.Update;
                 CMIOB_IPMac refCMIOB_IPMac = Managers.MioDatabase4Signal.FindCMIOB_IPMac( IPMac.MacAddress, IPMac.MACAddressNBUnitID );
                 if( refCMIOB_IPMac == null )
                 {
-                    eSignalTyp = SignalTyp.ShowInitializing;
+                    eSignalTyp = SignalTyp.New;
                     Trace( Strings.PCMIOBSignals + Strings.IPMac + IPMac.MacAddress.ToString() + Strings.StrShortSeparator + IPMac.MACAddressNBUnitID.ToString() );
                     refCMIOB_IPMac = Managers.MioDatabase4Signal.GetOrCreateCMIOB_IPMac( IPMac.MacAddress, IPMac.MACAddressNBUnitID );
                 }
@@ -475,11 +474,11 @@ namespace MInfraIS2Mgmt.MIOBSignals
             Int32 iSignalTransmitionContrLocal = m_SignalTransmitionContr;
             try
             {
-                SignalTyp eSignalTyp = SignalTyp.ShowChanging;
+                SignalTyp eSignalTyp = SignalTyp.Update;
                 CMIOB_ComputerExtended refCMIOB_ComputerExtended = Managers.MioDatabase4Signal.FindCMIOB_ComputerExtended( ComputerExtended.Guid );
                 if( refCMIOB_ComputerExtended == null )
                 {
-                    eSignalTyp = SignalTyp.ShowInitializing;
+                    eSignalTyp = SignalTyp.New;
                     Trace( Strings.PCMIOBSignals + Strings.ComputerExtendedGUID + ComputerExtended.Guid.ToString() );
                     refCMIOB_ComputerExtended = Managers.MioDatabase4Signal.GetOrCreateCMIOB_ComputerExtended( ComputerExtended.Guid );
                 }
@@ -512,14 +511,14 @@ namespace MInfraIS2Mgmt.MIOBSignals
             Int32 iSignalTransmitionContrLocal = m_SignalTransmitionContr;
             try
             {
-                SignalTyp eSignalTyp = SignalTyp.ShowChanging;
+                SignalTyp eSignalTyp = SignalTyp.Update;
                 // Connections are keyed by type plus an identifier that depends on that type, so
                 // two connections of different types may share the same identifier without
                 // colliding.
                 CMIOB_Connection refCMIOB_Connection = Managers.MioDatabase4Signal.FindCMIOB_Connection( Connection.eConnectionType, Connection.GetIdentifier4eConnectionType() );
                 if( refCMIOB_Connection == null )
                 {
-                    eSignalTyp = SignalTyp.ShowInitializing;
+                    eSignalTyp = SignalTyp.New;
                     Trace( Strings.PCMIOBSignals + Strings.Connection + Connection.eConnectionType.ToString() + Strings.StrShortSeparator + Connection.GetIdentifier4eConnectionType() );
                     refCMIOB_Connection = Managers.MioDatabase4Signal.GetOrCreateCMIOB_Connection( Connection.eConnectionType, Connection.GetIdentifier4eConnectionType() );
                 }
@@ -552,11 +551,11 @@ namespace MInfraIS2Mgmt.MIOBSignals
             Int32 iSignalTransmitionContrLocal = m_SignalTransmitionContr;
             try
             {
-                SignalTyp eSignalTyp = SignalTyp.ShowChanging;
+                SignalTyp eSignalTyp = SignalTyp.Update;
                 CMIOB_TR64Router TR64Router = Managers.MioDatabase4Signal.FindCMIOB_TR64Router( router.Serialnumber );
                 if( TR64Router == null )
                 {
-                    eSignalTyp = SignalTyp.ShowInitializing;
+                    eSignalTyp = SignalTyp.New;
                     Trace( Strings.PCMIOBSignals + Strings.SerialNumber + router.Serialnumber );
                     TR64Router = Managers.MioDatabase4Signal.GetOrCreateCMIOB_TR64Router( router.Serialnumber );
                 }
@@ -590,11 +589,11 @@ namespace MInfraIS2Mgmt.MIOBSignals
             Int32 iSignalTransmitionContrLocal = m_SignalTransmitionContr;
             try
             {
-                SignalTyp eSignalTyp = SignalTyp.ShowChanging;
+                SignalTyp eSignalTyp = SignalTyp.Update;
                 CMIOB_RASEntry refCMIOB_RASEntry = Managers.MioDatabase4Signal.FindCMIOB_RASEntry( RASEntry.Guid );
                 if( refCMIOB_RASEntry == null )
                 {
-                    eSignalTyp = SignalTyp.ShowInitializing;
+                    eSignalTyp = SignalTyp.New;
                     Trace( Strings.PCMIOBSignals + Strings.RasEntry + RASEntry.EntryName.ToString() );
                     refCMIOB_RASEntry = Managers.MioDatabase4Signal.GetOrCreateCMIOB_RASEntry( RASEntry.Guid );
                 }
@@ -629,11 +628,11 @@ namespace MInfraIS2Mgmt.MIOBSignals
             Int32 iSignalTransmitionContrLocal = m_SignalTransmitionContr;
             try
             {
-                SignalTyp eSignalTyp = SignalTyp.ShowChanging;
+                SignalTyp eSignalTyp = SignalTyp.Update;
                 CMIOB_MedienCenter refCMIOB_MedienCenter = Managers.MioDatabase4Signal.FindCMIOB_MedienCenter( MedienCenter.userName );
                 if( refCMIOB_MedienCenter == null )
                 {
-                    eSignalTyp = SignalTyp.ShowInitializing;
+                    eSignalTyp = SignalTyp.New;
                     Trace( Strings.PCMIOBSignals + Strings.MedienCenter + MedienCenter.userName.ToString() );
                     refCMIOB_MedienCenter = Managers.MioDatabase4Signal.GetOrCreateCMIOB_MedienCenter( MedienCenter.userName );
                 }
@@ -672,11 +671,11 @@ namespace MInfraIS2Mgmt.MIOBSignals
             Int32 iSignalTransmitionContrLocal = m_SignalTransmitionContr;
             try
             {
-                SignalTyp eSignalTyp = SignalTyp.ShowChanging;
+                SignalTyp eSignalTyp = SignalTyp.Update;
                 CMIOB_MBDevice refCMIOB_MBDevice = Managers.MioDatabase4Signal.FindCMIOB_MBDevice( MBDevice.InterfaceID );
                 if( refCMIOB_MBDevice == null )
                 {
-                    eSignalTyp = SignalTyp.ShowInitializing;
+                    eSignalTyp = SignalTyp.New;
                     Trace( Strings.PCMIOBSignals + Strings.MBDevice + MBDevice.InterfaceID.ToString() );
                     refCMIOB_MBDevice = Managers.MioDatabase4Signal.GetOrCreateCMIOB_MBDevice( MBDevice.InterfaceID );
                 }
@@ -710,11 +709,11 @@ namespace MInfraIS2Mgmt.MIOBSignals
             Int32 iSignalTransmitionContrLocal = m_SignalTransmitionContr;
             try
             {
-                SignalTyp eSignalTyp = SignalTyp.ShowChanging;
+                SignalTyp eSignalTyp = SignalTyp.Update;
                 CMIOB_WLanBssid refCMIOB_WLanBssid = Managers.MioDatabase4Signal.FindCMIOB_WLanBssid( WLanBssid.Bssid, WLanBssid.DeviceID );
                 if( refCMIOB_WLanBssid == null )
                 {
-                    eSignalTyp = SignalTyp.ShowInitializing;
+                    eSignalTyp = SignalTyp.New;
                     Trace( Strings.PCMIOBSignals + Strings.Bssid + WLanBssid.Bssid.ToString() + Strings.StrShortSeparator + Strings.DeviceID + WLanBssid.DeviceID );
                     refCMIOB_WLanBssid = Managers.MioDatabase4Signal.GetOrCreateCMIOB_WLanBssid( WLanBssid.Bssid, WLanBssid.DeviceID );
                 }
@@ -749,11 +748,11 @@ namespace MInfraIS2Mgmt.MIOBSignals
             Int32 iSignalTransmitionContrLocal = m_SignalTransmitionContr;
             try
             {
-                SignalTyp eSignalTyp = SignalTyp.ShowChanging;
+                SignalTyp eSignalTyp = SignalTyp.Update;
                 CMIOB_WLanProfile refCMIOB_WLanProfile = Managers.MioDatabase4Signal.FindCMIOB_WLanProfile( WLanProfile.Name, WLanProfile.DeviceID );
                 if( refCMIOB_WLanProfile == null )
                 {
-                    eSignalTyp = SignalTyp.ShowInitializing;
+                    eSignalTyp = SignalTyp.New;
                     // Unlike the other handlers, this trace prints the whole profile rather than
                     // its key fields, Name and DeviceID.
                     Trace( Strings.PCMIOBSignals + Strings.WlanProfile + WLanProfile.ToString() );
@@ -790,11 +789,11 @@ namespace MInfraIS2Mgmt.MIOBSignals
             Int32 iSignalTransmitionContrLocal = m_SignalTransmitionContr;
             try
             {
-                SignalTyp eSignalTyp = SignalTyp.ShowChanging;
+                SignalTyp eSignalTyp = SignalTyp.Update;
                 CMIOB_UPnPDevice refCMIOB_UPnPDevice = Managers.MioDatabase4Signal.FindCMIOB_UPnPDevice( UPnPDevice.UDN );
                 if( refCMIOB_UPnPDevice == null )
                 {
-                    eSignalTyp = SignalTyp.ShowInitializing;
+                    eSignalTyp = SignalTyp.New;
                     Trace( Strings.PCMIOBSignals + Strings.UPnPDevice + UPnPDevice.UDN.ToString() );
                     refCMIOB_UPnPDevice = Managers.MioDatabase4Signal.GetOrCreateCMIOB_UPnPDevice( UPnPDevice.UDN );
                 }

@@ -392,7 +392,7 @@ namespace MCommon
             {
                 _IMInfraISSerivceWatcher.SignalRequestAlive();
                 var wasToSignal = false;
-                var signalTyp = SignalTyp.None;
+                var signalTyp = SignalTyp.New;
                 // The first state received is stored as is and reported as New; later states are
                 // merged into that same instance and reported as Changed.
                 if (ServiceState == null)
@@ -406,7 +406,7 @@ namespace MCommon
                     // Equality is checked before Merge, because after merging the stored state
                     // would match and the change would be lost.
                     wasToSignal = !ServiceState.Equals(newServiceState);
-                    signalTyp = SignalTyp.Changed;
+                    signalTyp = SignalTyp.Update;
                     ServiceState.Merge(newServiceState);
                 }
                 // The IsAlive reply is queued on the dispatcher instead of being sent from inside
@@ -527,7 +527,7 @@ namespace MCommon
             _IMInfraISSerivceWatcher = watcher;
             this.UseShadowLists = UseShadowLists;
             _maiDispatcher = CreateWCFDispatcherThread("MInfraISClientInfoCBImpl", str => { }  );
-            _doOnOwnDispatcher = DispatcherHelper.CreateDoOnDispatcher(_maiDispatcher);
+            _doOnOwnDispatcher = DispatcherHelper.CreateDoOnDispatcher(_maiDispatcher, DispatcherPriority.Normal);
         }
 
         internal void SignalPowerEvent(Microsoft.Win32.PowerModes Mode)
@@ -559,7 +559,7 @@ namespace MCommon
                     {
                         foreach (var entry in tList)
                         {
-                            evt(this, new MISCBCustomEventArgs<T>(entry) { SignalTyp = SignalTyp.Changed });
+                            evt(this, new MISCBCustomEventArgs<T>(entry) { SignalTyp = SignalTyp.Update });
                         }
                     }
                         , "HandleListSIgnal");
@@ -602,38 +602,38 @@ namespace MCommon
                 lock (_lockLists)
                 {
                     if (_ListComputerExtended != null)
-                        ClearList(ref _ListComputerExtended, entry => entry._Visibility = Visibility.Lost, InfoCMIOB_ComputerExtended_Changed);
+                        ClearList(ref _ListComputerExtended, entry => entry._Visibility = Visibility.NotDetected, InfoCMIOB_ComputerExtended_Changed);
                     if (_ListIPMac != null)
-                        ClearList(ref _ListIPMac, entry => entry._Visibility = Visibility.Lost, InfoCMIOB_IPMac_Changed);
+                        ClearList(ref _ListIPMac, entry => entry._Visibility = Visibility.NotDetected, InfoCMIOB_IPMac_Changed);
 
                     // Adapters have no visibility flag; NotPresent plays that role here.
                     if (_ListAdapter != null)
-                        ClearList(ref _ListAdapter, entry=>entry._AdapterState = AdapterStateValues.NotPresent, InfoCMIOB_Adapter_Changed);
+                        ClearList(ref _ListAdapter, entry=>entry._AdapterState = AdapterStateValues.HardwareRemoved, InfoCMIOB_Adapter_Changed);
 
                     // Only WLAN connections get a new state; other connections are signalled with
                     // their data reset by DBInit only.
                     if (_ListConnection != null)
                         ClearList(ref _ListConnection, entry =>
                         {
-                            if (entry.eConnectionType == ConnectionType.Wlan)
+                            if (entry.eConnectionType == ConnectionType.WLAN)
                                 entry.WLANConnectedState = WlanConnectionState.Disconnected;
                         },
                         InfoCMIOB_Connection_Changed);
                     if (_ListTR64Router != null)
-                        ClearList(ref _ListTR64Router, entry => entry._Visibility = Visibility.Lost, InfoCMIOB_TR64Router_Changed);
+                        ClearList(ref _ListTR64Router, entry => entry._Visibility = Visibility.NotDetected, InfoCMIOB_TR64Router_Changed);
                     if (_ListRASEntry != null)
-                        ClearList(ref _ListRASEntry, entry => entry._Visibility = Visibility.Lost, InfoCMIOB_RASEntry_Changed);
+                        ClearList(ref _ListRASEntry, entry => entry._Visibility = Visibility.NotDetected, InfoCMIOB_RASEntry_Changed);
                     if (_ListWLanBssid != null)
-                        ClearList(ref _ListWLanBssid, entry => entry._Visibility = Visibility.Lost, InfoCMIOB_WLanBssid_Changed);
+                        ClearList(ref _ListWLanBssid, entry => entry._Visibility = Visibility.NotDetected, InfoCMIOB_WLanBssid_Changed);
                     if (_ListWLanProfile != null)
-                        ClearList(ref _ListWLanProfile, entry => entry._Visibility = Visibility.Lost, InfoCMIOB_WLanProfile_Changed);
+                        ClearList(ref _ListWLanProfile, entry => entry._Visibility = Visibility.NotDetected, InfoCMIOB_WLanProfile_Changed);
                     if (_ListUPnPDevice != null)
-                        ClearList(ref _ListUPnPDevice, entry => entry._Visibility = Visibility.Lost, InfoCMIOB_UPnPDevice_Changed);
+                        ClearList(ref _ListUPnPDevice, entry => entry._Visibility = Visibility.NotDetected, InfoCMIOB_UPnPDevice_Changed);
                     // Media centers use isValid = false instead of a visibility value.
                     if (_ListMedienCenter != null)
                         ClearList(ref _ListMedienCenter, entry => entry.isValid = false, InfoCMIOB_MedienCenter_Changed);
                     if (_ListMBDevice != null)
-                        ClearList(ref _ListMBDevice, entry => entry._Visibility = Visibility.Lost, InfoCMIOB_MBDevice_Changed);
+                        ClearList(ref _ListMBDevice, entry => entry._Visibility = Visibility.NotDetected, InfoCMIOB_MBDevice_Changed);
                 }
             }
         }

@@ -12,7 +12,6 @@ using Fendavel.MSystemHlp.SystemNetwork;
 using Fendavel.MSystemHlp.Web;
 using MCommon.Helper;
 using MCommon.LocalShare;
-using MCommon.MInfraIS;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -125,7 +124,7 @@ namespace MCommon
                 foreach (var each in all)
                 {
                     if ((ConnectionType.LAN == each.eConnectionType) && each.isSignaled
-                        && (AdapterStateValues.Connected == each.LanAdapterState))
+                        && (AdapterStateValues.L3IP_Up == each.LanAdapterState))
                     {
                         result = true;
                         break;
@@ -196,7 +195,7 @@ namespace MCommon
                             foreach (var eachShare in each.LocShareList.LocalShares)
                             {
                                 if ((eachShare != null)
-                                    && (eachShare.Type == ShareType.DiskDrive)
+                                    && (eachShare.Type == Fendavel.MInfraIS2.Info.ShareType.DISK_DRIVE)
                                     && (!LocalShareHelper.IsHiddenPrinterShare(eachShare.Name))  //  sonst zählen Win10 Printer shares mit $: NMN$
                                     )
                                 {
@@ -229,7 +228,7 @@ namespace MCommon
                             foreach (var eachShare in each.LocShareList.LocalShares)
                             {
                                 if ((eachShare != null)
-                                    && (eachShare.Type == ShareType.DiskDrive)
+                                    && (eachShare.Type == Fendavel.MInfraIS2.Info.ShareType.DISK_DRIVE)
                                     && (!LocalShareHelper.IsHiddenPrinterShare(eachShare.Name))  //  sonst zählen Win10 Printer shares mit $: NMN$
                                     && (LocalShareHelper.IsUserCreatedLocalShare(eachShare.Name))  // anwendungsspezifisch
                                     )
@@ -280,7 +279,7 @@ namespace MCommon
                     if (   each.isSignaled
                         && (IPMacType.HomePlug == each.NodeTyp)
                         && IPMacHelper.IsMinOneAdapterRefDetected(each.Adapter_RefList)
-                        && (HomePlugModel.SpeedportPowerlan == each.HomePlugInfo.HomePlugModel))
+                        && (HomePlugModel.LEAPowerline == each.HomePlugInfo.HomePlugModel))
                     {
                         result = true;
                         break;
@@ -359,9 +358,9 @@ namespace MCommon
                         if (each.HttpInfo != null)
                         {
                             // Speedport Bridge
-                            if (   (HTTPDeviceType.Speedport184 == each.HttpInfo.Device)
-                                || (HTTPDeviceType.Repeater == each.HttpInfo.Device)
-                                || (HTTPDeviceType.SpeedportBridge == each.HttpInfo.Device)
+                            if (   (HTTPDeviceType.Speedport_W_100_Bridge == each.HttpInfo.Device)
+                                || (HTTPDeviceType.Speedport_W_100_Bridge_RouterAdapter == each.HttpInfo.Device)
+                                || (HTTPDeviceType.Speedport_W_100_Bridge_MediaReceiverAdapter == each.HttpInfo.Device)
                                 )
                             {
                                 result = true;
@@ -407,7 +406,7 @@ namespace MCommon
             {
                 if ((each.isSignaled)
                     && (each.HttpInfoSpecial != null)
-                    && (HTTPSpecialDetectType.Repeater == each.HttpInfoSpecial.SpecialType)
+                    && (HTTPSpecialDetectType.Speedport_W_100_Repeater == each.HttpInfoSpecial.SpecialType)
                     && IPMacHelper.IsMinOneAdapterRefDetected(each.Adapter_RefList)
                     && (Object.Equals(macOfRepeater, each.MacAddress)))
                 {
@@ -433,9 +432,9 @@ namespace MCommon
             {
                 if ((each.isSignaled)
                     && (each.HttpInfoSpecial != null)
-                    && (HTTPSpecialDetectType.Repeater == each.HttpInfoSpecial.SpecialType)
+                    && (HTTPSpecialDetectType.Speedport_W_100_Repeater == each.HttpInfoSpecial.SpecialType)
                     && (each.UpdateInfo != null)
-                    && (Fendavel.MInfraIS2.Info.FWUpdateState.UpdateAvailable == each.UpdateInfo.FWUpdateState)
+                    && (Fendavel.MInfraIS2.Info.FWUpdateState.Available == each.UpdateInfo.FWUpdateState)
                     && (each.HttpInfoSpecial != null)
                     && (!String.IsNullOrEmpty(each.HttpInfoSpecial.FirmwareVersion))
                     && (!String.IsNullOrEmpty(each.HttpInfoSpecial.ModelName))
@@ -482,7 +481,7 @@ namespace MCommon
                 if ((each.isSignaled)
                     && (IPMacType.HomePlug == each.NodeTyp)
                     && (each.UpdateInfo != null)
-                    && (Fendavel.MInfraIS2.Info.FWUpdateState.UpdateAvailable == each.UpdateInfo.FWUpdateState)
+                    && (Fendavel.MInfraIS2.Info.FWUpdateState.Available == each.UpdateInfo.FWUpdateState)
                     && IPMacHelper.IsMinOneAdapterRefDetected(each.Adapter_RefList)
                     )
                     result.Add(each);
@@ -1192,7 +1191,7 @@ namespace MCommon
             {
                 foreach (CMIOB_Adapter each in arr)
                 {
-                    if (!foundOnly || (each.AdapterState != AdapterStateValues.NotFound))
+                    if (!foundOnly || (each.AdapterState != AdapterStateValues.NotFoundButInDB))
                     {
                         if (String.Compare(each.DeviceID, DeviceID) == 0)
                         {
@@ -1228,7 +1227,7 @@ namespace MCommon
             {
                 foreach (CMIOB_Adapter each in arr)
                 {
-                    if (!foundOnly || (each.AdapterState != AdapterStateValues.NotFound))
+                    if (!foundOnly || (each.AdapterState != AdapterStateValues.NotFoundButInDB))
                     {
                         // The lookup is by wmiGUID. GetAdapter4ID matches on the DeviceID string
                         // instead.
@@ -1251,7 +1250,7 @@ namespace MCommon
             if (arr != null)
             {
                 result = arr.Where(p =>
-                    (!foundOnly || (p.AdapterState != AdapterStateValues.NotFound))
+                    (!foundOnly || (p.AdapterState != AdapterStateValues.NotFoundButInDB))
                     && (p.NetwInterfaceType == adapterType))
                     .ToArray();
             }
@@ -1390,7 +1389,7 @@ namespace MCommon
 
             return conArr.FirstOrDefault(p =>
                 p.isSignaled
-                && (p.eConnectionType == ConnectionType.HttpInet)
+                && (p.eConnectionType == ConnectionType.WAN)
                 && (p.RtrSerialnumber_Key == "OnlineState"));
         }
 
@@ -1440,9 +1439,9 @@ namespace MCommon
                 foreach (var each in arr)
                 {
                     if ((each != null)
-                         && (AdapterStateValues.NotFound != each._AdapterState)
-                         && (AdapterStateValues.PhysicallyMissing != each._AdapterState)
-                         && (AdapterStateValues.Unset != each._AdapterState)
+                         && (AdapterStateValues.NotFoundButInDB != each._AdapterState)
+                         && (AdapterStateValues.HardwareRemoved != each._AdapterState)
+                         && (AdapterStateValues.NotInit != each._AdapterState)
                         && each.isSignaled
                         && each.IsWlan())
                     {
@@ -1491,7 +1490,7 @@ namespace MCommon
             {
                 if (this._client != null)
                 {
-                    this._client.Info.Command(this._id, ServiceCmd.ForceShareListRefresh, string.Empty, string.Empty);
+                    this._client.Info.Command(this._id, ServiceCmd.ForceComputerExtendedShareListRefresh, string.Empty, string.Empty);
                 }
             }
             catch (Exception ex)
@@ -1506,7 +1505,7 @@ namespace MCommon
             {
                 if (this._client != null)
                 {
-                    this._client.Info.Command(this._id, ServiceCmd.ForceDrivesListRefresh, string.Empty, string.Empty);
+                    this._client.Info.Command(this._id, ServiceCmd.ForceComputerExtendedDrivesListRefresh, string.Empty, string.Empty);
                 }
             }
             catch (Exception ex)
@@ -1537,7 +1536,7 @@ namespace MCommon
             {
                 if (this._client != null)
                 {
-                    this._client.Info.Command(this._id, ServiceCmd.ForceRouterExtDataRefresh, AdaypterDeviceID, null);
+                    this._client.Info.Command(this._id, ServiceCmd.ForceRouterAcquireExtData, AdaypterDeviceID, null);
                 }
             }
             catch (Exception ex)
@@ -1552,7 +1551,7 @@ namespace MCommon
             {
                 if (this._client != null)
                 {
-                    this._client.Info.Command(this._id, ServiceCmd.ForceRouterDeviceInfoDataRefresh, AdapterDeviceID, null);
+                    this._client.Info.Command(this._id, ServiceCmd.ForceRouterAcquireDeviceInfoData, AdapterDeviceID, null);
                 }
             }
             catch (Exception ex)
@@ -1569,7 +1568,7 @@ namespace MCommon
                 {
                     // The scan mode and the flag are sent as strings, the flag as "True" or
                     // "False".
-                    this._client.Info.Command(_id, ServiceCmd.ForceScanMode, Convert.ToString(scanMode), Convert.ToString(TriggerScanNow));
+                    this._client.Info.Command(_id, ServiceCmd.ForceScanningMode, Convert.ToString(scanMode), Convert.ToString(TriggerScanNow));
                 }
             }
             catch (Exception ex)
@@ -1599,7 +1598,7 @@ namespace MCommon
             {
                 if (this._client != null)
                 {
-                    this._client.Info.Command(this._id, ServiceCmd.ForceRouterAcquireHostLists, AdapterDeviceID, null);
+                    this._client.Info.Command(this._id, ServiceCmd.ForceRouterAcquireHostList, AdapterDeviceID, null);
                 }
             }
             catch (Exception ex)
@@ -1616,7 +1615,7 @@ namespace MCommon
                 {
                     // This method sends the flag as lowercase "true" or "false", unlike
                     // ForceScanningMode. Exceptions are swallowed without a log.
-                    this._client.Info.Command(this._id, ServiceCmd.SetRouterTransferRateEnabled, adapterDeviceID, on ? "true": "false");
+                    this._client.Info.Command(this._id, ServiceCmd.SetRouterTransferRateScanning, adapterDeviceID, on ? "true": "false");
                 }
             }
             catch (Exception)
@@ -2153,7 +2152,7 @@ namespace MCommon
 
                 foreach (var iter in allCons)
                 {// alle beteiligten Verbindungen sammeln
-                    if (iter.isSignaled && (iter.eConnectionType == ConnectionType.LAN) && (iter.LanAdapterState == AdapterStateValues.Connected))
+                    if (iter.isSignaled && (iter.eConnectionType == ConnectionType.LAN) && (iter.LanAdapterState == AdapterStateValues.L3IP_Up))
                     {
                         availableNetworksConns.Add(iter);
                     }
@@ -2413,7 +2412,7 @@ namespace MCommon
                 case ConnectionType.RAS:
                     result = con.isSignaled && con.RASConnected;
                     break;
-                case ConnectionType.UMTS:
+                case ConnectionType.MBN:
                     result = con.isSignaled;
                     break;
                 case ConnectionType.Router:
@@ -2425,13 +2424,10 @@ namespace MCommon
                 case ConnectionType.LAN:
                     result = con.isSignaled;
                     break;
-                case ConnectionType.HttpInet:
+                case ConnectionType.WAN:
                     result = con.isSignaled && con.bHttpINetAvailable;
                     break;
-                case ConnectionType.Bluetooth:
-                    result = con.isSignaled;
-                    break;
-                case ConnectionType.NotDefinedYet:
+                case ConnectionType.Unknown:
                     result = false;
                     break;
             }
@@ -2635,7 +2631,7 @@ namespace MCommon
             ClientRegisterReturn result = ClientRegisterReturn.ServerFault;
             if (id.Equals(Guid.Empty))
             {
-                result = ClientRegisterReturn.CallerFault;
+                result = ClientRegisterReturn.InvalidCall;
             }
             else
             {
@@ -2646,9 +2642,9 @@ namespace MCommon
                     if (this._client != null)
                     {
                         this._client.ClientGuid = this._id;
-                        result = this._client.Info.Register(id, ClientType.MSingleUser, IFVersion.IF_VERSION_2_0_1.ToString(),
+                        result = this._client.Info.Register(id, ClientType.LORRAVEX, IFVersion.V101.ToString(),
                                                 Environment.UserName);
-                        if (result == ClientRegisterReturn.Ok
+                        if (result == ClientRegisterReturn.OK
                             || result == ClientRegisterReturn.AlreadyRegistered)
                         {
                             // initiale Listen Filling
@@ -2673,7 +2669,7 @@ namespace MCommon
             ClientRegisterReturn result = ClientRegisterReturn.ServerFault;
             if (id.Equals(Guid.Empty))
             {
-                result = ClientRegisterReturn.CallerFault;
+                result = ClientRegisterReturn.InvalidCall;
             }
             else
             {
@@ -2684,9 +2680,9 @@ namespace MCommon
                     if (this._client != null)
                     {
                         this._client.ClientGuid = this._id;
-                        result = this._client.Info.Register(id, ClientType.MSingleUser, IFVersion.IF_VERSION_2_0_0.ToString(),
+                        result = this._client.Info.Register(id, ClientType.LORRAVEX, IFVersion.V100.ToString(),
                                                 Environment.UserName);
-                        if (result == ClientRegisterReturn.Ok
+                        if (result == ClientRegisterReturn.OK
                             || result == ClientRegisterReturn.AlreadyRegistered)
                         {
                             _isOldService = true;
@@ -2714,12 +2710,12 @@ namespace MCommon
             {
                 if (this._isOldService)
                 {
-                    result = CommonReturn.NotImplemented;
+                    result = CommonReturn.VersionNotSupported;
                 }
                 else if (this._client != null)
                 {
                     result = this._client.Info.SelectMask(this._id, mask);
-                    if (result == CommonReturn.Ok)
+                    if (result == CommonReturn.OK)
                     {
                         this._selectedMask = mask;
                     }

@@ -217,7 +217,7 @@ namespace MCommon
 
         public Fendavel.MInfraIS2.ClientRegisterReturn Init(string ClientDataRootPath, IStartScanParamsCallback startParamsCB)
         {
-            Fendavel.MInfraIS2.ClientRegisterReturn retVal = Fendavel.MInfraIS2.ClientRegisterReturn.Not_Initialized;
+            Fendavel.MInfraIS2.ClientRegisterReturn retVal = Fendavel.MInfraIS2.ClientRegisterReturn.ServerFault;
 
             try
             {
@@ -226,9 +226,9 @@ namespace MCommon
                 _CanObserveService = true;
                 MISClientMain.Connect(MISClientCBImpl);
                 retVal = MISClientMain.Register(ID);
-                if ( retVal == ClientRegisterReturn.Success)
+                if ( retVal == ClientRegisterReturn.OK)
                 {
-                    MISClientMain.SelectMask(CMIOBObjectMask.All_but_WLanService);
+                    MISClientMain.SelectMask(CMIOBObjectMask.All);
 
                     MISClientMain.StartScan(1, ClientDataRootPath, startParamsCB);
 
@@ -251,7 +251,7 @@ namespace MCommon
                 Debugout("Verbindung zu MInfraIS2 konnte nicht hergestellt werden! Exception:" + ex.Message);
                 // Any failure during connect, register or scan start is reported as
                 // Not_Initialized, even if Register had already succeeded.
-                retVal = ClientRegisterReturn.Not_Initialized;
+                retVal = ClientRegisterReturn.ServerFault;
             }
 
             return retVal;
@@ -326,7 +326,7 @@ namespace MCommon
 
             // An object counts only if it has the OnlineState type, the literal key "OnlineState"
             // and reliable availability. It counts even when unsignaled, and then raises nothing.
-            if (conn.eConnectionType == ConnectionType.OnlineState && conn.RtrSerialnumber_Key == "OnlineState" && conn.ReliableINetAvailable )
+            if (conn.eConnectionType == ConnectionType.WAN && conn.RtrSerialnumber_Key == "OnlineState" && conn.ReliableINetAvailable )
             {
                 var wanConn = CMIOB_Connection.GetAs<IWAN_Connection>(conn);
                 res = true;
@@ -347,7 +347,7 @@ namespace MCommon
 
         protected void MISClientCBImpl_InfoCMIOB_Connection_Changed(object sender, MISCBCustomEventArgs<CMIOB_Connection> e)
         {
-            if (e.SignalTyp == SignalTyp.Changed_ObjectData || e.SignalTyp == SignalTyp.New_Object)
+            if (e.SignalTyp == SignalTyp.Update || e.SignalTyp == SignalTyp.New)
             {
                 // wan state interesst not here - always new signaled if wlan or ras state changed
                 DetecobleNorStateConnectionAndRaiseEvent(e.Data);

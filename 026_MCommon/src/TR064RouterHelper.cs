@@ -82,7 +82,7 @@ namespace MCommon
             // Prüfen Router objekt, isSignaled und Visibility gesetzt, anstonsten nichts machen
             if (router != null &&
                 router.isSignaled &&
-                router.Visibility == Visibility.Active &&
+                router.Visibility == Visibility.Detected &&
                 CMIOB_TR64Router.DecodeProvisioningCodeConfigured(router) == 1) //Prüfung AAK Modus
             {
                 // AAK modus aktiv
@@ -104,7 +104,7 @@ namespace MCommon
             // Prüfen Router objekt, isSignaled und Visibility gesetzt, anstonsten nichts machen
             if (router != null &&
                 router.isSignaled &&
-                router.Visibility == Visibility.Active &&
+                router.Visibility == Visibility.Detected &&
                 CMIOB_TR64Router.DecodeProvisioningCodeConfigured(router) == 4) //Prüfung automatisch irgendwann während der Abwicklung konfiguriert
             {
                 // automatischer modus aktiv
@@ -122,7 +122,7 @@ namespace MCommon
             //Wenn der Router null ist, der Router nicht signalisiert, nicht aktiv ist oder nicht online ist dann gebe false zurück, ansonsten gebe true zurück.
             if (router == null
                 || !router.isSignaled
-                || router.Visibility != Visibility.Active
+                || router.Visibility != Visibility.Detected
                 || !router.IsWANConnected)
             {
                 return false;

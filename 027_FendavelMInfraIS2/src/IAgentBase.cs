@@ -63,7 +63,13 @@ namespace Fendavel.MInfraIS2
         [EnumMember]
         TaskPaused,
         [EnumMember]
-        Aborting
+        Aborting,
+        /// <summary>Initialisation under way (AgentBase's transition rules).</summary>
+        [EnumMember]
+        Initializing,
+        /// <summary>The agent (or its scan context) no longer answers (GetAlive).</summary>
+        [EnumMember]
+        Dead
     }
 
     /// <summary>

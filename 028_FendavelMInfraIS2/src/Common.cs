@@ -2,7 +2,6 @@ using System;
 using System.Runtime.Serialization;
 using System.ServiceModel;
 using Fendavel.MSystemHlp.Container;
-using Fendavel.MSystemHlp.Device;
 using Fendavel.MInfraIS2.Info;
 using Fendavel.MSystemHlp.SELROLIA.Firmware;
 using Fendavel.MSystemHlp.OS;

@@ -277,7 +277,12 @@ namespace Fendavel.MInfraIS2
     /// die Applikation ruft außerhalb der Client Session die Funktion.
     /// </summary>
     [EnumMember]
-    InvalidCall
+    InvalidCall,
+    /// <summary>
+    /// The call did not reach the service or failed there (set by the client).
+    /// </summary>
+    [EnumMember]
+    ServerFault
     }
 
   /// <summary>
@@ -310,7 +315,12 @@ namespace Fendavel.MInfraIS2
     /// die Applikation ruft außerhalb der Client Session die Funktion.
     /// </summary>
     [EnumMember]
-    InvalidCall
+    InvalidCall,
+    /// <summary>
+    /// The call did not reach the service or failed there (set by the client).
+    /// </summary>
+    [EnumMember]
+    ServerFault
     }
 
   /// <summary>

@@ -5,6 +5,8 @@ using System.Diagnostics;
 using System.ServiceModel;
 
 using Fendavel.MSystemHlp;
+using SystemNetwork = Fendavel.MSystemHlp.SystemNetwork;
+using WLAN = Fendavel.MSystemHlp.WLAN;
 using Fendavel.MInfraIS2.Info;
 
 namespace Fendavel.MInfraIS2

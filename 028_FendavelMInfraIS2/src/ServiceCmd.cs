@@ -106,7 +106,7 @@ namespace Fendavel.MInfraIS2
         {
             _ClientInfo.Command(
                 _ClientGuid, 
-                ServiceCmd.ForceRouterSetTransferRateScanning, 
+                ServiceCmd.SetRouterTransferRateScanning, 
                 adapterDeviceID, 
                 On ? RouterDeviceExtended.TransferRateScanStates.Requested.ToString() 
                     : RouterDeviceExtended.TransferRateScanStates.Stopping.ToString());

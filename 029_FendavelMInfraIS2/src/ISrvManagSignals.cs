@@ -6,7 +6,6 @@ namespace Fendavel.MInfraIS2
     using System.Security.Principal;
     using Fendavel.MInfraIS2.Info;
     using Fendavel.MSystemHlp;
-    using Fendavel.MInfraIS2.WebServices;
     using Fendavel.MSystemHlp.Web;
     using Fendavel.MSystemHlp.Container;
 

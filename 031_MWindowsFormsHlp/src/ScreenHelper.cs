@@ -4,7 +4,6 @@ namespace MWindowsFormsHlp
   using System.Drawing;
   using System.Windows;
   using System.Windows.Forms;
-  using MSystemHlp;
 
   public class ScreenHelper
   {

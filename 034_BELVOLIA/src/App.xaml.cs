@@ -41,6 +41,7 @@ using NotificationSystem;
 using LORRAVEX.Model;
 using BELVOLIA.Adaptor;
 using BELVOLIA.Adaptors;
+using BELVOLIA.Main;
 using BELVOLIA.Pages.PageOM2b_nospeedport;
 using BELVOLIA.Pages.PageOM2b_Settings;
 using BELVOLIA.Shared;
@@ -75,7 +76,7 @@ namespace BELVOLIA
 		private ITraceFactory _traceFactory, _traceFactoryObsolete;
 		private ITrace _tracer;
 		private IStatisticsDatabase _connectionStatisticsDatabase;
-		private LORRAVEXStatisticsAdaptor _statisticsAdaptor;
+		private SeldaRex _statisticsAdaptor;
 
 		private bool? _lasobleNorState = null;
 		private DateTime? _onlineSinceDate = null;

@@ -5,17 +5,10 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using MANAGERINTERFACES;
-using MInfraIS2IF;
-using MSystemHlp;
-using MSystemHlp.ServiceHelper;
 using ObmeRia;
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.MView.DatabindingHelper;
 using ObmeRia.View.Helper;
-using LORRAVEXStatisticsAdaptor;
-using IExceptionHandling = MInfraIS2IF.IExceptionHandling;
-using LOGSEVERITY = MANAGERINTERFACES.LOGSEVERITY;
 using ImagesEnum = ObmeRia.View.Helper.ImagesEnum;
 
 namespace BELVOLIA

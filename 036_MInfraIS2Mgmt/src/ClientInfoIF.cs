@@ -7,7 +7,6 @@ using System.ServiceModel;
 using System.Security.Principal;
 using System.Collections.Generic;
 
-using Fendavel.Kernel;
 using Fendavel.MSystemHlp;
 using Fendavel.MSystemHlp.Web;
 using Fendavel.MSystemHlp.Container;
@@ -39,7 +38,7 @@ namespace MInfraIS2Mgmt
 		/// Captured in the field initializer, so it is the caller identity of the call that created
 		/// this session instance, not of later calls. SetStarter relies on this value.
 		/// </summary>
-		System.Security.Principal.WindowsIdentity	Starter     = System.ServiceModel.ServiceSecurityContext.Current.WindowsIdentity;
+		System.Security.Principal.WindowsIdentity	Starter     = System.ServiceModel.ServiceSecurityContext.Current?.WindowsIdentity;
 
 		// --------------------------------------------------------------------------------
 
@@ -66,10 +65,10 @@ namespace MInfraIS2Mgmt
 		{
 			DebugOut(string.Format("id: {0}, clienttype: {1}, version {2}, user {3}", id, clientType, version, user));
 
-			// An empty Guid never registers; the method then returns ErrorGuidNull and leaves all
+			// An empty Guid never registers; the method then returns InvalidGuid and leaves all
 			// state untouched.
 			ClientRegisterReturn
-				eReturn = ClientRegisterReturn.ErrorGuidNull;
+				eReturn = ClientRegisterReturn.InvalidGuid;
 
 			// ----------------------------------------
 
@@ -98,11 +97,11 @@ namespace MInfraIS2Mgmt
 				eReturn = ManagSignals.Register(id, CallbackHandler, clientType, version,
 					user, GetSessionID(), this, GetShortSessionID());
 
-				// ErrorUpdated counts as success here: the session stays registered and later
+				// AlreadyRegistered (a renewed registration) counts as success here: the session stays registered and later
 				// calls are forwarded. Any other failure clears the manager and handler, so every
 				// other operation turns into a no-op.
-				if ((eReturn != ClientRegisterReturn.Ok)
-					&& (ClientRegisterReturn.ErrorUpdated != eReturn))
+				if ((eReturn != ClientRegisterReturn.OK)
+					&& (ClientRegisterReturn.AlreadyRegistered != eReturn))
 				{
 					ManagSignals = null;
 					CallbackHandler = null;
@@ -553,8 +552,8 @@ namespace MInfraIS2Mgmt
 
 		CommonReturn IClientInfo.SelectMask(Guid id, CMIOBObjectMask SelectMask)
 		{
-			// Invalid is returned when the session is not registered.
-			CommonReturn ret = CommonReturn.Invalid;
+			// InvalidCall is returned when the session is not registered.
+			CommonReturn ret = CommonReturn.InvalidCall;
 
 			DebugOut("START called! Mask:" + SelectMask.ToString());
 

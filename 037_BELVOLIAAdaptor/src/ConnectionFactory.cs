@@ -11,8 +11,6 @@ using Fendavel.MSystemHlp.Ras;
 using Fendavel.MInfraIS2.Info;
 using MCommon;
 using System.Net.NetworkInformation;
-using Fendavel.Transferrate.Router;
-using Fendavel.MInfraIS2.GuidObjects;
 
 using System.Diagnostics; 
 
@@ -64,8 +62,8 @@ namespace BELVOLIA.Adaptor
                         // matched by name; gateway fields are fixed placeholders.
                         retVal = ConnectionAdapter.Create(_tFactory,
                                                          this.GetWideForRAS(this.FindRASEntryForVMDConn(conn)),
-                                                         LocalAreaNetworkType.None,
-                                                         NetworkStatisticsAdaptor.Create(this.FindRASNetworkInterfaceForVMDConn(conn), this._tracer, TransferRate_Source.Dialup),
+                                                         LocalAreaNetworkType.Undefined,
+                                                         NetworkStatisticsAdaptor.Create(this.FindRASNetworkInterfaceForVMDConn(conn), this._tracer, TransferRate_Source.otheConn),
                                                          conn.GetIdentifier4eConnectionType(),
                                                          "0.0.0.0",
                                                          "00-00-00-00-00-00",
@@ -77,18 +75,18 @@ namespace BELVOLIA.Adaptor
                         // LAN, WLAN and VPN are counted as Ethernet, with the WAN type set only
                         // for hotspots.
                         retVal = ConnectionAdapter.Create(_tFactory,
-                                                         conn.IsHotSpot ? WideAreaNetworkType.PublichHotspot : WideAreaNetworkType.None,
-                                                         LocalAreaNetworkType.Ethernet,
-                                                          NetworkStatisticsAdaptor.Create(this.FindLANWLANInterfaceForVMDConn(conn), this._tracer, TransferRate_Source.WindowsConnStats),
+                                                         conn.IsHotSpot ? WideAreaNetworkType.HOTSPOT : WideAreaNetworkType.Undefined,
+                                                         LocalAreaNetworkType.LAN,
+                                                          NetworkStatisticsAdaptor.Create(this.FindLANWLANInterfaceForVMDConn(conn), this._tracer, conn.Type == VMConnectionType.ActiveWLAN ? TransferRate_Source.wlanConn : TransferRate_Source.lanConn),
                                                          conn.GetIdentifier4eConnectionType(),
                                                          "0.0.0.0",
                                                          "00-00-00-00-00-00",
                                                          conn.Name);
                         break; 
                     case VMConnectionType.ActiveVirtual:
-                        retVal = ConnectionAdapter.Create(_tFactory, WideAreaNetworkType.None,
-                                                          LocalAreaNetworkType.VirtualNetworkCard,
-                                                          NetworkStatisticsAdaptor.Create(this.FindLANWLANInterfaceForVMDConn(conn), this._tracer, TransferRate_Source.VirtNetCard),
+                        retVal = ConnectionAdapter.Create(_tFactory, WideAreaNetworkType.Undefined,
+                                                          LocalAreaNetworkType.LAN,
+                                                          NetworkStatisticsAdaptor.Create(this.FindLANWLANInterfaceForVMDConn(conn), this._tracer, TransferRate_Source.otheConn),
                                                           conn.GetIdentifier4eConnectionType(),
                                                          "0.0.0.0",
                                                          "00-00-00-00-00-00",
@@ -98,9 +96,9 @@ namespace BELVOLIA.Adaptor
                     case VMConnectionType.TrueLayer3:
                         // as of now, this is the TR 64 USB (TP-Link)...
                         retVal = ConnectionAdapter.Create(_tFactory, 
-                                                          WideAreaNetworkType.TR64USB,
-                                                          LocalAreaNetworkType.VirtualNetworkCard,
-                                                          NetworkStatisticsAdaptor.Create(this.FindLANWLANInterfaceForVMDConn(conn), this._tracer, TransferRate_Source.Dialup),
+                                                          WideAreaNetworkType.Mobile,
+                                                          LocalAreaNetworkType.LAN,
+                                                          NetworkStatisticsAdaptor.Create(this.FindLANWLANInterfaceForVMDConn(conn), this._tracer, TransferRate_Source.otheConn),
                                                           conn.GetIdentifier4eConnectionType(),
                                                          "0.0.0.0",
                                                          "00-00-00-00-00-00",
@@ -145,9 +143,9 @@ namespace BELVOLIA.Adaptor
             // to None.
             switch (entry.dwType)
             {
-                case RasEntryTypes.Phone: return WideAreaNetworkType.ADSL;
-                case RasEntryTypes.Broadband: return WideAreaNetworkType.VDSL;
-                default: return WideAreaNetworkType.None;
+                case RasEntryTypes.Phone: return WideAreaNetworkType.DSL;
+                case RasEntryTypes.Broadband: return WideAreaNetworkType.DSL;
+                default: return WideAreaNetworkType.Undefined;
             }
         }
 

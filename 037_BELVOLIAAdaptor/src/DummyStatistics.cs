@@ -26,7 +26,7 @@ namespace BELVOLIA.Adaptor
 
         public TransferRate_Source GetTransferRate_Source()
         {
-            return TransferRate_Source.DataBase;                        
+            return TransferRate_Source.notConnected;                        
         }
     }
 }

@@ -4,10 +4,8 @@ using ObmeRia.MView;
 
 using Fendavel.Statistics.ConnectionsDatabase;
 using Fendavel.Transferrate;
-using Fendavel.Transferrate.Router;
 
 using ObmeRia;
-using ObmeRia.ViewModel;
 using ObmeRia.Model;
 using MCommon;
 

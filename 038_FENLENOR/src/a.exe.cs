@@ -1,5 +1,7 @@
 using System.Runtime.CompilerServices;
 
+namespace FENLENOR
+{
 /// <summary>
 /// Entry point that does no work and always returns zero.
 /// </summary>
@@ -12,4 +14,5 @@ internal sealed class Module
 	{
 		return 0;
 	}
+}
 }

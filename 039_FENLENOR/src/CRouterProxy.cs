@@ -2,7 +2,6 @@ using System;
 using System.Collections.Specialized;
 using System.Collections;
 using System.Runtime.InteropServices;
-using SOAPClientProxy; 
 namespace FENLENOR 
 { 
    /// <summary>
@@ -58,6 +57,7 @@ namespace FENLENOR
       public static string strServiceWANEthernetLinkConfig = "urn:dslforum-org:service:WANEthernetLinkConfig:1";
       public static string strServiceWANPPPConnection = "urn:dslforum-org:service:WANPPPConnection:1";
       public static string strServiceX_WANDeviceConfig = "urn:dslforum-org:service:X_WANDeviceConfig:1";
+      public static string strDeviceTOTR064_I2V2_Methods = "urn:dslforum-org:service:RPC:1";
       #endregion
       
       #region IDisposable Members
@@ -119,6 +119,7 @@ namespace FENLENOR
          m_pstrColServices.Insert( 18, strServiceWANEthernetLinkConfig ); 
          m_pstrColServices.Insert( 19, strServiceWANPPPConnection ); 
          m_pstrColServices.Insert( 20, strServiceX_WANDeviceConfig ); 
+         m_pstrColServices.Insert( 21, strDeviceTOTR064_I2V2_Methods ); 
 
          // A new list replaces the old one on each call, so proxies from an earlier call are no
          // longer reachable through GetServices.
@@ -134,8 +135,8 @@ namespace FENLENOR
             if ( -1 != indexofServiceType ) 
             {
                string strcontrolURLType = "<controlURL>" ;  
-               int  startcontrolURL = m_pstrServiceList.IndexOf ( strcontrolURLType, indexofServiceType  ) + 1 ;  
-               int lengthofURL = m_pstrServiceList.IndexOf (strcontrolURLType, startcontrolURL ) - startcontrolURL ; 
+               int  startcontrolURL = m_pstrServiceList.IndexOf ( strcontrolURLType, indexofServiceType  ) + strcontrolURLType.Length ;  
+               int lengthofURL = m_pstrServiceList.IndexOf ("</controlURL>", startcontrolURL ) - startcontrolURL ; 
                string pstrControlURL  = m_pstrServiceList.Substring( startcontrolURL , lengthofURL ) ; 
 
                // The return value is ignored here, because every URN in the collection has a
@@ -201,6 +202,7 @@ namespace FENLENOR
          m_pstrColServices.Insert( 18, strServiceWANEthernetLinkConfig ); 
          m_pstrColServices.Insert( 19, strServiceWANPPPConnection ); 
          m_pstrColServices.Insert( 20, strServiceX_WANDeviceConfig ); 
+         m_pstrColServices.Insert( 21, strDeviceTOTR064_I2V2_Methods ); 
 
          int i;
          ArrayList list = new ArrayList();
@@ -375,6 +377,13 @@ namespace FENLENOR
             int i = pList.Add( pMyClass ) ; 
             bret = 1 ;  
          }
+         else if ( pstrServiceType == strDeviceTOTR064_I2V2_Methods )
+         {
+            // the RPC service of the i2 routers (parameter tree)
+            TOTR064_I2V2_Methods.CRPCMethods pMyClass = new TOTR064_I2V2_Methods.CRPCMethods( pstrServiceType , pstrControlURL , ref m_phttpsoapproxy); 
+            int i = pList.Add( pMyClass ) ; 
+            bret = 1 ;  
+         }
 
          return bret; 
       }
@@ -399,6 +408,16 @@ namespace FENLENOR
          return success;
       }
       #endregion 
+
+      /// <summary>
+      /// The i2 (RPC) routers take only a password; the transport sends its fixed user.
+      /// </summary>
+      [return: MarshalAs(UnmanagedType.U1)]
+      public bool SetAuthenticationOptions( [MarshalAs(UnmanagedType.U1)] bool bwithAuthentication , string strPwdforAuthentication )
+      {
+         CHTTPSOAPWebProxy soapproxy = this.m_phttpsoapproxy; 
+         return null != soapproxy && soapproxy.SetTechnicalOptions( bwithAuthentication, strPwdforAuthentication, m_pstrIPwPort ); 
+      }
 
       #region GetDllVersion
       /// <summary>

@@ -27,5 +27,13 @@ namespace MobileVolumeSupport
                 ResourceBytes = ResourceDecoder.az(stream);
             }
         }
+
+        /// <summary>
+        /// Stand-in for the hidden strings (not decoded): "#" + id.
+        /// </summary>
+        internal static string ap(int id)
+        {
+            return "#" + id;
+        }
     }
 }

@@ -22,5 +22,13 @@ namespace AgentSessions
 				resourceBytes = Utilities.ReadStream(stream);
 			}
 		}
+
+		/// <summary>
+		/// Stand-in for the hidden strings (not decoded): "#" + id.
+		/// </summary>
+		internal static string GetString(int id)
+		{
+			return "#" + id;
+		}
 	}
 }

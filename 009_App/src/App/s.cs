@@ -24,12 +24,34 @@ namespace App
         public StringResources()
         {
         }
+
+        /// <summary>
+        /// Stand-in for the hidden strings (not decoded): "#" + id.
+        /// </summary>
+        internal static string GetString(int id)
+        {
+            return "#" + id;
+        }
     }
 
     internal sealed class ResourceStreamReader
     {
         public ResourceStreamReader()
         {
+        }
+
+        /// <summary>
+        /// All bytes of the stream, null when there is none.
+        /// </summary>
+        internal static byte[] ReadAll(Stream stream)
+        {
+            if (stream == null)
+                return null;
+            using (MemoryStream ms = new MemoryStream())
+            {
+                stream.CopyTo(ms);
+                return ms.ToArray();
+            }
         }
     }
 }

@@ -16,7 +16,7 @@ namespace MInfraIS2Agents
     /// timeout, enforces a few state-transition rules, and pushes state and priority changes to
     /// clients through the callback handler made by CreateCallbackInstance.
     /// </summary>
-    public abstract class AgentBase<IContract, IContractCallback> : IAgentBaseMainProtected<IContractCallback>
+    public abstract class AgentBase<IContract, IContractCallback> : IAgentBaseMainProtected<IContractCallback>, MInfraIS2Core.IServiceHostBase
         where IContractCallback : IAgentBaseCallback
     {
         #region private_members
@@ -29,13 +29,13 @@ namespace MInfraIS2Agents
         string                        p_sessionID = null;
 
         // Properties für GetState
-        AgentState                    p_actState = AgentState.Invalid;
+        AgentState                    p_actState = AgentState.NotInit;
         /// <summary>
         /// Starts as the construction time, so the first SetState moves this value into the
         /// last-state timestamp.
         /// </summary>
         DateTime                      p_actStateDateTimeOfChange = DateTime.Now;
-        AgentState                    p_lastState = AgentState.Invalid;
+        AgentState                    p_lastState = AgentState.NotInit;
         /// <summary>
         /// MinValue marks that no earlier state exists yet.
         /// </summary>
@@ -286,24 +286,24 @@ namespace MInfraIS2Agents
             if (newState != p_actState)
             {
                 // Check for invalid Transitions
-                if ((p_lastState == AgentState.Invalid) &&
-                    ((AgentState.Init == p_actState) ||
-                    (AgentState.InProg  == p_actState) ||
-                    (AgentState.Paused   == p_actState)))
+                if ((p_lastState == AgentState.NotInit) &&
+                    ((AgentState.Initializing == p_actState) ||
+                    (AgentState.TaskRunning  == p_actState) ||
+                    (AgentState.TaskPaused   == p_actState)))
                 {
                     return false;
                 }
 
                 if ((AgentState.Idle == p_lastState) &&
-                    ((AgentState.Init == p_actState) ||
-                    (AgentState.Paused  == p_actState)))
+                    ((AgentState.Initializing == p_actState) ||
+                    (AgentState.TaskPaused  == p_actState)))
                 {
                     return false;
                 }
 
-                if ((AgentState.Init == p_lastState) &&
-                    ((AgentState.InProg == p_actState) ||
-                    (AgentState.Paused  == p_actState)))
+                if ((AgentState.Initializing == p_lastState) &&
+                    ((AgentState.TaskRunning == p_actState) ||
+                    (AgentState.TaskPaused  == p_actState)))
                 {
                     return false;
                 }
@@ -468,35 +468,35 @@ namespace MInfraIS2Agents
         /// </summary>
         public AgentReturn CheckInit()
         {
-            AgentReturn ret = AgentReturn.Success;
+            AgentReturn ret = AgentReturn.OK;
 
             if (AgentState.Idle == p_actState)
             {
-                ret = AgentReturn.ErrAlreadyInit;
+                ret = AgentReturn.ErrorInitAlready;
             }
-            else if (p_actState != AgentState.Invalid)
+            else if (p_actState != AgentState.NotInit)
             {
-                ret = AgentReturn.ErrInitNotComplete;
+                ret = AgentReturn.ErrorInitNotAllowed;
             }
             return ret;
         }
 
         public AgentReturn CheckCleanup()
         {
-            AgentReturn ret = AgentReturn.Success;
-            if (p_actState == AgentState.Invalid)
+            AgentReturn ret = AgentReturn.OK;
+            if (p_actState == AgentState.NotInit)
             {
-                ret = AgentReturn.ErrNotInit;
+                ret = AgentReturn.NotInit;
             }
             return ret;
         }
 
         public AgentReturn CheckPause()
         {
-            AgentReturn ret = AgentReturn.Success;
-            if (AgentState.InProg != p_actState)
+            AgentReturn ret = AgentReturn.OK;
+            if (AgentState.TaskRunning != p_actState)
             {
-                ret = AgentReturn.ErrNotInIProg;
+                ret = AgentReturn.ErrorNotAllowed;
             }
             return ret;
         }
@@ -506,10 +506,10 @@ namespace MInfraIS2Agents
         /// </summary>
         public AgentReturn CheckResume()
         {
-            AgentReturn ret = AgentReturn.Success;
-            if (AgentState.Paused != p_actState)
+            AgentReturn ret = AgentReturn.OK;
+            if (AgentState.TaskPaused != p_actState)
             {
-                ret = AgentReturn.ErrNotInIProg;
+                ret = AgentReturn.ErrorNotAllowed;
             }
             return ret;
         }
@@ -519,21 +519,21 @@ namespace MInfraIS2Agents
         /// </summary>
         public AgentReturn CheckAbort()
         {
-            AgentReturn ret = AgentReturn.Success;
-            if ((AgentState.Paused  != p_actState) &&
-                (AgentState.InProg != p_actState))
+            AgentReturn ret = AgentReturn.OK;
+            if ((AgentState.TaskPaused  != p_actState) &&
+                (AgentState.TaskRunning != p_actState))
             {
-                ret = AgentReturn.ErrNotInIProg;
+                ret = AgentReturn.ErrorNotAllowed;
             }
             return ret;
         }
 
         public AgentReturn CheckStartXXX()
         {
-            AgentReturn ret = AgentReturn.Success;
+            AgentReturn ret = AgentReturn.OK;
             if (AgentState.Idle != p_actState)
             {
-                ret = AgentReturn.ErrNotInIProg;
+                ret = AgentReturn.ErrorNotAllowed;
             }
             return ret;
         }
@@ -560,7 +560,7 @@ namespace MInfraIS2Agents
     /// state, priority and alive notices to each of them.
     /// </summary>
     public class AgentBaseCallbackHandler<IContractCallback>
-        : ICallbackMgmt<IContractCallback>
+        : ICallbackMgmt<IContractCallback>, ICallbackHandler<IContractCallback>
             where IContractCallback : IAgentBaseCallback
     {
         #region privat

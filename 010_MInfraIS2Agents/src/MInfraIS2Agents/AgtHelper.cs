@@ -56,7 +56,7 @@ namespace MInfraIS2Agents
                                     {
                                         foreach (CMIOB_IPMac ipMac in arrayIPMacs)
                                         {
-                                            if (Visibility.Published == ipMac.Visibility)
+                                            if (Visibility.Detected == ipMac.Visibility)
                                             {
                                                 if (ipMac.isSignaled)
                                                 {
@@ -66,7 +66,7 @@ namespace MInfraIS2Agents
                                                     Adapter_Ref adaptRef = ipMac.Adapter_RefList.Find(AdapterDeviceID);
                                                     if (adaptRef != null)
                                                     {
-                                                        if (Visibility.Published == adaptRef.IPMacVisibilityOnAdapter)
+                                                        if (Visibility.Detected == adaptRef.IPMacVisibilityOnAdapter)
                                                         {
                                                             // The first match wins. The loop keeps running but
                                                             // never overwrites the result, so the result depends

@@ -2,7 +2,6 @@
 
 using System;
 
-using Fendavel.MCommonHlp;
 using App.Infrastructure;
 
 namespace MInfraIS2Agents
@@ -650,7 +649,7 @@ namespace MInfraIS2Agents
         switch ((_CMIOBObject as Fendavel.MInfraIS2.Info.CMIOB_Connection).eConnectionType)
         {
         //Connection With Adapter
-        case Fendavel.MInfraIS2.Info.ConnectionType.Adapter:
+        case Fendavel.MInfraIS2.Info.ConnectionType.RAS:
           // ToString is applied before the null check, so this check looks at the resulting
           // string, not at the field.
           key1 = (_CMIOBObject as Fendavel.MInfraIS2.Info.CMIOB_Connection).RASGuidEntry_Key.ToString();
@@ -660,7 +659,7 @@ namespace MInfraIS2Agents
           }
           break;
           //Connection With IPMac
-      case Fendavel.MInfraIS2.Info.ConnectionType.IPMac:
+      case Fendavel.MInfraIS2.Info.ConnectionType.SimpleRouter:
           key1 = (_CMIOBObject as Fendavel.MInfraIS2.Info.CMIOB_Connection).SimpleRtrMacHash_Key;
           if (key1 == null)
           {
@@ -668,7 +667,7 @@ namespace MInfraIS2Agents
           }
           break;
           //Connection With TR64Router
-      case Fendavel.MInfraIS2.Info.ConnectionType.TR64Router:
+      case Fendavel.MInfraIS2.Info.ConnectionType.Router:
           key1 = (_CMIOBObject as Fendavel.MInfraIS2.Info.CMIOB_Connection).RtrSerialnumber_Key;
           if (key1 == null)
           {
@@ -676,7 +675,7 @@ namespace MInfraIS2Agents
           }
           break;
           //Connection With WLanBssid
-      case Fendavel.MInfraIS2.Info.ConnectionType.WLanBssid:
+      case Fendavel.MInfraIS2.Info.ConnectionType.WLAN:
           // A WLanBssid connection combines the BSSID and the device ID through resource format
           // 1539, so the same BSSID seen on two adapters gives two different keys.
           key1 = string.Format(ResourceBytes.bf(1539), (_CMIOBObject as Fendavel.MInfraIS2.Info.CMIOB_Connection).WLANBSSID_Key.ToString(), (_CMIOBObject as Fendavel.MInfraIS2.Info.CMIOB_Connection).WLANorRtrDeviceID);
@@ -686,7 +685,7 @@ namespace MInfraIS2Agents
           }
           break;
           //Connection With UPnPDevice
-      case Fendavel.MInfraIS2.Info.ConnectionType.UPnPDevice:
+      case Fendavel.MInfraIS2.Info.ConnectionType.LAN:
           key1 = (_CMIOBObject as Fendavel.MInfraIS2.Info.CMIOB_Connection).RtrSerialnumber_Key;
           if (key1 == null)
           {
@@ -694,7 +693,7 @@ namespace MInfraIS2Agents
           }
           break;
           //Connection With MedienCenter
-      case Fendavel.MInfraIS2.Info.ConnectionType.MedienCenter:
+      case Fendavel.MInfraIS2.Info.ConnectionType.WAN:
           key1 = (_CMIOBObject as Fendavel.MInfraIS2.Info.CMIOB_Connection).RtrSerialnumber_Key;
           if (key1 == null)
           {
@@ -702,7 +701,7 @@ namespace MInfraIS2Agents
           }
           break;
           //Connection With MBDevice 
-      case Fendavel.MInfraIS2.Info.ConnectionType.MBDevice:
+      case Fendavel.MInfraIS2.Info.ConnectionType.MBN:
           key1 = (_CMIOBObject as Fendavel.MInfraIS2.Info.CMIOB_Connection).RtrSerialnumber_Key;
           if (key1 == null)
           {
@@ -720,7 +719,7 @@ namespace MInfraIS2Agents
         }
         break;
       //WLanBssid: Two Primary Keys, Bssid, DeviceID
-      case Fendavel.MInfraIS2.CMIOBObjectType.WLanBssid:
+      case Fendavel.MInfraIS2.CMIOBObjectType.WlanBssid:
         key0 = (_CMIOBObject as Fendavel.MInfraIS2.Info.CMIOB_WLanBssid).Bssid;
         if (key0 == null)
         {
@@ -733,7 +732,7 @@ namespace MInfraIS2Agents
         }
         break;
       //WLanProfile: Two Primary Keys, Name, DeviceID
-      case Fendavel.MInfraIS2.CMIOBObjectType.WLanProfile:
+      case Fendavel.MInfraIS2.CMIOBObjectType.WLANProfile:
         key0 = (_CMIOBObject as Fendavel.MInfraIS2.Info.CMIOB_WLanProfile).Name;
         if (key0 == null)
         {
@@ -806,7 +805,7 @@ namespace MInfraIS2Agents
     private Fendavel.MInfraIS2.CMIOBObjectType GetCMIOBTypeFromMInfraCMIOBType<T0>()
       where T0 : Fendavel.MInfraIS2.Info.CMIOB_BaseOb, new()
     {
-      Fendavel.MInfraIS2.CMIOBObjectType eCMIOBObjectType = Fendavel.MInfraIS2.CMIOBObjectType.NotSet;
+      Fendavel.MInfraIS2.CMIOBObjectType eCMIOBObjectType = (Fendavel.MInfraIS2.CMIOBObjectType)(-1); // not set: no CMIOB type
 
       if (typeof(T0) == typeCMIOB_Adapter)
       {
@@ -824,7 +823,7 @@ namespace MInfraIS2Agents
       //WLanBssid
       else if (typeof(T0) == typeCMIOB_WLanBssid)
       {
-        eCMIOBObjectType = Fendavel.MInfraIS2.CMIOBObjectType.WLanBssid;
+        eCMIOBObjectType = Fendavel.MInfraIS2.CMIOBObjectType.WlanBssid;
       }
       //TR64Router
       else if (typeof(T0) == typeCMIOB_TR64Router)
@@ -844,7 +843,7 @@ namespace MInfraIS2Agents
       //WLanProfile
       else if (typeof(T0) == typeCMIOB_WLanProfile)
       {
-        eCMIOBObjectType = Fendavel.MInfraIS2.CMIOBObjectType.WLanProfile;
+        eCMIOBObjectType = Fendavel.MInfraIS2.CMIOBObjectType.WLANProfile;
       }
       //UPnPDevice
       else if (typeof(T0) == typeCMIOB_UPnPDevice)

@@ -1,6 +1,5 @@
 using System;
 using System.Xml;
-using Fendavel.MCom.UI;
 using Fendavel.MSystemHlp.WLAN;
 using Common;
 using Fendavel.MSystemHlp.Mbn;

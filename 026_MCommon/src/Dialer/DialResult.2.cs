@@ -1,6 +1,5 @@
 using System;
 
-using Fendavel.MTrace;
 
 namespace MCommon.Dialer
 {

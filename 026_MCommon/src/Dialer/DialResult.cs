@@ -6,8 +6,6 @@ using Fendavel.MSystemHlp.WLAN;
 using Fendavel.MSystemHlp.Ras;
 using System.ServiceModel;
 using Fendavel.MSystemHlp.Container;
-using MCommon.UI;
-using Fendavel.CoreStorage.ContextLog;
 
 namespace MCommon.Dialer
 {

@@ -1,8 +1,6 @@
 using System;
 using Fendavel.MSystemHlp.Mbn;
 using Fendavel.MSystemHlp.OS;
-using NDIG = Fendavel.MSystemHlp.Networking.NetworkDeviceInstallerGuid;
-using Fendavel.CoreStorage.ContextLog;
 
 namespace MCommon.Dialer
 {

@@ -556,7 +556,7 @@ namespace MCommon.Dialer
 						// connection error. The error already held in _Res is reported in place of
 						// the one the WLAN layer sent.
 						if ( this._DialState == TalvoZoDialState.TalvoZoLogin
-							&& SystemErrorCodes.ERROR_SUCCESS == this.m_lLastConnectionError )
+							&& WLANERRES.NONE == this.m_lLastConnectionError )
 						{
 							DialError = this._Res.DialError;
 						}

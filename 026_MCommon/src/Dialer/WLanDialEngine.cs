@@ -3,13 +3,11 @@ using System.Text;
 using Fendavel.MSystemHlp.WLAN;
 using System.Runtime.InteropServices;
 using System.Net;
-using Fendavel.MSystemHlp.NDIS;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using Fendavel.MSystemHlp.Container;
 using Fendavel.MSystemHlp.OS;
 using System.Threading;
-using Fendavel.MSystemHlp.Security;
 
 namespace MCommon.Dialer
 {
@@ -566,6 +564,31 @@ namespace MCommon.Dialer
                 }
             }
             return iRet;
+        }
+
+        /// <summary>
+        /// BSSID of the access point the adapter is connected to, when that connection belongs to the
+        /// profile (same profile name or SSID); null otherwise or when the query fails.
+        /// </summary>
+        private MACAddress GetBSSID2ConnectedProfile(Guid AdapterGuid, WLanProfile profile)
+        {
+            if (_WlanApiHelper == null || profile == null)
+            {
+                return null;
+            }
+            WlanConnectionAttributes? attributes;
+            if (_WlanApiHelper.WlanQueryCurrentConnection(AdapterGuid, out attributes) != SystemErrorCodes.ERROR_SUCCESS
+                || !attributes.HasValue
+                || attributes.Value.isState != WlanInterfaceState.wlan_interface_state_connected
+                || attributes.Value.dot11Bssid == null)
+            {
+                return null;
+            }
+            if (!string.Equals(attributes.Value.strProfileName, profile.Name) && !string.Equals(attributes.Value.dot11Ssid, profile.SSID))
+            {
+                return null;
+            }
+            return new MACAddress(attributes.Value.dot11Bssid);
         }
 
         /// <summary>

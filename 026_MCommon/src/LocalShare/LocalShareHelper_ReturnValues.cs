@@ -3,7 +3,6 @@ using System.Security.AccessControl;
 using System.Security.Principal;
 using Fendavel.MSystemHlp;
 using Fendavel.MSystemHlp.OS;
-using Fendavel.MSystemHlp.WFW;
 using NetFwTypeLib;
 
 namespace MCommon.LocalShare

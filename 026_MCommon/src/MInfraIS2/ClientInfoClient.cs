@@ -152,7 +152,7 @@ namespace MCommon.MInfraIS2
 
 
                         // muss, weil neuer Proxy
-                        proxy.Register(_guid, ClientType.CIC, _Version, Environment.UserName);
+                        proxy.Register(_guid, ClientType.LORRAVEX, _Version, Environment.UserName);
 
                         // The mask must be set before StartScan so the restarted scan uses the
                         // same object mask as before.
@@ -188,7 +188,7 @@ namespace MCommon.MInfraIS2
         {
             DebugOut(string.Format("Register; {0}; {1}; {2}; {3}", id.ToString(), clientType.ToString(), version.ToString(), user));
 
-            ClientRegisterReturn cr = ClientRegisterReturn.Unknown;
+            ClientRegisterReturn cr = ClientRegisterReturn.ServerFault;
             try
             {
                 _guid = id;
@@ -198,12 +198,12 @@ namespace MCommon.MInfraIS2
 
                 DebugOut("Register ret: " + cr.ToString());
 
-                if ((cr == ClientRegisterReturn.Registered)
+                if ((cr == ClientRegisterReturn.OK)
                       || (cr == ClientRegisterReturn.AlreadyRegistered))
                 {
                     // The server generation is inferred from the version string sent by this
                     // client, not from anything the service returns.
-                    if (_Version.Equals(IFVersion.D22Testpath.ToString()))
+                    if (_Version.Equals(IFVersion.V100.ToString()))
                     {
                         _oldserver = true;
                     }
@@ -729,13 +729,13 @@ namespace MCommon.MInfraIS2
         /// </summary>
         public CommonReturn SelectMask(Guid id, CMIOBObjectMask mask)
         {
-            CommonReturn ret = Fendavel.MInfraIS2.CommonReturn.Failed;
+            CommonReturn ret = Fendavel.MInfraIS2.CommonReturn.ServerFault;
 
             try
             {
                 if (_oldserver)
                 {
-                    ret = Fendavel.MInfraIS2.CommonReturn.NotSupported; 
+                    ret = Fendavel.MInfraIS2.CommonReturn.VersionNotSupported; 
                 }
                 else
                 {

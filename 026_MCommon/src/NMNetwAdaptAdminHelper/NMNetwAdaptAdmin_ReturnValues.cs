@@ -3,7 +3,6 @@ using System.Security.AccessControl;
 using System.Security.Principal;
 using Fendavel.MSystemHlp;
 using Fendavel.MSystemHlp.OS;
-using Fendavel.MSystemHlp.WFW;
 using NetFwTypeLib;
 
 namespace MCommon.NMNetwAdaptAdminHelper
@@ -19,7 +18,9 @@ namespace MCommon.NMNetwAdaptAdminHelper
     InvalidCmdLine = 26,
     UserBreak = 27,
     Invalid_Path = 28,
-    ExeNotFound = 29
+    ExeNotFound = 29,
+    ERROR_OPEN_FILES = 30,
+    ERROR_INVALID_PARAMETER = 31
   }
 
 }

@@ -189,7 +189,7 @@ namespace MCommon.Router
 
                             if (0 > waitforResultCounter)
                             {
-                                retLastActionResult.eResult = FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_WARNING_RETRY;
+                                retLastActionResult.eResult = FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_CLIENTERROR;
                                 System.Diagnostics.Trace.WriteLine("TRT Ergebnis: Warten Abgebrochen");
                                 if (null != m_SetWLANEventArgs && null != m_SetWLANEventArgs.m_retTActionResultSetWLANConfigResult)
                                 {
@@ -218,7 +218,7 @@ namespace MCommon.Router
                     retLastActionResult = m_SetWLANEventArgs.m_retTActionResultSetWLANConfigResult;
                     System.Diagnostics.Trace.WriteLine("TRT Ergebnis: Ende last Message " + m_SetWLANEventArgs.m_retTActionResultSetWLANConfigResult.eResult.ToString());
                 }
-                if (null != retLastActionResult && retLastActionResult.eResult == FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_SUCCESS)
+                if (null != retLastActionResult && retLastActionResult.eResult == FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK)
                 {
                     retWLANRes = true;
                 }

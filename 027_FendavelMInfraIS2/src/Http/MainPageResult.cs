@@ -98,7 +98,7 @@ namespace Fendavel.MInfraIS2.Http
 		{
 			switch (HttpReqResult)
 			{
-				case HttpReqResult.Ok:
+				case HttpReqResult.Found:
 					if (IsSpecialDetect)
 						return SpecialType.ToString() + "\n" + HttpReqResult.ToString();
 					else
@@ -185,7 +185,7 @@ namespace Fendavel.MInfraIS2.Http
 			switch( HttpReqResult ) {
 				case HttpReqResult.Html_OK:
 					return SpecialType.ToString() + "\n";
-                case HttpReqResult.Ok:
+                case HttpReqResult.Found:
                     return SpecialType.ToString() + "\n" + HttpReqResult.ToString();
             }
 

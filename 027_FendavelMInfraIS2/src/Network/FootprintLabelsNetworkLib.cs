@@ -1,5 +1,4 @@
 using Fendavel.MInfraIS2.Info;
-using Fendavel.MSystemHlp.Logger;
 
 namespace Fendavel.MInfraIS2.Network
 {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Fendavel.MInfraIS2.Info;
 using Fendavel.MSystemHlp;
+using SystemNetwork = Fendavel.MSystemHlp.SystemNetwork;
 using System.Diagnostics.CodeAnalysis;
 
 namespace Fendavel.MInfraIS2.Proxy

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Runtime.Serialization;
 using System.Text;
-using Fendavel.MInfraIS2.Info.Scan;
 
 namespace Fendavel.MInfraIS2.Info
 {

@@ -159,43 +159,43 @@ namespace Fendavel.MInfraIS2.Info
             // in XML: InterfaceID
 
             // in XML: DeviceID
-            this.DeviceID = CMIOB_BaseOb.mergeString(this.DeviceID, source.DeviceID, ref cntMerge);
+            this.DeviceID = CMIOB_BaseOb.ch(this.DeviceID, source.DeviceID, ref cntMerge);
 
             // in XML: FriendlyName
-            this.FriendlyName = CMIOB_BaseOb.mergeString(this.FriendlyName, source.FriendlyName, ref cntMerge);
+            this.FriendlyName = CMIOB_BaseOb.ch(this.FriendlyName, source.FriendlyName, ref cntMerge);
 
             // in XML: DeviceReadyState
-            this.DeviceReadyState = CMIOB_BaseOb.mergeValue<MbnReadyState>(this.DeviceReadyState, source.DeviceReadyState, ref cntMerge);
+            this.DeviceReadyState = CMIOB_BaseOb.ch<MbnReadyState>(this.DeviceReadyState, source.DeviceReadyState, ref cntMerge);
 
             // in XML: Pin
-            this.Pin = CMIOB_BaseOb.mergeArray(this.Pin, source.Pin, ref cntMerge);
+            this.Pin = CMIOB_BaseOb.ch(this.Pin, source.Pin, ref cntMerge);
 
             // in XML: SimIccID
-            this.SimIccID = CMIOB_BaseOb.mergeString(this.SimIccID, source.SimIccID, ref cntMerge);
+            this.SimIccID = CMIOB_BaseOb.ch(this.SimIccID, source.SimIccID, ref cntMerge);
 
             // in XML: SubscriberID
-            this.SubscriberID = CMIOB_BaseOb.mergeString(this.SubscriberID, source.SubscriberID, ref cntMerge);
+            this.SubscriberID = CMIOB_BaseOb.ch(this.SubscriberID, source.SubscriberID, ref cntMerge);
 
             // in XML: TelephoneNumbers
-            this.TelephoneNumbers = CMIOB_BaseOb.mergeString(this.TelephoneNumbers, source.TelephoneNumbers, ref cntMerge);
+            this.TelephoneNumbers = CMIOB_BaseOb.ch(this.TelephoneNumbers, source.TelephoneNumbers, ref cntMerge);
 
             // in XML: ConnectionState
-            this.ConnectionState = CMIOB_BaseOb.mergeValue<MbnConnectionState>(this.ConnectionState, source.ConnectionState, ref cntMerge);
+            this.ConnectionState = CMIOB_BaseOb.ch<MbnConnectionState>(this.ConnectionState, source.ConnectionState, ref cntMerge);
 
             // in XML: SignalError
-            this.SignalError = CMIOB_BaseOb.mergeValue<uint>(this.SignalError, source.SignalError, ref cntMerge);
+            this.SignalError = CMIOB_BaseOb.ch<uint>(this.SignalError, source.SignalError, ref cntMerge);
 
             // in XML: SignalStrength
-            this.SignalStrength = CMIOB_BaseOb.mergeValue<Int32>(this.SignalStrength, source.SignalStrength, ref cntMerge);
+            this.SignalStrength = CMIOB_BaseOb.ch<Int32>(this.SignalStrength, source.SignalStrength, ref cntMerge);
 
             // in XML: Manufacturer
-            this.Manufacturer = CMIOB_BaseOb.mergeString(this.Manufacturer, source.Manufacturer, ref cntMerge);
+            this.Manufacturer = CMIOB_BaseOb.ch(this.Manufacturer, source.Manufacturer, ref cntMerge);
 
             // in XML: Model
-            this.Model = CMIOB_BaseOb.mergeString(this.Model, source.Model, ref cntMerge);
+            this.Model = CMIOB_BaseOb.ch(this.Model, source.Model, ref cntMerge);
 
             // in XML: Firmware
-            this.Firmware = CMIOB_BaseOb.mergeString(this.Firmware, source.Firmware, ref cntMerge);
+            this.Firmware = CMIOB_BaseOb.ch(this.Firmware, source.Firmware, ref cntMerge);
 
             // in XML: HomeProvider
             this.HomeProvider = MergeProvider(this.HomeProvider, source.HomeProvider, ref cntMerge);

@@ -105,16 +105,16 @@ namespace Fendavel.MInfraIS2.Info
             // in XML: UserName
 
             // in XML: DisplayName
-            this.displayName = CMIOB_BaseOb.mergeString(this.displayName, source.displayName, ref cntMerge);
+            this.displayName = CMIOB_BaseOb.ch(this.displayName, source.displayName, ref cntMerge);
 
             // in XML: QuotaAvailable
-            this.quotaAvailable = CMIOB_BaseOb.mergeValue<ulong>(this.quotaAvailable, source.quotaAvailable, ref cntMerge);
+            this.quotaAvailable = CMIOB_BaseOb.ch<ulong>(this.quotaAvailable, source.quotaAvailable, ref cntMerge);
 
             // in XML: QuotaUsed
-            this.quotaUsed = CMIOB_BaseOb.mergeValue<ulong>(this.quotaUsed, source.quotaUsed, ref cntMerge);
+            this.quotaUsed = CMIOB_BaseOb.ch<ulong>(this.quotaUsed, source.quotaUsed, ref cntMerge);
 
             // in XML: isValid
-            this.isValid = CMIOB_BaseOb.mergeValue<bool>(this.isValid, source.isValid, ref cntMerge);
+            this.isValid = CMIOB_BaseOb.ch<bool>(this.isValid, source.isValid, ref cntMerge);
 
             // BaseOb (generic) Values: ID, Typ, Description, Visibility
             this.Merge(source,ref cntMerge);

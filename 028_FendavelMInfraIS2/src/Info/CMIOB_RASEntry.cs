@@ -155,58 +155,58 @@ namespace Fendavel.MInfraIS2.Info
             // in XML: Guid
 
             // in XML: EntryName
-            this.EntryName = CMIOB_BaseOb.mergeString(this.EntryName, source.EntryName, ref cntMerge);
+            this.EntryName = CMIOB_BaseOb.ch(this.EntryName, source.EntryName, ref cntMerge);
 
             // in XML: Public
-            this.bAllUsers = CMIOB_BaseOb.mergeValue<bool>(this.bAllUsers, source.bAllUsers, ref cntMerge);
+            this.bAllUsers = CMIOB_BaseOb.ch<bool>(this.bAllUsers, source.bAllUsers, ref cntMerge);
 
             // in XML: PhonebookPath
-            this.PhonebookPath = CMIOB_BaseOb.mergeString(this.PhonebookPath, source.PhonebookPath, ref cntMerge);
+            this.PhonebookPath = CMIOB_BaseOb.ch(this.PhonebookPath, source.PhonebookPath, ref cntMerge);
 
             // in XML: Options
-            this.dwfOptions = CMIOB_BaseOb.mergeValue<RasEntryOptions>(this.dwfOptions, source.dwfOptions, ref cntMerge);
+            this.dwfOptions = CMIOB_BaseOb.ch<RasEntryOptions>(this.dwfOptions, source.dwfOptions, ref cntMerge);
 
             // in XML: CountryID
-            this.dwCountryID = CMIOB_BaseOb.mergeValue<uint>(this.dwCountryID, source.dwCountryID, ref cntMerge);
+            this.dwCountryID = CMIOB_BaseOb.ch<uint>(this.dwCountryID, source.dwCountryID, ref cntMerge);
 
             // in XML: CountryCode
-            this.dwCountryCode = CMIOB_BaseOb.mergeValue<uint>(this.dwCountryCode, source.dwCountryCode, ref cntMerge);
+            this.dwCountryCode = CMIOB_BaseOb.ch<uint>(this.dwCountryCode, source.dwCountryCode, ref cntMerge);
 
             // in XML: AreaCode
-            this.szAreaCode = CMIOB_BaseOb.mergeString(this.szAreaCode, source.szAreaCode, ref cntMerge);
+            this.szAreaCode = CMIOB_BaseOb.ch(this.szAreaCode, source.szAreaCode, ref cntMerge);
 
             // in XML: LocalPhoneNumber
-            this.szLocalPhoneNumber = CMIOB_BaseOb.mergeString(this.szLocalPhoneNumber, source.szLocalPhoneNumber, ref cntMerge);
+            this.szLocalPhoneNumber = CMIOB_BaseOb.ch(this.szLocalPhoneNumber, source.szLocalPhoneNumber, ref cntMerge);
 
             // in XML: FrameSize
-            this.dwFrameSize = CMIOB_BaseOb.mergeValue<uint>(this.dwFrameSize, source.dwFrameSize, ref cntMerge);
+            this.dwFrameSize = CMIOB_BaseOb.ch<uint>(this.dwFrameSize, source.dwFrameSize, ref cntMerge);
 
             // in XML: ProtocolOptions
-            this.dwfNetProtocols = CMIOB_BaseOb.mergeValue<RasEntryProtocolOptions>(this.dwfNetProtocols, source.dwfNetProtocols, ref cntMerge);
+            this.dwfNetProtocols = CMIOB_BaseOb.ch<RasEntryProtocolOptions>(this.dwfNetProtocols, source.dwfNetProtocols, ref cntMerge);
 
             // in XML: FramingProtocol
-            this.dwFramingProtocol = CMIOB_BaseOb.mergeValue<RasEntryFramingOptions>(this.dwFramingProtocol, source.dwFramingProtocol, ref cntMerge);
+            this.dwFramingProtocol = CMIOB_BaseOb.ch<RasEntryFramingOptions>(this.dwFramingProtocol, source.dwFramingProtocol, ref cntMerge);
 
             // in XML: DeviceType
-            this.szDeviceType = CMIOB_BaseOb.mergeString(this.szDeviceType, source.szDeviceType, ref cntMerge);
+            this.szDeviceType = CMIOB_BaseOb.ch(this.szDeviceType, source.szDeviceType, ref cntMerge);
 
             // in XML: DeviceName
-            this.szDeviceName = CMIOB_BaseOb.mergeString(this.szDeviceName, source.szDeviceName, ref cntMerge);
+            this.szDeviceName = CMIOB_BaseOb.ch(this.szDeviceName, source.szDeviceName, ref cntMerge);
 
             // in XML: EntryType
-            this.dwType = CMIOB_BaseOb.mergeValue<RasEntryTypes>(this.dwType, source.dwType, ref cntMerge);
+            this.dwType = CMIOB_BaseOb.ch<RasEntryTypes>(this.dwType, source.dwType, ref cntMerge);
 
             // in XML: TcpWindowSize
-            this.dwTcpWindowSize = CMIOB_BaseOb.mergeValue<uint>(this.dwTcpWindowSize, source.dwTcpWindowSize, ref cntMerge);
+            this.dwTcpWindowSize = CMIOB_BaseOb.ch<uint>(this.dwTcpWindowSize, source.dwTcpWindowSize, ref cntMerge);
 
             // in XML: User
-            this.User = CMIOB_BaseOb.mergeString(this.User, source.User, ref cntMerge);
+            this.User = CMIOB_BaseOb.ch(this.User, source.User, ref cntMerge);
 
             // in XML: CustomDial
-            this.CustomDial = CMIOB_BaseOb.mergeValue<RasCustomDialOptions>(this.CustomDial, source.CustomDial, ref cntMerge);
+            this.CustomDial = CMIOB_BaseOb.ch<RasCustomDialOptions>(this.CustomDial, source.CustomDial, ref cntMerge);
 
             // ModemType is merged like the other fields.
-            this.ModemType = CMIOB_BaseOb.mergeValue<RasModemType>(this.ModemType, source.ModemType, ref cntMerge);
+            this.ModemType = CMIOB_BaseOb.ch<RasModemType>(this.ModemType, source.ModemType, ref cntMerge);
 
             // BaseOb (generic) Values: ID, Typ, Description, Visibility
 

@@ -104,8 +104,8 @@ namespace Fendavel.MInfraIS2.Info
         public Int32 Merge(CMIOB_UPnPDevice source)
         {
             Int32 nr = 0;
-            this.IPAddress = CMIOB_BaseOb.Merge(this.IPAddress, source.IPAddress, ref nr);
-            this.DocumentURL = CMIOB_BaseOb.Merge(this.DocumentURL, source.DocumentURL, ref nr);
+            this.IPAddress = CMIOB_BaseOb.ch(this.IPAddress, source.IPAddress, ref nr);
+            this.DocumentURL = CMIOB_BaseOb.ch(this.DocumentURL, source.DocumentURL, ref nr);
             // Embedded devices are merged as a list rather than replaced, so known entries keep
             // their stored data.
             this.EmbeddedDevices = mergeUPnPEmbeddedDeviceList(this.EmbeddedDevices, source.EmbeddedDevices, ref nr);
@@ -468,26 +468,26 @@ namespace Fendavel.MInfraIS2.Info
         public Int32 Merge(UPnPEmbeddedDevice source)
         {
             Int32 nr = 0;
-            this.FriendlyName = CMIOB_BaseOb.Merge(this.FriendlyName, source.FriendlyName, ref nr);
-            this.IsRootDevice = CMIOB_BaseOb.Merge<Boolean>(this.IsRootDevice, source.IsRootDevice, ref nr);
-            this.HasChildren = CMIOB_BaseOb.Merge<Boolean>(this.HasChildren, source.HasChildren, ref nr);
-            this.RootFriendlyName = CMIOB_BaseOb.Merge(this.RootFriendlyName, source.RootFriendlyName, ref nr);
-            this.ParentFriendlyName = CMIOB_BaseOb.Merge(this.ParentFriendlyName, source.ParentFriendlyName, ref nr);
-            this.ManufacturerName = CMIOB_BaseOb.Merge(this.ManufacturerName, source.ManufacturerName, ref nr);
-            this.ManufacturerURL = CMIOB_BaseOb.Merge(this.ManufacturerURL, source.ManufacturerURL, ref nr);
-            this.ModelName = CMIOB_BaseOb.Merge(this.ModelName, source.ModelName, ref nr);
-            this.ModelNumber = CMIOB_BaseOb.Merge(this.ModelNumber, source.ModelNumber, ref nr);
-            this.ModelURL = CMIOB_BaseOb.Merge(this.ModelURL, source.ModelURL, ref nr);
-            this.PresentationURL = CMIOB_BaseOb.Merge(this.PresentationURL, source.PresentationURL, ref nr);
-            this.SerialNumber = CMIOB_BaseOb.Merge(this.SerialNumber, source.SerialNumber, ref nr);
-            this.ProductCode = CMIOB_BaseOb.Merge(this.ProductCode, source.ProductCode, ref nr);
-            this.DeviceDescr = CMIOB_BaseOb.Merge(this.DeviceDescr, source.DeviceDescr, ref nr);
+            this.FriendlyName = CMIOB_BaseOb.ch(this.FriendlyName, source.FriendlyName, ref nr);
+            this.IsRootDevice = CMIOB_BaseOb.ch<Boolean>(this.IsRootDevice, source.IsRootDevice, ref nr);
+            this.HasChildren = CMIOB_BaseOb.ch<Boolean>(this.HasChildren, source.HasChildren, ref nr);
+            this.RootFriendlyName = CMIOB_BaseOb.ch(this.RootFriendlyName, source.RootFriendlyName, ref nr);
+            this.ParentFriendlyName = CMIOB_BaseOb.ch(this.ParentFriendlyName, source.ParentFriendlyName, ref nr);
+            this.ManufacturerName = CMIOB_BaseOb.ch(this.ManufacturerName, source.ManufacturerName, ref nr);
+            this.ManufacturerURL = CMIOB_BaseOb.ch(this.ManufacturerURL, source.ManufacturerURL, ref nr);
+            this.ModelName = CMIOB_BaseOb.ch(this.ModelName, source.ModelName, ref nr);
+            this.ModelNumber = CMIOB_BaseOb.ch(this.ModelNumber, source.ModelNumber, ref nr);
+            this.ModelURL = CMIOB_BaseOb.ch(this.ModelURL, source.ModelURL, ref nr);
+            this.PresentationURL = CMIOB_BaseOb.ch(this.PresentationURL, source.PresentationURL, ref nr);
+            this.SerialNumber = CMIOB_BaseOb.ch(this.SerialNumber, source.SerialNumber, ref nr);
+            this.ProductCode = CMIOB_BaseOb.ch(this.ProductCode, source.ProductCode, ref nr);
+            this.DeviceDescr = CMIOB_BaseOb.ch(this.DeviceDescr, source.DeviceDescr, ref nr);
             // Nested lists merge through helpers that adopt the source when the target is null and
             // otherwise merge in place.
             this.IconList = mergeUPnPIconList(this.IconList, source.IconList, ref nr);
             this.Services = mergeUPnPServiceList(this.Services, source.Services, ref nr);
             this.DLNADeviceDocs = mergeDLNADeviceDocList(this.DLNADeviceDocs, source.DLNADeviceDocs, ref nr);
-            this.DLNACapabilities = CMIOB_BaseOb.Merge(this.DLNACapabilities, source.DLNACapabilities, ref nr);
+            this.DLNACapabilities = CMIOB_BaseOb.ch(this.DLNACapabilities, source.DLNACapabilities, ref nr);
             return nr;
         }
 

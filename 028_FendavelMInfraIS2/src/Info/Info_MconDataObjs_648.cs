@@ -4,7 +4,6 @@ using System.IO;
 using Fendavel.MSystemHlp;
 using Fendavel.MSystemHlp.Container;
 using Fendavel.MSystemHlp.SELROLIA.Firmware;
-using Fendavel.MSystemHlp.Device;
 
 namespace Fendavel.MInfraIS2.Info
 {
@@ -437,7 +436,10 @@ namespace Fendavel.MInfraIS2.Info
         [EnumMember]
         ErrorCreateUri4IP = 3,
         [EnumMember]
-        ErrorWebException = 4
+        ErrorWebException = 4,
+        // the page was read, but it identified no device (MainPageResult)
+        [EnumMember]
+        Html_OK = 5
     }
 
     /// <summary>

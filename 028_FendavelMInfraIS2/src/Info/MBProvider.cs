@@ -77,9 +77,9 @@ namespace Fendavel.MInfraIS2.Info
         {
             var cntMerge = 0;
 
-            this.DataClass = CMIOB_BaseOb.mergeValue<EnumWrapper<MbnDataClass>>(this.DataClass, source.DataClass, ref cntMerge);
-            this.ProviderName = CMIOB_BaseOb.mergeString(this.ProviderName, source.ProviderName, ref cntMerge);
-            this.ProviderState = CMIOB_BaseOb.mergeValue<EnumWrapper<MbnProviderState>>(this.ProviderState, source.ProviderState, ref cntMerge);
+            this.DataClass = CMIOB_BaseOb.ch<EnumWrapper<MbnDataClass>>(this.DataClass, source.DataClass, ref cntMerge);
+            this.ProviderName = CMIOB_BaseOb.ch(this.ProviderName, source.ProviderName, ref cntMerge);
+            this.ProviderState = CMIOB_BaseOb.ch<EnumWrapper<MbnProviderState>>(this.ProviderState, source.ProviderState, ref cntMerge);
 
             return cntMerge;
         }

@@ -252,7 +252,7 @@ namespace Fendavel.MInfraIS2.Info {
         /// <param name="vis"></param>
         /// <param name="detectedDTime"></param>
         /// <param name="initDToProcessed"></param>
-        internal void Add(String networkID, Visibility vis, DateTime detectedDTime, bool initDToProcessed)
+        internal void add(String networkID, Visibility vis, DateTime detectedDTime, bool initDToProcessed)
         {
             // Empty ids are ignored, which keeps null keys out of the list through this path.
             if (String.IsNullOrEmpty(networkID)) { return; }
@@ -294,7 +294,7 @@ namespace Fendavel.MInfraIS2.Info {
         /// </summary>
         /// <param name="mac"></param>
         /// <returns></returns>
-        internal Network_Ref Get(String mac)
+        internal Network_Ref find(String mac)
         {
 
             // Returns null for an empty key, an empty list or an unknown key.
@@ -314,7 +314,7 @@ namespace Fendavel.MInfraIS2.Info {
         /// Creates an empty list when none exists, so the enumerator is never over null; the lock
         /// is released on return, so enumeration itself runs unlocked.
         /// </summary>
-        internal List<KeyValuePair<String, Network_Ref>>.Enumerator GetEnumerator()
+        public List<KeyValuePair<String, Network_Ref>>.Enumerator GetEnumerator()
         {
             
             lock (SyncRoot) { // lock (SyncRoot)  and release
@@ -527,8 +527,8 @@ namespace Fendavel.MInfraIS2.Info {
 		{
             // Assigning LastModifiedDateTime always runs its setter, so merging clears
             // DeletionPending even when the dates are equal.
-            LastModifiedDateTime = Fendavel.MInfraIS2.Info.CMIOB_BaseOb.CheckChange<DateTime>(LastModifiedDateTime, source.LastModifiedDateTime, ref ChangesBitMask);
-            FirstSeenDateTime = Fendavel.MInfraIS2.Info.CMIOB_BaseOb.CheckChange<DateTime>(FirstSeenDateTime, source.FirstSeenDateTime, ref ChangesBitMask);
+            LastModifiedDateTime = Fendavel.MInfraIS2.Info.CMIOB_BaseOb.ch<DateTime>(LastModifiedDateTime, source.LastModifiedDateTime, ref ChangesBitMask);
+            FirstSeenDateTime = Fendavel.MInfraIS2.Info.CMIOB_BaseOb.ch<DateTime>(FirstSeenDateTime, source.FirstSeenDateTime, ref ChangesBitMask);
 
             // A null on either side replaces by reference and counts 1; otherwise the nested
             // UserInfo merge adds its own counts to the same mask.
@@ -536,12 +536,12 @@ namespace Fendavel.MInfraIS2.Info {
             else if (source.UserInfo == null) { UserInfo = source.UserInfo; ChangesBitMask += 1; } 
             else { UserInfo.Merge(source.UserInfo, ref ChangesBitMask); }
 
-            DBVersion = CheckChange<long>(DBVersion, source.DBVersion, ref ChangesBitMask);
-            ContOfSignals = CheckChange<long>(ContOfSignals, source.ContOfSignals, ref ChangesBitMask);
+            DBVersion = ch<long>(DBVersion, source.DBVersion, ref ChangesBitMask);
+            ContOfSignals = ch<long>(ContOfSignals, source.ContOfSignals, ref ChangesBitMask);
 
             // Assigning through the property stamps a signal time when the value flips.
-            isSignaled = CheckChange<bool>(isSignaled, source.isSignaled, ref ChangesBitMask);
-            CurrentFirstSeenDateTime = CheckChange<DateTime>(CurrentFirstSeenDateTime, source.CurrentFirstSeenDateTime, ref ChangesBitMask);
+            isSignaled = ch<bool>(isSignaled, source.isSignaled, ref ChangesBitMask);
+            CurrentFirstSeenDateTime = ch<DateTime>(CurrentFirstSeenDateTime, source.CurrentFirstSeenDateTime, ref ChangesBitMask);
 
             // ChangesBitMask is compared in total, so a nonzero value passed in by the caller also
             // marks dirty and copies the source timestamp.
@@ -555,18 +555,18 @@ namespace Fendavel.MInfraIS2.Info {
             // differing date alone does not make the object dirty.
             int nonTriggerMask = 0;
             
-            LastModifiedDateTime = Fendavel.MInfraIS2.Info.CMIOB_BaseOb.CheckChange<DateTime>(LastModifiedDateTime, source.LastModifiedDateTime, ref nonTriggerMask);
-            FirstSeenDateTime = Fendavel.MInfraIS2.Info.CMIOB_BaseOb.CheckChange<DateTime>(FirstSeenDateTime, source.FirstSeenDateTime, ref ChangesBitMask);
+            LastModifiedDateTime = Fendavel.MInfraIS2.Info.CMIOB_BaseOb.ch<DateTime>(LastModifiedDateTime, source.LastModifiedDateTime, ref nonTriggerMask);
+            FirstSeenDateTime = Fendavel.MInfraIS2.Info.CMIOB_BaseOb.ch<DateTime>(FirstSeenDateTime, source.FirstSeenDateTime, ref ChangesBitMask);
 
             if (UserInfo == null) { if (UserInfo != source.UserInfo) { UserInfo = source.UserInfo; ChangesBitMask += 1; } } 
             else if (source.UserInfo == null) { UserInfo = source.UserInfo;  ChangesBitMask += 1; } 
             else { UserInfo = Fendavel.MInfraIS2.Info.CMIOB_BaseOb.CheckChangeRef<UserInfo>(UserInfo, source.UserInfo, ref ChangesBitMask); }
 
-            DBVersion = CheckChange<long>(DBVersion, source.DBVersion, ref ChangesBitMask);
+            DBVersion = ch<long>(DBVersion, source.DBVersion, ref ChangesBitMask);
 
-            ContOfSignals = CheckChange<long>(ContOfSignals, source.ContOfSignals, ref ChangesBitMask);
-            isSignaled = CheckChange<bool>(isSignaled, source.isSignaled, ref ChangesBitMask);
-            CurrentFirstSeenDateTime = CheckChange<DateTime>(CurrentFirstSeenDateTime, source.CurrentFirstSeenDateTime, ref ChangesBitMask);
+            ContOfSignals = ch<long>(ContOfSignals, source.ContOfSignals, ref ChangesBitMask);
+            isSignaled = ch<bool>(isSignaled, source.isSignaled, ref ChangesBitMask);
+            CurrentFirstSeenDateTime = ch<DateTime>(CurrentFirstSeenDateTime, source.CurrentFirstSeenDateTime, ref ChangesBitMask);
 
             if (ChangesBitMask != 0) { isDirty = true; timeStamp_bis = source.timeStamp_bis; }
 
@@ -588,7 +588,7 @@ namespace Fendavel.MInfraIS2.Info {
             CurrentFirstSeenDateTime = DateTime.MinValue;
         }
 
-        internal static String CheckChange(String p, String n, ref int ChangesBitMask)
+        internal static String ch(String p, String n, ref int ChangesBitMask)
         {
             if (p == null) { if (n != null) { p = n; ChangesBitMask += 1; } } 
             else if (n == null || !n.Equals(p)) { p = n; ChangesBitMask += 1; }
@@ -596,7 +596,7 @@ namespace Fendavel.MInfraIS2.Info {
             return p;
         }
 
-        internal static T0 CheckChange<T0>(T0 p, T0 n, ref int ChangesBitMask, StringComparison StringComparison_OrdinalType) where T0 : struct
+        internal static T0 ch<T0>(T0 p, T0 n, ref int ChangesBitMask, StringComparison StringComparison_OrdinalType) where T0 : struct
         {
             // Values are compared by their ToString text, so two values with the same text count
             // as equal.
@@ -611,7 +611,7 @@ namespace Fendavel.MInfraIS2.Info {
         /// <param name="p"></param>
         /// <param name="n"></param>
         /// <param name="ChangesBitMask"></param>
-        internal static T0 CheckChange<T0>(T0 p, T0 n, ref int ChangesBitMask) where T0 : struct
+        internal static T0 ch<T0>(T0 p, T0 n, ref int ChangesBitMask) where T0 : struct
         {
             // Text comparison with the current culture formatting; for example two DateTime values
             // differing only below one second print the same and count as unchanged.
@@ -627,7 +627,7 @@ namespace Fendavel.MInfraIS2.Info {
             return p;
         }
 
-        internal static String[] CheckChange(String[] p, String[] n, ref int ChangesBitMask)
+        internal static String[] ch(String[] p, String[] n, ref int ChangesBitMask)
         {
             if (p == null) { if (n != null) { p = n; ChangesBitMask += 1; } } 
             else if (n == null || n.Length != p.Length) { p = n; ChangesBitMask += 1; } 
@@ -646,7 +646,7 @@ namespace Fendavel.MInfraIS2.Info {
             return p;
         }
 
-        internal static Int32[] CheckChange(Int32[] p, Int32[] n, ref int ChangesBitMask)
+        internal static Int32[] ch(Int32[] p, Int32[] n, ref int ChangesBitMask)
         {
             if (p == null) { if (n != null) { p = n; ChangesBitMask += 1; } } 
             else if (n == null || n.Length != p.Length) { p = n; ChangesBitMask += 1; }
@@ -663,7 +663,7 @@ namespace Fendavel.MInfraIS2.Info {
             return p;
         }
 
-		internal static T0[] CheckChange<T0>(T0[] p, T0[] n, ref int ChangesBitMask) where T0 : class, System.IComparable
+		internal static T0[] ch<T0>(T0[] p, T0[] n, ref int ChangesBitMask) where T0 : class, System.IComparable
 		{
 			if (p == null) { if (n != null) { p = n; ChangesBitMask += 1; } } 
 			else if (n == null || n.Length != p.Length) { p = n; ChangesBitMask += 1; } 

@@ -85,10 +85,10 @@ namespace Fendavel.MInfraIS2.Info
         public Int32 Merge(UPnPService source)
         {
             Int32 nr = 0;
-            this.ServiceTypeIdentifier = CMIOB_BaseOb.Merge(this.ServiceTypeIdentifier, source.ServiceTypeIdentifier, ref nr);
-            this.SCPDURL = CMIOB_BaseOb.Merge(this.SCPDURL, source.SCPDURL, ref nr);
-            this.ControlURL = CMIOB_BaseOb.Merge(this.ControlURL, source.ControlURL, ref nr);
-            this.EventSubURL = CMIOB_BaseOb.Merge(this.EventSubURL, source.EventSubURL, ref nr);
+            this.ServiceTypeIdentifier = CMIOB_BaseOb.ch(this.ServiceTypeIdentifier, source.ServiceTypeIdentifier, ref nr);
+            this.SCPDURL = CMIOB_BaseOb.ch(this.SCPDURL, source.SCPDURL, ref nr);
+            this.ControlURL = CMIOB_BaseOb.ch(this.ControlURL, source.ControlURL, ref nr);
+            this.EventSubURL = CMIOB_BaseOb.ch(this.EventSubURL, source.EventSubURL, ref nr);
             return nr;
         }
         #endregion

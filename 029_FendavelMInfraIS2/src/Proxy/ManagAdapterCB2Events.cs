@@ -4,6 +4,7 @@ namespace Fendavel.MInfraIS2.Proxy
     using System.ServiceModel;
 
     public sealed partial class ManagAdapterCB2Events : IManagAdapterCallback {
+        private const string LineTagEvents = "ManagAdapterCB2Events: ";
         public Fendavel.MSystemHlp.GenericEventHandlerList<StateChangedEventArgs> StateChangedEvent = new Fendavel.MSystemHlp.GenericEventHandlerList<StateChangedEventArgs>();
         public Fendavel.MSystemHlp.GenericEventHandlerList<Database2WMIErrorEventArgs> Database2WMIErrorEvent = new Fendavel.MSystemHlp.GenericEventHandlerList<Database2WMIErrorEventArgs>();
         public Fendavel.MSystemHlp.GenericEventHandlerList<PrioChangedEventArgs> PrioChangedEvent = new Fendavel.MSystemHlp.GenericEventHandlerList<PrioChangedEventArgs>();

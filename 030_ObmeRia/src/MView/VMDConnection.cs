@@ -350,7 +350,7 @@ namespace ObmeRia.MView {
             DeviceName = conn.szDeviceName;
             DeviceID = conn.szDeviceType;
             RASGuid = conn.Guid;
-            CustomDial = conn.CustomDial;
+            CustomDial = (VMCustomDialOptions)conn.CustomDial;
         }
 
         public void FillFromCMIOB_Adapter(Fendavel.MInfraIS2.Info.CMIOB_Adapter conn) {

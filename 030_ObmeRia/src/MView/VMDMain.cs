@@ -116,6 +116,14 @@ namespace ObmeRia.MView
         #region View.Interfaces.IVMDEquals Members
 
         /// <summary>
+        /// A snapshot holds only view state, so equal means equal for the view.
+        /// </summary>
+        public Boolean VMDEquals(View.Interfaces.IVMDEquals vmd)
+        {
+            return VMDViewRelevantEquals(vmd);
+        }
+
+        /// <summary>
         /// Decides whether a new snapshot must reach the view. It returns false for null, for any
         /// object that is not a VMDMain, and at the first differing member, so it returns true only
         /// when every compared member matches. A member added to the class must also be checked

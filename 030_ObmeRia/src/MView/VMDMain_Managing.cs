@@ -1,4 +1,3 @@
-using MCommon.Clone;
 
 
 namespace ObmeRia.MView

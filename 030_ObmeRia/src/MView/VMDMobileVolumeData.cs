@@ -267,13 +267,13 @@ namespace ObmeRia.MView
             VMPassStage vstage = VMPassStage.Unknown;
             switch (stage)
             {
-                case PassStage.Unknown:
+                case Fendavel.MInfraIS2.Info.PassStage.Unknown:
                     vstage = VMPassStage.Unknown;
                     break;
-                case PassStage.FullSpeed:
+                case Fendavel.MInfraIS2.Info.PassStage.FullSpeed:
                     vstage = VMPassStage.FullSpeed;
                     break;
-                case PassStage.ReducedSpeed:
+                case Fendavel.MInfraIS2.Info.PassStage.ReducedSpeed:
                     vstage = VMPassStage.ReducedSpeed;
                     break;
             }
@@ -288,10 +288,10 @@ namespace ObmeRia.MView
             VMSessionState vstate = VMSessionState.Normal;
             switch (state)
             {
-                case SessionState.Normal:
+                case Fendavel.MInfraIS2.Info.SessionState.Normal:
                     vstate = VMSessionState.Normal;
                     break;
-                case SessionState.InvalidEU_APN:
+                case Fendavel.MInfraIS2.Info.SessionState.InvalidEU_APN:
                     vstate = VMSessionState.InvalidEU_APN;
                     break;
             }
@@ -306,22 +306,22 @@ namespace ObmeRia.MView
             VMValidityPeriod vstate = VMValidityPeriod.Unknown;
             switch (state)
             {
-                case ValidityPeriod.Unknown:
+                case Fendavel.MInfraIS2.Info.ValidityPeriod.Unknown:
                     vstate = VMValidityPeriod.Unknown;
                     break;
-                case ValidityPeriod.EndOfDay:
+                case Fendavel.MInfraIS2.Info.ValidityPeriod.EndOfDay:
                     vstate = VMValidityPeriod.EndOfDay;
                     break;
-                case ValidityPeriod.EndOfMonth:
+                case Fendavel.MInfraIS2.Info.ValidityPeriod.EndOfMonth:
                     vstate = VMValidityPeriod.EndOfMonth;
                     break;
-                case ValidityPeriod.Inherited:
+                case Fendavel.MInfraIS2.Info.ValidityPeriod.Inherited:
                     vstate = VMValidityPeriod.Inherited;
                     break;
-                case ValidityPeriod.Custom:
+                case Fendavel.MInfraIS2.Info.ValidityPeriod.Custom:
                     vstate = VMValidityPeriod.Custom;
                     break;
-                case ValidityPeriod.Duration:
+                case Fendavel.MInfraIS2.Info.ValidityPeriod.Duration:
                     vstate = VMValidityPeriod.Duration;
                     break;
             }

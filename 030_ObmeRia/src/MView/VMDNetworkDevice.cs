@@ -10,7 +10,6 @@ using ObmeRia.View.Helper;
 using ObmeRia.View.ValueConverter;
 using MCommon.Helper;
 using System.Net;
-using MCommon.MyExceptions;
 using ObmeRia.View.Interfaces;
 
 

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Text;
-using MCommon.MMetaImage;
 using MCommon.Helper;
 using Fendavel.MInfraIS2.Info;
 using ObmeRia.View.Interfaces;

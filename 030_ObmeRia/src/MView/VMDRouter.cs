@@ -3,7 +3,6 @@ namespace ObmeRia.MView
   using System;
   using System.Globalization;
   using System.Text;
-  using MCommon.Helper.TR64;
   using Fendavel.MInfraIS2;
   using Fendavel.MInfraIS2.Info;
   using Fendavel.MSystemHlp.Container;

@@ -122,7 +122,7 @@ namespace ObmeRia.MView
 
     public void InitializeAsHotSpotFake( string name)
       {
-      this.EncType = WLanBssidFlatEncType.UNENCRYPTED;
+      this.EncType = WLanBssidFlatEncType.Open;
       this.Ssid = name;
       this.Type = VMWLanBssidType.TMobHS;
       this.IsHotSpotFake = true;

@@ -1,13 +1,8 @@
 using Fendavel.MInfraIS2.Info;
 using Fendavel.MSystemHlp.SystemNetwork;
-using Fendavel.Network;
-using Fendavel.Network.DNS;
-using Fendavel.Network.UPnP;
 using MCommon.Helper;
-using MCommon.Services;
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.MView.DatabindingHelper;
-using ObmeRia.Resources.Strings;
 using ObmeRia.View.Interfaces;
 using ObmeRia.View.ValueConverter;
 using System;

@@ -74,7 +74,7 @@ namespace ObmeRia.Model
         bool DialWLANWithoutGui(String profileName, Nullable<Guid> wlanGuid, uint dialRequestReferer);
         void DialAttemptFailed();
 
-        Dialer.DialResult DialWLan(string name, Guid guid, String deviceName, bool suppressConnectActions, Window parentWindow);
+        MCommon.Dialer.DialResult DialWLan(string name, Guid guid, String deviceName, bool suppressConnectActions, Window parentWindow);
 
         AutostartLinkData GetLorravexAutostartLinkData();
         void LORRAVEXPageCalledPostOnLoaded(int? pageID);

@@ -9,8 +9,6 @@ using ObmeRia.MView;
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.Model;
 using System.Windows.Threading;
-using ObmeRia.MView.BandwidthAdaptorClasses;
-using ObmeRia.MView.ReconClasses;
 
 namespace BELVOLIA.Adaptors
 {

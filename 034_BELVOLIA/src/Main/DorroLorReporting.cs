@@ -7,16 +7,12 @@ using System.Threading;
 using System.Xml;
 using System.Windows;
 using ELBEREN.CoreStorage;
-using BELVOLIA.View.Helper;
 using Fendavel.MSystemHlp.OS;
 using Fendavel.MSystemHlp.Web;
 using Fendavel.MSystemHlp;
 using MCommon;
-using MInfraWIZ2.MISClient;
 using Common;
 using ObmeRia.Model;
-using BELVOLIA.Pages.ConnectionStatus;
-using BELVOLIA.View.Widgets;
 
 namespace BELVOLIA.Main
 {

@@ -29,9 +29,7 @@ using BELVOLIA.Shared.Model;
 using DlgManagerNS;
 
 using LORRAVEX.Model;
-using LORRAVEX.Model.NetAvailManager;
 using LORRAVEX.Model.INetAvailManager;
-using BELVOLIA.SharedModel.CompBase;
 
 namespace BELVOLIA.Main
 {
@@ -78,6 +76,16 @@ namespace BELVOLIA.Main
 			// m_Config, so no signal may be handled before Init has run.
 			this.m_NetAvailWrapper = INetAvailManagWrapper.Create (this, m_Dispatcher, this.m_DorroLorReporting);
 
+			this.BuildWindow();
+
+			IsFirstSession = false;
+		}
+
+		/// <summary>
+		/// Makes the main window and links it with its view models through the factory.
+		/// </summary>
+		protected void BuildWindow()
+		{
 			VMain vm = new VMain();
 			mt.MainWnd = vm;
 
@@ -96,8 +104,6 @@ namespace BELVOLIA.Main
 			vmLMain.SetVMMainBase (vmMain);
 
 			_vMain = vm;
-
-			IsFirstSession = false;
 		}
 
 		private bool m_IsFirstSession;

@@ -9,7 +9,6 @@ using ObmeRia.Model;
 using ObmeRia.View.Helper;
 using BELVOLIA.Shared.MView;
 using BELVOLIA.Shared.View.Helper;
-using BELVOLIA.Shared.View.MView;
 using ObmeRia.View;
 using System.Windows;
 using System.Threading;

@@ -4,7 +4,6 @@ using ObmeRia.MView.BaseClasses;
 using BELVOLIA.OM2bPages.Card_MeinSpeedport_Manual;
 using BELVOLIA.OM2bPages.Card_MeinSpeedport_WLAN;
 using BELVOLIA.OM2bPages.Card_MeinSpeedport_Devices;
-using BELVOLIA.OM2bPages.Card_MeinSpeedport_DSL;
 using BELVOLIA.Shared.MView;
 using BELVOLIA.Shared.View.Helper;
 

@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using ObmeRia.MView;
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.MView.Helper;
-using ObmeRia.MView.Interfaces;
 using ObmeRia.Model;
 using ObmeRia.View;
 using ObmeRia.View.BaseClasses;
@@ -14,13 +13,10 @@ using BELVOLIA.OM2bPages.Card_Mobile_Services;
 using BELVOLIA.Pages.Card_HotSpot_Details;
 using BELVOLIA.Pages.Card_HotSpot_Services;
 using BELVOLIA.Pages.Card_Network_WLAN_AP;
-using BELVOLIA.Pages.PageOM2b_Connection;
 using BELVOLIA.Pages.PageOM2b_nospeedport;
 using BELVOLIA.Pages.PageOM2b_Settings;
 using BELVOLIA.Shared.MView;
 using BELVOLIA.Shared.View.Helper;
-using BELVOLIA.Shared.View.MView;
-using VMStarter;
 
 
 namespace BELVOLIA.Main

@@ -2,10 +2,8 @@ using System;
 
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.MView.Helper;
-using ObmeRia.MView.Interfaces;
 using BELVOLIA.Shared.MView;
 using BELVOLIA.Shared.View.Helper;
-using BELVOLIA.Shared.View.MView;
 using ObmeRia.MView;
 
 namespace BELVOLIA.Main

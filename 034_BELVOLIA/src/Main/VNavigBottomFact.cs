@@ -2,7 +2,6 @@ using System;
 using System.Windows.Controls;
 
 using ObmeRia.MView;
-using ObmeRia.MView.ViewModelStarterParameters.Fact;
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.View.Interfaces;
 using ObmeRia.View.BaseClasses;

@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using ObmeRia;
 using ObmeRia.MView;
 using ObmeRia.MView.Helper;
-using ObmeRia.MView.ViewModelStarterParameters.Fact;
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.View.Interfaces;
 using ObmeRia.View.BaseClasses;

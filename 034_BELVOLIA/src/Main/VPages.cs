@@ -1,14 +1,12 @@
 using ObmeRia;
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.View.BaseClasses;
-using ObmeRia.View.Converter;
 using ObmeRia.View.Helper;
 using ObmeRia.View.Interfaces;
 using System.Windows.Controls;
 
 using BELVOLIA.Pages.PageOM2b_main;
 using BELVOLIA.Pages.PageOM2b_meinSpeedport;
-using BELVOLIA.Pages.PageOM2b_online_speedport;
 using BELVOLIA.Pages.PageOM2b_nospeedport;
 using BELVOLIA.Pages.PageOM2b_online_nospeedport;
 using BELVOLIA.Pages.PageOM2b_Settings;

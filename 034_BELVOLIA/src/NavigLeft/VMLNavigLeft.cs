@@ -1,8 +1,6 @@
-using ObmeRia.MView.VMD;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ObmeRia.Main.VM;
 using System.Windows;
 using System.Windows.Controls;
 using System.ComponentModel;
@@ -14,14 +12,10 @@ using MCommon;
 using ObmeRia.Model;
 using BELVOLIA.Shared.View.Helper;
 using Fendavel.MInfraIS2.Info;
-using MWindowsHlp;
 using System.Windows.Threading;
 using ObmeRia.MView.BaseClasses;
 using System.Threading;
 
-using ObmeRia.Main.VMD;
-using ObmeRia.External;
-using Fendavel.Common;
 namespace BELVOLIA.NavigLeft
 {
   /// <summary>

@@ -1,4 +1,3 @@
-using ObmeRia.Helper.Trace;
 using ObmeRia.MView.Helper.BaseClasses;
 using ObmeRia.Model;
 using WizAccessErrorNS.Main;

@@ -10,7 +10,6 @@ using WizOM2b_ConnectionNS.Main;
 
 using BELVOLIA.Shared.MView;
 using ObmeRia.View.Helper;
-using MCommonHelperView;
 using System.Security;
 using System.Threading;
 

@@ -12,7 +12,6 @@ using Fendavel.MSystemHlp.Ras;
 using Fendavel.MSystemHlp.Mbn;
 using MCommon.Dialer;
 using DlgMisc;
-using ObmeRia.Interfaces;
 using ObmeRia.MView;
 using ObmeRia.MView.Helper;
 using Fendavel.MSystemHlp.WLAN;

@@ -8,7 +8,6 @@ namespace BELVOLIA.Shared
     using System.Windows;
     using System.Threading;
     using Fendavel.MSystemHlp.OS;
-    using Fendavel.MSystemHlp.Process;
 
     using Fendavel.MSystemHlp;
     using ObmeRia.MView.Helper;

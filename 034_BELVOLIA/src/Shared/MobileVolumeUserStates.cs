@@ -1,6 +1,5 @@
 using ObmeRia.MView;
 using System;
-using BELVOLIA.Properties;
 
 namespace BELVOLIA.Shared
 {

@@ -7,7 +7,6 @@ using System.Diagnostics;
 
 using ObmeRia.MView;
 using ObmeRia.Model;
-using Fendavel.MSystemHlp.Extensions;
 
 namespace BELVOLIA.Shared
 {

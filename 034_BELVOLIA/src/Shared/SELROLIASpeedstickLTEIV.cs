@@ -3,8 +3,6 @@
 using Fendavel.MInfraIS2.Info;
 using Fendavel.MSystemHlp;
 using Fendavel.MSystemHlp.OS;
-using Fendavel.MSystemHlp.OS.Network.API;
-using Fendavel.MSystemHlp.Web.Download;
 using System;
 using System.Diagnostics;
 using System.Net;

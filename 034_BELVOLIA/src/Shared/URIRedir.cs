@@ -2,10 +2,7 @@ using System.Collections.Generic;
 
 using ObmeRia.MView;
 using ObmeRia.Model;
-using Fendavel.MSystemHlp.Configuration;
-using Fendavel.MSystemHlp.IO.Xml;
 
-using Fendavel.MSystemHlp.Extensions;
 
 namespace BELVOLIA.Shared
 {

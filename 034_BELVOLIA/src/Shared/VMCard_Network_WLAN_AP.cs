@@ -1,9 +1,6 @@
 using Fendavel.MSystemHlp.Container;
-using Fendavel.MSystemHlp.Diag;
 
-using MView;
 
-using MView.MVMCommand;
 using BELVOLIA.Shared.MView;
 
 namespace BELVOLIA.Shared

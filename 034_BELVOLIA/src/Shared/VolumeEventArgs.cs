@@ -1,5 +1,4 @@
 using ObmeRia.MView;
-using BELVOLIA.Properties;
 
 namespace BELVOLIA.Shared
 {

@@ -7,7 +7,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.Windows.Media.Imaging;
 
-using Fendavel.MSystemHlp.Extensions;
 
 namespace BELVOLIA.Shared
 {

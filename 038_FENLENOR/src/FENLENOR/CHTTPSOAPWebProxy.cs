@@ -12,23 +12,7 @@ namespace FENLENOR
 {
     public sealed partial class CHTTPSOAPWebProxy : IDisposable
     {
-        // Fields
-        public bool m_bwithAuthentication;
-        public string m_strPwdforAuthentication;
-        public bool UseHttps;
-        public ManualResetEvent m_heventBreak;
-        public string m_strRouterIP;
-        public string m_strUnsecurePort;
-        public string m_strSecurePort;
-        private CRouterCertificate m_RouterCertificate;
-        public CHTTPSOAPWebProxy m_CHTTPSOAPWebProxy;
-
-        // Methods
-        public CHTTPSOAPWebProxy()
-        {
-            this.m_CHTTPSOAPWebProxy = null;
-            this.m_heventBreak = null;
-        }
+        // Fields and constructor: in the other half of this class (039 EmbeddedResources/a.cs)
 
         [return: MarshalAs(UnmanagedType.U1)]
         public bool SetTechnicalOptions([MarshalAs(UnmanagedType.U1)] bool bwithAuthentication, string strPwdforAuthentication, string strIPwPort)
@@ -47,30 +31,6 @@ namespace FENLENOR
                 this.m_strRouterIP = strIPwPort;
             }
             return true;
-        }
-
-        [return: MarshalAs(UnmanagedType.U1)]
-        public bool SetSecurityOptions([MarshalAs(UnmanagedType.U1)] bool bwithhttps, string strSecurityPort)
-        {
-            this.UseHttps = bwithhttps;
-            if (true == bwithhttps && !strSecurityPort.Equals(""))
-            {
-                this.m_strSecurePort = strSecurityPort;
-            }
-            return false;
-        }
-
-        [return: MarshalAs(UnmanagedType.U1)]
-        public bool GetRouterCertificate(ref CRouterCertificate pCRouterCertificate)
-        {
-            CRouterCertificate routerCertificate = this.m_RouterCertificate;
-            bool flag = false;
-            if (routerCertificate != null)
-            {
-                pCRouterCertificate = routerCertificate;
-                flag = true;
-            }
-            return flag;
         }
 
         public TOTR64V2_MethodResponseFault InvokeSOAPMessage(string strServiceControlURL, string strServiceType, string strMethode, TOTR064_I2V2_MethodIn MethodInParam, TOTR064_I2V2_MethodResponse MethodResp)
@@ -92,7 +52,7 @@ namespace FENLENOR
             ServicePointManager.CertificatePolicy = new FENLENOR.CRouterCertificatePolicy();
             ServicePointManager.Expect100Continue = false;
             ServicePointManager.CheckCertificateRevocationList = false;
-            if (this.UseHttps)
+            if (this.m_bwithhttps)
             {
                 if ((null != this.m_strSecurePort) && !this.m_strSecurePort.Equals(""))
                 {
@@ -138,16 +98,16 @@ namespace FENLENOR
             {
                 XmlNode node2 = document3.CreateNode(XmlNodeType.Element, "SOAP-ENV", "Envelope", "http://schemas.xmlsoap.org/soap/envelope/");
                 document3.AppendChild(node2);
-                XmlNode node6 = document3.CreateNode(XmlNodeType.Attribute, "xmlns", "");
+                XmlNode node6 = document3.CreateNode(XmlNodeType.Attribute, "xmlns", "http://www.w3.org/2000/xmlns/");
                 node6.Value = "urn:dslforum-org:cwmp-1-0";
                 node2.Attributes.SetNamedItem(node6);
                 XmlNode node5 = document3.CreateNode(XmlNodeType.Attribute, "SOAP-ENV", "encodingStyle", "http://schemas.xmlsoap.org/soap/envelope/");
                 node5.Value = "http://schemas.xmlsoap.org/soap/encoding/";
                 XmlNode node3 = node2.Attributes.SetNamedItem(node5);
-                XmlNode node4 = document3.CreateNode(XmlNodeType.Attribute, "xmlns", "xsi", "http://schemas.xmlsoap.org/soap/envelope/");
+                XmlNode node4 = document3.CreateNode(XmlNodeType.Attribute, "xmlns", "xsi", "http://www.w3.org/2000/xmlns/");
                 node4.Value = "http://www.w3.org/2001/XMLSchema-instance";
                 XmlNode node8 = node2.Attributes.SetNamedItem(node4);
-                XmlNode node7 = document3.CreateNode(XmlNodeType.Attribute, "xmlns", "xsd", "http://schemas.xmlsoap.org/soap/envelope/");
+                XmlNode node7 = document3.CreateNode(XmlNodeType.Attribute, "xmlns", "xsd", "http://www.w3.org/2000/xmlns/");
                 node7.Value = "http://www.w3.org/2001/XMLSchema";
                 XmlNode node9 = node2.Attributes.SetNamedItem(node7);
                 logstring("------( MethodName  )--------");
@@ -232,23 +192,23 @@ namespace FENLENOR
                             if ((null != servicePoint) && (null != servicePoint.Certificate))
                             {
                                 certificate3 = servicePoint.Certificate;
-                                if (this.m_RouterCertificate == null)
+                                if (this.m_routerCertificate == null)
                                 {
-                                    this.m_RouterCertificate = new CRouterCertificate();
+                                    this.m_routerCertificate = new CRouterCertificate();
                                 }
-                                if (this.m_RouterCertificate != null)
+                                if (this.m_routerCertificate != null)
                                 {
-                                    this.m_RouterCertificate.strName = certificate3.Subject;
-                                    this.m_RouterCertificate.strIssuerName = certificate3.Issuer;
-                                    this.m_RouterCertificate.strEffectiveDate = certificate3.GetEffectiveDateString();
-                                    this.m_RouterCertificate.strExpirationDate = certificate3.GetExpirationDateString();
-                                    this.m_RouterCertificate.strFormat = certificate3.GetFormat();
-                                    this.m_RouterCertificate.strFingerPrint = certificate3.GetCertHashString();
-                                    this.m_RouterCertificate.strKeyAlgorithm = certificate3.GetKeyAlgorithm();
-                                    this.m_RouterCertificate.strKeyAlgorithmParameters = certificate3.GetKeyAlgorithmParametersString();
-                                    this.m_RouterCertificate.strPublicKey = certificate3.GetPublicKeyString();
-                                    this.m_RouterCertificate.strRawCertData = certificate3.GetRawCertDataString();
-                                    this.m_RouterCertificate.strSerialNumber = certificate3.GetSerialNumberString();
+                                    this.m_routerCertificate.strName = certificate3.Subject;
+                                    this.m_routerCertificate.strIssuerName = certificate3.Issuer;
+                                    this.m_routerCertificate.strEffectiveDate = certificate3.GetEffectiveDateString();
+                                    this.m_routerCertificate.strExpirationDate = certificate3.GetExpirationDateString();
+                                    this.m_routerCertificate.strFormat = certificate3.GetFormat();
+                                    this.m_routerCertificate.strFingerPrint = certificate3.GetCertHashString();
+                                    this.m_routerCertificate.strKeyAlgorithm = certificate3.GetKeyAlgorithm();
+                                    this.m_routerCertificate.strKeyAlgorithmParameters = certificate3.GetKeyAlgorithmParametersString();
+                                    this.m_routerCertificate.strPublicKey = certificate3.GetPublicKeyString();
+                                    this.m_routerCertificate.strRawCertData = certificate3.GetRawCertDataString();
+                                    this.m_routerCertificate.strSerialNumber = certificate3.GetSerialNumberString();
                                 }
                                 str5 = "* cert->EffectiveDate/ExpirationDate \r\n";
                                 str5 = str5 + "* cert->EffectiveDate " + certificate3.GetEffectiveDateString() + " \r\n";
@@ -291,23 +251,23 @@ namespace FENLENOR
                     if (((servicePoint = request.ServicePoint) != null) && (null != servicePoint.Certificate))
                     {
                         certificate2 = servicePoint.Certificate;
-                        if (this.m_RouterCertificate == null)
+                        if (this.m_routerCertificate == null)
                         {
-                            this.m_RouterCertificate = new CRouterCertificate();
+                            this.m_routerCertificate = new CRouterCertificate();
                         }
-                        if (this.m_RouterCertificate != null)
+                        if (this.m_routerCertificate != null)
                         {
-                            this.m_RouterCertificate.strName = certificate2.Subject;
-                            this.m_RouterCertificate.strIssuerName = certificate2.Issuer;
-                            this.m_RouterCertificate.strEffectiveDate = certificate2.GetEffectiveDateString();
-                            this.m_RouterCertificate.strExpirationDate = certificate2.GetExpirationDateString();
-                            this.m_RouterCertificate.strFormat = certificate2.GetFormat();
-                            this.m_RouterCertificate.strFingerPrint = certificate2.GetCertHashString();
-                            this.m_RouterCertificate.strKeyAlgorithm = certificate2.GetKeyAlgorithm();
-                            this.m_RouterCertificate.strKeyAlgorithmParameters = certificate2.GetKeyAlgorithmParametersString();
-                            this.m_RouterCertificate.strPublicKey = certificate2.GetPublicKeyString();
-                            this.m_RouterCertificate.strRawCertData = certificate2.GetRawCertDataString();
-                            this.m_RouterCertificate.strSerialNumber = certificate2.GetSerialNumberString();
+                            this.m_routerCertificate.strName = certificate2.Subject;
+                            this.m_routerCertificate.strIssuerName = certificate2.Issuer;
+                            this.m_routerCertificate.strEffectiveDate = certificate2.GetEffectiveDateString();
+                            this.m_routerCertificate.strExpirationDate = certificate2.GetExpirationDateString();
+                            this.m_routerCertificate.strFormat = certificate2.GetFormat();
+                            this.m_routerCertificate.strFingerPrint = certificate2.GetCertHashString();
+                            this.m_routerCertificate.strKeyAlgorithm = certificate2.GetKeyAlgorithm();
+                            this.m_routerCertificate.strKeyAlgorithmParameters = certificate2.GetKeyAlgorithmParametersString();
+                            this.m_routerCertificate.strPublicKey = certificate2.GetPublicKeyString();
+                            this.m_routerCertificate.strRawCertData = certificate2.GetRawCertDataString();
+                            this.m_routerCertificate.strSerialNumber = certificate2.GetSerialNumberString();
                         }
                         str3 = "* cert->EffectiveDate " + certificate2.GetEffectiveDateString() + " \r\n";
                         str3 = str3 + "* cert->ExpirationDate " + certificate2.GetExpirationDateString() + " \r\n";
@@ -456,39 +416,6 @@ namespace FENLENOR
             }
 
             return faults;
-        }
-
-        [return: MarshalAs(UnmanagedType.U1)]
-        public bool Set_Break_Handle(ManualResetEvent heventBreak)
-        {
-            this.m_heventBreak = heventBreak;
-            return true;
-        }
-
-        private void Cleanup()
-        {
-        }
-
-        public void DestroyCHTTPSOAPWebProxy()
-        {
-            if (null != this.m_CHTTPSOAPWebProxy)
-            {
-                this.m_CHTTPSOAPWebProxy = null;
-            }
-        }
-
-        protected void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
-        {
-            if (disposing)
-            {
-                this.Cleanup();
-            }
-        }
-
-        public void Dispose()
-        {
-            this.Dispose(true);
-            GC.SuppressFinalize(this);
         }
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using FENLENOR.CErrorCodes;
 
 
 namespace  FENLENOR

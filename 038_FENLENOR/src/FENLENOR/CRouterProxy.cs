@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 // Namespace des Assemblies mit noetigen Strukturen
-using FENLENOR.CssdpScpcErr;
-using FENLENOR.CErrorCodes;
 using FENLENOR.TOTR064_I2V2_Methods;
 
 namespace FENLENOR

@@ -5,7 +5,7 @@ using System.ComponentModel;
 
 namespace FENLENOR
 {
-	namespace SELDEREN064_I2V2_Methods
+	namespace TOTR064_I2V2_Methods
 	{
         public sealed partial class ParameterValueStruct : IDisposable
         {
@@ -60,7 +60,7 @@ namespace FENLENOR
             #endregion
         }
 
-		public class SELDEREN064_I2V2_MethodIn : IDisposable
+		public class TOTR064_I2V2_MethodIn : IDisposable
 		{			
 			public bool createParameterValueStructList_XML(XmlDocument xmldoc, XmlNode newnodePara, ParameterValueStruct[] listParameter){
 				bool bOk = true;
@@ -132,7 +132,7 @@ namespace FENLENOR
             #endregion
         }
 
-        public class SELDEREN064_I2V2_MethodResponse : IDisposable
+        public class TOTR064_I2V2_MethodResponse : IDisposable
 		{
 			public virtual Boolean DecodeXML(XmlDocument xmlDocResp){
                 return true;

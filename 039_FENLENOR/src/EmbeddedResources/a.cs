@@ -126,7 +126,7 @@ namespace FENLENOR.AsynHttpWebRequest
     m_requestState.request=objHTTPReq;
     m_requestState.xmlDocument=xmlDocument;
     Boolean bResetResult0000=m_allReqDone.Reset();
-    IAsyncResult result=(IAsyncResult)(objHTTPReq.BeginGetRequestStream(new AsyncCallback(RequestCallbacks.GetRequestStreamCallback),m_requestState));
+    IAsyncResult result=(IAsyncResult)(objHTTPReq.BeginGetRequestStream(new AsyncCallback(WebRequest_BeginGetRequest.WriteCallBack),m_requestState));
     if (null!=result && false==result.IsCompleted)
      {
       WaitHandle[] fWaitHandleArray=new WaitHandle[2];
@@ -265,7 +265,7 @@ namespace FENLENOR
  using FENLENOR.AsynHttpWebResponse;
  using EmbeddedResources;
 
- public sealed class CHTTPSOAPWebProxy:System.IDisposable
+ public sealed partial class CHTTPSOAPWebProxy:System.IDisposable
  {
 	public String m_strSessionUUID;
 	public Boolean m_bwithAuthentication;

@@ -76,7 +76,6 @@ namespace TRtrAgentI2 {
         /// </summary>
         RemoteMACAddress=5
     }
-}
 
     /// <summary>
     /// Class with DLL Calls
@@ -90,7 +89,7 @@ namespace TRtrAgentI2 {
         [System.Runtime.InteropServices.DllImport(".\\TOTR64I2Device3.dll", EntryPoint = "TOTR64I2Device_GetSSDPData", CharSet = System.Runtime.InteropServices.CharSet.Ansi, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
         public static extern int TOTR64I2Device_GetSSDPData_32(System.IntPtr iInstance, 
                 [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.I4)] Int32 Index,
-                [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.I4)] TRtrAgentI2.SSDPDataType iType,
+                [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.I4)] SSDPDataType iType,
                 ref System.IntPtr pchSSDPServerName, ref uint dwSSDPServerNameLen);
 
         //Break Function
@@ -113,7 +112,7 @@ namespace TRtrAgentI2 {
         [System.Runtime.InteropServices.DllImport(".\\TOTR64I2Device6.dll", EntryPoint = "TOTR64I2Device_GetSSDPData", CharSet = System.Runtime.InteropServices.CharSet.Ansi, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
         public static extern int TOTR64I2Device_GetSSDPData_64(System.IntPtr iInstance,
                 [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.I4)] int Index,
-                [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.I4)] TRtrAgentI2.SSDPDataType iType,
+                [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.I4)] SSDPDataType iType,
                 ref System.IntPtr pchSSDPServerName, ref uint dwSSDPServerNameLen);
         //Cleanup Function
         [System.Runtime.InteropServices.DllImport(".\\TOTR64I2Device6.dll", EntryPoint = "TOTR64I2Device_Cleanup", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
@@ -133,3 +132,4 @@ namespace TRtrAgentI2 {
         [System.Runtime.InteropServices.DllImport(".\\TOTR64I2Device3.dll", EntryPoint = "TOTR64I2Device_Cleanup", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
         public static extern int TOTR64I2Device_Cleanup_32(System.IntPtr iInstance);
     }
+}

@@ -20,38 +20,38 @@ namespace TRtrAgentI2
         int FindRouters(String AdapterIP, int duration, ref List<SSDP_Data> pList);
 
         [return: MarshalAs(UnmanagedType.U1)]
-            bool DoTR64Detect(ref SELDEREN64I2DataContainer SELDEREN64I2DataCon,
+            bool DoTR64Detect(ref TOTR64I2DataContainer SELDEREN64I2DataCon,
                                    ref TR64I2DetectResult result, ManualResetEvent breakEvent);
 
         [return: MarshalAs(UnmanagedType.U1)]
-            bool DoGetStatus(ref SELDEREN64I2DataContainer SELDEREN64I2DataCon,
+            bool DoGetStatus(ref TOTR64I2DataContainer SELDEREN64I2DataCon,
                                    ref TR64I2StatusResult result, ManualResetEvent breakEvent);
 
         [return: MarshalAs(UnmanagedType.U1)]
-            bool DoGetExtraData(ref SELDEREN64I2DataContainer SELDEREN64I2DataCon,
+            bool DoGetExtraData(ref TOTR64I2DataContainer SELDEREN64I2DataCon,
                                    ref TR64I2ExtraData resultExtra, ManualResetEvent breakEvent);
 
         [return: MarshalAs(UnmanagedType.U1)]
-            bool DoCheckRouterPWD(ref SELDEREN64I2DataContainer SELDEREN64I2DataCon,
+            bool DoCheckRouterPWD(ref TOTR64I2DataContainer SELDEREN64I2DataCon,
                                    ref TR64I2SetParamValueResult resultSetParam, ManualResetEvent breakEvent);
 
         /// <summary>
         /// oldSSID names the wireless network that setParamValues replaces.
         /// </summary>
         [return: MarshalAs(UnmanagedType.U1)]
-            bool DoSetWLAN_Data(ref SELDEREN64I2DataContainer SELDEREN64I2DataCon, String oldSSID,
+            bool DoSetWLAN_Data(ref TOTR64I2DataContainer SELDEREN64I2DataCon, String oldSSID,
                                    TR64I2ExtraDataWLAN setParamValues, ref TR64I2SetParamValueResult resultSetParam, ManualResetEvent breakEvent);
 
         [return: MarshalAs(UnmanagedType.U1)]
-            bool DoResetPPPConnection(ref SELDEREN64I2DataContainer SELDEREN64I2DataCon,
+            bool DoResetPPPConnection(ref TOTR64I2DataContainer SELDEREN64I2DataCon,
                                    ref TR64I2SetParamValueResult resultSetParam, ManualResetEvent breakEvent);
 
         [return: MarshalAs(UnmanagedType.U1)]
-            bool DoRequestReboot(ref SELDEREN64I2DataContainer SELDEREN64I2DataCon,
+            bool DoRequestReboot(ref TOTR64I2DataContainer SELDEREN64I2DataCon,
                                    ref TR64I2SetParamValueResult resultRebootParam, ManualResetEvent breakEvent);
 
         [return: MarshalAs(UnmanagedType.U1)]
-            bool DoGetHostEntries(ref SELDEREN64I2DataContainer SELDEREN64I2DataCon,
+            bool DoGetHostEntries(ref TOTR64I2DataContainer SELDEREN64I2DataCon,
                                    ref TR64I2GetHostEntryList resultTR64I2GetHostEntryList, ManualResetEvent breakEvent);
 
         /// <summary>
@@ -59,12 +59,12 @@ namespace TRtrAgentI2
         /// resultSetParam.
         /// </summary>
         [return: MarshalAs(UnmanagedType.U1)]
-            bool DoSetEasySupportState(ref SELDEREN64I2DataContainer SELDEREN64I2DataCon,
+            bool DoSetEasySupportState(ref TOTR64I2DataContainer SELDEREN64I2DataCon,
                                       [MarshalAs(UnmanagedType.U1)]bool bEnableEasySupportState,
                                       ref TR64I2SetParamValueResult resultSetParam, ManualResetEvent breakEvent);
 
         [return: MarshalAs(UnmanagedType.U1)]
-           bool GetEnableEasySupportState(ref SELDEREN64I2DataContainer SELDEREN64I2DataCon,
+           bool GetEnableEasySupportState(ref TOTR64I2DataContainer SELDEREN64I2DataCon,
                                   ref TR64I2GetEasySupportState resultEasySupportState, ManualResetEvent breakEvent);
     }
 }

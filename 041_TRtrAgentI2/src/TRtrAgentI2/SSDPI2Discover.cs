@@ -18,7 +18,7 @@ namespace TRtrAgentI2
 
             try
             {
-                ITOTR64Device dev = CreateSELDEREN64Inst();
+                DeviceInterop.INativeDevice dev = CreateSELDEREN64Inst();
                 if (dev == null)
                 {
                     Debug.WriteLine("InitThread: error, could not create an instance of SELDEREN64Device");
@@ -50,7 +50,7 @@ namespace TRtrAgentI2
         public static int FindRouters(string adapterIP, int duration, List<SSDP_Data> pList)
         {
             int ret = ReturnCodes.ERROR_SUCCESS;
-            ITOTR64Device dev = null;
+            DeviceInterop.INativeDevice dev = null;
             IntPtr hInst = IntPtr.Zero;
 
             try
@@ -132,9 +132,9 @@ namespace TRtrAgentI2
         /// Picks the wrapper by process bitness: an IntPtr.Size of 4 means 32-bit. Returns null if
         /// creation throws.
         /// </summary>
-        private static ITOTR64Device CreateSELDEREN64Inst()
+        private static DeviceInterop.INativeDevice CreateSELDEREN64Inst()
         {
-            ITOTR64Device retDev = null;
+            DeviceInterop.INativeDevice retDev = null;
             if (IntPtr.Size < 8)
             {
                 try
@@ -173,7 +173,7 @@ namespace TRtrAgentI2
         /// Reads every SSDPDataType field for one router into data and returns the last status, so
         /// ERROR_INVALID_INDEX tells the caller there are no more routers.
         /// </summary>
-        private static int GetSSDPData(IntPtr hInst, ITOTR64Device dev, int index, SSDP_Data data)
+        private static int GetSSDPData(IntPtr hInst, DeviceInterop.INativeDevice dev, int index, SSDP_Data data)
         {
             int ret = 0;
             IntPtr addr;
@@ -209,11 +209,11 @@ namespace TRtrAgentI2
                     // relied on.
                     sValue = Marshal.PtrToStringAnsi(addr, (int)size);
 
-                    if (iType == SSDPDataType.INDEX_LOCATION)
+                    if (iType == SSDPDataType.Location)
                     {
                         data.m_SSDP_Location = sValue;
                     }
-                    else if (iType == SSDPDataType.INDEX_MACADDR)
+                    else if (iType == SSDPDataType.RemoteMACAddress)
                     {
                         // The text is upper-cased before it reaches PhysicalAddress.Parse, which
                         // expects upper-case hex digits.

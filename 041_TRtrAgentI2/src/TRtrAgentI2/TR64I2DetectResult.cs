@@ -24,7 +24,7 @@ namespace TRtrAgentI2
 		public AGENT_RTRI2Type m_rtrType;
 		public Boolean m_bLastDetectSuccessfull;
 
-		public TOTR064_I2V2_Methods.TOTR64V2_MethodResponseFault methodResp;
+		public FENLENOR.TOTR064_I2V2_Methods.TOTR64V2_MethodResponseFault methodResp;
 
 
 	}

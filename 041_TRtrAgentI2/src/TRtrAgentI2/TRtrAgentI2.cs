@@ -139,7 +139,7 @@ namespace TRtrAgentI2
 		/// </summary>
 		public int InitSSDPThread([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool traceOn)
 		{
-			return SsdpClient.InitSSDPThread(traceOn);
+			return SSDPI2Discover.InitThread(traceOn);
 		}
 
 		/// <summary>
@@ -159,7 +159,7 @@ namespace TRtrAgentI2
 
 			// SsdpClient fills lstTmp in place; pList already refers to the same object, so
 			// nothing is copied back.
-			funcRes = SsdpClient.FindRouters(AdapterIP, duration, lstTmp);
+			funcRes = SSDPI2Discover.FindRouters(AdapterIP, duration, lstTmp);
 
 			return funcRes;
 		}

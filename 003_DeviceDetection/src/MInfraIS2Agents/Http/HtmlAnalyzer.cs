@@ -70,7 +70,7 @@ namespace MInfraIS2Agents.Http
                 page = new HtmlPage();
 
                 // find page title -----------------------------------------------
-                string res = extract(Content, 0, "<TITLE>");
+                string res = extract(Content, 0, "<TITLE");
                 if (!string.IsNullOrEmpty(res)) page.Title = res;
 
                 // find meta strings ---------------------------------------------
@@ -155,7 +155,7 @@ namespace MInfraIS2Agents.Http
             {
                 spos = spos + tag_start.Length;
 
-                string tag_end = string.Format("</{0}>", first);
+                string tag_end = string.Format("</{0}>", first.TrimStart('<'));
                 int epos = cnt.IndexOf(tag_end, spos, StringComparison.OrdinalIgnoreCase);
                 if (-1 != epos)
                 {
@@ -187,7 +187,7 @@ namespace MInfraIS2Agents.Http
                     }
                     else
                     {
-                        string tag_end = string.Format("</{0}>", first);
+                        string tag_end = string.Format("</{0}>", first.TrimStart('<'));
                         epos = cnt.IndexOf(tag_end, spos, StringComparison.OrdinalIgnoreCase);
 
                         if (-1 != epos)

@@ -141,7 +141,7 @@ namespace MInfraIS2Agents.Scan
 
         public AgentReturn Init()
         {
-            var vRet = AgentReturn.FAILURE;
+            var vRet = AgentReturn.NotPossible;
 
             Monitor.Enter(_syncRoot);
             try
@@ -153,9 +153,9 @@ namespace MInfraIS2Agents.Scan
                 else
                 {
                     vRet = OnInit();
-                    if (vRet == AgentReturn.SUCCESS)
+                    if (vRet == AgentReturn.OK)
                     {
-                        _mainAgent.SetState(AgentState.INITED);
+                        _mainAgent.SetState(AgentState.Idle);
                     }
                 }
             }
@@ -173,7 +173,7 @@ namespace MInfraIS2Agents.Scan
             // this line throws instead of reaching the _disposed check.
             DebugTrace("去ev.GetState().actState = " + _mainAgent.GetState().actState);
 
-            var vRet = AgentReturn.FAILURE;
+            var vRet = AgentReturn.NotPossible;
 
             Monitor.Enter(_syncRoot);
             try
@@ -186,12 +186,12 @@ namespace MInfraIS2Agents.Scan
                 {
                     DebugTrace("去ev.GetState().actState = " + _mainAgent.GetState().actState);
                     vRet = OnCleanup();
-                    if (vRet == AgentReturn.SUCCESS)
+                    if (vRet == AgentReturn.OK)
                     {
                         // The scanner thread is only stopped when a scan or an abort is active. In
                         // other states it is assumed to be already released by Pause, GetAlive or
                         // the scanner callback.
-                        if ((AgentState.ABORTING == _mainAgent.GetState().actState) || (AgentState.SCANNING == _mainAgent.GetState().actState))
+                        if ((AgentState.Aborting == _mainAgent.GetState().actState) || (AgentState.TaskRunning == _mainAgent.GetState().actState))
                         {
                             // abort thread
                             AbortScannerThread();
@@ -202,7 +202,7 @@ namespace MInfraIS2Agents.Scan
                         }
 
                         // alles clean
-                        var vDone = _mainAgent.SetState(AgentState.IDLE);
+                        var vDone = _mainAgent.SetState(AgentState.Idle);
                     }
                 }
             }
@@ -217,7 +217,7 @@ namespace MInfraIS2Agents.Scan
 
         public AgentReturn Pause()
         {
-            var vRet = AgentReturn.FAILURE;
+            var vRet = AgentReturn.NotPossible;
 
             Monitor.Enter(_syncRoot);
             try
@@ -229,7 +229,7 @@ namespace MInfraIS2Agents.Scan
                 else
                 {
                     vRet = OnPause();
-                    if (vRet == AgentReturn.SUCCESS)
+                    if (vRet == AgentReturn.OK)
                     {
                         // abort thread
                         AbortScannerThread();
@@ -239,7 +239,7 @@ namespace MInfraIS2Agents.Scan
                         ReleaseScanContext();
 
                         // agent is now paused
-                        _mainAgent.SetState(AgentState.PAUSED);
+                        _mainAgent.SetState(AgentState.TaskPaused);
                     }
                 }
             }
@@ -253,7 +253,7 @@ namespace MInfraIS2Agents.Scan
 
         public AgentReturn Resume()
         {
-            var vRet = AgentReturn.FAILURE;
+            var vRet = AgentReturn.NotPossible;
 
             Monitor.Enter(_syncRoot);
             try
@@ -267,11 +267,11 @@ namespace MInfraIS2Agents.Scan
                     // Resume reuses the parameters saved by the last successful Start. If Start
                     // never succeeded they are default(P), and StartScanner reads their Label.
                     vRet = OnResume(_startParams);
-                    if (vRet == AgentReturn.SUCCESS)
+                    if (vRet == AgentReturn.OK)
                     {
                         // generate success callback
                         StartScanner(_startParams);
-                        var vDone = _mainAgent.SetState(AgentState.SCANNING);
+                        var vDone = _mainAgent.SetState(AgentState.TaskRunning);
                     }
                 }
             }
@@ -285,7 +285,7 @@ namespace MInfraIS2Agents.Scan
 
         public AgentReturn Abort()
         {
-            var vRet = AgentReturn.FAILURE;
+            var vRet = AgentReturn.NotPossible;
 
             Monitor.Enter(_syncRoot);
             try
@@ -297,13 +297,13 @@ namespace MInfraIS2Agents.Scan
                 else
                 {
                     vRet = OnAbort();
-                    if (vRet == AgentReturn.SUCCESS)
+                    if (vRet == AgentReturn.OK)
                     {
                         // generate return by timeout
                         SignalAbort(true);
 
                         // stop state machine
-                        var vDone = _mainAgent.SetState(AgentState.ABORTING);
+                        var vDone = _mainAgent.SetState(AgentState.Aborting);
                     }
                 }
             }
@@ -330,7 +330,7 @@ namespace MInfraIS2Agents.Scan
                     OnGetAlive();
 
                     // scanner monitoring
-                    if (AgentState.SCANNING == state.actState)
+                    if (AgentState.TaskRunning == state.actState)
                     {
                         // The thread ended or was never started while the state still says
                         // SCANNING. No scanner callback will come, so the context is released here
@@ -342,8 +342,8 @@ namespace MInfraIS2Agents.Scan
                             ReleaseScanContext();
 
                             // stop scan activity !!! or maybe dangerous state
-                            var vDone = _mainAgent.SetState(AgentState.IDLE);
-                            state.actState = AgentState.IDLE;
+                            var vDone = _mainAgent.SetState(AgentState.Idle);
+                            state.actState = AgentState.Idle;
                         }
                     }
                 }
@@ -359,7 +359,7 @@ namespace MInfraIS2Agents.Scan
         //human interface
         protected AgentReturn Start(AgentPrio prio, P startParams)
         {
-            var vRet = AgentReturn.FAILURE;
+            var vRet = AgentReturn.NotPossible;
 
             Monitor.Enter(_syncRoot);
             try
@@ -371,7 +371,7 @@ namespace MInfraIS2Agents.Scan
                 else
                 {
                     vRet = OnStart(startParams);
-                    if (vRet == AgentReturn.SUCCESS)
+                    if (vRet == AgentReturn.OK)
                     {
                         // The priority and start parameters are saved only after OnStart succeeds,
                         // so a failed start keeps the previous values for Resume.
@@ -381,7 +381,7 @@ namespace MInfraIS2Agents.Scan
                         _startParams = startParams;
 
                         StartScanner(startParams);
-                        var vDone = _mainAgent.SetState(AgentState.SCANNING);
+                        var vDone = _mainAgent.SetState(AgentState.TaskRunning);
                     }
                 }
             }
@@ -410,7 +410,7 @@ namespace MInfraIS2Agents.Scan
                         DebugTrace("forcerefresh called after agent data deallocation in agent dispose method");
                     }
                     // refresh only if scanning
-                    else if (AgentState.SCANNING != MainAgent.GetState().actState)
+                    else if (AgentState.TaskRunning != MainAgent.GetState().actState)
                     {
                         DebugTrace("ForceRefresh for particular agent state ignored");
                     }
@@ -445,37 +445,37 @@ namespace MInfraIS2Agents.Scan
 
         protected virtual AgentReturn OnInit()
         {
-            return AgentReturn.SUCCESS;
+            return AgentReturn.OK;
         }
 
 
         protected virtual AgentReturn OnCleanup()
         {
-            return AgentReturn.SUCCESS;
+            return AgentReturn.OK;
         }
 
 
         protected virtual AgentReturn OnPause()
         {
-            return AgentReturn.SUCCESS;
+            return AgentReturn.OK;
         }
 
 
         protected virtual AgentReturn OnResume(P startParams)
         {
-            return AgentReturn.SUCCESS;
+            return AgentReturn.OK;
         }
 
 
         protected virtual AgentReturn OnAbort()
         {
-            return AgentReturn.SUCCESS;
+            return AgentReturn.OK;
         }
 
 
         protected virtual AgentReturn OnStart(P startParams)
         {
-            return AgentReturn.SUCCESS;
+            return AgentReturn.OK;
         }
 
 
@@ -564,7 +564,7 @@ namespace MInfraIS2Agents.Scan
                 StopAbortTimer();
 
                 // if already aborting by main do not cause failure callback
-                if (AgentState.ABORTING == _mainAgent.GetState().actState)
+                if (AgentState.Aborting == _mainAgent.GetState().actState)
                 {
                     if (AllowThreadAbortOnScanner)
                     {
@@ -581,7 +581,7 @@ namespace MInfraIS2Agents.Scan
                     ReleaseScanContext();
 
                     // aborting object back to INITED state
-                    _mainAgent.SetState(AgentState.INITED);
+                    _mainAgent.SetState(AgentState.Idle);
                 }
             }
             finally
@@ -762,13 +762,13 @@ namespace MInfraIS2Agents.Scan
                 if (0 == e.Message)
                 {
                     // no aborting by callers abort context
-                    if (AgentState.ABORTING == MainAgent.GetState().actState)
+                    if (AgentState.Aborting == MainAgent.GetState().actState)
                     {
                         DebugTrace("saw abort success!");
                         ReleaseScanContext();
 
                         // no need for main agent notification, do nothing !
-                        MainAgent.SetState(AgentState.INITED);
+                        MainAgent.SetState(AgentState.Idle);
                     }
                 }
                 else
@@ -780,7 +780,7 @@ namespace MInfraIS2Agents.Scan
                     MainAgent.SetLastError(e.Message);
 
                     // agent failure, notify main agent
-                    var vDone = MainAgent.SetState(AgentState.IDLE);
+                    var vDone = MainAgent.SetState(AgentState.Idle);
                 }
             }
             finally

@@ -16,7 +16,7 @@ namespace MInfraIS2Agents.Scan
     /// Runs the agent life cycle over a pool of worker threads keyed by worker id. The map exists
     /// only between a successful Init and an aborting cleanup.
     /// </summary>
-    public class ScanPoolBase<C> : IPoolScannerSignals, IDisposable
+    public partial class ScanPoolBase<C> : IPoolScannerSignals, IDisposable
         where C : IAgentBaseCallback
     {
         //*********************************************************************

@@ -1,7 +1,6 @@
 using System;
 
 using Fendavel.MSystemHlp.WLAN;
-using Fendavel.MTrace;
 
 namespace MCommon.Dialer.HSSession
 {

@@ -2,7 +2,6 @@
 
 using System;
 using Fendavel.MSystemHlp;
-using Fendavel.MSystemHlp.EventArgs;
 using Fendavel.MSystemHlp.Web;
 using System.Diagnostics;
 using System.Net;
@@ -57,7 +56,7 @@ namespace MCommon.Dialer.HSSession
 
             HttpFile oHttpFile = m_pcWLanSession.Navigate(HttpRequest.HTTP_VERB.GET, strURL, false, 0, null, 60);
 
-            if (NETERROR.OK != oHttpFile.NavigateCode)
+            if (WLANERRES.NONE != oHttpFile.NavigateCode)
             {
                 m_dwErrorFromInternet = oHttpFile.WebStatus;
                 dwRet = WLANERRES.UNEXP_NET_ERR;
@@ -177,7 +176,7 @@ namespace MCommon.Dialer.HSSession
                     HttpFile oHttpFile = m_pcWLanSession.Navigate(
                         HttpRequest.HTTP_VERB.POST, LoginRequest, false, 1, postData, 60);
 
-                    if (NETERROR.OK != oHttpFile.NavigateCode)
+                    if (WLANERRES.NONE != oHttpFile.NavigateCode)
                     {
                         m_dwErrorFromInternet = oHttpFile.WebStatus;
                         Trace(String.Format("ERR Login:: Error: ist {0}", m_dwErrorFromInternet));
@@ -343,7 +342,7 @@ namespace MCommon.Dialer.HSSession
 
             HttpFile oHttpFile = m_pcWLanSession.Navigate(HttpRequest.HTTP_VERB.GET, url, false, 1, null, 60);
 
-            if (NETERROR.OK != oHttpFile.NavigateCode)
+            if (WLANERRES.NONE != oHttpFile.NavigateCode)
             {
                 m_dwErrorFromInternet = oHttpFile.WebStatus;
 

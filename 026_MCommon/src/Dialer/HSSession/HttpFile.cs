@@ -88,8 +88,20 @@ namespace MCommon.Dialer.HSSession
             return pRetVal;
         }
 
+        /// <summary>
+        /// Writes the content received to the file, for a look at what a gateway sent; a file that
+        /// cannot be written is skipped, as the dump must not disturb the session.
+        /// </summary>
         public void Save2File(string FileName)
         {
+            try
+            {
+                System.IO.File.WriteAllText(FileName, GetContent() ?? string.Empty);
+            }
+            catch (Exception e)
+            {
+                Fendavel.MSystemHlp.OutputHelper.WriteLine("HttpFile.Save2File " + FileName + ": " + e.Message);
+            }
         }
     }
 }

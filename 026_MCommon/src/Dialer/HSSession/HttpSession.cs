@@ -6,7 +6,6 @@ using System.Windows;
 using System.Security.Cryptography.X509Certificates;
 using Fendavel.MSystemHlp.Web;
 
-using MCommon.Dialer.BasicInfra;
 
 namespace MCommon.Dialer.HSSession
 {
@@ -103,10 +102,10 @@ namespace MCommon.Dialer.HSSession
         public HttpFile Navigate(
             HttpRequest.HTTP_VERB nVerb,
             string strUrl,
-            bool bAllowSecurityUserPrompt,
-            long dwRequestServiceType,
-            string lpOptional,                 // POST data in a string: "a=b&b=c" or XML context: "<tag><message>testtext</message></tag>"
-            int ReadTimeout)
+            bool bAllowSecurityUserPrompt = false,
+            long dwRequestServiceType = 0,
+            string lpOptional = null,          // POST data in a string: "a=b&b=c" or XML context: "<tag><message>testtext</message></tag>"
+            int ReadTimeout = 60)
         {
             WLANERRES nRetVal = WLANERRES.NONE;
 

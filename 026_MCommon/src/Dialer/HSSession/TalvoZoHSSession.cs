@@ -9,9 +9,6 @@ using System.Diagnostics;
 using System.Collections.Generic;
 using Fendavel.MSystemHlp;
 using Fendavel.MSystemHlp.WLAN;
-using Action = Fendavel.MSystemHlp.WLAN.Action;
-using Status = Fendavel.MSystemHlp.WLAN.Status;
-using IpAddress = Fendavel.MSystemHlp.IpAddress;
  
 namespace MCommon.Dialer.HSSession
 {

@@ -38,7 +38,7 @@ namespace MCommon.Dialer.HSSession
             HttpFile httpFile = m_pcWLanSession.Navigate(HttpRequest.HTTP_VERB.GET, strURL);
 
             //calculate and check method
-            if (httpFile.NavigateCode != HttpRequest.HTTP_NAVIGATE_ERROR.SUCCESS)
+            if (httpFile.NavigateCode != WLANERRES.NONE)
             {
                 // The WebExceptionStatus is kept so GetErrorFromInternet can report it after the
                 // method returns.
@@ -202,7 +202,7 @@ namespace MCommon.Dialer.HSSession
                                                          strPostData);
 
             //calculate and check method
-            if (httpFile.NavigateCode != HttpRequest.HTTP_NAVIGATE_ERROR.SUCCESS)
+            if (httpFile.NavigateCode != WLANERRES.NONE)
             {
                 m_dwErrorFromInternet = httpFile.WebStatus;
 

@@ -134,7 +134,7 @@ namespace MCommon.Dialer.HSSession
             httpFile = m_pcWLanSession.Navigate(Fendavel.MSystemHlp.Web.HttpRequest.HTTP_VERB.HTTP_VERB_GET,
                             strStartUrl, false, 0, null, 30);
 
-            if (httpFile.NavigateCode != HttpFile.NAVIGATERESULT.NAV_SUCCESS)
+            if (httpFile.NavigateCode != WLANERRES.NONE)
             {
                 m_dwErrorFromInternet = httpFile.WebStatus;
 

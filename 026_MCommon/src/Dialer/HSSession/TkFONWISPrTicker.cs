@@ -102,7 +102,7 @@ namespace MCommon.Dialer.HSSession
             // GET without redirect following, so the provider's 302 reply can be seen; 60 is
             // passed as the last argument.
             file = m_pcWLanSession.Navigate(HttpRequest.HTTP_VERB.HTTP_VERB_GET, strStartUrl, false, 0, null, 60);
-            if (file.NavigateCode != System.Net.WebExceptionStatus.Success)
+            if (file.NavigateCode != WLANERRES.NONE)
             {
                 m_dwErrorFromInternet = file.WebStatus;
 

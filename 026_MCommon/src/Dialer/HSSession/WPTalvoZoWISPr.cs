@@ -281,7 +281,7 @@ namespace MCommon.Dialer.HSSession
 			    dwStatusCode = cHttpFile.QueryInfoStatusCode();
 			    Trace( "NOTICE ProcessAuthenticateOK:: 3main Status Code is " + dwStatusCode.ToString() );
 
-			    HttpRefresh cHttpRefresh;
+			    string cHttpRefresh;
 			    cHttpRefresh = cHttpFile.GetRefresh();
                 
                 }

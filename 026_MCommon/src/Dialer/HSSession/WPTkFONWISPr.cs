@@ -563,7 +563,7 @@ namespace MCommon.Dialer.HSSession
                     {
                     if (TkFONWISPrParser.EMESSAGETYPE.INITIAL_REDIRECTION == m_cTkFONAuth.MessageType)
                         {
-                        if (TkFONWISPrParser.ERESPONSECODE.RESPONSECODE_OK == m_cTkFONAuth.ResponseCode)
+                        if (TkFONWISPrParser.ERESPONSECODE.NOERROR == m_cTkFONAuth.ResponseCode)
                             {
                             m_strLoginURL = m_cTkFONAuth.LoginURL;
                             m_strLogoutUrl = m_cTkFONAuth.AbortLoginURL;

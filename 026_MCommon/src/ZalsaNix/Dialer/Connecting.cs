@@ -1,10 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
-using ZalsaNix.Dialer.WLan;
-using ZalsaNix.Dialer.Ras;
-using ZalsaNix.Dialer.Mbn;
 
-namespace ZalsaNix.Dialer {
+namespace MCommon.Dialer {
 public static class Connecting {
 
   /// <summary>

@@ -1,6 +1,3 @@
-using ObmeRia.Event;
-using Fendavel.MCommon.Utils;
-using Fendavel.MWindowsFormsHlp;
 using System;
 using System.Windows;
 using System.Windows.Markup;

@@ -1,5 +1,4 @@
 using Fendavel.MSystemHlp.OS;
-using Fendavel.MWindowsFormsHlp;
 using System;
 using System.Runtime.InteropServices;
 using System.Windows;

@@ -76,7 +76,7 @@ namespace ObmeRia.View.Helper
                 if (!double.IsNaN(minWidth))
                 {
                     Rect centeredRectOnMainScreen = new Rect();
-                    ScreenHelper.GetCenteredRectOnPrimaryScreen(rect, minWidth, ref centeredRectOnMainScreen);
+                    ScreenHelper.GetCenteredRectOnPrimaryScreen(rect, minWidth, out centeredRectOnMainScreen);
                     rect = centeredRectOnMainScreen;
                 }
             }
@@ -86,7 +86,7 @@ namespace ObmeRia.View.Helper
             // Otherwise the saved placement is used.
             if (!ScreenHelper.IsTopLeftOnScreen((int)rect.Top, (int)rect.Left))
             {
-                if (ScreenHelper.GetNewPositionForWindow(rect, ref screenRect))
+                if (ScreenHelper.GetNewPositionForWindow(rect, out screenRect))
                 {
                     WINDOWPLACEMENT wndPlacementToSet;
                     wndPlacementToSet = new WINDOWPLACEMENT();
@@ -127,7 +127,7 @@ namespace ObmeRia.View.Helper
 
             var rc1 = new Rect(new Point(wndPlacmement.normalPosition.Left, wndPlacmement.normalPosition.Top), new Point(wndPlacmement.normalPosition.Right, wndPlacmement.normalPosition.Bottom));
 
-            if (!ScreenHelper.GetInitialPositionForMiniNM(rc1, ref screenRect, xOffset, yOffset)) return;
+            if (!ScreenHelper.GetInitialPositionForMiniNM(rc1, out screenRect, xOffset, yOffset)) return;
 
             WINDOWPLACEMENT wndPlacementToSet;
             wndPlacementToSet = new WINDOWPLACEMENT();

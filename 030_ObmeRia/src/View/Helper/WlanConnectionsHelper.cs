@@ -1,5 +1,4 @@
 using MCommon;
-using MInfraIS2IF;
 using ObmeRia.Model;
 using ObmeRia.MView;
 using ObmeRia.MView.DatabindingHelper;
@@ -10,9 +9,6 @@ using System.Net.NetworkInformation;
 using System.Windows;
 using System.Windows.Forms;
 
-using Common.TCP;
-using MInfraIS2IF.IState;
-using MInfraIS2IF.AnalyzeResult;
 using Common;
 
 namespace ObmeRia.View.Helper
@@ -368,9 +364,9 @@ namespace ObmeRia.View.Helper
             int lastConnectionCount = _connCtrlLogic.GetLastAnalysisConnectionCount();
             int lastWlanConnectionCount = _connCtrlLogic.GetLastAnalysisWLANConnectionCount();
             int lastRasConnectionCount = _connCtrlLogic.GetLastAnalysisRASConnectionCount();
-            ConnectionLineConnectionEntries lastLine0Container = _connCtrlLogic.GetLastAnalysisLine0ConnectionsContainer();
-            ConnectionLineConnectionEntries lastLine1Container = _connCtrlLogic.GetLastAnalysisLine1ConnectionsContainer();
-            ConnectionLineConnectionEntries lastLine2Container = _connCtrlLogic.GetLastAnalysisLine2ConnectionsContainer();
+            ConnectionsContainer lastLine0Container = _connCtrlLogic.GetLastAnalysisLine0ConnectionsContainer();
+            ConnectionsContainer lastLine1Container = _connCtrlLogic.GetLastAnalysisLine1ConnectionsContainer();
+            ConnectionsContainer lastLine2Container = _connCtrlLogic.GetLastAnalysisLine2ConnectionsContainer();
 
         }
     }

@@ -1,6 +1,5 @@
 using System;
 using ObmeRia.MView;
-using ObmeRia.Interfaces;
 
 namespace ObmeRia.View.Interfaces
 {

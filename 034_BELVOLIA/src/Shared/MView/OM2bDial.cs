@@ -1,10 +1,8 @@
 using System;
 using System.Linq;
 using Fendavel.MSystemHlp;
-using ScannerViewUC;
 using ObmeRia.Model;
 using ObmeRia.MView;
-using ObmeRia.MView.Events;
 
 using System.IO;     // Using Path
 
@@ -19,20 +17,13 @@ using System.ComponentModel;                     // we need it for the event arg
 using System.Xml;                                // need it for reading XML-Texts from an ressource
 
 using ObmeRia.MView.Helper;
-using ObmeRia.View.ViewModels;
 using ObmeRia.View.Helper;
 using BELVOLIA.Shared.View.Helper;
-using BELVOLIA.Shared.View.ViewModels.OM2b;
 using MCommon.Helper;
 using MCommon.Dialer;
-using MCommon.OSAbstraction;
 using System.Windows.Controls;
 using System.Threading;
-using InterfaceStatistics;
-using SafeNetworkInterface;
 
-using DlgManager;
-using ObmeRia.Event;
 using ObmeRia.View;
 using ObmeRia.MView.DatabindingHelper;
 
@@ -47,7 +38,6 @@ using DlgMisc;
 
 using System.Windows.Threading;
 
-using WizOM2b_Prelogin;
 
 namespace BELVOLIA.Shared.MView
 {

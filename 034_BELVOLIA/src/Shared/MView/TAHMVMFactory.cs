@@ -1,4 +1,3 @@
-using AppCommon;
 using ObmeRia.View.Helper;
 using System;
 using BELVOLIA.Shared.View.Helper;

@@ -2,7 +2,6 @@ using MCommon;
 using MCommon.Dialer;
 using MCommon.Helper;
 using Fendavel.MInfraIS2.Info;
-using Fendavel.MInfraIS2IF.Filter;
 using Fendavel.MSystemHlp;
 using Fendavel.MSystemHlp.Mbn;
 using Fendavel.MSystemHlp.OS;
@@ -14,7 +13,7 @@ using System;
 using System.Windows;
 using System.Windows.Interop;
 using BELVOLIA.Shared.Model;
-using TAHMVMStatic;
+using static BELVOLIA.Shared.MView.TAHMVMStatic;
 using WLanBssidFlatEncType = MCommon.Helper.WlanHelper.WLanBssidFlatEncType;
 
 namespace BELVOLIA.Shared.MView

@@ -1,4 +1,3 @@
-using BELVOLIA.Shared.MCommon;
 using BELVOLIA.Shared.MView;
 
 namespace BELVOLIA.Shared.MView

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using Fendavel.CommonUtils;
-using BELVOLIA.Shared.MCommon;
 using BELVOLIA.Shared.MView;
 using Fendavel.MSystemHlp;
 using Fendavel.MInfraIS2.Info;

@@ -9,7 +9,7 @@ using System.Windows.Threading;
 using Fendavel.MInfraIS2.Info;
 using Fendavel.MSystemHlp;
 using Fendavel.MSystemHlp.SELROLIA.Firmware;
-using Fendavel.MSystemHlp.SELROLIA.Firmware.Manager;
+using FirmwareManager = Fendavel.MSystemHlp.SELROLIA.Firmware.Manager;
 using Fendavel.MSystemHlp.OS;
 using static Fendavel.MSystemHlp.OutputHelper;
 using Fendavel.MSystemHlp.Web;

@@ -8,7 +8,7 @@ using Fendavel.MInfraIS2.Info;
 using MCommon;
 using MCommon.Helper;
 using System.Windows;
-using TAHMVMStatic;
+using static BELVOLIA.Shared.MView.TAHMVMStatic;
 using BELVOLIA.Shared.MView;
 using ObmeRia.MView;
 using ObmeRia.View.Helper;

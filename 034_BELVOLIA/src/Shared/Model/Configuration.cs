@@ -183,6 +183,12 @@ namespace BELVOLIA.Shared.Model
             set { SecureStore.MedienCenterUser = value; }
         }
 
+        public bool StartTMobVPN
+        {
+            get { return SecureStore.StartTMobVPN; }
+            set { SecureStore.StartTMobVPN = value; }
+        }
+
         public string MedienCenterPassword
         {
             get { return SecureStore.MedienCenterPassword; }
@@ -734,7 +740,7 @@ namespace BELVOLIA.Shared.Model
             set { ConfigUser.HSDBUpdateNextLoadInterval = value; }
         }
 
-        public PageConnCnfNetw2.VisualStateConnCnfNetw2 VisualStateConnCnfNetw2
+        public Pages.PageConnCnfNetw2.VisualStateConnCnfNetw2 VisualStateConnCnfNetw2
         {
             get { return ConfigUser.VisualStateConnCnfNetw2; }
             set { ConfigUser.VisualStateConnCnfNetw2 = value; }
@@ -746,7 +752,7 @@ namespace BELVOLIA.Shared.Model
             set { ConfigUser.VisualStateNetworkOverview = value; }
         }
 
-        public PageShares.VisualStateShares VisualStateShares
+        public Pages.PageShares.VisualStateShares VisualStateShares
         {
             get { return ConfigUser.VisualStateShares; }
             set { ConfigUser.VisualStateShares = value; }

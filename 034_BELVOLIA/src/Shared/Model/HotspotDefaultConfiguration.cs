@@ -3,10 +3,6 @@ namespace BELVOLIA.Shared.Model
     using Fendavel.MInfraIS2;
     using Fendavel.MSystemHlp;
     using Fendavel.MSystemHlp.Ras;
-    using Fendavel.MWinFormsHlp;
-    using Fendavel.ObmeRia;
-    using Fendavel.WindowMessages;
-    using Fendavel.Win32;
     using ObmeRia.Model;
 
     /// <summary>

@@ -1,22 +1,15 @@
 using MCommon;
-using MInfraIS2IF;
-using MSystemHlp;
-using Fendavel.MSystemHlp.IO;
 using Fendavel.MSystemHlp.OS;
-using Fendavel.MSystemHlp.URLUtility;
 using ObmeRia.Model;
 using System;
 using System.Diagnostics;
 using System.IO;
 using LORRAVEX.Model.INetAvailManager;
-using Fendavel.MSystemHlp.MSignal;
 using Fendavel.CommonUtils;
 using Fendavel.MSystemHlp;
 namespace BELVOLIA.Shared.Model
 {
-    using MMBase = MCommon.ModelMsgBox;
     using ILogger = Fendavel.MSystemHlp.OutputHelper;
-    using DaySeconds = Fendavel.MSystemHlp.HSDB.HotspotDB.DaySeconds;
     using UpdateResultEventArgs = Fendavel.MSystemHlp.HSDB.HotspotDB.UpdateResultEventArgs;
     using LORRAVEX.Model;
 

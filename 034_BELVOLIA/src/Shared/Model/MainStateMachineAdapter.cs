@@ -5,22 +5,17 @@ using System;
 using System.Windows;
 using LORRAVEX.Model.INetAvailManager;
 using System.Windows.Threading;
-using Wiz.AccessError;
 using ObmeRia.Model;
 using ObmeRia.MView;
-using ObmeRia.View.UserControls;
 using BELVOLIA.Shared.Model.StateMachine;
 using BELVOLIA.Shared.MView;
-using ObmeRia.View.Dialogs;
 using BELVOLIA.Shared.View.Helper;
 using ObmeRia.View.Helper;
-using MInfraIS2IF;
 
 
 namespace BELVOLIA.Shared.Model
 {
     using ILogger = Fendavel.MSystemHlp.OutputHelper;
-    using MMBase = MCommon.ModelMsgBox;
 
 
     #region Class: MainStateMachineAdapter

@@ -1,9 +1,7 @@
 using System;
 using Fendavel.MInfraIS2.Info;
 using MCommon;
-using BELVOLIA.Shared.Communication;
 using ObmeRia.Model;
-using BELVOLIA.Shared.Misc;
 
 namespace BELVOLIA.Shared.Model
 {

@@ -1,8 +1,6 @@
-using ObmeRia.Control;
 using ObmeRia.Model;
 using System;
 using LORRAVEX.Model;
-using BELVOLIA.Online_Mgr.DBrirenix;
 using System.Security.Cryptography;
 
 namespace BELVOLIA.Shared.SELROLIA

@@ -1,5 +1,4 @@
 using MCommon;
-using MCommon.tSecure;
 using System;
 using System.Linq;
 using System.Xml;

@@ -5,7 +5,6 @@ using System.Text;
 using System.Net;
 using System.IO;
 using System.Threading;
-using FENLENOR.CErrorCodes;
 using FENLENOR.AsynHttpWebResponse;
 
 #endregion
@@ -138,7 +137,7 @@ namespace FENLENOR.AsynHttpWebResponse
             m_Response.request = objHTTPReq;
 
             bool fResetDone = m_allDone.Reset();
-            IAsyncResult r = (IAsyncResult)objHTTPReq.BeginGetResponse(new AsyncCallback(Common.SharedState.dk), m_Response);
+            IAsyncResult r = (IAsyncResult)objHTTPReq.BeginGetResponse(new AsyncCallback(WebResponse_BeginGetResponse.RespCallback), m_Response);
             if (r != null)
             {
                 CHTTPSOAPWebProxy.logstring("HTTPRequest invoking started+"); // async start

@@ -1,4 +1,4 @@
-namespace FENLENOR.SELDEREN064_I2V2_Methods
+namespace FENLENOR.TOTR064_I2V2_Methods
 {
    using System;
    using System.Runtime.CompilerServices;
@@ -11,7 +11,7 @@ namespace FENLENOR.SELDEREN064_I2V2_Methods
    /// <summary>
    /// Builds the AddObject request: object name, then ParameterKey.
    /// </summary>
-   public sealed class AddObjectIN : SELDEREN064_I2V2_MethodIn
+   public sealed class AddObjectIN : TOTR064_I2V2_MethodIn
    {
       #region Felder
       String NewObjectNameTmp;

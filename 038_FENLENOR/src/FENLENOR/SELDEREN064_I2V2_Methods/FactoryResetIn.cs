@@ -1,4 +1,4 @@
-namespace FENLENOR.SELDEREN064_I2V2_Methods
+namespace FENLENOR.TOTR064_I2V2_Methods
 {
    using System;
    using System.Runtime.CompilerServices;
@@ -9,7 +9,7 @@ namespace FENLENOR.SELDEREN064_I2V2_Methods
    /// <summary>
    /// Builds the FactoryReset request, an element with no children or arguments.
    /// </summary>
-   public sealed class FactoryResetIn : SELDEREN064_I2V2_MethodIn
+   public sealed class FactoryResetIn : TOTR064_I2V2_MethodIn
    {
       #region Konstruktoren
 

@@ -3,9 +3,9 @@ using System.Runtime.InteropServices;
 using System.Xml;
 using Common;
 
-namespace FENLENOR.SELDEREN064_I2V2_Methods
+namespace FENLENOR.TOTR064_I2V2_Methods
 {
-	public sealed class GetParameterNamesIN : SELDEREN064_I2V2_MethodIn
+	public sealed class GetParameterNamesIN : TOTR064_I2V2_MethodIn
 	{
 		private string parameterPath;
 

@@ -7,9 +7,9 @@ using System.Runtime.InteropServices;
 using System.Xml;
 using Common;
 
-namespace FENLENOR.SELDEREN064_I2V2_Methods
+namespace FENLENOR.TOTR064_I2V2_Methods
 {
-	public sealed class GetParameterNamesResp : SELDEREN064_I2V2_MethodResponse
+	public sealed class GetParameterNamesResp : TOTR064_I2V2_MethodResponse
 	{
 		private ParameterInfoStruct[] parameterList;
 

@@ -1,4 +1,4 @@
-namespace FENLENOR.SELDEREN064_I2V2_Methods
+namespace FENLENOR.TOTR064_I2V2_Methods
 {
    using System;
    using System.Runtime.CompilerServices;
@@ -13,7 +13,7 @@ namespace FENLENOR.SELDEREN064_I2V2_Methods
    /// Reads a GetParameterValues reply into ParameterList; ParameterListLength holds the number of
    /// child nodes found, which can exceed the number of entries stored.
    /// </summary>
-   public sealed class GetParameterValuesResp : SELDEREN064_I2V2_MethodResponse
+   public sealed class GetParameterValuesResp : TOTR064_I2V2_MethodResponse
    {
 
       #region Felder

@@ -3,12 +3,12 @@ using System.Runtime.InteropServices;
 using System.Xml;
 using Common;
 
-namespace FENLENOR.SELDEREN064_I2V2_Methods
+namespace FENLENOR.TOTR064_I2V2_Methods
 {
 	/// <summary>
 	/// Request body for listing the methods the router supports; it takes no arguments.
 	/// </summary>
-	public sealed class GetRPCMethodsIN : SELDEREN064_I2V2_MethodIn
+	public sealed class GetRPCMethodsIN : TOTR064_I2V2_MethodIn
 	{
 		public GetRPCMethodsIN()
 		{

@@ -5,9 +5,9 @@ using System.Runtime.InteropServices;
 using System.Xml;
 using Common;
 
-namespace FENLENOR.SELDEREN064_I2V2_Methods
+namespace FENLENOR.TOTR064_I2V2_Methods
 {
-	public sealed class GetRPCMethodsResp : SELDEREN064_I2V2_MethodResponse
+	public sealed class GetRPCMethodsResp : TOTR064_I2V2_MethodResponse
 	{
 		private string[] methodList;
 

@@ -4,14 +4,14 @@ using System.Globalization;
 using System.Runtime.CompilerServices;
 using System.Xml;
 
-namespace FENLENOR.SELDEREN064_I2V2_Methods
+namespace FENLENOR.TOTR064_I2V2_Methods
 {
 	//
-	// SELDEREN64V2_MethodResponseFault class
+	// TOTR64V2_MethodResponseFault class
 	// The is a crafted class built to return the fault code and the strings about the SELDEREN64V2_Method execution
 	// Please use the Decode method to get the various informations found in the SOAP answer packet of a CPE
 	//
-	public sealed class SELDEREN64V2_MethodResponseFault
+	public sealed class TOTR64V2_MethodResponseFault
 		: IDisposable
 	{
 	
@@ -31,10 +31,16 @@ namespace FENLENOR.SELDEREN064_I2V2_Methods
 			METHODRESULT_CLIENTEXCEPTION,
 			METHODRESULT_WEBEXCEPTION_SECURECHANNELFAILURE,
 			METHODRESULT_USERBREAK,
+			// results of the i2 agent (TRtrAgentTR64I2): not yet known, not done, router fault, client exception, login refused
+			UNKNOWN,
+			S_ERROR,
+			TR_ERROR,
+			TR_EXCEPTION,
+			TR_SECURITY_FAILURE,
 		};
 	
 		[DefaultValue("")]
-		[Category("SELDEREN064_I2V2_Methods")]
+		[Category("TOTR064_I2V2_Methods")]
 		public E_METHODRESULT		eResult;	// = METHODRESULT_OK
 		/*</PUBLIC_MEMBERS>*/
 
@@ -45,7 +51,7 @@ namespace FENLENOR.SELDEREN064_I2V2_Methods
 		SetParameterValuesFault[]	_SetParameterValuesFaultList;	// SetParameterValuesFaultList field
 	
 		[DefaultValue("")]
-		[Category("SELDEREN064_I2V2_Methods")]
+		[Category("TOTR064_I2V2_Methods")]
 		public string faultcodeSOAP
 		{
 			get { return _faultcodeSOAP; }
@@ -53,7 +59,7 @@ namespace FENLENOR.SELDEREN064_I2V2_Methods
 		}
 	
 		[DefaultValue("")]
-		[Category("SELDEREN064_I2V2_Methods")]
+		[Category("TOTR064_I2V2_Methods")]
 		public string faultstringSOAP
 		{
 			get { return _faultstringSOAP; }
@@ -85,7 +91,7 @@ namespace FENLENOR.SELDEREN064_I2V2_Methods
 		}
 	
 		// Constructor
-		public SELDEREN64V2_MethodResponseFault() {}
+		public TOTR64V2_MethodResponseFault() {}
 
 		public bool DecodeXML(XmlDocument xmlDocuResponse)
 		{
@@ -223,5 +229,5 @@ namespace FENLENOR.SELDEREN064_I2V2_Methods
 			GC.SuppressFinalize(this);
 		}
 	
-	} // SELDEREN64V2_MethodResponseFault class
+	} // TOTR64V2_MethodResponseFault class
 }

@@ -1,4 +1,4 @@
-namespace FENLENOR.SELDEREN064_I2V2_Methods
+namespace FENLENOR.TOTR064_I2V2_Methods
 {
    using System;
    using System.Runtime.CompilerServices;
@@ -12,7 +12,7 @@ namespace FENLENOR.SELDEREN064_I2V2_Methods
    /// <summary>
    /// Builds the SetParameterValues request: the parameter list followed by ParameterKey.
    /// </summary>
-   public sealed class SetParameterValuesIN : SELDEREN064_I2V2_MethodIn
+   public sealed class SetParameterValuesIN : TOTR064_I2V2_MethodIn
    {
       #region Felder
 

@@ -1,4 +1,4 @@
-namespace FENLENOR.SELDEREN064_I2V2_Methods
+namespace FENLENOR.TOTR064_I2V2_Methods
 {
    using System;
    using System.Runtime.CompilerServices;
@@ -11,7 +11,7 @@ namespace FENLENOR.SELDEREN064_I2V2_Methods
    /// <summary>
    /// Reads the status value from a SetParameterValues reply.
    /// </summary>
-   public sealed class SetParameterValuesResp : SELDEREN064_I2V2_MethodResponse
+   public sealed class SetParameterValuesResp : TOTR064_I2V2_MethodResponse
    {
 
       #region Felder

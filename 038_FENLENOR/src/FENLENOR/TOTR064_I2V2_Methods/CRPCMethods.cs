@@ -3,8 +3,6 @@ using System.IO;
 using System.Runtime.InteropServices;
 using System.Runtime.ExceptionServices;
 // Namespace des Assemblies mit noetigen Strukturen
-using FENLENOR.CErrorCodes;
-using FENLENOR.CssdpScpcErr;
 
 
 namespace FENLENOR.TOTR064_I2V2_Methods

@@ -1,8 +1,8 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Runtime.ExceptionServices;
-using FENLENOR.InternetGatewayDevice.Util;
 using System.Collections.Specialized;
+using Microsoft.VisualBasic;
 namespace FENLENOR.InternetGatewayDevice.DeviceConfig
 {
 	/// <summary>
@@ -10,7 +10,7 @@ namespace FENLENOR.InternetGatewayDevice.DeviceConfig
 	/// Client-side failures come back as ACTIONRESULT_CLIENTEXCEPTION, with the full exception text
 	/// in strSOAPFaultstring.
 	/// </summary>
-	public sealed class CDeviceConfig: FENLENOR.InternetGatewayDevice.CDeviceService
+	public sealed class CDeviceConfig: FENLENOR.CDeviceService
 	{
 		public CDeviceConfig(string pstrServiceType, string pstrControlURL, CHTTPSOAPWebProxy phttpsoapproxy): base (phttpsoapproxy)
 		{

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Collections.Specialized;
 using System.Runtime.InteropServices;
-using SOAPClientProxy;
 
 namespace FENLENOR.InternetGatewayDevice.UserInterface
 {

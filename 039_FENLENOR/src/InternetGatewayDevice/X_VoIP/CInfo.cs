@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
-using SOAPClientProxy;
 
 namespace FENLENOR.InternetGatewayDevice.X_VoIP
 {

@@ -10,7 +10,7 @@ namespace FENLENOR.InternetGatewayDevice.X_VoIP
     /// Any exception is turned into a CLIENTEXCEPTION result, so callers check eResult rather than
     /// catch.
     /// </summary>
-    public sealed class CX_VoIP : FENLENOR.InternetGatewayDevice.CDeviceService
+    public sealed class CX_VoIP : FENLENOR.CDeviceService
     {
         public CX_VoIP(string pstrServiceType, string pstrControlURL, CHTTPSOAPWebProxy phttpsoapproxy) : base(phttpsoapproxy)
         {

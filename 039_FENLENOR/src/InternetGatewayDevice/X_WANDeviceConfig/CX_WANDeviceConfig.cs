@@ -3,7 +3,6 @@ using System.Collections.Specialized;
 using System.Runtime.ExceptionServices;
 using System.Security;
 
-using FENLENOR.Common;
 
 
 

@@ -52,11 +52,11 @@ namespace FENLENOR.LANDevice.Hosts
                 StringCollection outNames = new StringCollection();
                 // Reply values are read back by position, so this single name maps to
                 // outValues[0].
-                outNames.Insert(0, "GetHostNumberOfEntries");
+                outNames.Insert(0, "NewHostNumberOfEntries");
                 outValues = new StringCollection();
                 ictotr64actionResult = httpsoapproxy.InvokeSOAPMessage(pstrControlURL,
                                                                         pstrServiceType,
-                                                                        "GetHostNumberOfEntriesResponse",
+                                                                        "GetHostNumberOfEntries",
                                                                         new StringCollection(),
                                                                         new StringCollection(),
                                                                         outNames,

@@ -2,7 +2,6 @@ using System;
 using System.Runtime.InteropServices;
 using System.Collections.Specialized;
 
-using FENLENOR.Util;
 using FENLENOR.LANDevice;
 
 namespace FENLENOR.LANDevice.LANHostConfigManagement

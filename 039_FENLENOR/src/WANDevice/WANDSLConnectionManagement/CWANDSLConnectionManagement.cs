@@ -3,6 +3,7 @@ namespace FENLENOR.WANDevice.WANDSLConnectionManagement
     using System;
     using System.Collections.Specialized;
     using FENLENOR;
+    using EmbeddedResources;
 
     /// <summary>
     /// Client for the WAN DSL connection-management service. Each action builds parallel name and

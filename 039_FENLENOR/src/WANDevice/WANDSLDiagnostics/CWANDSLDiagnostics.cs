@@ -3,6 +3,7 @@ namespace FENLENOR.WANDevice.WANDSLDiagnostics
     using System;
     using System.Collections.Specialized;
     using FENLENOR;
+    using EmbeddedResources;
 
     /// <summary>
     /// Client for the WAN DSL loop-diagnostics service. It uses the same calling and error

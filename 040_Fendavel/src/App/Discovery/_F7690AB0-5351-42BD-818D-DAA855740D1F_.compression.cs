@@ -1,6 +1,6 @@
 namespace App.Discovery
 {
-  internal sealed class EmbeddedResources
+  internal sealed partial class EmbeddedResources
   {
     internal static readonly byte[] ResourceBytes = null;
     /// <summary>
@@ -37,7 +37,7 @@ namespace App.Discovery
   }
 
 
-  internal sealed class StreamHelper
+  internal sealed partial class StreamHelper
   {
     public StreamHelper()
     {

@@ -17,6 +17,7 @@ using App.Discovery;
 
 namespace Fendavel.RtrAgent
 {
+	using EmbeddedResources = App.Discovery.EmbeddedResources;
 	public sealed class MacAddress : IEquatable<MacAddress>
 	{
 		private string address;

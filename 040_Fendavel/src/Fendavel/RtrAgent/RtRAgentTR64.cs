@@ -122,7 +122,7 @@ namespace Fendavel.RtrAgent
       TDetectResult pRouterInfos = null;
 
       pActionResult = PrepareCall(mac, Refer, SecureMode.NO_HTTPS_NEEDED, "DoTR64Detect"); // no https for detect
-      if (null != pActionResult && CTOTR64ActionResult.E_ACTIONRESULT.OK == pActionResult.eResult)
+      if (null != pActionResult && CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pActionResult.eResult)
       {
         // get device infos
         TDetectResult pDeviceInfoResult = GetDetectRouterInfos(true);
@@ -192,7 +192,7 @@ namespace Fendavel.RtrAgent
       pActionResult = PrepareCall(mac, Refer, SecureMode.NO_HTTPS_NEEDED, "GetState"); // no https for detect
 
       // early exit when error
-      if (null == pActionResult || CTOTR64ActionResult.E_ACTIONRESULT.OK != pActionResult.eResult)
+      if (null == pActionResult || CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK != pActionResult.eResult)
         return pTR64StatusResult;
 
       /* GetRtrStatusInfos with deactivated detectioncheck */
@@ -255,7 +255,7 @@ namespace Fendavel.RtrAgent
 
       pActionResult = PrepareCall(mac, Refer, SecureMode.NO_HTTPS_NEEDED, "StartWLANGetInfo"); // no https for getinfos
 
-      if (null != pActionResult && CTOTR64ActionResult.E_ACTIONRESULT.OK == pActionResult.eResult)
+      if (null != pActionResult && CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pActionResult.eResult)
       {
         pWLANGetInfo = new TWLANGetInfoResult();
 
@@ -266,7 +266,7 @@ namespace Fendavel.RtrAgent
         GetInfoExResponse pWLANConfiguration2 = null;
 
         pCTOTR64ActionResult1 = m_pWlanConfig.GetInfo(ref pWLANConfiguration1);
-        if (pCTOTR64ActionResult1.eResult == CTOTR64ActionResult.E_ACTIONRESULT.OK)
+        if (pCTOTR64ActionResult1.eResult == CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK)
         {
           pWLANGetInfo.m_NewEnable = pWLANConfiguration1.NewEnable;
           pWLANGetInfo.m_NewStatus = pWLANConfiguration1.NewStatus;
@@ -290,7 +290,7 @@ namespace Fendavel.RtrAgent
         {
           // fallback to GetInfoEx
           pCTOTR64ActionResult2 = m_pWlanConfig.GetInfoEx(ref pWLANConfiguration2);
-          if (CTOTR64ActionResult.E_ACTIONRESULT.OK == pCTOTR64ActionResult2.eResult)
+          if (CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pCTOTR64ActionResult2.eResult)
           {
             pWLANGetInfo.m_NewEnable = pWLANConfiguration2.NewEnable;
             pWLANGetInfo.m_NewStatus = pWLANConfiguration2.NewStatus;
@@ -326,7 +326,7 @@ namespace Fendavel.RtrAgent
 
       pActionResult = PrepareCall(mac, Refer, SecureMode.HTTPS_NEEDED, "DoWLANConfig");
 
-      if (null != pActionResult && CTOTR64ActionResult.E_ACTIONRESULT.OK == pActionResult.eResult)
+      if (null != pActionResult && CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pActionResult.eResult)
       {       
         //[Announce TR64 Transactionstart]
         if (E_TRT_CONFIG_ACTIONS.START_END_CONFIGURATION == (pWLANConfigSet.m_RTR_CONFIG_ACTIONS & E_TRT_CONFIG_ACTIONS.START_END_CONFIGURATION) )
@@ -334,7 +334,7 @@ namespace Fendavel.RtrAgent
           // DEVICE CONFIG, Start Transaction (Ready for Config)
           pActionResult = StartTransaction(mac, Refer);
 
-          if (CTOTR64ActionResult.E_ACTIONRESULT.OK != pActionResult.eResult)
+          if (CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK != pActionResult.eResult)
           {
             /* send one last error string */
             m_RtrManagment.SignalTRtrAgentSetWLANConfigEventHandler(this, new TRtrAgentSetWLANConfigEventArgs(pActionResult, Refer, mac, "GetSecurityPort", true));
@@ -351,7 +351,7 @@ namespace Fendavel.RtrAgent
         // WLAN Config specific settings 
         pActionResult = SetWLANConfig(mac, Refer, pWLANConfigSet);
         
-        if (CTOTR64ActionResult.E_ACTIONRESULT.OK != pActionResult.eResult)
+        if (CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK != pActionResult.eResult)
         {
           return pActionResult;
         }
@@ -365,13 +365,13 @@ namespace Fendavel.RtrAgent
         }
        
         // final action for configuration
-        if ((CTOTR64ActionResult.E_ACTIONRESULT.OK == pActionResult.eResult) && m_bIsStartEndConfig == true)
+        if ((CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pActionResult.eResult) && m_bIsStartEndConfig == true)
         {
           ConfigurationFinishedResponse pConfigurationFinishedResponse=null;
 
           // DEVICE CONFIG, Announce Config Finished (Config End) 
           pActionResult = m_pDeviceConfig.ConfigurationFinished(ref pConfigurationFinishedResponse);
-          if (CTOTR64ActionResult.E_ACTIONRESULT.OK == pActionResult.eResult)
+          if (CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pActionResult.eResult)
           {
             m_RtrManagment.SignalTRtrAgentSetWLANConfigEventHandler(this, new TRtrAgentSetWLANConfigEventArgs(pActionResult, Refer, mac, "ConfigurationFinished", true));
             Ouput.WriteLine(string.Format("TRtrA: DoWLANConfig ConfigurationFinished: "));
@@ -396,12 +396,12 @@ namespace Fendavel.RtrAgent
       CTOTR64ActionResult pActionResult;
 
       pActionResult = PrepareCall(mac, Refer, SecureMode.HTTPS_NEEDED, "GetWLANConfigData");
-      if (null != pActionResult && CTOTR64ActionResult.E_ACTIONRESULT.OK == pActionResult.eResult)
+      if (null != pActionResult && CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pActionResult.eResult)
       {
         FENLENOR.LANDevice.WLANConfiguration.CInfo pWLANInfo = null;
         pActionResult = m_pWlanConfig.GetInfo(ref pWLANInfo);
 
-        if (CTOTR64ActionResult.E_ACTIONRESULT.OK == pActionResult.eResult)
+        if (CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pActionResult.eResult)
         {
           pWLANConfigData = new TWLANTransferConfigData();
           pWLANConfigData.m_Enable = pWLANInfo.NewEnable;
@@ -426,7 +426,7 @@ namespace Fendavel.RtrAgent
           GetBeaconAdvertisementResponse pWLANBeaconAdvertisementEnabled = null;
 
           pActionResult = m_pWlanConfig.GetBeaconAdvertisement(ref pWLANBeaconAdvertisementEnabled);
-          if (CTOTR64ActionResult.E_ACTIONRESULT.OK == pActionResult.eResult)
+          if (CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pActionResult.eResult)
           {
             pWLANConfigData.m_BeaconAdvertisement = pWLANBeaconAdvertisementEnabled.NewBeaconAdvertisementEnabled;
           }
@@ -435,7 +435,7 @@ namespace Fendavel.RtrAgent
           {
             pWLANSecurityKey = null;
             pActionResult = m_pWlanConfig.GetSecurityKeys(ref pWLANSecurityKey);
-            if (CTOTR64ActionResult.E_ACTIONRESULT.OK == pActionResult.eResult)
+            if (CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pActionResult.eResult)
             {
 
               switch (pWLANConfigData.m_BeaconType)
@@ -468,12 +468,12 @@ namespace Fendavel.RtrAgent
       uint uiErrorCode;
 
       pActionResult = PrepareCall(mac, Refer, SecureMode.HTTPS_NEEDED, "GetVoIPWANGetData");
-      if (null != pActionResult && CTOTR64ActionResult.E_ACTIONRESULT.OK == pActionResult.eResult)
+      if (null != pActionResult && CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pActionResult.eResult)
       {
         pInfo = null;
         pActionResult = m_pWANPPPConnection.GetInfo(ref pInfo);
 
-        if (CTOTR64ActionResult.E_ACTIONRESULT.OK == pActionResult.eResult)
+        if (CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pActionResult.eResult)
         {
           pVoIPWANnfo = new TVoIPWANGetData();
 
@@ -611,13 +611,13 @@ namespace Fendavel.RtrAgent
         // no error handling
         i = 0;
         pVoIPWANnfo.m_NotVoIPEntries = new ArrayList();
-        if (CTOTR64ActionResult.E_ACTIONRESULT.OK == pActionResult.eResult)
+        if (CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pActionResult.eResult)
         {
           do
           {
             pGetUsableOutboundResponse = null;
             pActionResult = m_pVoip.GetUsableOutbound((uint)i, ref pGetUsableOutboundResponse);
-            if (CTOTR64ActionResult.E_ACTIONRESULT.OK == pActionResult.eResult)
+            if (CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pActionResult.eResult)
             {
               if (false == pGetUsableOutboundResponse.NewUsableNumber.Equals("Automatisch") && false == pGetUsableOutboundResponse.NewUsableNumber.Equals("Nicht verwenden"))
               {
@@ -640,7 +640,7 @@ namespace Fendavel.RtrAgent
             ++i;
             Ouput.WriteLine(string.Format("TRtrA: GeTVoIPWANGetData X_VoIP.GetUsableOutbound i:" + i));
           }
-          while (CTOTR64ActionResult.E_ACTIONRESULT.OK == pActionResult.eResult);
+          while (CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pActionResult.eResult);
         }
         // ErrorCode 713: No SpecificPhoneLine at this index
         // ErrorCode 702: There is no such device
@@ -649,7 +649,7 @@ namespace Fendavel.RtrAgent
         {
           pGetUsedOutboundResponse = null;
           pActionResult = m_pVoip.GetUsedOutbound((uint)i, ref pGetUsedOutboundResponse);
-          if (CTOTR64ActionResult.E_ACTIONRESULT.OK == pActionResult.eResult)
+          if (CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pActionResult.eResult)
           {
             if (i == 0)
             {
@@ -694,7 +694,7 @@ namespace Fendavel.RtrAgent
       CTOTR64ActionResult pActionResult;
 
       pActionResult = PrepareCall(mac, Refer, SecureMode.NO_HTTPS_NEEDED, "GetExistingTelefonNumbers"); // no https for PrepareCall
-      if (null != pActionResult && CTOTR64ActionResult.E_ACTIONRESULT.OK == pActionResult.eResult) 
+      if (null != pActionResult && CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pActionResult.eResult) 
       {
         pReturnObject = new TGetExistingNumbers();
         pReturnObject.m_NotVoIPEntries = new ArrayList();
@@ -703,7 +703,7 @@ namespace Fendavel.RtrAgent
         {
           pGetUsableOutboundResponse = null;
           pActionResult = m_pVoip.GetUsableOutbound((uint)i, ref pGetUsableOutboundResponse);
-          if (CTOTR64ActionResult.E_ACTIONRESULT.OK == pActionResult.eResult)
+          if (CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pActionResult.eResult)
           {
             if (!pGetUsableOutboundResponse.NewUsableNumber.Equals("Automatisch") && !pGetUsableOutboundResponse.NewUsableNumber.Equals("Nicht verwenden"))
             {
@@ -735,7 +735,7 @@ namespace Fendavel.RtrAgent
           Ouput.WriteLine(string.Format("TRtrA: GetExistingTelefonNumbers X_VoIP.GetUsableOutbound i:" + i)); 
           ++i;
         }
-        while (CTOTR64ActionResult.E_ACTIONRESULT.OK == pActionResult.eResult);
+        while (CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pActionResult.eResult);
       }
 
       m_RtrManagment.SignalTRtrAgenTGetExistingTelefonNumbersEventHandler(this, new TRtrAgenTExistingTelefonNumbersEventArgs(pReturnObject, Refer, mac, "VOIP", true));
@@ -753,7 +753,7 @@ namespace Fendavel.RtrAgent
 
 
       pActionResult = PrepareCall(mac, Refer, SecureMode.NO_HTTPS_NEEDED, "GetDeviceInfoGetInfo");
-      if (null != pActionResult && CTOTR64ActionResult.E_ACTIONRESULT.OK == pActionResult.eResult)
+      if (null != pActionResult && CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pActionResult.eResult)
       {
         /* Result object */
         pTDeviceInfoGetInfoResult  = new TDeviceInfoGetInfoResult();
@@ -762,7 +762,7 @@ namespace Fendavel.RtrAgent
         /* Call the mehot and processing the result */
         CTOTR64ActionResult pActionResult1 = m_pDeviceInfo.GetInfo(ref pDeviceInfo);
         /* Should work and if it didnot, it does not. No fallback method */
-        if (CTOTR64ActionResult.E_ACTIONRESULT.OK == pActionResult1.eResult)
+        if (CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pActionResult1.eResult)
         {
           pTDeviceInfoGetInfoResult.m_eResult = E_ACTIONRESULT.OK;
           Ouput.WriteLine(string.Format("TRtrA: GetDeviceInfoGetInfo ModelName: " + pDeviceInfo.NewModelName + " Firmware(SoftwareVersion): " + pDeviceInfo.NewSoftwareVersion));
@@ -803,7 +803,7 @@ namespace Fendavel.RtrAgent
       CTOTR64ActionResult pActionResult;
 
       pActionResult = PrepareCall(mac, Refer, SecureMode.HTTPS_NEEDED, "CheckRouterPWD");
-      if (null != pActionResult && CTOTR64ActionResult.E_ACTIONRESULT.OK == pActionResult.eResult) { 
+      if (null != pActionResult && CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pActionResult.eResult) { 
         // just to detect auth needed
         GetSecurityKeysResponse pGetSecurityKeysResponse = null;
         pActionResult = m_pWlanConfig.GetSecurityKeys(ref pGetSecurityKeysResponse);
@@ -816,7 +816,7 @@ namespace Fendavel.RtrAgent
     {
       CTOTR64ActionResult pActionResult;
       pActionResult = PrepareCall(mac, Refer, SecureMode.HTTPS_NEEDED, "ForceTermination");
-      if(null != pActionResult && CTOTR64ActionResult.E_ACTIONRESULT.OK == pActionResult.eResult) { 
+      if(null != pActionResult && CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pActionResult.eResult) { 
         pActionResult = m_pWANPPPConnection.ForceTermination();
       }
       m_RtrManagment.SignalTRtrAgentDoForceTerminationEventHandler(this, new TRtrAgentDoXXXEventArgs(pActionResult, Refer, mac, "ForceTermination", true));
@@ -827,7 +827,7 @@ namespace Fendavel.RtrAgent
     {
       CTOTR64ActionResult pActionResult;
       pActionResult = PrepareCall(mac, Refer, SecureMode.HTTPS_NEEDED, "RequestConnection");
-      if((null != pActionResult) && (CTOTR64ActionResult.E_ACTIONRESULT.OK == pActionResult.eResult)) { 
+      if((null != pActionResult) && (CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pActionResult.eResult)) { 
         pActionResult = m_pWANPPPConnection.RequestConnection();
       }
       m_RtrManagment.SignalTRtrAgentDoRequestConnectionEventHandler(this, new TRtrAgentDoXXXEventArgs(pActionResult, Refer, mac, "RequestConnection", true));
@@ -838,7 +838,7 @@ namespace Fendavel.RtrAgent
     {
       CTOTR64ActionResult pActionResult;
       pActionResult = PrepareCall(mac, Refer, SecureMode.HTTPS_NEEDED, "Reboot");
-      if(null != pActionResult && CTOTR64ActionResult.E_ACTIONRESULT.OK == pActionResult.eResult) { 
+      if(null != pActionResult && CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pActionResult.eResult) { 
         pActionResult = m_pDeviceConfig.Reboot();
       }
       m_RtrManagment.SignalTRtrAgentDoRequestRebootEventHandler(this, new TRtrAgentDoXXXEventArgs(pActionResult, Refer, mac, "RequestReboot", true));
@@ -849,7 +849,7 @@ namespace Fendavel.RtrAgent
     {
       CTOTR64ActionResult pActionResult;
       pActionResult = PrepareCall(mac, Refer, SecureMode.HTTPS_NEEDED, "SetWLANChannel");
-      if (null != pActionResult && CTOTR64ActionResult.E_ACTIONRESULT.OK == pActionResult.eResult) {
+      if (null != pActionResult && CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pActionResult.eResult) {
         pActionResult = m_pWlanConfig.SetChannel(pSetWLANChannel.m_uiChannel);
       }
       m_RtrManagment.SignalTRtrAgentSetWLANChannelEventHandler(this, new TRtrAgentDoXXXEventArgs(pActionResult, Refer, mac, "DoSetWLANChannel", true));
@@ -871,14 +871,14 @@ namespace Fendavel.RtrAgent
 
       pCTOTR64ActionResult = PrepareCall(mac, Refer, SecureMode.NO_HTTPS_NEEDED, "WLANGetChannelInfo"); // no https for WLANGetChannelInfo
 
-      if (null != pCTOTR64ActionResult && CTOTR64ActionResult.E_ACTIONRESULT.OK == pCTOTR64ActionResult.eResult)
+      if (null != pCTOTR64ActionResult && CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pCTOTR64ActionResult.eResult)
       {
         pWLANGetChannelInfo = new TWLANGetChannelInfoResult();
 
         pWLANChannelInfo = null;
         pActionResult = m_pWlanConfig.GetChannelInfo(ref pWLANChannelInfo);
 
-        if (CTOTR64ActionResult.E_ACTIONRESULT.OK == pActionResult.eResult)
+        if (CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pActionResult.eResult)
         {
           pWLANGetChannelInfo.m_uiNewChannel = pWLANChannelInfo.NewChannel;
           pWLANGetChannelInfo.m_strNewPossibleChannels = pWLANChannelInfo.NewPossibleChannels;
@@ -902,7 +902,7 @@ namespace Fendavel.RtrAgent
       CTOTR64ActionResult pCTOTR64ActionResult;
 
       pCTOTR64ActionResult = PrepareCall(mac, Refer, SecureMode.NO_HTTPS_NEEDED, "WANCommonGetTotalBytes"); // no https for WANCommonGetTotalBytes
-      if (null != pCTOTR64ActionResult && CTOTR64ActionResult.E_ACTIONRESULT.OK == pCTOTR64ActionResult.eResult)
+      if (null != pCTOTR64ActionResult && CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pCTOTR64ActionResult.eResult)
       {
 
         pWANCommonGetTotalb = new TWANCommonGetTotalBytes();
@@ -912,16 +912,16 @@ namespace Fendavel.RtrAgent
         FENLENOR.WANDevice.WANConnectionDevice.WANPPPConnection.CStatusInfo pIn = null;
 
         pActionResult = m_WANCommonInterface.GetTotalBytesSent(ref pWANCommonActionTotalByteSend);
-        if (CTOTR64ActionResult.E_ACTIONRESULT.OK == pActionResult.eResult)
+        if (CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pActionResult.eResult)
         {
           pWANCommonGetTotalb.m_uiNewTotalBytesSent = pWANCommonActionTotalByteSend.NewTotalBytesSent;
           pActionResult = m_WANCommonInterface.GetTotalBytesReceived(ref pWANCommonActionTotalByteRecieved);
-          if (CTOTR64ActionResult.E_ACTIONRESULT.OK == pActionResult.eResult)
+          if (CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pActionResult.eResult)
           {
             pWANCommonGetTotalb.m_uiNewTotalBytesReceived = pWANCommonActionTotalByteRecieved.NewTotalBytesreceived;
 
             pActionResult = m_pWANPPPConnection.GetStatusInfo(ref pIn);
-            if (CTOTR64ActionResult.E_ACTIONRESULT.OK == pActionResult.eResult && null != pIn)
+            if (CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pActionResult.eResult && null != pIn)
             {
               pWANCommonGetTotalb.m_uiWANUpTime = pIn.NewUpTime;
             }
@@ -943,10 +943,10 @@ namespace Fendavel.RtrAgent
       CTOTR64ActionResult pActionResult;
 
       pActionResult = PrepareCall(mac, Refer, SecureMode.NO_HTTPS_NEEDED, "GetEnableEasySupport"); // no https for GetEnableEasySupport
-      if (null != pActionResult && CTOTR64ActionResult.E_ACTIONRESULT.OK == pActionResult.eResult){
+      if (null != pActionResult && CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pActionResult.eResult){
         GetEnableEasySupportResponse pGetEnableEasySupport = null;
         pActionResult = m_pManagementServer.GetEnableEasySupport(ref pGetEnableEasySupport);
-        if (CTOTR64ActionResult.E_ACTIONRESULT.OK == pActionResult.eResult)
+        if (CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pActionResult.eResult)
         {
           pGetEnableEasySupportStateResult.m_bEasySupportState = pGetEnableEasySupport.NewEasySupportState;
         }
@@ -973,12 +973,12 @@ namespace Fendavel.RtrAgent
 
       // no error hanfling, because GetHostEntries is called in multiple places
       pActionResult = PrepareCall(mac, Refer, SecureMode.NO_HTTPS_NEEDED, "GetHostEntries"); // no https for GetHostEntries
-      if (null != pActionResult && CTOTR64ActionResult.E_ACTIONRESULT.OK == pActionResult.eResult) {
+      if (null != pActionResult && CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pActionResult.eResult) {
 
         GetHostNumberOfEntriesResponse pHostNumber;
         pHostNumber = null;
         pActionResult = m_pHosts.GetHostNumberOfEntries(ref pHostNumber);
-        if (CTOTR64ActionResult.E_ACTIONRESULT.OK == pActionResult.eResult) {
+        if (CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pActionResult.eResult) {
 
           pGenericHostEntry = null;
           pSingleHostEntry = null;
@@ -986,7 +986,7 @@ namespace Fendavel.RtrAgent
           { 
             pActionResult = m_pHosts.GetGenericHostEntry((uint)i, ref pGenericHostEntry);
 
-            if (CTOTR64ActionResult.E_ACTIONRESULT.OK == pActionResult.eResult) {
+            if (CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pActionResult.eResult) {
               pSingleHostEntry = new HostEntry();
               pSingleHostEntry.Active = pGenericHostEntry.NewActive;
 
@@ -1030,7 +1030,7 @@ namespace Fendavel.RtrAgent
 
             m_RtrManagment.SignalTRtrAgentSingleHostEntryEventHandler(this, new TRtrAgentSingleHostEntryEventArgs(pSingleHostEntry, Refer, mac));     
 
-          } while((CTOTR64ActionResult.E_ACTIONRESULT.OK == pActionResult.eResult) && pHostNumber.NewHostNumberOfEntries > i);
+          } while((CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pActionResult.eResult) && pHostNumber.NewHostNumberOfEntries > i);
         }
       }
       m_RtrManagment.SignalTRtrAgentGetHostEntriesCompletedEventHandler(this, new TRtrAgentGetHostEntriesCompletedEventArgs(ptHostEntryList, Refer, mac));     
@@ -1041,7 +1041,7 @@ namespace Fendavel.RtrAgent
     public CTOTR64ActionResult DoSetEasySupportState(MacAddress mac, int Refer, TSetEasySupportState pSetEasySupportState) {
       CTOTR64ActionResult pActionResult;
       pActionResult = PrepareCall(mac, Refer, SecureMode.HTTPS_NEEDED, "DoSetEasySupportState");
-      if (null != pActionResult && CTOTR64ActionResult.E_ACTIONRESULT.OK == pActionResult.eResult) {
+      if (null != pActionResult && CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pActionResult.eResult) {
         pActionResult = m_pManagementServer.SetEnableEasySupport(pSetEasySupportState.m_bEasySupportState);
       }
       m_RtrManagment.SignalTRtrAgentSetEasySupportStateEventHandler(this, new TRtrAgentDoXXXEventArgs(pActionResult, Refer, mac, "DoSetEasySupportState", true));
@@ -1065,7 +1065,7 @@ namespace Fendavel.RtrAgent
       pActionResult = m_pDeviceInfo.GetInfo(ref pDeviceInfo);
       switch (pActionResult.eResult)
       {
-        case CTOTR64ActionResult.E_ACTIONRESULT.OK:
+        case CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK:
         {
           pRouterInfos.m_eResult = E_ACTIONRESULT.OK;
           Ouput.WriteLine(string.Format("TRtrA: GetDetectRouterInfos ModelName: " + pDeviceInfo.NewModelName + " Firmware(SoftwareVersion): " + pDeviceInfo.NewSoftwareVersion));
@@ -1099,7 +1099,7 @@ namespace Fendavel.RtrAgent
             {
               GetWANAccessModeResponse pWANAccessMode = null;
               pActionResult = pWANDeviceConfig.GetWANAccessMode(ref pWANAccessMode);
-              if (CTOTR64ActionResult.E_ACTIONRESULT.OK == pActionResult.eResult)
+              if (CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pActionResult.eResult)
               {
                 pRouterInfos.m_strWANAccessMode = pWANAccessMode.NewWANAccessMode;
               }
@@ -1110,7 +1110,7 @@ namespace Fendavel.RtrAgent
           {
             GetCommonLinkPropertiesResponse pCommonLinkProperties = null;
             pActionResult = m_WANCommonInterface.GetCommonLinkProperties(ref pCommonLinkProperties);
-            if (CTOTR64ActionResult.E_ACTIONRESULT.OK == pActionResult.eResult)
+            if (CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pActionResult.eResult)
             {
               pRouterInfos.m_strWANAccessMode = pCommonLinkProperties.NewWANAccessType;
             }
@@ -1209,7 +1209,7 @@ namespace Fendavel.RtrAgent
             {
               GetWANAccessModeResponse pWANAccessMode = null;
               pActionResultWAN = pWANDeviceConfig.GetWANAccessMode(ref pWANAccessMode);
-              if (CTOTR64ActionResult.E_ACTIONRESULT.OK == pActionResultWAN.eResult)
+              if (CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pActionResultWAN.eResult)
               {
                 pRouterInfos.m_strWANAccessMode = pWANAccessMode.NewWANAccessMode;
 
@@ -1230,12 +1230,12 @@ namespace Fendavel.RtrAgent
         {
           if( (null != m_pX_WANDeviceConfig && pRouterInfos.m_strWANAccessMode.Equals("DSL")) //WAN access mode DSL is returned
             || (null == m_pX_WANDeviceConfig) //no Fernsprechprofil
-            || (null!= pActionResultWAN && CTOTR64ActionResult.E_ACTIONRESULT.OK != pActionResultWAN.eResult) //no Fernsprechprofil
+            || (null!= pActionResultWAN && CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK != pActionResultWAN.eResult) //no Fernsprechprofil
           )
           {
             GetCommonLinkPropertiesResponse pCommonLinkProperties = null;
             CTOTR64ActionResult pActionGetCommonLinkProperties = m_WANCommonInterface.GetCommonLinkProperties(ref pCommonLinkProperties);
-            if (CTOTR64ActionResult.E_ACTIONRESULT.OK == pActionGetCommonLinkProperties.eResult)
+            if (CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pActionGetCommonLinkProperties.eResult)
             {
               pRouterInfos.m_strWANAccessMode = pCommonLinkProperties.NewWANAccessType;
               pRouterInfos.m_strPhysicalLinkStatus = pCommonLinkProperties.NewPhysicalLinkStatus;
@@ -1248,11 +1248,11 @@ namespace Fendavel.RtrAgent
       FENLENOR.WANDevice.WANCommonInterfaceConfig.GetTotalBytesSentResponse pTotalBytesSent = null;
       FENLENOR.WANDevice.WANCommonInterfaceConfig.GetTotalBytesReceivedResponse pTotalBytesReceived = null;
       pActionResult = m_WANCommonInterface.GetTotalBytesSent(ref pTotalBytesSent);
-      if (CTOTR64ActionResult.E_ACTIONRESULT.OK == pActionResult.eResult)
+      if (CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pActionResult.eResult)
       {
         pRouterInfos.m_uiNewTotalBytesSent = pTotalBytesSent.NewTotalBytesSent;
         pActionResult = m_WANCommonInterface.GetTotalBytesReceived(ref pTotalBytesReceived);
-        if (CTOTR64ActionResult.E_ACTIONRESULT.OK == pActionResult.eResult)
+        if (CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pActionResult.eResult)
         {
           pRouterInfos.m_uiNewTotalBytesReceived = pTotalBytesReceived.NewTotalBytesreceived;
 
@@ -1263,7 +1263,7 @@ namespace Fendavel.RtrAgent
             {
               m_Spec_greater1_3 = false;
             }
-            else if (CTOTR64ActionResult.E_ACTIONRESULT.OK == pActionGetStatusInfoEx.eResult)
+            else if (CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pActionGetStatusInfoEx.eResult)
             {
               pStatusInfo = new FENLENOR.WANDevice.WANConnectionDevice.WANPPPConnection.CStatusInfo();
               pStatusInfo.NewConnectionStatus = pStatusInfo_Ex.NewConnectionStatus;
@@ -1288,7 +1288,7 @@ namespace Fendavel.RtrAgent
             pActionGetStatusInfo = m_pWANPPPConnection.GetStatusInfo(ref pStatusInfo);
           }
 
-          if (CTOTR64ActionResult.E_ACTIONRESULT.OK == pActionGetStatusInfo.eResult)
+          if (CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pActionGetStatusInfo.eResult)
           {
             Ouput.WriteLine(string.Format("TRtrA: GetRtrStateInfos: Router responding. Continuing call."));
             if (false == m_Spec_greater1_3)
@@ -1357,7 +1357,7 @@ namespace Fendavel.RtrAgent
             pRouterInfos.m_strLastConnectionError = pStatusInfo.NewLastConnectionError;
 
             pActionResultExternal = m_pWANPPPConnection.GetExternalIPAddress(ref pExternalAddress);
-            if (CTOTR64ActionResult.E_ACTIONRESULT.OK == pActionResultExternal.eResult)
+            if (CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pActionResultExternal.eResult)
             {
               if (null != pExternalAddress)
               {
@@ -1368,7 +1368,7 @@ namespace Fendavel.RtrAgent
                 Ouput.WriteLine(string.Format("TRtrA: GetRtrStateInfos GetExternalIPAddress OK but no pExternalIP"));
               }
             }
-            else if (CTOTR64ActionResult.E_ACTIONRESULT.OK == pActionGetStatusInfo.eResult)
+            else if (CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pActionGetStatusInfo.eResult)
             {
               Ouput.WriteLine(string.Format("TRtrA: GetRtrStateInfos WANPPPConnection->GetExternalIPAddress failed: with " + pActionResultExternal.eResult.ToString()));
               pRouterInfos.m_bLastStatusSuccessfull = false;
@@ -1380,7 +1380,7 @@ namespace Fendavel.RtrAgent
             }
 
             pActionResultDsl = m_pCWANDSLInterfaceConfig.GetInfo(ref pDslInfo);
-            if (CTOTR64ActionResult.E_ACTIONRESULT.OK == pActionResultDsl.eResult)
+            if (CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pActionResultDsl.eResult)
             {
               Ouput.WriteLine(string.Format("TRtrA: GetRtrStateInfos GetInfo OK: "));
               if(null != pDslInfo)
@@ -1388,7 +1388,7 @@ namespace Fendavel.RtrAgent
                 Ouput.WriteLine(string.Format("TRtrA: GetRtrStateInfos DownstreamCurrRate: " + pDslInfo.NewDownstreamCurrRate + " UpstreamCurrRate: " + pDslInfo.NewUpstreamCurrRate + " Status: " + pDslInfo.NewStatus));
               }
             }
-            else if(CTOTR64ActionResult.E_ACTIONRESULT.OK == pActionGetStatusInfo.eResult && CTOTR64ActionResult.E_ACTIONRESULT.OK == pActionResultExternal.eResult)
+            else if(CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pActionGetStatusInfo.eResult && CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pActionResultExternal.eResult)
             {
               Ouput.WriteLine(string.Format("TRtrA: GetRtrStateInfos WANPPPConnection->GetExternalIPAddress failed: with " + pActionResultDsl.eResult.ToString()));
               pRouterInfos.m_bLastStatusSuccessfull = false;
@@ -1399,12 +1399,12 @@ namespace Fendavel.RtrAgent
               return pRouterInfos;
             }
 
-            if (CTOTR64ActionResult.E_ACTIONRESULT.OK == pActionResultExternal.eResult)
+            if (CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pActionResultExternal.eResult)
             {
               pRouterInfos.m_bLastStatusSuccessfull = true;
               pRouterInfos.m_bWanIPDetectable = true;
 
-              if (null != pDslInfo && CTOTR64ActionResult.E_ACTIONRESULT.OK == pActionResultDsl.eResult)
+              if (null != pDslInfo && CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pActionResultDsl.eResult)
               {
                 uint ul = pDslInfo.NewUpstreamCurrRate;
                 if (ul > 100000)
@@ -1530,7 +1530,7 @@ namespace Fendavel.RtrAgent
           
         {
           pActionResult = new CTOTR64ActionResult();
-          pActionResult.eResult = FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.OK;
+          pActionResult.eResult = FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK;
         }
       }
       return pActionResult;
@@ -1566,7 +1566,7 @@ namespace Fendavel.RtrAgent
           GetSecurityPortResponse pGetSecurityPortResponse = null;
 
           pActionResult = m_pDeviceInfo.GetSecurityPort(ref pGetSecurityPortResponse);
-          if (CTOTR64ActionResult.E_ACTIONRESULT.OK == pActionResult.eResult)
+          if (CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pActionResult.eResult)
           {
             Ouput.WriteLine(string.Format("TRtrA: HTTPSandAuthentication GetSecurityPort: OK"));
             m_pCRouterProxy.SetSecurityOptions(true, pGetSecurityPortResponse.NewSecurityPort);
@@ -1588,7 +1588,7 @@ namespace Fendavel.RtrAgent
       X_GenerateUUIDResponse pGenerateUUIDResponse = null;
 
       pCTOTR64ActionResult = m_pDeviceConfig.X_GenerateUUID(ref pGenerateUUIDResponse);
-      if (CTOTR64ActionResult.E_ACTIONRESULT.OK == pCTOTR64ActionResult.eResult)
+      if (CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pCTOTR64ActionResult.eResult)
       {
 
         m_RtrManagment.SignalTRtrAgentSetWLANConfigEventHandler(this, new TRtrAgentSetWLANConfigEventArgs(pCTOTR64ActionResult, Refer, mac, "GeneratedUUID", false));
@@ -1596,7 +1596,7 @@ namespace Fendavel.RtrAgent
 
         // DEVICE CONFIG, Start Transaction (Ready for Config)
         pCTOTR64ActionResult = m_pDeviceConfig.ConfigurationStarted(pGenerateUUIDResponse.NewUUID);
-        if (CTOTR64ActionResult.E_ACTIONRESULT.OK == pCTOTR64ActionResult.eResult)
+        if (CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pCTOTR64ActionResult.eResult)
         {
           m_bIsStartEndConfig = true;
           m_RtrManagment.SignalTRtrAgentSetWLANConfigEventHandler(this, new TRtrAgentSetWLANConfigEventArgs(pCTOTR64ActionResult, Refer, mac, "ConfigurationStarted", false));
@@ -1634,7 +1634,7 @@ namespace Fendavel.RtrAgent
         pCTOTR64ActionResult = m_pWlanConfig.SetEnable(pWLANConfigSet.m_Enable);
         if (null != pCTOTR64ActionResult)
         {
-          if (CTOTR64ActionResult.E_ACTIONRESULT.OK != pCTOTR64ActionResult.eResult)
+          if (CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK != pCTOTR64ActionResult.eResult)
           {
             m_RtrManagment.SignalTRtrAgentSetWLANConfigEventHandler(this, new TRtrAgentSetWLANConfigEventArgs(pCTOTR64ActionResult, Refer, mac, "SetEnable", true));
 
@@ -1662,7 +1662,7 @@ namespace Fendavel.RtrAgent
       if ((pWLANConfigSet.m_RTR_CONFIG_ACTIONS & E_TRT_CONFIG_ACTIONS.SET_BEACONADVERTISEMENT) != 0)
       {
         pCTOTR64ActionResult = m_pWlanConfig.SetBeaconAdvertisement(pWLANConfigSet.m_BeaconAdvertisement);
-        if (CTOTR64ActionResult.E_ACTIONRESULT.OK != pCTOTR64ActionResult.eResult)
+        if (CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK != pCTOTR64ActionResult.eResult)
         {
           m_RtrManagment.SignalTRtrAgentSetWLANConfigEventHandler(this, new TRtrAgentSetWLANConfigEventArgs(pCTOTR64ActionResult, Refer, mac, "SetBeaconAdvertisement", true));
 
@@ -1682,7 +1682,7 @@ namespace Fendavel.RtrAgent
       if( (pWLANConfigSet.m_RTR_CONFIG_ACTIONS & E_TRT_CONFIG_ACTIONS.SET_SSID) != 0)
       {
         pCTOTR64ActionResult = m_pWlanConfig.SetSSID(pWLANConfigSet.m_SSID);
-        if (CTOTR64ActionResult.E_ACTIONRESULT.OK != pCTOTR64ActionResult.eResult)
+        if (CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK != pCTOTR64ActionResult.eResult)
         {
           m_RtrManagment.SignalTRtrAgentSetWLANConfigEventHandler(this, new TRtrAgentSetWLANConfigEventArgs(pCTOTR64ActionResult, Refer, mac, "SetSSID", true));
 
@@ -1711,7 +1711,7 @@ namespace Fendavel.RtrAgent
 
         pCTOTR64ActionResult = m_pWlanConfig.SetBeaconType(sConfiguredBeaconType);
           
-        if (CTOTR64ActionResult.E_ACTIONRESULT.OK != pCTOTR64ActionResult.eResult)
+        if (CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK != pCTOTR64ActionResult.eResult)
         {
           m_RtrManagment.SignalTRtrAgentSetWLANConfigEventHandler(this, new TRtrAgentSetWLANConfigEventArgs(pCTOTR64ActionResult, Refer, mac, "SetBeaconType", true));
 
@@ -1740,7 +1740,7 @@ namespace Fendavel.RtrAgent
               case E_WLAN_BEACON_TYPE.BASIC:
                 pszKeyPasshrase = "";
                 pCTOTR64ActionResult = m_pWlanConfig.SetSecurityKeys(pWLANConfigSet.m_EncryptionKey.ToString(), pszKey0, pszKey1, pszKey2, pszKey3, pszKeyPasshrase);
-                if (CTOTR64ActionResult.E_ACTIONRESULT.OK != pCTOTR64ActionResult.eResult)
+                if (CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK != pCTOTR64ActionResult.eResult)
                 {
                   m_RtrManagment.SignalTRtrAgentSetWLANConfigEventHandler(this, new TRtrAgentSetWLANConfigEventArgs(pCTOTR64ActionResult, Refer, mac, "SetSecurityKeys", true));
 
@@ -1761,7 +1761,7 @@ namespace Fendavel.RtrAgent
               case E_WLAN_BEACON_TYPE.WPA2_11i:
                 pszKey0 = "";
                 pCTOTR64ActionResult = m_pWlanConfig.SetSecurityKeys(pszKey0, pszKey0, pszKey0, pszKey0, pszKey0, pWLANConfigSet.m_EncryptionKey);
-                if (CTOTR64ActionResult.E_ACTIONRESULT.OK != pCTOTR64ActionResult.eResult)
+                if (CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK != pCTOTR64ActionResult.eResult)
                 {
                   m_RtrManagment.SignalTRtrAgentSetWLANConfigEventHandler(this, new TRtrAgentSetWLANConfigEventArgs(pCTOTR64ActionResult, Refer, mac, "SetSecurityKeys", true));
 

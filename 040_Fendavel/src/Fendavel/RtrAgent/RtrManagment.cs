@@ -971,7 +971,7 @@ namespace Fendavel.RtrAgent
 						// Any result other than NOERROR makes the operator unusable. It is
 						// removed, its agent is broken and it is disposed, so the next request for
 						// this MAC starts over with discovery.
-						if (E_ACTIONRESULT.NOERROR != pResult.m_eResult)
+						if (E_ACTIONRESULT.OK != pResult.m_eResult)
 						{
 							Ouput.WriteLine(string.Format("TRtrM: >> RtrManagment::StartGetRtrState Select 2 Remove ops 4 MAC {0}", mac.ToString()));
 							// The flag is set before removal. Any code still holding this operator
@@ -1232,7 +1232,7 @@ namespace Fendavel.RtrAgent
 				{
 					// Provisioning code and firmware are cached on the operator only for a NOERROR
 					// result, so a failed call never overwrites values that were already known.
-					if (E_ACTIONRESULT.NOERROR == pResult.m_eResult)
+					if (E_ACTIONRESULT.OK == pResult.m_eResult)
 					{
 						Ouput.WriteLine(string.Format("TRtrM: RtrManagment::StartTDeviceInfoGetInfo {0}// : Ops->m_strProvisioningCode{1} // result->m_ProvisioningCode{2}", 
 							strGatewayIP, 

@@ -6,6 +6,7 @@ using App.Discovery;
 
 namespace Fendavel.RtrAgent
 {
+	using EmbeddedResources = App.Discovery.EmbeddedResources;
 	//----------------------------------------------------------------------------
 	//--- Router discovery over SSDP through the TR-064 proxy devices.
 	//----------------------------------------------------------------------------
@@ -88,7 +89,7 @@ namespace Fendavel.RtrAgent
 						// Only entries that implement IDisposable are released here.
 						for (int ai = 0; ai < m_ssdpDataList.Count; ai++)
 						{
-							ConfigEntry entryToClean = (ConfigEntry)m_ssdpDataList[ai];
+							SSDPDataCnt entryToClean = (SSDPDataCnt)m_ssdpDataList[ai];
 							if (null != entryToClean)
 							{
 								IDisposable FPObject = (object)entryToClean as IDisposable;
@@ -122,7 +123,7 @@ namespace Fendavel.RtrAgent
 			{
 				try
 				{
-					var nativeAgent = new NativeRouterAgent();
+					var nativeAgent = new TOTR64Device32();
 					// Assigned before the search starts, so Break can interrupt it while it runs.
 					m_device = nativeAgent;
 					retValue = this.IsTR064SSDPGetServiceList(nativeAgent, gatewayIP, duration, traceOn );
@@ -140,7 +141,7 @@ namespace Fendavel.RtrAgent
 
 					try
 					{
-						var managedAgent = new ManagedRouterAgent();
+						var managedAgent = new TOTR64Device64();
 						m_device = managedAgent;
 						// The fallback result is returned but not logged as pass or fail.
 						retValue = this.IsTR064SSDPGetServiceList(managedAgent, gatewayIP, duration, traceOn);
@@ -163,7 +164,7 @@ namespace Fendavel.RtrAgent
 			{
 				try
 				{
-					var managedAgent2 = new ManagedRouterAgent();
+					var managedAgent2 = new TOTR64Device64();
 					m_device = managedAgent2;
 					retValue = this.IsTR064SSDPGetServiceList(managedAgent2, gatewayIP, duration, traceOn);
 					string Pass;
@@ -198,7 +199,7 @@ namespace Fendavel.RtrAgent
 			{
 				try
 				{
-					var nativeAgent = new NativeRouterAgent();
+					var nativeAgent = new TOTR64Device32();
 					m_device = nativeAgent;
 					ek = this.IsTR064SSDPGetServiceListEx(nativeAgent, gatewayIP, strAdapterIP, duration, traceOn);
 					string text;
@@ -217,7 +218,7 @@ namespace Fendavel.RtrAgent
 					Ouput.WriteLine(String.Format(EmbeddedResources.ao(23850) + BadImageFormatExceptionLog.Message.ToString(), new object[0]));
 					try
 					{
-						var managedAgent = new ManagedRouterAgent();
+						var managedAgent = new TOTR64Device64();
 						m_device = managedAgent;
 						ek = this.IsTR064SSDPGetServiceListEx(managedAgent, gatewayIP, strAdapterIP, duration, traceOn);
 					}
@@ -241,7 +242,7 @@ namespace Fendavel.RtrAgent
 			{
 				try
 				{
-					var managedAgent2 = new ManagedRouterAgent();
+					var managedAgent2 = new TOTR64Device64();
 					m_device = managedAgent2;
 					ek = this.IsTR064SSDPGetServiceListEx(managedAgent2, gatewayIP, strAdapterIP, duration, traceOn);
 					string text2;
@@ -390,7 +391,7 @@ namespace Fendavel.RtrAgent
 
 									// Argument order is service list, description, USN, ST,
 									// Server.
-									ConfigEntry entry = new ConfigEntry(st4, st5, st1, st2, st3);
+									SSDPDataCnt entry = new SSDPDataCnt(st4, st5, string.Empty, st1, null);
 									m_ssdpDataList.Add(entry);
 
 									retValue = true;
@@ -582,7 +583,7 @@ namespace Fendavel.RtrAgent
 
 									// Same argument order as the variant without an adapter:
 									// service list, description, USN, ST, Server.
-									ConfigEntry entry = new ConfigEntry(st1, st2, st4, st5, st3);
+									SSDPDataCnt entry = new SSDPDataCnt(st2, st1, string.Empty, st4, null);
 									m_ssdpDataList.Add(entry);
 
 									retValue = true;

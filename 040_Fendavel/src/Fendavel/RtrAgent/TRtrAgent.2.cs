@@ -1165,7 +1165,7 @@ namespace Fendavel.RtrAgent
         /// <summary>
         /// The one device object shared by all public calls. It is null until the first Init.
         /// </summary>
-        private RtrDevice TRtrAgentSettings;
+        private RtrManagment TRtrAgentSettings;
 
         /// <summary>
         /// Guards Init so the device object and the wait handle are created only once.
@@ -1705,7 +1705,7 @@ namespace Fendavel.RtrAgent
                 // The device object gets a reference back to this agent. Through it, the device
                 // object can reach the public Signal methods and the model list. One RtrDevice
                 // serves every device and MAC handled by this agent.
-                this.TRtrAgentSettings = new RtrDevice(this);
+                this.TRtrAgentSettings = new RtrManagment(this);
 
                 this.m_blBreakDetected = false;
                 // The event is created unsignalled, so waits on it block until Break calls Set. It

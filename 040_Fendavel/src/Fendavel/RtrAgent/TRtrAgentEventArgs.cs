@@ -214,7 +214,7 @@ namespace Fendavel.RtrAgent
 		{
 			if (null != retTActionResultTRtrAgentDoXXXResult)
 			{
-				this.m_eResult = retTActionResultTRtrAgentDoXXXResult.eResult;
+				this.m_eResult = (E_ACTIONRESULT)retTActionResultTRtrAgentDoXXXResult.eResult;
 				this.m_ulTR64Errorcode = retTActionResultTRtrAgentDoXXXResult.ulTR64Errorcode;
 				this.m_strTR64Errordescription = retTActionResultTRtrAgentDoXXXResult.strTR64Errordescription;
 				this.m_Actionname = Actionname;

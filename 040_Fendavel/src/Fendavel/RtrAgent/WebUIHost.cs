@@ -8,6 +8,7 @@ using System.Collections;
 using App.Discovery;
 namespace Fendavel.RtrAgent
 {
+	using EmbeddedResources = App.Discovery.EmbeddedResources;
 	#region WebUIHost
 	/// <summary>
 	/// workhorse crawler class for getting web pages.

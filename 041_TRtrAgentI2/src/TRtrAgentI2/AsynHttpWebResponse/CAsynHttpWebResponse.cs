@@ -50,7 +50,7 @@ namespace TRtrAgentI2.AsynHttpWebResponse
 			m_allDone.Reset();
 
 			//START ASYN REQUEST
-			IAsyncResult result = objHTTPReq.BeginGetResponse(new AsyncCallback(AllDoneHolder.RespCallback), m_State);
+			IAsyncResult result = objHTTPReq.BeginGetResponse(new AsyncCallback(WebResponse_BeginGetResponse.RespCallback), m_State);
 			if (result != null)
 			{
 				int WaitHandle2WaitPrim;

@@ -13,9 +13,11 @@ using System.Security;
 using System.Net.NetworkInformation;
 using System.Xml.Serialization;
 
-namespace ZalsaNix.Dialer.HSSession
+namespace MCommon.Dialer.HSSession
 {
-  using IDialerSessionCallback = Fendavel.MSystemHlp.WLAN.IDialerSessionCallback;
+  using MCommon.Dialer;
+  using MCommon.Dialer.HSSession;
+  using IDialerSessionCallback = MCommon.Dialer.IDialerSessionCallback;
 
   #region BrirenixFONSession
   /// <summary>

@@ -9,7 +9,6 @@ using ObmeRia.View.Helper;
 
 using ObmeRia.Model;
 using BELVOLIA.Shared.MView;
-using BELVOLIA.TR_064;
 
 namespace ObmeRia.View.Helper
 {

@@ -1,12 +1,8 @@
 using System.Linq;
 using System.Windows.Threading;
-using ObmeRia.Control;
 using ObmeRia.Model;
 using MCommon;
 using LORRAVEX.Model;
-using LORRAVEX.View;
-using BELVOLIA.Online_Mgr.AsyncMain;
-using BELVOLIA.Online_Mgr;
 using BELVOLIA.Shared.View.Helper;
 using BELVOLIA.Shared.View;
 

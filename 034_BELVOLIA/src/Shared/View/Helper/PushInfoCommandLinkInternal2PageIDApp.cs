@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using ObmeRia.Globals;
 using ObmeRia.MView;
 using ObmeRia.View.Helper;
 

@@ -1,7 +1,6 @@
 using System.Diagnostics;
 using Common;
 using Fendavel.MSystemHlp;
-using ObmeRia.Globals;
 using ObmeRia.Model;
 using ObmeRia.MView;
 using ObmeRia.MView.BaseClasses;

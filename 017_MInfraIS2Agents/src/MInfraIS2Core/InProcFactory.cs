@@ -1,0 +1,128 @@
+namespace MInfraIS2Core
+{
+    using System;
+    using System.Collections.Generic;
+    using System.ServiceModel;
+    using System.ServiceModel.Channels;
+
+    /// <summary>
+    /// Runs WCF services inside the service process and hands out duplex proxies to them: each
+    /// contract gets one ServiceHost on a loopback net.tcp address under BaseAddress (the first on
+    /// its port, each further one on the next port), opened on first use. The agents and their clients talk through these proxies as they would to a
+    /// remote host; CloseProxy ends one.
+    /// </summary>
+    public static class InProcFactory
+    {
+        static readonly Dictionary<Type, ServiceHost> hosts = new Dictionary<Type, ServiceHost>();
+        static readonly Dictionary<Type, Uri> addresses = new Dictionary<Type, Uri>();
+
+        /// <summary>Base of the in-process addresses (a setting of the service; loopback).</summary>
+        public static Uri BaseAddress = new Uri("net.tcp://127.0.0.1:8734/MInfraIS2InProc/");
+
+        public static Binding CreateBinding()
+        {
+            NetTcpBinding binding = new NetTcpBinding(SecurityMode.None);
+            binding.MaxReceivedMessageSize = 0x1000000;
+            binding.MaxBufferSize = 0x1000000;
+            binding.MaxBufferPoolSize = 0x800000;
+            binding.ReaderQuotas.MaxArrayLength = 0x1000000;
+            binding.ReaderQuotas.MaxStringContentLength = 0x1000000;
+            binding.ReceiveTimeout = TimeSpan.MaxValue;
+            return binding;
+        }
+
+        /// <summary>
+        /// Hosts the service type S (once) with contract I, or the given singleton instance of it.
+        /// </summary>
+        public static Uri Host<S, I>(object singleton)
+        {
+            lock (hosts)
+            {
+                Uri address;
+                if (addresses.TryGetValue(typeof(I), out address))
+                    return address;
+
+                // each host listens on a port of its own: BaseAddress's port, then the next ones
+                UriBuilder builder = new UriBuilder(new Uri(BaseAddress, typeof(I).Name));
+                builder.Port = BaseAddress.Port + hosts.Count;
+                address = builder.Uri;
+                ServiceHost host = (singleton != null) ? new ServiceHost(singleton) : new ServiceHost(typeof(S));
+                host.AddServiceEndpoint(typeof(I), CreateBinding(), address);
+                host.Open();
+                hosts.Add(typeof(I), host);
+                addresses.Add(typeof(I), address);
+                return address;
+            }
+        }
+
+        /// <summary>A duplex proxy to the in-process host of contract I; callback gets its calls.</summary>
+        public static I CreateInstance<S, I>(object callback) where I : class
+        {
+            Uri address = Host<S, I>(null);
+            return CreateProxy<I>(callback, address);
+        }
+
+        /// <summary>A proxy to the already hosted contract I.</summary>
+        public static I CreateProxy<I>(object callback) where I : class
+        {
+            Uri address;
+            lock (hosts)
+            {
+                if (!addresses.TryGetValue(typeof(I), out address))
+                    throw new InvalidOperationException("No in-process host for " + typeof(I).Name);
+            }
+            return CreateProxy<I>(callback, address);
+        }
+
+        static I CreateProxy<I>(object callback, Uri address) where I : class
+        {
+            if (callback == null)
+                return ChannelFactory<I>.CreateChannel(CreateBinding(), new EndpointAddress(address));
+            return DuplexChannelFactory<I>.CreateChannel(new InstanceContext(callback), CreateBinding(), new EndpointAddress(address));
+        }
+
+        /// <summary>Closes the proxy; a proxy that cannot close cleanly is aborted.</summary>
+        public static void CloseProxy<I>(I instance) where I : class
+        {
+            ICommunicationObject proxy = instance as ICommunicationObject;
+            if (proxy == null)
+                return;
+            try
+            {
+                if (proxy.State == CommunicationState.Opened)
+                    proxy.Close(TimeSpan.FromSeconds(2));
+                else
+                    proxy.Abort();
+            }
+            catch (CommunicationException)
+            {
+                proxy.Abort();
+            }
+            catch (TimeoutException)
+            {
+                proxy.Abort();
+            }
+        }
+
+        /// <summary>Closes all in-process hosts (at service stop).</summary>
+        public static void CloseAll()
+        {
+            lock (hosts)
+            {
+                foreach (ServiceHost host in hosts.Values)
+                {
+                    try
+                    {
+                        host.Close(TimeSpan.FromSeconds(2));
+                    }
+                    catch (Exception)
+                    {
+                        host.Abort();
+                    }
+                }
+                hosts.Clear();
+                addresses.Clear();
+            }
+        }
+    }
+}

@@ -1,0 +1,23 @@
+namespace ObmeRia.MView
+{
+    /// <summary>
+    /// State of the program's update check and update.
+    /// Names that callers use for the same state carry its value.
+    /// </summary>
+    public enum ApplicationUpdateSessionState
+    {
+        None = 0,
+        Off,
+        NotAvailable,
+        Check_Running,
+        UpdateCheckFinished,
+        UpdateCheckError,
+        Success,
+        Pending_Manual,
+        AutomaticUpdateRequired,
+        AutomaticUpdateCheckFinished,
+        Uninitialized = None,
+        UpdateCheckRunning = Check_Running,
+        UpdateCheckFinishedOk = Success
+    }
+}

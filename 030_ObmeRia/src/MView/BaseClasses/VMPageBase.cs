@@ -1,0 +1,40 @@
+using System.Diagnostics;
+
+namespace ObmeRia.MView.BaseClasses
+{
+	/// <summary>
+	/// View model of a page. The page manager links it to the page logic (VML) on OnInitPage, so a
+	/// command of the view reaches its VML through GetVML.
+	/// </summary>
+	public class VMPageBase
+	{
+		private VMLPageBase _vml;
+
+		public virtual void SetVML( VMLPageBase vml )
+		{
+			_vml = vml;
+		}
+
+		public VMLPageBase GetVML()
+		{
+			return _vml;
+		}
+
+		/// <summary>
+		/// Null outside debug builds when no VML of that type is linked.
+		/// </summary>
+		public T GetVML<T>() where T : VMLPageBase
+		{
+			T t = _vml as T;
+			Debug.Assert( t != null );
+			return t;
+		}
+
+		/// <summary>
+		/// Called by the VML before its page is hidden; pages with running animations stop them.
+		/// </summary>
+		public virtual void StopAnimations()
+		{
+		}
+	}
+}

@@ -1,0 +1,17 @@
+// Stand-in (shared/PLAN.md, hidden resources): returns the bytes of the resource it is given, null when there is none.
+namespace App.Discovery
+{
+  internal sealed partial class StreamHelper
+  {
+    internal static byte[] ReadAllBytes(System.IO.Stream stream)
+    {
+      if (stream == null)
+        {
+          return null;
+        }
+      System.IO.MemoryStream memoryStream = new System.IO.MemoryStream();
+      stream.CopyTo(memoryStream);
+      return memoryStream.ToArray();
+    }
+  }
+}

@@ -1,0 +1,12 @@
+namespace Fendavel.MSystemHlp.HSDB
+{
+    public enum Continents
+    {
+        Europe,
+        Asia,
+        Africa,
+        NorthAmerica,
+        SouthAmerica,
+        Oceania,
+    }
+}

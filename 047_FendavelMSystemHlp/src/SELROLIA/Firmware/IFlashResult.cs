@@ -1,0 +1,10 @@
+namespace Fendavel.MSystemHlp.SELROLIA.Firmware
+{
+    /// <summary>
+    /// Result of IUpdateHandler.FlashFirmware.
+    /// </summary>
+    public interface IFlashResult
+    {
+        FlashResultCodes ResultCode { get; }
+    }
+}

@@ -1,0 +1,15 @@
+namespace Fendavel.MSystemHlp.WMI
+{
+    /// <summary>Win32_Service.State.</summary>
+    public enum WMIWIN32_Service_State
+    {
+        WIN32_SERVICE_STATE_UNKNOWN,
+        WIN32_SERVICE_STATE_STOPPED,
+        WIN32_SERVICE_STATE_START_PENDING,
+        WIN32_SERVICE_STATE_STOP_PENDING,
+        WIN32_SERVICE_STATE_RUNNING,
+        WIN32_SERVICE_STATE_CONTINUE_PENDING,
+        WIN32_SERVICE_STATE_PAUSE_PENDING,
+        WIN32_SERVICE_STATE_PAUSED,
+    }
+}

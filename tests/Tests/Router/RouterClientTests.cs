@@ -1,0 +1,120 @@
+using System;
+using System.Collections;
+using System.Linq;
+using System.Net;
+using System.Net.NetworkInformation;
+using System.Net.Sockets;
+using System.Threading;
+using FENLENOR;
+using FENLENOR.InternetGatewayDevice.DeviceInfo;
+using FENLENOR.TOTR064_I2V2_Methods;
+using Fendavel.RtrAgent;
+using Router;
+using TRtrAgentI2;
+using Xunit;
+
+namespace Tests.Router
+{
+    /// <summary>
+    /// The router clients (038/039 TR-064, 040 TRtrAgent, 041 TRtrAgentI2) against the router stand-in on 127.0.0.1.
+    /// </summary>
+    public class RouterClientTests : IDisposable
+    {
+        private const string Password = "secret";
+        private readonly RouterServer _router;
+
+        public RouterClientTests()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            _router = new RouterServer(port, Password, System.IO.File.ReadAllLines(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "router-state.txt")));
+            _router.Start();
+        }
+
+        public void Dispose()
+        {
+            _router.Dispose();
+        }
+
+        private CRouterProxy CreateProxy()
+        {
+            string description;
+            using (WebClient client = new WebClient())
+            {
+                client.Proxy = new WebProxy();
+                description = client.DownloadString(_router.DescriptionUri);
+            }
+            CRouterProxy proxy = new CRouterProxy(description, "127.0.0.1:" + _router.Port);
+            proxy.createServices();
+            proxy.Set_Break_Handle(new ManualResetEvent(false));
+            return proxy;
+        }
+
+        [Fact]
+        public void DescriptionGivesEveryServiceItsControlUrl()
+        {
+            ArrayList services = CreateProxy().GetServices();
+
+            Assert.Equal("/upnp/control/deviceinfo", services.OfType<CDeviceInfo>().Single().pstrControlURL);
+            // the RPC service is the last one in the description
+            Assert.Equal("/upnp/control/rpc", services.OfType<CRPCMethods>().Single().pstrControlURL);
+            Assert.Equal(9, services.Count);
+        }
+
+        [Fact]
+        public void RpcRebootReachesTheRouterOnlyWithTheRightPassword()
+        {
+            CRouterProxy proxy = CreateProxy();
+            CRPCMethods rpc = proxy.GetServices().OfType<CRPCMethods>().Single();
+
+            proxy.SetAuthenticationOptions(true, "wrong");
+            Assert.Equal(TOTR64V2_MethodResponseFault.E_METHODRESULT.METHODRESULT_AUTHORIZATION_ERROR, rpc.Reboot(new RebootIN()).eResult);
+            Assert.Equal(0, _router.RebootCount);
+
+            proxy.SetAuthenticationOptions(true, Password);
+            Assert.Equal(TOTR64V2_MethodResponseFault.E_METHODRESULT.METHODRESULT_OK, rpc.Reboot(new RebootIN()).eResult);
+            Assert.Equal(1, _router.RebootCount);
+        }
+
+        [Fact]
+        public void TRtrAgentI2DetectsChecksPasswordAndReboots()
+        {
+            PhysicalAddress mac = PhysicalAddress.Parse("020000000001");
+            TOTR64I2DataContainer container = new TOTR64I2DataContainer(new SSDP_Data { m_SSDP_Location = _router.DescriptionUri, mac = mac });
+            TRtrAgentI2.TRtrAgentI2 agent = new TRtrAgentI2.TRtrAgentI2();
+            RtrCredentialStorage.Instance()[new MacAddress(mac.ToString())] = new RtrCredentials { User = "admin", Password = Password };
+            try
+            {
+                TR64I2DetectResult detect = null;
+                Assert.True(agent.DoTR64Detect(ref container, ref detect, new ManualResetEvent(false)));
+                Assert.Equal(AGENT_RTRI2Type.TR64I2, detect.m_rtrType);
+                Assert.Equal("127.0.0.1", detect.m_LocalIP);
+
+                TR64I2SetParamValueResult result = null;
+                Assert.True(agent.DoCheckRouterPWD(ref container, ref result, new ManualResetEvent(false)));
+                Assert.True(agent.DoRequestReboot(ref container, ref result, new ManualResetEvent(false)));
+                Assert.Equal(1, _router.RebootCount);
+
+                RtrCredentialStorage.Instance()[new MacAddress(mac.ToString())] = new RtrCredentials { User = "admin", Password = "wrong" };
+                Assert.False(agent.DoCheckRouterPWD(ref container, ref result, new ManualResetEvent(false)));
+                Assert.Equal(TOTR64V2_MethodResponseFault.E_METHODRESULT.TR_SECURITY_FAILURE, result.methodResp.eResult);
+            }
+            finally
+            {
+                RtrCredentials removed;
+                RtrCredentialStorage.Instance().TryRemove(new MacAddress(mac.ToString()), out removed);
+            }
+        }
+
+        [Fact]
+        public void TRtrAgentRefusesJobsForARouterThatWasNotDetected()
+        {
+            TRtrAgent agent = new TRtrAgent(false);
+            agent.Init(false);
+
+            Assert.False(agent.StartRtrState(new MacAddress("02:00:00:00:00:99"), 1));
+        }
+    }
+}
