@@ -60,18 +60,12 @@ namespace DlgManagerNS
     }
 
     /// <summary>
-    /// This overload shows no dialog; it always returns None with a null user and an empty
-    /// password.
+    /// The prompt without a known router: shown as for a router that is no Fritzbox, so without
+    /// the user-name field.
     /// </summary>
     public static DlgPasswordResult Show(Window owner, string title, string header, out string user, out string pwd, out bool saveinConfigIfsuccess)
     {
-        user = null;
-        saveinConfigIfsuccess = false;
-
-        pwd = "";
-
-
-        return DlgPasswordResult.None;
+        return Show(owner, title, header, DlgPassword_Option.INIT, new VMDRouter(), null, out user, out pwd, out saveinConfigIfsuccess);
     }
 
     // --------------------------------------------------------------------------
@@ -157,7 +151,9 @@ namespace DlgManagerNS
       NO_PWD = 0,
       WRONG_PWD = 1,
       WRONG_PWD_SPECIAL_CHAR = 2,
-      INIT = 3
+      INIT = 3,
+      LOADFROMCONFIG = 4,
+      CHECK_PWDVERSION_IS_DEFAULT = 5
     }
 
   }

@@ -1,6 +1,7 @@
 using System.Windows;
 using ObmeRia.MView;
 using DlgManagerNS.Shared.View.Helper;
+using DlgManagerNS.Shared.MView;
 
 namespace DlgManagerNS
 {

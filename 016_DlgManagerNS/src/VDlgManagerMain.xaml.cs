@@ -74,7 +74,7 @@ namespace DlgManagerNS
                     break;
                 case ObmeRia.View.Helper.WindowControlID.ExitApp:
                     break;
-                case ObmeRia.View.Helper.WindowControlID.CloseWindow:
+                case ObmeRia.View.Helper.WindowControlID.Close:
                     // Set before Close so the closing handler lets the close go ahead.
                     _allowWindowClose = true;
                     // Not called again while the window is already closing, which would repeat the
@@ -175,6 +175,12 @@ namespace DlgManagerNS
                     break;
                 case PageIDDlgManager.PageDlgRouterWiringImages:
                     pageInstance = new DlgManagerNS.Pages.PageDlgRouterWiringImages.VPageDlgRouterWiringImages(vm);
+                    break;
+                case PageIDDlgManager.PageDlgConnectionStatistics:
+                    pageInstance = new DlgManagerNS.Pages.PageDlgConnectionStatistics.VPageDlgConnectionStatistics(vm);
+                    break;
+                case PageIDDlgManager.PageDlgOM_om_exit_overlay:
+                    pageInstance = new DlgManagerNS.Pages.PageDlgOM_om_exit_overlay.VPageDlgOM_om_exit_overlay(vm);
                     break;
 
                 #endregion

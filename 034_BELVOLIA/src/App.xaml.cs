@@ -434,7 +434,7 @@ namespace BELVOLIA
 		
 		/// <summary>
 		/// Narrower than IsTR64SPeedOrFritz: only a TR-064 Fritzbox that needs no credentials
-		/// counts, which selects TR064_FRITZBOX over plain TR064.
+		/// counts, which selects TR64Fritz over plain TR64SpeedPort.
 		/// </summary>
 		private bool IsTR64Fritz(VMDRouter router)
 		{
@@ -519,20 +519,20 @@ namespace BELVOLIA
 		}
 
 		/// <summary>
-		/// LAN is checked before WLAN, so a connection flagged as both reports OM2_LAN; anything
-		/// else stays OM2.
+		/// LAN is checked before WLAN, so a connection flagged as both reports lanConn; anything
+		/// else stays otheConn.
 		/// </summary>
 		private void SignalUp(VMDConnection conn)
 		{
-			this._currentTransferRate_Source = TransferRate_Source.OM2;
+			this._currentTransferRate_Source = TransferRate_Source.otheConn;
 
 			if (conn.IsLAN)
 			{
-				this._currentTransferRate_Source = TransferRate_Source.OM2_LAN;
+				this._currentTransferRate_Source = TransferRate_Source.lanConn;
 			}
 			else if (conn.IsWlan)
 			{
-				this._currentTransferRate_Source = TransferRate_Source.OM2_WLAN;
+				this._currentTransferRate_Source = TransferRate_Source.wlanConn;
 			}
 
 			this._tracer.Writeline("STATE=CONN-UP, TYPE={0}", new object[] { conn.GetIdentifier4eConnectionType() });
@@ -550,18 +550,18 @@ namespace BELVOLIA
 
 		/// <summary>
 		/// The previous source is captured before overwriting so the scanning switch below is only
-		/// touched when the kind of router source actually changes (for example TR064 to
-		/// TR064_FRITZBOX).
+		/// touched when the kind of router source actually changes (for example TR64SpeedPort to
+		/// TR64Fritz).
 		/// </summary>
 		private void SignalRouterUp(VMDRouter router, bool isRouterChange)
 		{
 			TransferRate_Source _oldTransferRate_Source = this._currentTransferRate_Source;
 
-			this._currentTransferRate_Source = TransferRate_Source.TR064;
+			this._currentTransferRate_Source = TransferRate_Source.TR64SpeedPort;
 
 			if (this.IsTR64Fritz(router))
 			{
-				this._currentTransferRate_Source = TransferRate_Source.TR064_FRITZBOX;
+				this._currentTransferRate_Source = TransferRate_Source.TR64Fritz;
 			}
 
 			this._tracer.Writeline("STATE=ROUTER-UP, SERIAL={0}, TYPE={1}", new object[] { router.SerialNumber, this._currentTransferRate_Source, router.ToString() });
@@ -595,7 +595,7 @@ namespace BELVOLIA
 		/// </summary>
 		private void SignalDown()
 		{
-			this._currentTransferRate_Source = TransferRate_Source.NONE;
+			this._currentTransferRate_Source = TransferRate_Source.notConnected;
 
 			//we come here potential quite often, but want to signal it once after the last connection loss
 			if (this._internalWANState == internalWANState.DOWN)
@@ -611,8 +611,8 @@ namespace BELVOLIA
 				this.SendSignal(() =>
 				{
 
-					((IConnectionChanged) this._transferRateInformationSource).NoConnection(TransferRate_Source.NONE);
-					((ITransferRateSource) this._transferRateInformationSource).NoSource(TransferRate_Source.NONE);
+					((IConnectionChanged) this._transferRateInformationSource).NoConnection(TransferRate_Source.notConnected);
+					((ITransferRateSource) this._transferRateInformationSource).NoSource(TransferRate_Source.notConnected);
 				});
 			}
 		}
@@ -693,7 +693,7 @@ namespace BELVOLIA
 
 		private void AboutDlgOnMainWindow()
 		{
-			if (this.ActiveMainWindow == MainWindowType.Main)
+			if (this.ActiveMainWindow == MainWindowType.NM)
 			{
 				this._dlgAbout = new DlgAbout();
 				bool setOwner_retval = HelperWindow.SetWndOwnerSafe(this._dlgAbout, this.GetCurrentActiveMainWindow());
@@ -727,7 +727,7 @@ namespace BELVOLIA
 
 		private void ContextMenuAboutClicked()
 		{
-			if (this.ActiveMainWindow == MainWindowType.Main)
+			if (this.ActiveMainWindow == MainWindowType.NM)
 			{
 				this._dlgAbout = new DlgAbout();
 				bool setOwner_retval = HelperWindow.SetWndOwnerSafe(this._dlgAbout, this.GetCurrentActiveMainWindow());
@@ -761,7 +761,7 @@ namespace BELVOLIA
 
 		private void _notifyIcon_MouseLeftClick(object sender, EventArgs e)
 		{
-           if (this.ActiveMainWindow == MainWindowType.Main)
+           if (this.ActiveMainWindow == MainWindowType.NM)
 			    this.ShowPage4ActiveConnection(true);
 
 		  if (this._notificationSystemManager != null) { this._notificationSystemManager.ShowFromSystrayIcon(); }
@@ -773,7 +773,7 @@ namespace BELVOLIA
 			{
 				bool restoreActiveMainWindow = false;
 
-				if (this.ActiveMainWindow == MainWindowType.Main && this.HasCurrentWndOwnedWindows() == false)
+				if (this.ActiveMainWindow == MainWindowType.NM && this.HasCurrentWndOwnedWindows() == false)
 				{
 					restoreActiveMainWindow = true;
 				}
@@ -1012,9 +1012,9 @@ namespace BELVOLIA
 			this._tahmapp = new LORRAVEXApp();
 			LORRAVEXAppParameter ap = new LORRAVEXAppParameter(appWasAutostarted);
 
-			if (this._userConfig.StartAppMode == StartAppMode.NM_OPERATION)
+			if (this._userConfig.StartAppMode == StartAppMode.LastState)
 			{
-				if (this._userConfig.StartAppState == StartAppState.RESTORE)
+				if (this._userConfig.StartAppState == StartAppState.MainView)
 				{
 					PageIDApp[] pageIDs = this._userConfig.LastActivePageIDAppStack;
 					ap.StartPages = pageIDs;
@@ -1320,7 +1320,7 @@ namespace BELVOLIA
 			// UI thread).
 			if (systemNMWasAutostarted)
 			{
-				if (registerCode == ClientRegisterReturn.not_registered)
+				if (registerCode == ClientRegisterReturn.ServerFault)
 				{
 					this.Debugout("Falls NM nicht registriert ist im Autostart: Die Anwendung ist wg. Pausemeldung - registriert aber noch nicht angerufen worden");
 
@@ -1333,7 +1333,7 @@ namespace BELVOLIA
 							BELVOLIA.Shared.Settings.Environment.ProgramDataPath,
 							this);
 
-						if (registerCode != ClientRegisterReturn.not_registered)
+						if (registerCode != ClientRegisterReturn.ServerFault)
 						{
 							break;
 						}
@@ -1341,17 +1341,17 @@ namespace BELVOLIA
 				}
 			}
             
-			// Every code other than success sets _isearly_shutdown; appAlreadyRunningSignaled
+			// Every code other than OK sets _isearly_shutdown; DuplicateInstance
 			// brings the running instance forward instead of showing an error.
 			switch (registerCode)
 			{
-				case ClientRegisterReturn.appAlreadyRunningSignaled:
+				case ClientRegisterReturn.DuplicateInstance:
 				{
 					this._isearly_shutdown = true;
 					Fendavel.MSystemHlp.WindowHelper.BringProcessWithNameOfCurrentProcessToForeground();
 					break;
 				}
-				case ClientRegisterReturn.codeInstallationBroken:
+				case ClientRegisterReturn.VersionNotSupported:
 				{
 					MessageBoxResult mr =
 						MessageBox.Show(SELROLIAMobileVolume.ERRORS_BECO_MESSAGE,
@@ -1361,7 +1361,7 @@ namespace BELVOLIA
 					this._isearly_shutdown = true;
 					break;
 				}
-				case ClientRegisterReturn.not_registered:
+				case ClientRegisterReturn.ServerFault:
 				{
 					MessageBox.Show("Die Anwendung konnte nicht registriert werden.",
 						AppBaseData.Title,
@@ -1369,16 +1369,7 @@ namespace BELVOLIA
 					this._isearly_shutdown = true;
 					break;
 				}
-				case ClientRegisterReturn.restarting:
-				{
-					MessageBox.Show(SELROLIAMobileVolume.TxtNMServiceIsRestartingMessage,
-						AppBaseData.Title,
-						MessageBoxButton.OK, MessageBoxImage.Hand);
-					this._isearly_shutdown = true;
-					break;
-				}
-				case ClientRegisterReturn.serverNotAvailable:
-				case ClientRegisterReturn.SecurityTrimFailed:
+				case ClientRegisterReturn.DuplicateInstanceOtherUser:
 				{
 					MessageBoxResult mr =
 						MessageBox.Show(SELROLIAMobileVolume.ERRORS_SECURITY_TRIM_FAILED,
@@ -1387,7 +1378,7 @@ namespace BELVOLIA
 					this._isearly_shutdown = true;
 					break;
 				}
-				case ClientRegisterReturn.success:
+				case ClientRegisterReturn.OK:
 				{
 					break;
 				}
@@ -1490,7 +1481,7 @@ namespace BELVOLIA
 			{
 				this._deskbandManager.UnregisterAllVisibilityEventHandlers();
 
-				this._deskbandManager.SignalStatus(OM22Stati.STAUS_PROGRAMM_BEENDET);
+				this._deskbandManager.SignalStatus(OM22Stati.OM22_EXITING);
 
 				if (unload)
 				{
@@ -1661,7 +1652,7 @@ namespace BELVOLIA
 			}
 
 			ClientCommand cmd = e.Cmd;
-			if (cmd == ClientCommand.CMD_QUIT)
+			if (cmd == ClientCommand.ShowInstance)
 			{
 				if (this._tahmapp != null && this._dispatcher != null)
 				{
@@ -1675,7 +1666,7 @@ namespace BELVOLIA
 
 						this.ShowCurrentWindow();
 
-						bool canShowPage = (this.ActiveMainWindow == MainWindowType.Main) ? !this.HasCurrentWndOwnedWindows() : false;
+						bool canShowPage = (this.ActiveMainWindow == MainWindowType.NM) ? !this.HasCurrentWndOwnedWindows() : false;
 						if (canShowPage & wasHidden)
 						{
 							this.ShowPage4ActiveConnection(false);
@@ -1746,7 +1737,7 @@ namespace BELVOLIA
 						}
 						if (this._deskbandManager != null)
 						{
-							this._deskbandManager.SignalStatus(OM22Stati.STAUS_NICHT_VERFUEGBAR);
+							this._deskbandManager.SignalStatus(OM22Stati.OM22_OFFLINE);
 						}
 						this._lasobleNorState = null;
 					}
@@ -1778,7 +1769,7 @@ namespace BELVOLIA
 
 					if (this._deskbandManager != null)
 					{
-						this._deskbandManager.SignalStatus(OM22Stati.STATUS_VERFUEGBAR);
+						this._deskbandManager.SignalStatus(OM22Stati.OM22_ONLINE);
 					}
 
 					if (this._lasobleNorState != true)
@@ -1829,7 +1820,7 @@ namespace BELVOLIA
 						}
 						if (this._deskbandManager != null)
 						{
-							this._deskbandManager.SignalStatus(OM22Stati.STAUS_NICHT_VERFUEGBAR);
+							this._deskbandManager.SignalStatus(OM22Stati.OM22_OFFLINE);
 						}
 						if (this._notificationSystemManager != null)
 						{
@@ -3249,7 +3240,7 @@ namespace BELVOLIA
 				isVisible = false;
 				this.Debugout("im VolumenAlarm, da Hauptfenster unsichtbar ist ");
 			}
-			else if (this.ActiveMainWindow != MainWindowType.Main)
+			else if (this.ActiveMainWindow != MainWindowType.NM)
 			{
 				isVisible = false;
 				this.Debugout("nicht im VolumenAlarm, ActiveMainWindow.Type ist nicht vom aktiven Hauptaussehen");
@@ -3496,11 +3487,11 @@ namespace BELVOLIA
 		{
 			if (this.MainWindow == null)
 			{
-				if (this.ActiveMainWindow == MainWindowType.Kompaktansicht)
+				if (this.ActiveMainWindow == MainWindowType.MiniNM)
 				{
 					this.SwitchToKompaktansicht();
 				}
-				else if (this.ActiveMainWindow == MainWindowType.Main)
+				else if (this.ActiveMainWindow == MainWindowType.NM)
 				{
 					this.SwitchToMainView();
 				}
@@ -3519,7 +3510,7 @@ namespace BELVOLIA
 		{
 			this.CloseKompaktansichtSafe();
 
-			if (this.ActiveMainWindow != MainWindowType.Main)
+			if (this.ActiveMainWindow != MainWindowType.NM)
 			{
 				Debugout("AppX-Close");
 			}
@@ -3529,7 +3520,7 @@ namespace BELVOLIA
 			this.MainWindow = this._tahmapp.GetMainWindow();
 			TAHMVMStatic.ViewModelFactory.MainWnd = this._tahmapp.GetMainWindow();
 
-			this.ActiveMainWindow = MainWindowType.Main;
+			this.ActiveMainWindow = MainWindowType.NM;
 
 			DispatcherOperation op = this._dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() =>
 			{
@@ -3543,11 +3534,11 @@ namespace BELVOLIA
 
 		private bool TryToSwitchToWindow(MainWindowType windowToSwitchTo, bool showErrorMessageAsBalloon)
 		{
-			if (windowToSwitchTo == MainWindowType.Kompaktansicht)
+			if (windowToSwitchTo == MainWindowType.MiniNM)
 			{
 				return this.TryToSwitchToKompaktAnsicht(showErrorMessageAsBalloon);
 			}
-			else if (windowToSwitchTo == MainWindowType.Main)
+			else if (windowToSwitchTo == MainWindowType.NM)
 			{
 				return this.TryToSwitchToMainView(showErrorMessageAsBalloon);
 			}
@@ -3606,12 +3597,12 @@ namespace BELVOLIA
 		/// </summary>
 		private void HideViewAfterSuccessfulDial()
 		{
-			if (this.ActiveMainWindow == MainWindowType.Kompaktansicht)
+			if (this.ActiveMainWindow == MainWindowType.MiniNM)
 			{
 				this.CloseKompaktansichtSafe();
 				this.MainWindow = null;
 			}
-			else if (this.ActiveMainWindow == MainWindowType.Main)
+			else if (this.ActiveMainWindow == MainWindowType.NM)
 			{
 				Boolean hidestatus = this._tahmapp.Hide();
 			}

@@ -17,7 +17,7 @@ namespace BELVOLIA
         {
             SELROLIAApollo_VolumeNotification vmn = new SELROLIAApollo_VolumeNotification();
 
-            vmn.InfoImage = NotificationIconType.M2SELROLIARoam2492;
+            vmn.InfoImage = NotificationIconType.Apollo_warning_generic_141;
             vmn.HeaderString = "Datenvolumen verbraucht";
 
             if (string.IsNullOrEmpty(totalCharge))
@@ -90,7 +90,7 @@ namespace BELVOLIA
 
                 osn = new OM2StartupOnlineNotification();
 
-                osn.InfoImage = NotificationIconType.M2Roam2416x16;
+                osn.InfoImage = NotificationIconType.OM2_icon_online_checkmark;
 
                 osn.HeaderString = "Online mit Brirenix Hotspot";
 
@@ -125,7 +125,7 @@ namespace BELVOLIA
                     {
                         // Replaces the default icon set above, so the free-hotspot case shows its
                         // own image.
-                        osn.InfoImage = NotificationIconType.M2BrirenixFree;
+                        osn.InfoImage = NotificationIconType.OM2_icon_online_hotspot;
 
                         osn.InfoString = "Verbindung steht über einen Brirenix Hotspot, *Brirenix FREE* ";
                     }
@@ -163,7 +163,7 @@ namespace BELVOLIA
         {
             OM2HotSpotAutologinCompleteNotification osc = new OM2HotSpotAutologinCompleteNotification();
 
-            osc.InfoImage = NotificationIconType.M2BrirenixFree;
+            osc.InfoImage = NotificationIconType.OM2_icon_online_hotspot;
             osc.HeaderString = "Online mit Brirenix Hotspot";
             osc.InfoString = "Login Erfolg";
 
@@ -181,7 +181,7 @@ namespace BELVOLIA
             OM2BrirenixFreeAvailableNotification tfa = new OM2BrirenixFreeAvailableNotification();
 
 
-            tfa.InfoImage = NotificationIconType.M2BrirenixFree;
+            tfa.InfoImage = NotificationIconType.OM2_icon_online_hotspot;
 
             tfa.HeaderString = "Online mit Brirenix Hotspot ";
 
@@ -205,7 +205,7 @@ namespace BELVOLIA
             NMUpdateNotification nmu = new NMUpdateNotification();
 
 
-            nmu.InfoImage = NotificationIconType.OMUpdate;
+            nmu.InfoImage = NotificationIconType.Aktualisieren;
 
             nmu.HeaderString = "Eine neue Onlinemanager-Version ist verfügbar ";
 
@@ -234,7 +234,7 @@ namespace BELVOLIA
             SELROLIAApollo_VolumeNotification vmn = new SELROLIAApollo_VolumeNotification();
 
 
-            vmn.InfoImage = NotificationIconType.M2SELROLIARoam2418x18;
+            vmn.InfoImage = NotificationIconType.Apollo_speed_down_140;
 
             vmn.HeaderString = "" + "";
             string remainingTimeString = "";            
@@ -268,7 +268,7 @@ namespace BELVOLIA
             SELROLIAApollo_VolumeNotification vmn = new SELROLIAApollo_VolumeNotification();
 
 
-            vmn.InfoImage = NotificationIconType.M2SELROLIARoam2418x18;
+            vmn.InfoImage = NotificationIconType.Apollo_speed_down_140;
 
             
             // No percentage value goes into this header; usedPerc is not used.
@@ -290,7 +290,7 @@ namespace BELVOLIA
 
             HotSpotWithoutCredentialsNotification hswo = new HotSpotWithoutCredentialsNotification();
 
-            hswo.InfoImage = NotificationIconType.M2BrirenixFree;
+            hswo.InfoImage = NotificationIconType.OM2_icon_online_hotspot;
 
             hswo.HeaderString = "Online mit Brirenix Hotspot ";
 
@@ -307,7 +307,7 @@ namespace BELVOLIA
 
             HotSpotWithCredentialsNotification hswc = new HotSpotWithCredentialsNotification();
 
-            hswc.InfoImage = NotificationIconType.M2BrirenixFree;
+            hswc.InfoImage = NotificationIconType.OM2_icon_online_hotspot;
 
 
             hswc.HeaderString = "Online mit Brirenix Hotspot ";

@@ -7,14 +7,10 @@ namespace WizConnectionNS
     using ObmeRia.MView;
     using ObmeRia.View;
     using ObmeRia.View.Controls;
-    using ObmeRia.MView.Specialized;
-    using ObmeRia.MView.ValueConverter;
     using ObmeRia.MView.BaseClasses;
 
     using WizConnectionNS.Shared.MView;
     using WizConnectionNS.Pages.PageCnfRouterAAKBrowser;
-    using ObmeRia.MView.Configuration;
-    using TRtrAgent;
 
     public partial class VPageCnfRouterAAKBrowser : Page
     {

@@ -7,8 +7,6 @@ namespace WizConnectionNS
     using ObmeRia.MView;
     using ObmeRia.View;
     using ObmeRia.View.Controls;
-    using ObmeRia.MView.Specialized;
-    using ObmeRia.MView.ValueConverter;
     using ObmeRia.MView.BaseClasses;
 
     using WizConnectionNS.Shared.MView;

@@ -1,7 +1,6 @@
 using System.Windows.Controls;
 using ObmeRia.MView.BaseClasses;
 using System.Windows;
-using MSystemHlp;
 
 namespace WizConnectionNS
 {

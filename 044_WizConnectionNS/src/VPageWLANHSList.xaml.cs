@@ -6,8 +6,6 @@ using ObmeRia;
 using ObmeRia.MView;
 using ObmeRia.View;
 using ObmeRia.View.Controls;
-using ObmeRia.MView.Specialized;
-using ObmeRia.MView.ValueConverter;
 using ObmeRia.MView.BaseClasses;
 
 using WizConnectionNS.Shared.MView;

@@ -10,7 +10,6 @@ using MWindowsFormsHlp;
 using System.Windows.Media;
 using ObmeRia.MView;
 using System.Windows.Automation.Peers;
-using InfraIS2IF;
 using ObmeRia;
 
 namespace WizConnectionNS
@@ -79,7 +78,7 @@ namespace WizConnectionNS
       e.ErrorCode = 1;
       switch (e.ID)
       {
-        case WindowControlID.WINDOW_CLOSE:
+        case WindowControlID.Close:
           // Marks the close as requested by the wizard itself; Close is skipped when a close is
           // already in progress so it is not entered twice.
           this._allowWindowClose = true;
@@ -88,10 +87,10 @@ namespace WizConnectionNS
             this.Close();
           }
           break;
-        case WindowControlID.WINDOW_SHOW:
-        case WindowControlID.WINDOW_MINIMIZE:
-        case WindowControlID.WINDOW_CENTERTONAVIPARENT:
-        case WindowControlID.WINDOW_CENTERTOOWNER:
+        case WindowControlID.Activate:
+        case WindowControlID.Minimize:
+        case WindowControlID.Move:
+        case WindowControlID.Focus:
           break;
 
         default:

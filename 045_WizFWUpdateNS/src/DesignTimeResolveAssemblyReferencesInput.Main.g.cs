@@ -36,7 +36,7 @@ namespace WizFWUpdateNS {
             e.ErrorCode = 1;
             switch (((ObmeRia.View.Helper.WindowControlID)(e.ID)))
             {
-                case ObmeRia.View.Helper.WindowControlID.NONE:
+                case ObmeRia.View.Helper.WindowControlID.Close:
                     // Close main dialog
 					this._allowWindowClose = true;
 					
@@ -46,10 +46,10 @@ namespace WizFWUpdateNS {
 					}
 					
 					break;
-                case ObmeRia.View.Helper.WindowControlID.CLOSE:
-                case ObmeRia.View.Helper.WindowControlID.DEACTIVATED:
-                case ObmeRia.View.Helper.WindowControlID.INFO_PAGE:
-                case ObmeRia.View.Helper.WindowControlID.WIZARD:
+                case ObmeRia.View.Helper.WindowControlID.ExitApp:
+                case ObmeRia.View.Helper.WindowControlID.Activate:
+                case ObmeRia.View.Helper.WindowControlID.Focus:
+                case ObmeRia.View.Helper.WindowControlID.Move:
                     break;
             }
         }        

@@ -1,4 +1,5 @@
 using ObmeRia.MView;
+using ObmeRia.MView.BaseClasses;
 using ObmeRia.View.BaseClasses;
 using ObmeRia.View.Interfaces;
 using System.Windows.Controls;

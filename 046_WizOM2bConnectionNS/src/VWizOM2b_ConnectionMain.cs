@@ -45,7 +45,7 @@ namespace WizOM2b_ConnectionNS
             switch (e.ID)
             {
 
-                case ObmeRia.View.Helper.WindowControlID.CloseOrder:
+                case ObmeRia.View.Helper.WindowControlID.Close:
                     // Set before Close so OnClosingBase can tell a close ordered here from one
                     // started elsewhere.
                     _allowWindowClose = true;
@@ -57,12 +57,12 @@ namespace WizOM2b_ConnectionNS
                     }
                     break;
                 // wird nicht ausgeführt
-                case ObmeRia.View.Helper.WindowControlID.MinimizeOrder:
-                case ObmeRia.View.Helper.WindowControlID.RestoreOrder:
-                case ObmeRia.View.Helper.WindowControlID.MaximizeOrder:
-                case ObmeRia.View.Helper.WindowControlID.HideOrder:
-                case ObmeRia.View.Helper.WindowControlID.TitleMoveOrder:
-                case ObmeRia.View.Helper.WindowControlID.Undefined:
+                case ObmeRia.View.Helper.WindowControlID.Minimize:
+                case ObmeRia.View.Helper.WindowControlID.Restore:
+                case ObmeRia.View.Helper.WindowControlID.Maximize:
+                case ObmeRia.View.Helper.WindowControlID.Focus:
+                case ObmeRia.View.Helper.WindowControlID.Move:
+                case ObmeRia.View.Helper.WindowControlID.Activate:
                 default:
                     break;
             }

@@ -695,6 +695,14 @@ namespace MInfraIS2Agents
         public virtual void SignalDebugOut(string str)
         {
         }
+
+        /// <summary>
+        /// Reports a failed call of a special callback of a derived handler through SignalDebugOut.
+        /// </summary>
+        protected void unhandledException(Delegate callback, Exception exc)
+        {
+            SignalDebugOut($"Client comminication error on {callback.Method.Name} callback. Exception={exc}");
+        }
     }
     #endregion
     #endregion AgentCallbackHandler

@@ -8,6 +8,8 @@ using UPnPAgentCore;
 
 namespace MInfraIS2Agents
   {
+  using EmbeddedResources = UPnPAgentCore.EmbeddedResources;
+
   /// <remarks>
   /// Hint: register for callback or events before first method accesses
   /// </remarks>
@@ -27,7 +29,7 @@ namespace MInfraIS2Agents
     ///<summary>
     /// Default Constructor. Used to create AgentInstance.
     ///</summary>
-    public AgentUPnPIF() : base(AgentType.UPnP, false) 
+    public AgentUPnPIF() : base(AgentType.IAgentUPnP, false) 
     {
       // The scanner context is built in the constructor, so every service call on a live instance
       // finds it set.
@@ -105,7 +107,7 @@ namespace MInfraIS2Agents
       // The scanner is only initialised when the base state check returns Success; any other
       // result is passed back to the client as it is.
       AgentReturn tRet = this.CheckInit();
-      if (tRet == AgentReturn.Success)
+      if (tRet == AgentReturn.OK)
         {
         // The callback is registered only after a successful state check, and before the scanner
         // starts sending state changes.
@@ -130,7 +132,7 @@ namespace MInfraIS2Agents
       // Cleanup registers no callback; it only checks the state and forwards the call to the
       // scanner.
       AgentReturn tRet = this.CheckCleanup();
-      if (tRet == AgentReturn.Success)
+      if (tRet == AgentReturn.OK)
         {
         try
           {
@@ -150,7 +152,7 @@ namespace MInfraIS2Agents
     public AgentReturn Pause()
       {
       AgentReturn tRet = this.CheckPause();
-      if (tRet == AgentReturn.Success)
+      if (tRet == AgentReturn.OK)
         {
         try
           {
@@ -170,7 +172,7 @@ namespace MInfraIS2Agents
     public AgentReturn Resume()
       {
       AgentReturn tRet = this.CheckResume();
-      if (tRet == AgentReturn.Success)
+      if (tRet == AgentReturn.OK)
         {
         try
           {
@@ -190,7 +192,7 @@ namespace MInfraIS2Agents
     public AgentReturn Abort()
       {
       AgentReturn tRet = this.CheckAbort();
-      if (tRet == AgentReturn.Success)
+      if (tRet == AgentReturn.OK)
         {
         try
           {
@@ -215,7 +217,7 @@ namespace MInfraIS2Agents
       // The scan starts only when the generic start check allows it; otherwise the check result
       // goes back to the caller unchanged.
       AgentReturn tRet = this.CheckStartXXX();
-      if (tRet == AgentReturn.Success)
+      if (tRet == AgentReturn.OK)
         {
         this.AddCallback();
         try
@@ -292,7 +294,7 @@ namespace MInfraIS2Agents
   /// Handling the callbacks to Clients.
   /// <seealso cref="ICallbackHandler"/>, 
   /// </summary>
-  public sealed class AgentUPnPCallbackHandler : AgentBaseCallbackHandler<IAgentUPnPCallback>
+  public sealed class AgentUPnPCallbackHandler : AgentBaseCallbackHandler<IAgentUPnPCallback>, IAgentUPnPCallback
     {
     /// <summary>
     /// Passes the callingAgent to the base (used for logging purpose)
@@ -326,7 +328,7 @@ namespace MInfraIS2Agents
           {
           // The membership is checked again for each client, so a client removed while the loop
           // runs is skipped.
-          if (this.MyCallbacks.ContainsKey(x)) 
+          if (this.MyCallbacks.Contains(x)) 
             {
             x.DeviceListReceived(deviceList);
             }

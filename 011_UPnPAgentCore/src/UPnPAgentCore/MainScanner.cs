@@ -77,7 +77,7 @@ namespace UPnPAgentCore
       this.TheCMIOBWorker.StartManagMIOBs(
         string.Format(EmbeddedResources.GetValue(229),
         EmbeddedResources.GetValue(246), this.ShortUUID)); // Initialize is here !!
-      return AgentReturn.Success;
+      return AgentReturn.OK;
       }
 
     /// <summary>
@@ -91,7 +91,7 @@ namespace UPnPAgentCore
         {
         this.TheCMIOBWorker.StopManagMIOBs();
         }
-      return AgentReturn.Success;
+      return AgentReturn.OK;
       }
     #endregion
 

@@ -45,7 +45,7 @@ namespace DlgManagerNS.Main
         public VMDlgManagerMain()
         {
             this.WindowTitle = new MViewType<string>("");
-            this.taskBarPos = new MViewType<MWindowsFormsHlp.TaskbarPos>(MWindowsFormsHlp.TaskbarPos.Bottom);
+            this.taskBarPos = new MViewType<MWindowsFormsHlp.TaskbarPos>(MWindowsFormsHlp.TaskbarPos.BOTTOM);
             this.ButtonBarVisibility = new MViewType<Visibility>(Visibility.Visible);
             this.Topmost = new MViewType<bool>(false);
             this.ShowInTaskbar = new MViewType<bool>(true);

@@ -44,23 +44,23 @@ namespace DlgManagerNS.Main
         {
             if (btnID != null)
             {
-                if (btnID == NavigBottomBtnID.BtnNext)
+                if (btnID == NavigBottomBtnID.NavNext)
                 {
                     //nächste seite
                     _currentVMLPageManag.ImformCmdReqNext();
                 }
-                else if (btnID == NavigBottomBtnID.BtnAbort)
+                else if (btnID == NavigBottomBtnID.NavAbort)
                 {
                     // wir brechen ab
                     _currentVMLPageManag.ImformCmdReqCancel();
                 }
 
-                else if (btnID == NavigBottomBtnID.BtnCommit)
+                else if (btnID == NavigBottomBtnID.NavCommit)
                 {
                     // wir bestätigen
                     _currentVMLPageManag.ImformCmdReqApplyOK();
                 }
-                else if (btnID == NavigBottomBtnID.BtnFinished)
+                else if (btnID == NavigBottomBtnID.NavFinish)
                 {
                     // wir sollen beenden
                     _currentVMLPageManag.ImformCmdReqFinish();

@@ -2,7 +2,6 @@ using DlgManagerNS.Shared.MView;
 using DlgManagerNS.Shared.View.Helper;
 using ObmeRia.Model;
 using ObmeRia.MView;
-using ObmeRia.MView.Interfaces;
 using ObmeRia.View.BaseClasses;
 using ObmeRia.View.Helper;
 using ObmeRia.View.Interfaces;
@@ -85,7 +84,6 @@ namespace DlgManagerNS.MainMiniNM
                 case WindowControlID.Minimize:
                     break;
                 case WindowControlID.Maximize:
-                case WindowControlID.Normalize:
                 case WindowControlID.Restore:
                 case WindowControlID.Close:
                 default:
@@ -117,7 +115,7 @@ namespace DlgManagerNS.MainMiniNM
             // the application closes it itself.
             if (appModelMain != null && !IsBeingClosedFromAppX)
             {
-                appModelMain.MiniNMCloseClicked();
+                ((IAppXWindowHandling)appModelMain).MiniNMCloseClicked();
             }
 
             base.OnClosingBase(sender, e);

@@ -17,7 +17,6 @@ using System.Windows.Interop;
 using MWindowsFormsHlp;
 using DlgManagerNS.Shared.View.Helper;
 using ObmeRia.MView;
-using MSystemHlp;
 using ObmeRia.View.BaseClasses;
 using ObmeRia.View.Interfaces;
 using System.Resources;
@@ -140,7 +139,7 @@ namespace DlgManagerNS.MainNotificationSystem
                 // Arrow border offset depends on taskbar side: -11.6 when the taskbar is at the
                 // top or left, which puts the arrow above or left of the window, and 8.6
                 // otherwise.
-                Double offsetArrowBorder = (nsPosition.TaskBarPos == MWindowsFormsHlp.TaskbarPos.Top || nsPosition.TaskBarPos == MWindowsFormsHlp.TaskbarPos.Left ? -11.6 : 8.6);
+                Double offsetArrowBorder = (nsPosition.TaskBarPos == MWindowsFormsHlp.TaskbarPos.TOP || nsPosition.TaskBarPos == MWindowsFormsHlp.TaskbarPos.LEFT ? -11.6 : 8.6);
                 Thickness arrowMargin = new Thickness(xOffsetInIconPosInNSWindow, 0, 0, 0);
                 Thickness arrowBorderMargin = new Thickness(xOffsetInIconPosInNSWindow, offsetArrowBorder, 0, 0);
                 Thickness arrowMarginV = new Thickness(0, yOffsetInIconPosInNSWindow, 0, 0);
@@ -152,7 +151,7 @@ namespace DlgManagerNS.MainNotificationSystem
             
                 // Horizontal taskbar: the arrow moves along the x axis and points up or down at
                 // the icon.
-                if (nsPosition.TaskBarPos == MWindowsFormsHlp.TaskbarPos.Top || nsPosition.TaskBarPos == MWindowsFormsHlp.TaskbarPos.Bottom)
+                if (nsPosition.TaskBarPos == MWindowsFormsHlp.TaskbarPos.TOP || nsPosition.TaskBarPos == MWindowsFormsHlp.TaskbarPos.BOTTOM)
                 {
                     // Icon left of the window: the arrow sits at the left edge.
                     if (nsPosition.SystrayIconPos.X < nsPosition.TopLeft.X)
@@ -380,7 +379,6 @@ namespace DlgManagerNS.MainNotificationSystem
                 case WindowControlID.Minimize:
                     break;
                 case WindowControlID.Maximize:
-                case WindowControlID.Normalize:
                 case WindowControlID.Restore:
                 case WindowControlID.Close:
                 default:

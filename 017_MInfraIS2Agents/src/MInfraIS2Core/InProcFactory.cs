@@ -48,6 +48,16 @@ namespace MInfraIS2Core
                 address = builder.Uri;
                 ServiceHost host = (singleton != null) ? new ServiceHost(singleton) : new ServiceHost(typeof(S));
                 host.AddServiceEndpoint(typeof(I), CreateBinding(), address);
+                // every agent keeps its own session to the management hosts
+                System.ServiceModel.Description.ServiceThrottlingBehavior throttle = host.Description.Behaviors.Find<System.ServiceModel.Description.ServiceThrottlingBehavior>();
+                if (throttle == null)
+                {
+                    throttle = new System.ServiceModel.Description.ServiceThrottlingBehavior();
+                    host.Description.Behaviors.Add(throttle);
+                }
+                throttle.MaxConcurrentSessions = 200;
+                throttle.MaxConcurrentCalls = 200;
+                throttle.MaxConcurrentInstances = 400;
                 host.Open();
                 hosts.Add(typeof(I), host);
                 addresses.Add(typeof(I), address);

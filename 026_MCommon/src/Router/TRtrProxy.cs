@@ -132,7 +132,7 @@ namespace MCommon.Router
                 resGetWLANData.Reset();
             }
 
-            return new TWLANTransferConfigData();
+            return m_TWLANTransferConfigData ?? new TWLANTransferConfigData();
         }
 
         /// <summary>

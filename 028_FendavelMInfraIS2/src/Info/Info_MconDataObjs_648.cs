@@ -502,7 +502,96 @@ namespace Fendavel.MInfraIS2.Info
         SP_WEBUI_MAX = 0x00000067,
 
         OCTRL_STATPAGE = 0x000003E8,
-        MAX = 0x000003E9
+        MAX = 0x000003E9,
+        /// <summary>
+        /// Router identifications the views map to pictures and names (from 0x1000 on).
+        /// </summary>
+        DC2800HG = 0x00001000,
+        DC3011MI = 0x00001001,
+        FRITZ_BOX_303V = 0x00001002,
+        FRITZ_BOX_303V_UK = 0x00001003,
+        FRITZ_BOX_3170 = 0x00001004,
+        FRITZ_BOX_3270 = 0x00001005,
+        FRITZ_BOX_502V_BOB = 0x00001006,
+        FRITZ_BOX_502V_BOB_UK = 0x00001007,
+        FRITZ_BOX_502V_FR = 0x00001008,
+        FRITZ_BOX_502V_NL = 0x00001009,
+        FRITZ_BOX_502V_UK = 0x0000100A,
+        FRITZ_BOX_502_BOB_INTL = 0x0000100B,
+        FRITZ_BOX_503V = 0x0000100C,
+        FRITZ_BOX_503V_CA = 0x0000100D,
+        FRITZ_BOX_503V_STD_AS = 0x0000100E,
+        FRITZ_BOX_503V_TD = 0x0000100F,
+        FRITZ_BOX_503V_TDS = 0x00001010,
+        FRITZ_BOX_700V = 0x00001011,
+        FRITZ_BOX_700V_NO_ADSL = 0x00001012,
+        FRITZ_BOX_701V = 0x00001013,
+        FRITZ_BOX_701V_NO_ADSL = 0x00001014,
+        FRITZ_BOX_7170 = 0x00001015,
+        FRITZ_BOX_7170_2Phone = 0x00001016,
+        FRITZ_BOX_720V = 0x00001017,
+        FRITZ_BOX_720V_BOB = 0x00001018,
+        FRITZ_BOX_721V = 0x00001019,
+        FRITZ_BOX_722V = 0x0000101A,
+        FRITZ_BOX_722V_TD = 0x0000101B,
+        FRITZ_BOX_722V_TDS = 0x0000101C,
+        FRITZ_BOX_723V = 0x0000101D,
+        FRITZ_BOX_723V_US = 0x0000101E,
+        FRITZ_BOX_724V = 0x0000101F,
+        FRITZ_BOX_724V_AU = 0x00001020,
+        FRITZ_BOX_724V_AU_INTL = 0x00001021,
+        FRITZ_BOX_724V_CH = 0x00001022,
+        FRITZ_BOX_7270 = 0x00001023,
+        FRITZ_BOX_7390 = 0x00001024,
+        FRITZ_BOX_7390_7690 = 0x00001025,
+        FRITZ_BOX_900V = 0x00001026,
+        FRITZ_BOX_900V_NO_ADSL = 0x00001027,
+        FRITZ_BOX_903V = 0x00001028,
+        FRITZ_BOX_903V_NO_ADSL = 0x00001029,
+        FRITZ_BOX_920V = 0x0000102A,
+        FRITZ_BOX_921V = 0x0000102B,
+        Router_10_10_0_0_255_255 = 0x0000102C,
+        Router_10_168_20_1_255_255 = 0x0000102D,
+        Router_10_168_x_x_720v = 0x0000102E,
+        Router_10_168_x_x_720v_IPoE = 0x0000102F,
+        Router_10_168_x_x_isLan4 = 0x00001030,
+        Router_10_172_0_1_255_255 = 0x00001031,
+        Router_10_172_x_x_920v = 0x00001032,
+        Router_10_172_x_x_isLan4 = 0x00001033,
+        Router_10_252_1_1_255_255 = 0x00001034,
+        Router_10_252_1_1_isLan1 = 0x00001035,
+        Router_10_252_1_1_isLan12 = 0x00001036,
+        Router_10_252_1_1_isLan4 = 0x00001037,
+        Router_10_253_11_1_China = 0x00001038,
+        Router_10_253_1_1_China = 0x00001039,
+        Router_10_253_6_1_China = 0x0000103A,
+        Router_10_97_40_1_255_255 = 0x0000103B,
+        Router_10_97_40_1_isLan1 = 0x0000103C,
+        Router_10_97_40_1_isLan4 = 0x0000103D,
+        Router_10_x_x_x_303v = 0x0000103E,
+        Router_10_x_x_x_303v_IPoE = 0x0000103F,
+        Router_10_x_x_x_500v = 0x00001040,
+        Router_10_x_x_x_500v_IPoE = 0x00001041,
+        Router_10_x_x_x_500v_IPv6 = 0x00001042,
+        Router_10_x_x_x_503v = 0x00001043,
+        Router_10_x_x_x_503v_IPoE = 0x00001044,
+        Router_10_x_x_x_503v_RauTakeI = 0x00001045,
+        Router_10_x_x_x_504v = 0x00001046,
+        Router_10_x_x_x_504v_IPv6 = 0x00001047,
+        Router_10_x_x_x_722v = 0x00001048,
+        Router_10_x_x_x_722v_2020 = 0x00001049,
+        Router_10_x_x_x_722v_2020_IPv6 = 0x0000104A,
+        Router_10_x_x_x_723v = 0x0000104B,
+        Router_10_x_x_x_723v_IPv6 = 0x0000104C,
+        Router_10_x_x_x_921v = 0x0000104D,
+        Router_10_x_x_x_isLan4 = 0x0000104E,
+        Router_192_168_178_1_255_255 = 0x0000104F,
+        Router_192_168_178_1_318v = 0x00001050,
+        Router_192_168_178_1_isLan1 = 0x00001051,
+        Router_192_168_178_1_isLan12 = 0x00001052,
+        Router_192_168_178_1_isLan4 = 0x00001053,
+        Router_192_168_x_x_721v = 0x00001054,
+        TR064_nondefined = 0x00001055
     }
 
     public enum TR64_I2_IP_CONNECTION_STATUS
@@ -722,7 +811,9 @@ namespace Fendavel.MInfraIS2.Info
         [EnumMember]
         SimpleRouter = 6,
         [EnumMember]
-        MBN = 7
+        MBN = 7,
+        [EnumMember]
+        Bonding = 8
     }
 
     /// <summary>
@@ -786,7 +877,10 @@ namespace Fendavel.MInfraIS2.Info
         Associating = 5,
         Discovering = 6,
         Authenticating = 7,
-        WaitingForIp = 100
+        WaitingForIp = 100,
+        Reconnecting = 101,
+        ConnectedProfileChanged = 102,
+        SignedOnAtServer = 103
     }
 
     // https://www.netzwelt.de/lanwlan/digitaler-alltag/172955-adresstyp.html

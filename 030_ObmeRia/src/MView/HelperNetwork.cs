@@ -370,14 +370,14 @@ namespace ObmeRia.MView
         {
             switch (status)
             {
-                case Fendavel.MInfraIS2.Info.PlcStatus.unknown:
+                case Fendavel.MInfraIS2.Info.PlcStatus.UnreachableDevice:
                     // Status values not listed here leave PlcStatus unchanged.
                     PlcStatus = VMDNetworkDevicePlcStatus.UnreachableDevice;
                     break;
-                case Fendavel.MInfraIS2.Info.PlcStatus.master_local:
+                case Fendavel.MInfraIS2.Info.PlcStatus.LocalDevice:
                     PlcStatus = VMDNetworkDevicePlcStatus.LocalDevice;
                     break;
-                case Fendavel.MInfraIS2.Info.PlcStatus.slave_remote:
+                case Fendavel.MInfraIS2.Info.PlcStatus.RemoteDevice:
                     PlcStatus = VMDNetworkDevicePlcStatus.RemoteDevice;
                     break;
             }

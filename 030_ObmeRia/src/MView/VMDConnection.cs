@@ -620,7 +620,7 @@ namespace ObmeRia.MView {
             }
             else if((Fendavel.MInfraIS2.Info.WlanConnectionState.Disconnected) == conn.WLANConnectedState) {
                 this.ConnState = VMConnectionState.Disconnected;
-                this.SetConnectionCategory(NetworkCategory.Unset, Guid.Empty);
+                this.SetConnectionCategory(NetworkCategory.NotAvailable, Guid.Empty);
             }
             // fix ticket 5191
             // if Name == hidden <not set>, then overwrite it with local connection name
@@ -865,13 +865,13 @@ namespace ObmeRia.MView {
         /// </summary>        
         public void SetConnectionStateFrom(Fendavel.MInfraIS2.Info.CMIOB_Adapter adapt) {
             switch(adapt.AdapterState) {
-                case Fendavel.MInfraIS2.Info.AdapterStateValues.Active:
+                case Fendavel.MInfraIS2.Info.AdapterStateValues.L3IP_Up:
                     this.ConnState = VMConnectionState.Connected;
                     break;
-                case Fendavel.MInfraIS2.Info.AdapterStateValues.NotRunning:
+                case Fendavel.MInfraIS2.Info.AdapterStateValues.L3IP_Down:
                     this.ConnState = VMConnectionState.Disconnected;
                     break;
-                case Fendavel.MInfraIS2.Info.AdapterStateValues.NotConnect:
+                case Fendavel.MInfraIS2.Info.AdapterStateValues.L2MediaWLan_Down:
                     this.ConnState = VMConnectionState.L2MediaWLanDown;
                     break;
                 default:

@@ -485,7 +485,7 @@ namespace ObmeRia.MView
             VMDConnection bvmd = this.bestConnVMD;
 
 
-            if (bvmd != null && (SELROLIAApolloServiceAvailability.IS_AVAILABLE_1.Equals(bvmd.SELROLIAApolloServiceAvailable)) && bvmd.MobileVolumeData != null)
+            if (bvmd != null && (SELROLIAApolloServiceAvailability.Available.Equals(bvmd.SELROLIAApolloServiceAvailable)) && bvmd.MobileVolumeData != null)
             {
                 // Only an explicit true counts. Null and false fall through to the volume data.
                 if (this.IsCutOff == true)

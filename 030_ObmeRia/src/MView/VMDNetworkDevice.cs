@@ -621,13 +621,13 @@ namespace ObmeRia.MView
                 case Fendavel.MInfraIS2.Info.IPMacType.Router:
                     this.Type = MVNetworkDeviceType.Router;
                     break;
-                case Fendavel.MInfraIS2.Info.IPMacType.TR064_Router:
+                case Fendavel.MInfraIS2.Info.IPMacType.TR064Router:
                     this.Type = MVNetworkDeviceType.TR064Router;
                     break;
-                case Fendavel.MInfraIS2.Info.IPMacType.Recursive_DNSName:
+                case Fendavel.MInfraIS2.Info.IPMacType.DNSName:
                     this.Type = MVNetworkDeviceType.DNSName;
                     break;
-                case Fendavel.MInfraIS2.Info.IPMacType.ComputerExt:      // only the real localhost and only until nea 0.3.2 has this type, later there are only Computers ...
+                case Fendavel.MInfraIS2.Info.IPMacType.ComputerExtended:      // only the real localhost and only until nea 0.3.2 has this type, later there are only Computers ...
                     this.Type = MVNetworkDeviceType.ComputerExtended;
                     break;
                 case Fendavel.MInfraIS2.Info.IPMacType.HomePlug:
@@ -659,22 +659,22 @@ namespace ObmeRia.MView
                     // These three flags are first set from the special type and so reset to false
                     // when the type changes; the switch below adds the overwrite name that Name
                     // uses ahead of the DNS name.
-                    this.IsSpeedportW100Repeater = (specialDetectInfo.SpecialType == HTTPSpecialDetectType.Speedport_W_100) ? true : false;
-                    this.IsSpeedportLTERouter = (specialDetectInfo.SpecialType == HTTPSpecialDetectType.Speedport_LTE__Router) ? true : false;
-                    this.IsSpeedportLTE2_Router = (specialDetectInfo.SpecialType == HTTPSpecialDetectType.Speedport_LTE2__Router) ? true : false;
+                    this.IsSpeedportW100Repeater = (specialDetectInfo.SpecialType == HTTPSpecialDetectType.Speedport_W_100_Repeater) ? true : false;
+                    this.IsSpeedportLTERouter = (specialDetectInfo.SpecialType == HTTPSpecialDetectType.Speedport_LTE) ? true : false;
+                    this.IsSpeedportLTE2_Router = (specialDetectInfo.SpecialType == HTTPSpecialDetectType.Speedport_LTE2) ? true : false;
                     switch (specialDetectInfo.SpecialType)
                     {
-                        case HTTPSpecialDetectType.Speedport_LTE2__Router:
+                        case HTTPSpecialDetectType.Speedport_LTE2:
 
                             this.IsSpeedportLTE2_Router = true;
                             this.FriendlyName2OverwriteName = MCommon.Helper.IPMacHelper.SpeedportLTE2_RouterName;
                             break;
-                        case HTTPSpecialDetectType.Speedport_LTE__Router:
+                        case HTTPSpecialDetectType.Speedport_LTE:
 
                             this.IsSpeedportLTERouter = true;
                             this.FriendlyName2OverwriteName = MCommon.Helper.IPMacHelper.SpeedportLTERouterName;
                             break;
-                        case HTTPSpecialDetectType.Speedport_W_100:
+                        case HTTPSpecialDetectType.Speedport_W_100_Repeater:
 
                             this.IsSpeedportW100Repeater = true;
                             this.FriendlyName2OverwriteName = MCommon.Helper.IPMacHelper.SpeedportW100RepeaterName;
@@ -682,7 +682,7 @@ namespace ObmeRia.MView
                     }
                     // HttpInfo is only created or updated when the special request succeeded;
                     // otherwise it keeps whatever it held before, or stays null on a first fill.
-                    if (specialDetectInfo.ReqResult == HttpReqResult.Succeded)
+                    if (specialDetectInfo.ReqResult == HttpReqResult.Found || specialDetectInfo.ReqResult == HttpReqResult.Html_OK)
                     {
                         if (HttpInfo == null)
                             this.HttpInfo = new VMDNetworkDeviceHttpInfo();
@@ -694,7 +694,7 @@ namespace ObmeRia.MView
                         this.HttpInfo.HttpStartPageTitle = specialDetectInfo.SerialNumber;
                         // Only the LTE routers are marked as reachable by HTTP here; a W 100
                         // repeater keeps its previous HttpAvailable value.
-                        if (specialDetectInfo.SpecialType == HTTPSpecialDetectType.Speedport_LTE__Router || specialDetectInfo.SpecialType == HTTPSpecialDetectType.Speedport_LTE2__Router)
+                        if (specialDetectInfo.SpecialType == HTTPSpecialDetectType.Speedport_LTE || specialDetectInfo.SpecialType == HTTPSpecialDetectType.Speedport_LTE2)
                         {
                             this.HttpInfo.HttpAvailable = true;
                         }                        
@@ -709,7 +709,7 @@ namespace ObmeRia.MView
                     this.HttpInfo.HttpStartPageContentType = ipmac.HttpInfo.StartPageContentType;
                     this.HttpInfo.HttpStartPageTitle = ipmac.HttpInfo.StartPageTitle;
 
-                    if (ipmac.HttpInfo.ReqResult == HttpReqResult.Succeded)
+                    if (ipmac.HttpInfo.ReqResult == HttpReqResult.Found || ipmac.HttpInfo.ReqResult == HttpReqResult.Html_OK)
                     {
                         this.HttpInfo.HttpAvailable = true;
                     }
@@ -733,7 +733,7 @@ namespace ObmeRia.MView
 
                 this.HomePlugInfo.Description = ipmac.HomePlugInfo.description;
 
-                if (ipmac.HomePlugInfo.HomePlugModel == Fendavel.MInfraIS2.Info.HomePlugModel.LEAPowerLine)
+                if (ipmac.HomePlugInfo.HomePlugModel == Fendavel.MInfraIS2.Info.HomePlugModel.LEAPowerline)
                 {
                     // The LEA powerline flag is only ever set to true here, so once set it stays
                     // true for the life of this item.
@@ -822,7 +822,7 @@ namespace ObmeRia.MView
             var dummy = this.ActiveAdapterAvailable;
             // The adapter counts as available only when it is signaled and operational up;
             // IsLineToInetConnected depends on this.
-            this.ActiveAdapterAvailable = adapter.isSignaled && adapter.AdapterState == Fendavel.MInfraIS2.Info.AdapterStateValues.OperationalUp;
+            this.ActiveAdapterAvailable = adapter.isSignaled && adapter.AdapterState == Fendavel.MInfraIS2.Info.AdapterStateValues.L3IP_Up;
             var dummy2 = this.AdapterIsWlan;
             this.AdapterIsWlan = adapter.IsWlan();
             

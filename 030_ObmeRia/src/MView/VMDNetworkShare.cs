@@ -379,17 +379,17 @@ namespace ObmeRia.MView
                         this.VisibilityState = MVNetworkDeviceVisibility.NotInit;
                         break;
                     }
-                case Visibility.InitError:
+                case Visibility.Error:
                     {
                         this.VisibilityState = MVNetworkDeviceVisibility.Error;
                         break;
                     }
-                case Visibility.DeviceDetected:
+                case Visibility.Detected:
                     {
                         this.VisibilityState = MVNetworkDeviceVisibility.Detected;
                         break;
                     }
-                case Visibility.NoDevice:
+                case Visibility.NotDetected:
                     {
                         this.VisibilityState = MVNetworkDeviceVisibility.NotDetected;
                         break;
@@ -425,7 +425,7 @@ namespace ObmeRia.MView
             // just init ...
             switch (ipmac.NodeTyp)
             {
-                case IPMacType.UndefinedDevice:
+                case IPMacType.Unknown:
                     {
                         Type = MVNetworkDeviceType.Unknown;
                         break;
@@ -445,12 +445,12 @@ namespace ObmeRia.MView
                         Type = MVNetworkDeviceType.TR064Router;
                         break;
                     }
-                case IPMacType.DNSServer:
+                case IPMacType.DNSName:
                     {
                         Type = MVNetworkDeviceType.DNSName;
                         break;
                     }
-                case IPMacType.EXComputer:
+                case IPMacType.ComputerExtended:
                     {
                         Type = MVNetworkDeviceType.ComputerExtended;
                         break;
@@ -535,17 +535,17 @@ namespace ObmeRia.MView
                 return true;
             }
 
-            if ((iPMacState == Visibility.InitError)
+            if ((iPMacState == Visibility.Error)
                 && (this.VisibilityState == MVNetworkDeviceVisibility.Error))
             {
                 return true;
             }
-            if ((iPMacState == Visibility.DeviceDetected)
+            if ((iPMacState == Visibility.Detected)
                 && (this.VisibilityState == MVNetworkDeviceVisibility.Detected))
             {
                 return true;
             }
-            if ((iPMacState == Visibility.NoDevice)
+            if ((iPMacState == Visibility.NotDetected)
                 && (this.VisibilityState == MVNetworkDeviceVisibility.NotDetected))
             {
                 return true;

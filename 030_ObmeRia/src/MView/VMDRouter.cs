@@ -442,7 +442,7 @@ namespace ObmeRia.MView
 
       // Uptime is shown only while connected; in every other state it is reset to 0 so a stale
       // value from a previous connection is not displayed.
-      if ( RTR_CONNECTION_STATUS.eCON_Connected == router.Connection_Status)
+      if ( RTR_CONNECTION_STATUS.CONNECTED == router.Connection_Status)
         {
         this.WANUpTime = router.WANUpTime;
         this.WANUpTimeStr = ConverterTR64RouterUptime2String.TR64RouterUptime2String( router.WANUpTime );
@@ -466,7 +466,7 @@ namespace ObmeRia.MView
 
       // A router counts as detected only when it is both visible and signaled; a visible but
       // unsignaled router gets the not-connected hint.
-      if ( router.Visibility == Visibility.eDetected && router.isSignaled )
+      if ( router.Visibility == Visibility.Detected && router.isSignaled )
         {
         // router wird angezeigt
         this.IsDetected = true;
@@ -490,16 +490,16 @@ namespace ObmeRia.MView
       // Unknown visibility values leave VisibilityState unchanged from the previous fill.
       switch ( router.Visibility )
         {
-        case Visibility.eNotInit:
+        case Visibility.NotInit:
           this.VisibilityState = MVRouterVisibility.NotInit;
           break;
-        case Visibility.eError:
+        case Visibility.Error:
           this.VisibilityState = MVRouterVisibility.Error;
           break;
-        case Visibility.eDetected:
+        case Visibility.Detected:
           this.VisibilityState = MVRouterVisibility.Detected;
           break;
-        case Visibility.eNotDetected:
+        case Visibility.NotDetected:
           this.VisibilityState = MVRouterVisibility.NotDetected;
           break;
         default:

@@ -99,7 +99,7 @@ namespace ObmeRia.MView
 			this.IsLGNAS = IPMacHelper.IsLGNAS(ipmac);
 
 			this.IsSignaled = ipmac.isSignaled;
-			this.IsDetected = ipmac.Visibility == Visibility.Visible;
+			this.IsDetected = ipmac.Visibility == Visibility.Detected;
 
 			this.NetbiosName = ipmac.NBName;
 			// Empty strings become null here so that Name and Equals treat "no value" the same way
@@ -135,7 +135,7 @@ namespace ObmeRia.MView
 			// An IPMacType not listed here leaves Type unchanged.
 			switch (ipmac.NodeTyp)
 			{
-				case IPMacType.IP:      // Unknown
+				case IPMacType.Unknown:      // Unknown
 					this.Type = MVNetworkDeviceType.Unknown;
 					break;
 				case IPMacType.Computer:
@@ -144,19 +144,19 @@ namespace ObmeRia.MView
 				case IPMacType.Router:
 					this.Type = MVNetworkDeviceType.Router;
 					break;
-				case IPMacType.Router2:  // TR064Router
+				case IPMacType.TR064Router:  // TR064Router
 					this.Type = MVNetworkDeviceType.TR064Router;
 					break;
 				case IPMacType.DNSName:
 					this.Type = MVNetworkDeviceType.DNSName;
 					break;
-				case IPMacType.Computer2:
+				case IPMacType.ComputerExtended:
 					this.Type = MVNetworkDeviceType.ComputerExtended;
 					break;
-				case IPMacType.PLCNetworkBridge:
+				case IPMacType.HomePlug:
 					this.Type = MVNetworkDeviceType.HomePlug;
 					break;
-				case IPMacType.WLANBridge:
+				case IPMacType.WLanBridge:
 					this.Type = MVNetworkDeviceType.WLanBridge;
 					break;
 			}
@@ -168,13 +168,13 @@ namespace ObmeRia.MView
 				if (ipmac.HttpInfo.IsSpecialDetect)
 				{
 					HttpInfoSpecial specDet = ipmac.HttpInfoSpecial;
-					this.IsSpeedportW100Repeater = specDet.SpecialType == HTTPSpecialDetectType.SpeedportW100;
-					this.IsSpeedportLTERouter = specDet.SpecialType == HTTPSpecialDetectType.SpeedportLTE;
-					this.IsSpeedportLTE2_Router = specDet.SpecialType == HTTPSpecialDetectType.SpeedportLTE2;
+					this.IsSpeedportW100Repeater = specDet.SpecialType == HTTPSpecialDetectType.Speedport_W_100_Repeater;
+					this.IsSpeedportLTERouter = specDet.SpecialType == HTTPSpecialDetectType.Speedport_LTE;
+					this.IsSpeedportLTE2_Router = specDet.SpecialType == HTTPSpecialDetectType.Speedport_LTE2;
 
 					// If the special request has not completed, HTTPInfo keeps whatever an earlier
 					// Fill left in it.
-					if (specDet.ReqResult == HttpReqResult.Request90_Completed)
+					if (specDet.ReqResult == HttpReqResult.Found || specDet.ReqResult == HttpReqResult.Html_OK)
 					{
 						// The existing HTTPInfo is reused here, unlike the non-special path, which
 						// always replaces it.
@@ -199,7 +199,7 @@ namespace ObmeRia.MView
 					this.HTTPInfo.HttpStartPageTitle = ipmac.HttpInfo.StartPageTitle;
 
 
-					if (ipmac.HttpInfo.ReqResult == HttpReqResult.Request90_Completed)
+					if (ipmac.HttpInfo.ReqResult == HttpReqResult.Found || ipmac.HttpInfo.ReqResult == HttpReqResult.Html_OK)
 					{
 						this.HTTPInfo.HttpAvailable = true;
 					}
@@ -367,191 +367,6 @@ namespace ObmeRia.MView
 				return false;
 
 			return true;
-		}
-	}
-
-	public class ChangeContentEventArgs : EventArgs
-	{
-		public Nullable<Int32> TargetPage { get; set; }
-		public Nullable<Int32> ErrorCode { get; set; }
-		public VMPageBase VM { get; set; }
-
-		public ChangeContentEventArgs(Nullable<Int32> target)
-		{
-			this.TargetPage = target;
-		}
-	}
-
-	public class CustomEventArgs<T> : EventArgs
-	{
-		public T ID { get; set; }
-		public Nullable<Int32> ErrorCode { get; set; }
-
-		public CustomEventArgs(T id)
-		{
-			this.ID = id;
-		}
-	}
-
-	/// <summary>
-	/// Observable collection whose change notifications can be paused and whose selection can be
-	/// found again after its items are replaced.
-	/// </summary>
-	public class CustomObservableCollection<IType> :
-		ObservableCollection<IType>
-	{
-		/// <summary>
-		/// Returns the default view for this collection. It is null if that view is not a
-		/// ListCollectionView, and the filter methods then throw.
-		/// </summary>
-		public ListCollectionView View
-		{
-			get
-			{
-				return CollectionViewSource.GetDefaultView( this )
-					as ListCollectionView;
-			}
-		}
-
-		public void AddFilter(Predicate<object> predobj)
-		{
-			this.View.Filter = predobj;
-		}
-
-		public Predicate<object> GetFilter()
-		{
-			return this.View.Filter;
-		}
-
-		/// <summary>
-		/// Raises a Reset event so bound views rebuild after a batch of changes. It is suppressed
-		/// while notifications are disabled.
-		/// </summary>
-		public void FireCollectionChanged()
-		{
-			NotifyCollectionChangedEventArgs arg =
-				new NotifyCollectionChangedEventArgs(
-					NotifyCollectionChangedAction.Reset );
-			OnCollectionChanged( arg );
-		}
-
-		Boolean _signalCollectionChangedAllowed = true;
-
-		public IType SavedSelection
-		{
-			get;
-			set;
-		}
-
-		/// <summary>
-		/// Finds the item equal to SavedSelection by VMDEquals rather than by reference, so a
-		/// selection survives its item being recreated. Returns the default value when nothing is
-		/// saved, the saved item offers no IVMDEquals, or nothing matches. When several items
-		/// match, the first one is returned.
-		/// </summary>
-		public IType FindSelectionToRestore()
-		{
-			IType outType = default( IType );
-
-			if (this.SavedSelection == null)
-			{
-				return default( IType );
-			}
-
-			IVMDEquals eqType = GetIVMDEqualsFromIType( this.SavedSelection );
-
-			if (eqType == null)
-			{
-				return outType;
-			}
-
-			foreach (var innerType in this.Items)
-			{
-				IVMDEquals eqInnerType = GetIVMDEqualsFromIType( innerType );
-
-				if (eqInnerType != null)
-				{
-					if (eqInnerType.VMDEquals( eqType ))
-					{
-						outType = innerType;
-						break;
-					}
-				}
-			}
-			return outType;
-		}
-
-		public Boolean SaveSelection(IType selection)
-		{
-			// Stores the selection, whether or not it is still in the collection.
-			this.SavedSelection = selection;
-			return true;
-		}
-
-		/// <summary>
-		/// Uses the item itself when it implements IVMDEquals, otherwise the last inner value of an
-		/// IMViewTypeValueAccessor, and otherwise returns null.
-		/// </summary>
-		private IVMDEquals GetIVMDEqualsFromIType(IType t)
-		{
-			IVMDEquals retVal = null;
-			retVal = t as IVMDEquals;
-
-			if (retVal != null)
-			{
-				return retVal;
-			}
-
-			IMViewTypeValueAccessor acs = t as IMViewTypeValueAccessor;
-
-			if (acs != null)
-			{
-				IVMDEquals eqVal = acs.GetLastInnerValueAsObject() as IVMDEquals;
-
-				if (eqVal != null)
-				{
-					retVal = eqVal;
-				}
-			}
-			return retVal;
-		}
-
-		/// <summary>
-		/// While disabled, change events are dropped rather than queued, so a FireCollectionChanged
-		/// after re-enabling is needed to resync bound views.
-		/// </summary>
-		protected override void OnCollectionChanged(
-			NotifyCollectionChangedEventArgs e)
-		{
-			if (this._signalCollectionChangedAllowed)
-			{
-				base.OnCollectionChanged( e );
-			}
-		}
-
-		protected override void OnPropertyChanged(
-			System.ComponentModel.PropertyChangedEventArgs e)
-		{
-			if (this._signalCollectionChangedAllowed)
-			{
-				base.OnPropertyChanged( e );
-			}
-		}
-
-		/// <summary>
-		/// Stops raising CollectionChanged and PropertyChanged notifications.
-		/// </summary>
-		public void DisableCollectionChangedEvents()
-		{
-			this._signalCollectionChangedAllowed = false;
-		}
-
-		/// <summary>
-		/// Resumes raising CollectionChanged and PropertyChanged notifications.
-		/// </summary>
-		public void EnableCollectionChangedEvents()
-		{
-			this._signalCollectionChangedAllowed = true;
 		}
 	}
 }

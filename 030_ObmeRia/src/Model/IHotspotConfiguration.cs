@@ -7,7 +7,8 @@ namespace ObmeRia.Model
     { 
         TalvoZo = 0,
         ObleNor = 1,
-        None = 2
+        None = 2,
+        HotSpotPass = 3
     }
 
     /// <summary>

@@ -323,13 +323,13 @@ namespace BELVOLIA.Adaptor
                     var uptime = router.WANUpTime;
                     var isWAN = router.IsWANConnected;
                     // The inner test is always false here, since DoUpdate skips Fritzboxes that
-                    // need credentials, so this yields FritzBox_1 for a Fritzbox and SpeedPort
+                    // need credentials, so this yields TR64Fritz for a Fritzbox and TR64SpeedPort
                     // otherwise.
                     var transfRateSource = router.IsFritzbox
                         ? (router.IsFritzbox && router.RequiresCredentials)
-                            ? TransferRate_Source.FritzBox
-                            : TransferRate_Source.FritzBox_1
-                        : TransferRate_Source.SpeedPort;
+                            ? TransferRate_Source.TR64Fritz
+                            : TransferRate_Source.TR64Fritz
+                        : TransferRate_Source.TR64SpeedPort;
 
                     // The byte counters are cast to long; a counter above long.MaxValue would wrap
                     // negative.
@@ -362,7 +362,7 @@ namespace BELVOLIA.Adaptor
                 // MinValue makes any first uptime compare as newer.
                 UpTime = long.MinValue;
                 IsWANConnnected = false;
-                TransferRate_Source = TransferRate_Source.None;
+                TransferRate_Source = TransferRate_Source.notConnected;
             }
 
             public long UpTime { get; set; }
@@ -385,7 +385,7 @@ namespace BELVOLIA.Adaptor
         {
             // The first sample after a reset only becomes the baseline, because a rate needs two
             // samples.
-            if (_uptimeForRouter.TransferRate_Source == TransferRate_Source.None)
+            if (_uptimeForRouter.TransferRate_Source == TransferRate_Source.notConnected)
             {
                 _uptimeForRouter.UpTime = uptime;
                 _uptimeForRouter.Received = received;

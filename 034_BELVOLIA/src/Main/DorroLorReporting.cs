@@ -459,7 +459,7 @@ namespace BELVOLIA.Main
             {
                 // If the file is missing or unreadable, the exception is swallowed and the queue
                 // stays as it was. Entries are added in file order, with no duplicate merging.
-                var doc = ELBERENCoreStorage.ReadDocument(ELBERENStorageLocation.LocalUser, String.Format(FileNameReports, Environment.UserName));
+                var doc = ELBERENCoreStorage.ReadDocument(ELBERENStorageLocation.User, String.Format(FileNameReports, Environment.UserName));
                 if (doc != null && doc.DocumentElement != null)
                 {
                     foreach (XmlElement node in doc.DocumentElement.SelectNodes(LabelReport))
@@ -531,7 +531,7 @@ namespace BELVOLIA.Main
                             XmlNode retVal = nodeReports.AppendChild(nodeReport);
                         }
                     }
-                    ELBEREN.CoreStorage.ELBERENCoreStorage.WriteDocument(ELBERENStorageLocation.LocalUser, String.Format(FileNameReports, Environment.UserName), doc);
+                    ELBEREN.CoreStorage.ELBERENCoreStorage.WriteDocument(ELBERENStorageLocation.User, String.Format(FileNameReports, Environment.UserName), doc);
                 }
             }
             catch (Exception)

@@ -479,7 +479,7 @@ namespace BELVOLIA.Main
                                   {
                                       this.Hide();
 
-                                      config.StartAppState = ObmeRia.Model.StartAppState.InTray;
+                                      config.StartAppState = ObmeRia.Model.StartAppState.Iconized;
                                   }
                                   return null;
                               }), null);

@@ -111,14 +111,14 @@ namespace BELVOLIA.NavigLeft
               // the current page keeps its text.
               if (AppParam.currentRealPage.Value != PageIDApp.PageOM2b_meinSpeedport)
               {
-                SetMenuTextOfMenuEntry(OM2MenuItem.MenuEntries.MeinRouter, BELVOLIA.Strings.Strings.meinFritzBox);
+                SetMenuTextOfMenuEntry(OM2MenuItem.MenuEntries.meinSpeedport, BELVOLIA.Strings.Strings.meinFritzBox);
               }
             }
             else
             {
               if (AppParam.currentRealPage.Value != PageIDApp.PageOM2b_meinSpeedport)
               {
-                SetMenuTextOfMenuEntry(OM2MenuItem.MenuEntries.MeinRouter, BELVOLIA.Strings.Strings.meinSpeedport);
+                SetMenuTextOfMenuEntry(OM2MenuItem.MenuEntries.meinSpeedport, BELVOLIA.Strings.Strings.meinSpeedport);
               }
             }
             EnableSpeedPortEntry();
@@ -145,13 +145,13 @@ namespace BELVOLIA.NavigLeft
       // The entry is never disabled while the router page is the current page, so the user is not
       // left on a page whose menu entry is greyed out.
       if (AppParam.currentRealPage.Value != PageIDApp.PageOM2b_meinSpeedport)
-        this.SetStateOfmenuEntry(OM2MenuItem.MenuEntries.MeinRouter, false);
+        this.SetStateOfmenuEntry(OM2MenuItem.MenuEntries.meinSpeedport, false);
     }
 
     private void EnableSpeedPortEntry()
     {
       if (AppParam.currentRealPage.Value != PageIDApp.PageOM2b_meinSpeedport)
-        this.SetStateOfmenuEntry(OM2MenuItem.MenuEntries.MeinRouter, true);
+        this.SetStateOfmenuEntry(OM2MenuItem.MenuEntries.meinSpeedport, true);
     }
 
     /// <summary>
@@ -282,7 +282,7 @@ namespace BELVOLIA.NavigLeft
 
       switch (MenuItem.CommandAction)
       {
-        case OM2MenuItem.CommmandActions.switchPage:
+        case OM2MenuItem.CommmandActions.NavigateToPage:
           // Clicking the entry of the page already shown does nothing, and the menu stays open.
           if (MenuItem.isCurrentPage)
             return;
@@ -293,11 +293,11 @@ namespace BELVOLIA.NavigLeft
 
           break;
 
-        case OM2MenuItem.CommmandActions.closeApp:
+        case OM2MenuItem.CommmandActions.CloseApplication:
           CMDCloseApp();
           break;
 
-        case OM2MenuItem.CommmandActions.showAbout:
+        case OM2MenuItem.CommmandActions.InfoAbout:
           ((ITitleBarMenu)TitleBar.self).CloseMenu();
           this.CMDInfoAbout();
           // The about box does not change pages. Restoring the selection keeps the highlight on

@@ -1,7 +1,7 @@
 using Fendavel.MSystemHlp.AakHelper;
 using Fendavel.MSystemHlp.OS;
 using System.Diagnostics;
-using BELVOLIA.Shared.MView.TAHMVMStatic;
+using static BELVOLIA.Shared.MView.TAHMVMStatic;
 
 namespace BELVOLIA.Shared
 {

@@ -5,7 +5,7 @@ using WizAccessErrorNS.Shared.MView;
 using System.Windows;
 using WizAccessErrorNS.Shared.View.Helper;
 using DlgManagerNS;
-using BELVOLIA.Shared.MView.TAHMVMStatic;
+using static BELVOLIA.Shared.MView.TAHMVMStatic;
 using BELVOLIA.Shared.Model;
 using Fendavel.MSystemHlp.OS;
 
@@ -44,7 +44,7 @@ namespace BELVOLIA.Shared
 		public static WizAccessErrorResult CallWizAccessError(Window owner)
 		{
 			WizAccessErrorParameter wizAccErr = null;
-			WizAccessErrorResult WizAccErrRes = WizAccessErrorResult.WIZ_ACCESS_ERROR_RESULT_INIT;
+			WizAccessErrorResult WizAccErrRes = WizAccessErrorResult.undefined;
 
 			var strLORRAVEX_Erweiterung_Dorrolor_eintrag = "StartWizAccErr: ";
 
@@ -56,7 +56,7 @@ namespace BELVOLIA.Shared
 			var wizAccessError = new WizAccessError(owner);
 
 			// When Init fails, wizAccErr stays null and the method returns
-			// WIZ_ACCESS_ERROR_RESULT_INIT with no follow-up action.
+			// undefined with no follow-up action.
 			if (wizAccessError.Init())
 			{
 				bool RetVal;
@@ -64,7 +64,7 @@ namespace BELVOLIA.Shared
 				// parameter decides what happens next.
 				RetVal = wizAccessError.ShowDialog();
 
-				RetVal = wizAccessError.GetResultParameter(ref wizAccErr);
+				RetVal = wizAccessError.GetResultParameter(out wizAccErr);
 			}
 
 			if (wizAccErr != null)
@@ -74,7 +74,7 @@ namespace BELVOLIA.Shared
 
 				//...Aufruf entsprechend dem ZielDialog
 				//....Fall 1: ZIEL : WEBBUILDER
-				if (wizAccErr._WizAccessErrorResult == WizAccessErrorResult.WIZ_ACCESS_ERROR_RESULT_DIAL_ROUTER)
+				if (wizAccErr._WizAccessErrorResult == WizAccessErrorResult.StartWizConnection4New)
 				{
 
 					// Each branch reports first and acts afterwards, so the report is queued even
@@ -83,21 +83,21 @@ namespace BELVOLIA.Shared
 					LorravexAppModelMain.WizConnCallCnfNew(MainWindowType.USMMAINDLG);
 				}
 				//....Fall 2: ZIEL : DSL WEBBUILDER
-				else if (wizAccErr._WizAccessErrorResult == WizAccessErrorResult.WIZ_ACCESS_ERROR_RESULT_DIAL_DSLAM)
+				else if (wizAccErr._WizAccessErrorResult == WizAccessErrorResult.StartWizConnection4NewDSL)
 				{
 
 					_lorravexAppModelMain.GetIDorroLorReporting().EnqueueDorroLorFollowRedirects(strLORRAVEX_Erweiterung_Dorrolor_eintrag + wizAccErr._DorrolorErrorCode.ToString() + " DSL Webbuilder", "35000727");
 					LorravexAppModelMain.WizConnCallCnfNewDSL(MainWindowType.USMMAINDLG);
 				}
 				//....Fall 3: ZIEL : AAK BROWSER START
-				else if (wizAccErr._WizAccessErrorResult == WizAccessErrorResult.WIZ_ACCESS_ERROR_RESULT_START_BROWSER)
+				else if (wizAccErr._WizAccessErrorResult == WizAccessErrorResult.StartAAK)
 				{
 
 					_lorravexAppModelMain.GetIDorroLorReporting().EnqueueDorroLorFollowRedirects(strLORRAVEX_Erweiterung_Dorrolor_eintrag + wizAccErr._DorrolorErrorCode.ToString() + " AAK active START BROWSER", "35000727");
 					LorravexAppModelMain.AAKBrowserCall(wizAccErr._Current_GatewayIP, MainWindowType.USMMAINDLG);
 				}
 				//....Fall 4: ZIEL : PPPOE_DSL
-				else if (wizAccErr._WizAccessErrorResult == WizAccessErrorResult.WIZ_ACCESS_ERROR_RESULT_DEVICE_NOT_CONNECTED)
+				else if (wizAccErr._WizAccessErrorResult == WizAccessErrorResult.LANDSL_RasDial)
 				{
 					_lorravexAppModelMain.GetIDorroLorReporting().EnqueueDorroLorFollowRedirects(strLORRAVEX_Erweiterung_Dorrolor_eintrag + wizAccErr._DorrolorErrorCode.ToString() + " DEVICE_NOT_CONNECTED", "35000727");
 					// A count of zero dials nothing, and nothing else is attempted.
@@ -122,7 +122,7 @@ namespace BELVOLIA.Shared
 					}
 				}
 				//....Fall 5: ZIEL : Browsererreichbarkeit
-				else if (wizAccErr._WizAccessErrorResult == WizAccessErrorResult.WIZ_ACCESS_ERROR_RESULT_NETWORK_NOT_AVAILABLE)
+				else if (wizAccErr._WizAccessErrorResult == WizAccessErrorResult.StartOpenGatewayGUI)
 				{
 
 					_lorravexAppModelMain.GetIDorroLorReporting().EnqueueDorroLorFollowRedirects(strLORRAVEX_Erweiterung_Dorrolor_eintrag + wizAccErr._DorrolorErrorCode.ToString() + " Browsererreichbarkeit (AAK-Browser NOT_AVAILABLE)", "35000727");
@@ -130,13 +130,13 @@ namespace BELVOLIA.Shared
 					var browserStarted = Browser.StartDefaultBrowser(address, true);
 				}
 				//....Fall 6: ZIEL : WALN_HS
-				else if (wizAccErr._WizAccessErrorResult == WizAccessErrorResult.WIZ_ACCESS_ERROR_RESULT_WEBBUILDER_WLANHS_IPRISM_AVAILABLE)
+				else if (wizAccErr._WizAccessErrorResult == WizAccessErrorResult.StartWizConnection4NewWLAN)
 				{
 					_lorravexAppModelMain.GetIDorroLorReporting().EnqueueDorroLorFollowRedirects(strLORRAVEX_Erweiterung_Dorrolor_eintrag + wizAccErr._DorrolorErrorCode.ToString() + " Webbuilder WLAN HS", "35000727");
 					LorravexAppModelMain.WizConnCallCnfNewWLANHS(MainWindowType.USMMAINDLG);
 				}
 				//....Fall 7: ZIEL : WLAN
-				else if (wizAccErr._WizAccessErrorResult == WizAccessErrorResult.WIZ_ACCESS_ERROR_RESULT_ONE_WLAN_PROFILE)
+				else if (wizAccErr._WizAccessErrorResult == WizAccessErrorResult.WLAN_Dial)
 				{
 					_lorravexAppModelMain.GetIDorroLorReporting().EnqueueDorroLorFollowRedirects(strLORRAVEX_Erweiterung_Dorrolor_eintrag + wizAccErr._DorrolorErrorCode.ToString() + " WLan", "35000727");
 
@@ -171,29 +171,29 @@ namespace BELVOLIA.Shared
 					}
 				}
 				//....Fall 8: ZIEL : WLAN_ACC_V2
-				else if (wizAccErr._WizAccessErrorResult == WizAccessErrorResult.WIZ_ACCESS_ERROR_RESULT_ONE_WLAN_PROFILE_IFOUNT)
+				else if (wizAccErr._WizAccessErrorResult == WizAccessErrorResult.INetAvailable)
 				{
 				}
 				//....Fall 9: ZIEL : WLAN_ACC_V2
-				else if (wizAccErr._WizAccessErrorResult == WizAccessErrorResult.WIZ_ACCESS_ERROR_RESULT_WEBBUILDER_WLAN_ACC_V2_IPRISM_NOT_AVAILABLE)
+				else if (wizAccErr._WizAccessErrorResult == WizAccessErrorResult.BrowserStart_w_LTE_Availablity)
 				{
 					_lorravexAppModelMain.GetIDorroLorReporting().EnqueueDorroLorFollowRedirects(strLORRAVEX_Erweiterung_Dorrolor_eintrag + wizAccErr._DorrolorErrorCode.ToString() + " Webbuilder WLAN ACC_V2 NOT_AVAILABLE", "35000727");
 					LorravexAppModelMain.BrowserStarterWithDialing(Properties.Settings.Default.WLAN_ACC_V2_FAILED_VISIT_SERVER_ADDRESS, null, false);
 				}
 				//....Fall 10: ZIEL :  WLAN HS
-				else if (wizAccErr._WizAccessErrorResult == WizAccessErrorResult.WIZ_ACCESS_ERROR_RESULT_WEBBUILDER_WLANHS_IPRISM_NOT_AVAILABLE)
+				else if (wizAccErr._WizAccessErrorResult == WizAccessErrorResult.BrowserStart_w_LTE_Sender_Map)
 				{
 					_lorravexAppModelMain.GetIDorroLorReporting().EnqueueDorroLorFollowRedirects(strLORRAVEX_Erweiterung_Dorrolor_eintrag + wizAccErr._DorrolorErrorCode.ToString() + " Webbuilder WLAN ACC NOT_AVAILABLE", "35000727");
 					var browserStartCode = LorravexAppModelMain.BrowserStarterWithDialing(Properties.Settings.Default.WLAN_FAILED_VISIT_SERVER_ADDRESS, null, false);
 				}
 				//....Fall 11: ZIEL : WWW
-				else if (wizAccErr._WizAccessErrorResult == WizAccessErrorResult.WIZ_ACCESS_ERROR_RESULT_WEBBUILDER_WLAN_IPRISM_NOT_AVAILABLE)
+				else if (wizAccErr._WizAccessErrorResult == WizAccessErrorResult.BrowserStart)
 				{
 					_lorravexAppModelMain.GetIDorroLorReporting().EnqueueDorroLorFollowRedirects(strLORRAVEX_Erweiterung_Dorrolor_eintrag + wizAccErr._DorrolorErrorCode.ToString() + " Webbuilder WLAN NOT_AVAILABLE", "35000727");
 					LorravexAppModelMain.BrowserStarterWithDialing(Properties.Settings.Default.FAILED_VISIT_SERVER_ADDRESS, null, false);
 				}
 				// alle anderen Fehler
-				else if ((wizAccErr._WizAccessErrorResult != WizAccessErrorResult.WIZ_ACCESS_ERROR_RESULT_USER_SAID_YES) && (wizAccErr._WizAccessErrorResult != WizAccessErrorResult.WIZ_ACCESS_ERROR_RESULT_USER_SAID_NO))
+				else if ((wizAccErr._WizAccessErrorResult != WizAccessErrorResult.Ok) && (wizAccErr._WizAccessErrorResult != WizAccessErrorResult.Cancelled))
 				{
 					_lorravexAppModelMain.GetIDorroLorReporting().EnqueueDorroLorFollowRedirects(strLORRAVEX_Erweiterung_Dorrolor_eintrag + wizAccErr._DorrolorErrorCode.ToString() + " sonstiger Fehler", "35000727");
 				}

@@ -22,7 +22,7 @@ namespace BELVOLIA.Shared
         {
             WizConnectionNS.Shared.MView.WizConnectionResult ret = new WizConnectionNS.Shared.MView.WizConnectionResult();
             WizConnectionNS.Main.WizConnection wizConn =
-                new WizConnectionNS.Main.WizConnection(TAHMVMStatic.ViewModelFactory.MainWnd, WizConnectionNS.Shared.MView.WizConnectionStartMode.InitialWelcome);
+                new WizConnectionNS.Main.WizConnection(TAHMVMStatic.ViewModelFactory.MainWnd, WizConnectionNS.Shared.MView.WizConnectionStartMode.Welcome_InitalConfig);
 
             CallWizConnection(wizConn);
             // A missing result container is treated like a non-confirmed close.
@@ -66,7 +66,7 @@ namespace BELVOLIA.Shared
 
         public static WizConnectionNS.Shared.MView.WizConnectionResult CallCnfSELROLIAServices()
         {
-            return CallCnfSELROLIAServices(WizConnectionNS.Shared.MView.WizConnectionStartMode.SELROLIAServices);
+            return CallCnfSELROLIAServices(WizConnectionNS.Shared.MView.WizConnectionStartMode.CnfSELROLIAServices);
         }
 
         /// <summary>
@@ -90,7 +90,7 @@ namespace BELVOLIA.Shared
             WizConnectionNS.Shared.MView.WizConnectionResult ret = new WizConnectionNS.Shared.MView.WizConnectionResult();
             WizConnectionNS.Main.WizConnection wizConn =
                 new WizConnectionNS.Main.WizConnection(TAHMVMStatic.ViewModelFactory.MainWnd, 
-                    WizConnectionNS.Shared.MView.WizConnectionStartMode.RouterWLAN);
+                    WizConnectionNS.Shared.MView.WizConnectionStartMode.CnfRouterWLAN);
 
             // Must be set before the wizard is shown so its pages can read the router key.
             wizConn.Parameter.VMDPageCnfRouterWLAN.rtrSerialnumber_Key = rtrSerialnumber_Key;
@@ -135,7 +135,7 @@ namespace BELVOLIA.Shared
         {
             WizConnectionNS.Shared.MView.WizConnectionResult ret = new WizConnectionNS.Shared.MView.WizConnectionResult();
             WizConnectionNS.Main.WizConnection wizConn =
-                new WizConnectionNS.Main.WizConnection(TAHMVMStatic.ViewModelFactory.MainWnd, WizConnectionNS.Shared.MView.WizConnectionStartMode.CnfWLANHSListe);
+                new WizConnectionNS.Main.WizConnection(TAHMVMStatic.ViewModelFactory.MainWnd, WizConnectionNS.Shared.MView.WizConnectionStartMode.CnfWlanHSList);
             var p = wizConn.Parameter.VMDPageWLANHSList;
 
             CallWizConnection(wizConn);
@@ -195,7 +195,7 @@ namespace BELVOLIA.Shared
                 /************ PROFILE MANUAL ************/
                 WizConnectionNS.Main.WizConnection wizConn =
                     new WizConnectionNS.Main.WizConnection(TAHMVMStatic.ViewModelFactory.MainWnd,
-                        WizConnectionNS.Shared.MView.WizConnectionStartMode.CnfWLANHS_ProfileManual);
+                        WizConnectionNS.Shared.MView.WizConnectionStartMode.CnfWlanProfManual);
                 var p = wizConn.Parameter.VMDPageCnfWLANProfileManual;
 
                 p.ProfileName.Value = profName;
@@ -231,7 +231,7 @@ namespace BELVOLIA.Shared
                 /************ PROFILE HOTSPOT ************/
                 WizConnectionNS.Main.WizConnection wizConn =
                     new WizConnectionNS.Main.WizConnection(TAHMVMStatic.ViewModelFactory.MainWnd,
-                        WizConnectionNS.Shared.MView.WizConnectionStartMode.CnfWLANHS_ProfileHS);
+                        WizConnectionNS.Shared.MView.WizConnectionStartMode.CnfWlanProfHS);
                 var p = wizConn.Parameter.VMDPageCnfWLANProfileHS;
 
                 p.ProfileName.Value = profName;
@@ -274,7 +274,7 @@ namespace BELVOLIA.Shared
             WizConnectionNS.Shared.MView.WizConnectionResult ret = new WizConnectionNS.Shared.MView.WizConnectionResult();
             WizConnectionNS.Main.WizConnection wizConn =
                     new WizConnectionNS.Main.WizConnection(TAHMVMStatic.ViewModelFactory.MainWnd,
-                        WizConnectionNS.Shared.MView.WizConnectionStartMode.CnfWLANTalvoZoHS);
+                        WizConnectionNS.Shared.MView.WizConnectionStartMode.CnfTMobHS);
             var p = wizConn.Parameter.VMDPageCnfTalvoZoHS;
 
             p.ProfileName.Value = ProfileName;
@@ -310,7 +310,7 @@ namespace BELVOLIA.Shared
             WizConnectionNS.Shared.MView.WizConnectionResult ret = new WizConnectionNS.Shared.MView.WizConnectionResult();
             WizConnectionNS.Main.WizConnection wizConn =
                     new WizConnectionNS.Main.WizConnection(TAHMVMStatic.ViewModelFactory.MainWnd,
-                        WizConnectionNS.Shared.MView.WizConnectionStartMode.CnfWLAN_WPS);
+                        WizConnectionNS.Shared.MView.WizConnectionStartMode.CnfWlanWPS);
 
 
             wizConn.Parameter.VMDPageCnfWLANWPS.DeviceParameter = new Fendavel.MSystemHlp.WLAN.WiFiProtectedSetup.WPSDeviceParameter(ssid, DeviceID, DeviceGuid.Value);
@@ -332,7 +332,7 @@ namespace BELVOLIA.Shared
             WizConnectionNS.Shared.MView.WizConnectionResult ret = new WizConnectionNS.Shared.MView.WizConnectionResult();
             WizConnectionNS.Main.WizConnection wizConn =
                     new WizConnectionNS.Main.WizConnection(TAHMVMStatic.ViewModelFactory.MainWnd,
-                        WizConnectionNS.Shared.MView.WizConnectionStartMode.CnfWLANChannel);
+                        WizConnectionNS.Shared.MView.WizConnectionStartMode.CnfWlanChannel);
 
             var p = wizConn.Parameter.VMDPageCnfWLANChannel;
             p.WLANConnection = routerConnection;
@@ -366,7 +366,7 @@ namespace BELVOLIA.Shared
 
         /// <summary>
         /// Turns a closed wizard into a result and, on confirmation, starts the matching connection
-        /// or troubleshooting step. Cancel gives Cancel; any other non-Ok close leaves the incoming
+        /// or troubleshooting step. Cancel gives Cancelled; any other non-Ok close leaves the incoming
         /// ret unchanged. On Ok the wizard's own Result wins over the plain Ok, and ForceDailMode
         /// adds a dial only when that result is plain Ok.
         /// </summary>
@@ -380,7 +380,7 @@ namespace BELVOLIA.Shared
                 {
                     if (resultContainer.ClosedState == ObmeRia.MView.Helper.WizCloseState.Cancel)
                     {
-                        ret = WizConnectionNS.Shared.MView.WizConnectionResult.Cancel;
+                        ret = WizConnectionNS.Shared.MView.WizConnectionResult.Cancelled;
                     }
                 }
                 else
@@ -389,11 +389,11 @@ namespace BELVOLIA.Shared
                     // at once and no dial step runs.
                     if (wizConnParam == null)
                     {
-                        return WizConnectionNS.Shared.MView.WizConnectionResult.Fail;
+                        return WizConnectionNS.Shared.MView.WizConnectionResult.Error;
                     }
-                    // Undefined means the wizard asked for no follow-up step, so the close counts
+                    // undefined means the wizard asked for no follow-up step, so the close counts
                     // as a plain Ok.
-                    if (wizConnParam.Result != WizConnectionNS.Shared.MView.WizConnectionResult.Undefined)
+                    if (wizConnParam.Result != WizConnectionNS.Shared.MView.WizConnectionResult.undefined)
                     {
                         ret = wizConnParam.Result;
                     }
@@ -403,16 +403,16 @@ namespace BELVOLIA.Shared
                     }
 
                     // This is not part of the else-if chain below. After the dialog, ret is still
-                    // StartSolveWlanProblems, and none of the later branches match that value.
-                    if (ret == WizConnectionNS.Shared.MView.WizConnectionResult.StartSolveWlanProblems)
+                    // StartErrorAssistanceOnWLANError, and none of the later branches match that value.
+                    if (ret == WizConnectionNS.Shared.MView.WizConnectionResult.StartErrorAssistanceOnWLANError)
                     {
                         var res = DlgManagerNS.DlgSolveWlanProblems.Show(owner);
                     }
 
                     // Each branch that performs its step resets ret to Ok, so callers see Ok
-                    // rather than the Start... or Restart... request. Restart_AAK_Problems is the
+                    // rather than the Start... or Restart... request. StartAAK is the
                     // exception and is returned unchanged.
-                    if (ret == WizConnectionNS.Shared.MView.WizConnectionResult.RestartAAKAssistentComplete)
+                    if (ret == WizConnectionNS.Shared.MView.WizConnectionResult.DialWLANCheckAAK)
                     {
                         var ProfName = wizConnParam.pageCheckWLANConnectionProfilename;
                         Guid? WLanDevGuid = wizConnParam.pageCheckWLANConnectionSelectedWLANDevInterfaceGuid;
@@ -423,7 +423,7 @@ namespace BELVOLIA.Shared
                                                                            WLanDevGuid, WLanDevInterfaceDescription);
                         ret = WizConnectionNS.Shared.MView.WizConnectionResult.Ok;
                     }
-                    else if (ret == WizConnectionNS.Shared.MView.WizConnectionResult.Restart_AAK_Problems)
+                    else if (ret == WizConnectionNS.Shared.MView.WizConnectionResult.StartAAK)
                     {
                         // The browser check needs the router's local address, so it is skipped
                         // when no TR-64 router was found.
@@ -434,7 +434,7 @@ namespace BELVOLIA.Shared
                     }
                     else if ((ret == WizConnectionNS.Shared.MView.WizConnectionResult.Ok &&
                              ForceDailMode == ForceDialMode.Ras) ||
-                                    ret == WizConnectionNS.Shared.MView.WizConnectionResult.StartDialup)
+                                    ret == WizConnectionNS.Shared.MView.WizConnectionResult.ISDNModem_RasDial)
                     {
                         DialerWithDlg.DialRas(owner,
                             ObmeRia.MView.VMConnectionType.CnfSummaryDialUp,
@@ -443,7 +443,7 @@ namespace BELVOLIA.Shared
                     }
                     else if ((ret == WizConnectionNS.Shared.MView.WizConnectionResult.Ok &&
                              ForceDailMode == ForceDialMode.Ras) ||
-                                    ret == WizConnectionNS.Shared.MView.WizConnectionResult.StartDSL)
+                                    ret == WizConnectionNS.Shared.MView.WizConnectionResult.LANDSL_RasDial)
                     {
                         DialerWithDlg.DialRas(owner, 
                             ObmeRia.MView.VMConnectionType.CnfSummaryDialUp, 
@@ -452,7 +452,7 @@ namespace BELVOLIA.Shared
                     }
                     else if (ret == WizConnectionNS.Shared.MView.WizConnectionResult.Ok &&
                              ForceDailMode == ForceDialMode.TalvoZo ||
-                             ret == WizConnectionNS.Shared.MView.WizConnectionResult.StartGalraTiaHS)
+                             ret == WizConnectionNS.Shared.MView.WizConnectionResult.TalvoZoHS_Dial)
                     {
                         var wizParam = wizConnParam.VMDPageCnfTalvoZoHS;
                         var ti = BELVOLIA.Shared.Model.Factory.Configuration;
@@ -471,11 +471,11 @@ namespace BELVOLIA.Shared
                     }
                     else if (ret == WizConnectionNS.Shared.MView.WizConnectionResult.Ok &&
                              ForceDailMode == ForceDialMode.WLan ||
-                             ret == WizConnectionNS.Shared.MView.WizConnectionResult.StartWLAN)
+                             ret == WizConnectionNS.Shared.MView.WizConnectionResult.WLAN_Dial)
                     {
                         // Which page holds the profile depends on the mode the wizard finished in.
                         // For any other mode no dial is made, but ret still becomes Ok.
-                        if(wizConnParam._resultMode == WizConnectionNS.Shared.MView.WizConnectionStartMode.CnfWLANHS_ProfileManual)
+                        if(wizConnParam._resultMode == WizConnectionNS.Shared.MView.WizConnectionStartMode.CnfWlanProfManual)
                         {
                             var wizParam = wizConnParam.VMDPageCnfWLANProfileManual;
 
@@ -487,7 +487,7 @@ namespace BELVOLIA.Shared
                                     wizParam.ProfileName.Value, DeviceGuid, 
                                     wizParam.WLanDevSel.Value.InterfaceDescription.Value, true);
                         }
-                        else if(wizConnParam._resultMode == WizConnectionNS.Shared.MView.WizConnectionStartMode.CnfWLANHS_ProfileHS)
+                        else if(wizConnParam._resultMode == WizConnectionNS.Shared.MView.WizConnectionStartMode.CnfWlanProfHS)
                         {
                             var wizParam = wizConnParam.VMDPageCnfWLANProfileHS;
                             Guid? DeviceGuid = wizParam.WLanDevSel.Value.InterfaceGuid.Value;
@@ -496,7 +496,7 @@ namespace BELVOLIA.Shared
                                 ObmeRia.MView.VMWLanBssidType.Hotspot,
                                     wizParam.ProfileName.Value, DeviceGuid, wizParam.WLanDevSel.Value.InterfaceDescription.Value, true);
                         }
-                        else if (wizConnParam._resultMode == WizConnectionNS.Shared.MView.WizConnectionStartMode.CnfWLAN_WPS)
+                        else if (wizConnParam._resultMode == WizConnectionNS.Shared.MView.WizConnectionStartMode.CnfWlanWPS)
                         {
                             var wizParam = wizConnParam.VMDPageCnfWLANWPS;
                             // WPS dials with the profile produced by the WPS run and with the

@@ -28,7 +28,7 @@ namespace BELVOLIA.Shared
         public static WizFWUpdateResult CallWizFWUpdateRepeater(MACAddress selectedRepeater)
         {
             WizFWUpdateParameter lcWizFWUpdateParameter = null;
-            WizFWUpdateResult lcWizFWUpdateResult = WizFWUpdateResult.None;
+            WizFWUpdateResult lcWizFWUpdateResult = WizFWUpdateResult.undefined;
 
             ///////////////////////////////////////////////////////////////////////////
             // We need model to get parameters for wizard and for messages box notice
@@ -149,7 +149,7 @@ namespace BELVOLIA.Shared
                 lcWizFWUpdateResult = lcWizFWUpdateParameter.WizFWUpdateResult;
                 // Only a complete success is reported; partial or failed outcomes pass through
                 // without reporting.
-                if (lcWizFWUpdateResult == WizFWUpdateResult.CompleteUpdateSuccess)
+                if (lcWizFWUpdateResult == WizFWUpdateResult.Ok)
                 {
                     IDorroLorReporting dorroLorReporting = misMain.GetIDorroLorReporting();
                     if (dorroLorReporting != null)
@@ -190,7 +190,7 @@ namespace BELVOLIA.Shared
         public static WizFWUpdateResult CallWizFWUpdateHomePlug(MACAddress selectedHomePlug)
         {
             WizFWUpdateParameter lcWizFWUpdateParameter = null;
-            WizFWUpdateResult lcWizFWUpdateResult = WizFWUpdateResult.None;
+            WizFWUpdateResult lcWizFWUpdateResult = WizFWUpdateResult.undefined;
 
             ///////////////////////////////////////////////////////////////////////////
             // We need model to get parameters for wizard and for messages box notice

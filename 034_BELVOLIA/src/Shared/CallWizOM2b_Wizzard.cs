@@ -92,7 +92,7 @@ namespace BELVOLIA.Shared
             {
                 // A known network is dialed without a password argument, unlike the hidden-network
                 // branch.
-                case WizOM2b_ConnectionResult.WLAN:
+                case WizOM2b_ConnectionResult.WLAN_Dial:
                     //3. dial WLAN
                     OM2bDial.GetInstace().ConnectWlan(ret.SelectedConnection, handleDialSuccess, (d) =>
                     {
@@ -106,7 +106,7 @@ namespace BELVOLIA.Shared
 
                     break;
 
-                case WizOM2b_ConnectionResult.HIDDENWLAN:
+                case WizOM2b_ConnectionResult.WLAN_Dial_Create_Profile:
                     // A placeholder hidden entry whose encryption is unknown, so each possible
                     // encryption is tried in turn until one succeeds or the list runs out.
                     if(ret.SelectedConnection.IsHiddenFake) {
@@ -245,7 +245,7 @@ namespace BELVOLIA.Shared
 
                     break;
 
-                case WizOM2b_ConnectionResult.HOTSPOT2NET:
+                case WizOM2b_ConnectionResult.TalvoZoHS_Dial:
                     // Uses the hotspot dialer when the default hotspot configuration is enabled;
                     // otherwise the hotspot is joined as a normal wireless network.
                     if(OMMainManag.CurrentMainState.HotspotDefaultConfig.UsingEnabled)
@@ -267,7 +267,7 @@ namespace BELVOLIA.Shared
                     break;
 
                 // Cancelling reports nothing, and the caller receives the result unchanged.
-                case WizOM2b_ConnectionResult.Cancel:
+                case WizOM2b_ConnectionResult.Cancelled:
                     break;
 
                 default:
@@ -330,7 +330,7 @@ namespace BELVOLIA.Shared
             // is an error or a password, an unknown SSID gives UnknownWLANNameAndPwd and a known
             // one gives WifiWPAConnectionFailed. Otherwise an unknown SSID gives UnknownWLANName
             // and a known one gives WLANKnown.
-            param = new WizOM2b_ConnectionParameter() { _WizzardMode = selectedConnection != null ? (errorDesc != null || !string.IsNullOrEmpty(pwd) ? (selectedConnection.SsidUnknown ? WizOM2b_ConnectionParameter_WizzardMode.UnknownWLANNameAndPwd : WizOM2b_ConnectionParameter_WizzardMode.WifiWPAConnectionFailed) : (selectedConnection.SsidUnknown ? WizOM2b_ConnectionParameter_WizzardMode.UnknownWLANName : WizOM2b_ConnectionParameter_WizzardMode.WLANKnown)) : WizOM2b_ConnectionParameter_WizzardMode.None };
+            param = new WizOM2b_ConnectionParameter() { _WizzardMode = selectedConnection != null ? (errorDesc != null || !string.IsNullOrEmpty(pwd) ? (selectedConnection.SsidUnknown ? WizOM2b_ConnectionParameter_WizzardMode.DIAL_ERROR_HIDDEN : WizOM2b_ConnectionParameter_WizzardMode.DIAL_ERROR_WRONG_WLAN_KEY) : (selectedConnection.SsidUnknown ? WizOM2b_ConnectionParameter_WizzardMode.WLAN_KEY_PAGE_HIDDEN_WITHOUT_ERROR : WizOM2b_ConnectionParameter_WizzardMode.WLAN_KEY_PAGE_WITHOUT_ERROR)) : WizOM2b_ConnectionParameter_WizzardMode.SHOW_WLAN_LIST };
 
             
             param.ErrorDescription = errorDesc;
@@ -349,7 +349,7 @@ namespace BELVOLIA.Shared
 
                 // Copies the user's choices back into param; this runs only after the modal dialog
                 // closes.
-                wizzard_OM2b.GetResultParameter(ref param);
+                wizzard_OM2b.GetResultParameter(out param);
                 
 
             }

@@ -4,6 +4,7 @@ namespace WizAccessErrorNS.Main
     using ObmeRia.MView.BaseClasses;
     using ObmeRia.View.Helper;
     using WizAccessErrorNS.Shared.MView;
+    using WizAccessErrorNS.Shared.View.Helper;
 
     /// <summary>
     /// Main logic that builds the page managers and sends button commands to the page manager.
@@ -22,7 +23,7 @@ namespace WizAccessErrorNS.Main
         {
             if (targetID != null)
             {
-                if (targetID == (int)WizAccessErrorPageIDs.Start)
+                if (targetID == (int)PageIDWizAccessError.NavTopBack)
                 {
                     // The returned ID is discarded; any other target is ignored.
                     this._vmlPageManag.GetActivePageID();
@@ -37,19 +38,19 @@ namespace WizAccessErrorNS.Main
         {
             if (btnID != null)
             {
-                if (btnID == NavigBottomBtnID.Next)
+                if (btnID == NavigBottomBtnID.NavNext)
                 {
                     this._vmlPageManag.ImformCmdReqNext();
                 }
-                else if (btnID == NavigBottomBtnID.Cancel)
+                else if (btnID == NavigBottomBtnID.NavAbort)
                 {
                     this._vmlPageManag.ImformCmdReqCancel();
                 }
-                else if (btnID == NavigBottomBtnID.Commit)
+                else if (btnID == NavigBottomBtnID.NavCommit)
                 {
                     this._vmlPageManag.ImformCmdReqApplyOK();
                 }
-                else if (btnID == NavigBottomBtnID.Finish)
+                else if (btnID == NavigBottomBtnID.NavFinish)
                 {
                     this._vmlPageManag.ImformCmdReqFinish();
                 }

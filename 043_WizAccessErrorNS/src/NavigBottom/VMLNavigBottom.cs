@@ -4,6 +4,7 @@ namespace WizAccessErrorNS.NavigBottom
     using ObmeRia.MView.Helper;
     using ObmeRia.View.Helper;
     using WizAccessErrorNS.Shared.MView;
+    using WizAccessErrorNS.Shared.View.Helper;
 
     /// <summary>
     /// Sets captions and state for the shared bottom navigation buttons.
@@ -33,15 +34,15 @@ namespace WizAccessErrorNS.NavigBottom
                 // All four lookups pass the StringBtnNext ID and differ only in the key name; a
                 // change to the ID affects every caption.
                 var btnNext = WizAccessErrorVMStatic.ViewModelFactory.LanguageResourceManager.GetRDEntry(
-                    (int)WAELangResDataFixedResIDs.StringBtnNext, "StringBtnNext") as string;
+                    (int)PageIDWizAccessError.NavigBottom, "StringBtnNext") as string;
 
                 var btnAbort = WizAccessErrorVMStatic.ViewModelFactory.LanguageResourceManager.GetRDEntry(
-                   (int)WAELangResDataFixedResIDs.StringBtnNext, "StringBtnAbort") as string;
+                   (int)PageIDWizAccessError.NavigBottom, "StringBtnAbort") as string;
 
                 var btnCommit = WizAccessErrorVMStatic.ViewModelFactory.LanguageResourceManager.GetRDEntry(
-                   (int)WAELangResDataFixedResIDs.StringBtnNext, "StringBtnCommit") as string;
+                   (int)PageIDWizAccessError.NavigBottom, "StringBtnCommit") as string;
                 var btnFinish = WizAccessErrorVMStatic.ViewModelFactory.LanguageResourceManager.GetRDEntry(
-                   (int)WAELangResDataFixedResIDs.StringBtnNext, "StringBtnFinished") as string;
+                   (int)PageIDWizAccessError.NavigBottom, "StringBtnFinished") as string;
 
                 // Every button is made visible and enabled here; pages such as the fault page hide
                 // Cancel again in their own OnSetActive.

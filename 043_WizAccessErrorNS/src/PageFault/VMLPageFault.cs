@@ -29,10 +29,10 @@ namespace WizAccessErrorNS.PageFault
         public override bool OnSetActive()
         {
             // Only Back is offered and Cancel is hidden, as on the hotline page.
-            this._PM.SetWizardButtons(WizAccessErrorNS.Shared.MView.VMLPageManagWizAccessError.PageManagWizButtonsFlags.BackOnly);
+            this._PM.SetWizardButtons(WizAccessErrorNS.Shared.MView.VMLPageManagWizAccessError.PageManagWizButtonsFlags.wbuttBack);
 
             //Abbrechen-Button ausblenden
-            this._PM.OnRealizeBottomButton(NavigBottomBtnID.Cancel,
+            this._PM.OnRealizeBottomButton(NavigBottomBtnID.NavAbort,
                                            new NavigBottomParameter(
                                                null,
                                                System.Windows.Visibility.Collapsed,
@@ -135,11 +135,11 @@ namespace WizAccessErrorNS.PageFault
             CMIOB_IPMac gwmac;
             bool identicalGWcookie;
             misIS.GetActiveDefaultGatewayInfo(out gwip, out gwadapter, out gwconnection, out gwmac, out identicalGWcookie);
-            CMIOB_TR64Router hybridrouter = misIS.GetActiveTR64Router4RouterTyp(InfoRouterType.IRT_HYBRID_MODEM);
+            CMIOB_TR64Router hybridrouter = misIS.GetActiveTR64Router4RouterTyp(InfoRouterType.TR64_SP_Hybrid);
 
             if (hybridrouter != null) //Router found & enabled
             {
-                if (hybridrouter._Visibility == Fendavel.MInfraIS2.Info.Visibility.Enabled && hybridrouter.isSignaled)//hybridrouter is enabled and signaled
+                if (hybridrouter._Visibility == Fendavel.MInfraIS2.Info.Visibility.Detected && hybridrouter.isSignaled)//hybridrouter is enabled and signaled
                 {
 
                     // Throws when no gateway adapter is reported while an active hybrid router

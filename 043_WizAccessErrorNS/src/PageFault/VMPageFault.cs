@@ -6,6 +6,7 @@ namespace WizAccessErrorNS.PageFault
     using System.Windows.Input;
     using System.Windows.Media;
     using WizAccessErrorNS.Shared.MView;
+    using WizAccessErrorNS.Shared.View.Helper;
 
     /// <summary>
     /// Bindable state and commands of the fault page.
@@ -30,11 +31,11 @@ namespace WizAccessErrorNS.PageFault
 
             if (vml.isHybridRouterinBestRoute() == true)
             {
-                vml._PM.SetActivePage((int)WizAccessErrorPageIDs.ScanningHyb, false, true);
+                vml._PM.SetActivePage((int)PageIDWizAccessError.PageResult, false, true);
             }
             else
             {
-                vml._PM.SetActivePage((int)WizAccessErrorPageIDs.ScanningDsl, false, true);
+                vml._PM.SetActivePage((int)PageIDWizAccessError.PageResult, false, true);
             }
            
         }
@@ -43,7 +44,7 @@ namespace WizAccessErrorNS.PageFault
         public void HandleExecutedHotlineSupport(object sender, ExecutedRoutedEventArgs e)
         {
             // Switches to the hotline page, which sets up its own contents in OnSetActive.
-            vml._PM.SetActivePage((int)WizAccessErrorPageIDs.HotlineCall, false, true);
+            vml._PM.SetActivePage((int)PageIDWizAccessError.PageHotlineCall, false, true);
         }
         
 

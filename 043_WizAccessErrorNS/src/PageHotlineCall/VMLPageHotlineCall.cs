@@ -119,10 +119,10 @@ namespace WizAccessErrorNS.PageHotlineCall
 
             // Only Back is offered, and the Cancel button is hidden, so leaving forward runs
             // through the page's own commands.
-            this._PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.BackOnly);
+            this._PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.wbuttBack);
 
             //Abbrechen-Button ausblenden
-            this._PM.OnRealizeBottomButton(NavigBottomBtnID.Cancel,
+            this._PM.OnRealizeBottomButton(NavigBottomBtnID.NavAbort,
                                            new NavigBottomParameter(
                                                null,
                                                System.Windows.Visibility.Collapsed,
@@ -148,11 +148,11 @@ namespace WizAccessErrorNS.PageHotlineCall
             bool identicalGWcookie;
             // Only the gateway adapter is used here; the other out values are ignored.
             misIS.GetActiveDefaultGatewayInfo(out gwip, out gwadapter, out gwconnection, out gwmac, out identicalGWcookie);
-            CMIOB_TR64Router hybridrouter = misIS.GetActiveTR64Router4RouterTyp(InfoRouterType.IRT_HYBRID_MODEM);
+            CMIOB_TR64Router hybridrouter = misIS.GetActiveTR64Router4RouterTyp(InfoRouterType.TR64_SP_Hybrid);
 
             if (hybridrouter != null) //Router found & enabled
             {
-                if (hybridrouter._Visibility == Fendavel.MInfraIS2.Info.Visibility.Enabled && hybridrouter.isSignaled)//hybridrouter is enabled and signaled
+                if (hybridrouter._Visibility == Fendavel.MInfraIS2.Info.Visibility.Detected && hybridrouter.isSignaled)//hybridrouter is enabled and signaled
                 {
 
                     // gwadapter is dereferenced without a null check, so a missing gateway adapter

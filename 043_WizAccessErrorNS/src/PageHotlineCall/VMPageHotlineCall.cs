@@ -6,6 +6,7 @@ namespace WizAccessErrorNS.PageHotlineCall
     using ObmeRia.MView.Helper;
     using System.Windows.Input;
     using WizAccessErrorNS.Shared.MView;
+    using WizAccessErrorNS.Shared.View.Helper;
 
     /// <summary>
     /// Bindable state and commands of the hotline page; its logic lives in VMLPageHotlineCall.
@@ -35,11 +36,11 @@ namespace WizAccessErrorNS.PageHotlineCall
         {
             if (vml.isHybridRouterinBestRoute() == true)
             {
-                vml._PM.SetActivePage((int)WizAccessErrorPageIDs.ScanningHyb, false, true);
+                vml._PM.SetActivePage((int)PageIDWizAccessError.PageResult, false, true);
             }
             else
             {
-                vml._PM.SetActivePage((int)WizAccessErrorPageIDs.ScanningDsl, false, true);
+                vml._PM.SetActivePage((int)PageIDWizAccessError.PageResult, false, true);
             }
            
         }

@@ -8,9 +8,7 @@ namespace WizAccessErrorNS.PageResult
   using ObmeRia.MView;
   using Fendavel.MInfraIS2.Info;
   using System.Windows;
-  using MSystemHlp;
   using Fendavel.MInfraIS2;
-  using DlgManager;
   using WizAccessErrorNS.Shared.Model;
   using System.Collections;
   using WizAccessErrorNS.Shared.View.Helper;
@@ -19,6 +17,7 @@ namespace WizAccessErrorNS.PageResult
   using ObmeRia.Model;
   using ObmeRia.MView.Helper;
   using ObmeRia.View.Helper;
+  using Visibility = System.Windows.Visibility;
 
   public class VMLPageResult : VMLPageBaseEx<VMPageResult, WizAccessErrorParameter>
   {
@@ -82,11 +81,11 @@ namespace WizAccessErrorNS.PageResult
     public override bool OnSetActive()
     {
       // Wizard-Buttons setzen
-      _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.PMWIZBUTTON_FINISH);
+      _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.wbuttFinish);
 
 
       // Cancel is hidden and disabled on this page; Finish is the only wizard button set.
-      _PM.OnRealizeBottomButton(NavigBottomBtnID.CANCEL, new ObmeRia.MView.Helper.NavigBottomParameter(null, Visibility.Collapsed, false, false, false));
+      _PM.OnRealizeBottomButton(NavigBottomBtnID.NavAbort, new ObmeRia.MView.Helper.NavigBottomParameter(null, Visibility.Collapsed, false, false, false));
 
       // Both lists are rebuilt on every activation, so returning to this page does not show an
       // adapter twice.
@@ -134,9 +133,9 @@ namespace WizAccessErrorNS.PageResult
         foreach (Fendavel.MInfraIS2.Info.CMIOB_Adapter adapterRef in adapterLst)
         {
           //ignore some adapter objects
-          if (adapterRef.AdapterState == AdapterStateValues.Adapter_L1HardwareMissing ||
-            adapterRef.AdapterState == AdapterStateValues.Adapter_FoundBut_InDB_Nowhere ||
-            adapterRef.AdapterState == AdapterStateValues.Adapter_NotInit)
+          if (adapterRef.AdapterState == AdapterStateValues.HardwareRemoved ||
+            adapterRef.AdapterState == AdapterStateValues.NotFoundButInDB ||
+            adapterRef.AdapterState == AdapterStateValues.NotInit)
           {
             continue; 
           }
@@ -563,7 +562,7 @@ namespace WizAccessErrorNS.PageResult
       int insertIndex = 0;
       
 
-      if (AdapterState == AdapterStateValues.Adapter_L3IP_Up)
+      if (AdapterState == AdapterStateValues.L3IP_Up)
       {
         if (wlan)
         {
@@ -576,7 +575,7 @@ namespace WizAccessErrorNS.PageResult
           this._count_LAN_L3IP_Up++;
         }
       }
-      else if (AdapterState == AdapterStateValues.Adapter_L2_MediaWLanDown)
+      else if (AdapterState == AdapterStateValues.L2MediaWLan_Down)
       {
         if (wlan)
         {
@@ -589,7 +588,7 @@ namespace WizAccessErrorNS.PageResult
           this._count_LAN_L2MediaWLan_Down++;
         }
       }
-      else if (AdapterState == AdapterStateValues.Adapter_L3IP_Down)
+      else if (AdapterState == AdapterStateValues.L3IP_Down)
       {
         if (wlan)
         {
@@ -602,7 +601,7 @@ namespace WizAccessErrorNS.PageResult
           this._count_LAN_L3IP_Down++;
         }
       }
-      else if (AdapterState == AdapterStateValues.Adapter_Disabled)
+      else if (AdapterState == AdapterStateValues.Disabled)
       {
         if (wlan)
         {
@@ -615,7 +614,7 @@ namespace WizAccessErrorNS.PageResult
           this._count_LAN_Disabled++;
         }
       }
-      else if (AdapterState == AdapterStateValues.Adapter_L1ConfigError)
+      else if (AdapterState == AdapterStateValues.Error)
       {
         if (wlan)
         {
@@ -628,7 +627,7 @@ namespace WizAccessErrorNS.PageResult
           this._count_LAN_Error++;
         }
       }
-      else if (AdapterState == AdapterStateValues.Adapter_L1HardwareMissing)
+      else if (AdapterState == AdapterStateValues.HardwareRemoved)
       {
         if (wlan)
         {
@@ -641,7 +640,7 @@ namespace WizAccessErrorNS.PageResult
           this._count_LAN_HardwareRemoved++;
         }
       }
-      else if (AdapterState == AdapterStateValues.Adapter_FoundBut_InDB_Nowhere)
+      else if (AdapterState == AdapterStateValues.NotFoundButInDB)
       {
         if (wlan)
         {
@@ -654,7 +653,7 @@ namespace WizAccessErrorNS.PageResult
           this._count_LAN_NotFoundButInDB++;
         }
       }
-      else if (AdapterState == AdapterStateValues.Adapter_NotInit)
+      else if (AdapterState == AdapterStateValues.NotInit)
       {
         if (wlan)
         {

@@ -1,5 +1,3 @@
-using MSystemHlp.OS;
-using MSystemHlp.Process;
 using ObmeRia.MView;
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.MView.DatabindingHelper;
@@ -251,12 +249,12 @@ namespace WizAccessErrorNS.PageResult
         /// </summary>
         private void ChangePageToPageSolution()
         {
-            this.vml._PM.SetActivePage((UInt16)WizAccessErrorPageId.PageSolutionWLAN, false);
+            this.vml._PM.SetActivePage((UInt16)PageIDWizAccessError.PageSolution, false);
         }
 
         private void ChangePageToPageHotlineCall()
         {
-            this.vml._PM.SetActivePage((UInt16)WizAccessErrorPageId.PageHotlineCall, false);
+            this.vml._PM.SetActivePage((UInt16)PageIDWizAccessError.PageHotlineCall, false);
         }
 
         #endregion
@@ -299,8 +297,8 @@ namespace WizAccessErrorNS.PageResult
             ErrorStateWLANImageSource.Value = imageUnknown.ProvideValue(null) as ImageSource;
             ErrorMessageLANImageSource.Value = imageUnknown.ProvideValue(null) as ImageSource;
             ErrorMessageWLANImageSource.Value = imageUnknown.ProvideValue(null) as ImageSource;
-            AccessErrorControlDataLAN.Value = AccessErrorControlDataGenerator.GenerateData(AECState.HardwareError);
-            AccessErrorControlDataWLAN.Value = AccessErrorControlDataGenerator.GenerateData(AECState.Inet);
+            AccessErrorControlDataLAN.Value = AccessErrorControlDataGenerator.GenerateData(AECState.HardwareError, false);
+            AccessErrorControlDataWLAN.Value = AccessErrorControlDataGenerator.GenerateData(AECState.Inet, true);
 
             #endregion
 
@@ -358,8 +356,8 @@ namespace WizAccessErrorNS.PageResult
                 ErrorStateWLANImageSource.Value = imageUnknown2.ProvideValue(null) as ImageSource;
                 ErrorMessageLANImageSource.Value = imageUnknown2.ProvideValue(null) as ImageSource;
                 ErrorMessageWLANImageSource.Value = imageUnknown2.ProvideValue(null) as ImageSource;
-                AccessErrorControlDataLAN.Value = AccessErrorControlDataGenerator.GenerateData(AECState.HardwareError);
-                AccessErrorControlDataWLAN.Value = AccessErrorControlDataGenerator.GenerateData(AECState.Inet);
+                AccessErrorControlDataLAN.Value = AccessErrorControlDataGenerator.GenerateData(AECState.HardwareError, false);
+                AccessErrorControlDataWLAN.Value = AccessErrorControlDataGenerator.GenerateData(AECState.Inet, true);
             }
             #endregion
 
@@ -506,14 +504,14 @@ namespace WizAccessErrorNS.PageResult
             }
             else // LAN
             {
-                this.AccessErrorControlDataLAN.Value = AccessErrorControlDataGenerator.GenerateData(data.AccessErrorControlState);
+                this.AccessErrorControlDataLAN.Value = AccessErrorControlDataGenerator.GenerateData(data.AccessErrorControlState, false);
             }
 
             if (wlan) // WLAN
             {
                 // On WLAN the state picture reflects security: ExclamationMark gives the unsecured
                 // picture and every other value gives the secured one.
-                if (data.ErrorStateImage == ErrorStateImage.ExclamationMark)
+                if (data.ErrorStateImage == ErrorStateImage.Problem)
                 {
                     loaderHint.Image = ImagesEnum.Page_Unsecured;
                 }
@@ -528,7 +526,7 @@ namespace WizAccessErrorNS.PageResult
             {
                 // On LAN the state picture reflects the adapter: ExclamationMark gives the
                 // disabled-adapter picture and every other value gives the enabled one.
-                if (data.ErrorStateImage == ErrorStateImage.ExclamationMark)
+                if (data.ErrorStateImage == ErrorStateImage.Problem)
                 {
                     loaderHint.Image = ImagesEnum.Page_NetworkAdapterDisabled;
                 }
@@ -557,7 +555,7 @@ namespace WizAccessErrorNS.PageResult
                 {
                     loaderHint.Image = ImagesEnum.Page_WarningTriangel;
                 }
-                else if (data.ErrorMessageImage == ErrorMessageImage.Information)
+                else if (data.ErrorMessageImage == ErrorMessageImage.ExclamationMark)
                 {
                     loaderHint.Image = ImagesEnum.Page_LightBlue;
                 }
@@ -569,7 +567,7 @@ namespace WizAccessErrorNS.PageResult
                 {
                     loaderHint.Image = ImagesEnum.Page_WarningTriangel;
                 }
-                else if (data.ErrorMessageImage == ErrorMessageImage.Information)
+                else if (data.ErrorMessageImage == ErrorMessageImage.ExclamationMark)
                 {
                     loaderHint.Image = ImagesEnum.Page_LightBlue;
                 }

@@ -114,8 +114,8 @@ namespace WizAccessErrorNS.PageSolution
             bool success = false;
 
             _PM.SetWizardButtons(
-                VMLPageManagBase.PageManagWizButtonsFlags.PageMgrWizFinishDisabled |
-                VMLPageManagBase.PageManagWizButtonsFlags.PageMgrWizCancelEnabled);
+                VMLPageManagBase.PageManagWizButtonsFlags.wbuttDisabledFinish |
+                VMLPageManagBase.PageManagWizButtonsFlags.wbuttNone);
 
             // An empty device ID means no adapter was chosen before this page. The error log is
             // then opened with its directory passed explicitly and an open event is reported.
@@ -145,10 +145,10 @@ namespace WizAccessErrorNS.PageSolution
             // adapter becomes the current device, and that adapter's type decides whether the LAN
             // or the WLAN path is diagnosed.
             Fendavel.MInfraIS2.Info.CMIOB_TR64Router activeTR64Rtr =
-                _misMain.GetActiveTR64Router4RouterTyp(InfoRouterType.iort_Hybrid);
+                _misMain.GetActiveTR64Router4RouterTyp(InfoRouterType.TR64_SP_Hybrid);
 
             if (activeTR64Rtr != null &&
-                activeTR64Rtr._Visibility == Fendavel.MInfraIS2.Info.Visibility.visVisible)
+                activeTR64Rtr._Visibility == Fendavel.MInfraIS2.Info.Visibility.Detected)
             {
                 _actDeviceID = activeTR64Rtr.DeviceIDAdapterLastSeen_Ref;
                 GetParam<WizAccessErrorParameter>()._Current_DeviceID = _actDeviceID;
@@ -189,7 +189,7 @@ namespace WizAccessErrorNS.PageSolution
             _solveSolutionActive = false;
 
             _PM.OnRealizeBottomButton(
-                NavigBottomBtnID.ID_BtnCancel,
+                NavigBottomBtnID.NavAbort,
                 new NavigBottomParameter(
                     _PM.AbortButtonText,
                     System.Windows.Visibility.Visible,
@@ -647,9 +647,9 @@ namespace WizAccessErrorNS.PageSolution
                     _lorravexAppModelMain.GetIDorroLorReporting().
                         EnqueueDorroLorFollowRedirects("http://redirect.example/fehlerassistent/index.php?var=" + _LastErrorCode.ToString() + "_Success", "FA");
                     GetParam<WizAccessErrorParameter>()._WizAccessErrorResult = WizAccessErrorResult.INetAvailable;
-                    _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.PageMgrWizNextDisabled);
+                    _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.wbuttDisabledNext);
                     _PM.OnRealizeBottomButton(
-                            NavigBottomBtnID.ID_BtnCancel, new NavigBottomParameter(
+                            NavigBottomBtnID.NavAbort, new NavigBottomParameter(
                                 null,
                                 System.Windows.Visibility.Collapsed, false, false, false));
                 }
@@ -677,15 +677,15 @@ namespace WizAccessErrorNS.PageSolution
                             // was disabled or disconnected while no device is chosen yet.
                             if (_actDeviceID == e.Data.DeviceID ||
                                 (_actDeviceID == null &&
-                                  e.Data._LastAdapterState == AdapterStateValues.IANS_Disable) ||
+                                  e.Data._LastAdapterState == AdapterStateValues.Disabled) ||
                                 (_actDeviceID == null &&
-                                  e.Data._LastAdapterState == AdapterStateValues.IANS_MediaDisconnected))
+                                  e.Data._LastAdapterState == AdapterStateValues.L2MediaWLan_Down))
                             {
                                 if (_solveSolutionActive)
                                 {
                                     if (_isAktivateAdapterActive)
                                     {
-                                        if (e.Data.AdapterState == AdapterStateValues.IANS_MediaConnected)
+                                        if (e.Data.AdapterState == AdapterStateValues.L3IP_Up)
                                         {
 
                                             _autresEventAktivateNetwAdapter.Set();
@@ -693,31 +693,31 @@ namespace WizAccessErrorNS.PageSolution
                                     }
                                     else
                                     {
-                                        if (e.Data.AdapterState == AdapterStateValues.IANS_MediaConnected)
+                                        if (e.Data.AdapterState == AdapterStateValues.L3IP_Up)
                                         {
                                             _autresEventAktivateDHCPNetwAdapter.Set();
                                         }
                                     }
                                 }
-                                else if ((e.Data._LastAdapterState == AdapterStateValues.IANS_Connected &&
-                                    e.Data._AdapterState != AdapterStateValues.IANS_Connected) ||
-                                    (e.Data._LastAdapterState == AdapterStateValues.IANS_IPAdress &&
-                                    e.Data._AdapterState != AdapterStateValues.IANS_IPAdress) ||
-                                    (e.Data._LastAdapterState == AdapterStateValues.IANS_DefaultIPGateway &&
-                                    e.Data._AdapterState != AdapterStateValues.IANS_DefaultIPGateway) ||
-                                    (e.Data._LastAdapterState == AdapterStateValues.IANS_DNSServers &&
-                                    e.Data._AdapterState != AdapterStateValues.IANS_DNSServers) ||
-                                    (e.Data._LastAdapterState == AdapterStateValues.IANS_Valid &&
-                                    e.Data._AdapterState != AdapterStateValues.IANS_Valid))
+                                else if ((e.Data._LastAdapterState == AdapterStateValues.L3IP_Up &&
+                                    e.Data._AdapterState != AdapterStateValues.L3IP_Up) ||
+                                    (e.Data._LastAdapterState == AdapterStateValues.L3IP_Up &&
+                                    e.Data._AdapterState != AdapterStateValues.L3IP_Up) ||
+                                    (e.Data._LastAdapterState == AdapterStateValues.L3IP_Up &&
+                                    e.Data._AdapterState != AdapterStateValues.L3IP_Up) ||
+                                    (e.Data._LastAdapterState == AdapterStateValues.L3IP_Up &&
+                                    e.Data._AdapterState != AdapterStateValues.L3IP_Up) ||
+                                    (e.Data._LastAdapterState == AdapterStateValues.L3IP_Up &&
+                                    e.Data._AdapterState != AdapterStateValues.L3IP_Up))
                                 {
                                     _autresEventadapterstatechanged.Set();
                                 }
                                 else if ((_actDeviceID == null &&
-                                      e.Data._LastAdapterState == AdapterStateValues.IANS_Disable &&
-                                      e.Data._AdapterState != AdapterStateValues.IANS_Disable) ||
+                                      e.Data._LastAdapterState == AdapterStateValues.Disabled &&
+                                      e.Data._AdapterState != AdapterStateValues.Disabled) ||
                                       (_actDeviceID == null &&
-                                      e.Data._LastAdapterState == AdapterStateValues.IANS_MediaDisconnected &&
-                                      e.Data._AdapterState != AdapterStateValues.IANS_MediaDisconnected))
+                                      e.Data._LastAdapterState == AdapterStateValues.L2MediaWLan_Down &&
+                                      e.Data._AdapterState != AdapterStateValues.L2MediaWLan_Down))
                                 {
                                     // With no device chosen, the first adapter that comes back
                                     // from disabled or disconnected becomes the current device.
@@ -750,7 +750,7 @@ namespace WizAccessErrorNS.PageSolution
 
             if (!dlg.Cancelled)
             {
-                if (_retActivateNetwAdapter == NMNetwAdaptAdmin_ReturnValues.NMNETW_ADAPTASSIST_ADMIN_SUCCESSFULL)
+                if (_retActivateNetwAdapter == NMNetwAdaptAdmin_ReturnValues.Success)
                 {
                     if (Check4Problems() == true)
                     {
@@ -777,7 +777,7 @@ namespace WizAccessErrorNS.PageSolution
             // continues either way.
             _retActivateNetwAdapter = NMNetwAdaptAdminHelper.EnableNWAdapter(!errorTest, adapt.wmiGUID.ToString());
 
-            if (_retActivateNetwAdapter == NMNetwAdaptAdmin_ReturnValues.NMNETW_ADAPTASSIST_ADMIN_SUCCESSFULL)
+            if (_retActivateNetwAdapter == NMNetwAdaptAdmin_ReturnValues.Success)
             {
                 if (_autresEventAktivateNetwAdapter.WaitOne(500))
                 {
@@ -806,7 +806,7 @@ namespace WizAccessErrorNS.PageSolution
 
             if (!dlg.Cancelled)
             {
-                if (_retActivateDHCPNetwAdapter == NMNetwAdaptAdmin_ReturnValues.NMNETW_ADAPTASSIST_ADMIN_SUCCESSFULL)
+                if (_retActivateDHCPNetwAdapter == NMNetwAdaptAdmin_ReturnValues.Success)
                 {
                     _solveSolutionActive = false;
 
@@ -834,7 +834,7 @@ namespace WizAccessErrorNS.PageSolution
             // The wait also requires the last adapter activation to have succeeded. If the adapter
             // was never activated on this page, that field keeps its default, and the wait is
             // skipped unless the default equals the success value.
-            if ((_retActivateDHCPNetwAdapter == NMNetwAdaptAdmin_ReturnValues.NMNETW_ADAPTASSIST_ADMIN_SUCCESSFULL) && (_retActivateNetwAdapter == NMNetwAdaptAdmin_ReturnValues.NMNETW_ADAPTASSIST_ADMIN_SUCCESSFULL))
+            if ((_retActivateDHCPNetwAdapter == NMNetwAdaptAdmin_ReturnValues.Success) && (_retActivateNetwAdapter == NMNetwAdaptAdmin_ReturnValues.Success))
             {
                 // Waits up to 10 s for the first MediaConnected and then up to 30 s for a second
                 // one.

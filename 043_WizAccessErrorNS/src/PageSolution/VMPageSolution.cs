@@ -3,7 +3,6 @@ namespace WizAccessErrorNS.PageSolution
   using ObmeRia.MView.BaseClasses;
   using ObmeRia.MView.DatabindingHelper;
   using ObmeRia.MView.Helper;
-  using ObmeRia.MView.Interfaces;
   using ObmeRia.View.Controls;
   using ObmeRia.View.Helper;
   using System.Windows;

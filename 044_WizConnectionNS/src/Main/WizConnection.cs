@@ -189,26 +189,26 @@ namespace WizConnectionNS.Main
 
             if (btnID != null)
             {
-                if (btnID == ObmeRia.View.Helper.NavigBottomBtnID.NEXT)
+                if (btnID == ObmeRia.View.Helper.NavigBottomBtnID.NavNext)
                 {
                     _vmlPageManag.ImformCmdReqNext();
                     return;
                 }
 
-                if (btnID == ObmeRia.View.Helper.NavigBottomBtnID.CANCEL)
+                if (btnID == ObmeRia.View.Helper.NavigBottomBtnID.NavAbort)
                 {
                     _vmlPageManag.ImformCmdReqCancel();
                     return;
                 }
 
 
-                if (btnID == ObmeRia.View.Helper.NavigBottomBtnID.OK_APPLY)
+                if (btnID == ObmeRia.View.Helper.NavigBottomBtnID.NavCommit)
                 {
                     _vmlPageManag.ImformCmdReqApplyOK();
                     return;
                 }
 
-                if (btnID == ObmeRia.View.Helper.NavigBottomBtnID.FINISH)
+                if (btnID == ObmeRia.View.Helper.NavigBottomBtnID.NavFinish)
                 {
                     _vmlPageManag.ImformCmdReqFinish();
                     return;

@@ -62,22 +62,22 @@ namespace WizFWUpdateNS.Main
 
       if (btnID.HasValue)
       {
-        if (btnID == NavigBottomBtnID.Next)
+        if (btnID == NavigBottomBtnID.NavNext)
         {
           _vmlPageManag.ImformCmdReqNext();
           return;
         }
-        if (btnID == NavigBottomBtnID.Abort)
+        if (btnID == NavigBottomBtnID.NavAbort)
         {
           _vmlPageManag.ImformCmdReqCancel();
           return;
         }
-        if (btnID == NavigBottomBtnID.Commit)
+        if (btnID == NavigBottomBtnID.NavCommit)
         {
           _vmlPageManag.ImformCmdReqApplyOK();
           return;
         }
-        if (btnID == NavigBottomBtnID.Finished)
+        if (btnID == NavigBottomBtnID.NavFinish)
         {
           _vmlPageManag.ImformCmdReqFinish();
         }

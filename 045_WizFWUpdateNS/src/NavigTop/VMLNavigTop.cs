@@ -1,11 +1,11 @@
 using ObmeRia.MView.BaseClasses;
-using ObmeRia.MView.Controls;
 using ObmeRia.MView.Helper;
 using ObmeRia.Model;
 using ObmeRia.View.Controls;
 using ObmeRia.View.Helper;
 using System;
 using System.Windows;
+using WizFWUpdateNS.Shared.View.Helper;
 
 namespace WizFWUpdateNS.NavigTop
 {
@@ -36,8 +36,8 @@ namespace WizFWUpdateNS.NavigTop
                 CMDParameter = new VMLPageMngCMDParameter()
                 {
                     KillStack = false,
-                    SourcePage = (int)PFAPageType.PFA_WCPG_STARTPAGE,
-                    TargetPage = (int)PFAPageType.PFA_WELCOME_PAGE,
+                    SourcePage = (int)PageIDWizFWUpdate.NavigTop,
+                    TargetPage = (int)PageIDWizFWUpdate.NavTopBack,
                 },
                 IsEnabled = true,
             };

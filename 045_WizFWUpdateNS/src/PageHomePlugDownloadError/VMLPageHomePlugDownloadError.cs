@@ -4,7 +4,8 @@ using ObmeRia.View.Helper;
 using ObmeRia.MView.BaseClasses;
 using System.Windows;
 using WizFWUpdateNS.Shared.MView;
-using WizFWUpdateNS.Views.PageMVDummy;
+using WizFWUpdateNS.Shared.View.Helper;
+using DatabindingHelper = ObmeRia.MView.DatabindingHelper;
 
 namespace WizFWUpdateNS.PageHomePlugDownloadError
 {
@@ -21,10 +22,10 @@ namespace WizFWUpdateNS.PageHomePlugDownloadError
     }
     public override bool OnSetActive()
     {
-      _PM.SetWizardButtons(ObmeRia.MView.BaseClasses.VMLPageManagBase.PageManagWizButtonsFlags.ONLYCANCEL);
+      _PM.SetWizardButtons(ObmeRia.MView.BaseClasses.VMLPageManagBase.PageManagWizButtonsFlags.wbuttNone);
       // The Delete-slot bottom button is relabelled as the retry button, and Next carries out the
       // retry.
-      _PM.OnRealizeBottomButton(NavigBottomBtnID.Delete, new ObmeRia.MView.Helper.NavigBottomParameter("Erneut Versuchen", Visibility.Visible, true, true, false));
+      _PM.OnRealizeBottomButton(NavigBottomBtnID.NavPrev, new ObmeRia.MView.Helper.NavigBottomParameter("Erneut Versuchen", Visibility.Visible, true, true, false));
       // The message is rebuilt on each activation from the download error information in the
       // shared wizard parameter.
       SetErrorMessage(param.FWDownloadErrorInformation);
@@ -70,7 +71,7 @@ namespace WizFWUpdateNS.PageHomePlugDownloadError
     public override bool OnNext()
     {
       // The retry returns to the HomePlug downloading page, so the download runs again.
-      return _PM.SetActivePage((int)WizFWUpdatePageIDs.PageHomePlugDownloading, false, true);
+      return _PM.SetActivePage((int)PageIDWizFWUpdate.PageHomePlugInfo, false, true);
     }
     public override bool OnBack()
     {

@@ -1,11 +1,8 @@
 using DlgMisc;
 using MCommon;
 using Fendavel.MInfraIS2.Info;
-using Fendavel.MInfraIS2IF.CallBacks;
-using Fendavel.MInfraIS2IF.Proxy;
 using Fendavel.MSystemHlp.Container;
 using Fendavel.MSystemHlp.SELROLIA.Firmware;
-using Fendavel.MSystemHlp.SystemHlp.Xml;
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.MView.DatabindingHelper;
 using ObmeRia.MView.Helper;
@@ -17,8 +14,8 @@ using System.IO;
 using System.Linq;
 using System.Windows;
 using System.Windows.Threading;
-using WizFWUpdateNS.Shared.CommonHelper;
 using WizFWUpdateNS.Shared.MView;
+using WizFWUpdateNS.Shared.View.Helper;
 
 namespace WizFWUpdateNS.PageHomePlugInfo
 {
@@ -47,8 +44,8 @@ namespace WizFWUpdateNS.PageHomePlugInfo
 
         public override bool OnSetActive()
         {
-            _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.NEXT);
-            _PM.OnRealizeBottomButton(NavigBottomBtnID.OK, new NavigBottomParameter("Installation starten", System.Windows.Visibility.Visible, true, true, false));
+            _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.wbuttNext);
+            _PM.OnRealizeBottomButton(NavigBottomBtnID.NavCommit, new NavigBottomParameter("Installation starten", System.Windows.Visibility.Visible, true, true, false));
 
             return PageCalledOnSetActive(this);
         }
@@ -125,13 +122,13 @@ namespace WizFWUpdateNS.PageHomePlugInfo
                 // A download failure goes to its own error page. The details are already in
                 // param.FWDownloadErrorInformation.
                 case UpdateProcesResult.DownloadError:
-                    return _PM.SetActivePage((int)PFAPageType.PFA_WCPG_HOMEPLUG_DOWNLOAD_ERROR, true, false);
+                    return _PM.SetActivePage((int)PageIDWizFWUpdate.PageHomePlugDownloadError, true, false);
                 case UpdateProcesResult.UpdateError:
-                    return _PM.SetActivePage((int)PFAPageType.PFA_WCPG_HOMEPLUG_UPDATE_ERROR, true, false);
+                    return _PM.SetActivePage((int)PageIDWizFWUpdate.PageHomePlugUpdateError, true, false);
                 case UpdateProcesResult.Success:
                     // Only success uses the opposite pair of flags from the error pages. On that
                     // page the selector drops CurrentUpdatingDevice.
-                    return _PM.SetActivePage((int)PFAPageType.PFA_WCPG_HOMEPLUG_SUCCESS, false, true);
+                    return _PM.SetActivePage((int)PageIDWizFWUpdate.PageHomePlugSuccess, false, true);
                 default:
                     return false;
             }
@@ -321,7 +318,7 @@ namespace WizFWUpdateNS.PageHomePlugInfo
         {
             if (_guiDispatcher != null)
             {
-                _guiDispatcher.BeginInvoke(DispatcherPriority.Normal, new DispatcherOperationCallback(delegate { _PM.SetActivePage((int)PFAPageType.PFA_WCPG_HOMEPLUG_UPDATE_ERROR, true, false); return null; }), null);
+                _guiDispatcher.BeginInvoke(DispatcherPriority.Normal, new DispatcherOperationCallback(delegate { _PM.SetActivePage((int)PageIDWizFWUpdate.PageHomePlugUpdateError, true, false); return null; }), null);
             }
         }
 
@@ -339,7 +336,7 @@ namespace WizFWUpdateNS.PageHomePlugInfo
 
             foreach (Adapter_Ref info in homeplug.Adapter_RefList.adapters)
             {
-                if(info.IPMacVisibilityOnAdapter == Fendavel.MInfraIS2.Info.Visibility.Visible && info.WasInitialDetectProcessed == true)
+                if(info.IPMacVisibilityOnAdapter == Fendavel.MInfraIS2.Info.Visibility.Detected && info.WasInitialDetectProcessed == true)
                 {
                     try
                     {

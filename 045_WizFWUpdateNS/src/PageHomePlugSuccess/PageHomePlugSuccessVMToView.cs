@@ -4,6 +4,7 @@ using ObmeRia.Model;
 using ObmeRia.View.Helper;
 using System.Windows;
 using WizFWUpdateNS.Shared.MView;
+using WizFWUpdateNS.Shared.View.Helper;
 
 namespace WizFWUpdateNS.PageHomePlugSuccess
 {
@@ -21,8 +22,8 @@ namespace WizFWUpdateNS.PageHomePlugSuccess
 
         public override bool OnSetActive()
         {
-            _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.NO_BUTTONS_VISIBLE);
-            _PM.OnRealizeBottomButton(NavigBottomBtnID.Next /* Shows CANCEL or FINISH */, new NavigBottomParameter("Beenden", System.Windows.Visibility.Visible, true, false, true));
+            _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.wbuttNone);
+            _PM.OnRealizeBottomButton(NavigBottomBtnID.NavNext /* Shows CANCEL or FINISH */, new NavigBottomParameter("Beenden", System.Windows.Visibility.Visible, true, false, true));
 
             // Remove updated homeplug from selector and remove reference to updated homeplug
             param.Device2UpdateSelector.RemoveUpdatedDevice(param.CurrentUpdatingDevice.MacAddress);
@@ -71,7 +72,7 @@ namespace WizFWUpdateNS.PageHomePlugSuccess
                 && (Application.Current as ITAHMAppModelMain).MessageBox(SafeOwner(), "Online Manager", "Es sind noch weitere Speedport Powerline Adapter vorhanden. Möchten Sie diese jetzt aktualisieren?",
                     System.Windows.MessageBoxButton.YesNo, System.Windows.MessageBoxImage.Question) == System.Windows.MessageBoxResult.Yes)
             {
-                _PM.SetActivePage((int)PFAPageType.PFA_WCPG_HOMEPLUG_INFO, false, true);
+                _PM.SetActivePage((int)PageIDWizFWUpdate.PageHomePlugInfo, false, true);
                 return false;
             }
             else
@@ -136,7 +137,7 @@ namespace WizFWUpdateNS.PageHomePlugSuccess
         private void CCTUpdateOtherHomeplugs_Executed(object sender, object parameter)
         {
             // The info page picks the next pending device itself in OnNext.
-            vml._PM.SetActivePage((int)PFAPageType.PFA_WCPG_HOMEPLUG_INFO, false, true);
+            vml._PM.SetActivePage((int)PageIDWizFWUpdate.PageHomePlugInfo, false, true);
         }
     }
 }

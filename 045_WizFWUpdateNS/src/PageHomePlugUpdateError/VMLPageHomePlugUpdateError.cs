@@ -3,6 +3,7 @@ using Fendavel.MSystemHlp.SELROLIA.Firmware;
 using ObmeRia.MView.BaseClasses;
 using System.Windows;
 using WizFWUpdateNS.Shared.MView;
+using DatabindingHelper = ObmeRia.MView.DatabindingHelper;
 
 namespace WizFWUpdateNS.PageHomePlugUpdateError
 {

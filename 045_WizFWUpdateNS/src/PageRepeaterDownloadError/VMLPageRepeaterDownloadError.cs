@@ -4,7 +4,8 @@ using ObmeRia.View.Helper;
 using ObmeRia.MView.BaseClasses;
 using System.Windows;
 using WizFWUpdateNS.Shared.MView;
-using WizFWUpdateNS.Views.PageMVDummy;
+using WizFWUpdateNS.Shared.View.Helper;
+using DatabindingHelper = ObmeRia.MView.DatabindingHelper;
 
 namespace WizFWUpdateNS.PageRepeaterDownloadError
 {
@@ -23,10 +24,10 @@ namespace WizFWUpdateNS.PageRepeaterDownloadError
     {
       // Only Cancel stays enabled; the retry is offered through the separate bottom button set up
       // on the next line.
-      _PM.SetWizardButtons(ObmeRia.MView.BaseClasses.VMLPageManagBase.PageManagWizButtonsFlags.ONLYCANCEL);
+      _PM.SetWizardButtons(ObmeRia.MView.BaseClasses.VMLPageManagBase.PageManagWizButtonsFlags.wbuttNone);
       // The bottom button in the Delete slot is relabelled "Erneut Versuchen" (try again) and made
       // visible, so this page can offer a retry.
-      _PM.OnRealizeBottomButton(NavigBottomBtnID.Delete, new ObmeRia.MView.Helper.NavigBottomParameter("Erneut Versuchen", Visibility.Visible, true, true, false));
+      _PM.OnRealizeBottomButton(NavigBottomBtnID.NavPrev, new ObmeRia.MView.Helper.NavigBottomParameter("Erneut Versuchen", Visibility.Visible, true, true, false));
       // The message is rebuilt on every activation, because the error information in the shared
       // wizard parameter can change between visits.
       SetErrorMessage(param.FWDownloadErrorInformation);
@@ -73,7 +74,7 @@ namespace WizFWUpdateNS.PageRepeaterDownloadError
     {
       // Next acts as the retry and jumps to the install-on-device page instead of going through
       // the default page sequence.
-      return _PM.SetActivePage((int)WizFWUpdatePageIDs.PageInstallingFirmwareOnDevice, false, true);
+      return _PM.SetActivePage((int)PageIDWizFWUpdate.PageRepeaterInfo, false, true);
     }
     public override bool OnBack()
     {

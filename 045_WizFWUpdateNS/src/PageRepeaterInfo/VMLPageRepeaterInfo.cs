@@ -1,12 +1,10 @@
 using DlgMisc;
 using Fendavel.MInfraIS2;
 using Fendavel.MInfraIS2.Info;
-using Fendavel.MInfraIS2IF.Interfaces;
 using Fendavel.MSystemHlp.SELROLIA.Firmware;
 using ObmeRia.Model;
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.MView.DatabindingHelper;
-using ObmeRia.MView.Dialogs;
 using ObmeRia.MView.Helper;
 using ObmeRia.View.Helper;
 using System;
@@ -16,6 +14,7 @@ using System.Windows;
 using WizFWUpdateNS.Shared.Model;
 using WizFWUpdateNS.Shared.MView;
 using WizFWUpdateNS.Shared.View.Helper;
+using Visibility = System.Windows.Visibility;
 
 namespace WizFWUpdateNS.PageRepeaterInfo
 {
@@ -53,10 +52,10 @@ namespace WizFWUpdateNS.PageRepeaterInfo
 
         public override bool OnSetActive()
         {
-            _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.Next);
+            _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.wbuttNext);
             // Relabels the Next button so that pressing it starts the installation in
             // process_OnNext.
-            _PM.OnRealizeBottomButton(NavigBottomBtnID.NEXT, new NavigBottomParameter("Installation starten", Visibility.Visible, true, true, false));
+            _PM.OnRealizeBottomButton(NavigBottomBtnID.NavNext, new NavigBottomParameter("Installation starten", Visibility.Visible, true, true, false));
 
             // The option to delete firmware on cleanup stays hidden on this page on every
             // activation.
@@ -273,7 +272,7 @@ namespace WizFWUpdateNS.PageRepeaterInfo
             vm.DialogText = "Aktualisierung des Speedport W100 Repeater";
             // Cancel is turned off because breaking off a running flash is not allowed here.
             vm.CancelAllowed = false;
-            var PSettings = new DlgTProgressSettings();
+            var PSettings = new DlgProgressSettings();
             // The switch below reads _updateProcessResult right after this call, so it depends on
             // RunWorkerThread returning only once the worker has finished.
             vm.RunWorkerThread(PSettings, new DoWorkEventHandler(DlgProgressWorkerThreadUpdateFw));
@@ -311,7 +310,7 @@ namespace WizFWUpdateNS.PageRepeaterInfo
         private void DlgProgressWorkerThreadUpdateFw(object sender, DoWorkEventArgs e)
         {
             var worker = (BackgroundWorker)sender;
-            var Settings1 = (DlgTProgressSettings)e.Argument;
+            var Settings1 = (DlgProgressSettings)e.Argument;
 
             _updateProcessResult = UpdateProcesResult.PrepareError;
 

@@ -22,10 +22,10 @@ namespace WizFWUpdateNS.PageRepeaterSuccess
 
         public override bool OnSetActive()
         {
-            this._PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.None);
+            this._PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.wbuttNone);
             // The only way out is the "Beenden" button, since all the standard wizard buttons are
             // switched off just above.
-            this._PM.OnRealizeBottomButton(NavigBottomBtnID.Button01, new NavigBottomParameter("Beenden", Visibility.Visible, true, false, true));
+            this._PM.OnRealizeBottomButton(NavigBottomBtnID.NavFinish, new NavigBottomParameter("Beenden", Visibility.Visible, true, false, true));
 
             // Removal must run before CurrentUpdatingDevice is cleared, because it reads that
             // device's MAC address. If the page is activated a second time, CurrentUpdatingDevice

@@ -23,7 +23,7 @@ namespace WizFWUpdateNS.PageRepeaterUpdateError
         {
             // Every wizard button is turned off on this page, so the user cannot go back or on
             // from here through the standard buttons.
-            this._PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.None);
+            this._PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.wbuttNone);
             // The message is set on each activation, not once at init, because the flash result
             // can differ between visits to this page.
             this.SetErrorMessage(this.param.FlashResultCode);

@@ -2,7 +2,6 @@
 using System.Windows;
 using ObmeRia.View.Helper;
 using ObmeRia.MView;
-using ObmeRia.MViewFrameWork;
 using ObmeRia.MView.DatabindingHelper;
 using WizOM2b_ConnectionNS.Shared.MView;
 using ObmeRia.MView.BaseClasses;
@@ -63,19 +62,19 @@ namespace WizOM2b_ConnectionNS.Main
         /// </summary>
         public override void WizBtnCMD(NavigBottomBtnID? btnID)
         {
-            if (btnID == NavigBottomBtnID.NEXT)
+            if (btnID == NavigBottomBtnID.NavNext)
             {
                 this._vmlPageManag.ImformCmdReqNext();
             }
-            else if (btnID == NavigBottomBtnID.CANCEL)
+            else if (btnID == NavigBottomBtnID.NavAbort)
             {
                 this._vmlPageManag.ImformCmdReqCancel();
             }
-            else if (btnID == NavigBottomBtnID.OK)
+            else if (btnID == NavigBottomBtnID.NavCommit)
             {
                 this._vmlPageManag.ImformCmdReqApplyOK();
             }
-            else if (btnID == NavigBottomBtnID.FINISH)
+            else if (btnID == NavigBottomBtnID.NavFinish)
             {
                 this._vmlPageManag.ImformCmdReqFinish();
             }

@@ -11,11 +11,9 @@ using System.Windows.Controls.Primitives;
 using ObmeRia.MView.Helper;
 using ObmeRia.MView.DatabindingHelper;
 using ObmeRia.MView.BaseClasses;
-using ObmeRia.MViewFrameWork;
 using System;
 using System.Windows.Media;
 using VWizOM2b_ConnectionNS.Shared.View.Helper;
-using WizOM2b_ConnectionNS.Shared.MView.ToolbarCommand;
 
 
 #endregion
@@ -104,7 +102,7 @@ namespace WizOM2b_ConnectionNS.PageWLAN_Password
             vm.PassInputVisibility.Value = Visibility.Visible;
 
             // Open networks need no key, so the key field stays hidden.
-            if (this.param.SelectedConnection.Encrypt == MCommon.Helper.WlanHelper.WLanBssidFlatEncType.eWlanNoAuth_NoEncr)
+            if (this.param.SelectedConnection.Encrypt == MCommon.Helper.WlanHelper.WLanBssidFlatEncType.Open)
             {
                 vm.PassInputVisibility.Value = Visibility.Collapsed;
             }
@@ -176,7 +174,7 @@ namespace WizOM2b_ConnectionNS.PageWLAN_Password
                         vm.PassInputVisibility.Value = Visibility.Collapsed;
 
                         overlayPageParams.PageID = PageIDWizOM2b_Connection.PageWLAN_Password;
-                        overlayPageParams.OverlayHelpTopic = OverlayHelpTopic.TITLE_WLAN_Hidden_SSID_invalid;
+                        overlayPageParams.OverlayHelpTopic = OverlayHelpTopic.Overlay_Page_WLAN_SSID_Empty_Key;
                         overlayPageParams.PlacementTarget = vm.UIElementSSIDbox;
 
                         _pHelperOverlay = new ObmeRia.MView.Helper.HelperOverlayHelp(_PM.GetVMLMainBase() as VMLMainBase, _om2bMM as ITAHMAppModelMain);
@@ -197,34 +195,34 @@ namespace WizOM2b_ConnectionNS.PageWLAN_Password
                         {
                             if (_privParam.ErrorDescription.strErrorKey.Equals("Error_WEPWrongKeyLength"))
                             {
-                                overlayPageParams.OverlayHelpTopic = OverlayHelpTopic.TITLE_key_invalid_WEP;
+                                overlayPageParams.OverlayHelpTopic = OverlayHelpTopic.Overlay_Page_WLAN_Password_WEPWrongKeyLength;
                             }
                             else if (_privParam.ErrorDescription.strErrorKey.Equals("Error_WPA_WPA2KeyLengthTooShort"))
                             {
-                                overlayPageParams.OverlayHelpTopic = OverlayHelpTopic.TITLE_key_invalid_WPA_PersonalLengthTooShort;
+                                overlayPageParams.OverlayHelpTopic = OverlayHelpTopic.Overlay_Page_WLAN_Password_WPA_WPA2KeyLengthTooShort;
                             }
                             else if (_privParam.ErrorDescription.strErrorKey.Equals("Error_WPA_WPA2KeyLengthTooLong"))
                             {
-                                overlayPageParams.OverlayHelpTopic = OverlayHelpTopic.TITLE_key_invalid_WPA_PersonalLengthTooLong;
+                                overlayPageParams.OverlayHelpTopic = OverlayHelpTopic.Overlay_Page_WLAN_Password_WPA_WPA2KeyLengthTooLong;
                             }
                             else if (_privParam.ErrorDescription.strErrorKey.Equals("Error_WPA_WPA2InvalidPassphrase"))
                             {
-                                overlayPageParams.OverlayHelpTopic = OverlayHelpTopic.TITLE_key_invalid_WPA_PersonalPassphrase;
+                                overlayPageParams.OverlayHelpTopic = OverlayHelpTopic.Overlay_Page_WLAN_Password_WPA_WPA2InvalidPassphrase;
                             }
                             else if (_privParam.ErrorDescription.strErrorKey.Equals("Error_WPA_WPA2InvalidNetworkKey"))
                             {
-                                overlayPageParams.OverlayHelpTopic = OverlayHelpTopic.TITLE_key_invalid_WPA_PersonalNetworkKey;
+                                overlayPageParams.OverlayHelpTopic = OverlayHelpTopic.Overlay_Page_WLAN_Password_WPA_WPA2InvalidNetworkKey;
                             }
                             else
                             {
-                                overlayPageParams.OverlayHelpTopic = OverlayHelpTopic.TITLE_key_invalid_other;
+                                overlayPageParams.OverlayHelpTopic = OverlayHelpTopic.Overlay_Page_WLAN_Password_Wrong_Key;
                             }
 
                             vm.PwdError.Value = WLANconnectProfileNotifications.Error;
                         }
                         else
                         {
-                            overlayPageParams.OverlayHelpTopic = OverlayHelpTopic.TITLE_key_invalid_other;
+                            overlayPageParams.OverlayHelpTopic = OverlayHelpTopic.Overlay_Page_WLAN_Password_Wrong_Key;
                             vm.PwdError.Value = WLANconnectProfileNotifications.Error;
                         }
 
@@ -340,7 +338,7 @@ namespace WizOM2b_ConnectionNS.PageWLAN_Password
             // Fails if the key is empty on an encrypted network, or if the name is empty for a
             // hidden-fake entry. && binds tighter than ||, so the first two conditions form one
             // group.
-            if (String.IsNullOrEmpty(vm.InOutSecret_RouterPWD_In.Passwd.Value) && param.SelectedConnection.Encrypt != MCommon.Helper.WlanHelper.WLanBssidFlatEncType.eWlanNoAuth_NoEncr ||
+            if (String.IsNullOrEmpty(vm.InOutSecret_RouterPWD_In.Passwd.Value) && param.SelectedConnection.Encrypt != MCommon.Helper.WlanHelper.WLanBssidFlatEncType.Open ||
                 (String.IsNullOrEmpty(vm.WLAN_SSID.Value) && _privParam.SelectedConnection.IsHiddenFake))
             {
                 vm.UIElementPasswordbox.Focus();
@@ -352,7 +350,7 @@ namespace WizOM2b_ConnectionNS.PageWLAN_Password
                 // Otherwise the key overlay appears.
                 if (String.IsNullOrEmpty(vm.WLAN_SSID.Value) && (vm.SSIDInputVisibility.Value == Visibility.Visible))
                 {
-                    overlayPageParams.OverlayHelpTopic = OverlayHelpTopic.TITLE_WLAN_Hidden_SSID_invalid;
+                    overlayPageParams.OverlayHelpTopic = OverlayHelpTopic.Overlay_Page_WLAN_SSID_Empty_Key;
                     overlayPageParams.PlacementTarget = vm.UIElementSSIDbox;
 
                     _pHelperOverlay = new ObmeRia.MView.Helper.HelperOverlayHelp(_PM.GetVMLMainBase() as VMLMainBase, _om2bMM as ITAHMAppModelMain);
@@ -362,7 +360,7 @@ namespace WizOM2b_ConnectionNS.PageWLAN_Password
                     return;
                 }
 
-                overlayPageParams.OverlayHelpTopic = OverlayHelpTopic.TITLE_key_invalid;
+                overlayPageParams.OverlayHelpTopic = OverlayHelpTopic.Overlay_Page_WLAN_Password_Wrong_Key;
                 overlayPageParams.PlacementTarget = vm.UIElementPasswordbox;
 
                 _pHelperOverlay = new ObmeRia.MView.Helper.HelperOverlayHelp(_PM.GetVMLMainBase() as VMLMainBase, _om2bMM as ITAHMAppModelMain);

@@ -10,7 +10,6 @@ using ObmeRia.View.Controls;
 using ObmeRia.MView.Helper;
 using ObmeRia.MView.DatabindingHelper;
 using ObmeRia.MView.BaseClasses;
-using ObmeRia.MViewFrameWork;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 

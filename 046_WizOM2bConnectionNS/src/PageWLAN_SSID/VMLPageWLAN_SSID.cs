@@ -9,11 +9,8 @@ using System.Windows.Threading;
 
 
 
-using ObmeRia.MView.Comparer;
 using ObmeRia.MView;
-using ObmeRia.MView.Interface.FilterExtender;
 
-using ObmeRia.View.WizardControl;
 
 using ObmeRia.Model;
 
@@ -23,6 +20,7 @@ using Fendavel.MSystemHlp.OS;
 using Fendavel.MSystemHlp.WLAN;
 
 using Fendavel.MSystemHlp;
+using DatabindingHelper = ObmeRia.MView.DatabindingHelper;
 
 
 namespace WizOM2b_ConnectionNS.PageWLAN_SSID

@@ -1,6 +1,6 @@
 using ObmeRia.MView;
 
-using ObmeRia.View.Helper.OMListBox;
+using static ObmeRia.View.Helper.OMListBox;
 using System.Windows.Media;
 
 using ObmeRia.View.Helper;
@@ -13,6 +13,7 @@ using System.Windows.Input;
 using Fendavel.MSystemHlp;
 
 using ObmeRia.View.AttachedProperties;
+using DatabindingHelper = ObmeRia.MView.DatabindingHelper;
 
 
 
@@ -114,7 +115,7 @@ namespace WizOM2b_ConnectionNS.PageWLAN_SSID
             ImageSrc = new DatabindingHelper.MViewType<ImageSource>(ImageLoaderExt.GetImageFromEnum(ImagesEnum.MOLG_update));
             WLAN_ListVisibility = new DatabindingHelper.MViewType<Visibility>(Visibility.Visible);
 
-            SortDescriptionType = new DatabindingHelper.MViewType<SortDescriptionTypes>(SortDescriptionTypes.Filename);
+            SortDescriptionType = new DatabindingHelper.MViewType<SortDescriptionTypes>(SortDescriptionTypes.Wlan);
 
             BtnBindingCMDBtn_Wizzard_Close = new CommandBinding(CMDBtn_Wizzard_Close);
             BtnBindingCMDBtn_Wizzard_Close.Executed += new ExecutedRoutedEventHandler(BindingCMDBtn_Wizzard_Close_Executed);

@@ -10,7 +10,8 @@ namespace Tests.MCommon {
   /// <summary>
   /// The main program's online/offline state (job P1, ModelMain): the service reports the online state as
   /// the WAN connection object keyed "OnlineState" through the client callback; ModelMain derives the
-  /// internet state from it and raises a transition event only when the state turns.
+  /// internet state from it and raises a transition event only when the state turns. One ModelMain per test
+  /// process: its callback thread runs Dispatcher.Run, which Mono's WindowsBase allows on one thread only.
   /// </summary>
   public class ModelMainTests {
     /// <summary>Joins the connection signal as ModelMain.Init does once the service has registered it.</summary>
@@ -27,8 +28,12 @@ namespace Tests.MCommon {
     }
 
     [Fact]
-    public void OnlineStateConnection_RaisesOnlyRealTransitions() {
+    public void InitWithoutService_IsServerFault_OnlineStateConnection_RaisesOnlyRealTransitions() {
       var model = new Model();
+      // named pipes do not exist under Mono, so no service is reachable for the client here
+      Assert.Equal(ClientRegisterReturn.ServerFault, model.Init(System.IO.Path.GetTempPath(), null));
+      Assert.Null(model.InetAvailabilityState);
+
       var seen = new List<InetAvailabilityStateArgs>();
       var reports = new AutoResetEvent(false);
       model.InetAvailabilityStateChanged += (s, e) => { lock (seen) seen.Add(e); };

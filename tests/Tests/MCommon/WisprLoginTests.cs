@@ -14,6 +14,11 @@ namespace Tests.MCommon {
   /// loopback portal: the portal gives the WISPr redirect, takes the posted credentials, redirects to its
   /// status page and answers there with the WISPr poll reply (login success, or the FON error code).
   /// </summary>
+  [CollectionDefinition("WebProxy", DisableParallelization = true)]
+  public class WebProxyCollection { }
+
+  /// <remarks>Runs alone: one test sets the process-wide default proxy.</remarks>
+  [Collection("WebProxy")]
   public class WisprLoginTests : IDisposable {
     readonly HttpListener _listener = new HttpListener();
     readonly string _base;
@@ -25,7 +30,8 @@ namespace Tests.MCommon {
       int port = ((IPEndPoint)probe.LocalEndpoint).Port;
       probe.Stop();
       _base = "http://127.0.0.1:" + port + "/";
-      _listener.Prefixes.Add(_base);
+      // any host: the portal also answers the probe that a client sends to its internet address
+      _listener.Prefixes.Add("http://*:" + port + "/");
       _listener.Start();
       new Thread(Serve) { IsBackground = true }.Start();
     }
@@ -47,7 +53,14 @@ namespace Tests.MCommon {
           using (var r = new StreamReader(ctx.Request.InputStream)) body = r.ReadToEnd();
           LastPost = body;
         }
-        if (path == "/start") {
+        if (ctx.Request.Url.Host == "www.t-update.de") {
+          ctx.Response.RedirectLocation = _base + "portal";
+          // this gateway puts the WISPr XML into a comment as the first node of the page
+          Reply(ctx, 302, "<html><!--<?xml version=\"1.0\" encoding=\"UTF-8\"?><WISPAccessGatewayParam><Redirect>" +
+            "<AccessProcedure>1.0</AccessProcedure><AccessLocation>cafe</AccessLocation><LocationName>Cafe</LocationName>" +
+            "<LoginURL>" + _base + "login</LoginURL><MessageType>100</MessageType><ResponseCode>0</ResponseCode>" +
+            "</Redirect></WISPAccessGatewayParam>--><body>Login</body></html>");
+        } else if (path == "/start") {
           Reply(ctx, 200, Wispr("<Redirect><AccessProcedure>1.0</AccessProcedure><AccessLocation>cafe</AccessLocation>" +
             "<LocationName>Cafe</LocationName><LoginURL>" + _base + "login?res=login&amp;uamip=10.0.0.1</LoginURL>" +
             "<AbortLoginURL>" + _base + "abort</AbortLoginURL><MessageType>100</MessageType><ResponseCode>0</ResponseCode></Redirect>"));
@@ -99,6 +112,24 @@ namespace Tests.MCommon {
       Assert.Equal(WLANERRES.SELROLIA_FON_LOGINFAILED_902_USER_NOT_FOUND, auth.GetAuthenticateError(out text));
       Assert.Equal("No such user", text);
       Assert.False(auth.IsLoginCompleted());
+    }
+
+    [Fact]
+    public void TalvoZoLogin_ProbeIsIntercepted_AndCredentialsGoOnlyToTheHotspotDomain() {
+      // the hotspot intercepts every plain http request: here as the proxy of the client's requests
+      IWebProxy previous = WebRequest.DefaultWebProxy;
+      WebRequest.DefaultWebProxy = new WebProxy(_base, true);
+      try {
+        var auth = new TalvoZoWISPrAuth(new HttpSession());
+        Assert.Equal(WLANERRES.NONE, auth.GetLoginAction(_base + "ignored"));
+        Assert.Equal(_base + "login", auth.m_strAction);
+        auth.SetCredentials("alice", "secret");
+        Assert.Equal(WLANERRES.PROVIDERHTTPDOMAININVALID, auth.Login());
+        Assert.Null(LastPost);
+        Assert.False(auth.IsLoginCompleted());
+      } finally {
+        WebRequest.DefaultWebProxy = previous;
+      }
     }
 
     [Fact]

@@ -3,9 +3,13 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Threading;
+using Fendavel.MInfraIS2.Info;
+using Fendavel.MSystemHlp.Ras;
+using ObmeRia;
 using ObmeRia.Model;
 using ObmeRia.MView;
 using ObmeRia.MView.Helper;
+using ObmeRia.View.Controls;
 using Xunit;
 
 namespace Tests.ObmeRia {
@@ -77,6 +81,87 @@ namespace Tests.ObmeRia {
         Thread.Sleep(100);
         Assert.Equal(1, count);
       }
+    }
+    [Fact]
+    public void TheProvidersAccessDataAreBuiltAndReadBack() {
+      // as the connection wizard (044) saves a DSL entry and reads it again
+      UsernamePwInputDatabinding input = new UsernamePwInputDatabinding();
+      input.Kennung.Value = "000333444555";
+      input.MelroBexNr.Value = "999444888333";
+      input.Suffix.Value = "0001";
+      input.Kennwort.Value = "secret";
+      RasCredentials creds = null;
+      Assert.Equal(DialerHelper.BuildRasCredReturn.ok, DialerHelper.BuildRasCredentials(input, ref creds));
+      Assert.Equal("000333444555#999444888333#0001@oblenor.de", creds.szUserName);
+      Assert.Equal("secret", creds.szPassword);
+
+      UsernamePwInputDatabinding read = new UsernamePwInputDatabinding();
+      DialerHelper.AnalyzeRasCredentials(true, creds, ref read);
+      Assert.True(read.IsBrirenixStyle.Value);
+      Assert.Equal(new[] { "000333444555", "999444888333", "0001" }, new[] { read.Kennung.Value, read.MelroBexNr.Value, read.Suffix.Value });
+      Assert.True(read.PasswordExists.Value);
+
+      // an unchanged stored password is kept: it is not written again
+      Assert.Equal(DialerHelper.BuildRasCredReturn.ok, DialerHelper.BuildRasCredentials(read, ref creds));
+      Assert.Null(creds.szPassword);
+    }
+
+    [Theory]
+    [InlineData("00033344455", "1", "1", "pw", DialerHelper.BuildRasCredReturn.anschlusskFalsch)]
+    [InlineData("000333444555", "1234567890123", "1", "pw", DialerHelper.BuildRasCredReturn.zugangsnummerFalsch)]
+    [InlineData("000333444555", "12", "12a", "pw", DialerHelper.BuildRasCredReturn.mitbenutzernummerFalsch)]
+    [InlineData("000333444555", "12", "1", "", DialerHelper.BuildRasCredReturn.passwordMissing)]
+    public void WrongProviderAccessDataAreRefused(string line, string access, string coUser, string password, DialerHelper.BuildRasCredReturn expected) {
+      UsernamePwInputDatabinding input = new UsernamePwInputDatabinding();
+      input.Kennung.Value = line;
+      input.MelroBexNr.Value = access;
+      input.Suffix.Value = coUser;
+      input.Kennwort.Value = password;
+      RasCredentials creds = null;
+      Assert.Equal(expected, DialerHelper.BuildRasCredentials(input, ref creds));
+      Assert.Null(creds);
+    }
+
+    [Fact]
+    public void OtherAccessDataNeedUserNameAndPassword() {
+      UsernamePwInputDatabinding read = new UsernamePwInputDatabinding();
+      DialerHelper.AnalyzeRasCredentials(true, new RasCredentials { szUserName = "user@isp.example", szPassword = "" }, ref read);
+      Assert.False(read.IsBrirenixStyle.Value);
+      Assert.Equal("user@isp.example", read.UserName.Value);
+
+      RasCredentials creds = null;
+      Assert.Equal(DialerHelper.BuildRasCredReturn.passwordMissing, DialerHelper.BuildRasCredentials(read, ref creds));
+      read.UserName.Value = " ";
+      Assert.Equal(DialerHelper.BuildRasCredReturn.usernameMissing, DialerHelper.BuildRasCredentials(read, ref creds));
+    }
+    static MobileVolumeData Volume(PassStage stage) {
+      return new MobileVolumeData {
+        PassName = "Day Flat", PassStage = stage, HasOffers = true, RemainingTimeStr = "2 h", RemainingSeconds = 7200,
+        UsedPercentage = 100, ValidityPeriod = ValidityPeriod.EndOfDay, UsedAt = new DateTime(2026, 3, 5, 10, 0, 0, DateTimeKind.Local),
+        SessionState = SessionState.Normal, Subscriptions = new[] { "a", "b" }
+      };
+    }
+
+    [Fact]
+    public void TheMobileVolumeShowsItsStateFromTheServiceData() {
+      // as the mobile volume card (034) shows the data the service reports
+      VMDMobileVolumeData reduced = new VMDMobileVolumeData(Volume(PassStage.ReducedSpeed));
+      Assert.True(reduced.IsReducedSpeed());
+      Assert.Equal(VMMobileVolumeState.StepDown, reduced.FindApolloState());
+      Assert.Equal(new DateTime(2026, 3, 6), reduced.GetExpDate());
+
+      Assert.Equal(VMMobileVolumeState.Normal, new VMDMobileVolumeData(Volume(PassStage.FullSpeed)).FindApolloState());
+    }
+
+    [Fact]
+    public void AMobileVolumeChangeReachesTheView() {
+      VMDMobileVolumeData shown = new VMDMobileVolumeData(Volume(PassStage.FullSpeed));
+      Assert.True(shown.VMDViewRelevantEquals(shown.Clone()));
+
+      MobileVolumeData changed = Volume(PassStage.FullSpeed);
+      changed.Subscriptions = new[] { "a", "c" };
+      Assert.False(shown.VMDViewRelevantEquals(new VMDMobileVolumeData(changed)));
+      Assert.False(shown.VMDViewRelevantEquals(new VMDMobileVolumeData(Volume(PassStage.ReducedSpeed))));
     }
   }
 }

@@ -99,6 +99,11 @@ namespace Tests.Service
                 Assert.Equal(CommonReturn.OK, proxy.SelectMask(id, CMIOBObjectMask.Adapter | CMIOBObjectMask.ServiceState));
                 proxy.StartScan(id, 3, new StartScanParams());
                 Assert.True(client.WaitFor("ServiceState True 1"));
+                // the scan manager runs the agents in-process while a client scans
+                ManagAdapter scan = (ManagAdapter)SrvManag.Signals.ScanManager;
+                for (int i = 0; i < 50 && scan.UPnPAgentState != AgentState.TaskRunning; i++)
+                    Thread.Sleep(100);
+                Assert.Equal(AgentState.TaskRunning, scan.UPnPAgentState);
 
                 // an agent writes through its database worker (in-process hosts of the management)
                 DBCMIOBWorker worker = new DBCMIOBWorker();
@@ -111,6 +116,8 @@ namespace Tests.Service
                 Assert.Single(list);
                 Assert.Equal("eth0", list[0].Name);
                 worker.StopManagMIOBs();
+                proxy.StopScan(id);
+                Assert.Equal(AgentState.NotInit, scan.UPnPAgentState);
             }
             finally
             {

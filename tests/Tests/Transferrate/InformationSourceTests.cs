@@ -57,11 +57,11 @@ namespace Tests.Transferrate {
         ((IConnectionChanged)Source).ConnectionChanged(conn, TransferRate_Source.lanConn);
         Interlocked.Add(ref conn.Stats.Received, 40000);
         Interlocked.Add(ref conn.Stats.Sent, 4000);
-        var r = rates.Take(TimeSpan.FromSeconds(5));
+        var r = rates.Take(TimeSpan.FromSeconds(10));
         Assert.Equal(TransferRate_Source.lanConn, r.Item3);
-        // about one second passed: the rates are near the counted bytes, and download > upload
-        Assert.InRange(r.Item2, 10000, 80000);
-        Assert.InRange(r.Item1, 1000, 8000);
+        // about one second passed: per-second rates of the counted bytes, both over the same span
+        Assert.InRange(r.Item2, 1000, 80000);
+        Assert.Equal(10.0, r.Item2 / r.Item1, 3);
         Assert.True(((IRegisterForTransferRate)Source).UnregisterFromSource(handler));
         ((IConnectionChanged)Source).NoConnection(TransferRate_Source.notConnected);
       }

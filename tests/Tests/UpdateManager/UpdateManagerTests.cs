@@ -167,10 +167,11 @@ namespace Tests.UpdateManagerTests {
           manager.ActivateHSDBUpdateComponent();
           Assert.Contains("HSDBUpdate", manager.GetPendingComponents());
           manager.SignalInetAvailState(true);
-          for (int i = 0; i < 300 && settings.HSDBUpdateNextLoadInterval != 14; i++)
+          DateTime start = DateTime.Now;
+          for (int i = 0; i < 300 && settings.HotSpotSettingsLastUpdateCheck < start; i++)
             Thread.Sleep(100);
+          Assert.True(settings.HotSpotSettingsLastUpdateCheck >= start);
           Assert.Equal(14u, settings.HSDBUpdateNextLoadInterval);
-          Assert.True(settings.HotSpotSettingsLastUpdateCheck > DateTime.Now.AddMinutes(-1));
           Assert.True(File.Exists(Path.Combine(hsdbDir, "hotspots.xml")));
         } finally {
           manager.SignalInetAvailState(false);

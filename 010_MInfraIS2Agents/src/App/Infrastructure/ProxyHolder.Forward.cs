@@ -50,16 +50,18 @@ namespace App.Infrastructure
         /// </summary>
         public void ji()
         {
-            try
+            Fendavel.MInfraIS2.IManagMIOBDatabase db;
+            Fendavel.MInfraIS2.IManagMIOBSignals signals;
+            lock (syncRoot)
             {
-                Proxy = null;
+                db = _ClientDB_Proxy;
+                signals = _Signals_Proxy;
+                _ClientDB_Proxy = null;
+                _Signals_Proxy = null;
             }
-            catch (System.Exception)
-            {
-                lock (syncRoot)
-                    _ClientDB_Proxy = null;
-            }
-            proxyMIOBClient = null;
+            // closed with a short timeout, aborted when the host does not answer in time
+            MInfraIS2Core.InProcFactory.CloseProxy(db);
+            MInfraIS2Core.InProcFactory.CloseProxy(signals);
         }
 
         /// <summary>

@@ -41,11 +41,11 @@ namespace DlgManagerNS.Pages.PageDlgConnectionStatistics
 
             // Close is the only visible button. Cancel, Finish and Back are hidden and disabled
             // with the shared parameter.
-            OnRealizeBottomButton(NavigBottomBtnID.Close, new NavigBottomParameter("Schließen", System.Windows.Visibility.Visible, true, false, true));
+            OnRealizeBottomButton(NavigBottomBtnID.NavCommit, new NavigBottomParameter("Schließen", System.Windows.Visibility.Visible, true, false, true));
 
-            OnRealizeBottomButton(NavigBottomBtnID.Cancel, para);
-            OnRealizeBottomButton(NavigBottomBtnID.Finish, para);
-            OnRealizeBottomButton(NavigBottomBtnID.Back, para);
+            OnRealizeBottomButton(NavigBottomBtnID.NavAbort, para);
+            OnRealizeBottomButton(NavigBottomBtnID.NavFinish, para);
+            OnRealizeBottomButton(NavigBottomBtnID.NavPrev, para);
         }
 
         /// <summary>

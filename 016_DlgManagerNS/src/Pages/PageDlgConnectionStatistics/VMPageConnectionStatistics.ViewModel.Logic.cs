@@ -22,7 +22,7 @@ namespace DlgManagerNS.Pages.PageDlgConnectionStatistics
         private DoWithLambdaCatch __catcher;
         private System.Threading.Timer _updateTimer;
 
-        public DlgTemplateParameter param { get { return GetParam<DlgTemplateParameter>(); } }
+        public DlgConnectionStatisticsParameter param { get { return GetParam<DlgConnectionStatisticsParameter>(); } }
         public DlgManagerNS.Pages.PageDlgConnectionStatistics.VMPageDlgConnectionStatistics vm { get { return GetVM<DlgManagerNS.Pages.PageDlgConnectionStatistics.VMPageDlgConnectionStatistics>(); } }
 
         public override void OnInitPage()
@@ -173,9 +173,9 @@ namespace DlgManagerNS.Pages.PageDlgConnectionStatistics
             // With a matching current session, only its type is selected. WLAN means no wide-area
             // connection over a wireless LAN, and GPRS maps to HotSpot.
             SetCheckBoxes(curRecord.WideConnectionType == WideAreaNetworkType.DSL,
-                          curRecord.WideConnectionType == WideAreaNetworkType.None && curRecord.LocalConnectionType == LocalAreaNetworkType.Wireless,
-                          curRecord.WideConnectionType == WideAreaNetworkType.Modem,
-                          curRecord.WideConnectionType == WideAreaNetworkType.GPRS);
+                          curRecord.WideConnectionType == WideAreaNetworkType.Undefined && curRecord.LocalConnectionType == LocalAreaNetworkType.WLAN,
+                          curRecord.WideConnectionType == WideAreaNetworkType.ISDN_Analog,
+                          curRecord.WideConnectionType == WideAreaNetworkType.HOTSPOT);
         }
 
         private void SetCheckBoxes(bool DSL, bool WLAN, bool Modem, bool HotSpot)
@@ -301,16 +301,16 @@ namespace DlgManagerNS.Pages.PageDlgConnectionStatistics
             {
                 return true;
             }
-            if (record.WideConnectionType == WideAreaNetworkType.Modem && vm.ConnectionTypeModem.Value)
+            if (record.WideConnectionType == WideAreaNetworkType.ISDN_Analog && vm.ConnectionTypeModem.Value)
             {
                 return true;
             }
-            if (record.WideConnectionType == WideAreaNetworkType.GPRS && vm.ConnectionTypeHotSpot.Value)
+            if (record.WideConnectionType == WideAreaNetworkType.HOTSPOT && vm.ConnectionTypeHotSpot.Value)
             {
                 return true;
             }
-            if (record.WideConnectionType == WideAreaNetworkType.None &&
-                record.LocalConnectionType == LocalAreaNetworkType.Wireless &&
+            if (record.WideConnectionType == WideAreaNetworkType.Undefined &&
+                record.LocalConnectionType == LocalAreaNetworkType.WLAN &&
                 vm.ConnectionTypeWLAN.Value)
             {
                 return true;

@@ -20,7 +20,7 @@ namespace DlgManagerNS.Pages.PageDlgConnectionStatistics
         /// <summary>
         /// Do not use 'param' in ctor, since its not yet initialized!!
         /// </summary>
-        public DlgTemplateParameter param { get { return vml.GetParam<DlgTemplateParameter>(); } }
+        public DlgConnectionStatisticsParameter param { get { return vml.GetParam<DlgConnectionStatisticsParameter>(); } }
        
         //DataBinding
         public MViewType<bool> ConnectionTypeDSL { get; set; }

@@ -48,10 +48,10 @@ namespace DlgManagerNS.Pages.PageDlgCreateOwnShare
             NavigBottomParameter defaultHideBTPara = new NavigBottomParameter(null, Visibility.Collapsed, false, false, false);
             // The Cancel slot is relabelled as the only visible close button; Next, Finish and
             // Back stay collapsed.
-            OnRealizeBottomButton(NavigBottomBtnID.Cancel, new NavigBottomParameter("Schließen", Visibility.Visible, true, false, true));
-            OnRealizeBottomButton(NavigBottomBtnID.Next, defaultHideBTPara);
-            OnRealizeBottomButton(NavigBottomBtnID.Finish, defaultHideBTPara);
-            OnRealizeBottomButton(NavigBottomBtnID.Back, defaultHideBTPara);
+            OnRealizeBottomButton(NavigBottomBtnID.NavAbort, new NavigBottomParameter("Schließen", Visibility.Visible, true, false, true));
+            OnRealizeBottomButton(NavigBottomBtnID.NavNext, defaultHideBTPara);
+            OnRealizeBottomButton(NavigBottomBtnID.NavFinish, defaultHideBTPara);
+            OnRealizeBottomButton(NavigBottomBtnID.NavPrev, defaultHideBTPara);
         }
 
         public override bool ImformCmdReqApplyOK()

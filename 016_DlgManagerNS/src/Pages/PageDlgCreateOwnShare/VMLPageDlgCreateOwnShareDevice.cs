@@ -6,10 +6,6 @@ using System.ComponentModel; // BackgroundWorker
 using System.Windows;
 
 using Fendavel.MSystemHlp;
-using Fendavel.MSystemHlp.FailProof;
-using Fendavel.MSystemHlp.HelperIPAddress;
-using Fendavel.MSystemHlp.HelperSecureString;
-using Fendavel.MSystemHlp.HelperString;
 using Fendavel.MSystemHlp.WMI;
 
 using ObmeRia.MView.BaseClasses;
@@ -229,7 +225,7 @@ namespace DlgManagerNS.Pages.PageDlgCreateOwnShare
 
             switch (_createShareResult)
             {
-                case MCommon.LocalShare.LocalShareHelper_ReturnValues.OK:
+                case MCommon.LocalShare.LocalShareHelper_ReturnValues.Success:
 
                     result = true;
 
@@ -241,7 +237,7 @@ namespace DlgManagerNS.Pages.PageDlgCreateOwnShare
                     break;
 
                 // An already existing share returns false with no message and no list refresh.
-                case MCommon.LocalShare.LocalShareHelper_ReturnValues.ExistsAlready:
+                case MCommon.LocalShare.LocalShareHelper_ReturnValues.EnableSharingNotChanged:
 
                     result = false;
 

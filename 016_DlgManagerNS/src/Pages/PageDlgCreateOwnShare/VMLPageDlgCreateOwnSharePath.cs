@@ -5,10 +5,6 @@ using System.ComponentModel; // BackgroundWorker
 using System.Windows;
 
 using Fendavel.MSystemHlp;
-using Fendavel.MSystemHlp.FailProof;
-using Fendavel.MSystemHlp.HelperIPAddress;
-using Fendavel.MSystemHlp.HelperSecureString;
-using Fendavel.MSystemHlp.HelperString;
 using Fendavel.MSystemHlp.WMI;
 
 using ObmeRia.MView.BaseClasses;
@@ -167,12 +163,12 @@ namespace DlgManagerNS.Pages.PageDlgCreateOwnShare
             }
 
             // read rights by default
-            _createShareRights = MCommon.LocalShare.AccessControlEntryPermissions.Read;
+            _createShareRights = MCommon.LocalShare.AccessControlEntryPermissions.SHARE_READ;
 
             // Write access switched?
             if (this.vm.VMSharePath.UseRW.Value == true)
             {
-                _createShareRights = MCommon.LocalShare.AccessControlEntryPermissions.Change;
+                _createShareRights = MCommon.LocalShare.AccessControlEntryPermissions.SHARE_CHANGE;
             }
 
             // The first attempt never overwrites. Overwrite is switched on only after the user
@@ -199,20 +195,20 @@ namespace DlgManagerNS.Pages.PageDlgCreateOwnShare
 
                 switch (_createShareResult)
                 {
-                    case MCommon.LocalShare.LocalShareHelper_ReturnValues.OK:
+                    case MCommon.LocalShare.LocalShareHelper_ReturnValues.Success:
 
                         result = true;
 
 
                         return result;
 
-                    case MCommon.LocalShare.LocalShareHelper_ReturnValues.ExistsAlready:
+                    case MCommon.LocalShare.LocalShareHelper_ReturnValues.EnableSharingNotChanged:
 
                         result = false;
 
                         return result;
 
-                    case MCommon.LocalShare.LocalShareHelper_ReturnValues.DuplicateShare:
+                    case MCommon.LocalShare.LocalShareHelper_ReturnValues.Duplicate_Share:
 
                         // ask for overwrite
                         string q = String.Format("Es existiert bereits eine Dateifreigabe mit dem Namen „{0}“.\n\nWollen Sie die bestehende Freigabe durch die neue Freigabe ersetzen?", name == null ? "?" : name);
@@ -247,7 +243,7 @@ namespace DlgManagerNS.Pages.PageDlgCreateOwnShare
             DlgMisc.DlgProgressSettings args = (DlgMisc.DlgProgressSettings)e.Argument;
 
             // Windows7 create share
-            _createShareResult = MCommon.LocalShare.LocalShareHelper.CreateDISK_DRIVEShare(_createSharePath, _createShareName, _createShareDescription, MCommon.LocalShare.ShareType.Disk, _createShareRights, 0, _bOverwrite);
+            _createShareResult = MCommon.LocalShare.LocalShareHelper.CreateDISK_DRIVEShare(_createSharePath, _createShareName, _createShareDescription, MCommon.LocalShare.ShareType.DISK_DRIVE, _createShareRights, 0, _bOverwrite);
         }
 
 
@@ -256,7 +252,7 @@ namespace DlgManagerNS.Pages.PageDlgCreateOwnShare
             String path = null;
 
             // Nothing changes when the dialog is cancelled.
-            if (MWindowsFormsHlp.OpenFolderDialog.Show(ref path))
+            if (MWindowsFormsHlp.OpenFolderDialog.Show(out path))
             {
                 this.vm.VMSharePath.Path.Value = path;
                 // set share name accordingly

@@ -171,7 +171,7 @@ namespace DlgManagerNS.Pages.PageDlgDialConnection
                                     {
                                         // Only signaled entries that are enabled for display are
                                         // offered.
-                                        if ((conn.isSignaled) && (conn.Visibility == Fendavel.MInfraIS2.Info.Visibility.Enabled))
+                                        if ((conn.isSignaled) && (conn.Visibility == Fendavel.MInfraIS2.Info.Visibility.Detected))
                                         {
                                             // Hotspots and unavailable profiles are left out, so a
                                             // hotspot entry never reaches the merge step below
@@ -194,7 +194,7 @@ namespace DlgManagerNS.Pages.PageDlgDialConnection
                                 {
                                     foreach (CMIOB_RASEntry conn in connections)
                                     {
-                                        if ((conn.isSignaled) && (conn.Visibility == Fendavel.MInfraIS2.Info.Visibility.Enabled))
+                                        if ((conn.isSignaled) && (conn.Visibility == Fendavel.MInfraIS2.Info.Visibility.Detected))
                                         {
                                             // Broadband and phone RAS entries come from the same
                                             // source and are split here by entry type.
@@ -217,7 +217,7 @@ namespace DlgManagerNS.Pages.PageDlgDialConnection
                                 {
                                     foreach (CMIOB_RASEntry conn in connections)
                                     {
-                                        if ((conn.isSignaled) && (conn.Visibility == Fendavel.MInfraIS2.Info.Visibility.Enabled))
+                                        if ((conn.isSignaled) && (conn.Visibility == Fendavel.MInfraIS2.Info.Visibility.Detected))
                                         {
                                             if (conn.dwType == RasEntryTypes.RASET_Phone) // ISDN-Modem
                                             {
@@ -284,25 +284,25 @@ namespace DlgManagerNS.Pages.PageDlgDialConnection
                     string connectionName = !string.IsNullOrEmpty(conn.WLANProfile) ? conn.WLANProfile : conn.WLANSSID;
                     if ((entry.Name == connectionName) && (entry.DeviceID == conn.WLANorRtrDeviceID))
                     {
-                        // These mappings are not one to one: online sets Captive, ethernet sets
-                        // Online, captive sets Offline. Any other WLAN state leaves the entry
+                        // Waiting for an IP address sets Captive, connected sets Online,
+                        // disconnected sets Offline. Any other WLAN state leaves the entry
                         // unchanged.
-                        if (conn.WLANConnectedState == WlanConnectionState.online)
+                        if (conn.WLANConnectedState == WlanConnectionState.WaitingForIp)
                         {
                             entry.ConnState = VMConnectionState.Captive;
                         }
-                        else if (conn.WLANConnectedState == WlanConnectionState.ethernet)
+                        else if (conn.WLANConnectedState == WlanConnectionState.Connected)
                         {
                             entry.ConnState = VMConnectionState.Online;
                         }
-                        else if (conn.WLANConnectedState == WlanConnectionState.captive)
+                        else if (conn.WLANConnectedState == WlanConnectionState.Disconnected)
                         {
                             entry.ConnState = VMConnectionState.Offline;
                         }
                     }
                 }
             }
-            else if (conn.eConnectionType == ConnectionType.RASPRIVATE)
+            else if (conn.eConnectionType == ConnectionType.RAS)
             {
                 if (entry.Type == VMConnectionType.RASENTRY)
                 {

@@ -4,6 +4,7 @@ using ObmeRia.MView.Helper;
 using ObmeRia.View.Helper;
 using System.Collections;
 using System.Windows;
+using DlgManagerNS.Shared.View.Helper;
 
 namespace DlgManagerNS.Pages.PageDlgDialConnection
 {
@@ -23,7 +24,7 @@ namespace DlgManagerNS.Pages.PageDlgDialConnection
         {
             VMLPageDlgDialConnection vmlConnectionDlg = new VMLPageDlgDialConnection();
             vmlConnectionDlg._PM = this;
-            AddPage(vmlConnectionDlg, (int)PageDlgDialConnectionID.PageDConn_Main);
+            AddPage(vmlConnectionDlg, (int)PageIDDlgManager.PageDlgDialConnection);
 
             // The buttons are only set up when the factory supplies a dial parameter; otherwise
             // the page opens with the default buttons.
@@ -34,19 +35,19 @@ namespace DlgManagerNS.Pages.PageDlgDialConnection
                 // and Cancel is shown again, so only dial and cancel are visible.
                 DisableAllButtons();
                 DisableCommitButton();
-                OnRealizeBottomButton(NavigBottomBtnID.Cancel, new NavigBottomParameter("Abbrechen", Visibility.Visible, true, false, true));
+                OnRealizeBottomButton(NavigBottomBtnID.NavAbort, new NavigBottomParameter("Abbrechen", Visibility.Visible, true, false, true));
 
             }
-            return SetActivePage((int)PageDlgDialConnectionID.PageDConn_Main, false);
+            return SetActivePage((int)PageIDDlgManager.PageDlgDialConnection, false);
         }
 
         private void DisableAllButtons()
         {
             NavigBottomParameter param = new NavigBottomParameter(null, Visibility.Collapsed, false, false, false);
-            OnRealizeBottomButton(NavigBottomBtnID.Finish, param);
-            OnRealizeBottomButton(NavigBottomBtnID.Apply, param);
-            OnRealizeBottomButton(NavigBottomBtnID.Cancel, param);
-            OnRealizeBottomButton(NavigBottomBtnID.OK, param);
+            OnRealizeBottomButton(NavigBottomBtnID.NavFinish, param);
+            OnRealizeBottomButton(NavigBottomBtnID.NavCommit, param);
+            OnRealizeBottomButton(NavigBottomBtnID.NavAbort, param);
+            OnRealizeBottomButton(NavigBottomBtnID.NavCommit, param);
         }
 
         public override bool ImformCmdReqApplyOK()
@@ -218,13 +219,13 @@ namespace DlgManagerNS.Pages.PageDlgDialConnection
         public void DisableCommitButton()
         {
             NavigBottomParameter param = new NavigBottomParameter("Verbinden", Visibility.Visible, false, false, false);
-            OnRealizeBottomButton(NavigBottomBtnID.Apply, param);
+            OnRealizeBottomButton(NavigBottomBtnID.NavCommit, param);
         }
 
         public void EnableCommitButton()
         {
             NavigBottomParameter param = new NavigBottomParameter("Verbinden", Visibility.Visible, true, true, false);
-            OnRealizeBottomButton(NavigBottomBtnID.Apply, param);
+            OnRealizeBottomButton(NavigBottomBtnID.NavCommit, param);
         }
     }
 #endregion VMLPageDlgDialConnectionManag

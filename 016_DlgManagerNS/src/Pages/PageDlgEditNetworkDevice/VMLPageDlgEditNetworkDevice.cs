@@ -59,23 +59,23 @@ namespace DlgManagerNS.Pages.PageDlgEditNetworkDevice
             {
                 if(isFritzBox)
                 {
-                    return NetworkDeviceUserInfoIcon.Router;
+                    return NetworkDeviceUserInfoIcon.router;
                 }
 
-                return NetworkDeviceUserInfoIcon.NetworkRecorder;
+                return NetworkDeviceUserInfoIcon.networkpc;
             }
 
             if (type == MVNetworkDeviceType.Router || type == MVNetworkDeviceType.Switch)
             {
-                return NetworkDeviceUserInfoIcon.Router;
+                return NetworkDeviceUserInfoIcon.router;
             }
 
             if (type == MVNetworkDeviceType.Printer)
             {
-                return NetworkDeviceUserInfoIcon.Printer;
+                return NetworkDeviceUserInfoIcon.printer;
             }
 
-            return NetworkDeviceUserInfoIcon.None;
+            return NetworkDeviceUserInfoIcon.nothing;
         }
 
         /// <summary>
@@ -342,7 +342,7 @@ namespace DlgManagerNS.Pages.PageDlgEditNetworkDevice
             // The id passed to AddPage must match the one given to SetActivePage below.
             base.AddPage(p, 12);
 
-            ParameterBaseClass para = _ivmFactory.GetParameter() as ParameterBaseClass;
+            ParameterBase para = _ivmFactory.GetParameter() as ParameterBase;
             _para = para as DlgEditNetworkDeviceParameter;
 
             // Buttons are hidden only when the factory supplied the expected parameter type.
@@ -360,10 +360,10 @@ namespace DlgManagerNS.Pages.PageDlgEditNetworkDevice
             // own Save command replaces them.
             NavigBottomParameter btnPara = new NavigBottomParameter(null, Visibility.Collapsed, false, false, false);
 
-            OnRealizeBottomButton(NavigBottomBtnID.NAVIG_BTN_BACK, btnPara);
-            OnRealizeBottomButton(NavigBottomBtnID.NAVIG_BTN_FINISH, btnPara);
-            OnRealizeBottomButton(NavigBottomBtnID.NAVIG_BTN_NEXT, btnPara);
-            OnRealizeBottomButton(NavigBottomBtnID.NAVIG_BTN_OK, btnPara);
+            OnRealizeBottomButton(NavigBottomBtnID.NavPrev, btnPara);
+            OnRealizeBottomButton(NavigBottomBtnID.NavFinish, btnPara);
+            OnRealizeBottomButton(NavigBottomBtnID.NavNext, btnPara);
+            OnRealizeBottomButton(NavigBottomBtnID.NavCommit, btnPara);
         }
         #endregion
         #region CallBacks

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Input;
 using ObmeRia.MView.DatabindingHelper;
-using DlgManager.View.ucPageDlgEditNetworkDevice;
 using System.Windows.Media;
 using System.Collections.Generic;
 using ObmeRia.View.Controls;
@@ -117,7 +116,7 @@ namespace DlgManagerNS.Pages.PageDlgEditNetworkDevice
                 Image = img,
                 Height = 18,
                 Width = 18,
-                UserInfoIconIndex = (int)NetworkDeviceUserInfoIcon.NetworkRecorder
+                UserInfoIconIndex = (int)NetworkDeviceUserInfoIcon.networkpc
             });
 
             loader.Image = ImagesEnum.BASIS_ROUTER;
@@ -128,7 +127,7 @@ namespace DlgManagerNS.Pages.PageDlgEditNetworkDevice
                 Image = img,
                 Height = 18,
                 Width = 18,
-                UserInfoIconIndex = (int)NetworkDeviceUserInfoIcon.Router
+                UserInfoIconIndex = (int)NetworkDeviceUserInfoIcon.router
             });
 
             loader.Image = ImagesEnum.BASIS_PRINTER;
@@ -142,7 +141,7 @@ namespace DlgManagerNS.Pages.PageDlgEditNetworkDevice
                 Image = img,
                 Height = 18,
                 Width = 18,
-                UserInfoIconIndex = (int)NetworkDeviceUserInfoIcon.PrinterScanner
+                UserInfoIconIndex = (int)NetworkDeviceUserInfoIcon.printer
             });
 
             loader.Image = ImagesEnum.BASIS_MULTIMEDIA;
@@ -153,7 +152,7 @@ namespace DlgManagerNS.Pages.PageDlgEditNetworkDevice
                 Image = img,
                 Height = 18,
                 Width = 18,
-                UserInfoIconIndex = (int)NetworkDeviceUserInfoIcon.Multimedia
+                UserInfoIconIndex = (int)NetworkDeviceUserInfoIcon.mediareceiver
             });
 
             loader.Image = ImagesEnum.BASIS_GAMECONSOLE;
@@ -164,7 +163,7 @@ namespace DlgManagerNS.Pages.PageDlgEditNetworkDevice
                 Image = img,
                 Height = 18,
                 Width = 18,
-                UserInfoIconIndex = (int)NetworkDeviceUserInfoIcon.GameConsole
+                UserInfoIconIndex = (int)NetworkDeviceUserInfoIcon.gameconsole
             });
 
             loader.Image = ImagesEnum.BASIS_STORAGE;
@@ -175,7 +174,7 @@ namespace DlgManagerNS.Pages.PageDlgEditNetworkDevice
                 Image = img,
                 Height = 18,
                 Width = 18,
-                UserInfoIconIndex = (int)NetworkDeviceUserInfoIcon.NetworkStorage
+                UserInfoIconIndex = (int)NetworkDeviceUserInfoIcon.nas
             });
 
             loader.Image = ImagesEnum.BASIS_TELEPHON;
@@ -186,7 +185,7 @@ namespace DlgManagerNS.Pages.PageDlgEditNetworkDevice
                 Image = img,
                 Height = 18,
                 Width = 18,
-                UserInfoIconIndex = (int)NetworkDeviceUserInfoIcon.Telefon
+                UserInfoIconIndex = (int)NetworkDeviceUserInfoIcon.telefon
             });
 
             loader.Image = ImagesEnum.BASIS_POWERLAN;
@@ -197,7 +196,7 @@ namespace DlgManagerNS.Pages.PageDlgEditNetworkDevice
                 Image = img,
                 Height = 18,
                 Width = 18,
-                UserInfoIconIndex = (int)NetworkDeviceUserInfoIcon.Powerlan
+                UserInfoIconIndex = (int)NetworkDeviceUserInfoIcon.powerlan
             });
 
             loader.Image = ImagesEnum.BASIS_REPEATER;
@@ -208,7 +207,7 @@ namespace DlgManagerNS.Pages.PageDlgEditNetworkDevice
                 Image = img,
                 Height = 18,
                 Width = 18,
-                UserInfoIconIndex = (int)NetworkDeviceUserInfoIcon.Repeater
+                UserInfoIconIndex = (int)NetworkDeviceUserInfoIcon.repeater
             });
 
             loader.Image = ImagesEnum.BASIS_TV;
@@ -219,7 +218,7 @@ namespace DlgManagerNS.Pages.PageDlgEditNetworkDevice
                 Image = img,
                 Height = 18,
                 Width = 18,
-                UserInfoIconIndex = (int)NetworkDeviceUserInfoIcon.TV
+                UserInfoIconIndex = (int)NetworkDeviceUserInfoIcon.tv
             });
 
             loader.Image = ImagesEnum.BASIS_PHONE;
@@ -230,7 +229,7 @@ namespace DlgManagerNS.Pages.PageDlgEditNetworkDevice
                 Image = img,
                 Height = 18,
                 Width = 18,
-                UserInfoIconIndex = (int)NetworkDeviceUserInfoIcon.Phone
+                UserInfoIconIndex = (int)NetworkDeviceUserInfoIcon.Handy
             });
 
             loader.Image = ImagesEnum.BASIS_TABLET;
@@ -241,7 +240,7 @@ namespace DlgManagerNS.Pages.PageDlgEditNetworkDevice
                 Image = img,
                 Height = 18,
                 Width = 18,
-                UserInfoIconIndex = (int)NetworkDeviceUserInfoIcon.Tablet
+                UserInfoIconIndex = (int)NetworkDeviceUserInfoIcon.Tablet_PC
             });
 
             // Starts with no selection; OnSetActive may also clear it.

@@ -53,34 +53,34 @@ namespace DlgManagerNS.Pages.PageDlgErrorMessage
               // The three flags are taken in the same order as the trailing comments: enabled,
               // default, cancel.
               NavigBottomParameter para_BottomBtn_OKCancel_OK = new NavigBottomParameter("OK", Visibility.Visible, true, true, false);
-              this.OnRealizeBottomButton(NavigBottomBtnID.OKCancel_OK, para_BottomBtn_OKCancel_OK);     // display the button, make it enabled, make it default
+              this.OnRealizeBottomButton(NavigBottomBtnID.NavCommit, para_BottomBtn_OKCancel_OK);     // display the button, make it enabled, make it default
           }
           else if (_para.MsgBoxButton == OM2MessageBoxButton.OKCancel)
           {
-              this.OnRealizeBottomButton(NavigBottomBtnID.OKCancel_OK, new NavigBottomParameter("OK", Visibility.Visible, true, true, false));     // display the button, make it enabled, make it default
-              this.OnRealizeBottomButton(NavigBottomBtnID.OKCancel_Cancel, new NavigBottomParameter("Abbrechen", Visibility.Visible, true, false, true));     // display the button, make it enabled, make it the cancel
+              this.OnRealizeBottomButton(NavigBottomBtnID.NavCommit, new NavigBottomParameter("OK", Visibility.Visible, true, true, false));     // display the button, make it enabled, make it default
+              this.OnRealizeBottomButton(NavigBottomBtnID.NavAbort, new NavigBottomParameter("Abbrechen", Visibility.Visible, true, false, true));     // display the button, make it enabled, make it the cancel
           }
           else if (_para.MsgBoxButton == OM2MessageBoxButton.YesNo)
           {
               // The Yes button reuses the OK slot, so clicking it goes through
               // ImformCmdReqApplyOK, which sets Yes for the YesNo sets.
-              this.OnRealizeBottomButton(NavigBottomBtnID.OKCancel_OK, new NavigBottomParameter("Ja", Visibility.Visible, true, true, false));     // display the button, make it enabled, make it default
-              this.OnRealizeBottomButton(NavigBottomBtnID.YesNo_No, new NavigBottomParameter("Nein", Visibility.Visible, true, false, true));     // display the button, make it enabled, make it the cancel
+              this.OnRealizeBottomButton(NavigBottomBtnID.NavCommit, new NavigBottomParameter("Ja", Visibility.Visible, true, true, false));     // display the button, make it enabled, make it default
+              this.OnRealizeBottomButton(NavigBottomBtnID.NavFinish, new NavigBottomParameter("Nein", Visibility.Visible, true, false, true));     // display the button, make it enabled, make it the cancel
           }
           else if (_para.MsgBoxButton == OM2MessageBoxButton.YesNoCancel)
           {
               // No button is made default here, so Enter picks none of the three.
-              this.OnRealizeBottomButton(NavigBottomBtnID.OKCancel_OK, new NavigBottomParameter("Ja", Visibility.Visible, true, false, false));     // display the button, make it enabled
-              this.OnRealizeBottomButton(NavigBottomBtnID.OKCancel_Cancel, new NavigBottomParameter("Abbrechen", Visibility.Visible, true, false, true));     // display the button, make it enabled, make it the cancel
+              this.OnRealizeBottomButton(NavigBottomBtnID.NavCommit, new NavigBottomParameter("Ja", Visibility.Visible, true, false, false));     // display the button, make it enabled
+              this.OnRealizeBottomButton(NavigBottomBtnID.NavAbort, new NavigBottomParameter("Abbrechen", Visibility.Visible, true, false, true));     // display the button, make it enabled, make it the cancel
               // The No button is realized last, so it follows Cancel in the TAB order.
-              this.OnRealizeBottomButton(NavigBottomBtnID.YesNo_No, new NavigBottomParameter("Nein", Visibility.Visible, true, false, false));     // display the button, make it enabled
+              this.OnRealizeBottomButton(NavigBottomBtnID.NavFinish, new NavigBottomParameter("Nein", Visibility.Visible, true, false, false));     // display the button, make it enabled
           }
             else if (_para.MsgBoxButton == OM2MessageBoxButton.CancelCheck)
           {
               // Here the OK slot carries the cancel text, so clicking it goes through
               // ImformCmdReqApplyOK and yields OK, not Cancel.
-              this.OnRealizeBottomButton(NavigBottomBtnID.OKCancel_OK, new NavigBottomParameter("Abbrechen", Visibility.Visible, true, true, false));     // display the button, make it enabled, make it default
-              this.OnRealizeBottomButton(NavigBottomBtnID.YesNo_No, new NavigBottomParameter("Prüfen", Visibility.Visible, true, false, true));     // display the button, make it enabled, make it the cancel
+              this.OnRealizeBottomButton(NavigBottomBtnID.NavCommit, new NavigBottomParameter("Abbrechen", Visibility.Visible, true, true, false));     // display the button, make it enabled, make it default
+              this.OnRealizeBottomButton(NavigBottomBtnID.NavFinish, new NavigBottomParameter("Prüfen", Visibility.Visible, true, false, true));     // display the button, make it enabled, make it the cancel
           }
 
       }
@@ -98,10 +98,10 @@ namespace DlgManagerNS.Pages.PageDlgErrorMessage
     {
       // One collapsed, disabled instance is shared by all four buttons.
       NavigBottomParameter para_BottomBtn_null = new NavigBottomParameter(null, System.Windows.Visibility.Collapsed, false, false, false);
-      this.OnRealizeBottomButton(NavigBottomBtnID.CloseWiz_Close, para_BottomBtn_null);     // disable the button
-      this.OnRealizeBottomButton(NavigBottomBtnID.OKCancel_OK, para_BottomBtn_null);     // disable the button
-      this.OnRealizeBottomButton(NavigBottomBtnID.OKCancel_Cancel, para_BottomBtn_null);     // disable the button
-      this.OnRealizeBottomButton(NavigBottomBtnID.YesNo_No, para_BottomBtn_null);     // disable the button
+      this.OnRealizeBottomButton(NavigBottomBtnID.NavFinish, para_BottomBtn_null);     // disable the button
+      this.OnRealizeBottomButton(NavigBottomBtnID.NavCommit, para_BottomBtn_null);     // disable the button
+      this.OnRealizeBottomButton(NavigBottomBtnID.NavAbort, para_BottomBtn_null);     // disable the button
+      this.OnRealizeBottomButton(NavigBottomBtnID.NavFinish, para_BottomBtn_null);     // disable the button
     }
 
     // =============================================================================================

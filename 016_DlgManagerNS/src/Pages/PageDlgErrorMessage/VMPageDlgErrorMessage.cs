@@ -2,7 +2,6 @@ using ObmeRia.View.Helper;
 using ObmeRia.MView.DatabindingHelper;
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.MView.Helper;
-using ObmeRia.MView.Behaviors;
 using ObmeRia.MView;
 using DlgManagerNS;
 

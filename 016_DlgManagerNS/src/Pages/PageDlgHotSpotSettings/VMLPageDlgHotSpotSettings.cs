@@ -16,7 +16,6 @@ using Fendavel.MSystemHlp.HSDB;
 using ObmeRia.MView.DatabindingHelper;
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.Model;
-using ObmeRia.MModel;
 
 namespace DlgManagerNS.Pages.PageDlgHotSpotSettings
 {

@@ -50,15 +50,15 @@ namespace DlgManagerNS.Pages.PageDlgHotSpotSettings
 			{
 				// NaviBottom
 				NavigBottomParameter	np = new NavigBottomParameter(null, System.Windows.Visibility.Collapsed, false, false, false);
-				OnRealizeBottomButton(NavigBottomBtnID.ID_Back, np);
+				OnRealizeBottomButton(NavigBottomBtnID.NavPrev, np);
 
 				// Finish acts as the OK button of this single-page dialog.
-				OnRealizeBottomButton(NavigBottomBtnID.ID_Finish, new NavigBottomParameter("OK", System.Windows.Visibility.Visible, true, true, false));
+				OnRealizeBottomButton(NavigBottomBtnID.NavFinish, new NavigBottomParameter("OK", System.Windows.Visibility.Visible, true, true, false));
 
 				// OK ist der Default Button, Abbrechen der Cancel Button.
-				OnRealizeBottomButton(NavigBottomBtnID.ID_Abort, new NavigBottomParameter("Abbrechen", System.Windows.Visibility.Visible, true, false, true));
+				OnRealizeBottomButton(NavigBottomBtnID.NavAbort, new NavigBottomParameter("Abbrechen", System.Windows.Visibility.Visible, true, false, true));
 
-				OnRealizeBottomButton(NavigBottomBtnID.ID_Next, np);
+				OnRealizeBottomButton(NavigBottomBtnID.NavNext, np);
 			}
 
 			// The second argument is passed unchanged; its meaning lies in the base class.

@@ -5,12 +5,10 @@ using System.Windows.Input;
 using ObmeRia.MView.Helper;
 using ObmeRia.Model;
 using MCommon;
-using DlgManagerNS.Shared.MView.DlgManagerVMStatic;
-using ObmeRia.MModel;
+using static DlgManagerNS.Shared.MView.DlgManagerVMStatic;
 using ObmeRia.View.Controls;
 using ObmeRia.View.Helper;
 using ObmeRia.MView.DatabindingHelper;
-using ObmeRia.View.Dlg;
 using ObmeRia.MView.BaseClasses;
 
 namespace DlgManagerNS.Pages.PageDlgHotSpotSettings

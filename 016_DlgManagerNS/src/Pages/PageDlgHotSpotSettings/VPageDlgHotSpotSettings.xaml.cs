@@ -3,7 +3,7 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Media.Animation;
 
-using DlgManagerNS.Shared.MView.DlgManagerVMStatic;
+using DlgManagerNS.Shared.MView;
 
 using ObmeRia.MView.BaseClasses;
 

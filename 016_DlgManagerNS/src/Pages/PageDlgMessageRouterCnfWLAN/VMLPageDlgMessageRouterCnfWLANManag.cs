@@ -4,6 +4,7 @@ using System.Windows;
 using DlgManagerNS.Pages.PageDlgMessageRouterCnfWLAN;
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.MView.DatabindingHelper;
+using DlgManagerNS.Shared.View.Helper;
 
 namespace DlgManagerNS.Pages.PageDlgMessageRouterCnfWLAN
 {
@@ -28,7 +29,7 @@ namespace DlgManagerNS.Pages.PageDlgMessageRouterCnfWLAN
             page._PM = this;
             // The page must be registered under its PageNames id before SetActivePage at the end
             // can find it.
-            AddPage(page, (int)PageNames.PageDlgMessageRouterCnfWLAN);
+            AddPage(page, (int)PageIDDlgManager.PageDlgMessageRouterCnfWLAN);
 
             // A missing parameter, or one of another type, gives null here. The buttons are then
             // left as they were, and no choice is ever written back.
@@ -44,33 +45,33 @@ namespace DlgManagerNS.Pages.PageDlgMessageRouterCnfWLAN
 
                 if (_para.MsgBoxButton == MessageBoxButton.OK)
                 {
-                    OnRealizeBottomButton(ObmeRia.View.Helper.NavigBottomBtnID.OK, new ObmeRia.MView.Helper.NavigBottomParameter("OK", Visibility.Visible, true, true, false));
+                    OnRealizeBottomButton(ObmeRia.View.Helper.NavigBottomBtnID.NavCommit, new ObmeRia.MView.Helper.NavigBottomParameter("OK", Visibility.Visible, true, true, false));
                 }
                 else if (_para.MsgBoxButton == MessageBoxButton.OKCancel)
                 {
-                    OnRealizeBottomButton(ObmeRia.View.Helper.NavigBottomBtnID.OK, new ObmeRia.MView.Helper.NavigBottomParameter("OK", Visibility.Visible, true, true, false));
-                    OnRealizeBottomButton(ObmeRia.View.Helper.NavigBottomBtnID.CANCEL, new ObmeRia.MView.Helper.NavigBottomParameter("Abbrechen", Visibility.Visible, true, false, true));
+                    OnRealizeBottomButton(ObmeRia.View.Helper.NavigBottomBtnID.NavCommit, new ObmeRia.MView.Helper.NavigBottomParameter("OK", Visibility.Visible, true, true, false));
+                    OnRealizeBottomButton(ObmeRia.View.Helper.NavigBottomBtnID.NavAbort, new ObmeRia.MView.Helper.NavigBottomParameter("Abbrechen", Visibility.Visible, true, false, true));
                 }
                 else if (_para.MsgBoxButton == MessageBoxButton.YesNo)
                 {
                     // Ja sits on the OK slot so that ImformCmdReqApplyOK can turn it into Yes.
                     // Nein uses the EXPERTHELP slot.
-                    OnRealizeBottomButton(ObmeRia.View.Helper.NavigBottomBtnID.OK, new ObmeRia.MView.Helper.NavigBottomParameter("Ja", Visibility.Visible, true, true, false));
-                    OnRealizeBottomButton(ObmeRia.View.Helper.NavigBottomBtnID.EXPERTHELP, new ObmeRia.MView.Helper.NavigBottomParameter("Nein", Visibility.Visible, true, false, true));
+                    OnRealizeBottomButton(ObmeRia.View.Helper.NavigBottomBtnID.NavCommit, new ObmeRia.MView.Helper.NavigBottomParameter("Ja", Visibility.Visible, true, true, false));
+                    OnRealizeBottomButton(ObmeRia.View.Helper.NavigBottomBtnID.NavFinish, new ObmeRia.MView.Helper.NavigBottomParameter("Nein", Visibility.Visible, true, false, true));
                 }
                 else if (_para.MsgBoxButton == MessageBoxButton.YesNoCancel)
                 {
                     // With three choices, Ja, Abbrechen and Nein take the OK, CANCEL and
                     // EXPERTHELP slots.
-                    OnRealizeBottomButton(ObmeRia.View.Helper.NavigBottomBtnID.OK, new ObmeRia.MView.Helper.NavigBottomParameter("Ja", Visibility.Visible, true, false, false));
-                    OnRealizeBottomButton(ObmeRia.View.Helper.NavigBottomBtnID.CANCEL, new ObmeRia.MView.Helper.NavigBottomParameter("Abbrechen", Visibility.Visible, true, false, true));
-                    OnRealizeBottomButton(ObmeRia.View.Helper.NavigBottomBtnID.EXPERTHELP, new ObmeRia.MView.Helper.NavigBottomParameter("Nein", Visibility.Visible, true, false, false));
+                    OnRealizeBottomButton(ObmeRia.View.Helper.NavigBottomBtnID.NavCommit, new ObmeRia.MView.Helper.NavigBottomParameter("Ja", Visibility.Visible, true, false, false));
+                    OnRealizeBottomButton(ObmeRia.View.Helper.NavigBottomBtnID.NavAbort, new ObmeRia.MView.Helper.NavigBottomParameter("Abbrechen", Visibility.Visible, true, false, true));
+                    OnRealizeBottomButton(ObmeRia.View.Helper.NavigBottomBtnID.NavFinish, new ObmeRia.MView.Helper.NavigBottomParameter("Nein", Visibility.Visible, true, false, false));
                 }
             }
 
             // Buttons are configured before activation, and Create reports whatever SetActivePage
             // returns.
-            return SetActivePage((int)PageNames.PageDlgMessageRouterCnfWLAN);
+            return SetActivePage((int)PageIDDlgManager.PageDlgMessageRouterCnfWLAN);
 		}
 
         /// <summary>
@@ -80,10 +81,10 @@ namespace DlgManagerNS.Pages.PageDlgMessageRouterCnfWLAN
         private void DisableAllButtons()
         {
             ObmeRia.MView.Helper.NavigBottomParameter para = new ObmeRia.MView.Helper.NavigBottomParameter(null, Visibility.Collapsed, false, false, false);
-            OnRealizeBottomButton(ObmeRia.View.Helper.NavigBottomBtnID.HELP, para);
-            OnRealizeBottomButton(ObmeRia.View.Helper.NavigBottomBtnID.OK, para);
-            OnRealizeBottomButton(ObmeRia.View.Helper.NavigBottomBtnID.CANCEL, para);
-            OnRealizeBottomButton(ObmeRia.View.Helper.NavigBottomBtnID.EXPERTHELP, para);
+            OnRealizeBottomButton(ObmeRia.View.Helper.NavigBottomBtnID.NavNext, para);
+            OnRealizeBottomButton(ObmeRia.View.Helper.NavigBottomBtnID.NavCommit, para);
+            OnRealizeBottomButton(ObmeRia.View.Helper.NavigBottomBtnID.NavAbort, para);
+            OnRealizeBottomButton(ObmeRia.View.Helper.NavigBottomBtnID.NavFinish, para);
 
         }
 

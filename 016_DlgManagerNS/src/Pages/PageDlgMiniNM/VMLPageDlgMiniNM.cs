@@ -16,13 +16,10 @@ using System.Windows;
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.MView.DatabindingHelper;
 using Fendavel.CommonUtils;
-using Fendavel.EBffCore;
 using ObmeRia.View.ValueConverter;
 using ObmeRia.View.Helper;
 using Fendavel.MInfraIS2.Info;
 using Fendavel.MSystemHlp;
-using Fendavel.MObjectModel;
-using Fendavel.MSpecHlp;
 
 namespace DlgManagerNS.Pages.PageDlgMiniNM
 {
@@ -246,7 +243,7 @@ namespace DlgManagerNS.Pages.PageDlgMiniNM
 			}
             // The signal icon is updated before the sameness check, so signal changes show up even
             // when the connection is unchanged.
-            if (defaultInetConn.eConnectionType == ConnectionType.Wlan && !IsConnectedToWLANHotSpot(defaultInetConn))
+            if (defaultInetConn.eConnectionType == ConnectionType.WLAN && !IsConnectedToWLANHotSpot(defaultInetConn))
             {
                 UpdateWlanRssi((uint)defaultInetConn.WLANRssi);
             }
@@ -278,17 +275,17 @@ namespace DlgManagerNS.Pages.PageDlgMiniNM
 				vm.UpdateOnlineDuration(_modelMain.OnlineSince);
 
 			}, null, 0, ConnectionTimeTimerInterval);
-			if (defaultInetConn.eConnectionType == ConnectionType.Lan)
+			if (defaultInetConn.eConnectionType == ConnectionType.LAN)
 			{ 
 				vm.CurrentInetConnImage.Value = ImageLoaderExt.GetImageFromEnum(ImagesEnum.img_32x63_computerdesktop32) as ImageSource;
 				vm.CurrentInetConnName.Value = defaultInetConn.WLANSSID; 
 			}
-			else if (defaultInetConn.eConnectionType == ConnectionType.Mobile)
+			else if (defaultInetConn.eConnectionType == ConnectionType.MBN)
 			{
 				vm.CurrentInetConnImage.Value = ImageLoaderExt.GetImageFromEnum(ImagesEnum.img_32x63_phone_32) as ImageSource;
 				vm.CurrentInetConnName.Value = defaultInetConn.RASEntryName;
 			}
-			else if (defaultInetConn.eConnectionType == ConnectionType.Wlan)
+			else if (defaultInetConn.eConnectionType == ConnectionType.WLAN)
 			{
                 // Hotspots get a fixed name and logo instead of a profile name and signal icon.
                 if (IsConnectedToWLANHotSpot(defaultInetConn))
@@ -320,7 +317,7 @@ namespace DlgManagerNS.Pages.PageDlgMiniNM
         /// </summary>
         private bool IsConnectedToWLANHotSpot(CMIOB_Connection defaultInetConn)
         {
-            if (_lorravexAppModelMain == null || defaultInetConn == null || defaultInetConn.eConnectionType != ConnectionType.Wlan)
+            if (_lorravexAppModelMain == null || defaultInetConn == null || defaultInetConn.eConnectionType != ConnectionType.WLAN)
                 return false;
             MInfraISClientInfoMain infraISClientInfoMain = _lorravexAppModelMain.GetMInfraISClientInfoMain();
             if (infraISClientInfoMain == null)
@@ -363,7 +360,7 @@ namespace DlgManagerNS.Pages.PageDlgMiniNM
 			_lorravexAppModelMain.GetLorravexAppDispatcher().BeginInvoke(DispatcherPriority.Normal,
 				(DispatcherOperationCallback)delegate(object a)
 				{
-					_lorravexAppModelMain.TryToSwitchToMainView(true);
+					((IAppXWindowHandling)_lorravexAppModelMain).TryToSwitchToMainView(true);
 					return null;
 				} , null);
 		}
@@ -375,12 +372,12 @@ namespace DlgManagerNS.Pages.PageDlgMiniNM
 
         internal void CloseMiniNM()
         {
-            _lorravexAppModelMain.MiniNMCloseClicked();
+            ((IAppXWindowHandling)_lorravexAppModelMain).MiniNMCloseClicked();
 		}
 
 		internal void CMDSwitchToMainView()
         {
-            _lorravexAppModelMain.TryToSwitchToMainView(true);
+            ((IAppXWindowHandling)_lorravexAppModelMain).TryToSwitchToMainView(true);
         }
 
         #region HelperMethods ...

@@ -11,6 +11,7 @@ using ObmeRia.MView.Helper;
 using ObmeRia.Model;
 using ObmeRia.View.Helper;
 using MCommon;
+using DlgManagerNS.Shared.View.Helper;
 
 
 namespace DlgManagerNS.Pages.PageDlgMiniNM
@@ -53,15 +54,15 @@ namespace DlgManagerNS.Pages.PageDlgMiniNM
             // Each page receives this manager as _PM before AddPage, so the page's navigation
             // calls reach this instance.
             pageDlgWelcomeNM._PM = this;
-            this.AddPage(pageDlgWelcomeNM, (int)DlgMiniNMViewModelPageID.VMLPageDlgMiniNM);
+            this.AddPage(pageDlgWelcomeNM, (int)PageIDDlgManager.PageDlgMiniNM);
 
             VMLPageDlgMiniNMSettings DlgMiniNMSettings = new VMLPageDlgMiniNMSettings();
             DlgMiniNMSettings._PM = this;
-            this.AddPage(DlgMiniNMSettings, (int)DlgMiniNMViewModelPageID.VMLPageDlgMiniNMSettings);
+            this.AddPage(DlgMiniNMSettings, (int)PageIDDlgManager.PageDlgMiniNMSettings);
 
             VMLPageDlgMiniNMOffline DlgMiniNMOffline = new VMLPageDlgMiniNMOffline();
             DlgMiniNMOffline._PM = this;
-            this.AddPage(DlgMiniNMOffline, (int)DlgMiniNMViewModelPageID.VMLPageDlgMiniNMOffline);
+            this.AddPage(DlgMiniNMOffline, (int)PageIDDlgManager.PageDlgMiniNMOffline);
 
             // Get Parameter
             DlgMiniNMParameter dlgMiniNMPara = this._ivmFactory.GetParameter() as DlgMiniNMParameter;
@@ -166,7 +167,7 @@ namespace DlgManagerNS.Pages.PageDlgMiniNM
                 int? curPage = this.GetActivePageID();
                 if (curPage != null)
                 {
-                    if (curPage == (int)DlgMiniNMViewModelPageID.VMLPageDlgMiniNMSettings)
+                    if (curPage == (int)PageIDDlgManager.PageDlgMiniNMSettings)
                     {
                         // do not switch page, if actual page is Settings page
                         return retVal;
@@ -176,15 +177,15 @@ namespace DlgManagerNS.Pages.PageDlgMiniNM
 
             if (onlineState == null)
             {
-                retVal = this.SetActivePage((Int32)DlgMiniNMViewModelPageID.VMLPageDlgMiniNMOffline, false);
+                retVal = this.SetActivePage((Int32)PageIDDlgManager.PageDlgMiniNMOffline, false);
             }
             else if (onlineState == true)
             {
-                retVal = this.SetActivePage((Int32)DlgMiniNMViewModelPageID.VMLPageDlgMiniNM, false);
+                retVal = this.SetActivePage((Int32)PageIDDlgManager.PageDlgMiniNM, false);
             }
             else if (onlineState == false)
             {
-                retVal = this.SetActivePage((Int32)DlgMiniNMViewModelPageID.VMLPageDlgMiniNMOffline, false);
+                retVal = this.SetActivePage((Int32)PageIDDlgManager.PageDlgMiniNMOffline, false);
             }
 
             return retVal;

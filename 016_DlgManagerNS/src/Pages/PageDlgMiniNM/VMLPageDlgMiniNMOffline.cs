@@ -1,4 +1,3 @@
-using DlgManagerNS.Pages.PageDlgMask;
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.MView.DatabindingHelper;
 using ObmeRia.MView.Helper;
@@ -6,6 +5,7 @@ using ObmeRia.Model;
 using ObmeRia.View.Helper;
 using System.Windows;
 using System.Windows.Controls;
+using DlgManagerNS.Shared.View.Helper;
 
 namespace DlgManagerNS.Pages.PageDlgMiniNM
 {
@@ -167,7 +167,7 @@ namespace DlgManagerNS.Pages.PageDlgMiniNM
         internal void OpenSettings()
         {
             // Switches this window to the settings page instead of opening a new window.
-            _PM.SetActivePage((int)DlgManagerPageIDs.m2pDlgMiniNMSettings, false, true);
+            _PM.SetActivePage((int)PageIDDlgManager.PageDlgMiniNMSettings, false, true);
         }
 
         internal void CloseMiniNM()

@@ -9,7 +9,6 @@ using MCommon;
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.Model;
 using System.Windows;
-using Fendavel.MObjectModel;
 using Fendavel.MSystemHlp;
 namespace DlgManagerNS.Pages.PageDlgMiniNM
 {

@@ -9,8 +9,7 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Threading;
-using DlgManagerNS.Shared.ServiceLayer;
-using DlgManagerNS.Shared.MView.DlgManagerVMStatic;
+using static DlgManagerNS.Shared.MView.DlgManagerVMStatic;
 using Fendavel.CommonUtils;
 using MCommon;
 using ObmeRia.MView.BaseClasses;
@@ -20,8 +19,6 @@ using ObmeRia.View.Helper;
 using ObmeRia.View.ValueConverter;
 using Fendavel.MInfraIS2.Info;
 using Fendavel.MSystemHlp;
-using Fendavel.MObjectModel;
-using Fendavel.MSpecHlp;
 using ObmeRia.MView.DatabindingHelper;
 
 namespace DlgManagerNS.Pages.PageDlgMiniNM

@@ -41,6 +41,7 @@ namespace DlgManagerNS.Pages.PageDlgMiniNM
             // The view model is the DataContext of rootElement, not of the page itself. Bindings
             // placed outside that grid do not see it.
             this.rootElement.DataContext = vm;
+            DataContextHelper.Instance.DataContext = vm;
             DlgManagerVMStatic.ViewModelFactory.LanguageResourceManager.ChangeResourceDict(this.Resources.MergedDictionaries);
 
             // These bindings let the page handle the routed commands raised by its buttons. The

@@ -8,7 +8,7 @@
 using System.Windows.Controls;
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.MView.DatabindingHelper;
-using DlgManagerNS.Shared.MView.DlgManagerVMStatic;
+using static DlgManagerNS.Shared.MView.DlgManagerVMStatic;
 using ObmeRia;
 
 namespace DlgManagerNS.Pages.PageDlgMiniNM

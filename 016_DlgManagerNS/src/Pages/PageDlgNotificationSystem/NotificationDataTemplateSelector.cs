@@ -18,16 +18,12 @@ namespace DlgManagerNS.Pages.PageDlgNotificationSystem
             {
                 switch (message.MessageType)
                 {
-                    case NotificationType.OM_INFO2_STANDARD2:
-                    case NotificationType.OM_INFO2_HINT2:
-                    case NotificationType.OM_MOTIVE2_INIT2:
-                    case NotificationType.OM_MOTIVE2_DEFAULT2:
-                    case NotificationType.OM_MOTIVE2_BKUP2:
-                    case NotificationType.OM_INFO2_TRANSSFER2:
-                    case NotificationType.OM_MOTIVE2_DIRECT2:
+                    case NotificationType.OM2StartupOnlineNotification:
+                    case NotificationType.OM2HotSpotAutologinCompleteNotification:
+                    case NotificationType.OM2BrirenixFreeAvailableNotification:
                         template = OMNotificationTemplate;
                         break;
-                    case NotificationType.PUSHINFODB_RICH_NOTIFICATION:
+                    case NotificationType.PushNotification:
                         template = PushNotificationTemplate;
                         break;
                 }

@@ -1,4 +1,3 @@
-using DlgManagerNS.Pages.PageDlgMask;
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.MView.DatabindingHelper;
 using ObmeRia.MView.Helper;

@@ -1,9 +1,9 @@
-using DlgManagerNS.Pages.PageDlgMask;
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.MView.DatabindingHelper;
 using ObmeRia.MView.Helper;
 using ObmeRia.View.Helper;
 using System.Collections;
+using DlgManagerNS.Shared.View.Helper;
 
 namespace DlgManagerNS.Pages.PageDlgNotificationSystem
 {
@@ -23,13 +23,13 @@ namespace DlgManagerNS.Pages.PageDlgNotificationSystem
         {
             VMLPageDlgNotificationSystem vwPage = new VMLPageDlgNotificationSystem();
             vwPage._PM = this;
-            AddPage(vwPage, (int)DlgManagerPageIDs.m2pDlgNotificationSystem);
+            AddPage(vwPage, (int)PageIDDlgManager.PageDlgNotificationSystem);
 
             // The parameter is read after AddPage, and it ends up null when the factory's
             // parameter is of another type.
             this._para = _ivmFactory.GetParameter() as DlgNotificationSystemParameter;
 
-            return SetActivePage((int)DlgManagerPageIDs.m2pDlgNotificationSystem, false);
+            return SetActivePage((int)PageIDDlgManager.PageDlgNotificationSystem, false);
         }
 
         public override bool ImformCmdReqApplyOK()

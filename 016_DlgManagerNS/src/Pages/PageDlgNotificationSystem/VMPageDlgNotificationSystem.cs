@@ -173,13 +173,13 @@ namespace DlgManagerNS.Pages.PageDlgNotificationSystem
             {
                 return;
             }
-            if (notif.MessageType == NotificationType.PUSHINFODB_RICH_NOTIFICATION)
+            if (notif.MessageType == NotificationType.PushNotification)
             {
-                vml.NotifClosed(notif, _is_doNotCheckAgain_checked ? NotifCloseAction.PushDBClosedAndDone : NotifCloseAction.Closed);
+                vml.NotifClosed(notif, _is_doNotCheckAgain_checked ? NotifCloseAction.DoNotShowAgain : NotifCloseAction.NormalClose);
             }
             else
             {
-                vml.NotifClosed(notif, NotifCloseAction.Closed);
+                vml.NotifClosed(notif, NotifCloseAction.NormalClose);
             }
         }
 
@@ -242,7 +242,7 @@ namespace DlgManagerNS.Pages.PageDlgNotificationSystem
                 return;
             }
 
-            vml.NotifClosed(notif, NotifCloseAction.BlockClicked);
+            vml.NotifClosed(notif, NotifCloseAction.CloseAndBlock);
         }
 
         internal void ResetDoNotShowAgainFlag()

@@ -1,9 +1,6 @@
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.MView.Helper;
 using ObmeRia.View.Helper;
-using MInfraIS2IF.Client.OnlineManager.OM_OM_Exit_Overlay;
-using NotificationSystem.Core;
-using ObmeRia.View.Helper.Notification;
 
 namespace DlgManagerNS.Pages.PageDlgOM_om_exit_overlay
 {

@@ -6,6 +6,7 @@ using ObmeRia.MView.Helper;
 using ObmeRia.View.Helper;
 using System.Windows;
 using System.Windows.Controls;
+using DlgManagerNS.Shared.View.Helper;
 
 namespace DlgManagerNS.Pages.PageDlgOM_om_exit_overlay
 {
@@ -25,7 +26,7 @@ namespace DlgManagerNS.Pages.PageDlgOM_om_exit_overlay
        {
            VMLPageDlgOM_om_exit_overlay page = new VMLPageDlgOM_om_exit_overlay();
            page._PM = this;
-           base.AddPage(page, (int)ManagPageIDDlgManager.DlgOM_om_exit_overlayDlg);
+           base.AddPage(page, (int)PageIDDlgManager.PageDlgOM_om_exit_overlay);
 
            // The as cast yields null when the factory parameter is of another type. Then no button
            // is changed here and no result is ever written.
@@ -38,14 +39,14 @@ namespace DlgManagerNS.Pages.PageDlgOM_om_exit_overlay
                this.DisableAllButtons();
 
                // Verwerfen
-               this.OnRealizeBottomButton(NavigBottomBtnID.BtnCommit, new NavigBottomParameter("Verwerfen", Visibility.Visible, true, true, false));
+               this.OnRealizeBottomButton(NavigBottomBtnID.NavCommit, new NavigBottomParameter("Verwerfen", Visibility.Visible, true, true, false));
 
                // Abbrechen
-               this.OnRealizeBottomButton(NavigBottomBtnID.BtnAbort, new NavigBottomParameter("Abbrechen", Visibility.Visible, true, false, true));
+               this.OnRealizeBottomButton(NavigBottomBtnID.NavAbort, new NavigBottomParameter("Abbrechen", Visibility.Visible, true, false, true));
            }
 
            //diese Seite machen wir auf 
-           return base.SetActivePage((int)(ManagPageIDDlgManager.DlgOM_om_exit_overlayDlg), false);
+           return base.SetActivePage((int)(PageIDDlgManager.PageDlgOM_om_exit_overlay), false);
        }
 
        /// <summary>
@@ -55,10 +56,10 @@ namespace DlgManagerNS.Pages.PageDlgOM_om_exit_overlay
        private void DisableAllButtons()
        {
            NavigBottomParameter pHidden = new NavigBottomParameter(null, Visibility.Collapsed, false, false, false);
-           this.OnRealizeBottomButton(NavigBottomBtnID.BtnNext, pHidden);
-           this.OnRealizeBottomButton(NavigBottomBtnID.BtnCommit, pHidden);
-           this.OnRealizeBottomButton(NavigBottomBtnID.BtnAbort, pHidden);
-           this.OnRealizeBottomButton(NavigBottomBtnID.BtnFinished, pHidden);
+           this.OnRealizeBottomButton(NavigBottomBtnID.NavNext, pHidden);
+           this.OnRealizeBottomButton(NavigBottomBtnID.NavCommit, pHidden);
+           this.OnRealizeBottomButton(NavigBottomBtnID.NavAbort, pHidden);
+           this.OnRealizeBottomButton(NavigBottomBtnID.NavFinish, pHidden);
        }
 
        #region IVMLPageManagInterface

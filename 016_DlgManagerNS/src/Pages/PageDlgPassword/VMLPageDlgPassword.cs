@@ -95,13 +95,13 @@ namespace DlgManagerNS.Pages.PageDlgPassword
 
                 VMOverlayHelpCMDParameter OverlayHelpPar = new VMOverlayHelpCMDParameter();
                 OverlayHelpPar.PageID = PageIDDlgManager.PageDlgPassword;
-                OverlayHelpPar.OverlayHelpTopic = OverlayHelpTopic.DlgPassword_WrongPassword;
+                OverlayHelpPar.OverlayHelpTopic = OverlayHelpTopic.Overlay_Card_Network_Speed_Pwd_Wrong_RouterPWD;
 
                 // The special-character topic replaces the generic one. The user-name branch below
                 // can still replace either.
                 if (param.dlgOption == DlgPassword.DlgPassword_Option.WRONG_PWD_SPECIAL_CHAR)
                 {
-                    OverlayHelpPar.OverlayHelpTopic = OverlayHelpTopic.DlgPassword_Wrong_SpecialChar_PW;
+                    OverlayHelpPar.OverlayHelpTopic = OverlayHelpTopic.Overlay_Card_Network_Speed_Pwd_Wrong_RouterPWD_SpecialChars;
                 }
 
                 // The option test repeats the outer condition and always holds here, so only the
@@ -116,7 +116,7 @@ namespace DlgManagerNS.Pages.PageDlgPassword
                 {
                     // With a previous user name, the combined topic wins over either password
                     // topic, and the overlay points at the checkbox.
-                    OverlayHelpPar.OverlayHelpTopic = OverlayHelpTopic.DlgPassword_WrongUserNameAndPassword;
+                    OverlayHelpPar.OverlayHelpTopic = OverlayHelpTopic.Overlay_Card_Network_Speed_Pwd_Wrong_RouterPWD_or_Username;
                     OverlayHelpPar.PlacementTarget = vm.UIElementRouter_Username_checkbox;
 
                     //Load the previously entered user name -> make an attempt
@@ -264,7 +264,7 @@ namespace DlgManagerNS.Pages.PageDlgPassword
             {
                 VMOverlayHelpCMDParameter OverlayHelpPar = new VMOverlayHelpCMDParameter();
                 OverlayHelpPar.PageID = PageIDDlgManager.PageDlgPassword;
-                OverlayHelpPar.OverlayHelpTopic = OverlayHelpTopic.DlgPassword_empty_Password_speedport;
+                OverlayHelpPar.OverlayHelpTopic = OverlayHelpTopic.Overlay_Card_Network_Speed_Pwd_EmptyPWD;
                 OverlayHelpPar.PlacementTarget = vm.UIElementPasswordbox;
                 _pHelperOverlay = new HelperOverlayHelp(_PM.GetVMLMainBase(), _lorravexAppMM);
                 _pHelperOverlay.ShowLocalizedOverlayHelp<PageIDDlgManager>(OverlayHelpPar, DlgManagerVMStatic.ViewModelFactory.LanguageResourceManager);

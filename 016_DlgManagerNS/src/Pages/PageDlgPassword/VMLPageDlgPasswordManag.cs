@@ -54,12 +54,12 @@ namespace DlgManagerNS.Pages.PageDlgPassword
                 );
 
                 // remove back and forward
-                OnRealizeBottomButton(NavigBottomBtnID.Abbrechen, nbpar);
+                OnRealizeBottomButton(NavigBottomBtnID.NavAbort, nbpar);
                 // Only OK and Zurueck get labels and set flags. Abbrechen and Weiter share the
                 // all-false parameter. All four are passed as Collapsed.
-                OnRealizeBottomButton(NavigBottomBtnID.OK, new NavigBottomParameter("OK", Visibility.Collapsed, true, true, false));
-                OnRealizeBottomButton(NavigBottomBtnID.Zurueck, new NavigBottomParameter("Abbrechen", Visibility.Collapsed, true, false, true));
-                OnRealizeBottomButton(NavigBottomBtnID.Weiter, nbpar);
+                OnRealizeBottomButton(NavigBottomBtnID.NavCommit, new NavigBottomParameter("OK", Visibility.Collapsed, true, true, false));
+                OnRealizeBottomButton(NavigBottomBtnID.NavPrev, new NavigBottomParameter("Abbrechen", Visibility.Collapsed, true, false, true));
+                OnRealizeBottomButton(NavigBottomBtnID.NavNext, nbpar);
             }
             return SetActivePage((int)PageIDDlgManager.PageDlgPassword, false);
         }

@@ -3,6 +3,7 @@ using System;
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.MView.Helper;
 using ObmeRia.View.Helper;
+using DlgManagerNS.Shared.View.Helper;
 
 namespace DlgManagerNS.Pages.PageDlgRouterWiringImages
 {
@@ -24,7 +25,7 @@ namespace DlgManagerNS.Pages.PageDlgRouterWiringImages
         {
             VMLPageDlgRouterWiringImages vml = new VMLPageDlgRouterWiringImages();
             vml._PM = this;
-            base.AddPage(vml, (Int32)VMID.RouterWiringImages);
+            base.AddPage(vml, (Int32)PageIDDlgManager.PageDlgRouterWiringImages);
         
             // Any parameter of another type becomes null, and then the buttons keep their
             // defaults.
@@ -37,7 +38,7 @@ namespace DlgManagerNS.Pages.PageDlgRouterWiringImages
             }
 
             // The page must be added before it can be made active.
-            return base.SetActivePage((Int32)VMID.RouterWiringImages, false);
+            return base.SetActivePage((Int32)PageIDDlgManager.PageDlgRouterWiringImages, false);
         }
 
         void ConfigureButtons()
@@ -46,10 +47,10 @@ namespace DlgManagerNS.Pages.PageDlgRouterWiringImages
             // commands instead.
             NavigBottomParameter nbp = new NavigBottomParameter(null, System.Windows.Visibility.Collapsed, false, false, false);
 
-            OnRealizeBottomButton(NavigBottomBtnID.BtnApply, nbp);
-            OnRealizeBottomButton(NavigBottomBtnID.BtnNext, nbp);
-            OnRealizeBottomButton(NavigBottomBtnID.BtnBack, nbp);
-            OnRealizeBottomButton(NavigBottomBtnID.BtnCancel, nbp);
+            OnRealizeBottomButton(NavigBottomBtnID.NavCommit, nbp);
+            OnRealizeBottomButton(NavigBottomBtnID.NavNext, nbp);
+            OnRealizeBottomButton(NavigBottomBtnID.NavPrev, nbp);
+            OnRealizeBottomButton(NavigBottomBtnID.NavAbort, nbp);
         }
 
        

@@ -119,7 +119,7 @@ namespace DlgManagerNS.Pages.PageDlgRouterWiringSelector
             // Shows the chosen wiring image in a modal dialog over a grey background. Only an
             // explicit true from the dialog counts as Continue. A false result or a null one, as
             // when the window is closed, records Abort.
-            IWndOwnable owner = this._PM.wndOwnable;
+            Window owner = this._PM.wndOwnable;
 
 
             WndGrayBackground wnd = WndGrayBackground.GetInstance(DlgRouterWiringImages.GetInstance(wiringImage));

@@ -3,12 +3,12 @@ using System.Linq;
 using System.Collections;
 using System.Windows;
 
-using ObmeRia.General;
 
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.MView;
 using ObmeRia.MView.Helper;
 using ObmeRia.View.Helper;
+using DlgManagerNS.Shared.View.Helper;
 
 
 namespace DlgManagerNS.Pages.PageDlgRouterWiringSelector
@@ -29,7 +29,7 @@ namespace DlgManagerNS.Pages.PageDlgRouterWiringSelector
             VMLPageDlgRouterWiringSelector p21 = new VMLPageDlgRouterWiringSelector();
             p21._PM = this;
 
-            AddPage(p21, (int)DLGRouterWiringSelectorPage.page21);
+            AddPage(p21, (int)PageIDDlgManager.PageDlgRouterWiringSelector);
 
             // query argument memoryspace
             DlgRouterWiringSelectorParameter para = this._ivmFactory.GetParameter() as DlgRouterWiringSelectorParameter;
@@ -45,7 +45,7 @@ namespace DlgManagerNS.Pages.PageDlgRouterWiringSelector
             }
 
             // The return value of Create is the result of activating the only page.
-            return SetActivePage((int)DLGRouterWiringSelectorPage.page21, false);
+            return SetActivePage((int)PageIDDlgManager.PageDlgRouterWiringSelector, false);
         }
 
         private void ConfigureButtons()
@@ -55,11 +55,11 @@ namespace DlgManagerNS.Pages.PageDlgRouterWiringSelector
             NavigBottomParameter npbAllDisabled = new NavigBottomParameter(null, Visibility.Collapsed, false, false, false);
             
             // Cancel or GoAway
-            OnRealizeBottomButton(NavigBottomBtnID.Cancel, new NavigBottomParameter("Schließen", Visibility.Visible, true, false, true));
+            OnRealizeBottomButton(NavigBottomBtnID.NavAbort, new NavigBottomParameter("Schließen", Visibility.Visible, true, false, true));
 
-            OnRealizeBottomButton(NavigBottomBtnID.Back, npbAllDisabled);
-            OnRealizeBottomButton(NavigBottomBtnID.NEXT, npbAllDisabled);
-            OnRealizeBottomButton(NavigBottomBtnID.OK, npbAllDisabled);
+            OnRealizeBottomButton(NavigBottomBtnID.NavPrev, npbAllDisabled);
+            OnRealizeBottomButton(NavigBottomBtnID.NavNext, npbAllDisabled);
+            OnRealizeBottomButton(NavigBottomBtnID.NavCommit, npbAllDisabled);
         }
 
         /// <summary>

@@ -1,4 +1,3 @@
-using Fendavel.MSystemHlp.HStruct;
 
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.MView.Helper;

@@ -4,25 +4,21 @@ using System.Collections;
 using System.Windows.Controls;
 
 
-using Fendavel.MSystemHlp.HStruct;
 using MVM = ObmeRia.Model;
 using ObmeRia.View.Helper;
-using ObmeRia.Model.Helper;
 using ObmeRia.Model;
 using ObmeRia.MView.BaseClasses;
 using DlgManagerNS.Shared.MView;
-using DlgManagerNS.Shared.MI;
 using Common;
 using DlgManagerNS;
 using NotificationSystem;
 using Fendavel.MSystemHlp.OS;
 using System.Security.Principal;
-using DlgManagerNS.Pages.DlgSolveOwnSharesProblems;
-using Fendavel.MSystemHlp.Process;
 using DlgMisc;
 using ObmeRia.MView.Helper;
 using DlgManagerNS.Pages.PageDlgSolveWlanProblems;
 using Fendavel.MSystemHlp.WLAN;
+using DlgManagerNS.Shared.View.Helper;
 
 
 
@@ -58,7 +54,7 @@ namespace DlgManagerNS.Pages.PageDlgSolveOwnSharesProblems
       vmPage._PM = this;
 
       // All available pages have to be added here 
-      this.AddPage(vmPage, Navigation_Page.NP_DlgSolveOwnSharesProbl);
+      this.AddPage(vmPage, (int)PageIDDlgManager.PageDlgSolveOwnSharesProblems);
 
       // Set Parameter
       DlgSolveOwnSharesProblemsParameter newPara = _ivmFactory.GetParameter() as DlgSolveOwnSharesProblemsParameter;
@@ -70,7 +66,7 @@ namespace DlgManagerNS.Pages.PageDlgSolveOwnSharesProblems
 
       // The page is activated even when the parameter is null; in that case only the buttons are
       // left unconfigured.
-      return base.SetActivePage(Navigation_Page.NP_DlgSolveOwnSharesProbl, false);
+      return base.SetActivePage((int)PageIDDlgManager.PageDlgSolveOwnSharesProblems, false);
     }
 
     /// <summary>
@@ -81,10 +77,10 @@ namespace DlgManagerNS.Pages.PageDlgSolveOwnSharesProblems
     {
       NavigBottomParameter btnPara = new NavigBottomParameter(null, Visibility.Collapsed, false, false);
 
-      this.OnRealizeBottomButton(NavigBottomBtnID.OK, new NavigBottomParameter("OK", Visibility.Visible, true, true));
-      this.OnRealizeBottomButton(NavigBottomBtnID.Next, btnPara);
-      this.OnRealizeBottomButton(NavigBottomBtnID.Back, btnPara);
-      this.OnRealizeBottomButton(NavigBottomBtnID.Info, btnPara);
+      this.OnRealizeBottomButton(NavigBottomBtnID.NavCommit, new NavigBottomParameter("OK", Visibility.Visible, true, true));
+      this.OnRealizeBottomButton(NavigBottomBtnID.NavNext, btnPara);
+      this.OnRealizeBottomButton(NavigBottomBtnID.NavPrev, btnPara);
+      this.OnRealizeBottomButton(NavigBottomBtnID.NavFinish, btnPara);
     }
 
 

@@ -7,7 +7,6 @@ using DlgManagerNS.Pages.PageDlgSolveWlanProblems;
 using Fendavel.MSystemHlp.WLAN;
 using Fendavel.MSystemHlp.OS;
 using System.Windows;
-using ObmeRia.View.Converters;
 
 namespace DlgManagerNS.Pages.PageDlgSolveOwnSharesProblems
 {

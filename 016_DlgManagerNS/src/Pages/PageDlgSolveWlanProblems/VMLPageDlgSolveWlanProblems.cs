@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Windows;
 
 using Fendavel.MSystemHlp.OS;
-using Fendavel.MSystemHlp.Process;
 using Fendavel.MSystemHlp.WLAN;
 
 using ObmeRia.MView.BaseClasses;

@@ -5,7 +5,7 @@ using ObmeRia.View.Helper;
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.MView.Helper;
 using DlgManagerNS.Shared.MView;
-using DlgManagerNS.Shared.MI;
+using DlgManagerNS.Shared.View.Helper;
 
 
 namespace DlgManagerNS.Pages.PageDlgSolveWlanProblems
@@ -33,7 +33,7 @@ namespace DlgManagerNS.Pages.PageDlgSolveWlanProblems
       vmPage._PM = this;
 
       // All available pages have to be added here 
-      this.AddPage(vmPage, Navigation_Page.NP_DlgSolveWlanProbl);
+      this.AddPage(vmPage, (int)PageIDDlgManager.PageDlgSolveWlanProblems);
 
       // Set Parameter
       DlgSolveWlanProblemsParameter newPara = _ivmFactory.GetParameter() as DlgSolveWlanProblemsParameter;
@@ -45,7 +45,7 @@ namespace DlgManagerNS.Pages.PageDlgSolveWlanProblems
 
       // The page is activated even when the parameter is null; in that case only the buttons are
       // left unconfigured.
-      return base.SetActivePage(Navigation_Page.NP_DlgSolveWlanProbl, false);
+      return base.SetActivePage((int)PageIDDlgManager.PageDlgSolveWlanProblems, false);
     }
 
     /// <summary>
@@ -56,10 +56,10 @@ namespace DlgManagerNS.Pages.PageDlgSolveWlanProblems
     {
       NavigBottomParameter btnPara = new NavigBottomParameter(null, Visibility.Collapsed, false, false);
 
-      this.OnRealizeBottomButton(NavigBottomBtnID.OK, new NavigBottomParameter("OK", Visibility.Visible, true, true));
-      this.OnRealizeBottomButton(NavigBottomBtnID.Next, btnPara);
-      this.OnRealizeBottomButton(NavigBottomBtnID.Back, btnPara);
-      this.OnRealizeBottomButton(NavigBottomBtnID.Info, btnPara);
+      this.OnRealizeBottomButton(NavigBottomBtnID.NavCommit, new NavigBottomParameter("OK", Visibility.Visible, true, true));
+      this.OnRealizeBottomButton(NavigBottomBtnID.NavNext, btnPara);
+      this.OnRealizeBottomButton(NavigBottomBtnID.NavPrev, btnPara);
+      this.OnRealizeBottomButton(NavigBottomBtnID.NavFinish, btnPara);
     }
 
 

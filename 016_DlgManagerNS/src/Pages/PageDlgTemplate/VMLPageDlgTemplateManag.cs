@@ -59,10 +59,10 @@ namespace DlgManagerNS.Pages.PageDlgTemplate
             NavigBottomParameter nbpar = new NavigBottomParameter(
                     null, Visibility.Collapsed, false, false, false
                 );
-            OnRealizeBottomButton(NavigBottomBtnID.Abbrechen, nbpar);
-            OnRealizeBottomButton(NavigBottomBtnID.OK, nbpar);
-            OnRealizeBottomButton(NavigBottomBtnID.Zurueck, nbpar);
-            OnRealizeBottomButton(NavigBottomBtnID.Weiter, nbpar);
+            OnRealizeBottomButton(NavigBottomBtnID.NavAbort, nbpar);
+            OnRealizeBottomButton(NavigBottomBtnID.NavCommit, nbpar);
+            OnRealizeBottomButton(NavigBottomBtnID.NavPrev, nbpar);
+            OnRealizeBottomButton(NavigBottomBtnID.NavNext, nbpar);
         }
 
         /// <summary>

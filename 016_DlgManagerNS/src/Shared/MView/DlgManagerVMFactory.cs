@@ -216,6 +216,13 @@ namespace DlgManagerNS.Shared.MView
 			get;
 			set;
 		}
+		protected DlgManagerNS.Pages.PageDlgConnectionStatistics.VMPageDlgConnectionStatistics
+				PageDlgConnectionStatistics
+		{
+			get;
+			set;
+		}
+
 		protected ObmeRia.MView.Helper.VMNavigBottom
 				NavigBottomVMInstance
 		{
@@ -282,8 +289,7 @@ namespace DlgManagerNS.Shared.MView
 		//******************************************************************************
 		public object GetOrCreateVMInstance(DlgManagerNS.Shared.View.Helper.PageIDDlgManager pageID)
 		{
-			// IDs that have no case, such as PageDlgOM_om_exit_overlay, return null here instead
-			// of creating an instance.
+			// IDs that have no case return null here instead of creating an instance.
 			object obj = null;
 
 			switch (pageID)
@@ -408,6 +414,22 @@ namespace DlgManagerNS.Shared.MView
 				obj = this.PageDlgRouterWiringImages;
 				break;
 
+				case PageIDDlgManager.PageDlgOM_om_exit_overlay:
+				if (this.PageDlgOM_om_exit_overlay == null)
+				{
+						this.PageDlgOM_om_exit_overlay = new DlgManagerNS.Pages.PageDlgOM_om_exit_overlay.VMPageDlgOM_om_exit_overlay();
+				}
+				obj = this.PageDlgOM_om_exit_overlay;
+				break;
+
+				case PageIDDlgManager.PageDlgConnectionStatistics:
+				if (this.PageDlgConnectionStatistics == null)
+				{
+						this.PageDlgConnectionStatistics = new DlgManagerNS.Pages.PageDlgConnectionStatistics.VMPageDlgConnectionStatistics();
+				}
+				obj = this.PageDlgConnectionStatistics;
+				break;
+
 				case PageIDDlgManager.NavigTop:
 						if (this.NavigTopVMInstance == null)
 						{
@@ -499,6 +521,9 @@ namespace DlgManagerNS.Shared.MView
 					break;
 				case PageIDDlgManager.PageDlgMiniNMOffline:
 					obj = this.PageDlgMiniNMOffline;
+					break;
+				case PageIDDlgManager.PageDlgConnectionStatistics:
+					obj = this.PageDlgConnectionStatistics;
 					break;
 				case PageIDDlgManager.NavigTop:
 					obj = this.NavigTopVMInstance;

@@ -30,6 +30,7 @@ public class Dialer : IDialer, IEngineCallback {
             case DialerEngineType.WLanHS: _engine = new WLanDialEngine(this, _id); break;
             case DialerEngineType.TalvoZoHS: _engine = new TalvoZoHSDialEngine(this, _id); break;
             case DialerEngineType.Mbn: _engine = new MbnDialEngine(this, _id); break;
+            case DialerEngineType.Ras: _engine = new RasDialEngine(this, _id); break;
           }
         }
         return _engine;
@@ -139,10 +140,15 @@ public class Dialer : IDialer, IEngineCallback {
     RxxNumber = (Int64)DialError;
     var engine = _engine;
     if (engine != null) {
-      System.Net.WebExceptionStatus status;
-      string buffer;
-      engine.GetLastErrorExtInfo(out status, out buffer);
-      TextDesc = buffer ?? string.Empty;
+      try {
+        System.Net.WebExceptionStatus status;
+        string buffer;
+        engine.GetLastErrorExtInfo(out status, out buffer);
+        TextDesc = buffer ?? string.Empty;
+      } catch (Exception e) {
+        // an engine that was stopped has no API handle left to ask
+        OutputHelper.WriteLine("Dialer " + _id + ": no error text: " + e.Message);
+      }
     }
     if (dialres != null) {
       TextHint = dialres.ToString();

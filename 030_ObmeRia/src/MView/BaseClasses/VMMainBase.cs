@@ -23,6 +23,11 @@ namespace ObmeRia.MView.BaseClasses
 		/// </summary>
 		public event EventHandler<CustomEventArgs<WindowControlID>> ChangeWindowState;
 
+		/// <summary>
+		/// How the wizard or dialog was closed, set by Cleanup; the starters read it afterwards.
+		/// </summary>
+		public WizResultContainer ResultContainer { get; } = new WizResultContainer();
+
 		public virtual void SetVMFactory( IVMFactory ivmFactory )
 		{
 			_ivmFactory = ivmFactory;
@@ -82,6 +87,7 @@ namespace ObmeRia.MView.BaseClasses
 		/// </summary>
 		public virtual void Cleanup( WizCloseState closedState )
 		{
+			ResultContainer.ClosedState = closedState;
 			ChangeWindow( WindowControlID.Close );
 		}
 	}

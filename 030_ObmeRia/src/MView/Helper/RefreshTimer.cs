@@ -10,7 +10,7 @@ namespace ObmeRia.MView.Helper
     /// </summary>
     public class RefreshTimer : IDisposable
     {
-        private readonly int _intervalMs;
+        private int _intervalMs;
         private readonly object _lock = new object();
         private Timer _timer;
         private volatile bool _refreshNeeded;
@@ -52,11 +52,28 @@ namespace ObmeRia.MView.Helper
             }
         }
 
+        /// <summary>
+        /// Starts ticking anew with the interval given.
+        /// </summary>
+        public void RestartRefreshTimer(int intervalMs)
+        {
+            lock (_lock)
+            {
+                StopRefreshTimer();
+                _intervalMs = intervalMs;
+                StartRefreshTimer();
+            }
+        }
+
         private void OnTick(object state)
         {
-            if (!_refreshNeeded)
-                return;
-            _refreshNeeded = false;
+            lock (_lock)
+            {
+                // a tick queued before the timer was stopped doesn't fire any more
+                if (_timer == null || !_refreshNeeded)
+                    return;
+                _refreshNeeded = false;
+            }
             EventHandler handler = Refresh;
             if (handler != null)
                 handler(this, EventArgs.Empty);

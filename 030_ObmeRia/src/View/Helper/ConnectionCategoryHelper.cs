@@ -35,16 +35,16 @@ namespace ObmeRia.View.Helper
 
             switch (connCategory)
             {
-                case Fendavel.MInfraIS2.Info.NetworkCategory.NC_UNDEFINED:
+                case Fendavel.MInfraIS2.Info.NetworkCategory.NotAvailable:
                     vmConnCategory = null;
                     break;
-                case Fendavel.MInfraIS2.Info.NetworkCategory.NC_PUBLIC:
+                case Fendavel.MInfraIS2.Info.NetworkCategory.Public:
                     vmConnCategory = VMConnectionCategory.Public;
                     break;
-                case Fendavel.MInfraIS2.Info.NetworkCategory.NC_PRIVATE:
+                case Fendavel.MInfraIS2.Info.NetworkCategory.Private:
                     vmConnCategory = VMConnectionCategory.Private;
                     break;
-                case Fendavel.MInfraIS2.Info.NetworkCategory.NC_DOMAIN_AUTHENTICATED:
+                case Fendavel.MInfraIS2.Info.NetworkCategory.DomainAuthenticated:
                     vmConnCategory = VMConnectionCategory.DomainAuthenticated;
                     break;
             }

@@ -73,16 +73,16 @@ namespace ObmeRia.View.Helper
             int ret = -1;
             switch (this.ConnectionType)
             {
-                case ConnectionType.IC_DIAL:
+                case ConnectionType.RAS:
                     ret = 0;
                     break;
-                case ConnectionType.IC_NIC_WLAN:
+                case ConnectionType.WLAN:
                     ret = 2;
                     break;
-                case ConnectionType.IC_NIC_LAN:
+                case ConnectionType.LAN:
                     ret = 1;
                     break;
-                case ConnectionType.IC_NOT_THERE:
+                case ConnectionType.Unknown:
                     break;
                 default:
                     break;
@@ -497,16 +497,16 @@ namespace ObmeRia.View.Helper
 
             switch (this.ConnectionType)
             {
-                case ConnectionType.IC_DIAL:
+                case ConnectionType.RAS:
                     retVal = this.GenerateRASLine();
                     break;
-                case ConnectionType.IC_NIC_WLAN:
+                case ConnectionType.WLAN:
                     retVal = this.GenerateLANorWLANLine(true, this.ExternContainsHotSpot);
                     break;
-                case ConnectionType.IC_NIC_LAN:
+                case ConnectionType.LAN:
                     retVal =  this.GenerateLANorWLANLine(false, false);
                     break;
-                case ConnectionType.IC_NOT_THERE:
+                case ConnectionType.Unknown:
                     break;
                 default:
                     break;

@@ -315,6 +315,7 @@ namespace ObmeRia.View.Helper
             switch (state)
             {
                 case ConnState.Connected:
+                case ConnState.LTEHybrid:
                     imag = ImagesEnum.None;
                     break;
                 case ConnState.Disconnected:
@@ -342,6 +343,7 @@ namespace ObmeRia.View.Helper
             switch (state)
             {
                 case ConnState.Connected:
+                case ConnState.LTEHybrid:
                     clickable = false;
                     break;
                 case ConnState.Disconnected:

@@ -106,7 +106,7 @@ namespace ObmeRia.View.Helper
                     {
                         foreach (Adapter_Ref adaref in rtr.Adapter_RefList.adapters)
                         {
-                            if (adaref.IPMacVisibilityOnAdapter == Visibility.NetVisible)
+                            if (adaref.IPMacVisibilityOnAdapter == Visibility.Detected)
                             {
                                 if (conn.WLANorRtrDeviceID != null && adaref.DeviceIDAdapterLastSeen_Ref != null && conn.WLANorRtrDeviceID.Equals(adaref.DeviceIDAdapterLastSeen_Ref))
                                 {
@@ -420,7 +420,7 @@ namespace ObmeRia.View.Helper
             {
                 foreach (CMIOB_TR64Router rtr in rtrs)
                 {
-                    if (rtr.Visibility == Visibility.NetVisible)
+                    if (rtr.Visibility == Visibility.Detected)
                     {
                         activeRouters.Add(rtr);
                     }
@@ -505,7 +505,7 @@ namespace ObmeRia.View.Helper
                             #region WLAN Container
                             {
                                 if (conn.WLANConnectedState == WlanConnectionState.Connected ||
-                                    conn.WLANConnectedState == WlanConnectionState.Associated)
+                                    conn.WLANConnectedState == WlanConnectionState.Associating)
                                 {
                                     #region WLAN: If connection != default connection => Else continue; -> Select the DefaultConnection
                                     if (defaultInetConnection == null ||
@@ -555,7 +555,7 @@ namespace ObmeRia.View.Helper
                         case ConnectionType.LAN:
                             #region LAN Container
                             {
-                                if (conn.LanAdapterState == AdapterStateValues.OnLine_InetAvail)
+                                if (conn.LanAdapterState == AdapterStateValues.L3IP_Up)
                                 {
                                     #region LAN: If connection != default connection => Else continue; -> Select the DefaultConnection
                                     if (defaultInetConnection == null ||

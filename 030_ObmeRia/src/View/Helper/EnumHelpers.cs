@@ -225,7 +225,10 @@ namespace ObmeRia.View.Helper
         Maximize,
         Minimize,
         Activate,
-        Focus
+        Focus,
+        Restore,
+        Move,
+        ExitApp
     }
 
     /// <summary>

@@ -20,7 +20,7 @@ namespace ObmeRia.View.Helper
             {
                 // Unknown falls back to the generic Router model, so an undetected router still
                 // gets a model and an icon.
-                case InfoRouterType.Unknown:
+                case InfoRouterType.UNKNOWN:
                 case InfoRouterType.Router_10_10_0_0_255_255:
                 case InfoRouterType.Router_10_168_20_1_255_255:
                 case InfoRouterType.Router_10_172_0_1_255_255:

@@ -23,7 +23,8 @@ namespace ObmeRia.View.Helper
     {
         Connected,
         Disconnected,
-        LimitedConnectivity
+        LimitedConnectivity,
+        LTEHybrid
     }
 
     /// <summary>

@@ -13,33 +13,6 @@ using Common;
 
 namespace ObmeRia.View.Helper
 {
-    [System.Serializable]
-    public struct RECT
-    {
-        public int Left;        // x position of upper-left corner
-        public int Top;         // y position of upper-left corner
-        public int Right;       // x position of lower-right corner
-        public int Bottom;      // y position of lower-right corner
-        public RECT(int left, int top, int right, int bottom)
-        {
-            Left = left;
-            Top = top;
-            Right = right;
-            Bottom = bottom;
-        }
-    }
-    [System.Serializable]
-    public struct POINT
-    {
-        public int X;
-        public int Y;
-        public POINT(int x, int y)
-        {
-            this.X = x;
-            this.Y = y;
-        }
-    }
-
     //Hilfsklasse, welches die Datenbindungs Collections für die drei verschiede WlANConnection Listen hält
 
     public class WlanConnectionsHelper
@@ -169,7 +142,7 @@ namespace ObmeRia.View.Helper
                     case Fendavel.MInfraIS2.Info.ConnectionType.LAN:
                         //connection not used
                         break;
-                    case Fendavel.MInfraIS2.Info.ConnectionType.MobileBroadBand:
+                    case Fendavel.MInfraIS2.Info.ConnectionType.MBN:
                         //connection not used
                         break;
                     default: break;
@@ -200,7 +173,7 @@ namespace ObmeRia.View.Helper
                     {
                         // Only entries that are signaled and marked Shown reach the bound list.
                         if (wlanBssidEntry.isSignaled && wlanBssidEntry.Visibility
-                            == Fendavel.MInfraIS2.Info.Visibility.Shown)
+                            == Fendavel.MInfraIS2.Info.Visibility.Detected)
                         {
                             bool isHotspot = wlanBssidEntry.IsHotspot;
 
@@ -229,7 +202,7 @@ namespace ObmeRia.View.Helper
                         // if it is available and not a hotspot. A hotspot goes to the hotspot list
                         // whether or not it is available, so no entry lands in both lists.
                         if (wlanNetworkEntry.isSignaled && wlanNetworkEntry.Visibility
-                            == Fendavel.MInfraIS2.Info.Visibility.Shown)
+                            == Fendavel.MInfraIS2.Info.Visibility.Detected)
                         {
                             if (wlanNetworkEntry.Availability
                                 && !wlanNetworkEntry.IsHotspot)
@@ -275,7 +248,7 @@ namespace ObmeRia.View.Helper
                     {
                         if ((connection.WLANSSID == wlanProfEntry.Name) &&
                             (connection.WLANConnectedState !=
-                            Fendavel.MInfraIS2.Info.WlanConnectionState.none))
+                            Fendavel.MInfraIS2.Info.WlanConnectionState.NotReady))
                         {
                             return ConvertWlanToVMConnectionState(connection.WLANConnectedState);
                         }
@@ -293,23 +266,23 @@ namespace ObmeRia.View.Helper
         {
             switch (wlanState)
             {
-                case Fendavel.MInfraIS2.Info.WlanConnectionState.none:
+                case Fendavel.MInfraIS2.Info.WlanConnectionState.NotReady:
                     return VMConnectionState.None;
-                case Fendavel.MInfraIS2.Info.WlanConnectionState.connecting:
+                case Fendavel.MInfraIS2.Info.WlanConnectionState.Associating:
                     return VMConnectionState.None;
-                case Fendavel.MInfraIS2.Info.WlanConnectionState.wait_IP_address:
+                case Fendavel.MInfraIS2.Info.WlanConnectionState.WaitingForIp:
                     return VMConnectionState.WaitingForIP;
-                case Fendavel.MInfraIS2.Info.WlanConnectionState.connected:
+                case Fendavel.MInfraIS2.Info.WlanConnectionState.Connected:
                     return VMConnectionState.Connected;
-                case Fendavel.MInfraIS2.Info.WlanConnectionState.disconnecting:
+                case Fendavel.MInfraIS2.Info.WlanConnectionState.Disconnecting:
                     return VMConnectionState.Disconnected;
-                case Fendavel.MInfraIS2.Info.WlanConnectionState.disconnected:
+                case Fendavel.MInfraIS2.Info.WlanConnectionState.Disconnected:
                     return VMConnectionState.Disconnected;
-                case Fendavel.MInfraIS2.Info.WlanConnectionState.reconnecting:
+                case Fendavel.MInfraIS2.Info.WlanConnectionState.Reconnecting:
                     return VMConnectionState.Connected;
-                case Fendavel.MInfraIS2.Info.WlanConnectionState.connected_profile_changed:
+                case Fendavel.MInfraIS2.Info.WlanConnectionState.ConnectedProfileChanged:
                     return VMConnectionState.Connected;
-                case Fendavel.MInfraIS2.Info.WlanConnectionState.signed_on_at_server:
+                case Fendavel.MInfraIS2.Info.WlanConnectionState.SignedOnAtServer:
                     return VMConnectionState.Connected;
             }
 

@@ -13,7 +13,7 @@ namespace ObmeRia.View.ValueConverter
     {
         /// <summary>
         /// Maps a router type to its display model name; null means no name is known (Unknown,
-        /// TR064_nondefined, D35, DC2800HG, DC3011MI and any case not listed).
+        /// TR064_nondefined, TR64_W724_VTA, DC2800HG, DC3011MI and any case not listed).
         /// </summary>
         static public String RouterModelType2Name(Fendavel.MInfraIS2.Info.InfoRouterType infoRouterType)
         {
@@ -22,51 +22,51 @@ namespace ObmeRia.View.ValueConverter
             {
                 // Listed only to make the null result explicit; removing these cases gives the
                 // same result.
-                case Fendavel.MInfraIS2.Info.InfoRouterType.Unknown:
+                case Fendavel.MInfraIS2.Info.InfoRouterType.UNKNOWN:
                 case Fendavel.MInfraIS2.Info.InfoRouterType.TR064_nondefined:
                     break;
-                // Several codes share a model name, e.g. D1, D2 and D9 all give "Speedport W
-                // 500V", and D15 and D100 both give "Speedport W 502V Typ A".
-                case Fendavel.MInfraIS2.Info.InfoRouterType.D1: strRouterModelName = "Speedport W 500V"; break;
-                case Fendavel.MInfraIS2.Info.InfoRouterType.D2: strRouterModelName = "Speedport W 500V"; break;
-                case Fendavel.MInfraIS2.Info.InfoRouterType.D3: strRouterModelName = "Speedport W 501V"; break;
-                case Fendavel.MInfraIS2.Info.InfoRouterType.D4: strRouterModelName = "Speedport W 700V"; break;
-                case Fendavel.MInfraIS2.Info.InfoRouterType.D5: strRouterModelName = "Speedport W 701V"; break;
-                case Fendavel.MInfraIS2.Info.InfoRouterType.D6: strRouterModelName = "Speedport W 900V"; break;
-                case Fendavel.MInfraIS2.Info.InfoRouterType.D7: strRouterModelName = "Speedport W 901V"; break;
-                case Fendavel.MInfraIS2.Info.InfoRouterType.D8: strRouterModelName = "Speedport 500V"; break;
-                case Fendavel.MInfraIS2.Info.InfoRouterType.D9: strRouterModelName = "Speedport W 500V"; break;
-                case Fendavel.MInfraIS2.Info.InfoRouterType.D10: strRouterModelName = "Speedport W 501V"; break;
-                case Fendavel.MInfraIS2.Info.InfoRouterType.D11: strRouterModelName = "Speedport W 700V"; break;
-                case Fendavel.MInfraIS2.Info.InfoRouterType.D12: strRouterModelName = "Speedport W 701V"; break;
-                case Fendavel.MInfraIS2.Info.InfoRouterType.D13: strRouterModelName = "Speedport W 900V"; break;
-                case Fendavel.MInfraIS2.Info.InfoRouterType.D14: strRouterModelName = "Speedport W 901V"; break;
-                case Fendavel.MInfraIS2.Info.InfoRouterType.D15: strRouterModelName = "Speedport W 502V Typ A"; break;
-                case Fendavel.MInfraIS2.Info.InfoRouterType.D16: strRouterModelName = "Speedport W 502V Typ B"; break;
-                case Fendavel.MInfraIS2.Info.InfoRouterType.D17: strRouterModelName = "Speedport W 502V Typ C"; break;
-                case Fendavel.MInfraIS2.Info.InfoRouterType.D18: strRouterModelName = "Speedport W 720V"; break;
-                case Fendavel.MInfraIS2.Info.InfoRouterType.D20: strRouterModelName = "Speedport W 920V"; break;
-                case Fendavel.MInfraIS2.Info.InfoRouterType.D21: strRouterModelName = "Speedport W 721V"; break;
-                case Fendavel.MInfraIS2.Info.InfoRouterType.D22: strRouterModelName = "Speedport W 303V Typ A"; break;
+                // Several codes share a model name, e.g. SP500_V, SPW500_V and TR64_W500_V all give "Speedport W
+                // 500V", and TR64_W502_VTA and SPW502_VTA both give "Speedport W 502V Typ A".
+                case Fendavel.MInfraIS2.Info.InfoRouterType.SP500_V: strRouterModelName = "Speedport W 500V"; break;
+                case Fendavel.MInfraIS2.Info.InfoRouterType.SPW500_V: strRouterModelName = "Speedport W 500V"; break;
+                case Fendavel.MInfraIS2.Info.InfoRouterType.SPW501_V: strRouterModelName = "Speedport W 501V"; break;
+                case Fendavel.MInfraIS2.Info.InfoRouterType.SPW700_V: strRouterModelName = "Speedport W 700V"; break;
+                case Fendavel.MInfraIS2.Info.InfoRouterType.SPW701_V: strRouterModelName = "Speedport W 701V"; break;
+                case Fendavel.MInfraIS2.Info.InfoRouterType.SPW900_V: strRouterModelName = "Speedport W 900V"; break;
+                case Fendavel.MInfraIS2.Info.InfoRouterType.SPW901_V: strRouterModelName = "Speedport W 901V"; break;
+                case Fendavel.MInfraIS2.Info.InfoRouterType.TR64_500_V: strRouterModelName = "Speedport 500V"; break;
+                case Fendavel.MInfraIS2.Info.InfoRouterType.TR64_W500_V: strRouterModelName = "Speedport W 500V"; break;
+                case Fendavel.MInfraIS2.Info.InfoRouterType.TR64_W501_V: strRouterModelName = "Speedport W 501V"; break;
+                case Fendavel.MInfraIS2.Info.InfoRouterType.TR64_W700_V: strRouterModelName = "Speedport W 700V"; break;
+                case Fendavel.MInfraIS2.Info.InfoRouterType.TR64_W701_V: strRouterModelName = "Speedport W 701V"; break;
+                case Fendavel.MInfraIS2.Info.InfoRouterType.TR64_W900_V: strRouterModelName = "Speedport W 900V"; break;
+                case Fendavel.MInfraIS2.Info.InfoRouterType.TR64_W901_V: strRouterModelName = "Speedport W 901V"; break;
+                case Fendavel.MInfraIS2.Info.InfoRouterType.TR64_W502_VTA: strRouterModelName = "Speedport W 502V Typ A"; break;
+                case Fendavel.MInfraIS2.Info.InfoRouterType.TR64_W502_VTB: strRouterModelName = "Speedport W 502V Typ B"; break;
+                case Fendavel.MInfraIS2.Info.InfoRouterType.TR64_W502_VTC: strRouterModelName = "Speedport W 502V Typ C"; break;
+                case Fendavel.MInfraIS2.Info.InfoRouterType.TR64_W720_V: strRouterModelName = "Speedport W 720V"; break;
+                case Fendavel.MInfraIS2.Info.InfoRouterType.TR64_W920_V: strRouterModelName = "Speedport W 920V"; break;
+                case Fendavel.MInfraIS2.Info.InfoRouterType.TR64_W721_V: strRouterModelName = "Speedport W 721V"; break;
+                case Fendavel.MInfraIS2.Info.InfoRouterType.TR64_W303_VTA: strRouterModelName = "Speedport W 303V Typ A"; break;
                 // The double space in this name is part of the returned text.
-                case Fendavel.MInfraIS2.Info.InfoRouterType.D23: strRouterModelName = "Speedport W 303V  Typ B"; break;
-                case Fendavel.MInfraIS2.Info.InfoRouterType.D24: strRouterModelName = "Speedport W 503V Typ A"; break;
-                case Fendavel.MInfraIS2.Info.InfoRouterType.D25: strRouterModelName = "Speedport W 503V Typ B"; break;
-                // The D100 to D103 codes repeat the names of D15 to D18.
-                case Fendavel.MInfraIS2.Info.InfoRouterType.D100: strRouterModelName = "Speedport W 502V Typ A"; break;
-                case Fendavel.MInfraIS2.Info.InfoRouterType.D101: strRouterModelName = "Speedport W 502V Typ B"; break;
-                case Fendavel.MInfraIS2.Info.InfoRouterType.D102: strRouterModelName = "Speedport W 502V Typ C"; break;
-                case Fendavel.MInfraIS2.Info.InfoRouterType.D103: strRouterModelName = "Speedport W 720V"; break;
-                case Fendavel.MInfraIS2.Info.InfoRouterType.D26: strRouterModelName = "Speedport W 722V"; break;
-                case Fendavel.MInfraIS2.Info.InfoRouterType.D27: strRouterModelName = "Speedport W 503V Typ C"; break;
-                case Fendavel.MInfraIS2.Info.InfoRouterType.D28: strRouterModelName = "Speedport W 722V Typ A"; break;
-                case Fendavel.MInfraIS2.Info.InfoRouterType.D29: strRouterModelName = "Speedport W 722V Typ B"; break;
-                case Fendavel.MInfraIS2.Info.InfoRouterType.D30: strRouterModelName = "Speedport W 504V Typ A"; break;
-                case Fendavel.MInfraIS2.Info.InfoRouterType.D31: strRouterModelName = "Speedport W 504V Typ B"; break;
-                case Fendavel.MInfraIS2.Info.InfoRouterType.D32: strRouterModelName = "Speedport W 723V Typ A"; break;
-                case Fendavel.MInfraIS2.Info.InfoRouterType.D33: strRouterModelName = "Speedport W 723V Typ B"; break;
-                case Fendavel.MInfraIS2.Info.InfoRouterType.D34: strRouterModelName = "Speedport W 921V Typ A"; break;
-                case Fendavel.MInfraIS2.Info.InfoRouterType.D35:
+                case Fendavel.MInfraIS2.Info.InfoRouterType.TR64_W303_VTB: strRouterModelName = "Speedport W 303V  Typ B"; break;
+                case Fendavel.MInfraIS2.Info.InfoRouterType.TR64_W503_VTA: strRouterModelName = "Speedport W 503V Typ A"; break;
+                case Fendavel.MInfraIS2.Info.InfoRouterType.TR64_W503_VTB: strRouterModelName = "Speedport W 503V Typ B"; break;
+                // The SPW502_VTA to SPW720_V codes repeat the names of TR64_W502_VTA to TR64_W720_V.
+                case Fendavel.MInfraIS2.Info.InfoRouterType.SPW502_VTA: strRouterModelName = "Speedport W 502V Typ A"; break;
+                case Fendavel.MInfraIS2.Info.InfoRouterType.SPW502_VTB: strRouterModelName = "Speedport W 502V Typ B"; break;
+                case Fendavel.MInfraIS2.Info.InfoRouterType.SPW502_VTC: strRouterModelName = "Speedport W 502V Typ C"; break;
+                case Fendavel.MInfraIS2.Info.InfoRouterType.SPW720_V: strRouterModelName = "Speedport W 720V"; break;
+                case Fendavel.MInfraIS2.Info.InfoRouterType.TR64_W722_V: strRouterModelName = "Speedport W 722V"; break;
+                case Fendavel.MInfraIS2.Info.InfoRouterType.TR64_W503_VTC: strRouterModelName = "Speedport W 503V Typ C"; break;
+                case Fendavel.MInfraIS2.Info.InfoRouterType.TR64_W722_VTA: strRouterModelName = "Speedport W 722V Typ A"; break;
+                case Fendavel.MInfraIS2.Info.InfoRouterType.TR64_W722_VTB: strRouterModelName = "Speedport W 722V Typ B"; break;
+                case Fendavel.MInfraIS2.Info.InfoRouterType.TR64_W504_VTA: strRouterModelName = "Speedport W 504V Typ A"; break;
+                case Fendavel.MInfraIS2.Info.InfoRouterType.TR64_W504_VTB: strRouterModelName = "Speedport W 504V Typ B"; break;
+                case Fendavel.MInfraIS2.Info.InfoRouterType.TR64_W723_VTA: strRouterModelName = "Speedport W 723V Typ A"; break;
+                case Fendavel.MInfraIS2.Info.InfoRouterType.TR64_W723_VTB: strRouterModelName = "Speedport W 723V Typ B"; break;
+                case Fendavel.MInfraIS2.Info.InfoRouterType.TR64_W921_VTA: strRouterModelName = "Speedport W 921V Typ A"; break;
+                case Fendavel.MInfraIS2.Info.InfoRouterType.TR64_W724_VTA:
                 case Fendavel.MInfraIS2.Info.InfoRouterType.DC2800HG:
                 case Fendavel.MInfraIS2.Info.InfoRouterType.DC3011MI:
                     break;

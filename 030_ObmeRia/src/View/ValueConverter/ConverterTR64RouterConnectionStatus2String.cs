@@ -39,24 +39,24 @@ namespace ObmeRia.View.ValueConverter {
             // unknown-status text.
             switch (r)
             {
-                case (RTR_CONNECTION_STATUS.RTR_CONNECTION_STATUS_UNCONFIGURED):
+                case (RTR_CONNECTION_STATUS.UNCONFIGURED):
                     output = "In Ihrem Router wurden noch keine Internet-Zugangsdaten eingegeben."; 
                     break;
-                case (RTR_CONNECTION_STATUS.RTR_CONNECTION_STATUS_CONNECTING):
+                case (RTR_CONNECTION_STATUS.CONNECTING):
                     output = "Die Internetverbindung über den Router wird hergestellt.";
                     break;
-                 case (RTR_CONNECTION_STATUS.RTR_CONNECTION_STATUS_AUTHENTICATING):
+                 case (RTR_CONNECTION_STATUS.AUTHENTICATING):
                     output = "Die Internet-Authentifizierung über den Router läuft."; 
                     break;
-                 case (RTR_CONNECTION_STATUS.RTR_CONNECTION_STATUS_CONNECTED):
+                 case (RTR_CONNECTION_STATUS.CONNECTED):
                     output = "Die Internetverbindung über den Router ist hergestellt.";
                     break;
-                 case (RTR_CONNECTION_STATUS.RTR_CONNECTION_STATUS_PENDINGDISCONNECT):
+                 case (RTR_CONNECTION_STATUS.PENDING_DISCONNECTED):
                  // Pending disconnect and disconnecting share one message.
-                 case (RTR_CONNECTION_STATUS.RTR_CONNECTION_STATUS_DISCONNECTING):
+                 case (RTR_CONNECTION_STATUS.DISCONNECTING):
                     output = "Die Internetverbindung über den Router wird getrennt.";
                     break;
-                 case (RTR_CONNECTION_STATUS.RTR_CONNECTION_STATUS_DISCONNECTED):
+                 case (RTR_CONNECTION_STATUS.DISCONNECTED):
                     output = "Ihr Router ist zur Zeit nicht mit dem Internet verbunden."; 
                     break;
                  default:

@@ -1,26 +1,15 @@
 using System.Windows;
 using System.Windows.Controls;
-using ObmeRia.AssetStore;
 using System.Windows.Markup;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
-using TAHMotou.View.Helper;
-using ObmeRia.View.Themes;
 using BELVOLIA.Shared.View.Helper;
 using ObmeRia.View.Helper;
-using BELVOLIA.Shared.Model.Main;
-using ObmeRia.View.Interfaces.BiButton;
-using BELVOLIA.Shared.View.Interfaces;
 using ObmeRia.MView.BaseClasses;
 using ObmeRia;
 using ObmeRia.View.Interfaces;
 using BELVOLIA.Shared.MView;
 using ObmeRia.MView;
-using Fendavel.MCryptII;
-using Alba.Framework.Extensions;
-using ToD.Resources;
-using Fendavel.MiT;
-using BELVOLIA.Shared.View.Themes;
 
 namespace BELVOLIA.OM2bPages.Card_Apollo
 {

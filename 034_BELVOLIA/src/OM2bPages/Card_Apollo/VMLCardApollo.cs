@@ -12,10 +12,9 @@ using BELVOLIA.Shared.View.Helper;
 using DlgManagerNS;
 using BELVOLIA.Shared;
 using Fendavel.MInfraIS2.Info;
+using Visibility = System.Windows.Visibility;
 using ObmeRia.MView;
-using static ObmeRia.MView.VMMobileVolumeData;
 using System.Threading;
-using static BELVOLIA.Shared.View.Helper.GModel.wlan_connect;
 using ObmeRia.MView.BaseClasses;
 
 namespace BELVOLIA.OM2bPages.Card_Apollo
@@ -147,7 +146,7 @@ namespace BELVOLIA.OM2bPages.Card_Apollo
 				try
 				{
 					if (DlgOM_om_exit_overlay.Show(this.SafeOwner())
-						== DlgOM_om_exit_overlayResult.ret_exit_anyway)
+						== DlgOM_om_exit_overlayResult.DiscardingConfirmed)
 					{
 						this.wrap_FreeClosing();
 
@@ -181,7 +180,7 @@ namespace BELVOLIA.OM2bPages.Card_Apollo
 		{
 			if (_om2bMM != null)
 			{
-				MainState_mgmt mainStateMgmt = _om2bMM.GetMainStateMgmt();
+				IVMLOM2bMainManagement mainStateMgmt = _om2bMM.GetMainStateMgmt();
 				mainStateMgmt.SignalMobileVolume_Perc80Shown(true, conn_ID_4_Over80_Percent_Consent);
 			}
 		}
@@ -609,7 +608,7 @@ namespace BELVOLIA.OM2bPages.Card_Apollo
 			try
 			{
 				if (DlgOM_om_exit_overlay.Show(this.SafeOwner())
-					== DlgOM_om_exit_overlayResult.ret_exit_anyway)
+					== DlgOM_om_exit_overlayResult.DiscardingConfirmed)
 				{
 					wrap_FreeClosing();
 

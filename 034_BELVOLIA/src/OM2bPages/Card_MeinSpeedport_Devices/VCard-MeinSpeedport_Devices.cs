@@ -1,10 +1,8 @@
 namespace BELVOLIA.OM2bPages.Card_MeinSpeedport_Devices
 {
-    using C;
     using ObmeRia.MView;
     using ObmeRia.MView.BaseClasses;
     using ObmeRia.MView.DatabindingHelper;
-    using ObmeRia.MView.ViewAdapter;
     using ObmeRia.View.Helper;
     using System.Windows;
     using System.Windows.Controls;

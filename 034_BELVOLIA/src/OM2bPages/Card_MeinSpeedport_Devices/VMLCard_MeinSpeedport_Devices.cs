@@ -2,11 +2,6 @@ using System;
 using System.Windows;
 using System.Linq.Expressions;
 using System.Windows.Controls;
-using BELVOLIA.Shared.View.Interfaces;
-using BELVOLIA.Shared.Model.Diagnosis;
-using BELVOLIA.Shared.Model.Selfhealing;
-using BELVOLIA.Shared.Model.Virtual;
-using BELVOLIA.Shared.Model.ConnectionAvailable;
 using ObmeRia.MView.BaseClasses;
 using BELVOLIA.Shared.View.Helper;
 using DlgManagerNS;
@@ -19,19 +14,12 @@ using ObmeRia;
 using ObmeRia.MView;
 using ObmeRia.MView.DatabindingHelper;
 using ObmeRia.View.Helper;
-using TAHMotou.View.Shell;
 using ObmeRia.View.ValueConverter;
 using Fendavel.MInfraIS2;
 using System.Linq;
 using ObmeRia.View.Interfaces;
-using ToD;
-using Alba.Framework.Extensions;
-using ObmeRia.View.Themes;
-using Fendavel.MCryptII;
-using TAHMotou.Services.Remote.Data;
-using DlgManagerNS.Misc;
 using Fendavel.MInfraIS2.Info;
-using BELVOLIA.Shared.MInfraIS2;
+using Visibility = System.Windows.Visibility;
 using ObmeRia.Model;
 
 namespace BELVOLIA.OM2bPages.Card_MeinSpeedport_Devices
@@ -303,7 +291,7 @@ namespace BELVOLIA.OM2bPages.Card_MeinSpeedport_Devices
 
                             DlgOM_om_exit_overlayResult result = DlgOM_om_exit_overlay.Show(this.SafeOwner());
 
-                            if (result == DlgOM_om_exit_overlayResult.leave_operation)
+                            if (result == DlgOM_om_exit_overlayResult.DiscardingConfirmed)
                             {
                                 #region Clear blocking
                                 // The block is released before ignore_unsaved_changes is set. From
@@ -366,7 +354,7 @@ namespace BELVOLIA.OM2bPages.Card_MeinSpeedport_Devices
                         #region show_warning_on_exit_overlay
                         DlgOM_om_exit_overlayResult result = DlgOM_om_exit_overlay.Show(this.SafeOwner());
 
-                        if (result == DlgOM_om_exit_overlayResult.leave_operation)
+                        if (result == DlgOM_om_exit_overlayResult.DiscardingConfirmed)
                         {
                             // clear blocking
                             wrap_FreeClosing();
@@ -622,7 +610,7 @@ namespace BELVOLIA.OM2bPages.Card_MeinSpeedport_Devices
         {
             string assignment = LabelProvider.OM__Info_detailed__Unknown_Assignment;
 
-            if (HostEntry.AddressSource == HostsAddressSource.Static)
+            if (HostEntry.AddressSource == HostsAddressSource.STATIC)
             {
                 assignment = LabelProvider.OM__Info_detailed__Static;
             }

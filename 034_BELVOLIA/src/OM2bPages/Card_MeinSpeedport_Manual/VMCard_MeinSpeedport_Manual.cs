@@ -303,28 +303,28 @@ namespace BELVOLIA.OM2bPages.Card_MeinSpeedport_Manual
             Menu_RouterFirmWare = new MViewType<OM2ListItemSettings>(
                 new OM2ListItemSettings(R.BELVOLIA_OM_SETTINGS_SPEEDPORT_FIRMWARE_HEAD,
                 R.BELVOLIA_OM_SETTINGS_SPEEDPORT_FIRMWARE_CONTENT,
-                string.Empty, OM2ListItemSettings.ItemSpeedportInfo.Speedport_FirmWare));
+                string.Empty, OM2ListItemSettings.ItemSpeedportInfo.firmware));
 
             // Restart, privacy, manual and password entries have no content text, only a heading.
             Menu_Restart = new MViewType<OM2ListItemSettings>(
                 new OM2ListItemSettings(R.BELVOLIA_OM_SETTINGS_SPEEDPORT_RESTART_HEAD,
                 "",
-                string.Empty, OM2ListItemSettings.ItemSpeedportInfo.Speedport_Restart));
+                string.Empty, OM2ListItemSettings.ItemSpeedportInfo.restart));
 
             Menu_Privacy = new MViewType<OM2ListItemSettings>(
                 new OM2ListItemSettings(R.TAHBSTRC_OM2_SETTINGS_PRIVACY_ROUTER,
                 string.Empty,
-                string.Empty, OM2ListItemSettings.ItemSpeedportInfo.Speedport_Privacy));
+                string.Empty, OM2ListItemSettings.ItemSpeedportInfo.dataprivacy));
 
             Menu_Manual = new MViewType<OM2ListItemSettings>(
                 new OM2ListItemSettings(R.BELVOLIA_OM_SETTINGS_SPEEDPORT_MANUAL_HEAD
                 , "",
-                string.Empty, OM2ListItemSettings.ItemSpeedportInfo.Speedport_Manual));
+                string.Empty, OM2ListItemSettings.ItemSpeedportInfo.manual));
 
             Menu_Pwd = new MViewType<OM2ListItemSettings>(
                 new OM2ListItemSettings(R.BELVOLIA_OM2_CD_MEINSPEEDPORT_PASSWORD_HEAD
                 , "",
-                string.Empty, OM2ListItemSettings.ItemSpeedportInfo.Speedport_Pwd));
+                string.Empty, OM2ListItemSettings.ItemSpeedportInfo.enter_password));
         }
         #endregion //ctor
 

@@ -5,31 +5,19 @@ using System.Windows.Media;
 using System.Net;
 using System.Windows.Controls;
 using ObmeRia.MView;
-using BELVOLIA.Shared.View.Attributes;
-using ObmeRia.View.ProjHelper;
 using Fendavel.MSystemHlp.Web;
-using ObmeRia.View.Converter;
 using ObmeRia.MView.DatabindingHelper;
 using ObmeRia.MView.BaseClasses;
-using BELVOLIA.Pages.Shared;
 using DlgManagerNS;
 using ObmeRia.View.Helper;
 using BELVOLIA.Shared.View.Helper;
-using ObmeRia.View.DatabingHelper;
 using System.IO.IsolatedStorage;
 using ObmeRia.View.AttachedProperties;
 using System.Windows.Threading;
 using ObmeRia.View.Controls;
 using BELVOLIA.Shared.MView;
-using ObmeRia.View.Animations;
-using BELVOLIA.Pages.Card_Network_Speed_Wlan_Welcome;
-using BELVOLIA.Shared.MView.MessageHandling;
 using System.Windows.Controls.Primitives;
-using ObmeRia.View.Behaviors;
-using ObmeRia.MView.Systems;
 using System.Runtime.Remoting.Messaging;
-using ObmeRia.View.Browser;
-using LORRAVEX_Netzwerk_Check.Features;
 using BELVOLIA.Pages.Card_Network_Speed_Pwd;
 
 namespace BELVOLIA.OM2bPages.Card_MeinSpeedport_Manual
@@ -260,7 +248,7 @@ namespace BELVOLIA.OM2bPages.Card_MeinSpeedport_Manual
                     isshowBlockDlg = true;
                     try
                     {
-                        if (DlgOM_om_exit_overlay.Show(SafeOwner()) == DlgOM_om_exit_overlayResult.TRUE__Yes)
+                        if (DlgOM_om_exit_overlay.Show(SafeOwner()) == DlgOM_om_exit_overlayResult.DiscardingConfirmed)
                         {
                             wrap_FreeClosing();
                             ignore_unsaved_changes = true;
@@ -359,7 +347,7 @@ namespace BELVOLIA.OM2bPages.Card_MeinSpeedport_Manual
                         isshowBlockDlg = true;
                         try
                         {
-                            if (DlgOM_om_exit_overlay.Show(SafeOwner()) == DlgOM_om_exit_overlayResult.TRUE__Yes)
+                            if (DlgOM_om_exit_overlay.Show(SafeOwner()) == DlgOM_om_exit_overlayResult.DiscardingConfirmed)
                             {
                                 wrap_FreeClosing();
                                 ignore_unsaved_changes = true;
@@ -564,7 +552,7 @@ namespace BELVOLIA.OM2bPages.Card_MeinSpeedport_Manual
 
                     // Reopens the password card and rebuilds the list, so the texts and enabled
                     // states match the credentials after the change.
-                    this.switchToSelectedState(OM2ListItemSettings.ItemSpeedportInfo.RouterPwd);
+                    this.switchToSelectedState(OM2ListItemSettings.ItemSpeedportInfo.enter_password);
 
                     this.FillList(this._router);
 
@@ -642,7 +630,7 @@ namespace BELVOLIA.OM2bPages.Card_MeinSpeedport_Manual
 
             switch (ItemSpeedportInfo)
             {
-                case OM2ListItemSettings.ItemSpeedportInfo.Firmware:
+                case OM2ListItemSettings.ItemSpeedportInfo.firmware:
 
                     vm.HyperLinkBtnVisibility.Value = Visibility.Collapsed;
 
@@ -683,13 +671,13 @@ namespace BELVOLIA.OM2bPages.Card_MeinSpeedport_Manual
 
                         // With unknown support state, or any Fritzbox that is not Active, the
                         // switch is shown as active.
-                        if (_router.eEasySupportState == Fendavel.MInfraIS2.Info.EasySupportStates.Active)
+                        if (_router.eEasySupportState == Fendavel.MInfraIS2.Info.EasySupportStates.ENABLED)
                         {
                             //Spedpory EasySupportActive
                             vm.cardMainTextCapitation.Value = "";
                             vm.isEasySupportActive.Value = true;
                         }
-                        else if (_router.eEasySupportState == Fendavel.MInfraIS2.Info.EasySupportStates.Inactive && !_router.IsFritzbox)
+                        else if (_router.eEasySupportState == Fendavel.MInfraIS2.Info.EasySupportStates.DISABLED && !_router.IsFritzbox)
                         {
                             //Spedpory DeactivateSupport
                             vm.cardMainTextCapitation.Value = "";
@@ -712,14 +700,14 @@ namespace BELVOLIA.OM2bPages.Card_MeinSpeedport_Manual
                         vm.ImageSrc.Value =
                             ImageLoaderExt.GetImageFromEnum(ImagesEnum.IMG_IT_ServiceCheckWarning);
 
-                        if (_router.eEasySupportState == Fendavel.MInfraIS2.Info.EasySupportStates.Active)
+                        if (_router.eEasySupportState == Fendavel.MInfraIS2.Info.EasySupportStates.ENABLED)
                         {
                             //Speedport EasySupportActive
                             vm.cardMainTextEasySupportHint.Value = $"{R.S(nameof(LORRAVEX_SPID_Resources.EasySupportActive_Hint))}";
                             vm.isEasySupportActive.Value = true;
                         }
 
-                        if (_router.eEasySupportState == Fendavel.MInfraIS2.Info.EasySupportStates.Inactive && !_router.IsFritzbox)
+                        if (_router.eEasySupportState == Fendavel.MInfraIS2.Info.EasySupportStates.DISABLED && !_router.IsFritzbox)
                         {
                             //Speedport DeactivateSupport
                             vm.cardMainTextEasySupportHint.Value = $"{R.S(nameof(LORRAVEX_SPID_Resources.EasySupportInActive_Hint))}";
@@ -727,7 +715,7 @@ namespace BELVOLIA.OM2bPages.Card_MeinSpeedport_Manual
 
                         // An Unknown support state overrides the toggle set above and clears the
                         // hint.
-                        if (_router.eEasySupportState == Fendavel.MInfraIS2.Info.EasySupportStates.Unknown)
+                        if (_router.eEasySupportState == Fendavel.MInfraIS2.Info.EasySupportStates.UNKNOWN)
                         {
                             //Speedport State unknown state
                             vm.cardMainTextEasySupportHint.Value = "";
@@ -739,7 +727,7 @@ namespace BELVOLIA.OM2bPages.Card_MeinSpeedport_Manual
                     else
                     {
                         vm.isEasySupportActive.Value = false;
-                        if (_router.eEasySupportState == Fendavel.MInfraIS2.Info.EasySupportStates.Active)
+                        if (_router.eEasySupportState == Fendavel.MInfraIS2.Info.EasySupportStates.ENABLED)
                         {
                             vm.ImageSrc.Value = ImageLoaderExt.GetImageFromEnum(ImagesEnum.IMG_IT_Speedport);
                             vm.isEasySupportActive.Value = true;
@@ -749,7 +737,7 @@ namespace BELVOLIA.OM2bPages.Card_MeinSpeedport_Manual
                             this.MenuFirmwareSecondLineText = $"{R.S(nameof(LORRAVEX_SPID_Resources.ManualFirmware_Menu_EasySupport_Enabled))}";
 
                         }
-                        else if (_router.eEasySupportState == Fendavel.MInfraIS2.Info.EasySupportStates.Inactive && !_router.IsFritzbox)
+                        else if (_router.eEasySupportState == Fendavel.MInfraIS2.Info.EasySupportStates.DISABLED && !_router.IsFritzbox)
                         {
                             vm.cardMainTextCapitation.Value = $"";
                             vm.cardMainTextEasySupportHint.Value = $"{R.S(nameof(LORRAVEX_SPID_Resources.EasySupportInActive_Hint))}";
@@ -772,7 +760,7 @@ namespace BELVOLIA.OM2bPages.Card_MeinSpeedport_Manual
 
                     break;
 
-                case OM2ListItemSettings.ItemSpeedportInfo.Restart:
+                case OM2ListItemSettings.ItemSpeedportInfo.restart:
 
                     vm.HyperLinkBtnVisibility.Value = Visibility.Collapsed;
 
@@ -803,7 +791,7 @@ namespace BELVOLIA.OM2bPages.Card_MeinSpeedport_Manual
                     vm.CMDBtn_Close_Details_Visibility.Value = Visibility.Visible;
 
                     break;
-                case OM2ListItemSettings.ItemSpeedportInfo.Privacy:
+                case OM2ListItemSettings.ItemSpeedportInfo.dataprivacy:
 
                     vm.HyperLinkBtnVisibility.Value = Visibility.Collapsed;
                     vm.privacyVisisbility.Value = Visibility.Visible;
@@ -846,14 +834,14 @@ namespace BELVOLIA.OM2bPages.Card_MeinSpeedport_Manual
                     break;
                 // The state is set before the content, because SetManualCardContent and the
                 // download handlers only draw when the state is Manual.
-                case OM2ListItemSettings.ItemSpeedportInfo.Manual:
+                case OM2ListItemSettings.ItemSpeedportInfo.manual:
 
                     this._currentCardState = SP_Detail_CardState.Manual;
                     this.SetManualCardContent();
 
                     break;
 
-                case OM2ListItemSettings.ItemSpeedportInfo.RouterPwd:
+                case OM2ListItemSettings.ItemSpeedportInfo.enter_password:
 
                     this._currentCardState = SP_Detail_CardState.RouterPwd;
 
@@ -925,7 +913,7 @@ namespace BELVOLIA.OM2bPages.Card_MeinSpeedport_Manual
             {
                 if (!(bool)isFirmwareOutDated)
                 {
-                        if(eEasySupportState != Fendavel.MInfraIS2.Info.EasySupportStates.Active)
+                        if(eEasySupportState != Fendavel.MInfraIS2.Info.EasySupportStates.ENABLED)
                         {
                             return $"{R.S(nameof(LORRAVEX_SPID_Resources.Firmware_FirmwareUpToDate))}";
                         }
@@ -1136,21 +1124,21 @@ namespace BELVOLIA.OM2bPages.Card_MeinSpeedport_Manual
                         // loaded or available text.
                         if (this._VMLOM2SpeedportHelper.isManualAlreadyLoaded(_router))
                         {
-                            SetMenuSecondLineTo($"{R.S(nameof(LORRAVEX_SPID_Resources.ManualFirmware_Menu_Status_Loaded))}", OM2ListItemSettings.ItemSpeedportInfo.Manual);
+                            SetMenuSecondLineTo($"{R.S(nameof(LORRAVEX_SPID_Resources.ManualFirmware_Menu_Status_Loaded))}", OM2ListItemSettings.ItemSpeedportInfo.manual);
                         }
                         else
                         {
-                           SetMenuSecondLineTo($"{R.S(nameof(LORRAVEX_SPID_Resources.ManualFirmware_Menu_Status_Available))}", OM2ListItemSettings.ItemSpeedportInfo.Manual);
+                           SetMenuSecondLineTo($"{R.S(nameof(LORRAVEX_SPID_Resources.ManualFirmware_Menu_Status_Available))}", OM2ListItemSettings.ItemSpeedportInfo.manual);
                         }
 
                         if (!this._VMLOM2SpeedportHelper.isManualAvailable2Load(_router))
                         {
-                            SetMenuSecondLineTo($"{R.S(nameof(LORRAVEX_SPID_Resources.Manual_Not_Available))}", OM2ListItemSettings.ItemSpeedportInfo.Manual);
+                            SetMenuSecondLineTo($"{R.S(nameof(LORRAVEX_SPID_Resources.Manual_Not_Available))}", OM2ListItemSettings.ItemSpeedportInfo.manual);
                         }
 
                         if (this.isOnline == false && !this._VMLOM2SpeedportHelper.isManualAlreadyLoaded(_router))
                         {
-                            SetMenuSecondLineTo($"{R.S(nameof(LORRAVEX_SPID_Resources.Manual_Not_Available))}", OM2ListItemSettings.ItemSpeedportInfo.Manual);
+                            SetMenuSecondLineTo($"{R.S(nameof(LORRAVEX_SPID_Resources.Manual_Not_Available))}", OM2ListItemSettings.ItemSpeedportInfo.manual);
                         }
                     }
                 }
@@ -1218,7 +1206,7 @@ namespace BELVOLIA.OM2bPages.Card_MeinSpeedport_Manual
             // it on closing.
             ShowOverlayWindow(true);
 
-            if (res == DlgPasswordResult.TRUE__OK)
+            if (res == DlgPasswordResult.OK)
             {
                 TR64_ReturnValues val = rcm.CheckRouterPWD(this._PM.wndOwnable, router, newRTRUser, newRTRPwd);
                 ShowOverlayWindow(true);
@@ -1336,11 +1324,11 @@ namespace BELVOLIA.OM2bPages.Card_MeinSpeedport_Manual
                     dlgTitel = R.S(nameof(LORRAVEX_SPID_Resources.CommonRouter_Entry_SouterPassword_Caption));
                 }
                 var res = DlgPassword.Show(this._PM.wndOwnable, "", dlgTitel,
-                passwordOption,    router, username, ref newRTRUser, ref newRTRPwd, ref saveToftp);
+                passwordOption,    router, username, out newRTRUser, out newRTRPwd, out saveToftp);
 
                 ShowOverlayWindow(true);
 
-                if (res == DlgPasswordResult.TRUE__OK)
+                if (res == DlgPasswordResult.OK)
                 {
                     val = rcm.CheckRouterPWD(this._PM.wndOwnable, router, newRTRUser, newRTRPwd);
                     ShowOverlayWindow(true);
@@ -1833,7 +1821,7 @@ namespace BELVOLIA.OM2bPages.Card_MeinSpeedport_Manual
             {
                 if (_router.IsTR64Router)
                 {
-                    SetMenuSecondLineTo($"{R.S(nameof(LORRAVEX_SPID_Resources.ManualFirmware_Menu_Status_Available))}", OM2ListItemSettings.ItemSpeedportInfo.Manual);
+                    SetMenuSecondLineTo($"{R.S(nameof(LORRAVEX_SPID_Resources.ManualFirmware_Menu_Status_Available))}", OM2ListItemSettings.ItemSpeedportInfo.manual);
                 }
             }
 
@@ -1863,7 +1851,7 @@ namespace BELVOLIA.OM2bPages.Card_MeinSpeedport_Manual
             {
                 if (_router.IsTR64Router)
                 {
-                    SetMenuSecondLineTo($"{R.S(nameof(LORRAVEX_SPID_Resources.Wlan_Description_Download))}", OM2ListItemSettings.ItemSpeedportInfo.Manual);
+                    SetMenuSecondLineTo($"{R.S(nameof(LORRAVEX_SPID_Resources.Wlan_Description_Download))}", OM2ListItemSettings.ItemSpeedportInfo.manual);
                 }
             }
 
@@ -1885,7 +1873,7 @@ namespace BELVOLIA.OM2bPages.Card_MeinSpeedport_Manual
             {
                 if (_router.IsTR64Router)
                 {
-                    SetMenuSecondLineTo($"{R.S(nameof(LORRAVEX_SPID_Resources.ManualFirmware_Menu_Status_Loaded))}", OM2ListItemSettings.ItemSpeedportInfo.Manual);
+                    SetMenuSecondLineTo($"{R.S(nameof(LORRAVEX_SPID_Resources.ManualFirmware_Menu_Status_Loaded))}", OM2ListItemSettings.ItemSpeedportInfo.manual);
                 }
             }
 
@@ -1910,7 +1898,7 @@ namespace BELVOLIA.OM2bPages.Card_MeinSpeedport_Manual
 
         private void ManauladownloadNotAvailable()
         {
-            SetMenuSecondLineTo($"{R.S(nameof(LORRAVEX_SPID_Resources.ManualFirmware_Menu_Status_No))}", OM2ListItemSettings.ItemSpeedportInfo.Manual);
+            SetMenuSecondLineTo($"{R.S(nameof(LORRAVEX_SPID_Resources.ManualFirmware_Menu_Status_No))}", OM2ListItemSettings.ItemSpeedportInfo.manual);
 
             if (this._currentCardState != SP_Detail_CardState.Manual)
             {

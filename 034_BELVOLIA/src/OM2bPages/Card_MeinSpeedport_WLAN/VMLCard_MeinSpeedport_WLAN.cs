@@ -5,16 +5,13 @@ using Fendavel.MSystemHlp;
 using BELVOLIA.Shared.View.Helper;
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.MView.DatabindingHelper;
-using ObmeRia.View.Controls.DialogHelper;
 using ObmeRia.Model;
 using ObmeRia.MView;
 using System.Windows.Media.Imaging;
 using ObmeRia.View.Helper;
 using BELVOLIA.Shared;
 using BELVOLIA.Shared.MView;
-using ObmeRia.MState;
 
-using Fendavel.MWindowsFormsHlp.Network;
 using System.Net.NetworkInformation;
 
 using DlgManagerNS;
@@ -177,7 +174,7 @@ namespace BELVOLIA.OM2bPages.Card_MeinSpeedport_WLAN
                             vm.Connected_WLAN_SSID.Value = _iconfig.MeinSpeedport_WLANSSID;
 
 
-                            string barcodeData = ZXing_QRCode_Adapter.GenerateCodedWifiData(vm.Connected_WLAN_SSID.Value, vm.Connected_WLAN_KEY.Value, ZXing_QRCode_Adapter.WifiCodingType.WPA);
+                            string barcodeData = ZXing_QRCode_Adapter.GenerateCodedWifiData(vm.Connected_WLAN_SSID.Value, vm.Connected_WLAN_KEY.Value, ZXing_QRCode_Adapter.WifiCodingType.WPA, null);
                             // Renders a 144 by 144 pixel code from the SSID and key, encoded as a
                             // WPA network.
                             BitmapSource bitmapImage = ZXing_QRCode_Adapter.GenerateCode(144, 144, barcodeData);
@@ -263,7 +260,7 @@ namespace BELVOLIA.OM2bPages.Card_MeinSpeedport_WLAN
                         try
                         {
                             DlgOM_om_exit_overlayResult dlg_res = DlgOM_om_exit_overlay.Show(SafeOwner());
-                            if (dlg_res == DlgOM_om_exit_overlayResult.yes)
+                            if (dlg_res == DlgOM_om_exit_overlayResult.DiscardingConfirmed)
                             {
                                 wrap_FreeClosing();
 
@@ -301,7 +298,7 @@ namespace BELVOLIA.OM2bPages.Card_MeinSpeedport_WLAN
                     {
                         DlgOM_om_exit_overlayResult dlg_res = DlgOM_om_exit_overlay.Show(SafeOwner());
 
-                        if (dlg_res == DlgOM_om_exit_overlayResult.yes)
+                        if (dlg_res == DlgOM_om_exit_overlayResult.DiscardingConfirmed)
                         {
                             wrap_FreeClosing();
 

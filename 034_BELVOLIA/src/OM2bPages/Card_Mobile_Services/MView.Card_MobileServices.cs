@@ -5,25 +5,20 @@ using ObmeRia.MView;
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.MView.DatabindingHelper;
 using ObmeRia.View.Helper;
-using ObmeRia.MView.Commands;
 
-using A = ObmeRia.Localization.LocalizationRessourcen;
 using T = BELVOLIA;
 using S = BELVOLIA.Shared;
 
 
 using System.Windows.Input;
 using System.Windows;
-using MainBullshit.DebugExceptionhelper;
 using Fendavel.MSystemHlp;
 using System.Windows.Controls;
 using System.Windows.Media;
-using BELVOLIA.OnlineManager.Functions.Link2OM2;
 using BELVOLIA.Shared.View.Helper;
 using ObmeRia.View.Controls;
 using DlgManagerNS;
 using BELVOLIA.Shared;
-using ObmeRia.MView.MBackPferd;
 
 
 
@@ -142,7 +137,7 @@ namespace BELVOLIA.OM2bPages.Card_Mobile_Services
                                                                              A.R.B(87266),
                                                      ImageLoaderExt.GetImageFromEnum( ImagesEnum.CG_04_24x24_Hotspot ),
                                                      ImageLoaderExt.GetImageFromEnum( ImagesEnum.CG_03_Hotspot ),
-                                                     OM2ListItem.ItemID.HSFinderURL ) )
+                                                     OM2ListItem.ItemID.openHsFinder ) )
                                );
             }
         }

@@ -1,13 +1,11 @@
 using System;
 using System.Linq;
-using A = ObmeRia.Localization.LocalizationRessourcen;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using ObmeRia.MView.DatabindingHelper;
 using ObmeRia.MView;
 using ObmeRia.View.Helper;
-using ObmeRia.MView.Commands;
 using Fendavel.MSystemHlp;
 using ObmeRia.MView.BaseClasses;
 

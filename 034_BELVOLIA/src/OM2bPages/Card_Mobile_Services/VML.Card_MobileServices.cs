@@ -9,8 +9,6 @@ using BELVOLIA.Shared;
 using DlgManagerNS;
 using ObmeRia.View.Controls;
 using Fendavel.MSystemHlp;
-using BELVOLIA.OnlineManager.Functions.Link2OM2;
-using A = ObmeRia.Localization.LocalizationRessourcen;
 
 
 namespace BELVOLIA.OM2bPages.Card_Mobile_Services
@@ -123,7 +121,7 @@ namespace BELVOLIA.OM2bPages.Card_Mobile_Services
                 isshowBlockDlg = true;
                 try
                 {
-                    if ( DlgOM_om_exit_overlay.Show( SafeOwner() ) == DlgOM_om_exit_overlayResult.MTRes_YesNo_RES_CLOSE_OM2B )
+                    if ( DlgOM_om_exit_overlay.Show( SafeOwner() ) == DlgOM_om_exit_overlayResult.DiscardingConfirmed )
                     {
                         wrap_FreeClosing();
                         ignore_unsaved_changes = true;
@@ -155,7 +153,7 @@ namespace BELVOLIA.OM2bPages.Card_Mobile_Services
                     isshowBlockDlg = true;
                     try
                     {
-                        if ( DlgOM_om_exit_overlay.Show( SafeOwner() ) == DlgOM_om_exit_overlayResult.MTRes_YesNo_RES_CLOSE_OM2B )
+                        if ( DlgOM_om_exit_overlay.Show( SafeOwner() ) == DlgOM_om_exit_overlayResult.DiscardingConfirmed )
                         {
                             wrap_FreeClosing();
                             ignore_unsaved_changes = true;
@@ -208,7 +206,7 @@ namespace BELVOLIA.OM2bPages.Card_Mobile_Services
                     // MobilePassBrirenixURL.
                     _om2bMM.BrowserOfflineStart( this.MobilePass_Buchungen );
                     break;
-                case OM2ListItem.ItemID.HSFinderURL:
+                case OM2ListItem.ItemID.openHsFinder:
                     _om2bMM.BrowserOfflineStart( this.HSFinderURL );
                     break;
             }

@@ -7,16 +7,10 @@ using Fendavel.MSystemHlp;
 using ObmeRia;
 using ObmeRia.MView;
 using MViewB = ObmeRia.MView;
-using ObmeRia.MView.Commands;
 using ObmeRia.MView.BaseClasses;
-using MainBullshit.DebugExceptionhelper;
 using Microsoft.Win32;
-using A = ObmeRia.Localization.LocalizationRessourcen;
 using T = BELVOLIA;
 using S = BELVOLIA.Shared;
-using BELVOLIA.OnlineManager.Functions.Link2OM2;
-using TR64 = BELVOLIA.Shared.CAPIWIZ.BrirenixRouter.Remote;
-using TcApi;
 using ObmeRia.View.Helper;
 
 namespace BELVOLIA.OM2bPages.Card_NetworkOverview

@@ -10,15 +10,11 @@ using System.Windows.Input;
 using System.Windows.Threading;
 
 using ObmeRia.MView.BaseClasses;
-using ObmeRia.MView.CustomEvents;
 using ObmeRia.MView.DatabindingHelper;
 using ObmeRia.MView;
 
 using ObmeRia.View.Helper;
-using ObmeRia.View.UserControls.UIButton;
 using ObmeRia.View.AttachedProperties;
-using ObmeRia.View.UserControls;
-using ObmeRia.View.DataTemplateGenerator;
 
 namespace BELVOLIA.OM2bPages.Card_NetworkOverview
 {

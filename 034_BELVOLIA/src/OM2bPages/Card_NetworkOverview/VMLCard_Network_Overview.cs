@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Threading;
-using BELVOLIA.Shared.Logging;
-using BELVOLIA.Shared.Log;
 using System.Windows;
 using System.Windows.Threading;
 
@@ -14,13 +12,9 @@ using ObmeRia.MView.DatabindingHelper;
 
 using Fendavel.MInfraIS2;
 using Fendavel.MInfraIS2.Info;
-using Fendavel.MInfraIS2.Requests;
 
-using BELVOLIA.Shared.Diagnostics.Performance;
 using DlgMisc;
 using Fendavel.MSystemHlp.OS;
-using ObmeRia.MView.AttachedProperties;
-using ObmeRia.MView.UIControls.BaseClasses;
 using BELVOLIA.Shared.MView;
 using ObmeRia.View.Helper;
 using System.ComponentModel.Design;
@@ -30,10 +24,10 @@ using BELVOLIA.Shared.Model;
 using ObmeRia.Model;
 using Fendavel.MSystemHlp;
 using ObmeRia.View.Interfaces;
-using Fendavel.MInfraIS2.WPAN;
 using DlgManagerNS;
 
 using LORRAVEX.Model;
+using BELVOLIA.Shared;
 
 #pragma warning disable 1591, 0168, 0108
 namespace BELVOLIA.OM2bPages.Card_NetworkOverview
@@ -140,7 +134,7 @@ namespace BELVOLIA.OM2bPages.Card_NetworkOverview
                 // do nothing, so it is only started here and stopped and disposed in
                 // OnCleanupPage.
                 if ((_Configuration!=null) &&
-                    (_Configuration.MedienCenterLoginStatus == SELROLIAServicesLoginVerificationStatus.Successful))
+                    (_Configuration.MedienCenterLoginStatus == SELROLIAServicesLoginVerificationStatus.NoError))
                 {
                     _MedienCenterProvider = new MedienCenterInformationProvider(
                        info => { },
@@ -291,7 +285,7 @@ namespace BELVOLIA.OM2bPages.Card_NetworkOverview
             }
             if (onlyTriggerForMediumScanMode)
             {
-                if (scanMode.GetScanMode() == ScanMode.Medium)
+                if (scanMode.GetScanMode() == ScanMode.medium)
                 {
                     scanMode.TriggerScan();
                 }
@@ -861,7 +855,7 @@ namespace BELVOLIA.OM2bPages.Card_NetworkOverview
 
 
             if (dlgresult ==
-                DlgEditNetworkDeviceResult.DlgEditNetworkDevice_ButtonSaveChanges)
+                DlgEditNetworkDeviceResult.OK)
             {
                 if (dlg.GetUserChangedValue())
                 {

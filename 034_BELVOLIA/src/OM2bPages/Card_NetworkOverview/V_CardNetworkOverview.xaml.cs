@@ -3,8 +3,6 @@ using ObmeRia.MView.BaseClasses;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using ObmeRia.Resources;
-using BELVOLIA.OM2bPages.SharedURI;
 using ObmeRia.View.Controls;
 using BELVOLIA.Shared.Model;
 

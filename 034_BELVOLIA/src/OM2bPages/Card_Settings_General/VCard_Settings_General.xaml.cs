@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 
 using ObmeRia.View.Controls;
-using BELVOLIA.OM2bPages.Helper;
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.View.Helper;
 using ObmeRia.MView.DatabindingHelper;

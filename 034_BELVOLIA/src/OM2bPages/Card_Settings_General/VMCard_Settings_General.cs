@@ -41,7 +41,7 @@ namespace BELVOLIA.OM2bPages.Card_Settings_General
         /// <summary>
         /// Starts on the general settings category.
         /// </summary>
-        internal OM2ListItemSettings.ItemSpeedportInfo currentPageState = OM2ListItemSettings.ItemSpeedportInfo.SettingsGeneral;
+        internal OM2ListItemSettings.ItemSpeedportInfo currentPageState = OM2ListItemSettings.ItemSpeedportInfo.ApplikationStart;
 
         public static readonly RoutedCommand CMDListSettings_GeneralAction = new RoutedCommand("CMDListSettings_GeneralAction", typeof(VMCard_Settings_General));
 
@@ -147,9 +147,9 @@ namespace BELVOLIA.OM2bPages.Card_Settings_General
 
             // The category entries carry the state that CMDListSettings_GeneralAction_Executed
             // passes to switchToSelectedState.
-            this.UpdateItem = new MViewType<OM2ListItemSettings>(new OM2ListItemSettings("Aktualisieren .", "", string.Empty, OM2ListItemSettings.ItemSpeedportInfo.SettingsUpdate));
-            this.AutoStartItem = new MViewType<OM2ListItemSettings>(new OM2ListItemSettings("Anwendungsvorgaben", "", string.Empty, OM2ListItemSettings.ItemSpeedportInfo.SettingsGeneral));
-            this.NotificationItem = new MViewType<OM2ListItemSettings>(new OM2ListItemSettings("Anwendungsbenachrichtigung", string.Empty, string.Empty, OM2ListItemSettings.ItemSpeedportInfo.SettingsNotification));
+            this.UpdateItem = new MViewType<OM2ListItemSettings>(new OM2ListItemSettings("Aktualisieren .", "", string.Empty, OM2ListItemSettings.ItemSpeedportInfo.update));
+            this.AutoStartItem = new MViewType<OM2ListItemSettings>(new OM2ListItemSettings("Anwendungsvorgaben", "", string.Empty, OM2ListItemSettings.ItemSpeedportInfo.ApplikationStart));
+            this.NotificationItem = new MViewType<OM2ListItemSettings>(new OM2ListItemSettings("Anwendungsbenachrichtigung", string.Empty, string.Empty, OM2ListItemSettings.ItemSpeedportInfo.notification));
 
             // List order sets the display order. The items built with no arguments sit between the
             // categories, four of them in all.
@@ -158,7 +158,7 @@ namespace BELVOLIA.OM2bPages.Card_Settings_General
             this.SettingsGeneralList.Add(this.NotificationItem);
             this.SettingsGeneralList.Add(new MViewType<OM2ListItemSettings>(new OM2ListItemSettings()));
 
-            this.SettingsGeneralList.Add(new MViewType<OM2ListItemSettings>(new OM2ListItemSettings("Datenschutzerklärung", string.Empty, string.Empty, OM2ListItemSettings.ItemSpeedportInfo.SettingsDataPrivacy)));
+            this.SettingsGeneralList.Add(new MViewType<OM2ListItemSettings>(new OM2ListItemSettings("Datenschutzerklärung", string.Empty, string.Empty, OM2ListItemSettings.ItemSpeedportInfo.dataprivacy)));
             this.SettingsGeneralList.Add(new MViewType<OM2ListItemSettings>(new OM2ListItemSettings()));
             this.SettingsGeneralList.Add(this.UpdateItem);
             
@@ -166,7 +166,7 @@ namespace BELVOLIA.OM2bPages.Card_Settings_General
             // second value.
             this.BandwidthShowStateText = new MViewType<string>(BandwidthShowStateText_hidden);
             this.SettingsGeneralList.Add(new MViewType<OM2ListItemSettings>(new OM2ListItemSettings()));
-            this.SettingsGeneralList.Add(new MViewType<OM2ListItemSettings>(new OM2ListItemSettings("Displaymodus", BandwidthShowStateText, string.Empty, OM2ListItemSettings.ItemSpeedportInfo.SettingsDeskband)));
+            this.SettingsGeneralList.Add(new MViewType<OM2ListItemSettings>(new OM2ListItemSettings("Displaymodus", BandwidthShowStateText, string.Empty, OM2ListItemSettings.ItemSpeedportInfo.bandwidth)));
 
             this.CB_isAutoStart_Visisbility = new MViewType<Visibility>(Visibility.Visible);
             // Handlers are attached after the initial values are set, so the constructor does not

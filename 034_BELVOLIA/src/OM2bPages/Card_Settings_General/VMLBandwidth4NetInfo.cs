@@ -7,14 +7,8 @@ using System.Net.NetworkInformation;
 using System.Threading;
 using Common;
 using Fendavel.CommonUtils;
-using MHlpFuncs;
-using MInfraIS2.Info;
 using Fendavel.MInfraIS2.Info;
-using Fendavel.MWPFHlp.MVVMBaseClasses;
-using MInfraIS2.InformationSourceIF;
-using MSystemHlp;
 using Fendavel.MSystemHlp;
-using BandwidthInformationSource;
 using System.Windows;
 using ObmeRia.Model;
 using ObmeRia.MView;
@@ -310,7 +304,7 @@ namespace BELVOLIA.OM2bPages.Card_Settings_General
 
                 // Dial-up entries are matched by RAS entry name against the adapter description,
                 // all others by adapter GUID.
-                InterfaceComparer Comp = connection_to_use.eConnectionType == ConnectionType.CT_Dialup
+                InterfaceComparer Comp = connection_to_use.eConnectionType == ConnectionType.RAS
                     ? ByName_Comp : ByID_Comp;
 
                 NetworkInterface[] interfaceArray = NetworkInterface.GetAllNetworkInterfaces();
@@ -345,17 +339,16 @@ namespace BELVOLIA.OM2bPages.Card_Settings_General
 
                 switch (connection_to_use.eConnectionType)
                 {
-                    case ConnectionType.CT_LAN:
-                    case ConnectionType.CT_WLAN:
+                    case ConnectionType.LAN:
+                    case ConnectionType.WLAN:
                         {
                             // Speed is in bit/s; dividing by 8 gives the byte rate cap for the
                             // gauge.
                             _MaxByteRate = _currentNetworkInterface.Speed / 8d;
                         }
                         break;
-                    case ConnectionType.CT_Dialup:
-                    case ConnectionType.CT_Modem:
-                    case ConnectionType.CT_Dialup_Win7_ICS:
+                    case ConnectionType.RAS:
+                    case ConnectionType.MBN:
                         {
                             _MaxByteRate = MaxSELROLIAByteReceiveRate;
                         }

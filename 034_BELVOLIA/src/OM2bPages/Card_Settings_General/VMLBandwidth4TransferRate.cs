@@ -3,14 +3,8 @@
 using System;
 using System.Diagnostics;
 using Fendavel.CommonUtils;
-using MHlpFuncs;
-using MInfraIS2.Info;
-using Fendavel.MWPFHlp.MVVMBaseClasses;
-using MInfraIS2.InformationSourceIF;
-using MSystemHlp;
 using Fendavel.MSystemHlp;
 using Fendavel.Transferrate;
-using BandwidthInformationSource;
 using System.Windows;
 using ObmeRia.Model;
 using ObmeRia.MView;
@@ -34,6 +28,19 @@ namespace BELVOLIA.OM2bPages.Card_Settings_General
         private readonly System.Action<double, double, long> _handleBwCtrlManager;
 
         private volatile bool _isActive = false;
+
+        public VMLBandwidth4TransferRate(ITAHMAppModelMain lorravexAppModelMain,
+                         System.Action resetBwData,
+                         System.Action<double, double, TransferRate_Source> handleBwInfo,
+                         System.Action<double, double, long> handleBwCtrlManager)
+        {
+            ParameterTester.TestObjectArgumentsOnNull(new object[] { lorravexAppModelMain, resetBwData, handleBwInfo });
+            _lorravexAppModelMain = lorravexAppModelMain;
+            _resetBwData = resetBwData;
+            _handleBwInfo = handleBwInfo;
+            _handleBwCtrlManager = handleBwCtrlManager;
+            _tFactory = TraceFactory.Create(delegate(string str, object[] args) { Debugout(str, args); });
+        }
         #region IBandWidthTransferer Members
 
         void IBandWidthTransferer.StartBandwidthOberservation()

@@ -11,7 +11,6 @@ using DlgManagerNS;
 using Fendavel.CommonUtils;
 using Fendavel.Deskband;
 using Fendavel.DeskbandUtilities;
-using Fendavel.IPCC;
 using Fendavel.MCommon;
 using Fendavel.MSystemHlp.OS;
 using Fendavel.Transferrate;
@@ -20,8 +19,6 @@ using ObmeRia.Model;
 using ObmeRia.MView;
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.MView.DatabindingHelper;
-using ObmeRia.MView.ExternPageCommand;
-using ObmeRia.MView.VMOver;
 using ObmeRia.View;
 using ObmeRia.View.AttachedProperties;
 using ObmeRia.View.Helper;
@@ -47,6 +44,10 @@ namespace BELVOLIA.OM2bPages.Card_Settings_General
 		private string strConnectionTextUploadSecond;
 		private string strConnectionTextDownload;
 		private string strConnectionTextDownloadSecond;
+
+		public VMLCard_Settings_General() : base(PageIDApp.Card_Settings_General)
+		{
+		}
 
 		#region Overrides of VMLPageBase
 		public override void OnInitPage()
@@ -86,8 +87,8 @@ namespace BELVOLIA.OM2bPages.Card_Settings_General
 					// "bandwidth" opens the bandwidth section.
 					if (((AppParam._OM2b_PageSwitch_deeplinkTag as string).ToLower()).Contains("bandwidth"))
 					{
-						vm.currentPageState = OM2ListItemSettings.ItemSpeedportInfo.ITEM_Setttings_Bandwidth;
-						switchToSelectedState(OM2ListItemSettings.ItemSpeedportInfo.ITEM_Setttings_Bandwidth);
+						vm.currentPageState = OM2ListItemSettings.ItemSpeedportInfo.bandwidth;
+						switchToSelectedState(OM2ListItemSettings.ItemSpeedportInfo.bandwidth);
 					}
 					// The deep link is cleared after use, so later loads of this page do not jump
 					// to the section again.
@@ -103,15 +104,15 @@ namespace BELVOLIA.OM2bPages.Card_Settings_General
 				// notification, 4 data privacy, 6 update check, 8 bandwidth. Reordering the list
 				// requires changing these numbers. States with no branch here leave the selection
 				// unchanged.
-				if (vm.currentPageState == OM2ListItemSettings.ItemSpeedportInfo.ITEM_Setttings_Notification)
+				if (vm.currentPageState == OM2ListItemSettings.ItemSpeedportInfo.notification)
 					vm._Setttings_GeneralListbox.SelectedItem = vm.SettingsGeneralList.ElementAt(2);
-				else if (vm.currentPageState == OM2ListItemSettings.ItemSpeedportInfo.ITEM_Setttings_Data_Privacy)
+				else if (vm.currentPageState == OM2ListItemSettings.ItemSpeedportInfo.dataprivacy)
 					vm._Setttings_GeneralListbox.SelectedItem = vm.SettingsGeneralList.ElementAt(4);
-				else if (vm.currentPageState == OM2ListItemSettings.ItemSpeedportInfo.ITEM_Setttings_Autostart)
+				else if (vm.currentPageState == OM2ListItemSettings.ItemSpeedportInfo.ApplikationStart)
 					vm._Setttings_GeneralListbox.SelectedItem = vm.SettingsGeneralList.ElementAt(0);
-				else if (vm.currentPageState == OM2ListItemSettings.ItemSpeedportInfo.ITEM_Settings_Update_Check)
+				else if (vm.currentPageState == OM2ListItemSettings.ItemSpeedportInfo.update)
 					vm._Setttings_GeneralListbox.SelectedItem = vm.SettingsGeneralList.ElementAt(6);
-				else if (vm.currentPageState == OM2ListItemSettings.ItemSpeedportInfo.ITEM_Setttings_Bandwidth)
+				else if (vm.currentPageState == OM2ListItemSettings.ItemSpeedportInfo.bandwidth)
 					vm._Setttings_GeneralListbox.SelectedItem = vm.SettingsGeneralList.ElementAt(8);
 			}
 
@@ -151,10 +152,10 @@ namespace BELVOLIA.OM2bPages.Card_Settings_General
 					var is_rec = item as MViewType<OM2ListItemSettings>;
 					// The item is matched by its SpeedportInfo, not by position, so this works
 					// regardless of list order.
-					if (is_rec != null && is_rec.Value != null && is_rec.Value.SpeedportInfo == OM2ListItemSettings.ItemSpeedportInfo.ITEM_Settings_Update_Check)
+					if (is_rec != null && is_rec.Value != null && is_rec.Value.SpeedportInfo == OM2ListItemSettings.ItemSpeedportInfo.update)
 					{
 						vm._Setttings_GeneralListbox.ListBox.SelectedIndex = vm._Setttings_GeneralListbox.ListBox.Items.IndexOf(item);
-						switchToSelectedState(OM2ListItemSettings.ItemSpeedportInfo.ITEM_Settings_Update_Check);
+						switchToSelectedState(OM2ListItemSettings.ItemSpeedportInfo.update);
 						break;
 					}
 				}
@@ -252,29 +253,29 @@ namespace BELVOLIA.OM2bPages.Card_Settings_General
 		{
 			switch (ItemSpeedportInfo)
 			{
-				case OM2ListItemSettings.ItemSpeedportInfo.ITEM_Setttings_Autostart:
+				case OM2ListItemSettings.ItemSpeedportInfo.ApplikationStart:
 					// Every case hides all panels first, so exactly one panel is visible. Unknown
 					// items change nothing, including currentPageState.
 					HideContentForAll();
 					vm.CB_isAutoStart_Visisbility.Value = Visibility.Visible;
 					vm.currentPageState = ItemSpeedportInfo;
 					break;
-				case OM2ListItemSettings.ItemSpeedportInfo.ITEM_Setttings_Data_Privacy:
+				case OM2ListItemSettings.ItemSpeedportInfo.dataprivacy:
 					HideContentForAll();
 					vm.DataPrivacy_Visisbility.Value = Visibility.Visible;
 					vm.currentPageState = ItemSpeedportInfo;
 					break;
-				case OM2ListItemSettings.ItemSpeedportInfo.ITEM_Settings_Update_Check:
+				case OM2ListItemSettings.ItemSpeedportInfo.update:
 					HideContentForAll();
 					vm.AppUpdate_Visibility.Value = Visibility.Visible;
 					vm.currentPageState = ItemSpeedportInfo;
 					break;
-				case OM2ListItemSettings.ItemSpeedportInfo.ITEM_Setttings_Notification:
+				case OM2ListItemSettings.ItemSpeedportInfo.notification:
 					HideContentForAll();
 					vm.Notification_Visibility.Value = Visibility.Visible;
 					vm.currentPageState = ItemSpeedportInfo;
 					break;
-				case OM2ListItemSettings.ItemSpeedportInfo.ITEM_Setttings_Bandwidth:
+				case OM2ListItemSettings.ItemSpeedportInfo.bandwidth:
 					HideContentForAll();
 					vm.Bandwidth_Visisbility.Value = Visibility.Visible;
 					vm.currentPageState = ItemSpeedportInfo;
@@ -307,7 +308,7 @@ namespace BELVOLIA.OM2bPages.Card_Settings_General
 
 				// A new item is built each time, so the list shows the changed ON/OFF text.
 				vm.AutoStartItem.Value = new OM2ListItemSettings(LocRes_Assembly.Setttings_GeneralStart,
-				ont, string.Empty, OM2ListItemSettings.ItemSpeedportInfo.ITEM_Setttings_Autostart);
+				ont, string.Empty, OM2ListItemSettings.ItemSpeedportInfo.ApplikationStart);
 
 				if (vm._Setttings_GeneralListbox != null && isAutStartSelected)
 				{
@@ -415,7 +416,7 @@ namespace BELVOLIA.OM2bPages.Card_Settings_General
 			isshowBlockDlg = true;
 			try
 			{
-				if (DlgOM_om_exit_overlay.Show(SafeOwner()) == DlgOM_om_exit_overlayResult.IsOK)
+				if (DlgOM_om_exit_overlay.Show(SafeOwner()) == DlgOM_om_exit_overlayResult.DiscardingConfirmed)
 				{
 					wrap_FreeClosing();
 					// Once the user confirms, this flag makes every later block request and switch
@@ -445,7 +446,7 @@ namespace BELVOLIA.OM2bPages.Card_Settings_General
 			if (state == null)
 				return;
 
-			if (vm.currentPageState == OM2ListItemSettings.ItemSpeedportInfo.ITEM_Setttings_Bandwidth)
+			if (vm.currentPageState == OM2ListItemSettings.ItemSpeedportInfo.bandwidth)
 			{
 				if (state.RouterTransferRateScanning == false)
 					_om2bMM.GetMainStateMgmt().SetRouterTransferRateScanning(true);
@@ -597,7 +598,7 @@ namespace BELVOLIA.OM2bPages.Card_Settings_General
 				vm.CMDParam_AppUpdate_Action.Value = CMDUpdateAction.UpdateCheck;
 
 
-				vm.UpdateItem.Value = new OM2ListItemSettings(LocRes_Assembly.Settings_CheckForUpdates, last_update_string_mycode, string.Empty, OM2ListItemSettings.ItemSpeedportInfo.ITEM_Settings_Update_Check);
+				vm.UpdateItem.Value = new OM2ListItemSettings(LocRes_Assembly.Settings_CheckForUpdates, last_update_string_mycode, string.Empty, OM2ListItemSettings.ItemSpeedportInfo.update);
 
 				return;
 			}
@@ -616,13 +617,13 @@ namespace BELVOLIA.OM2bPages.Card_Settings_General
 				vm.AppUpdate_ActionButtonText.Value = LocRes_Assembly.Settings_ApplicationUpdate_Running;
 				vm.AppUpdate_ActionButtonEnabled.Value = false;
 
-				vm.UpdateItem.Value = new OM2ListItemSettings(LocRes_Assembly.Settings_CheckForUpdates, LocRes_Assembly.Settings_ApplicationUpdate_Running, string.Empty, OM2ListItemSettings.ItemSpeedportInfo.ITEM_Settings_Update_Check);
+				vm.UpdateItem.Value = new OM2ListItemSettings(LocRes_Assembly.Settings_CheckForUpdates, LocRes_Assembly.Settings_ApplicationUpdate_Running, string.Empty, OM2ListItemSettings.ItemSpeedportInfo.update);
 
 				return;
 			}
 
 			// Success with an error code counts as a failed check.
-			if (update.UpdateSessionState == ApplicationUpdateSessionState.Success && update.ErrorCode != OnlineUpdateSessionError.None)
+			if (update.UpdateSessionState == ApplicationUpdateSessionState.Success && update.ErrorCode != SystemErrorCodes.ERROR_SUCCESS)
 			{
 				var image = ImageLoaderExt.GetImageFromEnum(ImagesEnum.ImagesEnum_Login_Card_Settings_General_Application_Update_Failure);
 				StopAnimation(vm.SpinnerUpdate);
@@ -647,7 +648,7 @@ namespace BELVOLIA.OM2bPages.Card_Settings_General
 				vm.AppUpdate_ActionButtonEnabled.Value = true;
 				vm.CMDParam_AppUpdate_Action.Value = CMDUpdateAction.UpdateCheck;
 
-				vm.UpdateItem.Value = new OM2ListItemSettings(LocRes_Assembly.Settings_CheckForUpdates, last_update_string_mycode, string.Empty, OM2ListItemSettings.ItemSpeedportInfo.ITEM_Settings_Update_Check);
+				vm.UpdateItem.Value = new OM2ListItemSettings(LocRes_Assembly.Settings_CheckForUpdates, last_update_string_mycode, string.Empty, OM2ListItemSettings.ItemSpeedportInfo.update);
 
 				return;
 			}
@@ -667,7 +668,7 @@ namespace BELVOLIA.OM2bPages.Card_Settings_General
 				// After a successful check with no update, the check button is shown but disabled.
 				vm.AppUpdate_ActionButtonEnabled.Value = false;
 
-				vm.UpdateItem.Value = new OM2ListItemSettings(LocRes_Assembly.Settings_CheckForUpdates, last_update_string_mycode, string.Empty, OM2ListItemSettings.ItemSpeedportInfo.ITEM_Settings_Update_Check);
+				vm.UpdateItem.Value = new OM2ListItemSettings(LocRes_Assembly.Settings_CheckForUpdates, last_update_string_mycode, string.Empty, OM2ListItemSettings.ItemSpeedportInfo.update);
 
 				return;
 			}
@@ -695,7 +696,7 @@ namespace BELVOLIA.OM2bPages.Card_Settings_General
 				vm.AppUpdate_ActionButtonVisibility.Value = Visibility.Visible;
 				vm.CMDParam_AppUpdate_Action.Value = CMDUpdateAction.DoUpdate;
 
-				vm.UpdateItem.Value = new OM2ListItemSettings(LocRes_Assembly.Settings_CheckForUpdates, LocRes_Assembly.Settings_ApplicationUpdate_InstallString, string.Empty, OM2ListItemSettings.ItemSpeedportInfo.ITEM_Settings_Update_Check);
+				vm.UpdateItem.Value = new OM2ListItemSettings(LocRes_Assembly.Settings_CheckForUpdates, LocRes_Assembly.Settings_ApplicationUpdate_InstallString, string.Empty, OM2ListItemSettings.ItemSpeedportInfo.update);
 			}
 			else
 			{
@@ -703,7 +704,7 @@ namespace BELVOLIA.OM2bPages.Card_Settings_General
 				vm.AppUpdate_ActionButtonEnabled.Value = false;
 				vm.AppUpdate_ActionButtonVisibility.Value = Visibility.Visible;
 
-				vm.UpdateItem.Value = new OM2ListItemSettings(LocRes_Assembly.Settings_CheckForUpdates, LocRes_Assembly.Settings_ApplicationUpdate_DownloadFailedString, string.Empty, OM2ListItemSettings.ItemSpeedportInfo.ITEM_Settings_Update_Check);
+				vm.UpdateItem.Value = new OM2ListItemSettings(LocRes_Assembly.Settings_CheckForUpdates, LocRes_Assembly.Settings_ApplicationUpdate_DownloadFailedString, string.Empty, OM2ListItemSettings.ItemSpeedportInfo.update);
 			}
 		}
 
@@ -790,7 +791,7 @@ namespace BELVOLIA.OM2bPages.Card_Settings_General
 			isshowBlockDlg = true;
 			try
 			{
-				if (DlgOM_om_exit_overlay.Show(SafeOwner()) == DlgOM_om_exit_overlayResult.IsOK)
+				if (DlgOM_om_exit_overlay.Show(SafeOwner()) == DlgOM_om_exit_overlayResult.DiscardingConfirmed)
 				{
 					wrap_FreeClosing();
 					ignore_unsaved_changes = true;

@@ -1,5 +1,5 @@
 using ObmeRia.View.Helper;
-using BELVOLIA.Shared.MView.TAHMVMStatic;
+using static BELVOLIA.Shared.MView.TAHMVMStatic;
 
 namespace BELVOLIA.OM2bPages.Card_Settings_Hotspot
 {

@@ -11,7 +11,7 @@ using System.Windows.Data;
 
 using System.Windows.Input;
 
-using BELVOLIA.Shared.MView.TAHMVMStatic;
+using static BELVOLIA.Shared.MView.TAHMVMStatic;
 
 namespace BELVOLIA.OM2bPages.Card_Settings_Hotspot
 {

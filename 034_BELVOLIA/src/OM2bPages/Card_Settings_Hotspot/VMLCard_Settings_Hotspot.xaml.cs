@@ -3,29 +3,20 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using ObmeRia.Model;
-using BELVOLIA.Shared.Helper;
 using ObmeRia.View.Helper;
-using BELVOLIA.OM2bPages.Series70;
 using BELVOLIA.Shared.View.Helper;
 using System.Windows.Media;
 using BELVOLIA.Shared.View;
 using Common;
-using NMConfiguration;
 using MCommon;
 using System.Windows.Media.Imaging;
 using System.Windows.Controls;
-using MCommon.HlpInfoProvider;
 using ObmeRia.MView;
-using TAHMMCommon;
 using ObmeRia.MView.Helper;
 using ObmeRia.MView.BaseClasses;
-using DialerEngine;
-using OnlineStates;
 using BELVOLIA.Shared.Model;
 using System.Text.RegularExpressions;
 using MCommon.Dialer;
-using MCommon.Security.Cryptography.Agents;
-using MCommon.Security.Cryptography;
 using BELVOLIA.Shared.MView;
 
 
@@ -516,7 +507,7 @@ namespace BELVOLIA.OM2bPages.Card_Settings_Hotspot
                 && GetStandardAccountCard() == currentCard)
             {
                 MessageBoxResult result = this._om2bMM.MessageBox(SafeOwner(),
-                BELVOLIA.Shared.Language.STR_Caption_HotSpot,
+                Language.STR_Caption_HotSpot,
                 Language.STR_Logout_After_Deleting,
                 MessageBoxButton.YesNo,
                 MessageBoxImage.Question);
@@ -661,7 +652,7 @@ namespace BELVOLIA.OM2bPages.Card_Settings_Hotspot
                                  BELVOLIA.Shared.MView.VMLOM2Helper.HandleDialError_HSWLan(res, owner,
                                      () =>
                                      {
-                                         if (res.Type != DialerEngineType.WLan)
+                                         if (res.Type != DialerEngineType.WLanHS)
                                          {
                                              // Apart from WLan errors, a dial error flags wrong
                                              // user data and deep-links back to this page.
@@ -782,7 +773,7 @@ namespace BELVOLIA.OM2bPages.Card_Settings_Hotspot
                     }
                 case CardState.HotSpotSwitchOFF:
                     {
-                        vm.HotSpotSwitchTag.Value = BELVOLIA.Shared.Language.STR_ON;
+                        vm.HotSpotSwitchTag.Value = Language.STR_ON;
                        
                         vm.isCardEnabled.Value = false;
                         vm.OverlayVisisbility.Value = Visibility.Visible;
@@ -799,7 +790,7 @@ namespace BELVOLIA.OM2bPages.Card_Settings_Hotspot
                     }
                 case CardState.HotSpotSwitchON:
                     {
-                        vm.HotSpotSwitchTag.Value = BELVOLIA.Shared.Language.STR_OFF;
+                        vm.HotSpotSwitchTag.Value = Language.STR_OFF;
                        
                         vm.isCardEnabled.Value = true;
                         vm.ContentVisibility.Value = Visibility.Visible;

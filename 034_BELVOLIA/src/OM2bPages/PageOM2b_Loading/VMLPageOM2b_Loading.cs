@@ -1,9 +1,7 @@
 using System;
 using ObmeRia.MView.Helper;
 using BELVOLIA.Shared.MView;
-using BELVOLIA.OM2bPages.Shared.MView;
 using BELVOLIA.Shared.View.Helper;
-using BELVOLIA.Shared.MView.DatabindingHelper;
 
 namespace BELVOLIA.OM2bPages.PageOM2b_Loading
 {
@@ -191,7 +189,7 @@ namespace BELVOLIA.OM2bPages.PageOM2b_Loading
             abortLoading = true;
             DebugOut("PrepareClosePage GoTo:Page_THUW_ModeConfigBase");
 
-            _om2bMM.GetAppXWindowHandling().TryToSwitchToPage(PageIDApp.PageOM2b_ModeConfigBase);
+            _om2bMM.GetAppXWindowHandling().TryToSwitchToPage((int)PageIDApp.PageOM2b_main);
         }
 
         #endregion

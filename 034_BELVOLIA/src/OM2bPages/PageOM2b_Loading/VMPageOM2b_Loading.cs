@@ -6,16 +6,11 @@ using ObmeRia.View.Interfaces;
 using DlgManagerNS;
 
 using System.Windows.Input;
-using ObmeRia.View.Theme;
 using BELVOLIA.Shared.MView;
 using ObmeRia.View.AttachedProperties;
-using Fendavel.GTrace;
 using System.Windows.Controls;
-using BELVOLIA.Router.TRCommunication.Client;
-using ObmeRia.MView.IFMV;
 using ObmeRia.MView.DatabindingHelper;
 using ObmeRia.MView.BaseClasses;
-using BELVOLIA.Shared.MView.DatabindingHelper;
 
 namespace BELVOLIA.OM2bPages.PageOM2b_Loading
 {

@@ -1,14 +1,9 @@
-using Fendavel.Utility;
 using Fendavel;
-using Fendavel.Graphical;
 using System.Windows;
-using Fendavel.WPF;
-using ObmeRia.View.Theme;
 using System.Windows.Controls;
 using System.Windows.Resources;
 using ObmeRia.MView;
 using ObmeRia.MView.DatabindingHelper;
-using BELVOLIA.Shared.MView.DatabindingHelper;
 using BELVOLIA.Shared.MView;
 using BELVOLIA.Shared.Model;
 using BELVOLIA.Shared.View.Helper;

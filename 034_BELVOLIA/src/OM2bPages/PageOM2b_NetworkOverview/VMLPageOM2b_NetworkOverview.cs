@@ -1,21 +1,14 @@
 using ObmeRia.MView.Helper;
 using BELVOLIA.Shared.MView;
-using BELVOLIA.OM2bPages.Shared.MView;
 using BELVOLIA.Shared.View.Helper;
 using ObmeRia.MView;
-using Fendavel.Draw;
 using BELVOLIA.Shared.Model;
 using ObmeRia.View.Controls;
 using BELVOLIA.Main;
 using System.Windows;
-using ObmeRia.View.Theme;
 using Microsoft.Win32;
-using ObmeRia.MView.IFMV;
-using BELVOLIA.Shared.MView.DatabindingHelper;
 using DlgManagerNS;
 using System.Windows.Controls;
-using BELVOLIA.Shared.View.Interfaces;
-using BELVOLIA.Shared.Helper;
 
 namespace BELVOLIA.OM2bPages.PageOM2b_NetworkOverview
 {

@@ -10,7 +10,6 @@ using ObmeRia.MView;
 using ObmeRia.MView.DatabindingHelper;
 using ObmeRia.Model;
 using Fendavel.MSystemHlp;
-using Fendavel.MInfraIS2IF.ValueTypes;
 using MCommon.Helper;
 
 namespace BELVOLIA.OM2bPages.PageOM2b_Security
@@ -152,7 +151,7 @@ namespace BELVOLIA.OM2bPages.PageOM2b_Security
                 switch (conn.Encrypt)
                     {
 
-                    case WlanHelper.WLanBssidFlatEncType.None:
+                    case WlanHelper.WLanBssidFlatEncType.Open:
                         connectionTypeText = R.B(88518)/* none */;
                         connectionState = TrafficLightState.Red;
                         break;

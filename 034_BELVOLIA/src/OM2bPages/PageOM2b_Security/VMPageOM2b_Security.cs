@@ -3,7 +3,6 @@ using ObmeRia.View.Interfaces;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Input;
-using ObmeRia.View.Theme;
 using ObmeRia.MView.DatabindingHelper;
 using ObmeRia.View.AttachedProperties;
 using System.Windows.Media;

@@ -1,11 +1,8 @@
-using Fendavel.Utility;
 using Fendavel;
-using Fendavel.Graphical;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Resources;
 using ObmeRia.MView.DatabindingHelper;
-using BELVOLIA.Shared.MView.DatabindingHelper;
 using ObmeRia.MView;
 using BELVOLIA.Shared.MView;
 using BELVOLIA.Shared.Model;
@@ -13,7 +10,6 @@ using BELVOLIA.Shared.View.Helper;
 using ObmeRia.View.Controls;
 using Microsoft.Win32;
 using ObmeRia.View.AttachedProperties;
-using ObmeRia.View.Theme;
 using ObmeRia.View.Helper;
 
 namespace BELVOLIA.OM2bPages.PageOM2b_Security

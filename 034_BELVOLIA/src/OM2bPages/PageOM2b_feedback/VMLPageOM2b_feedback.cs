@@ -1,16 +1,13 @@
 using System;
-using ObmeRia.Logging;
 using ObmeRia.MView.Helper;
 
 using BELVOLIA.Shared.MView;
 using System.Runtime;
-using Fendavel.GTrace;
 using System.Security.Cryptography.X509Certificates;
 using Microsoft.Win32;
 using System.Windows.Controls;
 using System.Windows;
 using ObmeRia.MView;
-using BELVOLIA.Shared.MView.DatabindingHelper;
 using ObmeRia.MView.DatabindingHelper;
 using System.Windows.Controls.Primitives;
 using ObmeRia.View.Controls;

@@ -4,7 +4,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using BELVOLIA.Pages;
 using ObmeRia.MView.BaseClasses;
-using WizOM2b_Common;
 
 namespace BELVOLIA.Pages.Card_HotSpot_Details
 {

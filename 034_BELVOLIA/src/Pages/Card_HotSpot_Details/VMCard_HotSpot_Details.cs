@@ -6,11 +6,7 @@ using System.Windows.Input;
 using System.Windows.Markup;
 using System.Windows.Media;
 using BELVOLIA.Shared.MView;
-using BELVOLIA.Shared.MView.Command_Handling;
-using BELVOLIA.Shared.MView.VMDClasses;
 using BELVOLIA.Shared.View.Helper;
-using WizOM2b_Model.MView.SupportClasses;
-using WizOM2b_Common;
 
 namespace BELVOLIA.Pages.Card_HotSpot_Details
 {

@@ -6,26 +6,17 @@ using System.Windows.Media;
 using ObmeRia.Model;
 using System.Windows.Threading;
 using System.Windows.Resources;
-using Fendavel.MInfraIS2IF;
 using BELVOLIA.OM2bPages;
 using BELVOLIA.Shared.View.Helper;
 using BELVOLIA.Shared.View;
-using Fendavel.MInfraIS2IF.ConnectionHandling.OM2BIF;
 using ObmeRia.MView;
 using Fendavel.MSystemHlp;
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.MView.DatabindingHelper;
-using ObmeRia.MRTResCoordinator;
 using ObmeRia.MView.Helper;
 using ObmeRia.View.Helper;
-using Fendavel.MInfraIS2IF.ValueTypes;
-using Fendavel.MInfraIS2IF.ExternalSW;
 using System.Collections.Concurrent;
-using BELVOLIA.Shared.CommVM;
-using Fendavel.Common.Helper;
-using Fendavel.MInfraIS2IF.MHandling;
 using MCommon.Helper;
-using MCommon.Util;
 using BELVOLIA.Shared.MView;
 using DlgManagerNS;
 
@@ -140,7 +131,7 @@ namespace BELVOLIA.Pages.Card_HotSpot_Details
                     try
                         {
                         if (DlgManagerNS.DlgOM_om_exit_overlay.Show(SafeOwner()) ==
-                            DlgManagerNS.DlgOM_om_exit_overlayResult.LeaveWithoutSaving)
+                            DlgManagerNS.DlgOM_om_exit_overlayResult.DiscardingConfirmed)
                             {
                             wrap_FreeClosing();
                             // Set after freeing the close block so later calls go straight to
@@ -225,7 +216,7 @@ namespace BELVOLIA.Pages.Card_HotSpot_Details
                     vm.HyperLinkBtnisibility.Value = Visibility.Visible;
                     }
 
-                if (cf.StandardHotSpot == StandardHotSpots.T_Online)
+                if (cf.StandardHotSpot == StandardHotSpots.TalvoZo)
                     {
                     setUserDatail(cf.UsernameObleNor, cf.AutoLoginObleNor ? R.B(87641) : R.B(87582));
                     vm.HyperLinkBtnisibility.Value = Visibility.Visible;
@@ -384,7 +375,7 @@ namespace BELVOLIA.Pages.Card_HotSpot_Details
                     try
                         {
                         if (DlgManagerNS.DlgOM_om_exit_overlay.Show(SafeOwner()) ==
-                            DlgManagerNS.DlgOM_om_exit_overlayResult.LeaveWithoutSaving)
+                            DlgManagerNS.DlgOM_om_exit_overlayResult.DiscardingConfirmed)
                             {
                             wrap_FreeClosing();
                             ignore_unsaved_changes = true;

@@ -6,21 +6,13 @@ using ObmeRia.Model;
 using ObmeRia.MView;
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.MView.DatabindingHelper;
-using ObmeRia.MView.OM2PageHandling;
 using ObmeRia.View.Helper;
 using System;
 using System.Linq;
 using System.Windows;
 using BELVOLIA.Shared;
 using BELVOLIA.Shared.MView;
-using BELVOLIA.Shared.MView.BaseClasses;
-using BELVOLIA.Shared.MView.Command_Handling;
-using BELVOLIA.Shared.MView.VMDClasses;
 using BELVOLIA.Shared.View.Helper;
-using BELVOLIA.Shared.View.NavigationAreaClasses;
-using WizOM2b_Model;
-using WizOM2b_Model_MultiMode.Model;
-using Wiz_FWUpdateNamespace;
 using static BELVOLIA.Shared.MView.VMLOM2Helper;
 
 namespace BELVOLIA.Pages.Card_HotSpot_Services
@@ -118,7 +110,7 @@ namespace BELVOLIA.Pages.Card_HotSpot_Services
                     isshowBlockDlg = true;
                     try
                     {
-                        if (DlgOM_om_exit_overlay.Show(SafeOwner()) == DlgOM_om_exit_overlayResult.OM_om_exit_overlay_weiter)
+                        if (DlgOM_om_exit_overlay.Show(SafeOwner()) == DlgOM_om_exit_overlayResult.DiscardingConfirmed)
                         {
                             wrap_FreeClosing();
                             ignore_unsaved_changes = true;
@@ -181,9 +173,9 @@ namespace BELVOLIA.Pages.Card_HotSpot_Services
                         if (res.Type != DialerEngineType.Telephony)
                         {
                             // here we can navigate to user-error-page
-                            _param._OM2b_PageSwitch_deeplink = PageIDApp.Card_Settings_Hotspot;
-                            _param.Hotspot_Wrong_Userdata = true;
-                            _om2bMM.TryToSwitchToPage(236);
+                            ((LORRAVEXAppParameter)_param)._OM2b_PageSwitch_deeplink = PageIDApp.Card_Settings_Hotspot;
+                            ((LORRAVEXAppParameter)_param).Hotspot_Wrong_Userdata = true;
+                            (_om2bMM as IAppXWindowHandling).TryToSwitchToPage(236);
                         }
                     });
                 }
@@ -196,19 +188,19 @@ namespace BELVOLIA.Pages.Card_HotSpot_Services
             };
 
             StartBrowserAfterHSisConnectedWithOrWithoutWISPr(
-                vmdmain: ms,
+                mainState: ms,
                 getURI4Conn: getURI4Conn,
                 bUseNewInstance: bUseNewInstance,
-                owner: SafeOwner(),
+                safeOwner: SafeOwner(),
                 doOnGuiDispatcher: _doOnGuiDispatcher,
-                vpnFinishCallBackRetry: (dialSuccess, owner) =>
+                handleConnectSuccess: (dialSuccess, owner) =>
                 {
                     AppParam.DialResult = null;
                 },
-                onConnectError: OnDialError,
-                onSecondTryError: OnDialError,
-                logger: (msg, obj) => { },
-                mmh: _om2bMM.GetMainStateMgmt());
+                handleConnectError: OnDialError,
+                handleWISPrConnectError: OnDialError,
+                debugOut: (msg, obj) => { },
+                mainManager: _om2bMM.GetMainStateMgmt());
         }
 
         #region Contents functions
@@ -220,12 +212,12 @@ namespace BELVOLIA.Pages.Card_HotSpot_Services
             switch (oM2ListItem.ID)
             {
                 /* HS-Settings */
-                case OM2ListItem.ItemID.HS_Settings_Opener:
+                case OM2ListItem.ItemID.HSeinstellungen:
                     CMD_Open_Hs_Settings();
                     break;
 
                 /* HS Finder */
-                case OM2ListItem.ItemID.HS_Finder:
+                case OM2ListItem.ItemID.openHsFinder:
                     StartBrowserAfterHSisConnected( (c) =>
                     {
                         // A non-hotspot connection falls back to the general browser start page; a
@@ -240,7 +232,7 @@ namespace BELVOLIA.Pages.Card_HotSpot_Services
                     break;
 
                 /* HS Portal */
-                case OM2ListItem.ItemID.HS_Portal:
+                case OM2ListItem.ItemID.openHsportal:
                     StartBrowserAfterHSisConnected( (c) =>
                     {
                         // Same choice as for the finder: start page for non-hotspot connections,
@@ -262,11 +254,11 @@ namespace BELVOLIA.Pages.Card_HotSpot_Services
         /* Settings Opener*/
         internal void CMD_Open_Hs_Settings()
         {
-            _param._OM2b_PageSwitch_deeplink = PageIDApp.Card_Settings_Hotspot;
+            ((LORRAVEXAppParameter)_param)._OM2b_PageSwitch_deeplink = PageIDApp.Card_Settings_Hotspot;
             // Explicit false so a flag left set by an earlier dial error does not show the
             // wrong-user-data view.
-            _param.Hotspot_Wrong_Userdata = false;
-            _om2bMM.TryToSwitchToPage(236);
+            ((LORRAVEXAppParameter)_param).Hotspot_Wrong_Userdata = false;
+            (_om2bMM as IAppXWindowHandling).TryToSwitchToPage(236);
         }
         #endregion
 
@@ -283,21 +275,21 @@ namespace BELVOLIA.Pages.Card_HotSpot_Services
                 A.R.B(87194),
                 ImageLoaderExt.GetImageFromEnum(ImagesEnum.defaultconfig_hotspot_settings_32),
                 ImageLoaderExt.GetImageFromEnum(ImagesEnum.defaultconfig_hotspot_settings_32_hover),
-                OM2ListItem.ItemID.HS_Settings_Opener)));
+                OM2ListItem.ItemID.HSeinstellungen)));
 
             /* HS_Portal */
             vm.HS_ServicesList.Add(new MViewType<OM2ListItem>(new OM2ListItem(
                 A.R.B(87237),
                 ImageLoaderExt.GetImageFromEnum(ImagesEnum.defaultconfig_hotspot_my_account_32), 
                 ImageLoaderExt.GetImageFromEnum(ImagesEnum.defaultconfig_hotspot_my_account_32_hover),
-                OM2ListItem.ItemID.HS_Portal)));
+                OM2ListItem.ItemID.openHsportal)));
 
             /* Finder */
             vm.HS_ServicesList.Add(new MViewType<OM2ListItem>(new OM2ListItem(
                 A.R.B(87266),
                 ImageLoaderExt.GetImageFromEnum(ImagesEnum.defaultconfig_hotspot_hotspotfinder_32),
                 ImageLoaderExt.GetImageFromEnum(ImagesEnum.defaultconfig_hotspot_hotspotfinder_32_hover),
-                OM2ListItem.ItemID.HS_Finder)));
+                OM2ListItem.ItemID.openHsFinder)));
         }
 
         #region Logik Funktionen + Aktionen bei Button klick
@@ -313,7 +305,7 @@ namespace BELVOLIA.Pages.Card_HotSpot_Services
                 isshowBlockDlg = true;
                 try
                 {
-                    if (DlgOM_om_exit_overlay.Show(SafeOwner()) == DlgOM_om_exit_overlayResult.OM_om_exit_overlay_weiter)
+                    if (DlgOM_om_exit_overlay.Show(SafeOwner()) == DlgOM_om_exit_overlayResult.DiscardingConfirmed)
                     {
                         wrap_FreeClosing();
                         ignore_unsaved_changes = true;

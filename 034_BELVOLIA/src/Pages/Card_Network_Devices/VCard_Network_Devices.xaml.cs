@@ -2,17 +2,13 @@ using A;
 using ObmeRia;
 using ObmeRia.MView;
 using ObmeRia.MView.BaseClasses;
-using ObmeRia.MView.Config;
 using ObmeRia.MView.DatabindingHelper;
 using ObmeRia.Model;
-using ObmeRia.Model.SoundConfiguration;
 using ObmeRia.View;
 using ObmeRia.View.AttachedProperties;
-using ObmeRia.View.Behaviors;
 using ObmeRia.View.Controls;
 using ObmeRia.View.Helper;
 using ObmeRia.View.ValueConverter;
-using MSystemHlp.Log;
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -21,24 +17,13 @@ using System.Windows.Automation;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Threading;
-using MSystemHlp;
 using MCommon;
-using WizOM2b.OM2Binding;
 using System.ComponentModel;
 using Common;
-using Fendavel.Concurrency;
-using Mvvm;
-using WizOM2b;
-using BELVOLIA.Shared.MModel;
-using TAHMGUI.Contribution;
-using BELVOLIA.Shared.Mview;
 using BELVOLIA.Shared.MView;
-using ObmeRia.MView.Popup;
 using BELVOLIA.Shared.View.Helper;
 using BELVOLIA.Shared.View.ValueConverter;
 using System.Windows.Media.Animation;
-using INetAvailManagerIF;
-using LORRAVEXStatistics;
 using System.Windows.Controls;
 using DlgManagerNS;
 namespace BELVOLIA.Pages.Card_Network_Devices
@@ -464,7 +449,7 @@ internal class VMLCard_Network_Devices : VMLOM2PageBase<VMLCard_Network_Devices,
         // happens.
         if (onlyTriggerForMediumScanMode)
         {
-            if (serviceScanMode.GetScanMode() == ScanMode.Medium)
+            if (serviceScanMode.GetScanMode() == ScanMode.medium)
             {
                 serviceScanMode.TriggerScan();
             }

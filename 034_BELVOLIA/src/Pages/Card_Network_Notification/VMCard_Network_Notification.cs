@@ -9,10 +9,8 @@ using ObmeRia.MView.DatabindingHelper;
 using ObmeRia.MView.Helper;
 using ObmeRia.View.Controls;
 
-using OM2b_Connection;
 
 using System.Windows.Controls;
-using MSystemHlp;
 
 namespace BELVOLIA.Pages.Card_Network_Notification
 {

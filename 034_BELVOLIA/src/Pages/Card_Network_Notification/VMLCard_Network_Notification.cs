@@ -1,10 +1,8 @@
 using Fendavel.MInfraIS2.Info;
+using Visibility = System.Windows.Visibility;
 using Fendavel.MSystemHlp;
 using Fendavel.MSystemHlp.Web;
-using Fendavel.MSystemHlp.WindowsPresentation;
 using MCommon;
-using MCommon.TRtr.Interface;
-using MPageCleaningServices;
 using ObmeRia;
 using ObmeRia.MView;
 using ObmeRia.MView.BaseClasses;
@@ -14,14 +12,10 @@ using System;
 using System.Threading;
 using System.Windows;
 using System.Windows.Threading;
-using BELVOLIA.Pages.Error;
 using BELVOLIA.Shared.MView;
 using BELVOLIA.Shared.View.Helper;
-using Common.Info;
 using BELVOLIA.Pages.Card_Network_Speed_Pwd;
-using static BELVOLIA.Shared.View.Helper.VisualHelper;
 using DlgManagerNS;
-using DlgManagerNS.DlgOM;
 using System.Windows.Controls;
 
 
@@ -172,12 +166,12 @@ namespace BELVOLIA.Pages.Card_Network_Notification
 
                     switch (DlgOM_om_exit_overlay.Show(this.SafeOwner()))
                     {
-                        case DlgOM_om_exit_overlayResult.BtnOk:
+                        case DlgOM_om_exit_overlayResult.DiscardingConfirmed:
                             wrap_FreeClosing();
                             ignore_unsaved_changes = true;
                             return false;
 
-                        case DlgOM_om_exit_overlayResult.BtnCancel:
+                        case DlgOM_om_exit_overlayResult.Canceled:
                             return true;
 
                         default:
@@ -205,7 +199,7 @@ namespace BELVOLIA.Pages.Card_Network_Notification
 
             try
             {
-                if (DlgOM_om_exit_overlay.Show(this.SafeOwner()) == DlgOM_om_exit_overlayResult.BtnOk)
+                if (DlgOM_om_exit_overlay.Show(this.SafeOwner()) == DlgOM_om_exit_overlayResult.DiscardingConfirmed)
                 {
                     wrap_FreeClosing();
                     ignore_unsaved_changes = true;
@@ -472,12 +466,12 @@ namespace BELVOLIA.Pages.Card_Network_Notification
         {
             // Stays Unknown for Fritzbox routers or without a router, which always leads to the
             // WPA2/main-page state below.
-            EasySupportStates state = EasySupportStates.Unknown;
+            EasySupportStates state = EasySupportStates.UNKNOWN;
             if (_router != null &&
                 !_router.IsFritzbox)
             {
                 state = _router.eEasySupportState;
-                if (_router.eEasySupportState == EasySupportStates.Enabled)
+                if (_router.eEasySupportState == EasySupportStates.ENABLED)
                 {
                     vm.EasySupportHintVisibility.Value = Visibility.Visible;
                 }
@@ -492,7 +486,7 @@ namespace BELVOLIA.Pages.Card_Network_Notification
             // page.
             if (showEasySupportActivated)
             {
-                if(state == EasySupportStates.Disabled && _router != null && !_router.IsFritzbox)
+                if(state == EasySupportStates.DISABLED && _router != null && !_router.IsFritzbox)
                 {
                     SetCardState(CardState.ShowEasySupportStateActivated);
                     return;
@@ -504,7 +498,7 @@ namespace BELVOLIA.Pages.Card_Network_Notification
             if (
                     _router != null &&
                     !_router.IsFritzbox && 
-                    state == EasySupportStates.Enabled)
+                    state == EasySupportStates.ENABLED)
             {
                 easySupportActivatedInThisSession = false;
                 SetCardState(CardState.EasySupportInActive);
@@ -860,9 +854,9 @@ namespace BELVOLIA.Pages.Card_Network_Notification
                         pwdDlgOption,
                         _router,
                         oldUsername,
-                        ref newRTRUser,
-                        ref newRTRPwd,
-                        ref credentialsInPWDSafe) != DlgPasswordResult.BtnOk)
+                        out newRTRUser,
+                        out newRTRPwd,
+                        out credentialsInPWDSafe) != DlgPasswordResult.OK)
                     {
                         break;
                     }
@@ -872,7 +866,7 @@ namespace BELVOLIA.Pages.Card_Network_Notification
                     aRouterConfigManager.SetEasySupportState(_PM.wndOwnable, _router,true, newRTRUser, newRTRPwd);
                     // Credentials are stored only after the router has accepted them. They go to
                     // the configuration only when the user chose to keep them.
-                    if (aRouterConfigManager._TR64_ReturnValues == TR64_ReturnValues.OK)
+                    if (aRouterConfigManager._TR64_ReturnValues == TR64_ReturnValues.Success)
                     {
                         if(_router.IsFritzbox)
                         {
@@ -922,7 +916,7 @@ namespace BELVOLIA.Pages.Card_Network_Notification
 
                 // Any non-OK outcome ends with an error message. This includes closing the dialog
                 // during an authorization error, because that error code is still set.
-                if(aRouterConfigManager._TR64_ReturnValues != TR64_ReturnValues.OK)
+                if(aRouterConfigManager._TR64_ReturnValues != TR64_ReturnValues.Success)
                 {
                     aRouterConfigManager.ShowTR064Errormessage(this.SafeOwner(), "Versuch Easy Support zu setzen", aRouterConfigManager._TR64_ReturnValues);
                 }

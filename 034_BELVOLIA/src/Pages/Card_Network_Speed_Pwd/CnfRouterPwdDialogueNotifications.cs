@@ -2,15 +2,7 @@ using ObmeRia.View.Helper;
 
 using BELVOLIA.Shared.MView;
 
-using INavigation = ObmeRia.View.Helper.INavigation;
-using IRight = ObmeRia.View.Helper.IRight;
-using ILeft = ObmeRia.View.Helper.ILeft;
 
-using IWarningBoxSwitch = ObmeRia.View.Helper.IWarningBoxSwitch;
-using ITextBlockLowerLabel = ObmeRia.View.Helper.ITextBlockLowerLabel;
-using IInitFocusControl = ObmeRia.View.Helper.IInitFocusControl;
-using IHyperlinkText = ObmeRia.View.Helper.IHyperlinkText;
-using INavigateTo = ObmeRia.View.Helper.INavigateTo;
 
 
 

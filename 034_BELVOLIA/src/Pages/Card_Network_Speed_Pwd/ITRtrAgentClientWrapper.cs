@@ -1,11 +1,10 @@
-using Pages.Card_Network_Speed_Pwd;
 
 namespace BELVOLIA.Pages.Card_Network_Speed_Pwd
 {
     /// <summary>
     /// Represents a (C#) wrapper for an instance of <see cref="LORRAVEX_64_I2_Proxy.TRtrAgent.TRtrAgentClient"/>.
     /// </summary>
-    internal interface ITRtrAgentClientWrapper
+    internal interface ITRtrAgentClientWrapper : System.IDisposable
     {
         /// <summary>
         /// Try to check whether the router password is the given password.

@@ -1,27 +1,14 @@
-using MViewIF;
 
-using Fendavel.MSystemHlp.Diag;
-using Fendavel.MSystemHlp.Util;
-using Fendavel.MSystemHlp.OS.Display;
-using Fendavel.Helper.MSystemHlp.OS;
-using Fendavel.MSystemHlp.IO;
 using Fendavel.MSystemHlp.Container;
 
 using System.Windows.Media.Animation;
 
 using Microsoft.Win32;
-using MMView;
 using BELVOLIA.Shared;
 using ObmeRia;
-using MMCommand;
-using MView;
-using MView.MVMCommand;
 using BELVOLIA.Shared.MView;
 
 using ObmeRia.MView;
-using ObmeRia.MView.MVDataModel;
-using Pages.Card_Network_Shares.MVBCommand;
-using MMCommand.MBCommand;
 
 
 namespace BELVOLIA.Pages.Card_Network_Speed_Pwd
@@ -89,6 +76,11 @@ namespace BELVOLIA.Pages.Card_Network_Speed_Pwd
         /// <summary>
         /// No TR-64 router found at all.
         /// </summary>
-        RtrNotFound
+        RtrNotFound,
+
+        /// <summary>
+        /// The offline check found the router.
+        /// </summary>
+        OfflineCheckRouterFound
     }
 }

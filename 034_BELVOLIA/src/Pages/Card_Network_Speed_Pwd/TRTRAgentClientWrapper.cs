@@ -1,5 +1,4 @@
 #define DEBUGOUT
-extern alias WindowsFact;
 
 using System;
 using System.Net.NetworkInformation;
@@ -7,8 +6,7 @@ using Fendavel.MSystemHlp.Container;
 using Fendavel.RtrAgent;
 using MCommon.Router;
 using TRtrAgentI2;
-using TRtrAgentI2.Extensions;
-using WindowsFact::Fendavel.MSystemHlp.OS;
+using Fendavel.MSystemHlp.OS;
 
 namespace BELVOLIA.Pages.Card_Network_Speed_Pwd
 {
@@ -146,9 +144,9 @@ namespace BELVOLIA.Pages.Card_Network_Speed_Pwd
             if (routerActionResult == null)
                 return TR64_ReturnValues.Error;
 
-            // Among TR_ERROR codes, the order is tolerated codes first, then access denied, then a
+            // Among CPEERROR codes, the order is tolerated codes first, then access denied, then a
             // session in progress, then CPEError for the rest.
-            if (routerActionResult.m_eResult == E_ACTIONRESULT.TR_ERROR)
+            if (routerActionResult.m_eResult == E_ACTIONRESULT.CPEERROR)
             {
                 // Success!
                 if ((routerActionResult.m_ulTR64Errorcode == (uint)E_TR64_SOURCESPECIFIC_ERROR.ST_MEM_ALLOC) ||
@@ -181,16 +179,16 @@ namespace BELVOLIA.Pages.Card_Network_Speed_Pwd
 
             // A security failure is reported the same way as ST_ACCESS_DENIED, so the page shows
             // the login-failed warning.
-            if (routerActionResult.m_eResult == E_ACTIONRESULT.TR_SECURITY_FAILURE)
+            if (routerActionResult.m_eResult == E_ACTIONRESULT.AUTHORIZATION_ERROR)
             {
                 return TR64_ReturnValues.Authorization_Error;
             }
             // An exception from the library means the router was not reached.
-            if (routerActionResult.m_eResult == E_ACTIONRESULT.TR_EXCEPTION)
+            if (routerActionResult.m_eResult == E_ACTIONRESULT.CLIENTEXCEPTION)
             {
                 return TR64_ReturnValues.RtrNotFound;
             }
-            if (routerActionResult.m_eResult == E_ACTIONRESULT.TR_SUCCESS)
+            if (routerActionResult.m_eResult == E_ACTIONRESULT.OK)
             {
                 if (routerActionResult.m_configready) //wird nicht gebraucht
                 {
@@ -206,7 +204,7 @@ namespace BELVOLIA.Pages.Card_Network_Speed_Pwd
         }
 
         /// <summary>
-        /// Strict mapping: Success only on TR_SUCCESS with m_configready, or an exception from
+        /// Strict mapping: Success only on OK with m_configready, or an exception from
         /// action XWANCommon_Get; everything else not matched above is Error.
         /// </summary>
         private TR64_ReturnValues CheckRouterActionResult4Error(TRtrAgentDoXXXEventArgs routerActionResult)
@@ -214,14 +212,14 @@ namespace BELVOLIA.Pages.Card_Network_Speed_Pwd
             if (routerActionResult == null)
                 return TR64_ReturnValues.Error;
 
-            if ((routerActionResult.m_eResult == E_ACTIONRESULT.TR_SECURITY_FAILURE) ||
-                ((routerActionResult.m_eResult == E_ACTIONRESULT.TR_ERROR) &&
+            if ((routerActionResult.m_eResult == E_ACTIONRESULT.AUTHORIZATION_ERROR) ||
+                ((routerActionResult.m_eResult == E_ACTIONRESULT.CPEERROR) &&
                   (routerActionResult.m_ulTR64Errorcode == (uint)E_TR64_SOURCESPECIFIC_ERROR.ST_ACCESS_DENIED)))
             {
                 return TR64_ReturnValues.Authorization_Error;
             }
 
-            if (routerActionResult.m_eResult == E_ACTIONRESULT.TR_EXCEPTION)
+            if (routerActionResult.m_eResult == E_ACTIONRESULT.CLIENTEXCEPTION)
             {
                 // For this one action name an exception is reported as Success rather than
                 // RtrNotFound.
@@ -235,7 +233,7 @@ namespace BELVOLIA.Pages.Card_Network_Speed_Pwd
                 }
             }
 
-            if (routerActionResult.m_eResult == E_ACTIONRESULT.TR_SUCCESS)
+            if (routerActionResult.m_eResult == E_ACTIONRESULT.OK)
             {
                 if (routerActionResult.m_configready)
                 {

@@ -1,5 +1,4 @@
 #define DEBUGOUT
-extern alias WindowsFact;
 
 using System;
 using System.Net.NetworkInformation;
@@ -8,8 +7,7 @@ using System.Threading;
 using System.Collections.Generic;
 
 using TRtrAgentI2;
-using TRtrAgentI2.Extensions;
-using WindowsFact::Fendavel.MSystemHlp.OS;
+using Fendavel.MSystemHlp.OS;
 
 namespace BELVOLIA.Pages.Card_Network_Speed_Pwd
 {   /// <summary>
@@ -357,24 +355,25 @@ namespace BELVOLIA.Pages.Card_Network_Speed_Pwd
 
         public void SetRouterCredentials(string MacAddress, string routeruser, string routerpwd)
         {
-            RtrCredentialStorage tmpStorage = RtrCredentialStorage.Instance();
+            Fendavel.RtrAgent.RtrCredentialStorage tmpStorage = Fendavel.RtrAgent.RtrCredentialStorage.Instance();
 
             if ((tmpStorage != null) && (MacAddress != null))
             {
                 // PhysicalAddress.Parse throws FormatException on a malformed MAC; this method
                 // does not catch it, though ExecActionAfterDiscovery does.
-                PhysicalAddress pMac = PhysicalAddress.Parse(MacAddress);
+                // The agent looks credentials up under the MAC as PhysicalAddress writes it.
+                Fendavel.RtrAgent.MacAddress pMac = new Fendavel.RtrAgent.MacAddress(PhysicalAddress.Parse(MacAddress).ToString());
 
                 // If either the user or the password is given, the pair is stored. If both are
                 // empty, any stored entry is removed, so the router is then called without
                 // credentials.
                 if (!string.IsNullOrEmpty(routeruser) || !string.IsNullOrEmpty(routerpwd))
                 {
-                    tmpStorage[pMac] = new RtrCredentials() { User = routeruser, Password = routerpwd };
+                    tmpStorage[pMac] = new Fendavel.RtrAgent.RtrCredentials() { User = routeruser, Password = routerpwd };
                 }
                 else
                 {
-                    RtrCredentials valueRemoved;
+                    Fendavel.RtrAgent.RtrCredentials valueRemoved;
                     bool bRemoveRes = tmpStorage.TryRemove(pMac, out valueRemoved);
                 }
 

@@ -5,7 +5,6 @@ using System.Windows.Media;
 using ObmeRia.MView.DatabindingHelper;
 using ObmeRia.View.Controls;
 using ObmeRia.View.Helper;
-using BELVOLIA.Pages.Card_Network_Speedport_PWD_Offline_Help;
 using BELVOLIA.Shared;
 using BELVOLIA.Shared.MView;
 

@@ -8,7 +8,6 @@ using ObmeRia.MView;
 using ObmeRia.MView.Helper;
 using ObmeRia.Model;
 using ObmeRia.View.Helper;
-using BELVOLIA.Pages.Card_Network_Speedport_PWD_Offline_Help;
 using BELVOLIA.Shared;
 using BELVOLIA.Shared.View.Helper;
 using DlgManagerNS;
@@ -253,7 +252,7 @@ namespace BELVOLIA.Pages.Card_Network_Speed_Pwd
 						routeruser = vm.RouterUserName.Value;
 				}
 				rt = config.CheckRouterPWD(_PM.wndOwnable, _router, routeruser , routerpassword);
-				if (rt == TR64_ReturnValues.OK)
+				if (rt == TR64_ReturnValues.Success)
 				{
 					string Fritzbox_Username = "";
 					if (!_router.IsFritzbox)
@@ -387,7 +386,7 @@ namespace BELVOLIA.Pages.Card_Network_Speed_Pwd
 						isshowBlockDlg = true;
 						try
 						{
-							if (DlgOM_om_exit_overlayResult.no == DlgOM_om_exit_overlay.Show(SafeOwner()))
+							if (DlgOM_om_exit_overlayResult.Canceled == DlgOM_om_exit_overlay.Show(SafeOwner()))
 							{
 								wrap_FreeClosing();
 								ignore_unsaved_changes = true;
@@ -451,7 +450,7 @@ namespace BELVOLIA.Pages.Card_Network_Speed_Pwd
 				isshowBlockDlg = true;
 				try
 				{
-					if (DlgOM_om_exit_overlayResult.no == DlgOM_om_exit_overlay.Show(SafeOwner()))
+					if (DlgOM_om_exit_overlayResult.Canceled == DlgOM_om_exit_overlay.Show(SafeOwner()))
 					{
 						wrap_FreeClosing();
 						ignore_unsaved_changes = true;

@@ -17,9 +17,6 @@ using Fendavel.MSystemHlp;
 using BELVOLIA.Shared.View.Helper;
 using BELVOLIA.Shared.MView;
 using BELVOLIA.Shared.Model;
-using BELVOLIA.Navigation;
-using WizAccess;
-using Fendavel.Network;
 
 namespace BELVOLIA.Pages.Card_Network_Speedport{
     internal class VMCard_Network_Speedport : VMPageBase{
@@ -39,9 +36,9 @@ namespace BELVOLIA.Pages.Card_Network_Speedport{
 
             this.pageTitel = new MViewType<string>("Speedport");
 
-            this._wlanshare = new MViewType<OM2ListItem>(new OM2ListItem(A.R.B(84612), ImageLoaderExt.GetImageFromEnum(ImagesEnum.InfoWhiteStd), ImageLoaderExt.GetImageFromEnum(ImagesEnum.InfoWhiteAct), OM2ListItem.ItemID.WLANShare));
-            this._openrouterConfig = new MViewType<OM2ListItem>(new OM2ListItem(A.R.B(77890), ImageLoaderExt.GetImageFromEnum(ImagesEnum.Arrow_right_Std), ImageLoaderExt.GetImageFromEnum(ImagesEnum.Arrow_right_Act), OM2ListItem.ItemID.Routerinterface));
-            this._meinSpeedport = new MViewType<OM2ListItem>(new OM2ListItem(A.R.B(84657), ImageLoaderExt.GetImageFromEnum(ImagesEnum.Arrow_right_Std), ImageLoaderExt.GetImageFromEnum(ImagesEnum.Arrow_right_Act), OM2ListItem.ItemID.MeinSpeedport));
+            this._wlanshare = new MViewType<OM2ListItem>(new OM2ListItem(A.R.B(84612), ImageLoaderExt.GetImageFromEnum(ImagesEnum.InfoWhiteStd), ImageLoaderExt.GetImageFromEnum(ImagesEnum.InfoWhiteAct), OM2ListItem.ItemID.wlanteilen));
+            this._openrouterConfig = new MViewType<OM2ListItem>(new OM2ListItem(A.R.B(77890), ImageLoaderExt.GetImageFromEnum(ImagesEnum.Arrow_right_Std), ImageLoaderExt.GetImageFromEnum(ImagesEnum.Arrow_right_Act), OM2ListItem.ItemID.openrouterconfig));
+            this._meinSpeedport = new MViewType<OM2ListItem>(new OM2ListItem(A.R.B(84657), ImageLoaderExt.GetImageFromEnum(ImagesEnum.Arrow_right_Std), ImageLoaderExt.GetImageFromEnum(ImagesEnum.Arrow_right_Act), OM2ListItem.ItemID.meinSpeedport));
         }
         #endregion
 

@@ -10,15 +10,11 @@ using ObmeRia.Model;
 using BELVOLIA.Shared.Model;
 using BELVOLIA.Shared.View.Helper;
 using BELVOLIA.Shared.MView;
-using BELVOLIA.Shared.Networking;
-using BELVOLIA.Navigation;
 
 using DlgManagerNS;
 
 using System;
 using System.Windows;
-using Fendavel.Network;
-using BELVOLIA.Pages.Global;
 
 
 namespace BELVOLIA.Pages.Card_Network_Speedport{
@@ -92,7 +88,7 @@ namespace BELVOLIA.Pages.Card_Network_Speedport{
                 }
                 isshowBlockDlg = true;
                 try {
-                    if (DlgOM_om_exit_overlay.Show(this.SafeOwner()) == DlgOM_om_exit_overlayResult.Cancel) {
+                    if (DlgOM_om_exit_overlay.Show(this.SafeOwner()) == DlgOM_om_exit_overlayResult.Canceled) {
                         this.wrap_FreeClosing();
                         this.ignore_unsaved_changes = true;
                     } else {
@@ -199,18 +195,18 @@ namespace BELVOLIA.Pages.Card_Network_Speedport{
             this.vm.ListBox.SelectedIndex = -1;
             if (!oM2ListItem.isSeperator){
                 switch (oM2ListItem.ID){
-                    case ObmeRia.View.Helper.OM2ListItem.ItemID.MeinSpeedport:
-                        _appxWindowHandling.TryToSwitchToPage(PageIDApp.MeinSpeedportPasswordInfo);
+                    case ObmeRia.View.Helper.OM2ListItem.ItemID.meinSpeedport:
+                        _appxWindowHandling.TryToSwitchToPage((int)PageIDApp.PageOM2b_meinSpeedport);
                         break;
-                    case ObmeRia.View.Helper.OM2ListItem.ItemID.Routerinterface:
+                    case ObmeRia.View.Helper.OM2ListItem.ItemID.openrouterconfig:
                         bool retval;
                         retval = this._om2bMM.BrowserOfflineStart(String.Format(A.R.B(28966), this._router.LocalIP));
                         break;
 
-                    case ObmeRia.View.Helper.OM2ListItem.ItemID.WLANShare:
+                    case ObmeRia.View.Helper.OM2ListItem.ItemID.wlanteilen:
                         ((LORRAVEXAppParameter)(object)this._param)._OM2b_PageSwitch_deeplink = PageIDApp.Card_MeinSpeedport_WLAN;
                         ((LORRAVEXAppParameter)(object)this._param).navigate2MeinSpeedportWLAN_Share = true;
-                        NMRcPageChangeErrorCode retv = (this._om2bMM as IAppXWindowHandling).TryToSwitchToPage(PageIDApp.MeinSpeedportPasswordInfo);
+                        NMRcPageChangeErrorCode retv = (this._om2bMM as IAppXWindowHandling).TryToSwitchToPage((int)PageIDApp.PageOM2b_meinSpeedport);
                         break;
                 }
             }
@@ -220,7 +216,7 @@ namespace BELVOLIA.Pages.Card_Network_Speedport{
             if (isBlock && isshowBlockDlg == false) {
                 isshowBlockDlg = true;
                 try{
-                    if (DlgManagerNS.DlgOM_om_exit_overlay.Show(this.SafeOwner()) == DlgOM_om_exit_overlayResult.Cancel) {
+                    if (DlgManagerNS.DlgOM_om_exit_overlay.Show(this.SafeOwner()) == DlgOM_om_exit_overlayResult.Canceled) {
                         this.wrap_FreeClosing();
                         this.ignore_unsaved_changes = true;
                     }

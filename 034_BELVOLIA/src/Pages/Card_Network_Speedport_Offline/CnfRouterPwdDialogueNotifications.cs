@@ -2,7 +2,7 @@ namespace BELVOLIA.Pages.Card_Network_Speedport_Offline
 {
    using ObmeRia.View.Helper;
    using Fendavel.MCommon;
-   using BELVOLIA.Shared.MView.TAHMVMStatic;
+   using static BELVOLIA.Shared.MView.TAHMVMStatic;
 
    public class CnfRouterPwdDialogueNotifications
    {

@@ -1,24 +1,17 @@
 using System.Windows;
 
 using BELVOLIA.Shared;
-using Pages.Shared.View;
 using ObmeRia.MView;
 
 using BELVOLIA.Pages.Card_Network_Speed_Pwd;
 using BELVOLIA.Pages.Card_Network_Speedport_Offline_Help;
-using Pages.Card_Network_Speedport_Offline.Animation;
 using Pages.Card_Network_Speedport_Offline;
-using Pages.Card_Network_Speedport_Offline.Helpers;
-using BELVOLIA.Pages.PageOM2b_feedback;
 
 using Fendavel.MSystemHlp.OS;
-using Fendavel.Container;
-using Card_Network_Speedport.MMCommand;
 using BELVOLIA.Pages.PageSettings;
 using BELVOLIA.Shared.MView;
 using BELVOLIA.Pages.PageConnTest;
 using MCommon;
-using MInfraIS2IF;
 
 namespace BELVOLIA.Pages.Card_Network_Speedport_Offline
 {

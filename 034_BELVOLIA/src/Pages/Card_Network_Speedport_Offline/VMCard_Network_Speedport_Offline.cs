@@ -57,7 +57,7 @@ namespace BELVOLIA.Pages.Card_Network_Speedport_Offline
             this.OfflineSpeedport_Hotline_CheckList_Visibility = new MViewType<Visibility>(Visibility.Collapsed);
 
             // The image starts empty until a router state supplies one.
-            this.RouterOfflineImage = new MViewType<ImageSource> { Value = null };
+            this.RouterOfflineImage = new MViewType<ImageSource>(null);
             
             page_Offline_Hint_Text = new MViewType<string>(string.Empty);
 

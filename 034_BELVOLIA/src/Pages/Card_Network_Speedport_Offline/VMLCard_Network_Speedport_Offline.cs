@@ -8,29 +8,21 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Threading;
 using DlgManagerNS;
-using INetAvailManager;
 using Fendavel.MCommon;
-using Fendavel.MCommon.ExtensionMethoden;
 using Fendavel.MInfraIS2.Info;
+using Visibility = System.Windows.Visibility;
 using Fendavel.MSystemHlp;
-using Fendavel.MWindowsFormsHlp;
 using Fendavel.RtrAgent;
 using ObmeRia;
-using ObmeRia.Common;
 using ObmeRia.MView;
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.Model;
-using ObmeRia.Resources;
 using ObmeRia.View.Helper;
-using ObmeRia.View.HelpToken;
-using Brirenix.ALTATIA.AppX.Inheritance.Shared.WindowHandling;
 using BELVOLIA;
 using BELVOLIA.Pages.Card_Network_Speed_Pwd;
 using BELVOLIA.Shared;
 using BELVOLIA.Shared.MView;
 using BELVOLIA.Shared.View.Helper;
-using TOTRHttpReq;
-using Win64.Network.ConnectionDiagnostic;
 
 #endregion
 
@@ -231,6 +223,14 @@ namespace BELVOLIA.Pages.Card_Network_Speedport_Offline
 		}
 
 		/// <summary>
+		/// The cables are checked: the WAN connection is built anew, which records the check.
+		/// </summary>
+		internal void OnCMDBtn_Check_Cabel()
+		{
+			OnCMDBtn_Reconnect_WAN();
+		}
+
+		/// <summary>
 		/// Reconnect_WAN wird ausgeführt
 		/// </summary>
 		internal void OnCMDBtn_Reconnect_WAN()
@@ -402,7 +402,7 @@ namespace BELVOLIA.Pages.Card_Network_Speedport_Offline
 
 				// CSUM-151567 -- entkommentiert, modifiziert
 				// CSUM-151936 - alle Fehlercodes von 1447 bis 1538 auf Hotlineticket umbiegen
-				if (router.ConnectionStatus != RTR_CONNECTION_STATUS.RTR_CONNECTION_STATUS_CONNECTING)
+				if (router.ConnectionStatus != RTR_CONNECTION_STATUS.CONNECTING)
 				{
 					// CheckCable nur bei RTR_CONNECTION_STATUS_DOWN notwendig
 					if (!_checked_OfflineActions.Contains(OfflineActions.CheckCable))
@@ -1203,7 +1203,7 @@ namespace BELVOLIA.Pages.Card_Network_Speedport_Offline
 							_om2bMM.MisMain((mMain) => mMain.SetRouterCredentials(_router.MAC, new Fendavel.MInfraIS2.RouterCredentials { User = null, Password = newRTRPwd }));
 					}
 				}
-				if (returnvalue == TR64_ReturnValues.OK ||
+				if (returnvalue == TR64_ReturnValues.Success ||
 					returnvalue == TR64_ReturnValues.OfflineCheckRouterFound)
 				{
 					// OK -  silent
@@ -1250,7 +1250,7 @@ namespace BELVOLIA.Pages.Card_Network_Speedport_Offline
 					Add_StateToHotlineList(OfflineActions.Reboot);
 					// This branch is never reached with OK, so the error message is always shown
 					// here.
-					if (returnvalue != TR64_ReturnValues.OK)
+					if (returnvalue != TR64_ReturnValues.Success)
 					{
 						rcm.ShowTR064Errormessage(this.SafeOwner(), "TD_20150630;", returnvalue);
 					}
@@ -1338,7 +1338,7 @@ namespace BELVOLIA.Pages.Card_Network_Speedport_Offline
 			isshowBlockDlg = true;
 			try
 			{
-				if (DlgOM_om_exit_overlay.Show(this.SafeOwner()) == DlgOM_om_exit_overlayResult.LinkCancel)
+				if (DlgOM_om_exit_overlay.Show(this.SafeOwner()) == DlgOM_om_exit_overlayResult.Canceled)
 				{
 					wrap_FreeClosing();
 					ignore_unsaved_changes = true;
@@ -1670,7 +1670,7 @@ namespace BELVOLIA.Pages.Card_Network_Speedport_Offline
 				isshowBlockDlg = true;
 				try
 				{
-					if (DlgOM_om_exit_overlay.Show(this.SafeOwner()) == DlgOM_om_exit_overlayResult.LinkCancel)
+					if (DlgOM_om_exit_overlay.Show(this.SafeOwner()) == DlgOM_om_exit_overlayResult.Canceled)
 					{
 						wrap_FreeClosing();
 						ignore_unsaved_changes = true;

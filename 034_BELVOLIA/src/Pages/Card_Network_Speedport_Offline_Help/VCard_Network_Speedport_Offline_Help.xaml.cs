@@ -1,5 +1,4 @@
 using System.Windows;
-using BELVOLIA.Pages.Card_Network_Speedport_PWD_Offline_Help;
 using ObmeRia.MView.BaseClasses;
 
 namespace BELVOLIA.Pages.Card_Network_Speedport_Offline_Help

@@ -145,7 +145,7 @@ namespace BELVOLIA.Pages.Card_Network_Speedport_Offline_Help
                         // keeps the page open.
                         result = (DlgOM_om_exit_overlayResult)DlgOM_om_exit_overlay.Show(this.SafeOwner());
 
-                        if (result == DlgOM_om_exit_overlayResult.Accept)
+                        if (result == DlgOM_om_exit_overlayResult.DiscardingConfirmed)
                         {
                             // Closing is freed before the flag is set, so killblocking is already
                             // false when ignore_unsaved_changes turns true.
@@ -220,7 +220,7 @@ namespace BELVOLIA.Pages.Card_Network_Speedport_Offline_Help
             {
                 var result = (DlgOM_om_exit_overlayResult)DlgOM_om_exit_overlay.Show(this.SafeOwner());
 
-                if (result == DlgOM_om_exit_overlayResult.Accept)
+                if (result == DlgOM_om_exit_overlayResult.DiscardingConfirmed)
                 {
                     this.wrap_FreeClosing();
 

@@ -5,19 +5,7 @@ using ObmeRia.MView.DatabindingHelper;
 using ObmeRia.MView;
 using ObmeRia.View.Helper;
 using System.Windows.Threading;
-using ObmeRia.PageFlow;
-using BELVOLIA.Resources;
-using BELVOLIA.FlowManager;
-using static ObmeRia.PageFlow.WizConnectionChangeWLAN;
-using ObmeRia.MView.FlowEngine;
-using ObmeRia.PageFlow.General;
 using System.Timers;
-using ObmeRia.DeviceManager;
-using TDeviceSShI2;
-using GenComm.ErrorMessage;
-using ObmeRia.Statics;
-using ObmeRia.PageHeader.State;
-using ObmeRia.Card;
 
 namespace BELVOLIA.Pages.Card_Network_WLAN_AP
 {

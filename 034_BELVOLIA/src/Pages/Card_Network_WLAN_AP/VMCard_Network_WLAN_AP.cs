@@ -8,16 +8,7 @@ using ObmeRia.View.Helper;
 using System.Windows.Controls;
 using System.Timers;
 using System.Windows.Threading;
-using ObmeRia.PageFlow;
-using BELVOLIA.Resources;
 using System.Windows.Media;
-using ObmeRia.Statics;
-using static ObmeRia.PageFlow.WizConnectionChangeWLAN;
-using ObmeRia.PageHeader.State;
-using ObmeRia.Global;
-using ObmeRia.MView.FlowEngine;
-using ObmeRia.PageFlow.General;
-using ObmeRia.Card;
 
 namespace BELVOLIA.Pages.Card_Network_WLAN_AP
 {
@@ -75,7 +66,7 @@ namespace BELVOLIA.Pages.Card_Network_WLAN_AP
             // Kept as a string for display; starts at "0" before any list is loaded.
             listCount = new MViewType<string>("0");
 
-            SortDescriptionType = new MViewType<OMListBox.SortDescriptionTypes>(OMListBox.SortDescriptionTypes.WLAN_ssid);
+            SortDescriptionType = new MViewType<OMListBox.SortDescriptionTypes>(OMListBox.SortDescriptionTypes.Wlan);
             
             // Each handler is attached before the view adds the binding to its CommandBindings, so
             // every execution reaches the logic layer.

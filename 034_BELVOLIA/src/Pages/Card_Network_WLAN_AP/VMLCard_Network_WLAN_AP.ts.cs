@@ -148,7 +148,7 @@ namespace BELVOLIA.Pages.Card_Network_WLAN_AP
                         isshowBlockDlg = true;
                         try
                         {
-                            if (DlgOM_om_exit_overlay.Show(SafeOwner()) == DlgOM_om_exit_overlayResult.Yes)
+                            if (DlgOM_om_exit_overlay.Show(SafeOwner()) == DlgOM_om_exit_overlayResult.DiscardingConfirmed)
                             {
                                 wrap_FreeClosing();
                                 ignore_unsaved_changes = true;
@@ -190,7 +190,7 @@ namespace BELVOLIA.Pages.Card_Network_WLAN_AP
                 {
                     // Yes releases the close block and sets ignore_unsaved_changes, so later leave
                     // attempts pass without asking again.
-                    if (DlgOM_om_exit_overlay.Show(SafeOwner()) == DlgOM_om_exit_overlayResult.Yes)
+                    if (DlgOM_om_exit_overlay.Show(SafeOwner()) == DlgOM_om_exit_overlayResult.DiscardingConfirmed)
                     {
                         wrap_FreeClosing();
                         ignore_unsaved_changes = true;
@@ -314,8 +314,8 @@ namespace BELVOLIA.Pages.Card_Network_WLAN_AP
                         return;
                     }
                     // zum OM-Wifi-Popup
-                    _param._OM2b_PageSwitch_deeplink = PageIDApp.Card_Settings_Hotspot;
-                    _param.Hotspot_Wrong_Userdata = true;
+                    ((LORRAVEXAppParameter)_param)._OM2b_PageSwitch_deeplink = PageIDApp.Card_Settings_Hotspot;
+                    ((LORRAVEXAppParameter)_param).Hotspot_Wrong_Userdata = true;
                     ObmeRia.Model.IAppXWindowHandling vmlom2Main = _om2bMM as ObmeRia.Model.IAppXWindowHandling;
                     var jump = vmlom2Main.TryToSwitchToPage(236);
                 });
@@ -371,12 +371,12 @@ namespace BELVOLIA.Pages.Card_Network_WLAN_AP
                         {
                             continue;
                         }
-                        if (entry.Encrypt != EncryptionType.none)
+                        if (entry.Encrypt != MCommon.Helper.WlanHelper.WLanBssidFlatEncType.Open)
                         {
                             // Encrypted hidden networks with a different encryption type are
                             // folded into the existing encrypted placeholder rather than listed
                             // again.
-                            var existing = vm.ConnectionsWLAN.FirstOrDefault(tester => tester.Value.Connection.Encrypt != EncryptionType.none && tester.Value.Connection.IsHiddenFake);
+                            var existing = vm.ConnectionsWLAN.FirstOrDefault(tester => tester.Value.Connection.Encrypt != MCommon.Helper.WlanHelper.WLanBssidFlatEncType.Open && tester.Value.Connection.IsHiddenFake);
                             if (existing != null)
                             {
                                 existing.Value.Connection.AddPossibleHiddenApEncryption(entry.Encrypt);
@@ -386,7 +386,7 @@ namespace BELVOLIA.Pages.Card_Network_WLAN_AP
                                 vm.ConnectionsWLAN.Add(new MViewType<WlanListEntry>(new WlanListEntry(entry.SetAsHiddenFake()).SetOrderPrio(0)));
                             }
                         }
-                        else if (!vm.ConnectionsWLAN.Any(tester => tester.Value.Connection.Encrypt == EncryptionType.none && tester.Value.Connection.IsHiddenFake))
+                        else if (!vm.ConnectionsWLAN.Any(tester => tester.Value.Connection.Encrypt == MCommon.Helper.WlanHelper.WLanBssidFlatEncType.Open && tester.Value.Connection.IsHiddenFake))
                         {
                             vm.ConnectionsWLAN.Add(new MViewType<WlanListEntry>(new WlanListEntry(entry.SetAsHiddenFake()).SetOrderPrio(0)));
                         }

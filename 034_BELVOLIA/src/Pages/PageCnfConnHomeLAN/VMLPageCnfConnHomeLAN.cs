@@ -5,12 +5,9 @@ using ObmeRia.MView;
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.Model;
 using MCommon;
-using Fendavel.MSystemHlp.LocalizedStrings;
 using Fendavel.MInfraIS2.Info;
-using Fendavel.MSystemHlp.Internet;
 using System.Windows.Threading;
 using Fendavel.MSystemHlp.OS;
-using Fendavel.MSystemHlp.Diag;
 
 namespace BELVOLIA.Pages.PageCnfConnHomeLAN
 {

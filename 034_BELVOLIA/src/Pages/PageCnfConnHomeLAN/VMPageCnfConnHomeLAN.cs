@@ -3,11 +3,8 @@ using System.Windows;
 
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.MView.DatabindingHelper;
-using ObmeRia.ResManager;
 using ObmeRia.MView.Helper;
 using ObmeRia.MView;
-using Fendavel.MSystemHlp.Internet;
-using Fendavel.MSystemHlp.Diag;
 
 namespace BELVOLIA.Pages.PageCnfConnHomeLAN
 {

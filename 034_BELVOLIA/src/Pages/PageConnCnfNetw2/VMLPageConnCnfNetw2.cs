@@ -1,7 +1,6 @@
 using MCommon;
 using MCommon.Container;
 using MCommon.LocalShare;
-using MCommon.UIThreadSync;
 using Fendavel.MInfraIS2.Info;
 using ObmeRia.Model;
 using ObmeRia.MView;
@@ -16,7 +15,6 @@ using System.Windows;
 using System.Windows.Threading;
 using BELVOLIA.Shared.Model;
 using BELVOLIA.Shared.MView;
-using BELVOLIA.Utilities.HelperClasses;
 using DlgManagerNS;
 using Fendavel.MSystemHlp.WLAN;
 
@@ -362,7 +360,7 @@ namespace BELVOLIA.Pages.PageConnCnfNetw2
                                 break;
                             }
 
-                            category = LocalShareHelper_Network_Category.LocalShareHelper_Network_Category_Public;
+                            category = LocalShareHelper_Network_Category.publicNetwork;
                             if (selectedConnEntry.VistaNetworkGuid != null)
                             {
                                 LocalShareHelper.VistaNetworkChangeCategory(selectedConnEntry.VistaNetworkGuid.Value, category);
@@ -385,7 +383,7 @@ namespace BELVOLIA.Pages.PageConnCnfNetw2
                                 break;
                             }
 
-                            category = LocalShareHelper_Network_Category.LocalShareHelper_Network_Category_Private;
+                            category = LocalShareHelper_Network_Category.privateNetwork;
                             if (selectedConnEntry.VistaNetworkGuid != null)
                             {
                                 LocalShareHelper_ReturnValues retval = LocalShareHelper.VistaNetworkChangeCategory(selectedConnEntry.VistaNetworkGuid.Value, category);
@@ -458,9 +456,9 @@ namespace BELVOLIA.Pages.PageConnCnfNetw2
                             // Wired adapters are listed only in the Connected, DisconnectComplete
                             // or ConnectBad states. Adapters that are in transition stay hidden
                             // until they settle.
-                            if (adapter.AdapterState != AdapterStateValues.Connected
-                                && adapter.AdapterState != AdapterStateValues.DisconnectComplete
-                                && adapter.AdapterState != AdapterStateValues.ConnectBad)
+                            if (adapter.AdapterState != AdapterStateValues.L3IP_Up
+                                && adapter.AdapterState != AdapterStateValues.L3IP_Down
+                                && adapter.AdapterState != AdapterStateValues.Error)
                             {
                                 continue;
                             }
@@ -488,7 +486,7 @@ namespace BELVOLIA.Pages.PageConnCnfNetw2
                         if (!rasEntry.isSignaled)
                             continue;
 
-                        if (rasEntry.Visibility != Fendavel.MInfraIS2.Info.Visibility.Public)
+                        if (rasEntry.Visibility != Fendavel.MInfraIS2.Info.Visibility.Detected)
                             continue;
 
                         VMDConnection lcconn = new VMDConnection();
@@ -508,7 +506,7 @@ namespace BELVOLIA.Pages.PageConnCnfNetw2
                         if (!WLanBssid.isSignaled)
                             continue;
 
-                        if (WLanBssid.Visibility != Fendavel.MInfraIS2.Info.Visibility.Public)
+                        if (WLanBssid.Visibility != Fendavel.MInfraIS2.Info.Visibility.Detected)
                             continue;
 
                         if(WLanBssid.IsHotspot)
@@ -530,7 +528,7 @@ namespace BELVOLIA.Pages.PageConnCnfNetw2
                         if (!WLanProf.isSignaled)
                             continue;
 
-                        if (WLanProf.Visibility != Fendavel.MInfraIS2.Info.Visibility.Public)
+                        if (WLanProf.Visibility != Fendavel.MInfraIS2.Info.Visibility.Detected)
                             continue;
 
 
@@ -678,7 +676,7 @@ namespace BELVOLIA.Pages.PageConnCnfNetw2
                         if (!WLanBssid.isSignaled)
                             continue;
 
-                        if (WLanBssid.Visibility != Fendavel.MInfraIS2.Info.Visibility.Public)
+                        if (WLanBssid.Visibility != Fendavel.MInfraIS2.Info.Visibility.Detected)
                             continue;
 
                         if (IsWlanBssidAsProfileInConnectionList(WLanBssid))
@@ -733,7 +731,7 @@ namespace BELVOLIA.Pages.PageConnCnfNetw2
         public void MergeSingleConnectionEx(Fendavel.MInfraIS2.Info.CMIOB_Connection changedCMIOBConn, ref MViewType<VMDConnection> entry, bool wlanList, Fendavel.MInfraIS2.Info.CMIOB_Connection[] connections, MCommon.Container.MConnection[] establishedConnections)
         {
             // for WLAN
-            if (changedCMIOBConn.eConnectionType == Fendavel.MInfraIS2.Info.ConnectionType.Wlan)
+            if (changedCMIOBConn.eConnectionType == Fendavel.MInfraIS2.Info.ConnectionType.WLAN)
             {
                 if (    (entry.Value.Type == VMConnectionType.Wlan) 
                     ||  (entry.Value.Type == VMConnectionType.WlanProfile))
@@ -816,7 +814,7 @@ namespace BELVOLIA.Pages.PageConnCnfNetw2
                     }
                 }
             } 
-            else if (changedCMIOBConn.eConnectionType == Fendavel.MInfraIS2.Info.ConnectionType.Rasd)
+            else if (changedCMIOBConn.eConnectionType == Fendavel.MInfraIS2.Info.ConnectionType.RAS)
             {
                 if (entry.Value.Type != VMConnectionType.Rasd)
                 {
@@ -861,7 +859,7 @@ namespace BELVOLIA.Pages.PageConnCnfNetw2
         /// </summary>
         void HandleWLanMatchingConn(Fendavel.MInfraIS2.Info.CMIOB_Connection conn, ref MViewType<VMDConnection> entry, bool wlanList, MCommon.Container.MConnection[] establishedConnections)
         {
-            if (    (conn.WLANConnectedState == WlanConnectionState.Connecting)
+            if (    (conn.WLANConnectedState == WlanConnectionState.Associating)
                 &&  (entry.Value.ConnState != VMConnectionState.Connecting))
             {
                 entry.Value.ConnState = VMConnectionState.Connecting;
@@ -1258,7 +1256,7 @@ namespace BELVOLIA.Pages.PageConnCnfNetw2
                             if (!conn.isSignaled)
                                 continue;
 
-                            if (conn.eConnectionType != Fendavel.MInfraIS2.Info.ConnectionType.Wlan)
+                            if (conn.eConnectionType != Fendavel.MInfraIS2.Info.ConnectionType.WLAN)
                                 continue;
 
                             if (conn.WLANConnectedState == Fendavel.MInfraIS2.Info.WlanConnectionState.Connected)

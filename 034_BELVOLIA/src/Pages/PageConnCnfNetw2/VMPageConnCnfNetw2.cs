@@ -1,6 +1,4 @@
-using ObmeRia.MComponent;
 using ObmeRia.MView;
-using ObmeRia.MView.Actions;
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.MView.DatabindingHelper;
 using ObmeRia.MView.Helper;
@@ -13,8 +11,6 @@ using System.Resources;
 using System.Windows;
 using System.Windows.Data;
 using System.Windows.Input;
-using BELVOLIA.BE.Events;
-using BELVOLIA.Pages.PageStatusNetw;
 
 namespace BELVOLIA.Pages.PageConnCnfNetw2
 {

@@ -1,13 +1,7 @@
-using Fendavel.MSystemHlp.Diag;
 using Fendavel.MSystemHlp.OS;
-using Fendavel.MSystemHlp.OS.Display;
-using Fendavel.MSystemHlp.Util;
 
-using MViewIF;
 using ObmeRia.MView;
-using ObmeRia.MView.MVDataModel;
 
-using MV.MVMCommand;
 
 using BELVOLIA.Shared;
 

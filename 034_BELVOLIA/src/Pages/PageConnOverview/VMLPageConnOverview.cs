@@ -11,9 +11,8 @@ using ObmeRia.View.Helper;
 using ObmeRia.Model;
 using MCommon;
 using MCommon.Container;
-using ObmeRia.View.Helper.View_Helper;
-using ObmeRia.Model.OM2x_ModelMainIS2Access;
 using Fendavel.MInfraIS2.Info;
+using Visibility = System.Windows.Visibility;
 using System.Web;
 using BELVOLIA.Shared;
 
@@ -327,7 +326,7 @@ namespace BELVOLIA.Pages.PageConnOverview
 
                     // Connected, authenticating and starting-to-connect all count as active, so a
                     // connection in setup is treated like an established one.
-                    if ((conn.WLANConnectedState == WlanConnectionState.wlan_interface_state_connected)||(conn.WLANConnectedState==WlanConnectionState.wlan_interface_state_authenticating)||(conn.WLANConnectedState==WlanConnectionState.StartConnecting))
+                    if ((conn.WLANConnectedState == WlanConnectionState.Connected)||(conn.WLANConnectedState==WlanConnectionState.Authenticating)||(conn.WLANConnectedState==WlanConnectionState.Associating))
                     {
                         MCommon.MInfraISClientInfoMain clientMain = this.GetClientMain();
                         // Without the client info the profile cannot be looked up, and the next

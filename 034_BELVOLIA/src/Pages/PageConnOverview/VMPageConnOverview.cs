@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.Windows.Input;
 using ObmeRia.MView.DatabindingHelper;
-using ObmeRia.ResManager;
 using System.Windows;
 using System.Windows.Media;
 using ObmeRia.MView.BaseClasses;
@@ -10,7 +9,7 @@ using ObmeRia.View.Controls;
 using ObmeRia.View.Helper;
 
 using Fendavel.MInfraIS2.Info;
-using Fendavel.MSystemHlp.Diag;
+using Visibility = System.Windows.Visibility;
 
 namespace BELVOLIA.Pages.PageConnOverview
 {

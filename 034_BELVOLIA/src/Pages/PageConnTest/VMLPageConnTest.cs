@@ -22,6 +22,7 @@ using System.Xml;
 using BELVOLIA.Pages.PageSystemDiag;
 using BELVOLIA.Shared;
 using Visibility = System.Windows.Visibility;
+using SystemNetwork = Fendavel.MSystemHlp.SystemNetwork;
 
 namespace BELVOLIA.Pages.PageConnTest
 {
@@ -291,7 +292,7 @@ namespace BELVOLIA.Pages.PageConnTest
                         continue;
                     }
 
-                    if (o.AdapterState == AdapterStateValues.HardwareNotPresent)
+                    if (o.AdapterState == AdapterStateValues.HardwareRemoved)
                     {
                         continue;
                     }
@@ -313,7 +314,7 @@ namespace BELVOLIA.Pages.PageConnTest
                                 vm.SetNetworkAdapterErrorVisibility(false, ConnTestAdapterErrorStates.Disabled);
                             }
                         }
-                        else if (o.AdapterState == AdapterStateValues.Disconnected)
+                        else if (o.AdapterState == AdapterStateValues.L3IP_Down)
                         {
                             if (o.IsWlan() == true)
                             {
@@ -457,7 +458,7 @@ namespace BELVOLIA.Pages.PageConnTest
                     foreach (var o in router)
                     {
                         // Show only on activated adapters                        
-                        if (o._Visibility != Fendavel.MInfraIS2.Info.Visibility.Activated)
+                        if (o._Visibility != Fendavel.MInfraIS2.Info.Visibility.Detected)
                         {
                             continue;
                         }
@@ -466,7 +467,7 @@ namespace BELVOLIA.Pages.PageConnTest
                         {
                             vm.TR64RouterVisibility.Value = Visibility.Visible;
 
-                            if (o.Connection_Status == RTR_CONNECTION_STATUS.RTR_CONNECTED)
+                            if (o.Connection_Status == RTR_CONNECTION_STATUS.CONNECTED)
                             {
                                 vm.StateTR64MviewType.Value = true;
                             }
@@ -477,11 +478,11 @@ namespace BELVOLIA.Pages.PageConnTest
                         }
 
                         // choose one error, no/wrong configured or PPPoE failed..
-                        if (o.Connection_Status == RTR_CONNECTION_STATUS.RTR_NOT_CONFIGURED)
+                        if (o.Connection_Status == RTR_CONNECTION_STATUS.UNCONFIGURED)
                         {
                             vm._strTR64RouterNotConfigured_Modelname = o.Modelname;
                         }
-                        else if (o.Connection_Status != RTR_CONNECTION_STATUS.RTR_CONNECTED)
+                        else if (o.Connection_Status != RTR_CONNECTION_STATUS.CONNECTED)
                         {
                             vm._strTR64RouterWrongConfigured_Modelname = o.Modelname;
                         }
@@ -535,7 +536,7 @@ namespace BELVOLIA.Pages.PageConnTest
                         item.Data = sb.ToString();
                         
                         item.TrafficLightVisibility = Visibility.Visible;
-                        if (o.Connection_Status == RTR_CONNECTION_STATUS.RTR_CONNECTED)
+                        if (o.Connection_Status == RTR_CONNECTION_STATUS.CONNECTED)
                         {
                             item.TrafficLightState = true;
                             TR069RouterConnectionOK_l = true;
@@ -640,7 +641,7 @@ namespace BELVOLIA.Pages.PageConnTest
                             continue;
                         }
 
-                        if (o.AdapterState == AdapterStateValues.HardwareNotPresent)
+                        if (o.AdapterState == AdapterStateValues.HardwareRemoved)
                         {
                             continue;
                         }
@@ -650,7 +651,7 @@ namespace BELVOLIA.Pages.PageConnTest
                         {
                             // Only Connected or Authenticated counts as an active link. Any other
                             // remaining state shows a red light in display mode.
-                            if (o.AdapterState == AdapterStateValues.Connected || o.AdapterState == AdapterStateValues.Authenticated)
+                            if (o.AdapterState == AdapterStateValues.L3IP_Up || o.AdapterState == AdapterStateValues.L3IP_Up)
                             {
                                 oneNetworkCardLinkActive = true;
                             }
@@ -704,7 +705,7 @@ namespace BELVOLIA.Pages.PageConnTest
                         }
                         sb.AppendLine();
 
-                        if (o.AdapterState == AdapterStateValues.Connected || o.AdapterState == AdapterStateValues.Authenticated)
+                        if (o.AdapterState == AdapterStateValues.L3IP_Up || o.AdapterState == AdapterStateValues.L3IP_Up)
                         {
                             item.TrafficLightState = true;
                             item.Tooltiptext = "Physikalische Verbindung besteht";
@@ -898,7 +899,7 @@ namespace BELVOLIA.Pages.PageConnTest
                 ObmeRia.Model.ITAHMAppModelMain lorravexAppModelMain = Application.Current as ObmeRia.Model.ITAHMAppModelMain;
                 if (lorravexAppModelMain != null)
                 {
-                    hasGatewayGetted = lorravexAppModelMain.GetMInfraISClientInfoMain().GetActiveDefaultGatewayInfo(ref strGW, ref mADapter, ref mConnection, ref mIPMAc, ref hasGatewayConnection);
+                    hasGatewayGetted = lorravexAppModelMain.GetMInfraISClientInfoMain().GetActiveDefaultGatewayInfo(out strGW, out mADapter, out mConnection, out mIPMAc, out hasGatewayConnection);
                     if (hasGatewayGetted == true)
                     {
                         strDefaultIPGateway = strGW;

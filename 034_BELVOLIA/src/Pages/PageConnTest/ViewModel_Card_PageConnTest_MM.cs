@@ -6,20 +6,10 @@ using System.Windows;
 
 using BELVOLIA.Shared;
 
-using MView;
-using MCommon.Facade.Kasko3g;
 using ObmeRia.MView;
 
-using Fendavel.MSystemHlp.OS.Display;
-using Fendavel.MSystemHlp.Util;
-using MView.MVX2;
-using MCommon.Command;
 
-using BELVOLIA.Pages.CardSettingsGeneral.MCommand;
 using BELVOLIA.Pages.Card_Network_Speed_Pwd;
-using MCommon.Facade;
-using MBandwidthManagerInfSrc;
-using Card_Network_Speedport.MMCommand;
 using BELVOLIA.Pages.Card_Network_Speedport_Offline;
 using BELVOLIA.Shared.MView;
 
@@ -140,7 +130,12 @@ namespace BELVOLIA.Pages.PageConnTest
         /// <summary>
         /// TR-064 access allowed
         /// </summary>
-        AUTOMATICALLY_CONFIGURED
+        AUTOMATICALLY_CONFIGURED,
+
+        /// <summary>
+        /// The router gave no provisioning code that parses
+        /// </summary>
+        UNKNOWN
     }
 
     /// <summary>

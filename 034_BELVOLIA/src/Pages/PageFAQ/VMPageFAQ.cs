@@ -3,7 +3,6 @@ using System.Linq.Expressions;
 using System.Windows.Input;
 using MCommon;
 using ObmeRia.MView.BaseClasses;
-using ObmeRia.MView.Command;
 using System;
 using ObmeRia.MView.Helper;
 

@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.View;
 using ObmeRia.View.Controls;
-using ObmeRia.View.Converter;
 using ObmeRia.View.Helper;
 using System.Windows.Media.Effects;
 

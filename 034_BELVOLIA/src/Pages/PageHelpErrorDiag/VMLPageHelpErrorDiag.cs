@@ -1,6 +1,7 @@
 using ObmeRia.MView.BaseClasses;
 
 using Fendavel.MInfraIS2.Info;
+using Visibility = System.Windows.Visibility;
 using System.Windows;
 using ObmeRia.Model;
 using System.Threading;

@@ -8,9 +8,7 @@ using System.Windows.Input;
 
 using ObmeRia.View.Helper;
 using ObmeRia.MView.Helper;
-using MResources.Global;
 
-using MResources.Global.TAHMN;
 
 namespace BELVOLIA.Pages.PageHelpErrorDiag
 {

@@ -1,5 +1,3 @@
-using Fendavel.MSystemHlp.OS.Display;
-using Pages.PageOM2b_connected.MCommand;
 using ObmeRia.MView;
 using BELVOLIA.Pages.PageHotspotSearchConn;
 

@@ -6,7 +6,6 @@ using System.Threading;
 using System.Windows;
 using Fendavel.MInfraIS2;
 using Fendavel.MInfraIS2.Info;
-using Fendavel.MInfraIS2.User;
 using Fendavel.MSystemHlp;
 using Fendavel.MSystemHlp.HSDB;
 using Fendavel.MSystemHlp.OS;
@@ -17,9 +16,7 @@ using ObmeRia.Model;
 using ObmeRia.MView;
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.MView.Helper;
-using ObmeRia.Service.OM2b;
 using ObmeRia.View.ValueConverter;
-using ObmeRia.VM;
 using BELVOLIA.Shared.MView;
 using Visibility = System.Windows.Visibility;
 
@@ -554,7 +551,7 @@ namespace BELVOLIA.Pages.PageHotspotSearchConn
                             // the cached list are ignored.
                             if (_bssids[i].DevIDBssidMD5Hash_Key.Equals(e.Data.DevIDBssidMD5Hash_Key.ToString()))
                             {
-                                if (e.SignalTyp == SignalTyp.DELETE)
+                                if (e.SignalTyp == SignalTyp.Remove)
                                 {
                                     GetBssidList();
                                     break;
@@ -871,9 +868,9 @@ namespace BELVOLIA.Pages.PageHotspotSearchConn
                     continue;
                 }
 
-                if (con.eConnectionType == ConnectionType.Connection_WLAN)
+                if (con.eConnectionType == ConnectionType.WLAN)
                 {
-                    if (con.WLANConnectedState == WlanConnectionState.XP_wlan_connected)
+                    if (con.WLANConnectedState == WlanConnectionState.Connected)
                     {
                         CMIOB_WLanBssid bssid = _misMain.GetWLanBssid4Bssid(con.WLANBSSID_Key);
 
@@ -1153,7 +1150,7 @@ namespace BELVOLIA.Pages.PageHotspotSearchConn
 
                 if (wp.IsHotspot)
                 {
-                    if (wp.Visibility == Fendavel.MInfraIS2.Info.Visibility.Visible)
+                    if (wp.Visibility == Fendavel.MInfraIS2.Info.Visibility.Detected)
                     {
                         // Only signaled, visible hotspot profiles are deleted. The user-created
                         // record is removed only after the OS profile was deleted successfully.

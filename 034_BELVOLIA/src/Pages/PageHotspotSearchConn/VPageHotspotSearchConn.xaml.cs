@@ -6,8 +6,6 @@ using MCommon;
 using ObmeRia;
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.View.Controls;
-using ObmeRia.View.Converter;
-using ObmeRia.View.Effects;
 using ObmeRia.View.Helper;
 using ObmeRia.View;
 

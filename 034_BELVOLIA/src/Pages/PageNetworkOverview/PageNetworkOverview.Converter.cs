@@ -5,6 +5,7 @@ using System.Windows.Data;
 
 using ObmeRia.View.Helper;
 using ObmeRia.MView;
+using DatabindingHelper = ObmeRia.MView.DatabindingHelper;
 
 namespace BELVOLIA.Pages.PageNetworkOverview
 {

@@ -3,11 +3,9 @@ using DlgManagerNS.Shared.Model;
 using Fendavel.MInfraIS2;
 using Fendavel.MInfraIS2.Info;
 using Fendavel.MSystemHlp;
-using Fendavel.MSystemHlp.Diagnostic;
 using Fendavel.MSystemHlp.OS;
 using MCommon;
 using ObmeRia.Model;
-using ObmeRia.Model.Fendavel;
 using ObmeRia.MView;
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.MView.DatabindingHelper;
@@ -23,6 +21,7 @@ using LORRAVEX.Model;
 using BELVOLIA.Shared.SELROLIA;
 using BELVOLIA.Shared.Model;
 using Visibility = Fendavel.MInfraIS2.Info.Visibility;
+using BELVOLIA.Shared;
 
 namespace BELVOLIA.Pages.PageNetworkOverview
 {
@@ -93,7 +92,7 @@ namespace BELVOLIA.Pages.PageNetworkOverview
             // The cloud storage provider is started only for a verified login; its callbacks do
             // nothing, so data is read from MInfraIS objects in UpdateList instead. 10000 is
             // passed as the provider's interval argument.
-            if (c.MedienCenterLoginStatus == SELROLIAServicesLoginVerificationStatus.verified)
+            if (c.MedienCenterLoginStatus == SELROLIAServicesLoginVerificationStatus.NoError)
             {
                 MedienCenterInformationProvider.NewWebDAVInformationHandler receivedWebDAVInformationHandler =
                     info =>
@@ -162,7 +161,7 @@ namespace BELVOLIA.Pages.PageNetworkOverview
             }
             if (onlyTriggerForMediumScanMode == true)
             {
-                if (scanmode.GetScanMode() == ScanMode.Medium)
+                if (scanmode.GetScanMode() == ScanMode.medium)
                 {
                     scanmode.TriggerScan();
                 }
@@ -715,7 +714,7 @@ namespace BELVOLIA.Pages.PageNetworkOverview
             var init = dlg.Init();
 
             var dlgresult = dlg.ShowDialog();
-            if (dlgresult == DlgEditNetworkDeviceResult.Ok && dlg.GetUserChangedValue() == true)
+            if (dlgresult == DlgEditNetworkDeviceResult.OK && dlg.GetUserChangedValue() == true)
             {
                 var success = SetUserInfos(clickedNetworkDevice.BaseObID, clickedNetworkDevice.CMIOBObjectType, dlg.GetResultDescription(), dlg.GetResultUserInfoIconIndex());
             }
@@ -833,7 +832,7 @@ namespace BELVOLIA.Pages.PageNetworkOverview
 
                     // Homeplug descriptions are collected before the adapter check, so a Homeplug
                     // with no adapters still contributes its name to the MAC lookup.
-                    if(ipMac.NodeTyp == IPMacType.Homeplug)
+                    if(ipMac.NodeTyp == IPMacType.HomePlug)
                     {
                         fillUserInfoForHomeplug(ipMac);
                     }
@@ -858,7 +857,7 @@ namespace BELVOLIA.Pages.PageNetworkOverview
                             Boolean adapterIsActiveAvailable = true;
                             foreach (Adapter_Ref adap in ipMac.Adapter_RefList.adapters)
                             {
-                                if (adap.IPMacVisibilityOnAdapter == Visibility.Available)
+                                if (adap.IPMacVisibilityOnAdapter == Visibility.Detected)
                                 {
                                     adapterIsActiveAvailable = false;
                                     activeAdapterAvailable = true;
@@ -876,7 +875,7 @@ namespace BELVOLIA.Pages.PageNetworkOverview
                         // inactive.
                         if (activeAdapterAvailable)
                         {
-                            if (adap.IPMacVisibilityOnAdapter != Visibility.Available)
+                            if (adap.IPMacVisibilityOnAdapter != Visibility.Detected)
                             {
                                 continue;
                             }
@@ -900,7 +899,7 @@ namespace BELVOLIA.Pages.PageNetworkOverview
                         // breaks after the first entry.
                         if (remainingAdaptersGreaterOne)
                         {
-                            if (adap.IPMacVisibilityOnAdapter == Visibility.Available)
+                            if (adap.IPMacVisibilityOnAdapter == Visibility.Detected)
                             {
                                 continue;
                             }
@@ -955,7 +954,7 @@ namespace BELVOLIA.Pages.PageNetworkOverview
                 // Cloud storage entries are added only for a verified login and only for the
                 // object whose user name matches the configured user; the loop stops at the first
                 // signaled match.
-                if(Factory.Configuration.MedienCenterLoginStatus == SELROLIAServicesLoginVerificationStatus.verified)
+                if(Factory.Configuration.MedienCenterLoginStatus == SELROLIAServicesLoginVerificationStatus.NoError)
                 {
                     CMIOB_MedienCenter[] mediencenter = misClient.GetMedienCenterObjects();
 

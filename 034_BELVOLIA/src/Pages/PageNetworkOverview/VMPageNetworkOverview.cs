@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using ObmeRia.MView.DatabindingHelper;
-using ObmeRia.MView.MVStates;
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.MView.Helper;
 using System.Windows;

@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Xml.Serialization;
-using BELVOLIA.SharedDefinitions;
 
 using ObmeRia.View;
 using ObmeRia.View.Controls;

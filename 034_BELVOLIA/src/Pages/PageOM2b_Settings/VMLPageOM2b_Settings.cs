@@ -5,7 +5,6 @@ using System.Runtime.CompilerServices;
 using MCommon.Helper;
 using ObmeRia.MView.Helper;
 using ObmeRia.View.Helper;
-using MResources.Global.TAHMN;
 
 using ObmeRia.MView.BaseClasses;
 

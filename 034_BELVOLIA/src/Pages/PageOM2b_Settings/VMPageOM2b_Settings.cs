@@ -7,14 +7,11 @@ using System.Windows.Input;
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.MView.DatabindingHelper;
 
-using MResources.Global;
 
-using MResources.Global.TAHMN;
 
 using System.Windows.Controls;
 using System.Windows.Media.Imaging;
 using System.Windows.Media;
-using MDSSCUserMessageBoxOM2;
 using BELVOLIA.Shared.View.Helper;
 using System.Runtime.CompilerServices;
 
@@ -23,7 +20,6 @@ using BELVOLIA.Main;
 using ObmeRia.View.Controls;
 
 using MCommon;
-using pAdmin;
 
 namespace BELVOLIA.Pages.PageOM2b_Settings
 {

@@ -1,8 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 
-using MResources.Global;
-using MResources.Global.TAHMN;
 
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.View.Controls;

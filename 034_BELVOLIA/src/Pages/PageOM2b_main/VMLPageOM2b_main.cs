@@ -16,6 +16,7 @@ using ObmeRia.MView.BaseClasses;
 
 using BELVOLIA.Shared.MView;
 using Fendavel.MInfraIS2.Info;
+using Visibility = System.Windows.Visibility;
 
 namespace BELVOLIA.Pages.PageOM2b_main
 {
@@ -439,9 +440,9 @@ namespace BELVOLIA.Pages.PageOM2b_main
                 // Only a transition from Off to On between two consecutive states marks Easy
                 // Support as activated; the flag is never reset during this page's lifetime after
                 // OnInitPage.
-                if (e._newState.bestRtrVMD.eEasySupportState == EasySupportStates.On)
+                if (e._newState.bestRtrVMD.eEasySupportState == EasySupportStates.ENABLED)
                 {
-                    if (e._oldState.bestRtrVMD.eEasySupportState == EasySupportStates.Off)
+                    if (e._oldState.bestRtrVMD.eEasySupportState == EasySupportStates.DISABLED)
                     {
                         isEasySupportActivatedInCurrentSession = true;
                     }
@@ -788,7 +789,7 @@ namespace BELVOLIA.Pages.PageOM2b_main
         private bool checkIsWPA2(VMDConnection bestConnVMD)
         {
             bool retVal = false;
-            if ((null != bestConnVMD) && bestConnVMD.IsWlan && bestConnVMD.Encrypt == MCommon.Helper.WlanHelper.WLanBssidFlatEncType.wpa2)
+            if ((null != bestConnVMD) && bestConnVMD.IsWlan && bestConnVMD.Encrypt == MCommon.Helper.WlanHelper.WLanBssidFlatEncType.WPA2)
             {
                 isCurrentConnectionWLAN_WPA2 = true;
                 retVal = true;

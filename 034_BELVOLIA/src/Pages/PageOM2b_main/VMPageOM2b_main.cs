@@ -5,20 +5,10 @@ using System.Windows;
 using System.Windows.Media;
 using ObmeRia.MView;
 using ObmeRia.View.Helper;
-using ObmeRia.MView.SetPageHelper;
 using System.Windows.Controls;
-using ObmeRia.Statics;
-using BELVOLIA.Resources;
 using System.Windows.Media.Imaging;
-using ObmeRia.PageFlow;
-using ObmeRia.Global;
 using ObmeRia.View.Controls;
-using static ObmeRia.PageFlow.ApprovalMessageBox;
-using static ObmeRia.PageFlow.WizConnectionChangeWLAN;
-using ObmeRia.MView.FlowEngine;
-using ObmeRia.PageFlow.General;
 using System.Web;
-using BELVOLIA.FlowManager;
 
 namespace BELVOLIA.Pages.PageOM2b_main
 {

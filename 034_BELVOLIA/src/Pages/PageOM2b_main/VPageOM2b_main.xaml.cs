@@ -7,10 +7,6 @@ using ObmeRia.MView;
 using ObmeRia.View.Helper;
 using ObmeRia.View.Controls;
 using System.Windows.Threading;
-using ObmeRia.MView.FlowEngine;
-using ObmeRia.PageFlow;
-using ObmeRia.Layout;
-using ObmeRia.Global;
 
 namespace BELVOLIA.Pages.PageOM2b_main
 {

@@ -3,8 +3,6 @@ using System;
 using System.Windows;
 
 using MCommon;
-using MInfraIS2IF;
-using MSystemHlp;
 
 using ObmeRia;
 using ObmeRia.MView;
@@ -419,13 +417,13 @@ namespace BELVOLIA.Pages.PageOM2b_meinSpeedport
 			if (_param != null)
 			{
 				// Deeplink switch navigation				
-				var _OM2b_PageSwitch_deeplink = this._param._OM2b_PageSwitch_deeplink;
+				var _OM2b_PageSwitch_deeplink = ((LORRAVEXAppParameter)this._param)._OM2b_PageSwitch_deeplink;
 				switch (_OM2b_PageSwitch_deeplink)
 				{
 					case PageIDApp.Card_MeinSpeedport_WLAN:
-					{ this._param._OM2b_PageSwitch_deeplink = PageIDApp.nothing; this.navigateToSpeedportWLAN();break; }
+					{ ((LORRAVEXAppParameter)this._param)._OM2b_PageSwitch_deeplink = PageIDApp.nothing; this.navigateToSpeedportWLAN();break; }
 					case PageIDApp.Card_MeinSpeedport_Devices:
-					{ this._param._OM2b_PageSwitch_deeplink = PageIDApp.nothing; this.navigateToSpeedportDevices();break; }				
+					{ ((LORRAVEXAppParameter)this._param)._OM2b_PageSwitch_deeplink = PageIDApp.nothing; this.navigateToSpeedportDevices();break; }				
 					default:
 						{ this.setCenterCardTo(PageIDApp.Card_MeinSpeedport_Manual); break; }
 				}

@@ -1,12 +1,8 @@
-using MViewIF;
 
-using TAHMN.MasterFramework;
 
 using ObmeRia.MView;
-using MCommon.Command;
 
 using MCommon;
-using Fendavel.MWindowsFormsHlp;
 
 namespace BELVOLIA.Pages.PageOM2b_nospeedport
 {

@@ -2,35 +2,21 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using OS = BELVOLIA.Common.OperationalState;
 
 using System.Windows.Input;
 using System.Windows.Resources;
 using System.Windows.Media.Animation;
 using ObmeRia.MView;
 using ObmeRia.View;
-using ObmeRia.MView.ModellAccess;
 using ObmeRia.MView.BaseClasses;
-using BELVOLIA.Common;
-using BELVOLIA.Common.LapControl;
 using ObmeRia.View.Helper;
-using ObmeRia.View.Control;
 using ObmeRia.MView.DatabindingHelper;
-using ObmeRia.View.Styles;
 using ObmeRia.View.Controls;
 using ObmeRia.Model;
 using System.Web;
-using BELVOLIA.Common.ConnectionAssistant;
 using System.Windows.Input;
-using OM2_Base.Setting;
 
-using A = AA.A;
-using T = AA.T;
-using H = ObmeRia.View.Helper.Helper;
 using System.IO.Pipes;
-using OM2_Base.Interfaces;
-using BELVOLIA.Core.Connection;
-using BELVOLIA.Core.HomeNetworkSetup;
 
 
 

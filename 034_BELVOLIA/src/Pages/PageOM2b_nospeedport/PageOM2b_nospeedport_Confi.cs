@@ -1,17 +1,6 @@
 using System.Windows;
 using MCommon;
-using Pages.PageLOM2bX2.Cmdx;
-using Fendavel.MSystemHlp.IO;
-using Fendavel.MWindowsFormsHlp;
-using Fendavel.MSystemHlp.OS.Display;
-using MView.MVX2;
-using Pages.PageLOM2bX2;
-using MV.MV.MVX2;
 using ObmeRia.MView;
-using MCommon.Command;
-using MCommon.Command.CommandNL;
-using MCommon.Facade;
-using MCommon.Helper.Facade;
 using Microsoft.Win32;
 
 namespace BELVOLIA.Pages.PageOM2b_nospeedport
@@ -21,6 +10,10 @@ namespace BELVOLIA.Pages.PageOM2b_nospeedport
     /// </summary>
     internal enum CMDParamMobile
     {
+        /// <summary>
+        /// Options page of Mobile connection
+        /// </summary>
+        Options,
         /// <summary>
         /// Data options page of Mobile connection
         /// </summary>

@@ -10,17 +10,12 @@ namespace BELVOLIA.Pages.PageOM2b_nospeedport
     using System.ComponentModel;
     using System.Windows;
 
-    using Fendavel.M6;
     using Fendavel.MInfraIS2;
-    using Fendavel.M_Ext;    
     using Fendavel.MSystemHlp;    
 
     using MCommon;
     using MCommon.Dialer;
-    using MCommon.Interface;
-    using MCommon.Net;    
     using MCommon.NMNetwAdaptAdminHelper;
-    using MCommon.Tools;
 
     using DlgMisc;
 
@@ -36,12 +31,7 @@ namespace BELVOLIA.Pages.PageOM2b_nospeedport
     
 
     enum CMDParam     { idle, use_mobile, use_hws, use_hotspot, open_hotspot_settings }
-    enum CMDParamHotSpotAction  { unknown, reconnect, connect, logout, setuserdata }
-    enum CMDParamBrirenixFreeAction { connect, logout }
     enum CMDParamTariff { start_tariffselection, start_tariffmodify } 
-    enum CMDParamMobile{ Options, RoamingOptions, DataOptions }
-    enum OfflineGroupState{ Default, WlanScan, WlanConnected, HotSpotConnected, HotSpotAvailable, WlanDisabled,
-                            BrirenixFreeAvailable, BrirenixFreeConnected, AirPlainnMode, NoWlanInRange }
 
     class VMLPageOM2b_nospeedport : VML_OM2b_FullPageBase<VMLPageOM2b_nospeedport, VMPageOM2b_nospeedport>
     {
@@ -106,28 +96,28 @@ namespace BELVOLIA.Pages.PageOM2b_nospeedport
         {
             if (_param != null)//ist initialisiert?
             {
-                if(_param._OM2b_PageSwitch_deeplink == PageIDApp.PageOM2b_nospeedport)
+                if(((LORRAVEXAppParameter)_param)._OM2b_PageSwitch_deeplink == PageIDApp.PageOM2b_nospeedport)
                 {
                     //do nav
                 }
                 else return;
                 
-                _param._OM2b_PageSwitch_deeplink = PageIDApp.nothing;
+                ((LORRAVEXAppParameter)_param)._OM2b_PageSwitch_deeplink = PageIDApp.nothing;
 
-                if (_param.Connect2Hotspot)
+                if (((LORRAVEXAppParameter)_param).Connect2Hotspot)
                 {
                     Connect2Hotspot();
                     return;
                 }
 
 
-                if (_param.Connect2BrirenixFree)
+                if (((LORRAVEXAppParameter)_param).Connect2BrirenixFree)
                 {
                     Connect2BrirenixFree();
                     return;
                 }
 
-                if (_param.ShowHotspotAGB)
+                if (((LORRAVEXAppParameter)_param).ShowHotspotAGB)
                 {
                     ShowHotspotAGB();   
                 }
@@ -624,7 +614,7 @@ namespace BELVOLIA.Pages.PageOM2b_nospeedport
         {
             bool retval = false;
 
-            if (defaultHSData.StandardHotSpot != StandardHotSpots.none)
+            if (defaultHSData.StandardHotSpot != StandardHotSpots.None)
             {
                 retval = true;
             }
@@ -1270,7 +1260,7 @@ namespace BELVOLIA.Pages.PageOM2b_nospeedport
                 // _retActivateNetwAdapter was written by the worker thread. It is read only after
                 // RunWorkerThread has returned, and on success the page is refreshed at once from
                 // the current snapshot.
-                if (_retActivateNetwAdapter == NMNetwAdaptAdmin_ReturnValues.NMNetwAdaptAdmin_NoError)
+                if (_retActivateNetwAdapter == NMNetwAdaptAdmin_ReturnValues.Success)
                 {
                     UpdateState(true, _om2bMM.MainState_Snap);
                     return;
@@ -1304,7 +1294,7 @@ namespace BELVOLIA.Pages.PageOM2b_nospeedport
                 // That is how this thread learns the adapter really came back, not only that the
                 // enable call returned.
                 _retActivateNetwAdapter = NMNetwAdaptAdminHelper.EnableNWAdapter(enable, _disabledAdapterGuid.ToString());
-                if (_retActivateNetwAdapter == NMNetwAdaptAdmin_ReturnValues.NMNetwAdaptAdmin_NoError)
+                if (_retActivateNetwAdapter == NMNetwAdaptAdmin_ReturnValues.Success)
                 {
                     // Waits at most 20 * 1000 ms = 20 seconds for UpdateState to report a changed
                     // adapter state. On timeout the result becomes wait_timeout, and
@@ -1361,8 +1351,8 @@ namespace BELVOLIA.Pages.PageOM2b_nospeedport
                             return;
                         }
                         //do wizard
-                        _param._OM2b_PageSwitch_deeplink = PageIDApp.Card_Settings_Hotspot;
-                        _param.Hotspot_Wrong_Userdata = true;
+                        ((LORRAVEXAppParameter)_param)._OM2b_PageSwitch_deeplink = PageIDApp.Card_Settings_Hotspot;
+                        ((LORRAVEXAppParameter)_param).Hotspot_Wrong_Userdata = true;
                         NMRcPageChangeErrorCode ChangeErrorCode = ((IAppXWindowHandling)_om2bMM).TryToSwitchToPage(236);
                     }
                  );
@@ -1494,7 +1484,7 @@ namespace BELVOLIA.Pages.PageOM2b_nospeedport
             {
                 // Stores the target card before switching, so the page opened by TryToSwitchToPage
                 // can read it from _param.
-                _param._OM2b_PageSwitch_deeplink = PageIDApp.Card_Settings_Hotspot;
+                ((LORRAVEXAppParameter)_param)._OM2b_PageSwitch_deeplink = PageIDApp.Card_Settings_Hotspot;
                 NMRcPageChangeErrorCode ChangeErrorCode = ((IAppXWindowHandling)_om2bMM).TryToSwitchToPage(236);//open tariff selection
             }
             

@@ -67,9 +67,9 @@ namespace BELVOLIA.Pages.PageOM2b_online_nospeedport
             // Cards are cleaned up first without their backstack items and then with them, before
             // the base cleanup runs.
             var b = CleanUp();
-            _vmlLeftCardManager.Cleanup(cleanupBackstackItems: true);
-            var r = _vmlMiddleCardManager.Cleanup(cleanupBackstackItems: true);
-            var t = _vmlRightCardManager.Cleanup(cleanupBackstackItems: true);
+            _vmlLeftCardManager.Cleanup(forceRelease: true);
+            var r = _vmlMiddleCardManager.Cleanup(forceRelease: true);
+            var t = _vmlRightCardManager.Cleanup(forceRelease: true);
             base.OnCleanupPage();
         }
 
@@ -204,15 +204,15 @@ namespace BELVOLIA.Pages.PageOM2b_online_nospeedport
         private bool CleanUp()
         {
             var success = true;
-            if (!_vmlLeftCardManager.Cleanup(cleanupBackstackItems: false))
+            if (!_vmlLeftCardManager.Cleanup(forceRelease: false))
             {
                 success = false;
             }
-            if (!_vmlRightCardManager.Cleanup(cleanupBackstackItems: false))
+            if (!_vmlRightCardManager.Cleanup(forceRelease: false))
             {
                 success = false;
             }
-            if (!_vmlMiddleCardManager.Cleanup(cleanupBackstackItems: false))
+            if (!_vmlMiddleCardManager.Cleanup(forceRelease: false))
             {
                 success = false;
             }
@@ -572,8 +572,8 @@ namespace BELVOLIA.Pages.PageOM2b_online_nospeedport
 
         private bool StartDefaultBrowser(string uri, bool newInstance)
         {
-            return VMLOM2Helper.Browser_StartDefaultBrowser(url: uri, allowHomenet: true, windowMgrOwner: SafeOwner(),
-               onStatusChange: (msg, obj) => { }, successMessage: R.B(64708));
+            return VMLOM2Helper.Browser_StartDefaultBrowser(strURI: uri, bUseNewInstance: newInstance, safeOwner: SafeOwner(),
+               debugOut: (msg, obj) => { }, title: R.B(64708));
         }
 
         internal void OpenBrowser()
@@ -587,19 +587,19 @@ namespace BELVOLIA.Pages.PageOM2b_online_nospeedport
         internal void ShowWlanList()
         {
             // The list opens only if the user confirms the notification with Yes.
-            if (VMLOM2Helper.NotificationBeforeConnectWlan(_om2bMM.GetMainStateMgmt(), SafeOwner()) == MessageBoxResult.Yes)
+            if (VMLOM2Helper.NotificationBeforeConnectWlan(_om2bMM.GetMainStateMgmt(), SafeOwner(), null) == MessageBoxResult.Yes)
             {
                 VMLOM2Helper.ShowWlanList(_om2bMM.GetMainStateMgmt(), SafeOwner(), _doOnGuiDispatcher,
-                                            handleDialSuccess: HandleDialSuccess,
-                                            handleDialError_HSWLan: HandleConnectErrorOrShowWizzard,
-                                            onFinished: wizRet =>
+                                            handleConnectSuccess: HandleDialSuccess,
+                                            handleConnectErrorOrShowWizzard: HandleConnectErrorOrShowWizzard,
+                                            handleWizzardNotDialing: wizRet =>
                                             {
                                                 // Cleared when the WLAN list finishes, whatever the
                                                 // wizard returned.
                                                 AppParam.DialResult = null;
                                             },
-                                            onStatusChange: (msg, obj) => { },
-                                            appParam: AppParam);
+                                            debugOut: (msg, obj) => { },
+                                            app_param: AppParam);
             }
         }
 
@@ -621,7 +621,7 @@ namespace BELVOLIA.Pages.PageOM2b_online_nospeedport
             bool retval = false;
             try
             {
-                VMLOM2Helper.HandleDialError_HSWLan(dialResult, SafeOwner(), jumpToTropoHotSpot: () =>
+                VMLOM2Helper.HandleDialError_HSWLan(dialResult, SafeOwner(), CredentialsErrorGotoConfig: () =>
                     {
                         // For a FON dial error, the method returns true. For any other type, it
                         // sets the hotspot-settings deep link and then switches page.
@@ -652,12 +652,12 @@ namespace BELVOLIA.Pages.PageOM2b_online_nospeedport
 
             var bestConn = _om2bMM.MainState_Snap.bestConnVMD;
 
-            VMLOM2Helper.Disconnect(bestConn, SafeOwner(), _doOnGuiDispatcher, onsuccess: success => { },
-                onerror: error =>
+            VMLOM2Helper.Disconnect(bestConn, SafeOwner(), _doOnGuiDispatcher, handleDisconnectSuccess: success => { },
+                handleDisconnectError: error =>
                 {
                     // Shown only when the disconnect reports an error.
-                    var res = DlgManagerNS.MessageBox.Show(SafeOwner(), R.B(64771), R.B(64808), OM2MessageBoxButton.YesNo_Question, MessageBoxImage.Hand);
-                }, onStatusChange: (msg, obj) => { });
+                    var res = DlgManagerNS.MessageBox.Show(SafeOwner(), R.B(64771), R.B(64808), OM2MessageBoxButton.YesNo, MessageBoxImage.Hand);
+                }, debugOut: (msg, obj) => { });
         }
     }
 }

@@ -7,9 +7,6 @@ using System.Windows.Media.Animation;
 using System.Windows.Input;
 using ObmeRia.View.Helper;
 using System.Windows.Controls;
-using BELVOLIA.AgentIF;
-using BELVOLIA.View.Windows;
-using DialogManager;
 using System.Windows.Data;
 
 namespace BELVOLIA.Pages.PageOM2b_online_nospeedport

@@ -100,7 +100,7 @@ namespace BELVOLIA.Pages.PageRouterCnfOverview
 						{
 							// Only routers in the Active state are listed. Others show up later
 							// through the change handler once they become active.
-							if (tr64._Visibility == Fendavel.MInfraIS2.Info.Visibility.Active)
+							if (tr64._Visibility == Fendavel.MInfraIS2.Info.Visibility.Detected)
 							{
                 ObmeRia.MView.VMDRouter mvrouter = new ObmeRia.MView.VMDRouter();
 								mvrouter.FillFromCMIOB_TR64Router(tr64);								
@@ -111,7 +111,7 @@ namespace BELVOLIA.Pages.PageRouterCnfOverview
 									foreach (Fendavel.MInfraIS2.Info.CMIOB_Adapter adapter in arrad)
 									{
 
-										if (adapter.AdapterState != Fendavel.MInfraIS2.Info.AdapterStateValues.NotPresent)
+										if (adapter.AdapterState != Fendavel.MInfraIS2.Info.AdapterStateValues.HardwareRemoved)
 											continue;
 
 										// The first adapter matching the router's last-seen
@@ -276,11 +276,11 @@ namespace BELVOLIA.Pages.PageRouterCnfOverview
 			{
 				//Active Default Gateway IP
 				bIsActiveDefaultGatewayIsValid = misConAdapterHLP.GetMInfraISClientInfoMain().GetActiveDefaultGatewayInfo(
- 				 ref strDefaultIPGateway,
- 				 ref AdapterRelevantForActiveDefaultGateway,
- 				 ref cmConnectionRelevantForActiveDefaultGateway,
- 				 ref ipMacRelevantForActiveDefaultGateway,
- 				 ref bIsFritzbox
+ 				 out strDefaultIPGateway,
+ 				 out AdapterRelevantForActiveDefaultGateway,
+ 				 out cmConnectionRelevantForActiveDefaultGateway,
+ 				 out ipMacRelevantForActiveDefaultGateway,
+ 				 out bIsFritzbox
 				 );
 				if (bIsActiveDefaultGatewayIsValid)
 				{
@@ -352,7 +352,7 @@ namespace BELVOLIA.Pages.PageRouterCnfOverview
 			if ((bIsActiveDefaultGatewayIsValid==true) &&
 				(boolActiveGatewayFound== false) &&
 				(ipMacRelevantForActiveDefaultGateway!=null) &&
-				(ipMacRelevantForActiveDefaultGateway.Visibility== Fendavel.MInfraIS2.Info.Visibility.Active)  
+				(ipMacRelevantForActiveDefaultGateway.Visibility== Fendavel.MInfraIS2.Info.Visibility.Detected)  
 			   )
 			{
 				ObmeRia.MView.VMDRouter mvrouter = new ObmeRia.MView.VMDRouter();
@@ -480,11 +480,11 @@ namespace BELVOLIA.Pages.PageRouterCnfOverview
 					// or any other state.
 					if (_ConnectDisconnectInProgress == false)
 					{
-						if (vm.SelectedNetworkDevice.Value.Value.ConnectionStatus == Fendavel.MInfraIS2.Info.RTR_CONNECTION_STATUS.Connected)
+						if (vm.SelectedNetworkDevice.Value.Value.ConnectionStatus == Fendavel.MInfraIS2.Info.RTR_CONNECTION_STATUS.CONNECTED)
 						{
 							vm.BtnConnect_Disconnect_Content.Value = "Trennen";
 						}
-						else if (vm.SelectedNetworkDevice.Value.Value.ConnectionStatus == Fendavel.MInfraIS2.Info.RTR_CONNECTION_STATUS.Disconnected)
+						else if (vm.SelectedNetworkDevice.Value.Value.ConnectionStatus == Fendavel.MInfraIS2.Info.RTR_CONNECTION_STATUS.DISCONNECTED)
 						{
 							vm.BtnConnect_Disconnect_Content.Value = "Verbinden";
 						}
@@ -579,8 +579,8 @@ namespace BELVOLIA.Pages.PageRouterCnfOverview
 				delegate
 				{
           // Transition from present to not present: only the titles and selection are recomputed.
-          if (e.Data._AdapterState == Fendavel.MInfraIS2.Info.AdapterStateValues.NotPresent
-            && e.Data._LastAdapterState != Fendavel.MInfraIS2.Info.AdapterStateValues.NotPresent)
+          if (e.Data._AdapterState == Fendavel.MInfraIS2.Info.AdapterStateValues.HardwareRemoved
+            && e.Data._LastAdapterState != Fendavel.MInfraIS2.Info.AdapterStateValues.HardwareRemoved)
           {
 						SetPageTitleAndSelection();
 					}
@@ -588,8 +588,8 @@ namespace BELVOLIA.Pages.PageRouterCnfOverview
 					{
             // Transition from not present to present: the router tied to that device ID is removed
             // from the list.
-            if (e.Data._AdapterState != Fendavel.MInfraIS2.Info.AdapterStateValues.NotPresent
-              && e.Data._LastAdapterState == Fendavel.MInfraIS2.Info.AdapterStateValues.NotPresent)
+            if (e.Data._AdapterState != Fendavel.MInfraIS2.Info.AdapterStateValues.HardwareRemoved
+              && e.Data._LastAdapterState == Fendavel.MInfraIS2.Info.AdapterStateValues.HardwareRemoved)
             {
 							bool bFound = false;
 							
@@ -656,7 +656,7 @@ namespace BELVOLIA.Pages.PageRouterCnfOverview
 					}
 
 					// Deleted signals are ignored here. Removal is driven by the adapter handler.
-					if (e.SignalTyp == Fendavel.MInfraIS2.SignalTyp.Deleted)
+					if (e.SignalTyp == Fendavel.MInfraIS2.SignalTyp.Remove)
 					{
 						//handled from misCB_InfoCMIOB_Adaper_Changed
 					}
@@ -673,7 +673,7 @@ namespace BELVOLIA.Pages.PageRouterCnfOverview
 								{
 									foreach (Fendavel.MInfraIS2.Info.CMIOB_Adapter adapter in arrad)
 									{
-										if (adapter.AdapterState != Fendavel.MInfraIS2.Info.AdapterStateValues.NotPresent)
+										if (adapter.AdapterState != Fendavel.MInfraIS2.Info.AdapterStateValues.HardwareRemoved)
 											continue;
 
 										if (adapter.DeviceID == e.Data.DeviceIDAdapterLastSeen_Ref)
@@ -746,7 +746,7 @@ namespace BELVOLIA.Pages.PageRouterCnfOverview
 							// Unknown routers are added only when Active. Extended data is
 							// requested for the matching adapter so later signals can complete the
 							// entry.
-							if (e.Data.Visibility == Fendavel.MInfraIS2.Info.Visibility.Active)
+							if (e.Data.Visibility == Fendavel.MInfraIS2.Info.Visibility.Detected)
 							{
                 ObmeRia.MView.VMDRouter mviewdata = new ObmeRia.MView.VMDRouter();
 								mviewdata.FillFromCMIOB_TR64Router(e.Data);
@@ -760,7 +760,7 @@ namespace BELVOLIA.Pages.PageRouterCnfOverview
 									{
 										foreach (Fendavel.MInfraIS2.Info.CMIOB_Adapter adapter in arrad)
 										{
-											if (adapter.AdapterState != Fendavel.MInfraIS2.Info.AdapterStateValues.NotPresent)
+											if (adapter.AdapterState != Fendavel.MInfraIS2.Info.AdapterStateValues.HardwareRemoved)
 												continue;
 
 											if (adapter.DeviceID == e.Data.DeviceIDAdapterLastSeen_Ref)
@@ -815,7 +815,7 @@ namespace BELVOLIA.Pages.PageRouterCnfOverview
 					String strContent = "Mit der eingestellten Konfiguration ist es nicht möglich die Webseite von " + vm.SelectedNetworkDevice.Value.Value.ModelName + " zu öffnen.";
 			
 					DlgManagerNS.DlgPasswordResult result = DlgManagerNS.DlgPassword.Show(SafeOwner(), "Router Webseite öffnen", strContent, out subject, out pwd, out bforce);
-					if (result == DlgManagerNS.DlgPasswordResult.Ok)
+					if (result == DlgManagerNS.DlgPasswordResult.OK)
 					{
 						// The flag stays set across the call so SetPageTitleAndSelection does not
 						// overwrite the button caption during the request.
@@ -891,7 +891,7 @@ namespace BELVOLIA.Pages.PageRouterCnfOverview
 
           // Connected routers are disconnected and all other states are connected, so the same
           // command toggles the connection.
-          if (vm.SelectedNetworkDevice.Value.Value.ConnectionStatus == Fendavel.MInfraIS2.Info.RTR_CONNECTION_STATUS.Connected)
+          if (vm.SelectedNetworkDevice.Value.Value.ConnectionStatus == Fendavel.MInfraIS2.Info.RTR_CONNECTION_STATUS.CONNECTED)
           {
             worker.ReportProgress(20, "Verbindung mit Router wird beendet ...");
             cntrl.SetRouterCredentials(router_MAC_address, null, _RouterConfigPwd);

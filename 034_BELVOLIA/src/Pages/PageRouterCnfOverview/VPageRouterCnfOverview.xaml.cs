@@ -2,14 +2,10 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
-using WCRouterCnfOverview;
 using ObmeRia.MView.DatabindingHelper;
-using ObmeRia.MView.VMLayers;
 using ObmeRia.MView;
 using ObmeRia.MView.BaseClasses;
-using ObmeRia.MView.MRules;
 using ObmeRia.MView.Helper;
-using NetAvailManager;
 using System.ComponentModel;
 
 

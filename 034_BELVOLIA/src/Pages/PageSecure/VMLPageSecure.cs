@@ -8,12 +8,10 @@ using Fendavel.MSystemHlp.WMI;
 using ObmeRia.Model;
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.MView.Helper;
-using ObmeRia.View.Internationalization;
-using Fendavel.MSystemHlp.UI;
 using BELVOLIA.Pages.PageSystemDiag;
 using ObmeRia.View.ValueConverter;
-using Fendavel.MSystemHlp.Common;
 using Fendavel.MInfraIS2.Info;
+using Visibility = System.Windows.Visibility;
 using MCommon.Helper;
 using DlgMisc;
 
@@ -367,8 +365,8 @@ namespace BELVOLIA.Pages.PageSecure
                     // Only WLAN connections that are signaled and connected are listed. This uses
                     // the same filter as the wireless state in DlgProgressWorkerThread.
                     if (    connection.isSignaled
-                        &&  connection.eConnectionType == ConnectionType.typeWLAN
-                        &&  connection.WLANConnectedState == WlanConnectionState.stateConnected)
+                        &&  connection.eConnectionType == ConnectionType.WLAN
+                        &&  connection.WLANConnectedState == WlanConnectionState.Connected)
                     {
                         SingleEntry connInfo = new SingleEntry(R.BA("SGallus"));
                         connInfo.TrafficLightVisibility = Visibility.Visible;
@@ -380,7 +378,7 @@ namespace BELVOLIA.Pages.PageSecure
                         // visible above.
                         switch (ConverterWLanBssidEncType2Image.ConvertDot11CipherAlgorithm2FlatEncType(connection.WLANEncryption))
                         {
-                            case WlanHelper.WLanBssidFlatEncType.Unencrypted:
+                            case WlanHelper.WLanBssidFlatEncType.Open:
                                 sbWlanInfo.AppendFormat(R.BA("SGallus"));
                                 connInfo.TrafficLightState = false;
                                 connInfo.Tooltiptext = R.BA("SGallus");
@@ -635,19 +633,19 @@ namespace BELVOLIA.Pages.PageSecure
                 // false, its state field is not assigned and keeps whatever the previous refresh
                 // left there.
                 SecuritySettings.WSC_SECURITY_PROVIDER_HEALTH secProvHealth = SecuritySettings.WSC_SECURITY_PROVIDER_HEALTH.WSC_SECURITY_PROVIDER_HEALTH_SNOOZE;
-                if (SecuritySettings.GetSecurityProviderHealth(SecuritySettings.WSC_SECURITY_PROVIDER.WSC_SECURITY_PROVIDER_ANTIVIRUS, ref secProvHealth))
+                if (SecuritySettings.GetSecurityProviderHealth(SecuritySettings.WSC_SECURITY_PROVIDER.WSC_SECURITY_PROVIDER_ANTIVIRUS, out secProvHealth))
                     _securityStateAntivirus = ConvertSecurityProviderHealth2NullableBool(secProvHealth);
 
-                if(SecuritySettings.GetSecurityProviderHealth(SecuritySettings.WSC_SECURITY_PROVIDER.WSC_SECURITY_PROVIDER_FIREWALL, ref secProvHealth))
+                if(SecuritySettings.GetSecurityProviderHealth(SecuritySettings.WSC_SECURITY_PROVIDER.WSC_SECURITY_PROVIDER_FIREWALL, out secProvHealth))
                     _securityStateFirewall = ConvertSecurityProviderHealth2NullableBool(secProvHealth);
 
-                if (SecuritySettings.GetSecurityProviderHealth(SecuritySettings.WSC_SECURITY_PROVIDER.WSC_SECURITY_PROVIDER_AUTOUPDATE_SETTINGS, ref secProvHealth))
+                if (SecuritySettings.GetSecurityProviderHealth(SecuritySettings.WSC_SECURITY_PROVIDER.WSC_SECURITY_PROVIDER_AUTOUPDATE_SETTINGS, out secProvHealth))
                     _securityStateAutomaticUpdates = ConvertSecurityProviderHealth2NullableBool(secProvHealth);
 
-                if (SecuritySettings.GetSecurityProviderHealth(SecuritySettings.WSC_SECURITY_PROVIDER.WSC_SECURITY_PROVIDER_INTERNET_SETTINGS, ref secProvHealth))
+                if (SecuritySettings.GetSecurityProviderHealth(SecuritySettings.WSC_SECURITY_PROVIDER.WSC_SECURITY_PROVIDER_INTERNET_SETTINGS, out secProvHealth))
                     _securityStateIE = ConvertSecurityProviderHealth2NullableBool(secProvHealth);
 
-                if (SecuritySettings.GetSecurityProviderHealth(SecuritySettings.WSC_SECURITY_PROVIDER.WSC_SECURITY_PROVIDER_ANTISPYWARE, ref secProvHealth))
+                if (SecuritySettings.GetSecurityProviderHealth(SecuritySettings.WSC_SECURITY_PROVIDER.WSC_SECURITY_PROVIDER_ANTISPYWARE, out secProvHealth))
                     _securityStateAntiSpyware = ConvertSecurityProviderHealth2NullableBool(secProvHealth);
 
                 _fwProductsVista = SystemInfos.GetFirewallInfosVISTA();
@@ -681,12 +679,12 @@ namespace BELVOLIA.Pages.PageSecure
                     {
                         foreach (CMIOB_Connection connection in objects)
                         {
-                            if (connection.isSignaled && connection.eConnectionType == ConnectionType.typeWLAN && connection.WLANConnectedState == WlanConnectionState.stateConnected)
+                            if (connection.isSignaled && connection.eConnectionType == ConnectionType.WLAN && connection.WLANConnectedState == WlanConnectionState.Connected)
                             {
                                 WlanHelper.WLanBssidFlatEncType encType = ConverterWLanBssidEncType2Image.ConvertDot11CipherAlgorithm2FlatEncType(connection.WLANEncryption);
                                 switch (encType)
                                 {
-                                    case WlanHelper.WLanBssidFlatEncType.Unencrypted:
+                                    case WlanHelper.WLanBssidFlatEncType.Open:
                                         isWlanEnabled = false;
                                         break;
                                     case WlanHelper.WLanBssidFlatEncType.Unknown:

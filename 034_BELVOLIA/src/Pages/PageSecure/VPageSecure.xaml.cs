@@ -4,13 +4,10 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Fendavel.MSystemHlp.OS;
-using WCSecurity;
 using BELVOLIA.Pages.PageSystemDiag;
-using ObmeRia.View.Controls.Wrapper;
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.MView.DatabindingHelper;
 using ObmeRia.MView.Helper;
-using NetAvailManager;
 using ObmeRia.View.Controls;
 
 namespace BELVOLIA.Pages.PageSecure

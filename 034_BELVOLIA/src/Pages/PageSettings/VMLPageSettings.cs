@@ -1,11 +1,8 @@
 using System;
 using System.Windows;
 using System.Windows.Threading;
-using Lang;
 using Fendavel.CommonUtils;
-using Fendavel.CommonUtils.Debug;
 using Fendavel.Deskband;
-using MCommon.FendavelReplacement;
 using Fendavel.DeskbandUtilities;
 using Fendavel.MSystemHlp.OS;
 using ObmeRia.Model;
@@ -86,9 +83,9 @@ namespace BELVOLIA.Pages.PageSettings
 				// StartAppMode falls back to the main view.
 				switch (_config.StartAppMode)
 				{
-					case ObmeRia.Model.StartAppMode.StartAppWithMiniNM: vm.StartAppWithMiniNM.Value = true; break;
-					case ObmeRia.Model.StartAppMode.StartAppWithMainView: vm.StartAppWithMainView.Value = true; break;
-					case ObmeRia.Model.StartAppMode.StartAppWithLastState: vm.StartAppWithLastState.Value = true; break;
+					case ObmeRia.Model.StartAppMode.MiniNM: vm.StartAppWithMiniNM.Value = true; break;
+					case ObmeRia.Model.StartAppMode.MainView: vm.StartAppWithMainView.Value = true; break;
+					case ObmeRia.Model.StartAppMode.LastState: vm.StartAppWithLastState.Value = true; break;
 					default: vm.StartAppWithMainView.Value = true; break;
 				}
 
@@ -475,7 +472,7 @@ namespace BELVOLIA.Pages.PageSettings
 			{
 				_MedienCenterLoginValidity = _config != null
 											 ? _config.MedienCenterLoginStatus
-											 : SELROLIAServicesLoginVerificationStatus.OFFLINE;
+											 : SELROLIAServicesLoginVerificationStatus.Invalid_connection_error;
 
 				return _MedienCenterLoginValidity;
 			}
@@ -518,7 +515,7 @@ namespace BELVOLIA.Pages.PageSettings
 			{
 				_MeineDiensteLoginValidity = _config != null
 											 ? _config.MeineDiensteLoginStatus
-											 : SELROLIAServicesLoginVerificationStatus.MEINEDIENSTE_LOGIN_CREDENTIALS_UNKNOWN;
+											 : SELROLIAServicesLoginVerificationStatus.Invalid_no_login_data;
 
 				return _MeineDiensteLoginValidity;
 			}
@@ -560,7 +557,7 @@ namespace BELVOLIA.Pages.PageSettings
 			{
 				_BandbreitenAnalyseLoginValidity = _config != null
 												   ? _config.BandbreitenAnalyseLoginStatus
-												   : SELROLIAServicesLoginVerificationStatus.BANDBREITENANALYSE_LOGIN_CREDENTIALS_UNKNOWN;
+												   : SELROLIAServicesLoginVerificationStatus.Invalid_no_login_data;
 				return _BandbreitenAnalyseLoginValidity;
 			}
 			set
@@ -581,14 +578,14 @@ namespace BELVOLIA.Pages.PageSettings
 		{
 			MedienCenterLogin = "";
 			_config.MedienCenterPassword = "";
-			MedienCenterLoginValidity = SELROLIAServicesLoginVerificationStatus.MEDIENCENTER_LOGIN_CREDENTIALS_UNKNOWN;
+			MedienCenterLoginValidity = SELROLIAServicesLoginVerificationStatus.Invalid_no_login_data;
 		}
 
 		internal void DeleteMeineDiensteLogin()
 		{
 			MeineDiensteLogin = "";
 			_config.MeineDienstePassword = "";
-			MeineDiensteLoginValidity = SELROLIAServicesLoginVerificationStatus.MEINEDIENSTE_LOGIN_CREDENTIALS_UNKNOWN;
+			MeineDiensteLoginValidity = SELROLIAServicesLoginVerificationStatus.Invalid_no_login_data;
 		}
 
 		internal void ResetSELROLIAVisibleInformation()
@@ -615,7 +612,7 @@ namespace BELVOLIA.Pages.PageSettings
 		{
 			BandbreitenAnalyseLogin = "";
 			_config.BandbreitenAnalysePassword = "";
-			BandbreitenAnalyseLoginValidity = SELROLIAServicesLoginVerificationStatus.BANDBREITENANALYSE_LOGIN_CREDENTIALS_UNKNOWN;
+			BandbreitenAnalyseLoginValidity = SELROLIAServicesLoginVerificationStatus.Invalid_no_login_data;
 		}
 	}
 }

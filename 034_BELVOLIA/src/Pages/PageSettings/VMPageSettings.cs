@@ -7,10 +7,8 @@ using MWindowsFormsHlp;
 using ObmeRia.Model;
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.MView.DatabindingHelper;
-using ObmeRia.MView.ManageHelper;
 using ObmeRia.View.Helper;
 using LORRAVEX.Model;
-using BandwidthInformationSource;
 using ObmeRia.MView.Helper;
 
 
@@ -173,11 +171,11 @@ namespace BELVOLIA.Pages.PageSettings
             this.OpenDefaultWebsiteIsEnabled = new MViewType<bool>(false);
             this.OpenProgramIsEnabled = new MViewType<bool>(false);
 
-            this.MedienCenterLoginStatus = new MViewType<SELROLIAServicesLoginVerificationStatus>(SELROLIAServicesLoginVerificationStatus.VerificationStatusUnknown);
+            this.MedienCenterLoginStatus = new MViewType<SELROLIAServicesLoginVerificationStatus>(SELROLIAServicesLoginVerificationStatus.Invalid_not_verified_yet);
             this.MedienCenterLoginUserComment = new MViewType<string>("");
             this.VisibleOnVistaWin7Visibility = new MViewType<Visibility>(Visibility.Collapsed);
 
-            this.MeineDiensteLoginStatus = new MViewType<SELROLIAServicesLoginVerificationStatus>(SELROLIAServicesLoginVerificationStatus.VerificationStatusUnknown);
+            this.MeineDiensteLoginStatus = new MViewType<SELROLIAServicesLoginVerificationStatus>(SELROLIAServicesLoginVerificationStatus.Invalid_not_verified_yet);
             this.MeineDiensteLoginUserComment = new MViewType<string>("");
 
             this.BindingCMDNewMediencenterLogin = new CommandBinding(CMDNewMediencenterLogin, this.HandleExecutedNewMediencenterLogin);
@@ -191,7 +189,7 @@ namespace BELVOLIA.Pages.PageSettings
 
             this.BindingCMDHyperLinkClicked = new CommandBinding(CMDHyperLinkClicked, this.HandleExecutedCMDHyperLinkClicked);
             
-            this.BandbreitenAnalyseLoginStatus = new MViewType<SELROLIAServicesLoginVerificationStatus>(SELROLIAServicesLoginVerificationStatus.VerificationStatusUnknown);
+            this.BandbreitenAnalyseLoginStatus = new MViewType<SELROLIAServicesLoginVerificationStatus>(SELROLIAServicesLoginVerificationStatus.Invalid_not_verified_yet);
             this.BandbreitenAnalyseLoginUserComment = new MViewType<string>("");
 
             this.BindingCMDNewBandbreitenAnalyseLogin = new CommandBinding(CMDNewBandbreitenAnalyseLogin, HandleExecutedNewBandbreitenAnalyseLogin);
@@ -418,7 +416,7 @@ namespace BELVOLIA.Pages.PageSettings
         {
             if (this.StartAppWithLastState.Value)
             {
-                this.vml.StartAppMode(StartAppMode.Restored);
+                this.vml.StartAppMode(StartAppMode.LastState);
             }
         }
 

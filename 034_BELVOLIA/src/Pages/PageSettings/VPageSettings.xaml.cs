@@ -1,12 +1,9 @@
 using System.Windows;
 
-using MResources.Global;
-using MResources.Global.TAHMN;
 
 using MCommon;
 using ObmeRia.MView.BaseClasses;
 using BELVOLIA.Main;
-using BELVOLIA.SharedTAHMS;
 
 namespace BELVOLIA.Pages.PageSettings
 {

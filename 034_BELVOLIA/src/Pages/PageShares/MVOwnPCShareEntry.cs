@@ -138,9 +138,9 @@ namespace BELVOLIA.Pages.PageShares
             this.Path = ls.Path;
             // Types other than PRINT and DISK leave Type unchanged; OriginalTypeString still keeps
             // the raw value for display.
-            if(ls.Type == ShareType.PRINT)
+            if(ls.Type == ShareType.PRINT_QUEUE)
                 this.Type = OwnPCShareType.Print;
-            else if(ls.Type == ShareType.DISK)
+            else if(ls.Type == ShareType.DISK_DRIVE)
                 this.Type = OwnPCShareType.Disk;
             this.OriginalTypeString = ls.Type.ToString();
             this.Path_accessible = ls.Path_accessible;

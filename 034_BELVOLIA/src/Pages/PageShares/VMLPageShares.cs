@@ -5,7 +5,6 @@ using System.Threading;              // fuer ThreadStart
 using System.Windows;                // fuer Application
 using System.Windows.Threading;      // fuer Dispatcher
 
-using LORRAVEX.Resources;                // fuer Resources.TA_HM_...
 using LORRAVEX.Model;                    // fuer SELROLIAServicesLoginVerificationStatus
 
 using Fendavel.MInfraIS2.Info;
@@ -31,6 +30,7 @@ using DlgMisc;
 
 using Visibility      = System.Windows.Visibility;
 using IPMacVisibility = Fendavel.MInfraIS2.Info.Visibility;
+using AccessControlEntryPermissions = MCommon.LocalShare.AccessControlEntryPermissions;
 
 namespace BELVOLIA.Pages.PageShares {
     class VMLPageShares : VMLPageBase {
@@ -494,7 +494,7 @@ namespace BELVOLIA.Pages.PageShares {
                                         // and its first detection has been processed. A visible
                                         // adapter still waiting for that detection counts as
                                         // unreachable.
-                                        if (adapter.IPMacVisibilityOnAdapter == IPMacVisibility.Visible &&
+                                        if (adapter.IPMacVisibilityOnAdapter == IPMacVisibility.Detected &&
                                             adapter.WasInitialDetectProcessed) {
                                             // cmiob ist für LORRAVEX auf mindestens einem adapter erreichbar
                                             anyCMIOB_IPMac_isReachable = true;
@@ -588,7 +588,7 @@ namespace BELVOLIA.Pages.PageShares {
                                 // visible, hidden]: noAdapterIsVisible=false,
                                 // firstAdapterIsVisible=false, anyAdapterIsVisible=true.
                                 foreach (Adapter_Ref adapter in ipMacObject.Adapter_RefList.adapters) {
-                                    if(adapter.IPMacVisibilityOnAdapter == IPMacVisibility.Visible){
+                                    if(adapter.IPMacVisibilityOnAdapter == IPMacVisibility.Detected){
                                         isPositive          = false;
                                         anyAdapterIsVisible = true;
                                         break;
@@ -604,11 +604,11 @@ namespace BELVOLIA.Pages.PageShares {
                             // visible, only the first is processed (see the break below). When the
                             // first one is visible, only that one is processed.
                             foreach (Adapter_Ref adapter in ipMacObject.Adapter_RefList.adapters) {
-                                if(anyAdapterIsVisible && adapter.IPMacVisibilityOnAdapter != IPMacVisibility.Visible){
+                                if(anyAdapterIsVisible && adapter.IPMacVisibilityOnAdapter != IPMacVisibility.Detected){
                                     continue;
                                 }
 
-                                if(ipMacObject.NodeTyp == IPMacType.NetworkStorage && adapter.IPMacVisibilityOnAdapter == IPMacVisibility.Visible){
+                                if(ipMacObject.NodeTyp == IPMacType.NetworkStorage && adapter.IPMacVisibilityOnAdapter == IPMacVisibility.Detected){
                                     visibleNetworkStorageFound = true;
                                 }
                             
@@ -662,13 +662,13 @@ namespace BELVOLIA.Pages.PageShares {
 
                                 // With no visible adapter, the loop ends after the first adapter,
                                 // so an invisible host appears only once.
-                                if(noAdapterIsVisible && adapter.IPMacVisibilityOnAdapter != IPMacVisibility.Visible){
+                                if(noAdapterIsVisible && adapter.IPMacVisibilityOnAdapter != IPMacVisibility.Detected){
                                     break;
                                 }
 
                                 // When the first adapter is visible, it alone is used, even if
                                 // later adapters are visible too.
-                                if(firstAdapterIsVisible && adapter.IPMacVisibilityOnAdapter == IPMacVisibility.Visible){
+                                if(firstAdapterIsVisible && adapter.IPMacVisibilityOnAdapter == IPMacVisibility.Detected){
                                     break;
                                 }
                             }
@@ -1091,14 +1091,14 @@ namespace BELVOLIA.Pages.PageShares {
                 this._isXPDefaultShareEnabled = false;
                 // IsXPDefaultShareEnabled writes its result through the ref into
                 // _isXPDefaultShareEnabled, which was reset to false just before.
-                LocalShareHelper_ReturnValues lshrvT = LocalShareHelper.IsXPDefaultShareEnabled(ref this._isXPDefaultShareEnabled);
+                LocalShareHelper_ReturnValues lshrvT = LocalShareHelper.IsXPDefaultShareEnabled(out this._isXPDefaultShareEnabled);
 
                 return;
             }
             #endregion
             #region GetSharingState z.B. Win7
-            this._isShareingActive = LocalShareHelper.GetSharingStateOtherXP(LocalShareHelper_Network_Category.Public) ?? false;
-            this._isFirewallActive = LocalShareHelper.IsWindowsFirewallEnabledNonXP(LocalShareHelper_Network_Category.Public) ?? false;
+            this._isShareingActive = LocalShareHelper.GetSharingStateOtherXP(LocalShareHelper_Network_Category.publicNetwork) ?? false;
+            this._isFirewallActive = LocalShareHelper.IsWindowsFirewallEnabledNonXP(LocalShareHelper_Network_Category.publicNetwork) ?? false;
 
             #region Setzen des Werts _haveMinOnePublicConnection
             // The first signaled LAN connection that passes the key check decides
@@ -1145,10 +1145,10 @@ namespace BELVOLIA.Pages.PageShares {
             LocalShareHelper_Network_Category networkCategory;
             if (this._setSharingStateShareingStateToSet) {
                 networkCategoryIsPrivate = false;
-                networkCategory          = LocalShareHelper_Network_Category.Public;
+                networkCategory          = LocalShareHelper_Network_Category.publicNetwork;
             }else{
                 networkCategoryIsPrivate = true;
-                networkCategory          = LocalShareHelper_Network_Category.Public;
+                networkCategory          = LocalShareHelper_Network_Category.publicNetwork;
             }
 
             if(OSInfo.IsOsWinXP32()){
@@ -1204,7 +1204,7 @@ namespace BELVOLIA.Pages.PageShares {
                         // The name and the right are handed to the worker through fields, so they
                         // must be set before RunWorkerThread.
                         this._modifyShareRightName      = selectedOwnPCShare.Name;
-                        this._modifyShareRightRight     = AccessControlEntryPermissions.CHANGE;
+                        this._modifyShareRightRight     = AccessControlEntryPermissions.SHARE_CHANGE;
                         bool worker_result = dlgTProgress.RunWorkerThread(settings, this.DlgProgressWorkerThreadModifyShareRight);
                         // Asks for a fresh share list so the changed right shows once the host
                         // data updates.
@@ -1222,7 +1222,7 @@ namespace BELVOLIA.Pages.PageShares {
 
                         DlgProgressSettings settings = new DlgProgressSettings();
                         this._modifyShareRightName      = selectedOwnPCShare.Name;
-                        this._modifyShareRightRight     = AccessControlEntryPermissions.READ;
+                        this._modifyShareRightRight     = AccessControlEntryPermissions.SHARE_READ;
                         bool worker_result = dlgTProgress.RunWorkerThread(settings, this.DlgProgressWorkerThreadModifyShareRight);
                         this.ForceComputerExtendedShareListRefreshCommand();
                     }
@@ -1244,7 +1244,7 @@ namespace BELVOLIA.Pages.PageShares {
         /// </summary>
         internal void CMDDeleteSelectedOwnShare(MVOwnPCShareEntry selectedOwnPCShare) {
             if (selectedOwnPCShare != null) {
-                LocalShareHelper_ReturnValues lmclean_NetShareDelResultError    = LocalShareHelper_ReturnValues.unknown;
+                LocalShareHelper_ReturnValues lmclean_NetShareDelResultError    = LocalShareHelper_ReturnValues.Unknown_Failure;
                 switch (selectedOwnPCShare.Type) {
                     case OwnPCShareType.Disk:
                         string msg =string.Format(Resources.TA_HM_XLAT_DLG_TachmRemoveShareQuestion, selectedOwnPCShare.Name);
@@ -1263,7 +1263,7 @@ namespace BELVOLIA.Pages.PageShares {
                             lmclean_NetShareDelResultError  = this._deleteShareOrPrinterReturnValue;
                             this.ForceComputerExtendedShareListRefreshCommand();
 
-                            if(lmclean_NetShareDelResultError != LocalShareHelper_ReturnValues.success && 
+                            if(lmclean_NetShareDelResultError != LocalShareHelper_ReturnValues.Success && 
                                lmclean_NetShareDelResultError != LocalShareHelper_ReturnValues.warning)
                             {
                                  msg =string.Format(Resources.TA_HM_XLAT_DLG_TachmCannotRemoveOwnShareQuestion, LocalShareHelper.VerboseLocalShareHelper_ReturnValues(lmclean_NetShareDelResultError));
@@ -1287,7 +1287,7 @@ namespace BELVOLIA.Pages.PageShares {
                             lmclean_NetShareDelResultError  = this._deleteShareOrPrinterReturnValue;
                             this.ForceComputerExtendedShareListRefreshCommand();
 
-                            if(lmclean_NetShareDelResultError != LocalShareHelper_ReturnValues.success && 
+                            if(lmclean_NetShareDelResultError != LocalShareHelper_ReturnValues.Success && 
                                lmclean_NetShareDelResultError != LocalShareHelper_ReturnValues.warning)
                             {
                                  msg =string.Format(Resources.TA_HM_XLAT_DLG_TachmPrinterRemoveOwnShareFailure, LocalShareHelper.VerboseLocalShareHelper_ReturnValues(lmclean_NetShareDelResultError));
@@ -1333,7 +1333,7 @@ namespace BELVOLIA.Pages.PageShares {
                     LocalShareHelper_ReturnValues lmcleanShareResult = this.SetSharingActive(false);
                     this.ForceComputerExtendedShareListRefreshCommand();
 
-                    if(lmcleanShareResult != LocalShareHelper_ReturnValues.success && 
+                    if(lmcleanShareResult != LocalShareHelper_ReturnValues.Success && 
                        lmcleanShareResult != LocalShareHelper_ReturnValues.warning)
                     {
                          string msg =string.Format(Resources.TA_HM_XLAT_DLG_TachmSetSharingStateFailureQuestion, LocalShareHelper.VerboseLocalShareHelper_ReturnValues(lmcleanShareResult));
@@ -1347,7 +1347,7 @@ namespace BELVOLIA.Pages.PageShares {
 
                     // Turning sharing on reports success with a message. A warning shows nothing.
                     // Any other result shows the error text.
-                    if(lmcleanShareResult == LocalShareHelper_ReturnValues.success){
+                    if(lmcleanShareResult == LocalShareHelper_ReturnValues.Success){
                         MessageBoxResult messageBoxResult = DlgManagerNS.MessageBox.Show(BELVOLIA.Shared.MView.TAHMVMStatic.ViewModelFactory.MainWnd, this.MsgBoxTitle, Resources.TA_HM_XLAT_DLG_TachmEnableSharingSuccess, MessageBoxButton.OK, MessageBoxImage.Information);
                     }else if(lmcleanShareResult != LocalShareHelper_ReturnValues.warning){
                          string msg =string.Format(Resources.TA_HM_XLAT_DLG_TachmSetSharingStateFailureErrorText, LocalShareHelper.VerboseLocalShareHelper_ReturnValues(lmcleanShareResult));
@@ -1386,7 +1386,7 @@ namespace BELVOLIA.Pages.PageShares {
             if (messageBoxResult == MessageBoxResult.Yes) {
                 LocalShareHelper_ReturnValues ret = LocalShareHelper.XPDefaultShareEnable();
 
-                if(ret != LocalShareHelper_ReturnValues.success && ret != LocalShareHelper_ReturnValues.warning){
+                if(ret != LocalShareHelper_ReturnValues.Success && ret != LocalShareHelper_ReturnValues.warning){
                     string msg =string.Format(Resources.TA_HM_XLAT_DLG_TachmActivateSharingFailure, LocalShareHelper.VerboseLocalShareHelper_ReturnValues(ret));
                     messageBoxResult = DlgManagerNS.MessageBox.Show(BELVOLIA.Shared.MView.TAHMVMStatic.ViewModelFactory.MainWnd, this.MsgBoxTitle, msg, MessageBoxButton.OK, MessageBoxImage.Hand);
                 }
@@ -1574,7 +1574,7 @@ namespace BELVOLIA.Pages.PageShares {
 
             if (onlyTriggerForMediumScanMode)
             {
-                if(serviceScanMode.GetScanMode() == ObmeRia.Model.ScanMode.Medium) { serviceScanMode.TriggerScan(); }
+                if(serviceScanMode.GetScanMode() == ObmeRia.Model.ScanMode.medium) { serviceScanMode.TriggerScan(); }
                 return;
             }
             serviceScanMode.TriggerScan();

@@ -19,12 +19,8 @@ using LORRAVEX.Model;
 
 using BELVOLIA.Shared;
 using DlgMisc;
-using BELVOLIA.ModelExtensions;
-using ObmeRia.View.Windows;
 using System.Windows.Controls;
-using ObmeRia.MView.UserControls;
 using System.Threading;
-using DeskbandManager;
 
 namespace BELVOLIA.Pages.PageShares
 {
@@ -82,9 +78,9 @@ namespace BELVOLIA.Pages.PageShares
             this.IsExpandedExp2                                       = new MViewType<bool>(true);
 
             this.TextLinkCMDActivateDeactivateOwnSharing              = new MViewType<string>(string.Empty);
-            this.TextLinkCMDChangeViewOwnShares                       = new MViewType<string>();
-            this.TextLinkCMDChangeViewNetworkShares                   = new MViewType<string>();
-            this.ToolTipCMDActivateDeactivateOwnSharing               = new MViewType<string>();
+            this.TextLinkCMDChangeViewOwnShares                       = new MViewType<string>(null);
+            this.TextLinkCMDChangeViewNetworkShares                   = new MViewType<string>(null);
+            this.ToolTipCMDActivateDeactivateOwnSharing               = new MViewType<string>(null);
 
 
             // Network shares are shown grouped by category, and the group description further down
@@ -92,12 +88,12 @@ namespace BELVOLIA.Pages.PageShares
             this.NetworkShares                                        = new CustomObservableCollection<MViewType<VMDNetworkShare>>();
             this.NetworkShares.DisableCollectionChangedEvents();
             this.ViewSelectorNetworkShares                            = new MViewType<uint>(0);
-            this.SelectedNetworkShare                                 = new MViewType<MViewType<VMDNetworkShare>>();
+            this.SelectedNetworkShare                                 = new MViewType<MViewType<VMDNetworkShare>>(null);
             // Selection changes decide which network-share command links are visible.
             this.SelectedNetworkShare.PropertyChanged                += SelectedNetworkShareValue_PropertyChanged;
 
             this.OwnPCShares                                          = new CustomObservableCollection<MViewType<MVOwnPCShareEntry>>();
-            this.SelectedOwnPCShare                                   = new MViewType<MViewType<MVOwnPCShareEntry>>();
+            this.SelectedOwnPCShare                                   = new MViewType<MViewType<MVOwnPCShareEntry>>(null);
             // Selection changes decide which own-share command links are visible.
             this.SelectedOwnPCShare.PropertyChanged                  += SelectedOwnPCShare_PropertyChanged;
 
@@ -153,7 +149,7 @@ namespace BELVOLIA.Pages.PageShares
             this._cctOwnPCShareOpenSelectedShare                      = new CustomCommandTarget(TextLORRAVEX.cctOwnPCShareOpenSelectedShare,                 ImageLoaderExt.GetImageFromEnum(ImagesEnum.open_by_explorer), TextLORRAVEX.cctOwnPCShareOpenSelectedShare_ToolTip);
             this._cctOwnPCShareOpenSelectedShare.Executed            += _cctOwnPCShareOpenSelectedShare_Executed;
 
-            this._cctOwnPCShareSetSelectedPrinterToDefault            = new CustomCommandTarget(TextLORRAVEX.cctOwnPCShareSetSelectedPrinterToDefault,       ImageLoaderExt.GetImageFromEnum(ImagesEnum.cmd_set_printer_to_default));
+            this._cctOwnPCShareSetSelectedPrinterToDefault            = new CustomCommandTarget(TextLORRAVEX.cctOwnPCShareSetSelectedPrinterToDefault,       ImageLoaderExt.GetImageFromEnum(ImagesEnum.cmd_set_printer_to_default), null);
             this._cctOwnPCShareSetSelectedPrinterToDefault.Executed  += _cctOwnPCShareSetSelectedPrinterToDefault_Executed;
 
             this._cctOwnPCShareChangeRightsForSelectedShare           = new CustomCommandTarget(TextLORRAVEX.cctOwnPCShareChangeRightsForSelectedShare,       ImageLoaderExt.GetImageFromEnum(ImagesEnum.IconShareChangeRights)  ,
@@ -186,13 +182,13 @@ namespace BELVOLIA.Pages.PageShares
                                                                                                                                                                 TextLORRAVEX.cctNetworkSharesMountSelectedShare_ToolTip);
             this._cctNetworkSharesUmountSelectedShare.Executed       += _cctNetworkSharesUmountSelectedShare_Executed;
 
-            this._cctNetworkSharesMountSelectedPrinter                = new CustomCommandTarget(TextLORRAVEX.cctNetworkSharesMountSelectedPrinter,           ImageLoaderExt.GetImageFromEnum(ImagesEnum.icon_ident_printer));
+            this._cctNetworkSharesMountSelectedPrinter                = new CustomCommandTarget(TextLORRAVEX.cctNetworkSharesMountSelectedPrinter,           ImageLoaderExt.GetImageFromEnum(ImagesEnum.icon_ident_printer), null);
             this._cctNetworkSharesMountSelectedPrinter.Executed      += _cctNetworkSharesMountSelectedPrinter_Executed;
 
-            this._cctNetworkSharesSetSelectedPrinterToDefault         = new CustomCommandTarget(TextLORRAVEX.cctOwnPCShareSetSelectedPrinterToDefault,       ImageLoaderExt.GetImageFromEnum(ImagesEnum.cmd_set_printer_to_default));
+            this._cctNetworkSharesSetSelectedPrinterToDefault         = new CustomCommandTarget(TextLORRAVEX.cctOwnPCShareSetSelectedPrinterToDefault,       ImageLoaderExt.GetImageFromEnum(ImagesEnum.cmd_set_printer_to_default), null);
             this._cctNetworkSharesSetSelectedPrinterToDefault.Executed+= _cctNetworkSharesSetSelectedPrinterToDefault_Executed;
 
-            this._cctNetworkSharesLoginMediencenter                   = new CustomCommandTarget(TextLORRAVEX.cctNetworkSharesLogInMediencenter,              ImageLoaderExt.GetImageFromEnum(ImagesEnum.icon_selrolia_cloud));
+            this._cctNetworkSharesLoginMediencenter                   = new CustomCommandTarget(TextLORRAVEX.cctNetworkSharesLogInMediencenter,              ImageLoaderExt.GetImageFromEnum(ImagesEnum.icon_selrolia_cloud), null);
             this._cctNetworkSharesLoginMediencenter.Executed         += _cctNetworkSharesLoginMediencenter_Executed;
             // The login link does not depend on the selected share. Its visibility is driven only
             // by UpdateMediencenterLinkVisibility.
@@ -879,7 +875,7 @@ namespace BELVOLIA.Pages.PageShares
         /// <param name="mediencenterLoginStatus"></param>
         public void UpdateMediencenterLinkVisibility(SELROLIAServicesLoginVerificationStatus mediencenterLoginStatus)
         {
-            if (mediencenterLoginStatus == SELROLIAServicesLoginVerificationStatus.Verified)
+            if (mediencenterLoginStatus == SELROLIAServicesLoginVerificationStatus.NoError)
                 this._cctNetworkSharesLoginMediencenter.Visibility.Value = Visibility.Collapsed;
             else
                 this._cctNetworkSharesLoginMediencenter.Visibility.Value = Visibility.Visible;

@@ -6,7 +6,6 @@ using ObmeRia.View.Helper;
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.MView;
 using ObmeRia.View.Controls;
-using ObmeRia.Helper;
 
 namespace BELVOLIA.Pages.PageShares
 {

@@ -23,7 +23,6 @@ using ObmeRia.Model;
 using MWindowsFormsHlp;
 
 using LORRAVEX.Model;
-using Fendavel.MSystemHlp.Util;
 using DlgManagerNS;
 using ObmeRia.MView.Helper;
 using Visibility = System.Windows.Visibility;
@@ -352,10 +351,10 @@ namespace BELVOLIA.Pages.PageSystemDiag
                     // counts only the adapters that are shown, so the numbers have no gaps.
                     if (pAdapter.isSignaled)
                     {
-                        if (pAdapter.AdapterState == AdapterStateValues.MediaConnectStateConnected ||
-                            pAdapter.AdapterState == AdapterStateValues.MediaConnectStateDisConnected ||
+                        if (pAdapter.AdapterState == AdapterStateValues.L3IP_Up ||
+                            pAdapter.AdapterState == AdapterStateValues.L2MediaWLan_Down ||
                             pAdapter.AdapterState == AdapterStateValues.MediaConnectStateDormant ||
-                            pAdapter.AdapterState == AdapterStateValues.Unknown ||
+                            pAdapter.AdapterState == AdapterStateValues.NotInit ||
                             pAdapter.AdapterState == AdapterStateValues.MediaBusy || 
                             pAdapter.AdapterState == AdapterStateValues.Wechselt)
                         {
@@ -423,14 +422,14 @@ namespace BELVOLIA.Pages.PageSystemDiag
                             // light as the entry was created.
                             switch (pAdapter.AdapterState)
                             {
-                                case AdapterStateValues.MediaConnectStateConnected:
+                                case AdapterStateValues.L3IP_Up:
                                     {
                                         se.TrafficLightVisibility = Visibility.Visible;
                                         se.Tooltiptext = NLS.DiagnoseNetzStatusTooltip;
                                         se.TrafficLightState = true;
                                         break;
                                     }
-                                case AdapterStateValues.MediaConnectStateDisConnected:
+                                case AdapterStateValues.L2MediaWLan_Down:
                                     {
                                         se.TrafficLightVisibility = Visibility.Visible;
                                         se.Tooltiptext = NLS.DiagnoseNetzStatusTooltip;
@@ -444,7 +443,7 @@ namespace BELVOLIA.Pages.PageSystemDiag
                                         se.TrafficLightState = true;
                                         break;
                                     }
-                                case AdapterStateValues.Unknown:
+                                case AdapterStateValues.NotInit:
                                     {
                                         se.TrafficLightVisibility = Visibility.Visible;
                                         se.Tooltiptext = NLS.DiagnoseNetzStatus;
@@ -561,7 +560,7 @@ namespace BELVOLIA.Pages.PageSystemDiag
                     {
                         // Only routers that are both signaled and in the Expanded state are
                         // listed.
-                        if (r.Visibility == Fendavel.MInfraIS2.Info.Visibility.Expanded)
+                        if (r.Visibility == Fendavel.MInfraIS2.Info.Visibility.Detected)
                         {
                             se = new SingleEntry(string.Format(NLS.DiagnoseRouterNummer, rtrNo));
 
@@ -676,7 +675,7 @@ namespace BELVOLIA.Pages.PageSystemDiag
                     foreach (AdapterInfo ai in _adapter)
                     {
                         // Detection of the "online/connected" adapter
-                        if (ai.cmiob_adapter.AdapterState == AdapterStateValues.MediaConnectStateConnected)
+                        if (ai.cmiob_adapter.AdapterState == AdapterStateValues.L3IP_Up)
                         {
                             se = new SingleEntry(string.Format(NLS.DiagnoseRouterNummer, rtrNo));
                             StringBuilder sb = new StringBuilder();
@@ -696,7 +695,7 @@ namespace BELVOLIA.Pages.PageSystemDiag
                                         // matching gateway.
                                         if (IPMacType.IPMAC_HOSTED_DEVICE != ipMac.NodeTyp)
                                         {
-                                            if (ipMac.Visibility == Fendavel.MInfraIS2.Info.Visibility.Expanded)
+                                            if (ipMac.Visibility == Fendavel.MInfraIS2.Info.Visibility.Detected)
                                             {
                                                 sb.AppendFormat("NBName: {0} [{1}]", ipMac.NBName, rtrNo);
                                                 sb.AppendLine();
@@ -1019,7 +1018,7 @@ namespace BELVOLIA.Pages.PageSystemDiag
 
                 if (cfg != null)
                 {
-                    if (cfg.MeineDiensteLoginStatus == SELROLIAServicesLoginVerificationStatus.Sucessful)
+                    if (cfg.MeineDiensteLoginStatus == SELROLIAServicesLoginVerificationStatus.NoError)
                     {
                         vm.InternetAccessInformation.Add(new SingleEntry(NLS.LoginScheiterte));
                     }

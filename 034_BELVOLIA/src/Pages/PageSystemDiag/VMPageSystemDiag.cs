@@ -1,9 +1,6 @@
 using System;
-using ObmeRia.MView.VM.DCSnapshot;
 using ObmeRia.MView.BaseClasses;
 using System.Windows.Input;
-using MWindowsHlp;
-using Fendavel.Helpers;
 using System.Collections.ObjectModel;
 using System.Windows;
 

@@ -31,6 +31,7 @@ using ObmeRia.MView;
 
 
 using A;
+using DoDialing = ObmeRia.Model.DoDialing;
 
 namespace BELVOLIA.Shared.MView
 {

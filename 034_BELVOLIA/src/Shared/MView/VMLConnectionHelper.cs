@@ -602,7 +602,7 @@ namespace BELVOLIA.Shared.MView
 
             // cfg is dereferenced without a null check; GetHotSpotUserDataFromConfig has already
             // read the same Factory.Configuration.
-            DialResult dialResult = DialerWithDlg.ConnectTalvoZoHS(ViewModelFactory.MainWnd, VMConnectionType.WLAN, ProfName, DeviceGuid, DeviceName, HotSpotUsername, HotSpotPassword, cfg.StartGalraTiaVPN,
+            DialResult dialResult = DialerWithDlg.ConnectTalvoZoHS(ViewModelFactory.MainWnd, VMConnectionType.WLAN, ProfName, DeviceGuid, DeviceName, HotSpotUsername, HotSpotPassword, cfg.StartTMobVPN,
                                                                    allowTriggerAfterDialAction, HotspotAuth, hotSpotType);
             if (!dialResult.HasDialError)
                 connected = true;
@@ -1642,7 +1642,7 @@ namespace BELVOLIA.Shared.MView
                         return dialResult;
                 }
 
-                dialResult = DialerWithDlg.ConnectTalvoZoHS_Step1(ViewModelFactory.MainWnd, VMConnectionType.WLAN, ProfName, DeviceGuid, DeviceName, HotSpotUsername, HotSpotPassword, cfg.StartGalraTiaVPN, 
+                dialResult = DialerWithDlg.ConnectTalvoZoHS_Step1(ViewModelFactory.MainWnd, VMConnectionType.WLAN, ProfName, DeviceGuid, DeviceName, HotSpotUsername, HotSpotPassword, cfg.StartTMobVPN, 
                                                           allowTriggerAfterDialAction, HotspotAuth, type, hidden);
             }
 
@@ -1690,12 +1690,12 @@ namespace BELVOLIA.Shared.MView
             {
                 if (!allowGui)
                 {
-                    dialResult = DialerWithDlg.ConnectTalvoZoHS_Step1(ViewModelFactory.MainWnd, VMConnectionType.WLAN, ProfName, DeviceGuid, DeviceName, HotSpotUsername, HotSpotPassword, cfg.StartGalraTiaVPN,
+                    dialResult = DialerWithDlg.ConnectTalvoZoHS_Step1(ViewModelFactory.MainWnd, VMConnectionType.WLAN, ProfName, DeviceGuid, DeviceName, HotSpotUsername, HotSpotPassword, cfg.StartTMobVPN,
                         allowTriggerAfterDialAction, HotspotAuth, type);
                 }
                 else
                 {
-                    dialResult = DialerWithDlg.ConnectTalvoZoHS(ViewModelFactory.MainWnd, VMConnectionType.WLAN, ProfName, DeviceGuid, DeviceName, HotSpotUsername, HotSpotPassword, cfg.StartGalraTiaVPN,
+                    dialResult = DialerWithDlg.ConnectTalvoZoHS(ViewModelFactory.MainWnd, VMConnectionType.WLAN, ProfName, DeviceGuid, DeviceName, HotSpotUsername, HotSpotPassword, cfg.StartTMobVPN,
                         allowTriggerAfterDialAction, HotspotAuth, type);
                 }
 

@@ -738,13 +738,13 @@ namespace BELVOLIA.Shared.MView
                                         messageBoxResult = MessageBoxResult.Yes;
                                     }
 
-                                    // Any answer other than Yes ends with CancelledNoWizzard. The
+                                    // Any answer other than Yes ends with Cancelled. The
                                     // worker then passes that to handleWizzardNotDialing instead
                                     // of dialing.
                                     if (messageBoxResult != MessageBoxResult.Yes)
                                         param = new WizOM2b_ConnectionParameter()
                                         {
-                                            _WizOM2b_ConnectionResult = WizOM2b_ConnectionResult.CancelledNoWizzard
+                                            _WizOM2b_ConnectionResult = WizOM2b_ConnectionResult.Cancelled
                                         };
                                     else
                                     {
@@ -772,21 +772,21 @@ namespace BELVOLIA.Shared.MView
 
                                             if (vMDToConnect.WLanProfileExists)
                                             {
-                                                param._WizOM2b_ConnectionResult = WizOM2b_ConnectionResult.connection;
+                                                param._WizOM2b_ConnectionResult = WizOM2b_ConnectionResult.WLAN_Dial;
 
                                                 if (vMDToConnect.IsHotSpot)
                                                     param._WizOM2b_ConnectionResult =
-                                                        WizOM2b_ConnectionResult.HotSpotConnection;
+                                                        WizOM2b_ConnectionResult.TalvoZoHS_Dial;
                                             }
                                             else
                                             {
                                                 // With no profile, the direct dial has to create one
                                                 // first. A hotspot still dials as a hotspot
                                                 // connection.
-                                                param._WizOM2b_ConnectionResult = WizOM2b_ConnectionResult.Profile;
+                                                param._WizOM2b_ConnectionResult = WizOM2b_ConnectionResult.WLAN_Dial_Create_Profile;
                                                 if (vMDToConnect.IsHotSpot)
                                                     param._WizOM2b_ConnectionResult =
-                                                       WizOM2b_ConnectionResult.HotSpotConnection;
+                                                       WizOM2b_ConnectionResult.TalvoZoHS_Dial;
                                             }
 
                                             param = CallWizOM2b_Wizzard.CallWizOM2b_DialWithoutWizzard
@@ -939,9 +939,9 @@ namespace BELVOLIA.Shared.MView
 
                         // A result that is not a dial kind means the wizard closed without
                         // dialing, so the loop is told to end now.
-                        if (param._WizOM2b_ConnectionResult != WizOM2b_ConnectionResult.HotSpotConnection &&
-                            param._WizOM2b_ConnectionResult != WizOM2b_ConnectionResult.connection &&
-                            param._WizOM2b_ConnectionResult != WizOM2b_ConnectionResult.Profile
+                        if (param._WizOM2b_ConnectionResult != WizOM2b_ConnectionResult.TalvoZoHS_Dial &&
+                            param._WizOM2b_ConnectionResult != WizOM2b_ConnectionResult.WLAN_Dial &&
+                            param._WizOM2b_ConnectionResult != WizOM2b_ConnectionResult.WLAN_Dial_Create_Profile
                            )
                         {
                             handleWizzardNotDialing(param._WizOM2b_ConnectionResult);
@@ -965,9 +965,9 @@ namespace BELVOLIA.Shared.MView
                                                             reShowConn, reShowError, rePwd
                                             );
 
-                            if (param._WizOM2b_ConnectionResult != WizOM2b_ConnectionResult.HotSpotConnection &&
-                                param._WizOM2b_ConnectionResult != WizOM2b_ConnectionResult.connection &&
-                                param._WizOM2b_ConnectionResult != WizOM2b_ConnectionResult.Profile
+                            if (param._WizOM2b_ConnectionResult != WizOM2b_ConnectionResult.TalvoZoHS_Dial &&
+                                param._WizOM2b_ConnectionResult != WizOM2b_ConnectionResult.WLAN_Dial &&
+                                param._WizOM2b_ConnectionResult != WizOM2b_ConnectionResult.WLAN_Dial_Create_Profile
                                )
                             {
                                 handleWizzardNotDialing(param._WizOM2b_ConnectionResult);

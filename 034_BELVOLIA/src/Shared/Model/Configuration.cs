@@ -183,12 +183,6 @@ namespace BELVOLIA.Shared.Model
             set { SecureStore.MedienCenterUser = value; }
         }
 
-        public bool StartTMobVPN
-        {
-            get { return SecureStore.StartTMobVPN; }
-            set { SecureStore.StartTMobVPN = value; }
-        }
-
         public string MedienCenterPassword
         {
             get { return SecureStore.MedienCenterPassword; }
@@ -344,10 +338,10 @@ namespace BELVOLIA.Shared.Model
             }
         }
 
-        public bool StartGalraTiaVPN
+        public bool StartTMobVPN
         {
-            get { return SecureStore.StartGalraTiaVPN; }
-            set { SecureStore.StartGalraTiaVPN = value; }
+            get { return SecureStore.StartTMobVPN; }
+            set { SecureStore.StartTMobVPN = value; }
         }
 
         public bool Notif_StartupOnline
@@ -452,7 +446,7 @@ namespace BELVOLIA.Shared.Model
                 // stored. Clearing a credential therefore resets the visible status without
                 // writing ConfigUser.
                 if (string.IsNullOrEmpty(MedienCenterUser) || string.IsNullOrEmpty(MedienCenterPassword))
-                    return SELROLIAServicesLoginVerificationStatus.NONE_ENTERED;
+                    return SELROLIAServicesLoginVerificationStatus.Invalid_no_login_data;
                 return ConfigUser.MedienCenterLoginStatus;
             }
             set
@@ -472,7 +466,7 @@ namespace BELVOLIA.Shared.Model
                 // Same rule as MedienCenterLoginStatus: an empty user or password gives
                 // NONE_ENTERED. This setter raises no event.
                 if (string.IsNullOrEmpty(MeineDiensteUser) || string.IsNullOrEmpty(MeineDienstePassword))
-                    return SELROLIAServicesLoginVerificationStatus.NONE_ENTERED;
+                    return SELROLIAServicesLoginVerificationStatus.Invalid_no_login_data;
                 return ConfigUser.MeineDiensteLoginStatus;
             }
             set
@@ -487,7 +481,7 @@ namespace BELVOLIA.Shared.Model
             {
                 // An empty user or password gives NONE_ENTERED. The setter raises no event.
                 if (string.IsNullOrEmpty(BandbreitenAnalyseUser) || string.IsNullOrEmpty(BandbreitenAnalysePassword))
-                    return SELROLIAServicesLoginVerificationStatus.NONE_ENTERED;
+                    return SELROLIAServicesLoginVerificationStatus.Invalid_no_login_data;
                 return ConfigUser.BandbreitenAnalyseLoginStatus;
             }
             set

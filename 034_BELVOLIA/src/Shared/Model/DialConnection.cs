@@ -26,19 +26,19 @@ namespace BELVOLIA.Shared.Model
         }
 
         /// <summary>
-        /// Returns NONE when exactly one connection was found, handed out through connection2Dial,
+        /// Returns None when exactly one connection was found, handed out through connection2Dial,
         /// or when none was found; otherwise returns the type of list to offer.
         /// </summary>
         public DlgDialConnectionType Check4Dial(ITAHMAppModelMain lorravexAppModelMain, out VMDConnection connection2Dial)
         {
-            DlgDialConnectionType dlgDialType = DlgDialConnectionType.NONE;
+            DlgDialConnectionType dlgDialType = DlgDialConnectionType.None;
             int count;
             connection2Dial = GetPriorityConnectionList(lorravexAppModelMain, out dlgDialType, out count);
             // A non-null connection means exactly one candidate, because GetPriorityConnectionList
             // returns null whenever the count is not 1.
             if ((connection2Dial != null) || (count == 0))
             {
-                dlgDialType = DlgDialConnectionType.NONE;
+                dlgDialType = DlgDialConnectionType.None;
             }
             return dlgDialType;
         }
@@ -68,7 +68,7 @@ namespace BELVOLIA.Shared.Model
             int cnt = 0;
             // The type reflects the first source that produced a candidate, even when that source
             // had several.
-            connectionTypeToShow = DlgDialConnectionType.NONE;
+            connectionTypeToShow = DlgDialConnectionType.None;
             if (lorravexAppModelMain != null)
             {
                 MInfraISClientInfoMain minfraIso = lorravexAppModelMain.GetMInfraISClientInfoMain();
@@ -113,7 +113,7 @@ namespace BELVOLIA.Shared.Model
                                     VMDConnection tmp = new VMDConnection();
                                     tmp.FillFromCMIOB_RASEntry(ras);
                                     resval = tmp;
-                                    connectionTypeToShow = DlgDialConnectionType.SPEEDPORT_WIFI;
+                                    connectionTypeToShow = DlgDialConnectionType.WLAN;
                                 }
                                 else
                                 {
@@ -151,7 +151,7 @@ namespace BELVOLIA.Shared.Model
                                     VMDConnection tmp = new VMDConnection();
                                     tmp.FillFromCMIOB_RASEntry(ras);
                                     resval = tmp;
-                                    connectionTypeToShow = DlgDialConnectionType.EXTERN_WIFI;
+                                    connectionTypeToShow = DlgDialConnectionType.WLAN;
                                 }
                                 else
                                 {

@@ -48,27 +48,27 @@ namespace BELVOLIA.Shared.Model
             // system reporting version 10 is classified as WINDOWS_10 even if the Windows 8 check
             // would also match it.
             if (OSInfo.IsOSWinXP())
-                osType = SystemStateOS.WINDOWS_XP;
+                osType = SystemStateOS.WinXP;
             else if (OSInfo.IsOSWinVista())
-                osType = SystemStateOS.WINDOWS_VISTA;
+                osType = SystemStateOS.WinVista;
             else if (OSInfo.IsOsWin7())
-                osType = SystemStateOS.WINDOWS_7;
+                osType = SystemStateOS.Win7;
             else if (10 == Environment.OSVersion.Version.Major)
-                osType = SystemStateOS.WINDOWS_10;
+                osType = SystemStateOS.Win10;
             else if (OSInfo.IsOsWin8())
-                osType = SystemStateOS.WINDOWS_8;
+                osType = SystemStateOS.Win8;
             else
-                osType = SystemStateOS.WINDOWS_OTHER;
+                osType = SystemStateOS.WinFut;
             return osType;
         }
 
         /// <summary>
         /// Maps the last measured downstream onto a bandwidth class. Without any analysis the
-        /// result stays BANDWIDTH_VALUE_UNAVAILABLE.
+        /// result stays _Undef.
         /// </summary>
         static SystemStateBandwidth GetBookedBandwidth(IConfiguration config)
         {
-            SystemStateBandwidth bandwidthBooked = SystemStateBandwidth.BANDWIDTH_VALUE_UNAVAILABLE;
+            SystemStateBandwidth bandwidthBooked = SystemStateBandwidth._Undef;
             // DateTime.MinValue marks that no bandwidth analysis has run yet, so LastDownstream is
             // not meaningful.
             if (config.LastBandbreitenAnalyse != DateTime.MinValue)
@@ -78,27 +78,27 @@ namespace BELVOLIA.Shared.Model
                 long lastDownstream = (long)config.LastDownstream;
                 if (lastDownstream < 6000)
                 {
-                    bandwidthBooked = SystemStateBandwidth.BANDWIDTH_LESS_6_MBIT;
+                    bandwidthBooked = SystemStateBandwidth._1M;
                 }
                 else if (lastDownstream < 16000)
                 {
-                    bandwidthBooked = SystemStateBandwidth.BANDWIDTH_6_MBIT_TO_16_MBIT;
+                    bandwidthBooked = SystemStateBandwidth._6M;
                 }
                 else if (lastDownstream < 25000)
                 {
-                    bandwidthBooked = SystemStateBandwidth.BANDWIDTH_16_MBIT_TO_25_MBIT;
+                    bandwidthBooked = SystemStateBandwidth._16M;
                 }
                 else if (lastDownstream < 50000)
                 {
-                    bandwidthBooked = SystemStateBandwidth.BANDWIDTH_25_MBIT_TO_50_MBIT;
+                    bandwidthBooked = SystemStateBandwidth._25M;
                 }
                 else if (lastDownstream == 50000)
                 {
-                    bandwidthBooked = SystemStateBandwidth.BANDWIDTH_50_MBIT;
+                    bandwidthBooked = SystemStateBandwidth._50M;
                 }
                 else
                 {
-                    bandwidthBooked = SystemStateBandwidth.BANDWIDTH_NOT_VALID;
+                    bandwidthBooked = SystemStateBandwidth._Hi;
                 }
             }
 

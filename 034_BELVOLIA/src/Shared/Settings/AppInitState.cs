@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using Fendavel.MSystemHlp;
+using OS = Fendavel.MSystemHlp.OS;
 
 namespace BELVOLIA.Shared.Settings
 {

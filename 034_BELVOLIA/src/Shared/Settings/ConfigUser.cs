@@ -150,19 +150,19 @@ namespace BELVOLIA.Shared.Settings
 
         public static SELROLIAServicesLoginVerificationStatus MedienCenterLoginStatus
         {
-            get { return GetUserConfigAttributes(SELROLIAServicesLoginVerificationStatus.UNKNOWN, "MedienCenterLoginStatus"); }
+            get { return GetUserConfigAttributes(SELROLIAServicesLoginVerificationStatus.Invalid_not_verified_yet, "MedienCenterLoginStatus"); }
             set { SetUserConfigAttributes(value, "MedienCenterLoginStatus"); }
         }
 
         public static SELROLIAServicesLoginVerificationStatus MeineDiensteLoginStatus
         {
-            get { return GetUserConfigAttributes(SELROLIAServicesLoginVerificationStatus.UNKNOWN, "MeineDiensteLoginStatus"); }
+            get { return GetUserConfigAttributes(SELROLIAServicesLoginVerificationStatus.Invalid_not_verified_yet, "MeineDiensteLoginStatus"); }
             set { SetUserConfigAttributes(value, "MeineDiensteLoginStatus"); }
         }
 
         public static SELROLIAServicesLoginVerificationStatus BandbreitenAnalyseLoginStatus
         {
-            get { return GetUserConfigAttributes(SELROLIAServicesLoginVerificationStatus.UNKNOWN, "BandbreitenAnalyseLoginStatus"); }
+            get { return GetUserConfigAttributes(SELROLIAServicesLoginVerificationStatus.Invalid_not_verified_yet, "BandbreitenAnalyseLoginStatus"); }
             set { SetUserConfigAttributes(value, "BandbreitenAnalyseLoginStatus"); }
         }
 
@@ -355,12 +355,12 @@ namespace BELVOLIA.Shared.Settings
 
         public static StartAppMode StartAppMode
         {
-            get { return GetUserConfigAttributes(StartAppMode.ShowBoth, "StartAppMode"); }
+            get { return GetUserConfigAttributes(StartAppMode.MainView, "StartAppMode"); }
             set { SetUserConfigAttributes(value, "StartAppMode"); }
         }
         public static StartAppState StartAppState
         {
-            get { return GetUserConfigAttributes(StartAppState.ShowDefaultScreen, "StartAppState"); }
+            get { return GetUserConfigAttributes(StartAppState.MainView, "StartAppState"); }
             set { SetUserConfigAttributes(value, "StartAppState"); }
         }
         public static bool StartAppMenu
@@ -371,13 +371,13 @@ namespace BELVOLIA.Shared.Settings
 
         public static ScanMode ServiceScanMode
         {
-            get { return GetUserConfigAttributes(ScanMode.fromConnection, "ServiceScanMode"); }
+            get { return GetUserConfigAttributes(ScanMode.medium, "ServiceScanMode"); }
             set { SetUserConfigAttributes(value, "ServiceScanMode"); }
         }
 
         public static StatusViewMode StatusViewMode
         {
-            get { return GetUserConfigAttributes(StatusViewMode.Simple, "StatusViewMode"); }
+            get { return GetUserConfigAttributes(StatusViewMode.Main, "StatusViewMode"); }
             set { SetUserConfigAttributes(value, "StatusViewMode"); }
         }
 
@@ -413,7 +413,7 @@ namespace BELVOLIA.Shared.Settings
 
         public static StandardHotSpots StandardHotSpot
         {
-            get { return GetUserConfigAttributes(StandardHotSpots.mobile, "StandardHotSpot"); }
+            get { return GetUserConfigAttributes(StandardHotSpots.HotSpotPass, "StandardHotSpot"); }
             set { SetUserConfigAttributes(value, "StandardHotSpot"); }
         }
 
@@ -674,7 +674,7 @@ namespace BELVOLIA.Shared.Settings
         {
             try
             {
-                ELBERENCoreStorage.WriteData(ELBERENStorageLocation.ApplicationData, name + NormalizedUserName + ".dat", binaryData);
+                ELBERENCoreStorage.WriteData(ELBERENStorageLocation.ProgramData, name + NormalizedUserName + ".dat", binaryData);
             }
             catch (Exception)
             { }
@@ -692,11 +692,11 @@ namespace BELVOLIA.Shared.Settings
 
                 if (File4UserNameMigration)
                 {
-                    GetOldName GetOldFilename = () => name + "user_" + Environment.UserName + ".dat";
-                    RepairFile(ELBERENStorageLocation.ApplicationData, fileName, GetOldFilename);
+                    GetOldName GetOldFilename = () => name + "user_" + System.Environment.UserName + ".dat";
+                    RepairFile(ELBERENStorageLocation.ProgramData, fileName, GetOldFilename);
                 }
 
-                return ELBERENCoreStorage.ReadData(ELBERENStorageLocation.ApplicationData, fileName);
+                return ELBERENCoreStorage.ReadData(ELBERENStorageLocation.ProgramData, fileName);
             }
             catch (Exception) { }
 
@@ -708,7 +708,7 @@ namespace BELVOLIA.Shared.Settings
             try
             {
                 string userFilename = ELBERENCoreStorage.GetConfigFilename(NormalizedUserName);
-                ELBERENCoreStorage.WriteDocument(ELBERENStorageLocation.ApplicationData, userFilename, null);
+                ELBERENCoreStorage.WriteDocument(ELBERENStorageLocation.ProgramData, userFilename, null);
                 return true;
             }
             catch (Exception) { }
@@ -796,7 +796,7 @@ namespace BELVOLIA.Shared.Settings
             get
             {
                 if (_File4UserNameMigration == null)
-                    _File4UserNameMigration = Environment.UserName.Contains(".");
+                    _File4UserNameMigration = System.Environment.UserName.Contains(".");
 
                 return (bool)_File4UserNameMigration;
             }
@@ -812,7 +812,7 @@ namespace BELVOLIA.Shared.Settings
             {
                 if (_NormalizedUserName == null)
                 {
-                    _NormalizedUserName = "user_" + Environment.UserName.ToLower();
+                    _NormalizedUserName = "user_" + System.Environment.UserName.ToLower();
                     _NormalizedUserName = _NormalizedUserName.Replace('.', '_');
                     _NormalizedUserName = _NormalizedUserName.Trim();
                 }
@@ -828,8 +828,8 @@ namespace BELVOLIA.Shared.Settings
             if (File4UserNameMigration)
             {
                 string fileName = ELBERENCoreStorage.GetConfigFilename(NormalizedUserName);
-                GetOldName GetOldFilename = () => ELBERENCoreStorage.GetConfigFilename("user_" + Environment.UserName);
-                RepairFile(ELBERENStorageLocation.ApplicationData, fileName, GetOldFilename);
+                GetOldName GetOldFilename = () => ELBERENCoreStorage.GetConfigFilename("user_" + System.Environment.UserName);
+                RepairFile(ELBERENStorageLocation.ProgramData, fileName, GetOldFilename);
             }
         }
 

@@ -470,7 +470,7 @@ namespace BELVOLIA.Shared.Settings
                 {                    
                     // Saves by user name and file name only; the in-memory document held in
                     // _UserConfig is not passed in here.
-                    ELBEREN.CoreStorage.ELBERENCoreStorage.WriteUser2Datas(NormalizedUserName, "secure.dat");
+                    ELBEREN.CoreStorage.ELBERENCoreStorage.WriteUser2Datas(NormalizedUserName, "secure");
                 }
             }
 			catch(Exception)
@@ -489,7 +489,7 @@ namespace BELVOLIA.Shared.Settings
             try
             {
                 string fn = ELBEREN.CoreStorage.ELBERENCoreStorage.GetDataFilename(NormalizedUserName);
-                ELBEREN.CoreStorage.ELBERENCoreStorage.WriteDocument(ELBEREN.CoreStorage.ELBERENStorageLocation.settingDataPath, fn, null);
+                ELBEREN.CoreStorage.ELBERENCoreStorage.WriteDocument(ELBEREN.CoreStorage.ELBERENStorageLocation.ProgramData, fn, null);
                 bOK = true;
             }
             catch(Exception)
@@ -515,7 +515,7 @@ namespace BELVOLIA.Shared.Settings
                     // Repair must run before the load so that GetUser2Datas reads the repaired
                     // file rather than the one under the old name.
                     RepairFile();
-                    _UserConfig = ELBEREN.CoreStorage.ELBERENCoreStorage.GetUser2Datas(NormalizedUserName, "secure.dat");
+                    _UserConfig = ELBEREN.CoreStorage.ELBERENCoreStorage.GetUser2Datas(NormalizedUserName, "secure");
                     return _UserConfig;
                 }
             }
@@ -526,7 +526,7 @@ namespace BELVOLIA.Shared.Settings
                     // Assigning null first saves through WriteUser2Datas and then clears the
                     // cache, so the next read reloads from disk.
                     if (value == null)
-                        ELBEREN.CoreStorage.ELBERENCoreStorage.WriteUser2Datas(NormalizedUserName, "secure.dat");
+                        ELBEREN.CoreStorage.ELBERENCoreStorage.WriteUser2Datas(NormalizedUserName, "secure");
                     _UserConfig = value;
                 }
             }
@@ -590,7 +590,7 @@ namespace BELVOLIA.Shared.Settings
             {
                 string filename = ELBEREN.CoreStorage.ELBERENCoreStorage.GetDataFilename(User);
 
-                Boolean bBroken = ConfigUser.RepairFile(ELBEREN.CoreStorage.ELBERENStorageLocation.settingDataPath, filename, () =>
+                Boolean bBroken = ConfigUser.RepairFile(ELBEREN.CoreStorage.ELBERENStorageLocation.ProgramData, filename, () =>
                 {
                     return ELBEREN.CoreStorage.ELBERENCoreStorage.GetDataFilename(System.Environment.UserName.ToLower());
                 });

@@ -80,13 +80,13 @@ namespace WizAccessErrorNS.Shared.MView
             // The out values come from the active default gateway; only the adapter is read below.
             _misMain.GetActiveDefaultGatewayInfo(out routerIP, out injectEthAdapter, out injectEthConnection, out injectEthIPMac, out injectEthernetAdapterDHCPEnabled);
             Fendavel.MInfraIS2.Info.CMIOB_TR64Router current_TR64Router;
-            current_TR64Router = _misMain.GetActiveTR64Router4RouterTyp(Fendavel.MInfraIS2.Info.InfoRouterType.typMirUDPTR64_1);
+            current_TR64Router = _misMain.GetDefaultGatewayTR64Router();
             if (current_TR64Router != null)
             {
                 // The solution page opens only when the router is visible and was last seen on the
                 // same adapter as the active gateway. A visible router on another adapter sets no
                 // page, and bRes keeps the value from base.Create().
-                if (current_TR64Router._Visibility == Fendavel.MInfraIS2.Info.Visibility.typTR64Visible)
+                if (current_TR64Router._Visibility == Fendavel.MInfraIS2.Info.Visibility.Detected)
                 {
                     // injectEthAdapter is dereferenced with no null check, so a router without an
                     // active adapter throws here.

@@ -197,8 +197,9 @@ namespace WizAccessErrorNS.Shared.View.Helper
 
         // main pages
         nothing = 0,
+        undefinded = 1,
         /// <summary>
-        /// Values 1 to 3 are unused, and pages start at 4.
+        /// Values 2 and 3 are unused, and pages start at 4.
         /// </summary>
         NavigBottom = 4,   // the BottomNavigBar has been navigated
         WinMain = 5,    // dorrolor-slide-page

@@ -1,7 +1,6 @@
 using System;
 using Fendavel.MInfraIS2.Info;
 
-using Fendavel.AuthInfoDataTestRoutinen;
 using WizAccessErrorNS.Shared.View.Helper;
 using ObmeRia.MView.BaseClasses;
 

@@ -57,7 +57,7 @@ namespace WizConnectionNS.Pages.PageCheckWLANConnection
             DialResult dialRes = _lorravexAppModelMain.DialWLan(param.pageCheckWLANConnectionSsid, param.pageCheckWLANConnectionGuid, connectionName, createNetworkGroup, SafeOwner());
             // A null result or any error other than Success ends the analysis silently, with the
             // flag left false.
-            if (dialRes == null || dialRes.DialError != DialError.Success)
+            if (dialRes == null || dialRes.DialError != DialError.S_OK)
                 return;
 
 
@@ -76,7 +76,7 @@ namespace WizConnectionNS.Pages.PageCheckWLANConnection
                     // in the array is kept in Tr64RouterFound.
                     foreach (CMIOB_TR64Router o in tr64RO)
                     {
-                        if (o.isSignaled && o.Visibility == Fendavel.MInfraIS2.Info.Visibility.Visible)
+                        if (o.isSignaled && o.Visibility == Fendavel.MInfraIS2.Info.Visibility.Detected)
                         {
                             param.pageCheckWLANConnectionRouterFound = true;
                             param.Tr64RouterFound = o;
@@ -113,7 +113,7 @@ namespace WizConnectionNS.Pages.PageCheckWLANConnection
         public override bool OnSetActive()
         {
             // Next stays disabled; the page moves on only through the analysis command.
-            _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.Back | VMLPageManagBase.PageManagWizButtonsFlags.NextDisabled | VMLPageManagBase.PageManagWizButtonsFlags.CancelEnabled);
+            _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.wbuttBack | VMLPageManagBase.PageManagWizButtonsFlags.wbuttDisabledNext | VMLPageManagBase.PageManagWizButtonsFlags.wbuttNone);
             // Resetting on every activation keeps a router found during an earlier visit from
             // carrying over.
             this.param.pageCheckWLANConnectionRouterFound = false;

@@ -25,7 +25,7 @@ namespace WizConnectionNS.Pages.PageCnfBandbreitenAnalyseLogin {
 		/// Written by the background worker and read on the UI thread after the progress dialog
 		/// returns; it holds the result of the last verification.
 		/// </summary>
-		SELROLIAServicesLoginVerificationStatus _BandbreitenAnalyseLoginValidity = SELROLIAServicesLoginVerificationStatus.InitialUnchecked;
+		SELROLIAServicesLoginVerificationStatus _BandbreitenAnalyseLoginValidity = SELROLIAServicesLoginVerificationStatus.Invalid_no_login_data;
 		private IConfiguration _config = null;
 		
 		private string _BandbreitenAnalyseLoginUser = null;
@@ -145,9 +145,9 @@ namespace WizConnectionNS.Pages.PageCnfBandbreitenAnalyseLogin {
 		ObmeRia.View.Helper.NewErrorDescription TranslateErrorEnums(SELROLIAServicesLoginVerificationStatus err) {
 			switch (err) 
 			{
-				case SELROLIAServicesLoginVerificationStatus.Valid:
+				case SELROLIAServicesLoginVerificationStatus.NoError:
 					return LoginDataDialogueNotifications.NoError;
-				case SELROLIAServicesLoginVerificationStatus.Invalid:
+				case SELROLIAServicesLoginVerificationStatus.Invalid_unauthorized_login_data:
 					return LoginDataDialogueNotifications.InvalidLogin;
 				default:
 					return LoginDataDialogueNotifications.UnknownError;
@@ -175,7 +175,7 @@ namespace WizConnectionNS.Pages.PageCnfBandbreitenAnalyseLogin {
 			save_login_data(vm.BandbreitenAnalyseLoginUser.Value, _getCurrentPassword());//will check this against changed flag
 			// This overwrites the status save_login_data just wrote, so the data is stored marked
 			// as deferred.
-			_config.BandbreitenAnalyseLoginStatus=SELROLIAServicesLoginVerificationStatus.HTTPRequestDefferedUntilINetAvail;
+			_config.BandbreitenAnalyseLoginStatus=SELROLIAServicesLoginVerificationStatus.Invalid_connection_error;
 			// it was discovered that the task that waits for inet avail gets deleted when serialized and loaded.
 			// thus a fresh task ets started when we store the deferred status.
 			DlgManagerNS.MessageBox.Show(this.SafeOwner(), "Keine Verbindung mit dem Internet gefunden", "Ihr Computer ist zur Zeit nicht mit dem Internet verbunden. " +
@@ -193,8 +193,8 @@ namespace WizConnectionNS.Pages.PageCnfBandbreitenAnalyseLogin {
 		public override bool OnSetActive() {
 			this.SetupButtons();
 
-			_PM.SetWizardButtons(ObmeRia.MView.BaseClasses.VMLPageManagBase.PageManagWizButtonsFlags.HideAll);
-			_PM.OnRealizeBottomButton(ObmeRia.View.Helper.NavigBottomBtnID.ButtonRight, new ObmeRia.MView.Helper.NavigBottomParameter("Abbrechen", System.Windows.Visibility.Visible, true, false, true));
+			_PM.SetWizardButtons(ObmeRia.MView.BaseClasses.VMLPageManagBase.PageManagWizButtonsFlags.wbuttNone);
+			_PM.OnRealizeBottomButton(ObmeRia.View.Helper.NavigBottomBtnID.NavNext, new ObmeRia.MView.Helper.NavigBottomParameter("Abbrechen", System.Windows.Visibility.Visible, true, false, true));
 
 			try {
 				this._config = ((IOM2b_ModelMain)_lorravexAppModelMain).GetIConfiguration();
@@ -235,7 +235,7 @@ namespace WizConnectionNS.Pages.PageCnfBandbreitenAnalyseLogin {
 			return base.PageCalledOnQueryCancel(this);
 		}
 		private void SetupButtons() {
-					_PM.SetWizardButtons(ObmeRia.MView.BaseClasses.VMLPageManagBase.PageManagWizButtonsFlags.Next|ObmeRia.MView.BaseClasses.VMLPageManagBase.PageManagWizButtonsFlags.Back);
+					_PM.SetWizardButtons(ObmeRia.MView.BaseClasses.VMLPageManagBase.PageManagWizButtonsFlags.wbuttNext|ObmeRia.MView.BaseClasses.VMLPageManagBase.PageManagWizButtonsFlags.wbuttBack);
 		}
 		public override void OnCancel() {
 			// notify others that with closing the page the user wanted to abandon /revert.
@@ -300,7 +300,7 @@ namespace WizConnectionNS.Pages.PageCnfBandbreitenAnalyseLogin {
 				_PM.ClearBackStack();
 				// if we are modally running the dialogue (get's also called by settings connectivity wizard page)
 				// we need to tell the WizController.
-				if (_param._startMode == WizConnectionNS.Shared.MView.WizConnectionStartMode.CnfBandbreitenAnalyse) {
+				if (param._startMode == WizConnectionNS.Shared.MView.WizConnectionStartMode.CnfBandbreitenAnalyse) {
 					_PM.CloseWizWithCleanup(ObmeRia.MView.Helper.WizCloseState.FinishedSuccess);
 				}
 				return base.PageCalledOnNext(this);

@@ -65,11 +65,11 @@ namespace WizConnectionNS.Pages.PageCnfDSL
 
             vm.VMDPageCnfDSL = param.VMDPageCnfDSL;
             if (param._startMode == WizConnectionStartMode.CnfDSL)
-                _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.Finish);
+                _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.wbuttFinish);
             else if (param._startMode == WizConnectionStartMode.Welcome_InitalConfig)
-                _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.Finish);
+                _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.wbuttFinish);
             else
-                _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.Finish);
+                _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.wbuttFinish);
 
             PageStackTitle = GetResourceString(vm.VMDPageCnfDSL.UseExistingProfil ? "StackTitleEdit" : "StackTitleCreate");
 

@@ -10,7 +10,6 @@ using Fendavel.MSystemHlp.OS;
 using Fendavel.MSystemHlp.Ras;
 
 using WizConnectionNS.Shared.MView;
-using WizConnectionNS.Shared.View.DlgFinish;
 #endregion Using directives
 
 namespace WizConnectionNS.Pages.PageCnfDialUp
@@ -51,11 +50,11 @@ namespace WizConnectionNS.Pages.PageCnfDialUp
             vm.ChangeProviderText.Value = vm.strChangeProviderToTHome;
 
             if (param._startMode == WizConnectionStartMode.CnfDialUp)
-                _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.Finish);
+                _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.wbuttFinish);
             else if (param._startMode == WizConnectionStartMode.Welcome_InitalConfig)
-                _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.Finish);
+                _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.wbuttFinish);
             else
-                _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.Finish);
+                _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.wbuttFinish);
 
             _vmlRasHelper.ParentWindow = SafeOwner();
 

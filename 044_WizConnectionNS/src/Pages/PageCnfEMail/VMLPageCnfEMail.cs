@@ -4,8 +4,8 @@ using ObmeRia.MView.DatabindingHelper;
 using ObmeRia.MView.BaseClasses;
 using DlgManagerNS;
 using WizConnectionNS.Shared.MView;
-using ObmeRia.Model.Helper;
 using ObmeRia.View.Controls;
+using static ObmeRia.MView.BaseClasses.VMLPageManagBase;
 
 namespace WizConnectionNS.Pages.PageCnfEMail {
     /// <summary>
@@ -25,10 +25,10 @@ namespace WizConnectionNS.Pages.PageCnfEMail {
 
             // Both branches set the same buttons, so the start mode has no effect on them here.
             if (param._startMode == WizConnectionStartMode.CnfWlanProfHS) {
-                _PM.SetWizardButtons (PageManagWizButtonsFlags.IsFinish);
+                _PM.SetWizardButtons (PageManagWizButtonsFlags.wbuttFinish);
             }
             else {
-                _PM.SetWizardButtons (PageManagWizButtonsFlags.IsFinish);
+                _PM.SetWizardButtons (PageManagWizButtonsFlags.wbuttFinish);
             }
 
             ITAHMAppModelMain lorravexApp = System.Windows.Application.Current as ITAHMAppModelMain;

@@ -1,7 +1,6 @@
 #region Using directives
 
 using ObmeRia.MView;
-using Fendavel.MSystemHlp.Reflection;
 
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.MView.DatabindingHelper;

@@ -1,5 +1,4 @@
 using System;
-using Fendavel.CommonUtils.Logger;
 using Fendavel.MInfraIS2.Info;
 using Fendavel.MSystemHlp.SystemNetwork;
 using MCommon;
@@ -54,7 +53,7 @@ namespace WizConnectionNS.Pages.PageCnfRouterHint
                 _router = _misMain.GetTR64Router4SerialNumber(param.VMDPageCnfRouterWLAN.rtrSerialnumber_Key);
                 if (_router != null)
                 {
-                    if (_router.Visibility == Fendavel.MInfraIS2.Info.Visibility.Online)
+                    if (_router.Visibility == Fendavel.MInfraIS2.Info.Visibility.Detected)
                     {
                         netwInterfaceType = _misMain.GetNetwInterfaceType4TR64Router(_router);
                     }
@@ -66,8 +65,8 @@ namespace WizConnectionNS.Pages.PageCnfRouterHint
                         vm.HintMessage1TextMvT.Value = "Der gewählte Router ist nicht mehr erreichbar!";
                         vm.VisibilityHintMessage2.Value = Visibility.Visible;
                         vm.HintMessage2TextMvT.Value = String.Concat("Die Verbindung zum Router ist unterbrochen. Die Übertragung kann nicht fortgesetzt werden.\n\n", "Bitte stellen Sie die Verbindung zum gewählten Router erneut her und beginnen Sie die Konfiguration erneut.");
-                        _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.NextButtonHidden);
-                        _PM.OnRealizeBottomButton(NavigBottomBtnID.OKButton, new NavigBottomParameter(null, Visibility.Hidden, false, false, false));
+                        _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.wbuttNone);
+                        _PM.OnRealizeBottomButton(NavigBottomBtnID.NavCommit, new NavigBottomParameter(null, Visibility.Hidden, false, false, false));
                         return PageCalledOnSetActive(this);
                     }
                 }
@@ -116,7 +115,7 @@ namespace WizConnectionNS.Pages.PageCnfRouterHint
 			}
 			// Back is hidden for the Edit and SwitchOFF paths and for any other mode, but not for
 			// the offline-router path above.
-			_PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.BackButtonHidden);
+			_PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.wbuttNone);
             return PageCalledOnSetActive(this);
 		}
 

@@ -12,8 +12,6 @@ using WizConnectionNS.Shared.MView;
 
 using Fendavel.RtrAgent;
 using Fendavel.MInfraIS2.Info;
-using RouterWLANChannelManager = WizConnectionNS.Pages.PageCnfRouterWLANFin.RouterWLANChannelManager;
-using WLANChannelSetError = WizConnectionNS.Pages.PageCnfRouterWLANFin.WLANChannelSetError;
 
 namespace WizConnectionNS.Pages.PageCnfRouterPwd
 {
@@ -274,18 +272,18 @@ namespace WizConnectionNS.Pages.PageCnfRouterPwd
 				{
 					switch (this._TRtrAgentCheckPwdEventArgs.m_eResult)				 
 					{
-						case E_ACTIONRESULT.E_ACTION_SUCCESS:					// Pass                 // TRUE - Wenn SetWLANChannel erfolgreich abgeschlossen wird
+						case E_ACTIONRESULT.OK:					// Pass                 // TRUE - Wenn SetWLANChannel erfolgreich abgeschlossen wird
 						{
 							return false;
 						}
 						// ---------------------------------------------
-						case E_ACTIONRESULT.E_ACTION_WRONG_INPUT_PWD:			// Pass                 // Falscher Input 
+						case E_ACTIONRESULT.AUTHORIZATION_ERROR:			// Pass                 // Falscher Input 
 						{
 							this.vm.Error.Value = CnfRouterPwdDialogueNotifications._WrongPassword;
 							break;
 						}
 						// ---------------------------------------------
-						case E_ACTIONRESULT.E_ACTION_ERROR:						// Pass                 // Fehlerhafte TR64 - Routerbefehle 
+						case E_ACTIONRESULT.CLIENTERROR:						// Pass                 // Fehlerhafte TR64 - Routerbefehle 
 						{
 							// Check sub TR64 error code
 							if (this._TRtrAgentCheckPwdEventArgs.m_ulTR64Errorcode == 800u)
@@ -308,27 +306,27 @@ namespace WizConnectionNS.Pages.PageCnfRouterPwd
 						}
 
 						// ---------------------------------------------
-						case E_ACTIONRESULT.E_ACTION_TR64_ERROR:				// Pass                 // Ein allgemeiner TR64 konformer Fehler ist aufgetreten 
+						case E_ACTIONRESULT.CPEERROR:				// Pass                 // Ein allgemeiner TR64 konformer Fehler ist aufgetreten 
 						{
 							this.vm.Error.Value = CnfRouterPwdDialogueNotifications._TR64RouterUnknownError;
 							break;
 						}
 						// ---------------------------------------------
-						case E_ACTIONRESULT.E_ACTION_INTERNAL_ERROR:			// Pass                 // Ein interner Fehler ist aufgetreten 
-						{
-							this.vm.Error.Value = CnfRouterPwdDialogueNotifications._TR64RouterUnknownError;
-							break;
-						}
-
-						// ---------------------------------------------
-						case E_ACTIONRESULT.E_ACTION_WLANPARAMETERSET_ERROR:   // Pass                 // Die TR64 konformen Befehle, die zum Setzen einer  WLAN-Konfiguration notwendig sind, konnten nicht ausgeführt werden .
+						case E_ACTIONRESULT.CLIENTEXCEPTION:			// Pass                 // Ein interner Fehler ist aufgetreten 
 						{
 							this.vm.Error.Value = CnfRouterPwdDialogueNotifications._TR64RouterUnknownError;
 							break;
 						}
 
 						// ---------------------------------------------
-						case E_ACTIONRESULT.E_ACTION_NOT_STARTED:				// Pass                 // Wenn die TR64 nicht gestartet ist für eine Router Statistik
+						case E_ACTIONRESULT.EXPECTEDVALUENOTFOUND:   // Pass                 // Die TR64 konformen Befehle, die zum Setzen einer  WLAN-Konfiguration notwendig sind, konnten nicht ausgeführt werden .
+						{
+							this.vm.Error.Value = CnfRouterPwdDialogueNotifications._TR64RouterUnknownError;
+							break;
+						}
+
+						// ---------------------------------------------
+						case E_ACTIONRESULT.USERBREAK:				// Pass                 // Wenn die TR64 nicht gestartet ist für eine Router Statistik
 						{
 							this.vm.Error.Value = CnfRouterPwdDialogueNotifications._TR64RouterNotAvailable;
 							break;
@@ -376,7 +374,7 @@ namespace WizConnectionNS.Pages.PageCnfRouterPwd
                     {
                         // The first connected adapter that last saw this router supplies the
                         // gateway address.
-                        if (adapter.AdapterState == AdapterStateValues.EDTAS_CONNECTED && adapter.DeviceID == this._router.DeviceIDAdapterLastSeen_Ref)
+                        if (adapter.AdapterState == AdapterStateValues.L3IP_Up && adapter.DeviceID == this._router.DeviceIDAdapterLastSeen_Ref)
                         {
                             // Set IP address of current default gateway
                             this._GatewayIP = adapter.DefaultIPGatewayIPv4[0];
@@ -389,7 +387,7 @@ namespace WizConnectionNS.Pages.PageCnfRouterPwd
             }
 
 			// Window specific
-			this._PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.eNext);
+			this._PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.wbuttNext);
 			// Select things
 			this.SetActive4CnfWLANChannelMode();
 
@@ -498,7 +496,7 @@ namespace WizConnectionNS.Pages.PageCnfRouterPwd
 			}
 
 			// Only E_ACTION_ERROR with a ready configuration can yield true.
-			if (routerActionResult.m_eResult != E_ACTIONRESULT.E_ACTION_ERROR)
+			if (routerActionResult.m_eResult != E_ACTIONRESULT.CLIENTERROR)
 			{
 				return result;
 			}

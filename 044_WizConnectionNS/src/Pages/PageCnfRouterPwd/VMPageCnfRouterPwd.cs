@@ -8,7 +8,6 @@ using System.Windows;
 using System.ComponentModel;
 using WizConnectionNS.Shared.MView;
 using ObmeRia.MView.BaseClasses;
-using WizConnectionNS.Shared.Strings;
 using DlgMisc;
 using Fendavel.CommonUtils;
 using Fendavel.MInfraIS2.Info;
@@ -18,11 +17,7 @@ using MCommon.Router;
 using Fendavel.RtrAgent;
 using Fendavel.MSystemHlp.SystemNetwork;
 using System.Text;
-using ObmeRia.View.Renderer;
 using DlgManagerNS;
-using Fendavel.MInfraIS2.Import;
-using ObmeRia.Model.WizConnection;
-using ObmeRia.Request.MAppHlp;
 using Visibility = System.Windows.Visibility;
 using MessageBox = DlgManagerNS.MessageBox;
 
@@ -339,7 +334,7 @@ namespace WizConnectionNS.Pages.PageCnfRouterPwd
             MessageBoxResult res = MessageBoxResult.None;
             // The message box must run on the dialog's UI thread; the worker blocks until the user
             // answers, and res is read after Invoke returns.
-            _dlg.Invoke(
+            _dlg.Dispatcher.Invoke(
                 new ThreadStart(delegate
                 {
                     StringBuilder msg = new StringBuilder();

@@ -11,8 +11,6 @@ using ObmeRia.View.Helper;
 using ObmeRia.Model;
 using ObmeRia.MView.Helper;
 using ObmeRia.MView.BaseClasses;
-using ObmeRia.MView.DataViewModels;
-using ObmeRia.MView.VMLPageEx.ControlsCollectionHelper;
 
 using Fendavel.MInfraIS2.Info;
 using Fendavel.MInfraIS2;
@@ -24,7 +22,6 @@ using Fendavel.MSystemHlp.OS;
 using DlgMisc;
 
 using WizConnectionNS.Shared.MView;
-using WizConnectionNS.Shared.Helper;
 
 using Visibility = System.Windows.Visibility;
 
@@ -132,10 +129,10 @@ namespace WizConnectionNS.Pages.PageCnfRouterResult
 
             // Next is hidden on the result page. Finish is only offered later, in OnShowPage,
             // after a transfer without error.
-            this._PM.OnRealizeBottomButton(NavigBottomBtnID.btn_Next, new NavigBottomParameter(null, Visibility.Collapsed, false));
+            this._PM.OnRealizeBottomButton(NavigBottomBtnID.NavNext, new NavigBottomParameter(null, Visibility.Collapsed, false));
             this._PM.SetWizardButtons(
-                VMLPageManagBase.PageManagWizButtonsFlags.btnWizBack |
-                VMLPageManagBase.PageManagWizButtonsFlags.btnWizCancel);
+                VMLPageManagBase.PageManagWizButtonsFlags.wbuttBack |
+                VMLPageManagBase.PageManagWizButtonsFlags.wbuttNone);
 
             return PageCalledOnSetActive(this);
         }
@@ -162,7 +159,7 @@ namespace WizConnectionNS.Pages.PageCnfRouterResult
 
                     // A rejected device password cannot be fixed by retrying here, so the retry
                     // button stays hidden and the user is sent to restart the wizard.
-                    case FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.CloseConnectionAsWrongPassword_E:
+                    case FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_AUTHORIZATION_ERROR:
                         str = String.Format(
                                 "Das eingegebene Gerätepasswort wurde nicht aktzeptiert.\n\n" +
                                 "Schliessen Sie dieses Fenster mit \"Assistent beenden\" und starten " +
@@ -173,7 +170,7 @@ namespace WizConnectionNS.Pages.PageCnfRouterResult
                     // Router-side errors are told apart by their numeric error code. A code not
                     // listed below keeps the default "router not available" text, still counts as
                     // failure, and leaves retry hidden.
-                    case FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ActionResultOnError_E:
+                    case FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_CPEERROR:
 
                         switch (_retLastActionResult.ulTR64Errorcode)
                         {
@@ -228,17 +225,17 @@ namespace WizConnectionNS.Pages.PageCnfRouterResult
                         break;
 
                     // Same text as the default, so this case only makes the failure explicit.
-                    case FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.CallAndTR64TextFailure_E:
+                    case FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_CLIENTERROR:
                         str = _strRouterNotAvailable;
                         break;
 
                     // This result is treated as no error, so the page goes on as after a success.
-                    case FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.WouldUnexpectedTerminated_E:
+                    case FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_CLIENTEXCEPTION:
                         retbool = false;
                         break;
 
                     // Success is the only other case that returns false.
-                    case FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ActionResultOk_E:
+                    case FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK:
                         vm.VisibilityBtn_TryAgain.Value = Visibility.Collapsed;
                         retbool = false;
                         break;
@@ -278,7 +275,7 @@ namespace WizConnectionNS.Pages.PageCnfRouterResult
             _worker.ReportProgress(Value, "Einstieg in die Konfiguration mit Passwort, bitte warten...");
             // The PC profile is only built after the router accepted the data. If the router
             // rejects it, _ProfileToWrite keeps its previous value.
-            if (_rtrproxy.SetWLANConfigData(_router.MacAddressRtr, _GatewayIP, _setWLANData, ref _retLastActionResult) == true)
+            if (_rtrproxy.SetWLANConfigData(_router.MacAddressRtr, _GatewayIP, _setWLANData, out _retLastActionResult) == true)
             {
                 _ProfileToWrite = CreateWlanObleNorProfile();
             }
@@ -322,11 +319,11 @@ namespace WizConnectionNS.Pages.PageCnfRouterResult
 
                 // Both "none" and any unknown type map to the open setting, so an unexpected type
                 // never produces an encrypted profile without a key.
-                case MCommon.Helper.WlanHelper.WLanBssidFlatEncType.MCWEncryNONE:
+                case MCommon.Helper.WlanHelper.WLanBssidFlatEncType.Open:
                     Profile.Encryption = WLanObleNorEncryption.WL_802_1x_OFF;
                     break;
 
-                case MCommon.Helper.WlanHelper.WLanBssidFlatEncType.MCWEncryWEP:
+                case MCommon.Helper.WlanHelper.WLanBssidFlatEncType.WEP:
                     Profile.Encryption = WLanObleNorEncryption.WEP;
                     // The WEP key always goes into slot 0, and the profile's key index points at
                     // that slot.
@@ -339,12 +336,12 @@ namespace WizConnectionNS.Pages.PageCnfRouterResult
                     Profile.WepKeyMaterial[wepindex] = str_hexkey;
                     break;
 
-                case MCommon.Helper.WlanHelper.WLanBssidFlatEncType.MCWEncryWPAPSK:
+                case MCommon.Helper.WlanHelper.WLanBssidFlatEncType.WPA_PSK:
                     Profile.Encryption = WLanObleNorEncryption.WPA_PSK;
                     Profile.WpaPskKeyMaterial = str_flatkey;
                     break;
 
-                case MCommon.Helper.WlanHelper.WLanBssidFlatEncType.MCWEncryWPA2PSK:
+                case MCommon.Helper.WlanHelper.WLanBssidFlatEncType.WPA2_PSK:
                     Profile.Encryption = WLanObleNorEncryption.WPA2_PSK;
                     Profile.Wpa2PskKeyMaterial = str_flatkey;
                     break;
@@ -385,7 +382,7 @@ namespace WizConnectionNS.Pages.PageCnfRouterResult
 
             // The outcome is passed on only through _retLastActionResult. The return value is not
             // used here.
-            _rtrproxy.SetWLANConfigData(_router.MacAddressRtr, _GatewayIP, _setWLANData, ref _retLastActionResult);
+            _rtrproxy.SetWLANConfigData(_router.MacAddressRtr, _GatewayIP, _setWLANData, out _retLastActionResult);
         }
 
         #endregion
@@ -505,7 +502,7 @@ namespace WizConnectionNS.Pages.PageCnfRouterResult
                 CMIOB_TR64Router router = _misMain.GetTR64Router4SerialNumber(param.VMDPageCnfRouterWLAN.rtrSerialnumber_Key);
                 // Only a router still marked visible is used. Otherwise the page shows a fixed
                 // "not reachable" result and returns before any transfer.
-                if (router.Visibility == Fendavel.MInfraIS2.Info.Visibility.Visible)
+                if (router.Visibility == Fendavel.MInfraIS2.Info.Visibility.Detected)
                 {
                     _router = router;
                 }
@@ -530,7 +527,7 @@ namespace WizConnectionNS.Pages.PageCnfRouterResult
                 {
                     foreach (CMIOB_Adapter adp in adpters)
                     {
-                        if (adp.AdapterState == AdapterStateValues.OperationalUp_E &&
+                        if (adp.AdapterState == AdapterStateValues.L3IP_Up &&
                             adp.DeviceID == _router.DeviceIDAdapterLastSeen_Ref)
                         {
                             // The first IPv4 gateway of the first operational adapter last used to
@@ -577,8 +574,8 @@ namespace WizConnectionNS.Pages.PageCnfRouterResult
                     # region router transfer, modify)
                     // An edit always enables Wi-Fi and sends all settings. The encryption action
                     // is added below only when a key is sent.
-                    _setWLANData.m_RTR_CONFIG_ACTIONS = E_TRT_CONFIG_ACTIONS.XX_SET_WLAN_ENABLE |
-                                                        E_TRT_CONFIG_ACTIONS.XX_SET_WLAN_EDIT_ALL;
+                    _setWLANData.m_RTR_CONFIG_ACTIONS = E_TRT_CONFIG_ACTIONS.SET_ENABLE |
+                                                        E_TRT_CONFIG_ACTIONS.SET_SSID | E_TRT_CONFIG_ACTIONS.SET_BEACONTYPE | E_TRT_CONFIG_ACTIONS.SET_BEACONADVERTISEMENT;
 
                     _setWLANData.m_Enable = true;
 
@@ -595,18 +592,18 @@ namespace WizConnectionNS.Pages.PageCnfRouterResult
                             SendKey = false;
                             break;
 
-                        case MCommon.Helper.WlanHelper.WLanBssidFlatEncType.MCWEncryWEP:
-                            _setWLANData.m_BeaconType = E_WLAN_BEACON_TYPE.WEP;
+                        case MCommon.Helper.WlanHelper.WLanBssidFlatEncType.WEP:
+                            _setWLANData.m_BeaconType = E_WLAN_BEACON_TYPE.BASIC;
                             strOut = "WEP";
                             break;
 
-                        case MCommon.Helper.WlanHelper.WLanBssidFlatEncType.MCWEncryWPAPSK:
+                        case MCommon.Helper.WlanHelper.WLanBssidFlatEncType.WPA_PSK:
                             _setWLANData.m_BeaconType = E_WLAN_BEACON_TYPE.WPA;
                             strOut = "WPA";
                             break;
 
-                        case MCommon.Helper.WlanHelper.WLanBssidFlatEncType.MCWEncryWPA2PSK:
-                            _setWLANData.m_BeaconType = E_WLAN_BEACON_TYPE.WPA2;
+                        case MCommon.Helper.WlanHelper.WLanBssidFlatEncType.WPA2_PSK:
+                            _setWLANData.m_BeaconType = E_WLAN_BEACON_TYPE.WPA2_11i;
                             strOut = "WPA2";
                             break;
                     }
@@ -620,7 +617,7 @@ namespace WizConnectionNS.Pages.PageCnfRouterResult
                         if (SendKey == true)
                         {
                             _setWLANData.m_EncryptionKey = param.VMDPageCnfRouterWLAN.rtrWLANEncrKey;
-                            _setWLANData.m_RTR_CONFIG_ACTIONS |= E_TRT_CONFIG_ACTIONS.XX_SET_WLAN_ENCRYPTION;
+                            _setWLANData.m_RTR_CONFIG_ACTIONS |= E_TRT_CONFIG_ACTIONS.SET_SECURITYKEYS;
                         }
                     }
 
@@ -672,7 +669,7 @@ namespace WizConnectionNS.Pages.PageCnfRouterResult
 
                                 // For WEP, the shown key depends on how the user typed it. ASCII
                                 // input is shown as ASCII, hex input as entered.
-                                if (param.VMDPageCnfRouterWLAN.EncTypeSel.Value.EncType == MCommon.Helper.WlanHelper.WLanBssidFlatEncType.MCWEncryWEP)
+                                if (param.VMDPageCnfRouterWLAN.EncTypeSel.Value.EncType == MCommon.Helper.WlanHelper.WLanBssidFlatEncType.WEP)
                                 {
                                     if (param.VMDPageCnfRouterWLAN.rtrWLANEncrKeyUserInputIsAscii)
                                         vm.NetKeyMvT.Value = WlanKeyConverterValidator.HexToAscii(param.VMDPageCnfRouterWLAN.rtrWLANEncrKey);
@@ -721,7 +718,7 @@ namespace WizConnectionNS.Pages.PageCnfRouterResult
 
                     // Only the enable flag is sent, so SSID, encryption and key on the router stay
                     // unchanged.
-                    _setWLANData.m_RTR_CONFIG_ACTIONS = E_TRT_CONFIG_ACTIONS.XX_SET_WLAN_ENABLE;
+                    _setWLANData.m_RTR_CONFIG_ACTIONS = E_TRT_CONFIG_ACTIONS.SET_ENABLE;
 
                     DlgMisc.DlgTProgress progressDlg = new DlgMisc.DlgTProgress();
                     HelperWindow.SetWndOwnerSafe(progressDlg, _PM.wndOwnable);
@@ -813,7 +810,7 @@ namespace WizConnectionNS.Pages.PageCnfRouterResult
                         {
                             foreach (CMIOB_Adapter adp in adpters)
                             {
-                                if (adp.AdapterState == AdapterStateValues.OperationalUp_E
+                                if (adp.AdapterState == AdapterStateValues.L3IP_Up
                                     && adp.DeviceID == _router.DeviceIDAdapterLastSeen_Ref)
                                 {
                                     _misMain.ForceRtrExtData(adp.DeviceID);
@@ -840,7 +837,7 @@ namespace WizConnectionNS.Pages.PageCnfRouterResult
             if (_retTransferErrorExists == false)
             {
                 this._PM.ClearBackStack();
-                this._PM.OnRealizeBottomButton(NavigBottomBtnID.btn_FinishActive, new NavigBottomParameter(null, Visibility.Visible, false));
+                this._PM.OnRealizeBottomButton(NavigBottomBtnID.NavFinish, new NavigBottomParameter(null, Visibility.Visible, false));
             }
 
             PageCalledOnShowPage(this);

@@ -6,7 +6,6 @@ using System.Windows.Threading;
 
 using Fendavel.MInfraIS2;
 using Fendavel.MInfraIS2.Info;
-using Fendavel.MInfraIS2.Server;
 using Fendavel.MSystemHlp.OS;
 using Fendavel.MSystemHlp.WLAN;
 using Fendavel.RtrAgent;
@@ -14,8 +13,6 @@ using MCommon;
 using ObmeRia.Model;
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.MView.DatabindingHelper;
-using ObmeRia.Notification;
-using WizConnectionNS.Shared.Model;
 using WizConnectionNS.Shared.MView;
 
 namespace WizConnectionNS.Pages.PageCnfRouterResult

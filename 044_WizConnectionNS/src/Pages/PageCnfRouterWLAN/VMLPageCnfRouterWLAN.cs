@@ -141,11 +141,11 @@ namespace WizConnectionNS.Pages.PageCnfRouterWLAN
         {
             if (this.param._startMode == WizConnectionStartMode.CnfRouterWLAN)
             {
-                this._PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.Finish);
+                this._PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.wbuttFinish);
             }
             else
             {
-                this._PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.Next);
+                this._PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.wbuttNext);
             }
 
             // The view model is wired to the parameter data before the null check below.
@@ -197,7 +197,7 @@ namespace WizConnectionNS.Pages.PageCnfRouterWLAN
             }
             // The router must still be signalled and found through SSDP. A router that is only
             // remembered is rejected, because the upload needs its current address.
-            if (_router == null || (_router.isSignaled == false) || (_router.Visibility != Fendavel.MInfraIS2.Info.Visibility.VisibleSSDP))
+            if (_router == null || (_router.isSignaled == false) || (_router.Visibility != Fendavel.MInfraIS2.Info.Visibility.Detected))
             {
                 string msg = "Der gewählte Router wurde nicht mehr erkannt.\n\n" +
                     "Bitte prüfen Sie die Verbindungen und das Gerät.";
@@ -243,7 +243,7 @@ namespace WizConnectionNS.Pages.PageCnfRouterWLAN
             vm.EncTypeList.Add(newEncType);
 
             newEncType = new VMDWlanEncType();
-            newEncType.EncType = WlanHelper.WLanBssidFlatEncType.Unencrypted;
+            newEncType.EncType = WlanHelper.WLanBssidFlatEncType.Open;
             vm.EncTypeList.Add(newEncType);
 
             return PageCalledOnSetActive(this);
@@ -393,12 +393,12 @@ namespace WizConnectionNS.Pages.PageCnfRouterWLAN
                 // With wireless on, every property is sent. With wireless off, only the enable
                 // flag is sent, so the router keeps its SSID and key.
                 _newRouterWlanData.m_RTR_CONFIG_ACTIONS =
-                    E_TRT_CONFIG_ACTIONS.RTR_CONFIG_ACTION_ENABLE |
-                    E_TRT_CONFIG_ACTIONS.RTR_CONFIG_ACTION_SSID |
-                    E_TRT_CONFIG_ACTIONS.RTR_CONFIG_ACTION_SECURITYKEYS |
-                    E_TRT_CONFIG_ACTIONS.RTR_CONFIG_ACTION_SECURITYPROPERTIES |
-                    E_TRT_CONFIG_ACTIONS.RTR_CONFIG_ACTION_BEACONTYPE |
-                    E_TRT_CONFIG_ACTIONS.RTR_CONFIG_ACTION_BEACONADV;
+                    E_TRT_CONFIG_ACTIONS.SET_ENABLE |
+                    E_TRT_CONFIG_ACTIONS.SET_SSID |
+                    E_TRT_CONFIG_ACTIONS.SET_SECURITYKEYS |
+                    E_TRT_CONFIG_ACTIONS.SET_BEACONTYPE |
+                    E_TRT_CONFIG_ACTIONS.SET_BEACONTYPE |
+                    E_TRT_CONFIG_ACTIONS.SET_BEACONADVERTISEMENT;
                 _newRouterWlanData.m_Enable = true;
                 // The checkbox means "hide", while the router field means "advertise", so the
                 // value is inverted.
@@ -409,7 +409,7 @@ namespace WizConnectionNS.Pages.PageCnfRouterWLAN
                 _newRouterWlanData.m_Enable = false;
 
                 _newRouterWlanData.m_RTR_CONFIG_ACTIONS =
-                    E_TRT_CONFIG_ACTIONS.RTR_CONFIG_ACTION_ENABLE;
+                    E_TRT_CONFIG_ACTIONS.SET_ENABLE;
             }
 
             msg = string.Format("Um die Daten zu übernehmen, geben Sie hier das Gerätepasswort Ihres {0} Routers ein.\n" +
@@ -452,12 +452,12 @@ namespace WizConnectionNS.Pages.PageCnfRouterWLAN
                     {
                         switch (result.eResult)
                         {
-                            case FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.TR64_PASSWORDFAILED:
+                            case FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_AUTHORIZATION_ERROR:
                                 msg = string.Format("Das eingegebene Gerätepasswort wurde nicht aktzeptiert." +
                                     "\n\nSchliessen Sie dieses Fenster mit \"OK\" und starten Sie die Übertragung im nächsten Fenster mit \"Übernehmen\" erneut.");
                                 break;
 
-                            case FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.TR64_COMGENERALERROR:
+                            case FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_CPEERROR:
                                 // TR-64 codes 800, 804 and 805 each get their own retry text as
                                 // worded below. Any other code falls through to the generic
                                 // message with the code and its description.
@@ -484,13 +484,13 @@ namespace WizConnectionNS.Pages.PageCnfRouterWLAN
                                 }
                                 break;
 
-                            case FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.VPC_TIMEOUT:
+                            case FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_WEBEXCEPTIONNOSOAPFAULTPACKET:
                                 // A timeout is not reported as a failure, yet fResult stays false.
                                 // The page therefore shows no message and does not advance.
                                 applyChangeFailed = false;
                                 break;
 
-                            case FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.TR64_NOCOMERROR:
+                            case FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK:
                                 applyChangeFailed = false;
                                 fResult = true;
                                 break;
@@ -627,21 +627,21 @@ namespace WizConnectionNS.Pages.PageCnfRouterWLAN
             // check verschlüsselungsmodus and key
             switch (vm.VMDPageCnfRouterWLAN.EncTypeSel.Value.EncType)
             {
-                case WlanHelper.WLanBssidFlatEncType.Unencrypted:
+                case WlanHelper.WLanBssidFlatEncType.Open:
                 // Any unknown type is handled like an open network: no key is required and an
                 // invalid beacon type is sent.
                 default:
-                    _newRouterWlanData.m_BeaconType = E_WLAN_BEACON_TYPE.TR64_WLANCONFIGURATION_INVALIDBEACONTYPE;
+                    _newRouterWlanData.m_BeaconType = E_WLAN_BEACON_TYPE.UNKNOWN;
                     bKeyInput = false;
                     break;
                 case WlanHelper.WLanBssidFlatEncType.WEP:
-                    _newRouterWlanData.m_BeaconType = E_WLAN_BEACON_TYPE.TR64_WLANCONFIGURATION_BASIC;
+                    _newRouterWlanData.m_BeaconType = E_WLAN_BEACON_TYPE.BASIC;
                     break;
                 case WlanHelper.WLanBssidFlatEncType.WPA_PSK:
-                    _newRouterWlanData.m_BeaconType = E_WLAN_BEACON_TYPE.TR64_WLANCONFIGURATION_WPAMIX;
+                    _newRouterWlanData.m_BeaconType = E_WLAN_BEACON_TYPE.WPAand11i;
                     break;
                 case WlanHelper.WLanBssidFlatEncType.WPA2_PSK:
-                    _newRouterWlanData.m_BeaconType = E_WLAN_BEACON_TYPE.TR64_WLANCONFIGURATION_WPA2;
+                    _newRouterWlanData.m_BeaconType = E_WLAN_BEACON_TYPE.WPA2_11i;
                     break;
             }
             netzwerkschluessel = string.Empty;
@@ -662,9 +662,9 @@ namespace WizConnectionNS.Pages.PageCnfRouterWLAN
 
             // The WPA branch applies the validator's length and content rules. The messages say
             // the limits are 8 to 63 characters.
-            if (_newRouterWlanData.m_BeaconType == E_WLAN_BEACON_TYPE.TR64_WLANCONFIGURATION_WPAMIX ||
-                _newRouterWlanData.m_BeaconType == E_WLAN_BEACON_TYPE.TR64_WLANCONFIGURATION_WPA1 ||
-                _newRouterWlanData.m_BeaconType == E_WLAN_BEACON_TYPE.TR64_WLANCONFIGURATION_WPA2)
+            if (_newRouterWlanData.m_BeaconType == E_WLAN_BEACON_TYPE.WPAand11i ||
+                _newRouterWlanData.m_BeaconType == E_WLAN_BEACON_TYPE.WPA ||
+                _newRouterWlanData.m_BeaconType == E_WLAN_BEACON_TYPE.WPA2_11i)
             {
                 WPAWPA2KeyValidationState validation = WlanKeyConverterValidator.IsWpaOrWpa2Key(_newRouterWlanData.m_EncryptionKey);
                 if (validation == WPAWPA2KeyValidationState.TooShort)
@@ -691,7 +691,7 @@ namespace WizConnectionNS.Pages.PageCnfRouterWLAN
                 }
             }
 
-            if (_newRouterWlanData.m_BeaconType == E_WLAN_BEACON_TYPE.TR64_WLANCONFIGURATION_BASIC)
+            if (_newRouterWlanData.m_BeaconType == E_WLAN_BEACON_TYPE.BASIC)
             {
                 // WEP must be 128-bit. The messages say that means 13 characters or 26 hex digits,
                 // so 40-bit keys are rejected.
@@ -750,7 +750,7 @@ namespace WizConnectionNS.Pages.PageCnfRouterWLAN
 
             switch (vm.VMDPageCnfRouterWLAN.EncTypeSel.Value.EncType)
             {
-                case WlanHelper.WLanBssidFlatEncType.Unencrypted:
+                case WlanHelper.WLanBssidFlatEncType.Open:
                 default:
                     retProfil.Encryption = WLanObleNorEncryption.WPA_none;
                     break;
@@ -853,7 +853,7 @@ namespace WizConnectionNS.Pages.PageCnfRouterWLAN
                                 if (obleNorProfile.Encryption == WLanObleNorEncryption.WPA2 && encType.EncType == WlanHelper.WLanBssidFlatEncType.WPA2_PSK ||
                                     (obleNorProfile.Encryption == WLanObleNorEncryption.WPA || obleNorProfile.Encryption == WLanObleNorEncryption.WPA_Mis) && encType.EncType == WlanHelper.WLanBssidFlatEncType.WPA_PSK ||
                                     obleNorProfile.Encryption == WLanObleNorEncryption.WEP && encType.EncType == WlanHelper.WLanBssidFlatEncType.WEP ||
-                                     obleNorProfile.Encryption == WLanObleNorEncryption.WPA_none && encType.EncType == WlanHelper.WLanBssidFlatEncType.Unencrypted)
+                                     obleNorProfile.Encryption == WLanObleNorEncryption.WPA_none && encType.EncType == WlanHelper.WLanBssidFlatEncType.Open)
                                 {
                                     vm.VMDPageCnfRouterWLAN.EncTypeSel.Value = encType;
                                     break;
@@ -901,7 +901,7 @@ namespace WizConnectionNS.Pages.PageCnfRouterWLAN
             int rdmLen = 0;
             switch (vm.VMDPageCnfRouterWLAN.EncTypeSel.Value.EncType)
             {
-                case WlanHelper.WLanBssidFlatEncType.Unencrypted:
+                case WlanHelper.WLanBssidFlatEncType.Open:
                     break;
                 case WlanHelper.WLanBssidFlatEncType.WEP:
                     rdmLen = 13;

@@ -1,8 +1,6 @@
 using MCommon.Helper;
 using ObmeRia.MView;
-using ObmeRia.MView.Attributes;
 using ObmeRia.MView.BaseClasses;
-using ObmeRia.MView.Common;
 using ObmeRia.MView.DatabindingHelper;
 using ObmeRia.View.Controls;
 using System.Collections.ObjectModel;
@@ -55,13 +53,13 @@ namespace WizConnectionNS.Pages.PageCnfRouterWLAN
             if (ObmeRia.MView.Helper.HelperDesignTime.IsInDesignTime)
             {
                 VMDWlanEncType item = new VMDWlanEncType();
-                item.EncType = MCommon.Helper.WlanHelper.WLanBssidFlatEncType.wep;
+                item.EncType = MCommon.Helper.WlanHelper.WLanBssidFlatEncType.WEP;
                 EncTypeList.Add(item);
                 item = new VMDWlanEncType();
-                item.EncType = MCommon.Helper.WlanHelper.WLanBssidFlatEncType.wpa;
+                item.EncType = MCommon.Helper.WlanHelper.WLanBssidFlatEncType.WPA_PSK;
                 EncTypeList.Add(item);
                 item = new VMDWlanEncType();
-                item.EncType = MCommon.Helper.WlanHelper.WLanBssidFlatEncType.wpa2;
+                item.EncType = MCommon.Helper.WlanHelper.WLanBssidFlatEncType.WPA2_PSK;
                 EncTypeList.Add(item);
                 VMDPageCnfRouterWLAN = new VMDPageCnfRouterWLAN();
                 VMDPageCnfRouterWLAN.Secret = "123456789012";
@@ -105,26 +103,26 @@ namespace WizConnectionNS.Pages.PageCnfRouterWLAN
             if (item == null) return;
             switch (item.EncType)
             {
-                case MCommon.Helper.WlanHelper.WLanBssidFlatEncType.none:
+                case MCommon.Helper.WlanHelper.WLanBssidFlatEncType.Open:
                     EncrytionHint.Value = "keine Sicherheit";
                     break;
-                case MCommon.Helper.WlanHelper.WLanBssidFlatEncType.wep:
+                case MCommon.Helper.WlanHelper.WLanBssidFlatEncType.WEP:
                     EncrytionHint.Value = "Mittlere Sicherheit mit WEP";
                     break;
-                case MCommon.Helper.WlanHelper.WLanBssidFlatEncType.wpa:
+                case MCommon.Helper.WlanHelper.WLanBssidFlatEncType.WPA_PSK:
                     EncrytionHint.Value = "Hohe Sicherheit mit WPA (min. 8 Zeichen)";
                     break;
-                case MCommon.Helper.WlanHelper.WLanBssidFlatEncType.wpa2:
+                case MCommon.Helper.WlanHelper.WLanBssidFlatEncType.WPA2_PSK:
                     EncrytionHint.Value = "Höchste Sicherheit mit WPA2 (min. 8 Zeichen)";
                     break;
-                case MCommon.Helper.WlanHelper.WLanBssidFlatEncType.unknown:
+                case MCommon.Helper.WlanHelper.WLanBssidFlatEncType.Unknown:
                     EncrytionHint.Value = "";
                     break;
-                case MCommon.Helper.WlanHelper.WLanBssidFlatEncType.undefined:
+                case MCommon.Helper.WlanHelper.WLanBssidFlatEncType.Undefined:
                     EncrytionHint.Value = "";
                     break;
             }
-            if (VMDPageCnfRouterWLAN.EncTypeSel.Value.EncType == MCommon.Helper.WlanHelper.WLanBssidFlatEncType.none)
+            if (VMDPageCnfRouterWLAN.EncTypeSel.Value.EncType == MCommon.Helper.WlanHelper.WLanBssidFlatEncType.Open)
             {
                 // Hidden, unlike Collapsed, keeps the layout space, so the controls below do not
                 // move when the type changes.

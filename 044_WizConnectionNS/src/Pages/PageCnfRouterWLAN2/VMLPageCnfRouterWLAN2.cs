@@ -7,7 +7,6 @@ using PrimitivesEx = System.Windows.Controls.Primitives;
 
 using Fendavel.MInfraIS2;
 using Fendavel.MInfraIS2.Info;
-using Fendavel.MInfraIS2.Helper;
 using Fendavel.MSystemHlp.OS;
 using Fendavel.MSystemHlp.WLAN;
 using MCommon;
@@ -17,12 +16,9 @@ using ObmeRia.Model;
 using ObmeRia.MView;
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.MView.DatabindingHelper;
-using ObmeRia.MView.CmdBinding;
 using ObmeRia.MView.Helper;
-using ObmeRia.Notification;
 using DlgManagerNS;
 using MWindowsFormsHlp;
-using WizConnectionNS.Shared.Model;
 using WizConnectionNS.Shared.MView;
 
 using MessageBox = DlgManagerNS.MessageBox;
@@ -97,7 +93,7 @@ namespace WizConnectionNS.Pages.PageCnfRouterWLAN2
 		{
 			// Only Next is offered. The data is committed through ApplyChanges in OnNext or
 			// OnFinish.
-			this._PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.Next);
+			this._PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.wbuttNext);
 
 			this.vm.VMDPageCnfRouterWLAN = this.param.VMDPageCnfRouterWLAN;
 			this.vm.PasswordBoxDB = this.param.VMDPageCnfRouterWLAN.InOutSecret;
@@ -127,7 +123,7 @@ namespace WizConnectionNS.Pages.PageCnfRouterWLAN2
 
 			// The router must still be present, signaled and visible as EXIST. Otherwise the page
 			// refuses to activate.
-			if(this._router == null || this._router.isSignaled == false || this._router.Visibility != Fendavel.MInfraIS2.Info.Visibility.EXIST)
+			if(this._router == null || this._router.isSignaled == false || this._router.Visibility != Fendavel.MInfraIS2.Info.Visibility.Detected)
 			{
 				var strMsg = "Der gewählte Router wurde nicht mehr erkannt.\n\n" +
 					"Bitte prüfen Sie die Verbindungen und das Gerät.";
@@ -162,20 +158,20 @@ namespace WizConnectionNS.Pages.PageCnfRouterWLAN2
 				this.vm.EncTypeList.Clear();
 
 				VMDWlanEncType encType = new VMDWlanEncType();
-				encType.EncType = WLanBssidFlatEncType.Wpa2Psk;
+				encType.EncType = WLanBssidFlatEncType.WPA2_PSK;
 				this.vm.EncTypeList.Add(encType);
 				this.vm.VMDPageCnfRouterWLAN.EncTypeSel.Value = encType;
 
 				encType = new VMDWlanEncType();
-				encType.EncType = WLanBssidFlatEncType.WPA1WPA2;
+				encType.EncType = WLanBssidFlatEncType.WPA2_PSK;
 				this.vm.EncTypeList.Add(encType);
 
 				encType = new VMDWlanEncType();
-				encType.EncType = WLanBssidFlatEncType.Wep;
+				encType.EncType = WLanBssidFlatEncType.WEP;
 				this.vm.EncTypeList.Add(encType);
 
 				encType = new VMDWlanEncType();
-				encType.EncType = WLanBssidFlatEncType.NoneOpen;
+				encType.EncType = WLanBssidFlatEncType.Open;
 				this.vm.EncTypeList.Add(encType);
             }
 
@@ -334,26 +330,26 @@ namespace WizConnectionNS.Pages.PageCnfRouterWLAN2
 				switch (this.vm.VMDPageCnfRouterWLAN.EncTypeSel.Value.EncType)
 				{
 					// Unknown types are treated as open, so no key is required or checked.
-					case WLanBssidFlatEncType.NoneOpen:
+					case WLanBssidFlatEncType.Open:
 					default:
 						{
-							_newRouterWlanData.m_BeaconType = E_WLAN_BEACON_TYPE.E_Off_0;
+							_newRouterWlanData.m_BeaconType = E_WLAN_BEACON_TYPE.NONE;
 							wpKeyValidation = false;
 						}
 						break;
-					case WLanBssidFlatEncType.Wep:
+					case WLanBssidFlatEncType.WEP:
 						{
-							_newRouterWlanData.m_BeaconType = E_WLAN_BEACON_TYPE.E_WEP_1;
+							_newRouterWlanData.m_BeaconType = E_WLAN_BEACON_TYPE.BASIC;
 						}
 						break;
-					case WLanBssidFlatEncType.Wpa2Psk:
+					case WLanBssidFlatEncType.WPA2_PSK:
 						{
-							_newRouterWlanData.m_BeaconType = E_WLAN_BEACON_TYPE.E_WPA2_2;
+							_newRouterWlanData.m_BeaconType = E_WLAN_BEACON_TYPE.WPA2_11i;
 						}
 						break;
-					case WLanBssidFlatEncType.WPA1WPA2:
+					case WLanBssidFlatEncType.WPA_PSK:
 						{
-							_newRouterWlanData.m_BeaconType = E_WLAN_BEACON_TYPE.E_WPA_Mixed_256_4;
+							_newRouterWlanData.m_BeaconType = E_WLAN_BEACON_TYPE.WPAand11i;
 						}
 						break;
 				}
@@ -379,9 +375,9 @@ namespace WizConnectionNS.Pages.PageCnfRouterWLAN2
 				{
 					bool keyAccepted = true;
 
-					if ((_newRouterWlanData.m_BeaconType == E_WLAN_BEACON_TYPE.E_WPA2_2)
-                        || (_newRouterWlanData.m_BeaconType == E_WLAN_BEACON_TYPE.E_Mixed_WPA_WPA2_8)
-                        || (_newRouterWlanData.m_BeaconType == E_WLAN_BEACON_TYPE.E_WPA_Mixed_256_4))
+					if ((_newRouterWlanData.m_BeaconType == E_WLAN_BEACON_TYPE.WPA2_11i)
+                        || (_newRouterWlanData.m_BeaconType == E_WLAN_BEACON_TYPE.WPAand11i)
+                        || (_newRouterWlanData.m_BeaconType == E_WLAN_BEACON_TYPE.WPAand11i))
 					{
 						this.param.VMDPageCnfRouterWLAN.rtrWLANEncrKeyUserInputIsAscii = false;
 
@@ -408,7 +404,7 @@ namespace WizConnectionNS.Pages.PageCnfRouterWLAN2
 
 					// A WEP key must pass the 128-bit check. An ASCII key is then turned into hex.
 					// The ASCII flag lets later steps know the user typed ASCII.
-					if (keyAccepted && this._newRouterWlanData.m_BeaconType == E_WLAN_BEACON_TYPE.E_WEP_1)
+					if (keyAccepted && this._newRouterWlanData.m_BeaconType == E_WLAN_BEACON_TYPE.BASIC)
 					{
 						if (WlanKeyConverterValidator.IsWepKey128Bit(this._newRouterWlanData.m_EncryptionKey) == false)
 						{
@@ -508,19 +504,19 @@ namespace WizConnectionNS.Pages.PageCnfRouterWLAN2
                     {
                         foreach (VMDWlanEncType encDescription in this.vm.EncTypeList)
                         {
-                            if ((profile.Encryption == WLanObleNorEncryption.Wpa2) && (encDescription.EncType == WLanBssidFlatEncType.Wpa2Psk))
+                            if ((profile.Encryption == WLanObleNorEncryption.Wpa2) && (encDescription.EncType == WLanBssidFlatEncType.WPA2_PSK))
                             {
                                 this.vm.VMDPageCnfRouterWLAN.EncTypeSel.Value = encDescription;
                                 break;
                             }
                             else if ((profile.Encryption == WLanObleNorEncryption.Mixed || profile.Encryption == WLanObleNorEncryption.Wpa)
-                                && (encDescription.EncType == WLanBssidFlatEncType.WPA1WPA2))
+                                && (encDescription.EncType == WLanBssidFlatEncType.WPA2_PSK))
                             {
                                 this.vm.VMDPageCnfRouterWLAN.EncTypeSel.Value = encDescription;
                                 break;
                             }
-                            else if (((profile.Encryption == WLanObleNorEncryption.Open_WEP) && (encDescription.EncType == WLanBssidFlatEncType.Wep)) ||
-                                ((profile.Encryption == WLanObleNorEncryption.None) && (encDescription.EncType == WLanBssidFlatEncType.NoneOpen)))
+                            else if (((profile.Encryption == WLanObleNorEncryption.Open_WEP) && (encDescription.EncType == WLanBssidFlatEncType.WEP)) ||
+                                ((profile.Encryption == WLanObleNorEncryption.None) && (encDescription.EncType == WLanBssidFlatEncType.Open)))
                             {
                                 this.vm.VMDPageCnfRouterWLAN.EncTypeSel.Value = encDescription;
                                 break;
@@ -569,19 +565,19 @@ namespace WizConnectionNS.Pages.PageCnfRouterWLAN2
 			Int32 keyLen = 0;
 			switch (this.vm.VMDPageCnfRouterWLAN.EncTypeSel.Value.EncType)
 			{
-				case WLanBssidFlatEncType.NoneOpen:
+				case WLanBssidFlatEncType.Open:
 					break;
-				case WLanBssidFlatEncType.Wep:
+				case WLanBssidFlatEncType.WEP:
 					// 13 ASCII characters give the 104-bit key of 128-bit WEP. That length passes
 					// the WEP check and is then turned into 26 hex digits.
 					keyLen = 13;
 					break;
-				case WLanBssidFlatEncType.Wpa2Psk:
-				case WLanBssidFlatEncType.WPA1WPA2:
+				case WLanBssidFlatEncType.WPA2_PSK:
+				case WLanBssidFlatEncType.WPA_PSK:
 					// 20 characters fit inside the WPA passphrase range of 8 to 63.
 					keyLen = 20;
 					break;
-				case WLanBssidFlatEncType.NotSupportedAuthOpenEncEnabled:
+				case WLanBssidFlatEncType.Unknown:
 					break;
 				default:
 					break;

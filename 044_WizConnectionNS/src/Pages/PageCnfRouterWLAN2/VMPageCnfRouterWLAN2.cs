@@ -84,12 +84,12 @@ namespace WizConnectionNS.Pages.PageCnfRouterWLAN2
 
 				// WPA_TKIP
 				vmd = new VMDWlanEncType();
-				vmd.EncType = MCommon.Helper.WlanHelper.WLanBssidFlatEncType.WPA_TKIP;
+				vmd.EncType = MCommon.Helper.WlanHelper.WLanBssidFlatEncType.WPA_PSK;
 				EncTypeList.Add(vmd);
 
 				// WPA2_AES
 				vmd = new VMDWlanEncType();
-				vmd.EncType = MCommon.Helper.WlanHelper.WLanBssidFlatEncType.WPA2_AES;
+				vmd.EncType = MCommon.Helper.WlanHelper.WLanBssidFlatEncType.WPA2_PSK;
 				EncTypeList.Add(vmd);
 
 				NotifacationSSIDVisibility.Value = Visibility.Visible;
@@ -196,13 +196,13 @@ namespace WizConnectionNS.Pages.PageCnfRouterWLAN2
                 case WlanHelper.WLanBssidFlatEncType.WEP:
                     this.EncrytionHint.Value = "Mittlere Sicherheit mit WEP";
                     break;
-                case WlanHelper.WLanBssidFlatEncType.WPA_TKIP:
+                case WlanHelper.WLanBssidFlatEncType.WPA_PSK:
                     this.EncrytionHint.Value = "Hohe Sicherheit mit WPA (min. 8 Zeichen)";
                     break;
-                case WlanHelper.WLanBssidFlatEncType.WPA2_AES:
+                case WlanHelper.WLanBssidFlatEncType.WPA2_PSK:
                     this.EncrytionHint.Value = "Höchste Sicherheit mit WPA2 (min. 8 Zeichen)";
                     break;
-                case WlanHelper.WLanBssidFlatEncType.WPA_None: 
+                case WlanHelper.WLanBssidFlatEncType.Undefined: 
                     this.EncrytionHint.Value = "";
                     break;
                 // Any other encryption type keeps the previous hint text.

@@ -2,12 +2,11 @@ using MCommon.Helper;
 using Fendavel.MInfraIS2.Info;
 using ObmeRia.Model;
 using ObmeRia.MView;
-using ObmeRia.MView.Attributes;
 using ObmeRia.MView.BaseClasses;
-using ObmeRia.MView.Common;
 using ObmeRia.MView.DatabindingHelper;
 using ObmeRia.View.Controls;
 using WizConnectionNS.Shared.MView;
+using WizConnectionNS.Shared.View.Helper;
 
 namespace WizConnectionNS.Pages.PageCnfRouterWLANSwitch
 {
@@ -32,7 +31,7 @@ namespace WizConnectionNS.Pages.PageCnfRouterWLANSwitch
             // The mode is written to the shared parameters before navigating, so it is already set
             // when the edit popup becomes active.
             param.pageCnfTR64RouterConfigMode = PageCnfTR64RouterConfigMode.Edit;
-            _PM.SetActivePage((int)PageName.PageCnfRouterWLANPopup_Edit, true, false);
+            _PM.SetActivePage((int)PageIDWizConnection.PageCnfRouterWLAN2, true, false);
         }
 
         #endregion
@@ -52,13 +51,13 @@ namespace WizConnectionNS.Pages.PageCnfRouterWLANSwitch
                 // create a profile.
                 param.VMDPageCnfRouterWLAN.noProfileCreation = true;
                 param.pageCnfTR64RouterConfigMode = PageCnfTR64RouterConfigMode.SwitchOFF;
-                _PM.SetActivePage((int)PageName.PageCnfRouterWLANPopup_SwitchPopup_ON, true, false);
+                _PM.SetActivePage((int)PageIDWizConnection.PageIDCnfRouterHint, true, false);
             }
             else
             {
                 param.VMDPageCnfRouterWLAN.noProfileCreation = true;
                 param.pageCnfTR64RouterConfigMode = PageCnfTR64RouterConfigMode.SwitchON;
-                _PM.SetActivePage((int)PageName.PageCnfRouterWLANPopup_SwitchPopup_OFF, true, false);
+                _PM.SetActivePage((int)PageIDWizConnection.PageIDCnfRouterHint, true, false);
             }
         }
         #endregion
@@ -113,7 +112,7 @@ namespace WizConnectionNS.Pages.PageCnfRouterWLANSwitch
             }
             // No wizard buttons on this page. The user leaves only through the edit or switch
             // commands, which open popup pages.
-            _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.None);
+            _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.wbuttNone);
 
             // All remaining overrides only pass the call on to the PageCalled… hooks, whose return
             // values decide activation, page change and cancel.

@@ -1,8 +1,6 @@
 using MCommon.Helper;
 using ObmeRia.MView;
-using ObmeRia.MView.Attributes;
 using ObmeRia.MView.BaseClasses;
-using ObmeRia.MView.Common;
 using ObmeRia.MView.DatabindingHelper;
 using ObmeRia.View.Controls;
 using System.Windows.Input;

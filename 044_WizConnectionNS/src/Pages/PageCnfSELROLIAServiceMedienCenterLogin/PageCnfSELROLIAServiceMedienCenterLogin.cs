@@ -14,9 +14,9 @@ using ObmeRia.MView.BaseClasses;
 using ObmeRia.MView.DatabindingHelper;
 using ObmeRia.MView.Helper;
 using ObmeRia.View.Helper;
-using ObmeRia.View.NavigationFramework;
 using LORRAVEX.Model;
 using WizConnectionNS.Shared.MView;
+using static ObmeRia.MView.BaseClasses.VMLPageManagBase;
 
 namespace WizConnectionNS.Pages.PageCnfSELROLIAServiceMedienCenterLogin
 {
@@ -76,7 +76,7 @@ namespace WizConnectionNS.Pages.PageCnfSELROLIAServiceMedienCenterLogin
             }
         }
 
-        private SELROLIAServicesLoginVerificationStatus _MedienCenterLoginValidity = SELROLIAServicesLoginVerificationStatus._Reserved;
+        private SELROLIAServicesLoginVerificationStatus _MedienCenterLoginValidity = SELROLIAServicesLoginVerificationStatus.Invalid_reentrance;
 
         // Helper class Login and password only for LoginDialogueBackgroundWorker()
         class LoginAndPassword
@@ -138,7 +138,7 @@ namespace WizConnectionNS.Pages.PageCnfSELROLIAServiceMedienCenterLogin
                 worker.ReportProgress(70, "Versuche das Mediencenter als Laufwerk einzubinden");
                 // The drive is mapped only after a verified OK. Every other status, including a
                 // cancelled check, ends the worker here without mounting.
-                if (_MedienCenterLoginValidity != SELROLIAServicesLoginVerificationStatus.OK)
+                if (_MedienCenterLoginValidity != SELROLIAServicesLoginVerificationStatus.NoError)
                 {
                     return;
                 }
@@ -235,18 +235,18 @@ namespace WizConnectionNS.Pages.PageCnfSELROLIAServiceMedienCenterLogin
         {
             switch (err)
             {
-                case SELROLIAServicesLoginVerificationStatus.OK:
+                case SELROLIAServicesLoginVerificationStatus.NoError:
                     return LoginDataDialogueNotifications.NoError;
 
-                case SELROLIAServicesLoginVerificationStatus.INVALID_CREDENTIALS:
+                case SELROLIAServicesLoginVerificationStatus.Invalid_unauthorized_login_data:
                     return LoginDataDialogueNotifications.InvalidLogin;
 
-                case SELROLIAServicesLoginVerificationStatus.INVALID_CREDENTIALS_BUT_PASSED_BASIC_AUTH:
+                case SELROLIAServicesLoginVerificationStatus.Invalid_not_booked:
                     return LoginDataDialogueNotifications.InvalidLoginNotBooked;
 
-                case SELROLIAServicesLoginVerificationStatus.NOT_VERIFIED_RETRY_LATER:
-                case SELROLIAServicesLoginVerificationStatus._Error:
-                case SELROLIAServicesLoginVerificationStatus._Reserved:
+                case SELROLIAServicesLoginVerificationStatus.Invalid_not_verified_yet:
+                case SELROLIAServicesLoginVerificationStatus.Invalid_unknown_error:
+                case SELROLIAServicesLoginVerificationStatus.Invalid_reentrance:
                     break;
             }
             return LoginDataDialogueNotifications.UnknownError;
@@ -284,7 +284,7 @@ namespace WizConnectionNS.Pages.PageCnfSELROLIAServiceMedienCenterLogin
             // overwritten with NOT_VERIFIED_RETRY_LATER afterwards, not before.
             save_login_data(vm.MedienCenterLoginUser.Value, _getCurrentPassword());
 
-            _config.MedienCenterLoginStatus = SELROLIAServicesLoginVerificationStatus.NOT_VERIFIED_RETRY_LATER;
+            _config.MedienCenterLoginStatus = SELROLIAServicesLoginVerificationStatus.Invalid_not_verified_yet;
 
             DlgManagerNS.MessageBox.Show(this.SafeOwner()
                 , "Keine Verbindung mit dem Internet gefunden"
@@ -308,10 +308,10 @@ namespace WizConnectionNS.Pages.PageCnfSELROLIAServiceMedienCenterLogin
         public override bool OnSetActive()
         {
             SetupButtons();
-            _PM.SetWizardButtons(PageManagWizButtonsFlags.FINISH_ENABLED |
-                                 PageManagWizButtonsFlags.CANCEL_ENABLED); // deactivate help button
+            _PM.SetWizardButtons(PageManagWizButtonsFlags.wbuttFinish |
+                                 PageManagWizButtonsFlags.wbuttNone); // deactivate help button
 
-            _PM.OnRealizeBottomButton(NavigBottomBtnID.CancelButton,
+            _PM.OnRealizeBottomButton(NavigBottomBtnID.NavAbort,
                                       new NavigBottomParameter("Abbrechen", Visibility.Visible,
                                                                true, false, true));
 
@@ -384,8 +384,8 @@ namespace WizConnectionNS.Pages.PageCnfSELROLIAServiceMedienCenterLogin
         #region Helper:
         private void SetupButtons()
         {
-            _PM.SetWizardButtons(PageManagWizButtonsFlags.NEXT_ENABLED |
-                                 PageManagWizButtonsFlags.CANCEL_ENABLED);
+            _PM.SetWizardButtons(PageManagWizButtonsFlags.wbuttNext |
+                                 PageManagWizButtonsFlags.wbuttNone);
         }
         #endregion
 
@@ -465,11 +465,11 @@ namespace WizConnectionNS.Pages.PageCnfSELROLIAServiceMedienCenterLogin
                 // The back stack is cleared after a successful or deferred login, so Back cannot
                 // return to this page with its old data.
                 _PM.ClearBackStack();
-                if (_param._startMode == WizConnectionStartMode.CnfSELROLIAServicesMedienCenter)
+                if (param._startMode == WizConnectionStartMode.CnfSELROLIAServicesMedienCenter)
                 {
                     // When the wizard was started only for this setting, it closes here and the
                     // method returns false instead of moving on.
-                    _PM.CloseWizWithCleanup();
+                    _PM.CloseWizWithCleanup(WizCloseState.Ok);
                 }
                 else
                 {

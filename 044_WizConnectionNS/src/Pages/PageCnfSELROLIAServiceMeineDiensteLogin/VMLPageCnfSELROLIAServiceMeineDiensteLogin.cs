@@ -7,8 +7,6 @@ using System.Windows.Input;
 using Fendavel.CommonUtils;
 
 using ObmeRia.Model;
-using ObmeRia.Common;
-using ObmeRia.Base;
 using ObmeRia.View;
 using ObmeRia.View.Helper;
 
@@ -18,10 +16,8 @@ using ObmeRia.MView.Helper;
 
 using LORRAVEX.Model;
 
-using WizConnectionNS.Properties.MViewResources;
 
 using WizConnectionNS.Shared.MView;
-using WizConnectionNS.Shared.Model;
 
 namespace WizConnectionNS.Pages.PageCnfSELROLIAServiceMeineDiensteLogin
 {
@@ -65,7 +61,7 @@ namespace WizConnectionNS.Pages.PageCnfSELROLIAServiceMeineDiensteLogin
             }
         } }
 
-        private SELROLIAServicesLoginVerificationStatus _MeineDiensteLoginValidity = SELROLIAServicesLoginVerificationStatus.NoValidation;
+        private SELROLIAServicesLoginVerificationStatus _MeineDiensteLoginValidity = SELROLIAServicesLoginVerificationStatus.Invalid_no_login_data;
 
         private string _MeineDiensteLoginPassword = null;
         /// <summary>
@@ -179,17 +175,17 @@ namespace WizConnectionNS.Pages.PageCnfSELROLIAServiceMeineDiensteLogin
         {
             switch (err)
             {
-            case  SELROLIAServicesLoginVerificationStatus.VerificationSucceeded:
+            case  SELROLIAServicesLoginVerificationStatus.NoError:
                 return LoginDataDialogueNotifications.NoError;
-            case SELROLIAServicesLoginVerificationStatus.InvalidLoginNotBooked:
+            case SELROLIAServicesLoginVerificationStatus.Invalid_not_booked:
                 return LoginDataDialogueNotifications.InvalidLoginNotBooked;
-            case SELROLIAServicesLoginVerificationStatus.InvalidLoginBooked:
+            case SELROLIAServicesLoginVerificationStatus.Invalid_unauthorized_login_data:
                 return LoginDataDialogueNotifications.InvalidLogin;
-            case SELROLIAServicesLoginVerificationStatus.InetNotAvailable:
+            case SELROLIAServicesLoginVerificationStatus.Invalid_connection_error:
                 break;
-            case SELROLIAServicesLoginVerificationStatus.InetAvailableNotYetChecked:
+            case SELROLIAServicesLoginVerificationStatus.Invalid_not_verified_yet:
                 break;
-            case SELROLIAServicesLoginVerificationStatus.NoValidation:
+            case SELROLIAServicesLoginVerificationStatus.Invalid_no_login_data:
                 break;
 
             }
@@ -222,7 +218,7 @@ namespace WizConnectionNS.Pages.PageCnfSELROLIAServiceMeineDiensteLogin
             // verification result, and the next line must overwrite it with InetNotAvailable.
             save_login_data(vm.MeineDiensteLoginUser.Value, _getCurrentPassword());
             
-            _config.MeineDiensteLoginStatus = SELROLIAServicesLoginVerificationStatus.InetNotAvailable;
+            _config.MeineDiensteLoginStatus = SELROLIAServicesLoginVerificationStatus.Invalid_connection_error;
             DlgManagerNS.MessageBox.Show(SafeOwner(), "Keine Verbindung mit dem Internet gefunden",
                                              "Ihr Computer ist zur Zeit nicht mit dem Internet verbunden. Die Überprüfung der Zugangsdaten findet nach dem nächsten erfolgreichen Verbindungsaufbau statt.",
                                              MessageBoxButton.OK,
@@ -257,8 +253,8 @@ namespace WizConnectionNS.Pages.PageCnfSELROLIAServiceMeineDiensteLogin
             // later call decides the final state.
             SetupButtons();
 
-            _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.btfBACK | VMLPageManagBase.PageManagWizButtonsFlags.btfNEXT);
-            _PM.OnRealizeBottomButton(NavigBottomBtnID.btfCANCEL, new NavigBottomParameter("Abbrechen", Visibility.Visible, true, false, true));
+            _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.wbuttBack | VMLPageManagBase.PageManagWizButtonsFlags.wbuttNext);
+            _PM.OnRealizeBottomButton(NavigBottomBtnID.NavAbort, new NavigBottomParameter("Abbrechen", Visibility.Visible, true, false, true));
 
             
             // Read _config here and set the vm
@@ -341,7 +337,7 @@ namespace WizConnectionNS.Pages.PageCnfSELROLIAServiceMeineDiensteLogin
 
         private void SetupButtons()
         {
-            _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.btfBACK | VMLPageManagBase.PageManagWizButtonsFlags.btfFINISH);
+            _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.wbuttBack | VMLPageManagBase.PageManagWizButtonsFlags.wbuttFinish);
         }
 
         #region OnCancel
@@ -432,7 +428,7 @@ namespace WizConnectionNS.Pages.PageCnfSELROLIAServiceMeineDiensteLogin
 
                 // Wenn die Seite aus dem Schritt für Dienste Einstellungen aufgerufen wurde,
                 // dann soll nach dem speichern der Login-Daten immer den Wizard beendet werden
-                if (_param._startMode == WizConnectionStartMode.CnfSELROLIAServicesMeineDienste)
+                if (param._startMode == WizConnectionStartMode.CnfSELROLIAServicesMeineDienste)
                 {
                     // When started directly for this service, the wizard closes right after
                     // saving. PageCalledOnNext still runs afterwards.

@@ -7,6 +7,7 @@ using ObmeRia.View.Helper;
 using ObmeRia.MView.Helper;
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.MView.DatabindingHelper;
+using static ObmeRia.MView.BaseClasses.VMLPageManagBase;
 
 namespace WizConnectionNS.Pages.PageCnfSELROLIAServicesOverview
 {
@@ -43,14 +44,14 @@ namespace WizConnectionNS.Pages.PageCnfSELROLIAServicesOverview
             }
         }
 
-        private LORRAVEX.Model.SELROLIAServicesLoginVerificationStatus _MedienCenterLoginValidity = LORRAVEX.Model.SELROLIAServicesLoginVerificationStatus.SELROLIALoginStatusTBD;
+        private LORRAVEX.Model.SELROLIAServicesLoginVerificationStatus _MedienCenterLoginValidity = LORRAVEX.Model.SELROLIAServicesLoginVerificationStatus.Invalid_not_verified_yet;
         private LORRAVEX.Model.SELROLIAServicesLoginVerificationStatus MedienCenterLoginValidity
         {
             get
             {
                 // Not cached: every read goes to the configuration, falling back to TBD without
                 // one.
-                _MedienCenterLoginValidity = _config != null?_config.MedienCenterLoginStatus:LORRAVEX.Model.SELROLIAServicesLoginVerificationStatus.SELROLIALoginStatusTBD;
+                _MedienCenterLoginValidity = _config != null?_config.MedienCenterLoginStatus:LORRAVEX.Model.SELROLIAServicesLoginVerificationStatus.Invalid_not_verified_yet;
                 return _MedienCenterLoginValidity;
             }
             set
@@ -89,7 +90,7 @@ namespace WizConnectionNS.Pages.PageCnfSELROLIAServicesOverview
             {
                 // Unlike the Mediencenter status, the fallback without a configuration is
                 // NotValid.
-                _MeineDiensteLoginValidity = _config != null?_config.MeineDiensteLoginStatus:LORRAVEX.Model.SELROLIAServicesLoginVerificationStatus.NotValid;
+                _MeineDiensteLoginValidity = _config != null?_config.MeineDiensteLoginStatus:LORRAVEX.Model.SELROLIAServicesLoginVerificationStatus.Invalid_unauthorized_login_data;
                 return _MeineDiensteLoginValidity;
             }
             set
@@ -114,14 +115,14 @@ namespace WizConnectionNS.Pages.PageCnfSELROLIAServicesOverview
         {
             MedienCenterLogin = "";
             _config.MedienCenterPassword = "";
-            MedienCenterLoginValidity = LORRAVEX.Model.SELROLIAServicesLoginVerificationStatus.NotValid;
+            MedienCenterLoginValidity = LORRAVEX.Model.SELROLIAServicesLoginVerificationStatus.Invalid_unauthorized_login_data;
         }
 
         internal void deleteMeineDiensteLogin()
         {
             MeineDiensteLogin = "";
             _config.MeineDienstePassword = "";
-            MeineDiensteLoginValidity = LORRAVEX.Model.SELROLIAServicesLoginVerificationStatus.NotValid;
+            MeineDiensteLoginValidity = LORRAVEX.Model.SELROLIAServicesLoginVerificationStatus.Invalid_unauthorized_login_data;
         }
 
 		public override void OnInitPage() {
@@ -149,11 +150,11 @@ namespace WizConnectionNS.Pages.PageCnfSELROLIAServicesOverview
                 vm.MeineDiensteLoginStatus.Value = MeineDiensteLoginValidity;
                 vm.MeineDiensteLoginName = MeineDiensteLogin;
 
-                _PM.SetWizardButtons (PageManagWizButtonsFlags.IsFinish);
+                _PM.SetWizardButtons (PageManagWizButtonsFlags.wbuttFinish);
 
                 // Hides Next and shows Finish, so this page acts as the last step.
-                _PM.OnRealizeBottomButton (NavigBottomBtnID.Next, new NavigBottomParameter (null, Visibility.Collapsed, false, false, false));
-                _PM.OnRealizeBottomButton (NavigBottomBtnID.Finish, new NavigBottomParameter ("Fertigstellen", Visibility.Visible, true, false, false));
+                _PM.OnRealizeBottomButton (NavigBottomBtnID.NavNext, new NavigBottomParameter (null, Visibility.Collapsed, false, false, false));
+                _PM.OnRealizeBottomButton (NavigBottomBtnID.NavFinish, new NavigBottomParameter ("Fertigstellen", Visibility.Visible, true, false, false));
 
                 return PageCalledOnSetActive (this);
             }

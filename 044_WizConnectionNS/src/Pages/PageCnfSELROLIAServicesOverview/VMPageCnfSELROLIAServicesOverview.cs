@@ -52,11 +52,11 @@ namespace WizConnectionNS.Pages.PageCnfSELROLIAServicesOverview
         
         public VMPageCnfSELROLIAServicesOverview()
         {
-            MedienCenterLoginStatus = new MViewType<SELROLIAServicesLoginVerificationStatus>(SELROLIAServicesLoginVerificationStatus.SELROLIALoginStatusTBD);
+            MedienCenterLoginStatus = new MViewType<SELROLIAServicesLoginVerificationStatus>(SELROLIAServicesLoginVerificationStatus.Invalid_not_verified_yet);
             MedienCenterLoginUserComment = new MViewType<string>("");
             // Collapsed until the page logic checks WebDAV support on init.
             VisibleOnVistaWin7Visibility = new MViewType<Visibility>(Visibility.Collapsed);
-            MeineDiensteLoginStatus = new MViewType<SELROLIAServicesLoginVerificationStatus>(SELROLIAServicesLoginVerificationStatus.SELROLIALoginStatusTBD);
+            MeineDiensteLoginStatus = new MViewType<SELROLIAServicesLoginVerificationStatus>(SELROLIAServicesLoginVerificationStatus.Invalid_not_verified_yet);
             MeineDiensteLoginUserComment = new MViewType<string>("");
 
             BindingCMDNewMediencenterLogin = new CommandBinding (CMDNewMediencenterLogin, HandleExecutedNewMediencenterLogin);

@@ -11,6 +11,7 @@ using System.Runtime.InteropServices;
 using System.Windows.Threading;
 using Fendavel.MInfraIS2.Info;
 using ObmeRia.View.Helper;
+using Visibility = System.Windows.Visibility;
 
 namespace WizConnectionNS.Pages.PageCnfTalvoZoHS
 {
@@ -63,13 +64,13 @@ namespace WizConnectionNS.Pages.PageCnfTalvoZoHS
 
             // Only the hotspot start mode leads on to a further page; every other start mode ends
             // the wizard here.
-            if (base.param._startMode == WizConnectionNS.Shared.MView.WizConnectionStartMode.CnfGalraTiaHS)
+            if (base.param._startMode == WizConnectionNS.Shared.MView.WizConnectionStartMode.CnfTMobHS)
             {
-                this._PM.SetWizardButtons(ObmeRia.MView.BaseClasses.VMLPageManagBase.PageManagWizButtonsFlags.Next);
+                this._PM.SetWizardButtons(ObmeRia.MView.BaseClasses.VMLPageManagBase.PageManagWizButtonsFlags.wbuttNext);
             }
             else
             {
-                this._PM.SetWizardButtons(ObmeRia.MView.BaseClasses.VMLPageManagBase.PageManagWizButtonsFlags.Finish);
+                this._PM.SetWizardButtons(ObmeRia.MView.BaseClasses.VMLPageManagBase.PageManagWizButtonsFlags.wbuttFinish);
             }
 
 
@@ -389,9 +390,9 @@ namespace WizConnectionNS.Pages.PageCnfTalvoZoHS
                         // the save.
                         if ((cmioaTmoWLANAdapter == null) || (!cmioaTmoWLANAdapter.IsWlan()) ||
                             (!cmioaTmoWLANAdapter.isSignaled) ||
-                            ((cmioaTmoWLANAdapter.AdapterState != AdapterStateValues.ASV_Associated) &&
-                            (cmioaTmoWLANAdapter.AdapterState != AdapterStateValues.ASV_DisassociationPending) &&
-                            (cmioaTmoWLANAdapter.AdapterState != AdapterStateValues.ASV_RadioTurnedOff)))
+                            ((cmioaTmoWLANAdapter.AdapterState != AdapterStateValues.L3IP_Up) &&
+                            (cmioaTmoWLANAdapter.AdapterState != AdapterStateValues.L3IP_Down) &&
+                            (cmioaTmoWLANAdapter.AdapterState != AdapterStateValues.L2MediaWLan_Down)))
                         {
                             this._vmlWlanHelper.ShowWLANInterfaceNotFoundErrorMsg(this._PM.wndOwnable);
                             return false;

@@ -272,7 +272,7 @@ namespace WizConnectionNS.Pages.PageCnfWLANChannel
 
         public void ActivateNextButton()
         {
-            _PM.SetWizardButtons(ObmeRia.MView.BaseClasses.VMLPageManagBase.PageManagWizButtonsFlags.Next);
+            _PM.SetWizardButtons(ObmeRia.MView.BaseClasses.VMLPageManagBase.PageManagWizButtonsFlags.wbuttNext);
         }
 
         /// <summary>
@@ -280,7 +280,7 @@ namespace WizConnectionNS.Pages.PageCnfWLANChannel
         /// </summary>
         public void DeactivateNextButton()
         {
-            _PM.SetWizardButtons(ObmeRia.MView.BaseClasses.VMLPageManagBase.PageManagWizButtonsFlags.Finish);
+            _PM.SetWizardButtons(ObmeRia.MView.BaseClasses.VMLPageManagBase.PageManagWizButtonsFlags.wbuttFinish);
         }
 
         #endregion
@@ -318,7 +318,7 @@ namespace WizConnectionNS.Pages.PageCnfWLANChannel
 
 
             // Lese ChannelList aller WLANS aus MIS aus, die noch existieren und nicht zur Verbindung mit dem Rourter gehören
-            IEnumerable<CMIOB_WLanBssid> wLanBssidOBsWithChannel = _misMain.GetWLanBssidObjects().Where(c => c.Visibility == Fendavel.MInfraIS2.Info.Visibility.Visible && c.isSignaled && c.ChannelList != null && c.ChannelList.Length != 0);
+            IEnumerable<CMIOB_WLanBssid> wLanBssidOBsWithChannel = _misMain.GetWLanBssidObjects().Where(c => c.Visibility == Fendavel.MInfraIS2.Info.Visibility.Detected && c.isSignaled && c.ChannelList != null && c.ChannelList.Length != 0);
 
             vm.ChannelCoverageItems.DisableCollectionChangedEvents();
             vm.ChannelCoverageItems.Clear();

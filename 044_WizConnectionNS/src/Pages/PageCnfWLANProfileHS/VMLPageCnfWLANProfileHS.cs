@@ -13,6 +13,8 @@ using ObmeRia.MView;
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.Model;
 using WizConnectionNS.Shared.MView;
+using DatabindingHelper = ObmeRia.MView.DatabindingHelper;
+using Visibility = System.Windows.Visibility;
 
 namespace WizConnectionNS.Pages.PageCnfWLANProfileHS
 {
@@ -109,15 +111,15 @@ namespace WizConnectionNS.Pages.PageCnfWLANProfileHS
             // Set wizard buttons
             if (param._startMode == WizConnectionStartMode.CnfWlanProfHS)
             {
-                _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.WizardButtonSuccess);
+                _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.wbuttFinishOK);
             }
             else if (param._startMode == WizConnectionStartMode.Welcome_InitalConfig)
             {
-                _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.WizardButtonNext);
+                _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.wbuttNext);
             }
             else
             {
-                _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.WizardButtonNext);
+                _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.wbuttNext);
             }
 
             // Prepare parameters (ViewModel). (VM will be destroyed after dialog / wizard is closed / canceled)
@@ -191,7 +193,7 @@ namespace WizConnectionNS.Pages.PageCnfWLANProfileHS
 
 
             // Which title?
-            if (vm.VMDPageCnfWLANProfileHS.EncType == WlanHelper.WLanBssidFlatEncType.Clear)
+            if (vm.VMDPageCnfWLANProfileHS.EncType == WlanHelper.WLanBssidFlatEncType.Open)
             {
                 // Network key is not required, because network is unencrypted
                 vm.NetzwerkschluesselVisibility.Value = Visibility.Collapsed;
@@ -442,7 +444,7 @@ namespace WizConnectionNS.Pages.PageCnfWLANProfileHS
             return new List<CMIOB_WLanBssid>(_misMain.GetWLanBssidObjects(
                 delegate(CMIOB_WLanBssid b)
                 {
-                    return ((b.Visibility == Fendavel.MInfraIS2.Info.Visibility.Visible) && 
+                    return ((b.Visibility == Fendavel.MInfraIS2.Info.Visibility.Detected) && 
                         (!b.SsidUnknown) && 
                         (b.Ssid == vm.VMDPageCnfWLANProfileHS.Ssid.Value) &&
                         (b.IsWPSAvailable));
@@ -491,7 +493,7 @@ namespace WizConnectionNS.Pages.PageCnfWLANProfileHS
         {
             string wlanPlainSecret = string.Empty;
 
-            if (vm.VMDPageCnfWLANProfileHS.EncType != WlanHelper.WLanBssidFlatEncType.Clear)
+            if (vm.VMDPageCnfWLANProfileHS.EncType != WlanHelper.WLanBssidFlatEncType.Open)
             {
                 // Netzwerkschluessel only required on encrypted networks
                 if (vm.VMDPageCnfWLANProfileHS.CreateNewProfile || vm.VMDPageCnfWLANProfileHS.changedNetzwerkschluessel || _profileKeyWasEmptyForceWrite)

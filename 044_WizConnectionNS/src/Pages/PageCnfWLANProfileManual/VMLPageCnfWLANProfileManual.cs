@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
-using Fendavel.MInfraIS2.Exceptions;
 using Fendavel.MSystemHlp.OS;
 using Fendavel.MSystemHlp.WLAN;
 using MCommon.Helper;
@@ -91,12 +90,12 @@ namespace WizConnectionNS.Pages.PageCnfWLANProfileManual {
         #endregion
         public override bool OnSetActive() {
             if (param._startMode == WizConnectionStartMode.CnfWlanProfManual) {
-                _PM.SetWizardButtons(ObmeRia.MView.BaseClasses.VMLPageManagBase.PageManagWizButtonsFlags.Back|
-                                     ObmeRia.MView.BaseClasses.VMLPageManagBase.PageManagWizButtonsFlags.Finish);
+                _PM.SetWizardButtons(ObmeRia.MView.BaseClasses.VMLPageManagBase.PageManagWizButtonsFlags.wbuttBack|
+                                     ObmeRia.MView.BaseClasses.VMLPageManagBase.PageManagWizButtonsFlags.wbuttFinish);
             } else if(param._startMode == WizConnectionStartMode.Welcome_InitalConfig) {
-                _PM.SetWizardButtons(ObmeRia.MView.BaseClasses.VMLPageManagBase.PageManagWizButtonsFlags.Next);
+                _PM.SetWizardButtons(ObmeRia.MView.BaseClasses.VMLPageManagBase.PageManagWizButtonsFlags.wbuttNext);
             } else { // WizConnectionStartMode.WLAN_StartConfig
-                _PM.SetWizardButtons(ObmeRia.MView.BaseClasses.VMLPageManagBase.PageManagWizButtonsFlags.Next);
+                _PM.SetWizardButtons(ObmeRia.MView.BaseClasses.VMLPageManagBase.PageManagWizButtonsFlags.wbuttNext);
             }
             vm.PasswordBoxDB = param.VMDPageCnfWLANProfileManual.InOutSecret;
 
@@ -249,12 +248,12 @@ namespace WizConnectionNS.Pages.PageCnfWLANProfileManual {
             vm.EncTypeList.Clear();
 
             VMDWlanEncType e = new VMDWlanEncType();
-            e.EncType = WlanHelper.WLanBssidFlatEncType.WPA2Personal;
+            e.EncType = WlanHelper.WLanBssidFlatEncType.WPA2_PSK;
             vm.EncTypeList.Add(e);
             if (param.VMDPageCnfWLANProfileManual.EncType == e.EncType) vm.EncTypeSel.Value = e;
 
             e = new VMDWlanEncType();
-            e.EncType = WlanHelper.WLanBssidFlatEncType.WPAPersonal;
+            e.EncType = WlanHelper.WLanBssidFlatEncType.WPA_PSK;
             vm.EncTypeList.Add(e);
             if (param.VMDPageCnfWLANProfileManual.EncType == e.EncType) vm.EncTypeSel.Value = e;
             
@@ -371,8 +370,8 @@ namespace WizConnectionNS.Pages.PageCnfWLANProfileManual {
                     }
 
                     if (vm.EncTypeSel.Value.EncType == WlanHelper.WLanBssidFlatEncType.WEP ||
-                        vm.EncTypeSel.Value.EncType == WlanHelper.WLanBssidFlatEncType.WPAPersonal ||
-                        vm.EncTypeSel.Value.EncType == WlanHelper.WLanBssidFlatEncType.WPA2Personal) {
+                        vm.EncTypeSel.Value.EncType == WlanHelper.WLanBssidFlatEncType.WPA_PSK ||
+                        vm.EncTypeSel.Value.EncType == WlanHelper.WLanBssidFlatEncType.WPA2_PSK) {
                         // Secured types need a non-empty key at this point. For hidden networks
                         // only ValidateKeyWithErrorMessage checks the key.
                         if (lPSK == null || lPSK.Length == 0) {

@@ -133,11 +133,11 @@ namespace WizConnectionNS.Pages.PageCnfWLANProfileManual {
                 EncTypeList.Add(v);
 
                 v = new VMDWlanEncType();
-                v.EncType = WlanHelper.WLanBssidFlatEncType.WPAPersonal;
+                v.EncType = WlanHelper.WLanBssidFlatEncType.WPA_PSK;
                 EncTypeList.Add(v);
 
                 v = new VMDWlanEncType();
-                v.EncType = WlanHelper.WLanBssidFlatEncType.WPA2Personal;
+                v.EncType = WlanHelper.WLanBssidFlatEncType.WPA2_PSK;
                 EncTypeList.Add(v);
 
                 VMDWlanInterface i = new VMDWlanInterface();
@@ -171,7 +171,7 @@ namespace WizConnectionNS.Pages.PageCnfWLANProfileManual {
                 return;
             }
             switch (EncTypeSel.Value.EncType) {
-                case WlanHelper.WLanBssidFlatEncType.None:
+                case WlanHelper.WLanBssidFlatEncType.Undefined:
                     EncrytionHint.Value = "";
                     break;
                 case WlanHelper.WLanBssidFlatEncType.Open:
@@ -180,10 +180,10 @@ namespace WizConnectionNS.Pages.PageCnfWLANProfileManual {
                 case WlanHelper.WLanBssidFlatEncType.WEP:
                     EncrytionHint.Value = "Mittlere Sicherheit mit WEP";
                     break;
-                case WlanHelper.WLanBssidFlatEncType.WPAPersonal:
+                case WlanHelper.WLanBssidFlatEncType.WPA_PSK:
                     EncrytionHint.Value = "Hohe Sicherheit mit WPA (min. 8 Zeichen)";
                     break;
-                case WlanHelper.WLanBssidFlatEncType.WPA2Personal:
+                case WlanHelper.WLanBssidFlatEncType.WPA2_PSK:
                     EncrytionHint.Value = "Höchste Sicherheit mit WPA2 (min. 8 Zeichen)";
                     break;
                 case WlanHelper.WLanBssidFlatEncType.Unknown:

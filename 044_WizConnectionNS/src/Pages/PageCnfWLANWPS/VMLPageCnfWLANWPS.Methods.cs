@@ -15,7 +15,6 @@ using Fendavel.MSystemHlp;
 using Fendavel.MSystemHlp.WLAN;
 using Fendavel.MSystemHlp.WLAN.WiFiProtectedSetup;
 using WizConnectionNS.Shared.MView;
-using WizConnectionNS.Shared.Model;
 using WizConnectionNS.Shared.MView;
 namespace WizConnectionNS.Pages.PageCnfWLANWPS
 {
@@ -46,7 +45,7 @@ namespace WizConnectionNS.Pages.PageCnfWLANWPS
     {
       if (param._startMode == WizConnectionStartMode.CnfWlanWPS)
       {
-        _PM.OnRealizeBottomButton(NavigBottomBtnID.OK,
+        _PM.OnRealizeBottomButton(NavigBottomBtnID.NavCommit,
           new NavigBottomParameter(
             "WPS aktivieren",
                 Visibility.Collapsed, true, false, false));
@@ -54,9 +53,9 @@ namespace WizConnectionNS.Pages.PageCnfWLANWPS
       else
       {
         _PM.SetWizardButtons(
-          VMLPageManagBase.PageManagWizButtonsFlags.ShowWizBack
-          | VMLPageManagBase.PageManagWizButtonsFlags.EnableWizBack
-          | VMLPageManagBase.PageManagWizButtonsFlags.ShowWizNext);
+          VMLPageManagBase.PageManagWizButtonsFlags.wbuttBack
+          | VMLPageManagBase.PageManagWizButtonsFlags.wbuttBack
+          | VMLPageManagBase.PageManagWizButtonsFlags.wbuttNext);
       }
 
       vm.TitleWSSID.Value = string.Format(
@@ -544,7 +543,7 @@ namespace WizConnectionNS.Pages.PageCnfWLANWPS
     {
       // The dialog text is set through the dialog's dispatcher, because callers run on the worker
       // thread.
-      _progressDialog.BeginInvoke(
+      _progressDialog.Dispatcher.BeginInvoke(
         (Action)(() =>
           {
             _progressDialog.DialogText = string.Format(text, args);

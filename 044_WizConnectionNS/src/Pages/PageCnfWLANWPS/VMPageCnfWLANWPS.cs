@@ -5,7 +5,6 @@ using System.Windows.Resources;
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.MView.DatabindingHelper;
 using ObmeRia.MView.Helper;
-using ObmeRia.MView.Validation;
 using ObmeRia.View.Helper;
 using WizConnectionNS.Shared.MView;
 

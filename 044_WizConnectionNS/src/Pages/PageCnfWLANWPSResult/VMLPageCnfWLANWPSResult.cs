@@ -9,6 +9,7 @@ using ObmeRia.Model;
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.MView.Helper;
 using WizConnectionNS.Shared.MView;
+using ObmeRia.View.Helper;
 
 namespace WizConnectionNS.Pages.PageCnfWLANWPSResult
 {
@@ -67,14 +68,14 @@ namespace WizConnectionNS.Pages.PageCnfWLANWPSResult
         private void SetupButtons()
         {
             // This is the last page, so only Finish is offered and Next is hidden and disabled.
-            _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.Finish);
+            _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.wbuttFinish);
 
-            _PM.OnRealizeBottomButton(NavigBottomBtnID.Next,
-                new NavigBottomParameter(caption: null, visibility: Visibility.Collapsed, enabled: false,
-                    cancel: false, isDefault: false));
-            _PM.OnRealizeBottomButton(NavigBottomBtnID.Finish,
-                new NavigBottomParameter(caption: "Fertigstellen", visibility: Visibility.Visible, enabled: true,
-                    cancel: false, isDefault: false));
+            _PM.OnRealizeBottomButton(NavigBottomBtnID.NavNext,
+                new NavigBottomParameter(null, Visibility.Collapsed, false,
+                    false, false));
+            _PM.OnRealizeBottomButton(NavigBottomBtnID.NavFinish,
+                new NavigBottomParameter("Fertigstellen", Visibility.Visible, true,
+                    false, false));
         }
 
         public override bool OnSetActive()

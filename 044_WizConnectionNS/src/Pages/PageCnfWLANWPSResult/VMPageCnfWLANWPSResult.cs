@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.MView.DatabindingHelper;
-using ObmeRia.MView.Validation;
 using ObmeRia.View.Helper;
 using WizConnectionNS.Shared.MView;
 

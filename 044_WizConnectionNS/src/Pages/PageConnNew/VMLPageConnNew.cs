@@ -244,7 +244,7 @@ namespace WizConnectionNS.Pages.PageConnNew
 					foreach (CMIOB_TR64Router iRtr in IR64RouterObjs)
 					{
 						if (iRtr.isSignaled
-							&& (iRtr.Visibility == Fendavel.MInfraIS2.Info.Visibility.Live))
+							&& (iRtr.Visibility == Fendavel.MInfraIS2.Info.Visibility.Detected))
 						{
 							bIsNonConectedSpeedportAvailable = true;
 							base.param.Tr64RouterFound = iRtr;
@@ -271,7 +271,7 @@ namespace WizConnectionNS.Pages.PageConnNew
                     {
                         // Seen entry
                         if ((ePhbEntry.isSignaled)
-                            && (ePhbEntry.Visibility == Fendavel.MInfraIS2.Info.Visibility.Live))
+                            && (ePhbEntry.Visibility == Fendavel.MInfraIS2.Info.Visibility.Detected))
                         {
                             // MATCH
                             foreach (MSysHlp.Ras.RasDevInfo iDD in vpnDeviceInfoArr)
@@ -314,7 +314,7 @@ namespace WizConnectionNS.Pages.PageConnNew
 					// Only live BSSIDs without a WLAN profile count. A BSSID that already has a
 					// profile is treated as configured.
 					if (eWlanBssid.isSignaled
-						&& (eWlanBssid.Visibility == Fendavel.MInfraIS2.Info.Visibility.Live)
+						&& (eWlanBssid.Visibility == Fendavel.MInfraIS2.Info.Visibility.Detected)
 						&& string.IsNullOrEmpty(eWlanBssid.ProfileName))
 					{
 						// ignore profiles -> Phonebook for wlan available
@@ -365,7 +365,7 @@ namespace WizConnectionNS.Pages.PageConnNew
                         {
                             // Seen entry
 							if ((iRasEntry.isSignaled)
-								&& (iRasEntry.Visibility == Fendavel.MInfraIS2.Info.Visibility.Live))
+								&& (iRasEntry.Visibility == Fendavel.MInfraIS2.Info.Visibility.Detected))
                             {
                                 // MATCH
                                 if (iRasEntry.szDeviceName == iDD.szDeviceName)
@@ -394,7 +394,7 @@ namespace WizConnectionNS.Pages.PageConnNew
 				// Only used when no TR64 router was found. It reports the active default gateway
 				// as an unknown router, and may report it as a Fritz!Box. remoteGwIp, usedAdapter
 				// and bIsGwFritzBox are filled by ref for the entry built further down.
-				bIsNonConectedDSLRouterAvailable = this._mis.GetActiveDefaultGatewayInfo(ref remoteGwIp, ref usedAdapter, ref remoteGwConnection, ref remoteGwIPMac, ref bIsGwFritzBox);
+				bIsNonConectedDSLRouterAvailable = this._mis.GetActiveDefaultGatewayInfo(out remoteGwIp, out usedAdapter, out remoteGwConnection, out remoteGwIPMac, out bIsGwFritzBox);
 			}
 
 
@@ -619,7 +619,7 @@ namespace WizConnectionNS.Pages.PageConnNew
 			base.param.Tr64RouterFound = null; // Reset (default null)
 			
 			// Set wizzard windows to only cancel navigation
-			this._PM.SetWizardButtons(ObmeRia.MView.BaseClasses.VMLPageManagBase.PageManagWizButtonsFlags.WizBtnCancelOnly);
+			this._PM.SetWizardButtons(ObmeRia.MView.BaseClasses.VMLPageManagBase.PageManagWizButtonsFlags.wbuttNone);
 
 			// Register to router change event to cancel the progress dialog once a router is ready
 			ObmeRia.Model.ITAHMAppModelMain lorravexAppModelMain = System.Windows.Application.Current as ObmeRia.Model.ITAHMAppModelMain;
@@ -879,7 +879,7 @@ namespace WizConnectionNS.Pages.PageConnNew
 			{
 				// Null entries in the router array are skipped. A router counts only when it is
 				// signalled and live.
-				if ((eRouter != null) && eRouter.isSignaled && (eRouter.Visibility == Fendavel.MInfraIS2.Info.Visibility.Live))
+				if ((eRouter != null) && eRouter.isSignaled && (eRouter.Visibility == Fendavel.MInfraIS2.Info.Visibility.Detected))
 				{
 					bIsMetAnyDevice = true;
 					break;

@@ -9,6 +9,7 @@ using MCommon;
 using ObmeRia.MView.Helper;
 using WizConnectionNS.Shared.MView;
 using ObmeRia.MView.DatabindingHelper;
+using DatabindingHelper = ObmeRia.MView.DatabindingHelper;
 
 
 namespace WizConnectionNS.Pages.PageConnNew
@@ -29,7 +30,7 @@ namespace WizConnectionNS.Pages.PageConnNew
             {
                 if (value == null)
                 {
-                    vml._PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.NEXTLOCKED);
+                    vml._PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.wbuttDisabledNext);
 
                 }
                 else
@@ -84,12 +85,12 @@ namespace WizConnectionNS.Pages.PageConnNew
                         // locked instead of moving on with no command type.
                         if (param.pageConnNewCMDType == PageConnNewCMDType.undefined)
                         {
-                            vml._PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.NEXTLOCKED);
+                            vml._PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.wbuttDisabledNext);
                         }
                         else
                         {
                             // A valid choice locks Finish, which leaves Next as the way forward.
-                            vml._PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.FINISHLOCKED);
+                            vml._PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.wbuttDisabledFinish);
                         }
                     }
 

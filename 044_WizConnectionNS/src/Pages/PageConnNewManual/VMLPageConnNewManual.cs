@@ -111,7 +111,7 @@ namespace WizConnectionNS.Pages.PageConnNewManual
             {
                 GetParam<WizConnectionParameter>().pageConnNewManualCMDType = PageConnNewManualCMDType.undefined;
                 param.Tr64RouterFound = null;
-                _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.NONE);
+                _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.wbuttNone);
                 return PageCalledOnSetActive(this);
             }
             public override void OnShowPage()
@@ -192,7 +192,7 @@ namespace WizConnectionNS.Pages.PageConnNewManual
                 {
                     // Resets the hotspot settings so a new profile is always built rather than
                     // reusing values from an earlier run.
-                    param.VMDPageCnfTalvoZoHS.EncType = MCommon.Helper.WlanHelper.WLanBssidFlatEncType.UNK;
+                    param.VMDPageCnfTalvoZoHS.EncType = MCommon.Helper.WlanHelper.WLanBssidFlatEncType.Unknown;
                     param.VMDPageCnfTalvoZoHS.CreateNewProfile = true;
                     param.VMDPageCnfTalvoZoHS.DeviceGuidString = null;
                     param.VMDPageCnfTalvoZoHS.Ssid.Value = null;
@@ -249,7 +249,7 @@ namespace WizConnectionNS.Pages.PageConnNewManual
                         {
                             // The first router that is both signalled and public wins; others in
                             // the list are ignored.
-                            if (tr.isSignaled && tr.Visibility == Fendavel.MInfraIS2.Info.Visibility.PUBLIC)
+                            if (tr.isSignaled && tr.Visibility == Fendavel.MInfraIS2.Info.Visibility.Detected)
                             {
                                 param.Tr64RouterFound = tr;
                                 break;
@@ -272,7 +272,7 @@ namespace WizConnectionNS.Pages.PageConnNewManual
                     {
                         // Fills IP and the other ref arguments only when the call returns true;
                         // only IP is used afterwards.
-                        defaultGWRetrieved = infBase.GetActiveDefaultGatewayInfo(ref IP, ref act, ref conn, ref sender, ref isSignaled);
+                        defaultGWRetrieved = infBase.GetActiveDefaultGatewayInfo(out IP, out act, out conn, out sender, out isSignaled);
                     }
                     if (defaultGWRetrieved)
                     {

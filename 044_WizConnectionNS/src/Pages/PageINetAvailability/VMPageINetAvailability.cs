@@ -67,7 +67,7 @@ namespace WizConnectionNS.Pages.PageINetAvailability
                 imageLoaderExt.Image = ImagesEnum.dsInfoCircle;
                 vm.INetAvailMessage.Value = string.Format("Die Verbindungsanalyse hat ergeben, dass Sie bereits über die Verbindung „{0}“ mit dem Internet verbunden sind.", strActuallyConnection);
                 // die Wiz-Buttons setzen:
-                _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.Disabled | VMLPageManagBase.PageManagWizButtonsFlags.NextDisabled);
+                _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.wbuttNone | VMLPageManagBase.PageManagWizButtonsFlags.wbuttDisabledNext);
                 // den Abort-Button umsetzen:
                 _PM.OnRealizeBottomButton(WizConnectionNS.Shared.MView.WizConnectionParameter.BottomBtnIDCancelWiz, new ObmeRia.MView.Helper.NavigBottomParameter(null, Visibility.Collapsed, false, false, false));
             }
@@ -76,7 +76,7 @@ namespace WizConnectionNS.Pages.PageINetAvailability
                 imageLoaderExt.Image = ImagesEnum.dsExclCircle;
                 vm.INetAvailMessage.Value = "Die Verbindungsanalyse hat ergeben, dass Sie noch nicht mit dem Internet verbunden sind.";
                 // die Wiz-Buttons setzen:
-                _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.Back);
+                _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.wbuttBack);
                 // den Abort-Button umsetzen:
                 _PM.OnRealizeBottomButton(WizConnectionNS.Shared.MView.WizConnectionParameter.BottomBtnIDCancelWiz, new ObmeRia.MView.Helper.NavigBottomParameter(_PM.AbortButtonText, Visibility.Visible, true, false, true));
             }

@@ -22,7 +22,7 @@ namespace WizConnectionNS.Pages.PageINetAvailable
         {
             // Only Back is offered; leaving forward happens through one of the two commands, which
             // pick the next page.
-            _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.Back);
+            _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.wbuttBack);
             return base.PageCalledOnSetActive(this);
         }
 

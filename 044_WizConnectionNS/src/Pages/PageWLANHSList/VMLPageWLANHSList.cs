@@ -8,7 +8,6 @@ using ObmeRia.MView;
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.MView.DatabindingHelper;
 using ObmeRia.MView.Helper;
-using ObmeRia.Resource;
 using Fendavel.MInfraIS2.Info;
 using Fendavel.MSystemHlp;
 using Fendavel.MSystemHlp.OS;
@@ -79,7 +78,7 @@ namespace WizConnectionNS.Pages.PageWLANHSList
             // during an earlier visit never carries over.
             param.pageWLANHSListConnWLANManual = false;
             //Wizard-Buttons setzen
-            _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.Cancel);
+            _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.wbuttNone);
             //Eigenes Fenster setzen
             _vmlWlanHelper.ParentWindow = SafeOwner();
             //Betriebsbereitschaft des WLAN-Interfaces prüfen
@@ -331,7 +330,7 @@ namespace WizConnectionNS.Pages.PageWLANHSList
                 foreach (var profile in wlanProfileObs)
                 {
                     if (profile.isSignaled
-                        && profile.Visibility == Fendavel.MInfraIS2.Info.Visibility.VisPubAccessible
+                        && profile.Visibility == Fendavel.MInfraIS2.Info.Visibility.Detected
                         && profile.IsHotspot)
                     {
                         hotspotWlanProfilePresent = true;
@@ -349,7 +348,7 @@ namespace WizConnectionNS.Pages.PageWLANHSList
                     //Liste der APs soll nicht die aus einem vorhandenem Hotspotprofil herrührenden Einträge enthalten
                     if (hotspotWlanProfilePresent && wlanBssid.IsHotspot) continue;
                     //
-                    if (wlanBssid.isSignaled && wlanBssid.Visibility == Fendavel.MInfraIS2.Info.Visibility.VisPubAccessible)
+                    if (wlanBssid.isSignaled && wlanBssid.Visibility == Fendavel.MInfraIS2.Info.Visibility.Detected)
                     {
                         VMDWLanBssid vmd = new VMDWLanBssid();
                         vmd.FillFromCMIOB_WLanBssid(wlanBssid);

@@ -68,10 +68,10 @@ namespace WizConnectionNS.Pages.PageWLANHSList
                                                                                Type = VMWLanBssidType.Hotspot, EncType = MCommon.Helper.WlanHelper.WLanBssidFlatEncType.Unknown,
                                                                                Rssi = -20, DeviceName = "Intel Wireless Wifi" }));
                 WLanBssid.Add(new MViewType<VMDWLanBssid>(new VMDWLanBssid() { Ssid = "Hatschi", ProfileName = "PHatschi", SsidUnknown = false,
-                                                                               Type = VMWLanBssidType.Ap, EncType = MCommon.Helper.WlanHelper.WLanBssidFlatEncType.Wep,
+                                                                               Type = VMWLanBssidType.Ap, EncType = MCommon.Helper.WlanHelper.WLanBssidFlatEncType.WEP,
                                                                                Rssi = -60, DeviceName = "AVM WLAN USB Stick" }));
                 WLanBssid.Add(new MViewType<VMDWLanBssid>(new VMDWLanBssid() { Ssid = "WLAN5678901234567890123456789012", ProfileName = "PWLAN5678901234567890123456789012", SsidUnknown = true,
-                                                                               Type = VMWLanBssidType.Ap, EncType = MCommon.Helper.WlanHelper.WLanBssidFlatEncType.Wpa2Personal,
+                                                                               Type = VMWLanBssidType.Ap, EncType = MCommon.Helper.WlanHelper.WLanBssidFlatEncType.WPA2_PSK,
                                                                                Rssi = -120, DeviceName = "Intel Wireless Wifi" }));
             }
         }
@@ -85,7 +85,7 @@ namespace WizConnectionNS.Pages.PageWLANHSList
             {
                 // Clearing the selection leaves only Cancel, so Next cannot be pressed without a
                 // chosen entry.
-                vml._PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.Cancel);
+                vml._PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.wbuttNone);
             }
             else
             {
@@ -107,7 +107,7 @@ namespace WizConnectionNS.Pages.PageWLANHSList
                         param.VMDPageWLANHSList.EncType = MCommon.Helper.WlanHelper.WLanBssidFlatEncType.Unknown;
                         param.VMDPageWLANHSList.IsHotSpot = true;
                         //
-                        vml._PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.Next);
+                        vml._PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.wbuttNext);
                     }
                     else
                     {
@@ -151,7 +151,7 @@ namespace WizConnectionNS.Pages.PageWLANHSList
                         param.VMDPageWLANHSList.ProfileName = selectedWLanBssid.Value.ProfileName;
                         param.VMDPageWLANHSList.IsWPSAvailable = selectedWLanBssid.Value.IsWPSAvailable;
                         //
-                        vml._PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.Next);
+                        vml._PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.wbuttNext);
                     }
                 }
             }

@@ -9,7 +9,6 @@ using ObmeRia;
 using ObmeRia.MView;
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.MView.DatabindingHelper;
-using ObmeRia.Resource;
 using Fendavel.MInfraIS2.Info;
 using Fendavel.MSystemHlp;
 using MCommon;
@@ -144,7 +143,7 @@ namespace WizConnectionNS.Pages.PageWelcome
             // Only the internet flag is reset here; the router flag stays as the last test left
             // it.
             param.pageWelcomeINetAvailable = false;
-            _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.None);
+            _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.wbuttNone);
             return PageCalledOnSetActive(this);
         }
 

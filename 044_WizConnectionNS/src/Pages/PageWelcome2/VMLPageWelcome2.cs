@@ -15,6 +15,7 @@ using Fendavel.MInfraIS2.Info;
 using System;
 
 using System.Windows;
+using Visibility = System.Windows.Visibility;
 
 namespace WizConnectionNS.Pages.PageWelcome2
 {
@@ -198,9 +199,9 @@ namespace WizConnectionNS.Pages.PageWelcome2
             // Reset on each activation so a result from an earlier visit is not carried over.
             base.param.pageWelcomeINetAvailable = false;
 
-            _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.HIDE_BACK);
+            _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.wbuttNone);
             _PM.OnRealizeBottomButton(
-                NavigBottomBtnID.FINISH, 
+                NavigBottomBtnID.NavFinish, 
                 new NavigBottomParameter(
                                             _PM.AbortButtonText,
                                             Visibility.Visible, 

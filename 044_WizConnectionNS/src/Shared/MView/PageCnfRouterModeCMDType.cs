@@ -4,7 +4,6 @@ using MCommon;
 
 using Microsoft.Win32;
 
-using INetTools;
 
 
 namespace WizConnectionNS.Shared.MView

@@ -5,9 +5,7 @@ using ObmeRia.MView.Helper.BaseClasses;
 using MCommon;
 
 using Microsoft.Win32;
-using TR64Proxy2.Client.General;
 using System.Security;
-using FENLENOR.NoApp.UPnPHelper;
 
 
 namespace WizConnectionNS.Shared.MView

@@ -10,6 +10,7 @@ namespace WizConnectionNS.Shared.MView
     using ObmeRia.MView;
     using ObmeRia.MView.DatabindingHelper;
     using ObmeRia.View.Controls;
+    using Visibility = System.Windows.Visibility;
 
     /// <summary>
     /// Router wireless settings page; Error is filled through Match4 from the base class when the
@@ -217,10 +218,6 @@ namespace WizConnectionNS.Shared.MView
 
                 case WlanApiAvailability.WlanApiNotAvailable_TemporarilyUnavailable:
                     retval = CnfWLANErrorCode.WLAN_TemporarilyNotAvailable;
-                    break;
-
-                case WlanApiAvailability.WlanApiNotAvailable_XpSp2NoWlanApiInstalled:
-                    retval = CnfWLANErrorCode.WLAN_WinXPSP2NoWlanApi;
                     break;
 
                 case WlanApiAvailability.WlanApiNotAvailable_XpSp2NoWpa2PatchInstalled:

@@ -6,9 +6,6 @@ using MCommon;
 
 using Microsoft.Win32;
 
-using INetTools;
-using DlgMiscNS.MView.BaseClasses;
-using DlgMiscNS.MView.DlgMessageTimer;
 
 namespace WizConnectionNS.Shared.MView
 {

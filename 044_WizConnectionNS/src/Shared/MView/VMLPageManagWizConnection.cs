@@ -20,9 +20,7 @@ using WizConnectionNS.Pages.PageCnfWLANProfileManual;
 using WizConnectionNS.Pages.PageCheckWLANConnection;
 using WizConnectionNS.Pages.PageCnfDialUp;
 using WizConnectionNS.Pages.PageCnfDSL;
-using WizConnectionNS.Pages.PageCnfAAKReader;
 using WizConnectionNS.Pages.PageCnfEMail;
-using MInfraIS2IF.CommCommand;
 using WizConnectionNS.Pages.PageCnfRouterMode;
 using WizConnectionNS.Pages.PageCnfRouterWLAN;
 using WizConnectionNS.Pages.PageCnfRouterWLANSwitch;
@@ -33,17 +31,12 @@ using ObmeRia.MView;
 using WizConnectionNS.Pages.PageWelcome2;
 using WizConnectionNS.Pages.PageCnfRouterWLAN2;
 using WizConnectionNS.Pages.PageCnfRouterAAKBrowser;
-using WizConnectionNS.Pages.PageCnfRouterWLANChannel;
-using WizConnectionNS.Pages.PageCheckWLANConnection2;
 using WizConnectionNS.Pages.PageCnfWLANWPS;
 using WizConnectionNS.Pages.PageCnfWLANWPSResult;
 using WizConnectionNS.Pages.PageCnfSELROLIAServicesOverview;
 using WizConnectionNS.Pages.PageCnfSELROLIAServiceMeineDiensteLogin;
 using WizConnectionNS.Pages.PageCnfSELROLIAServiceMedienCenterLogin;
-using MCommon.Helper.WlanHelper;
-using MView;
-using MViewWizConnection;
-using WinConnectionHsRouterProgress;
+using static MCommon.Helper.WlanHelper;
 using WizConnectionNS.Pages.PageCnfTalvoZoHS;
 using WizConnectionNS.Pages.PageCnfBandbreitenAnalyseLogin;
 using WizConnectionNS.Pages.PageCnfWLANChannel;
@@ -94,7 +87,7 @@ namespace WizConnectionNS.Shared.MView
                 pwr._PM = this;
                 AddPage(pwr, (int)PageIDWizConnection.PageCnfWLANWPSResult);
 
-                SetWizardButtons(PageManagWizButtonsFlags.Start);
+                SetWizardButtons(PageManagWizButtonsFlags.wbuttNext);
                 back = SetActivePage((int)PageIDWizConnection.PageCnfWLANProfileHS, true);
             }
             else if (param._startMode == WizConnectionStartMode.CnfWlanProfManual)
@@ -103,15 +96,15 @@ namespace WizConnectionNS.Shared.MView
                 pageCnfWLANProfileManual._PM = this;
                 AddPage(pageCnfWLANProfileManual, (int)PageIDWizConnection.PageCnfWLANProfileManual);
 
-                SetWizardButtons(PageManagWizButtonsFlags.Start);
+                SetWizardButtons(PageManagWizButtonsFlags.wbuttNext);
                 back = SetActivePage((int)PageIDWizConnection.PageCnfWLANProfileManual, true);
             }
-            else if (param._startMode == WizConnectionStartMode.CnfGalraTiaHS)
+            else if (param._startMode == WizConnectionStartMode.CnfTMobHS)
             {
                 Pages.PageCnfTalvoZoHS.VMLPageCnfTalvoZoHS pageCnfGalraTiaHS = new Pages.PageCnfTalvoZoHS.VMLPageCnfTalvoZoHS();
                 pageCnfGalraTiaHS._PM = this;
                 AddPage(pageCnfGalraTiaHS, (int)PageIDWizConnection.PageCnfTalvoZoHS);
-                SetWizardButtons(PageManagWizButtonsFlags.Start);
+                SetWizardButtons(PageManagWizButtonsFlags.wbuttNext);
                 back = SetActivePage((int)PageIDWizConnection.PageCnfTalvoZoHS, true);
             }
             else if (param._startMode == WizConnectionStartMode.CnfDSL)
@@ -119,7 +112,7 @@ namespace WizConnectionNS.Shared.MView
                 Pages.PageCnfDSL.VMLPageCnfDSL pageCnfDSL = new Pages.PageCnfDSL.VMLPageCnfDSL();
                 pageCnfDSL._PM = this;
                 AddPage(pageCnfDSL, (int)PageIDWizConnection.PageCnfDSL);
-                SetWizardButtons(PageManagWizButtonsFlags.Start);
+                SetWizardButtons(PageManagWizButtonsFlags.wbuttNext);
                 back = SetActivePage((int)PageIDWizConnection.PageCnfDSL, true);
             }
             else if (param._startMode == WizConnectionStartMode.CnfDialUp)
@@ -127,7 +120,7 @@ namespace WizConnectionNS.Shared.MView
                 Pages.PageCnfDialUp.VMLPageCnfDialUp pageCnfDialUp = new Pages.PageCnfDialUp.VMLPageCnfDialUp();
                 pageCnfDialUp._PM = this;
                 AddPage(pageCnfDialUp, (int)PageIDWizConnection.PageCnfDialUp);
-                SetWizardButtons(PageManagWizButtonsFlags.Start);
+                SetWizardButtons(PageManagWizButtonsFlags.wbuttNext);
                 back = SetActivePage((int)PageIDWizConnection.PageCnfDialUp, true);
             }
             else if (param._startMode == WizConnectionStartMode.CnfEMail)
@@ -135,7 +128,7 @@ namespace WizConnectionNS.Shared.MView
                 Pages.PageCnfEMail.VMLPageCnfEMail pageCnfEMail = new Pages.PageCnfEMail.VMLPageCnfEMail();
                 pageCnfEMail._PM = this;
                 AddPage(pageCnfEMail, (int)PageIDWizConnection.PageCnfEMail);
-                SetWizardButtons(PageManagWizButtonsFlags.Start);
+                SetWizardButtons(PageManagWizButtonsFlags.wbuttNext);
                 back = SetActivePage((int)PageIDWizConnection.PageCnfEMail, true);
             }
             else if (param._startMode == WizConnectionStartMode.CnfRouterWLAN)
@@ -160,7 +153,7 @@ namespace WizConnectionNS.Shared.MView
                 pageCnfRouterResult._PM = this;
                 AddPage(pageCnfRouterResult, (int)PageIDWizConnection.PageIDCnfRouterResult);
 
-                SetWizardButtons(PageManagWizButtonsFlags.Next);
+                SetWizardButtons(PageManagWizButtonsFlags.wbuttNext);
                 back = SetActivePage((int)PageIDWizConnection.PageIDCnfRouterPwd, true);
             }
             else if (param._startMode == WizConnectionStartMode.CnfSELROLIAServices)
@@ -177,7 +170,7 @@ namespace WizConnectionNS.Shared.MView
                 pageCnfSELROLIAMeineDiensteLogin._PM = this;
                 AddPage(pageCnfSELROLIAMeineDiensteLogin, (int)PageIDWizConnection.PageCnfSELROLIAServiceMeineDiensteLogin);
 
-                SetWizardButtons(PageManagWizButtonsFlags.Next);
+                SetWizardButtons(PageManagWizButtonsFlags.wbuttNext);
                 back = SetActivePage((int)PageIDWizConnection.PageCnfSELROLIAServicesOverview, true);
             }
             else if (param._startMode == WizConnectionStartMode.CnfSELROLIAServicesMedienCenter)
@@ -186,7 +179,7 @@ namespace WizConnectionNS.Shared.MView
                 pageCnfSELROLIAMedienCenterLogin._PM = this;
                 AddPage(pageCnfSELROLIAMedienCenterLogin, (int)PageIDWizConnection.PageCnfSELROLIAServiceMedienCenterLogin);
 
-                SetWizardButtons(PageManagWizButtonsFlags.Next);
+                SetWizardButtons(PageManagWizButtonsFlags.wbuttNext);
                 back = SetActivePage((int)PageIDWizConnection.PageCnfSELROLIAServiceMedienCenterLogin, true);
             }
             else if (param._startMode == WizConnectionStartMode.CnfSELROLIAServicesMeineDienste)
@@ -195,7 +188,7 @@ namespace WizConnectionNS.Shared.MView
                 pageCnfSELROLIAMeineDiensteLogin._PM = this;
                 AddPage(pageCnfSELROLIAMeineDiensteLogin, (int)PageIDWizConnection.PageCnfSELROLIAServiceMeineDiensteLogin);
 
-                SetWizardButtons(PageManagWizButtonsFlags.Next);
+                SetWizardButtons(PageManagWizButtonsFlags.wbuttNext);
                 back = SetActivePage((int)PageIDWizConnection.PageCnfSELROLIAServiceMeineDiensteLogin, true);
             }
             else if (param._startMode == WizConnectionStartMode.CnfBandbreitenAnalyse)
@@ -204,7 +197,7 @@ namespace WizConnectionNS.Shared.MView
                 pageCnfBandbreitenAnalyseLogin._PM = this;
                 AddPage(pageCnfBandbreitenAnalyseLogin, (int)PageIDWizConnection.PageCnfBandbreitenAnalyseLogin);
 
-                SetWizardButtons(PageManagWizButtonsFlags.Next);
+                SetWizardButtons(PageManagWizButtonsFlags.wbuttNext);
                 back = SetActivePage((int)PageIDWizConnection.PageCnfBandbreitenAnalyseLogin, true);
 
             }
@@ -226,7 +219,7 @@ namespace WizConnectionNS.Shared.MView
                 pageCnfTalvoZoHS._PM = this;
                 AddPage(pageCnfTalvoZoHS, (int)PageIDWizConnection.PageCnfTalvoZoHS);
 
-                SetWizardButtons(PageManagWizButtonsFlags.Next);
+                SetWizardButtons(PageManagWizButtonsFlags.wbuttNext);
                 back = SetActivePage((int)PageIDWizConnection.PageWLANHSList, true);
             }
             else if (param._startMode == WizConnectionStartMode.CnfWlanWPS)
@@ -239,7 +232,7 @@ namespace WizConnectionNS.Shared.MView
                 pageResult._PM = this;
                 AddPage(pageResult, (int)PageIDWizConnection.PageCnfWLANWPSResult);
 
-                SetWizardButtons(PageManagWizButtonsFlags.Next);
+                SetWizardButtons(PageManagWizButtonsFlags.wbuttNext);
                 back = SetActivePage((int)PageIDWizConnection.PageCnfWLANWPS, true);
             }
             else if (param._startMode == WizConnectionStartMode.CnfWlanChannel)
@@ -252,7 +245,7 @@ namespace WizConnectionNS.Shared.MView
                 pageCnfRouterPwd._PM = this;
                 AddPage(pageCnfRouterPwd, (int)PageIDWizConnection.PageIDCnfRouterPwd);
 
-                SetWizardButtons(PageManagWizButtonsFlags.Next);
+                SetWizardButtons(PageManagWizButtonsFlags.wbuttNext);
                 back = SetActivePage((int)PageIDWizConnection.PageCnfWLANChannel, true);
             } 
             else
@@ -350,12 +343,12 @@ namespace WizConnectionNS.Shared.MView
 
                 if (param._startMode == WizConnectionStartMode.Welcome_InitalConfig)
                 {
-                    SetWizardButtons(PageManagWizButtonsFlags.Next);
+                    SetWizardButtons(PageManagWizButtonsFlags.wbuttNext);
                     back = SetActivePage((int)PageIDWizConnection.PageWelcome2, false);
                 }
                 else
                 {
-                    SetWizardButtons(PageManagWizButtonsFlags.Next);
+                    SetWizardButtons(PageManagWizButtonsFlags.wbuttNext);
                     back = SetActivePage((int)PageIDWizConnection.PageConnNew, false);
                 }
             }
@@ -498,7 +491,7 @@ namespace WizConnectionNS.Shared.MView
                     // page itself may have changed it while it was active.
                     case PageIDWizConnection.PageINetAvailability:
 
-                        OnRealizeBottomButton(NavigBottomBtnID.Abort, new NavigBottomParameter(AbortButtonText, System.Windows.Visibility.Visible, true, false, true));
+                        OnRealizeBottomButton(NavigBottomBtnID.NavAbort, new NavigBottomParameter(AbortButtonText, System.Windows.Visibility.Visible, true, false, true));
                         nextID = PageIDWizConnection.PageConnNew;
                         break;
 
@@ -680,24 +673,24 @@ namespace WizConnectionNS.Shared.MView
                                         break;
 
                                     case WLanObleNorEncryption.WPA2PSK:
-                                        this.param.VMDPageCnfWLANProfileManual.EncType = WLanBssidFlatEncType.WPA2PSK;
+                                        this.param.VMDPageCnfWLANProfileManual.EncType = WLanBssidFlatEncType.WPA2_PSK;
                                         this.param.VMDPageCnfWLANProfileManual.GivenNetzwerkschluessel = this.param.ImportedWlanRouterXMLProfile.Wpa2PskKeyMaterial;
                                         break;
 
                                     case WLanObleNorEncryption.WPAPSK:
-                                        this.param.VMDPageCnfWLANProfileManual.EncType = WLanBssidFlatEncType.WPAPSK;
+                                        this.param.VMDPageCnfWLANProfileManual.EncType = WLanBssidFlatEncType.WPA_PSK;
                                         this.param.VMDPageCnfWLANProfileManual.GivenNetzwerkschluessel = this.param.ImportedWlanRouterXMLProfile.WpaMixPskKeyMaterial;
                                         break;
 
                                     // Mixed WPA/WPA2 is entered as WPAPSK, using WpaPskKeyMaterial
                                     // rather than the WPA2 key field.
                                     case WLanObleNorEncryption.WPAPSK_WPA2PSK:
-                                        this.param.VMDPageCnfWLANProfileManual.EncType = WLanBssidFlatEncType.WPAPSK;
+                                        this.param.VMDPageCnfWLANProfileManual.EncType = WLanBssidFlatEncType.WPA_PSK;
                                         this.param.VMDPageCnfWLANProfileManual.GivenNetzwerkschluessel = this.param.ImportedWlanRouterXMLProfile.WpaPskKeyMaterial;
                                         break;
 
                                     default:
-                                        this.param.VMDPageCnfWLANProfileManual.EncType = WLanBssidFlatEncType.open;
+                                        this.param.VMDPageCnfWLANProfileManual.EncType = WLanBssidFlatEncType.Open;
                                         break;
                                 }
                                 this.param.VMDPageCnfWLANProfileManual.CreateNewProfile = true;
@@ -712,7 +705,7 @@ namespace WizConnectionNS.Shared.MView
                                 this.param.VMDPageCnfWLANProfileManual.ProfileName.Value = string.Empty;
                                 this.param.VMDPageCnfWLANProfileManual.NonBroadcast.Value = true;
                                 this.param.VMDPageCnfWLANProfileManual.DeviceGuidString = string.Empty;
-                                this.param.VMDPageCnfWLANProfileManual.EncType = WLanBssidFlatEncType.open;
+                                this.param.VMDPageCnfWLANProfileManual.EncType = WLanBssidFlatEncType.Open;
                                 this.param.VMDPageCnfWLANProfileManual.CreateNewProfile = true;
                                 this.param.VMDPageCnfWLANProfileManual.GotXMLImportWLanData = false;
                                 this.param.VMDPageCnfWLANProfileManual.GivenNetzwerkschluessel = string.Empty;
@@ -921,7 +914,7 @@ namespace WizConnectionNS.Shared.MView
         {
             param.VMDPageCnfTalvoZoHS.Ssid.Value = null;
             param.VMDPageCnfTalvoZoHS.DeviceGuidString = string.Empty;
-            param.VMDPageCnfTalvoZoHS.EncType = WLanBssidFlatEncType.open;
+            param.VMDPageCnfTalvoZoHS.EncType = WLanBssidFlatEncType.Open;
             nextPageID = PageIDWizConnection.PageCnfTalvoZoHS;
             return nextPageID;
         }

@@ -127,7 +127,7 @@ namespace WizConnectionNS.Shared.MView
                 // IsWLANInterfaceAvailable.
                 if (a != null && a.IsWlan() && a.isSignaled)
                 {
-                    if (a.AdapterState == AdapterStateValues.Connected || a.AdapterState == AdapterStateValues.Disconnecting || a.AdapterState == AdapterStateValues.Disconnected)
+                    if (a.AdapterState == AdapterStateValues.L3IP_Up || a.AdapterState == AdapterStateValues.L3IP_Down || a.AdapterState == AdapterStateValues.L2MediaWLan_Down)
                     {
                         if (ifs == null)
                         {
@@ -161,7 +161,7 @@ namespace WizConnectionNS.Shared.MView
                     {
                         if (adpt.IsWlan() && adpt.isSignaled)
                         {
-                            if (adpt.AdapterState == AdapterStateValues.Connected || adpt.AdapterState == AdapterStateValues.Disconnecting || adpt.AdapterState == AdapterStateValues.Disconnected)
+                            if (adpt.AdapterState == AdapterStateValues.L3IP_Up || adpt.AdapterState == AdapterStateValues.L3IP_Down || adpt.AdapterState == AdapterStateValues.L2MediaWLan_Down)
                             {
                                 if (ifs == null)
                                 {
@@ -248,7 +248,7 @@ namespace WizConnectionNS.Shared.MView
                 {
                     if (adpt.IsWlan() && adpt.isSignaled)
                     {
-                        if (adpt.AdapterState == AdapterStateValues.Connected || adpt.AdapterState == AdapterStateValues.Disconnecting || adpt.AdapterState == AdapterStateValues.Disconnected)
+                        if (adpt.AdapterState == AdapterStateValues.L3IP_Up || adpt.AdapterState == AdapterStateValues.L3IP_Down || adpt.AdapterState == AdapterStateValues.L2MediaWLan_Down)
                         {
                             retValue = true;
                             break;
@@ -450,7 +450,7 @@ namespace WizConnectionNS.Shared.MView
                             //the old key can't be reused
                             bOldKeyNeeded = false;
                         }
-                        else if (oldEncType == MCommon.Helper.WlanHelper.WLanBssidFlatEncType.None && EncType != MCommon.Helper.WlanHelper.WLanBssidFlatEncType.None)
+                        else if (oldEncType == MCommon.Helper.WlanHelper.WLanBssidFlatEncType.Open && EncType != MCommon.Helper.WlanHelper.WLanBssidFlatEncType.Open)
                         {
                             //there is no old key
                             bOldKeyNeeded = false;
@@ -474,7 +474,7 @@ namespace WizConnectionNS.Shared.MView
             // the name exists.
             bool overwrite = true;
 
-            ec = _wlanApiHelper.WlanSetProfile(guid, profile, overwrite, out reasonCode);
+            ec = _wlanApiHelper.WlanSetProfile(guid, profile, overwrite, ref reasonCode);
 
             // The profile is recorded as user-created only after the API accepted it, so the
             // record never lists a profile that was not saved.
@@ -497,7 +497,8 @@ namespace WizConnectionNS.Shared.MView
         {
             Fendavel.CommonUtils.ParameterTester.TestObjectArgumentsOnNull(guid, profile);
 
-            SystemErrorCodes ec = (SystemErrorCodes)_wlanApiHelper.WlanSetProfile(guid, profile, overwrite, out reasonCode);
+            reasonCode = (WlanReasonCode)WlanReasonCodeValues.UnspecifedFailure;
+            SystemErrorCodes ec = (SystemErrorCodes)_wlanApiHelper.WlanSetProfile(guid, profile, overwrite, ref reasonCode);
             if (ec == (SystemErrorCodes)SystemErrorCodes.WlanApiSuccess)
             {
                 MCommon.Helper.WlanHelper.AddUserCreatedProfile(guid, profile.Name);

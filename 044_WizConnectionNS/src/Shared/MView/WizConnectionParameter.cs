@@ -2,12 +2,8 @@ using System;
 using System.Windows;
 using Fendavel.MInfraIS2.Info;
 using Fendavel.MSystemHlp.WLAN;
-using Message;
 using ObmeRia.MView;
-using WizConnectionNS.MessageSrv;
 using ObmeRia.MView.BaseClasses;
-using ObmeRia.InstallProvisioning;
-using ObmeRia.MView.VMDInternetModes;
 using ObmeRia.View.Controls;
 
 namespace WizConnectionNS.Shared.MView
@@ -18,6 +14,9 @@ namespace WizConnectionNS.Shared.MView
     /// </summary>
     public class WizConnectionParameter : ParameterBase
     {
+        /// <summary>The bottom button that cancels the wizard.</summary>
+        public const ObmeRia.View.Helper.NavigBottomBtnID BottomBtnIDCancelWiz = ObmeRia.View.Helper.NavigBottomBtnID.NavAbort;
+
         /// <summary>
         /// Zero is the first member of WizConnectionStartMode, so the wizard starts in that mode
         /// until a caller sets another.

@@ -1,4 +1,5 @@
 using ObmeRia.MView;
+using ObmeRia.MView.BaseClasses;
 using ObmeRia.MView.Helper;
 using ObmeRia.View.Helper;
 using System;

@@ -113,7 +113,7 @@ namespace WizFWUpdateNS.Shared.Model
 
             foreach (var cmiob_ipmac in homePlugsInSameGroupAsSelected)
             {
-                if (cmiob_ipmac.HomePlugInfo.PlcVersion.status == PlcStatus.Remote)
+                if (cmiob_ipmac.HomePlugInfo.PlcVersion.status == PlcStatus.RemoteDevice)
                 {
                     homePlugToReturn = cmiob_ipmac;
                     break;
@@ -124,7 +124,7 @@ namespace WizFWUpdateNS.Shared.Model
             {
                 foreach (var cmiob_ipmac in homePlugsInSameGroupAsSelected)
                 {
-                    if (cmiob_ipmac.HomePlugInfo.PlcVersion.status == PlcStatus.Local)
+                    if (cmiob_ipmac.HomePlugInfo.PlcVersion.status == PlcStatus.LocalDevice)
                     {
                         homePlugToReturn = cmiob_ipmac;
                         break;

@@ -7,7 +7,6 @@ using Fendavel.MSystemHlp.SELROLIA.Firmware;
 using Fendavel.MSystemHlp.Web;
 using Fendavel.MInfraIS2.Info;
 using System.Threading;
-using Fendavel.MInfraIS2.CMIOB;
 using System.ComponentModel;
 
 namespace WizFWUpdateNS.Shared.Model
@@ -47,7 +46,7 @@ namespace WizFWUpdateNS.Shared.Model
         internal bool IsFWVersionOK(string newFirmwareVersion)
         {
             bool ret = true;
-            if (this.SpecialType != HTTPSpecialDetectType.SPW100)
+            if (this.SpecialType != HTTPSpecialDetectType.Speedport_W_100_Repeater)
                 ret = false;
             else if (this.FirmwareVersion != newFirmwareVersion)
                 ret = false;
@@ -292,7 +291,7 @@ namespace WizFWUpdateNS.Shared.Model
                         {
                             this.Title = words[0].Trim(new char[] { '\"' });
 
-                            this.SpecialType = HTTPSpecialDetectType.SPW100;
+                            this.SpecialType = HTTPSpecialDetectType.Speedport_W_100_Repeater;
 
                             // Always true after the length check above; kept as a bounds guard.
                             if (words.Length > 1)

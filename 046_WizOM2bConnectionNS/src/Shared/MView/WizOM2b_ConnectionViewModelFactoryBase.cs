@@ -1,7 +1,6 @@
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.MView.Helper;
 using ObmeRia.MView;
-using ObmeRia.MView.DataHandling;
 using System;
 using System.Globalization;
 using System.Windows.Markup;

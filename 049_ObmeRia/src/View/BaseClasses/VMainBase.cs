@@ -52,6 +52,12 @@ namespace ObmeRia.View.BaseClasses
             CommandBindings.Add(new CommandBinding(HelpCMDs.VMOverlayHelpCMD, OnOverlayHelpCMD, CanExecuteWithPageLogic));
         }
 
+        /// <summary>How the wizard or dialog was closed (see VMMainBase.Cleanup); null without a view model.</summary>
+        public WizResultContainer ResultContainer
+        {
+            get { return _vmMain != null ? _vmMain.ResultContainer : null; }
+        }
+
         private VMLMainBase PageLogic
         {
             get { return _vmMain != null ? _vmMain.VMLMain : null; }
@@ -174,6 +180,17 @@ namespace ObmeRia.View.BaseClasses
                 case WindowControlID.Focus:
                     Focus();
                     break;
+                case WindowControlID.Restore:
+                    WindowState = WindowState.Normal;
+                    break;
+                case WindowControlID.Move:
+                    if (System.Windows.Input.Mouse.LeftButton == System.Windows.Input.MouseButtonState.Pressed)
+                        DragMove();
+                    break;
+                case WindowControlID.ExitApp:
+                    if (Application.Current != null)
+                        Application.Current.Shutdown();
+                    break;
                 default:
                     e.ErrorCode = (int)CustomEventArgsError.NotSucessfull;
                     break;
@@ -181,10 +198,14 @@ namespace ObmeRia.View.BaseClasses
         }
 
         /// <summary>
-        /// Runs on the Closing event; derived windows may cancel the close here.
+        /// Runs on the Closing event: a close the page logic did not ask for is cancelled while
+        /// the page logic blocks closing (VMLPageBase.BlockClosing). Derived windows may cancel
+        /// the close here as well.
         /// </summary>
         protected virtual void OnClosingBase(object sender, CancelEventArgs e)
         {
+            if (!_allowWindowClose && PageLogic != null && PageLogic.IsClosingBlocked())
+                e.Cancel = true;
         }
 
         private void VMainBase_Closing(object sender, CancelEventArgs e)

@@ -64,7 +64,7 @@ namespace SrvManager.MInfraIS2Server
                 InProcFactory.BaseAddress = new Uri(Setting("InProcBaseAddress", InProcFactory.BaseAddress.ToString()));
 
                 Database = new ManagMIOBDatabase(DataRootPath);
-                Signals = new SrvManagSignalsImpl(null);
+                Signals = new SrvManagSignalsImpl(new ManagAdapter());
 
                 Managers.MioDatabase4Signal = Database;
                 Managers.ManagMIOBSignalsImplSigleton = new ManagMIOBSignalsImpl();
@@ -194,7 +194,11 @@ namespace SrvManager.MInfraIS2Server
             lock (syncRoot)
             {
                 if (Signals != null)
+                {
                     Signals.StopScanOnPowerSuspend(DateTime.Now);
+                    if (Signals.ScanManager != null)
+                        Signals.ScanManager.Cleanup();
+                }
                 if (Database != null)
                 {
                     try

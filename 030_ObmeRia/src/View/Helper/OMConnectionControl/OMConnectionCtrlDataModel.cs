@@ -83,7 +83,7 @@ namespace ObmeRia.View.Helper.OMConnectionControl
                         case ConnectionType.RAS:
                         case ConnectionType.WLAN:
                         case ConnectionType.LAN:
-                        case ConnectionType.MobileBroad:
+                        case ConnectionType.MBN:
 
                             if (IsConnectionEstablished(cmiob_conn))
                             {
@@ -107,7 +107,7 @@ namespace ObmeRia.View.Helper.OMConnectionControl
                             break;
                         // The internet check object adds no connection and only feeds IsOnline. If
                         // several are signaled, the last one in the array wins.
-                        case ConnectionType.INetAvailCheck:
+                        case ConnectionType.WAN:
                             IsOnline = IsConnectionEstablished(cmiob_conn);
 
                             break;
@@ -138,7 +138,7 @@ namespace ObmeRia.View.Helper.OMConnectionControl
                 case ConnectionType.LAN:
                     conn_type = OMConnectionType.LAN;
                     break;
-                case ConnectionType.MobileBroad:
+                case ConnectionType.MBN:
                     conn_type = OMConnectionType.Mobile;
                     break;
                 case ConnectionType.Unknown:
@@ -167,15 +167,15 @@ namespace ObmeRia.View.Helper.OMConnectionControl
                     isEstablished = (cmiob_conn.isSignaled && cmiob_conn.RtrIsWANConnected);
                     break;
                 case ConnectionType.WLAN:
-                    isEstablished = (cmiob_conn.isSignaled && cmiob_conn.WLANConnectedState == WlanConnectionState.connected);
+                    isEstablished = (cmiob_conn.isSignaled && cmiob_conn.WLANConnectedState == WlanConnectionState.Connected);
                     break;
                 case ConnectionType.LAN:
-                    isEstablished = (cmiob_conn.isSignaled && cmiob_conn.LanAdapterState == AdapterStateValues.connected);
+                    isEstablished = (cmiob_conn.isSignaled && cmiob_conn.LanAdapterState == AdapterStateValues.L3IP_Up);
                     break;
-                case ConnectionType.MobileBroad:
-                    isEstablished = (cmiob_conn.isSignaled && cmiob_conn.LanAdapterState == AdapterStateValues.connected);
+                case ConnectionType.MBN:
+                    isEstablished = (cmiob_conn.isSignaled && cmiob_conn.LanAdapterState == AdapterStateValues.L3IP_Up);
                     break;
-                case ConnectionType.INetAvailCheck:
+                case ConnectionType.WAN:
                     isEstablished = (cmiob_conn.isSignaled && cmiob_conn.bHttpINetAvailable);
                     break;
                 case ConnectionType.Unknown:
@@ -202,7 +202,7 @@ namespace ObmeRia.View.Helper.OMConnectionControl
         {
             // Only enabled adapters that have at least one IPv4 gateway are considered. Only the
             // first gateway address is used.
-            foreach (CMIOB_Adapter cmiob_adapter in cmiob_adapters.Where(p => p.AdapterState != AdapterStateValues.disabled &&
+            foreach (CMIOB_Adapter cmiob_adapter in cmiob_adapters.Where(p => p.AdapterState != AdapterStateValues.Disabled &&
                                                                               p.DefaultIPGatewayIPv4 != null && p.DefaultIPGatewayIPv4.Length > 0))
             {
                 // The adapter is matched against the group for its own type, so a LAN adapter
@@ -309,7 +309,7 @@ namespace ObmeRia.View.Helper.OMConnectionControl
 
                     if (cmiob_bssids != null && cmiob_bssids.Length > 0)
                     {
-                        foreach (CMIOB_WLanBssid cmiob_bssid in cmiob_bssids.Where(p => p.isSignaled && p.Visibility == Visibility.Visible && p.IsHotspot))
+                        foreach (CMIOB_WLanBssid cmiob_bssid in cmiob_bssids.Where(p => p.isSignaled && p.Visibility == Visibility.Detected && p.IsHotspot))
                         {
                             // The list is fetched again on each pass because Add may have created
                             // or grown the WLAN group. This also prevents the same BSSID/device
@@ -366,7 +366,7 @@ namespace ObmeRia.View.Helper.OMConnectionControl
                 {
                     // The first visible router that was detected on this adapter and sits at the
                     // gateway IP wins.
-                    CMIOB_TR64Router cmiob_rtr = cmiob_rtrs.FirstOrDefault(p => Visibility.Visible == p.Visibility &&
+                    CMIOB_TR64Router cmiob_rtr = cmiob_rtrs.FirstOrDefault(p => Visibility.Detected == p.Visibility &&
                                                                              p.Adapter_RefList != null &&
                                                                              p.Adapter_RefList.IsDetectedOnAdapter(conn.DeviceID) &&
                                                                              String.Equals(conn.DefaultGatewayIPv4, p.LocalIPAddr)

@@ -4,7 +4,6 @@ using System.Windows;
 
 using ObmeRia.View;
 using ObmeRia.View.Controls;
-using Commons;
 
 namespace WizAccessErrorNS.Shared.View.Helper {
 	/// <summary>
@@ -35,27 +34,27 @@ namespace WizAccessErrorNS.Shared.View.Helper {
 			// also takes this path.
 			if (errcode == 0)
 			{
-				ret.Image0 = SolutionErrorDetailsImage.NONE;
-				ret.Image0State = SolutionErrorDetailsOverlayState.NONE;
+				ret.Image0 = SolutionErrorDetailsImage.Nothing;
+				ret.Image0State = SolutionErrorDetailsOverlayState.Nothing;
 				// Both arms here assign the same values, so wlan makes no difference to the empty
 				// diagram.
 				if (wlan)
 				{
-					ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.NONE;
-					ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.NONE;
-					ret.Image1 = SolutionErrorDetailsImage.NONE;
+					ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.Nothing;
+					ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.Nothing;
+					ret.Image1 = SolutionErrorDetailsImage.Nothing;
 				}
 				else
 				{
-					ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.NONE;
-					ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.NONE;
-					ret.Image1 = SolutionErrorDetailsImage.NONE;
+					ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.Nothing;
+					ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.Nothing;
+					ret.Image1 = SolutionErrorDetailsImage.Nothing;
 				}
-				ret.Image1State = SolutionErrorDetailsOverlayState.NONE;
-				ret.Image2 = SolutionErrorDetailsImage.NONE;
-				ret.Image2State = SolutionErrorDetailsOverlayState.NONE;
-				ret.LineImage1to_LineImage2 = SolutionErrorDetailsImage.NONE;
-				ret.LineImage1to_LineImage2State = SolutionErrorDetailsOverlayState.NONE;
+				ret.Image1State = SolutionErrorDetailsOverlayState.Nothing;
+				ret.Image2 = SolutionErrorDetailsImage.Nothing;
+				ret.Image2State = SolutionErrorDetailsOverlayState.Nothing;
+				ret.LineImage1to_LineImage2 = SolutionErrorDetailsImage.Nothing;
+				ret.LineImage1to_LineImage2State = SolutionErrorDetailsOverlayState.Nothing;
 			}
 			else
 			{
@@ -64,25 +63,25 @@ namespace WizAccessErrorNS.Shared.View.Helper {
 				// both marked as errors.
 				if (addiError != 0) //additional Error
 				{
-					ret.Image0 = SolutionErrorDetailsImage.APGROUP;
-					ret.Image0State = SolutionErrorDetailsOverlayState.NONE;
+					ret.Image0 = SolutionErrorDetailsImage.WLAN;
+					ret.Image0State = SolutionErrorDetailsOverlayState.Nothing;
 					if (wlan)
 					{
-						ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.ROUTERWIZACCESSTOMODEM;
-						ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.NONE;
-						ret.Image1 = SolutionErrorDetailsImage.ROUTERWIZACCESS;
+						ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.KachelHoriLine;
+						ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.Nothing;
+						ret.Image1 = SolutionErrorDetailsImage.LANRouter;
 					}
 					else
 					{
-						ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.ROUTERTOMODEM;
-						ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.NONE;
-						ret.Image1 = SolutionErrorDetailsImage.ROUTER;
+						ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.KachelHoriLine;
+						ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.Nothing;
+						ret.Image1 = SolutionErrorDetailsImage.LANRouter;
 					}
-					ret.Image1State = SolutionErrorDetailsOverlayState.ERROR;
-					ret.LineImage1to_LineImage2 = SolutionErrorDetailsImage.ROUTERTOPC;
-					ret.LineImage1to_LineImage2State = SolutionErrorDetailsOverlayState.ERROR;
-					ret.Image2 = SolutionErrorDetailsImage.CLOUD;
-					ret.Image2State = SolutionErrorDetailsOverlayState.NONE;
+					ret.Image1State = SolutionErrorDetailsOverlayState.X;
+					ret.LineImage1to_LineImage2 = SolutionErrorDetailsImage.LAN;
+					ret.LineImage1to_LineImage2State = SolutionErrorDetailsOverlayState.X;
+					ret.Image2 = SolutionErrorDetailsImage.Weltkugel;
+					ret.Image2State = SolutionErrorDetailsOverlayState.Nothing;
 				}
 				else
 				{
@@ -91,47 +90,47 @@ namespace WizAccessErrorNS.Shared.View.Helper {
 					// chain starting at the Gateway-setting check.
 					if (errcode == ErrorCode.L0000 || errcode == ErrorCode.W0000)
 					{//WAN/LAN Setting OK
-						ret.Image0 = SolutionErrorDetailsImage.APGROUP;
-						ret.Image0State = SolutionErrorDetailsOverlayState.NONE;
+						ret.Image0 = SolutionErrorDetailsImage.WLAN;
+						ret.Image0State = SolutionErrorDetailsOverlayState.Nothing;
 						if (wlan)
 						{
-							ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.ROUTERWIZACCESSTOMODEM;
-							ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.NONE;
-							ret.Image1 = SolutionErrorDetailsImage.ROUTERWIZACCESS;
+							ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.KachelHoriLine;
+							ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.Nothing;
+							ret.Image1 = SolutionErrorDetailsImage.LANRouter;
 						}
 						else
 						{
-							ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.ROUTERTOMODEM;
-							ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.NONE;
-							ret.Image1 = SolutionErrorDetailsImage.ROUTER;
+							ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.KachelHoriLine;
+							ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.Nothing;
+							ret.Image1 = SolutionErrorDetailsImage.LANRouter;
 						}
-						ret.Image1State = SolutionErrorDetailsOverlayState.NONE;
-						ret.Image2 = SolutionErrorDetailsImage.CLOUD;
-						ret.Image2State = SolutionErrorDetailsOverlayState.NONE;
-						ret.LineImage1to_LineImage2 = SolutionErrorDetailsImage.ROUTERTOPC;
-						ret.LineImage1to_LineImage2State = SolutionErrorDetailsOverlayState.NONE;
+						ret.Image1State = SolutionErrorDetailsOverlayState.Nothing;
+						ret.Image2 = SolutionErrorDetailsImage.Weltkugel;
+						ret.Image2State = SolutionErrorDetailsOverlayState.Nothing;
+						ret.LineImage1to_LineImage2 = SolutionErrorDetailsImage.LAN;
+						ret.LineImage1to_LineImage2State = SolutionErrorDetailsOverlayState.Nothing;
 					}
 
 					else
 						if (errcode == ErrorCode.L1000 || errcode == ErrorCode.W1000)
 						{ //Modem
-							ret.Image0 = SolutionErrorDetailsImage.APGROUP;
-							ret.Image0State = SolutionErrorDetailsOverlayState.NONE;
-							ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.ROUTERTOPC;
-							ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.NONE;
-							ret.Image1 = SolutionErrorDetailsImage.LOCALMODEM;
-							ret.Image1State = SolutionErrorDetailsOverlayState.NONE;
+							ret.Image0 = SolutionErrorDetailsImage.WLAN;
+							ret.Image0State = SolutionErrorDetailsOverlayState.Nothing;
+							ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.LAN;
+							ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.Nothing;
+							ret.Image1 = SolutionErrorDetailsImage.RAS_Verbindung;
+							ret.Image1State = SolutionErrorDetailsOverlayState.Nothing;
 							if (wlan)
 							{
-								ret.Image2 = SolutionErrorDetailsImage.WiFiAP;
+								ret.Image2 = SolutionErrorDetailsImage.WLANRouter;
 							}
 							else
 							{
-								ret.Image2 = SolutionErrorDetailsImage.PC;
+								ret.Image2 = SolutionErrorDetailsImage.OwnPC;
 							}
-							ret.Image2State = SolutionErrorDetailsOverlayState.NONE;
-							ret.LineImage1to_LineImage2 = SolutionErrorDetailsImage.ROUTERTOPC;
-							ret.LineImage1to_LineImage2State = SolutionErrorDetailsOverlayState.NONE;
+							ret.Image2State = SolutionErrorDetailsOverlayState.Nothing;
+							ret.LineImage1to_LineImage2 = SolutionErrorDetailsImage.LAN;
+							ret.LineImage1to_LineImage2State = SolutionErrorDetailsOverlayState.Nothing;
 						}
 
 						else
@@ -142,32 +141,32 @@ namespace WizAccessErrorNS.Shared.View.Helper {
 								// value from NONE, so the position is drawn as deliberately blank.
 								if (wlan)
 								{
-									ret.Image0 = SolutionErrorDetailsImage.WiFiAP;
+									ret.Image0 = SolutionErrorDetailsImage.WLANRouter;
 								}
 								else
 								{
-									ret.Image0 = SolutionErrorDetailsImage.PC;
+									ret.Image0 = SolutionErrorDetailsImage.OwnPC;
 								}
-								ret.Image0State = SolutionErrorDetailsOverlayState.NONE;
+								ret.Image0State = SolutionErrorDetailsOverlayState.Nothing;
 								// Both arms assign the same line and Image1, so only Image0
 								// depends on wlan here.
 								if (wlan)
 								{
-									ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.ROUTERTOPC;
-									ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.NONE;
-									ret.Image1 = SolutionErrorDetailsImage.LOCALMODEMWIZACCESS;
+									ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.LAN;
+									ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.Nothing;
+									ret.Image1 = SolutionErrorDetailsImage.RAS_Verbindung;
 								}
 								else
 								{
-									ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.ROUTERTOPC;
-									ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.NONE;
-									ret.Image1 = SolutionErrorDetailsImage.LOCALMODEMWIZACCESS;
+									ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.LAN;
+									ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.Nothing;
+									ret.Image1 = SolutionErrorDetailsImage.RAS_Verbindung;
 								}
-								ret.Image1State = SolutionErrorDetailsOverlayState.NONE;
-								ret.Image2 = SolutionErrorDetailsImage.IMAGENONE;
-								ret.Image2State = SolutionErrorDetailsOverlayState.NONE;
-								ret.LineImage1to_LineImage2 = SolutionErrorDetailsImage.IMAGENONE;
-								ret.LineImage1to_LineImage2State = SolutionErrorDetailsOverlayState.NONE;
+								ret.Image1State = SolutionErrorDetailsOverlayState.Nothing;
+								ret.Image2 = SolutionErrorDetailsImage.Nothing;
+								ret.Image2State = SolutionErrorDetailsOverlayState.Nothing;
+								ret.LineImage1to_LineImage2 = SolutionErrorDetailsImage.Nothing;
+								ret.LineImage1to_LineImage2State = SolutionErrorDetailsOverlayState.Nothing;
 							}
 
 							else
@@ -177,21 +176,21 @@ namespace WizAccessErrorNS.Shared.View.Helper {
 									// LOCALMODEM rather than LOCALMODEMWIZACCESS.
 									if (wlan)
 									{
-										ret.Image0 = SolutionErrorDetailsImage.WiFiAP;
+										ret.Image0 = SolutionErrorDetailsImage.WLANRouter;
 									}
 									else
 									{
-										ret.Image0 = SolutionErrorDetailsImage.PC;
+										ret.Image0 = SolutionErrorDetailsImage.OwnPC;
 									}
-									ret.Image0State = SolutionErrorDetailsOverlayState.NONE;
-									ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.ROUTERTOPC;
-									ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.NONE;
-									ret.Image1 = SolutionErrorDetailsImage.LOCALMODEM;
-									ret.Image1State = SolutionErrorDetailsOverlayState.NONE;
-									ret.Image2 = SolutionErrorDetailsImage.IMAGENONE;
-									ret.Image2State = SolutionErrorDetailsOverlayState.NONE;
-									ret.LineImage1to_LineImage2 = SolutionErrorDetailsImage.IMAGENONE;
-									ret.LineImage1to_LineImage2State = SolutionErrorDetailsOverlayState.NONE;
+									ret.Image0State = SolutionErrorDetailsOverlayState.Nothing;
+									ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.LAN;
+									ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.Nothing;
+									ret.Image1 = SolutionErrorDetailsImage.RAS_Verbindung;
+									ret.Image1State = SolutionErrorDetailsOverlayState.Nothing;
+									ret.Image2 = SolutionErrorDetailsImage.Nothing;
+									ret.Image2State = SolutionErrorDetailsOverlayState.Nothing;
+									ret.LineImage1to_LineImage2 = SolutionErrorDetailsImage.Nothing;
+									ret.LineImage1to_LineImage2State = SolutionErrorDetailsOverlayState.Nothing;
 								}
 
 				
@@ -204,16 +203,16 @@ namespace WizAccessErrorNS.Shared.View.Helper {
 					// For the Gateway-setting case, both lines carry the ERROR overlay and the
 					// wlan flag is not consulted. The PC sits in the middle position and the
 					// router on the right.
-					ret.Image0 = SolutionErrorDetailsImage.APGROUP;
-					ret.Image0State = SolutionErrorDetailsOverlayState.NONE;
-					ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.ROUTERTOPC;
-					ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.ERROR;
-					ret.Image1 = SolutionErrorDetailsImage.PC;
-					ret.Image1State = SolutionErrorDetailsOverlayState.NONE;
-					ret.Image2 = SolutionErrorDetailsImage.ROUTER;
-					ret.Image2State = SolutionErrorDetailsOverlayState.NONE;
-					ret.LineImage1to_LineImage2 = SolutionErrorDetailsImage.ROUTERTOPC;
-					ret.LineImage1to_LineImage2State = SolutionErrorDetailsOverlayState.ERROR;
+					ret.Image0 = SolutionErrorDetailsImage.WLAN;
+					ret.Image0State = SolutionErrorDetailsOverlayState.Nothing;
+					ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.LAN;
+					ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.X;
+					ret.Image1 = SolutionErrorDetailsImage.OwnPC;
+					ret.Image1State = SolutionErrorDetailsOverlayState.Nothing;
+					ret.Image2 = SolutionErrorDetailsImage.LANRouter;
+					ret.Image2State = SolutionErrorDetailsOverlayState.Nothing;
+					ret.LineImage1to_LineImage2 = SolutionErrorDetailsImage.LAN;
+					ret.LineImage1to_LineImage2State = SolutionErrorDetailsOverlayState.X;
 
 				}
 
@@ -225,41 +224,41 @@ namespace WizAccessErrorNS.Shared.View.Helper {
 						// same picture, so the diagram reads local device, modem, router.
 						if (wlan)
 						{
-							ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.ROUTERWIZACCESSTOMODEM;
-							ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.NONE;
-							ret.Image0 = SolutionErrorDetailsImage.WiFiAP;
-							ret.LineImage1to_LineImage2 = SolutionErrorDetailsImage.ROUTERWIZACCESSTOMODEM;
-							ret.LineImage1to_LineImage2State = SolutionErrorDetailsOverlayState.NONE;
-							ret.Image2 = SolutionErrorDetailsImage.ROUTERWIZACCESS;
-							ret.Image2State = SolutionErrorDetailsOverlayState.NONE;
+							ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.KachelHoriLine;
+							ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.Nothing;
+							ret.Image0 = SolutionErrorDetailsImage.WLANRouter;
+							ret.LineImage1to_LineImage2 = SolutionErrorDetailsImage.KachelHoriLine;
+							ret.LineImage1to_LineImage2State = SolutionErrorDetailsOverlayState.Nothing;
+							ret.Image2 = SolutionErrorDetailsImage.LANRouter;
+							ret.Image2State = SolutionErrorDetailsOverlayState.Nothing;
 						}
 						else
 						{
-							ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.ROUTERTOPC;
-							ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.NONE;
-							ret.Image0 = SolutionErrorDetailsImage.PC;
-							ret.LineImage1to_LineImage2 = SolutionErrorDetailsImage.ROUTERTOPC;
-							ret.LineImage1to_LineImage2State = SolutionErrorDetailsOverlayState.NONE;
-							ret.Image2 = SolutionErrorDetailsImage.ROUTER;
-							ret.Image2State = SolutionErrorDetailsOverlayState.NONE;
+							ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.LAN;
+							ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.Nothing;
+							ret.Image0 = SolutionErrorDetailsImage.OwnPC;
+							ret.LineImage1to_LineImage2 = SolutionErrorDetailsImage.LAN;
+							ret.LineImage1to_LineImage2State = SolutionErrorDetailsOverlayState.Nothing;
+							ret.Image2 = SolutionErrorDetailsImage.LANRouter;
+							ret.Image2State = SolutionErrorDetailsOverlayState.Nothing;
 						}
-						ret.Image0State = SolutionErrorDetailsOverlayState.NONE;
-						ret.Image1 = SolutionErrorDetailsImage.LOCALMODEMWIZACCESS;
-						ret.Image1State = SolutionErrorDetailsOverlayState.NONE;
+						ret.Image0State = SolutionErrorDetailsOverlayState.Nothing;
+						ret.Image1 = SolutionErrorDetailsImage.RAS_Verbindung;
+						ret.Image1State = SolutionErrorDetailsOverlayState.Nothing;
 					}
 					else
 						if (errcode == ErrorCode.L6210)
 						{ //Gateway updateDNS
-							ret.Image0 = SolutionErrorDetailsImage.APGROUP;
-							ret.Image0State = SolutionErrorDetailsOverlayState.NONE;
-							ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.ROUTERTOPC;
-							ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.NONE;
-							ret.Image1 = SolutionErrorDetailsImage.LOCALMODEMWIZACCESS;
-							ret.Image1State = SolutionErrorDetailsOverlayState.NONE;
-							ret.Image2 = SolutionErrorDetailsImage.ROUTERCLOUD;
-							ret.Image2State = SolutionErrorDetailsOverlayState.NONE;
-							ret.LineImage1to_LineImage2 = SolutionErrorDetailsImage.ROUTERTOPC;
-							ret.LineImage1to_LineImage2State = SolutionErrorDetailsOverlayState.NONE;
+							ret.Image0 = SolutionErrorDetailsImage.WLAN;
+							ret.Image0State = SolutionErrorDetailsOverlayState.Nothing;
+							ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.LAN;
+							ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.Nothing;
+							ret.Image1 = SolutionErrorDetailsImage.RAS_Verbindung;
+							ret.Image1State = SolutionErrorDetailsOverlayState.Nothing;
+							ret.Image2 = SolutionErrorDetailsImage.KachelHoriWLANLine;
+							ret.Image2State = SolutionErrorDetailsOverlayState.Nothing;
+							ret.LineImage1to_LineImage2 = SolutionErrorDetailsImage.LAN;
+							ret.LineImage1to_LineImage2State = SolutionErrorDetailsOverlayState.Nothing;
 						}
 						else
 							if (errcode == ErrorCode.W5220A || errcode == ErrorCode.W5220B)
@@ -270,17 +269,17 @@ namespace WizAccessErrorNS.Shared.View.Helper {
 								// middle and right pictures are set.
 								if (wlan)
 								{
-									ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.ROUTERWIZACCESSTOMODEM;
-									ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.NONE;
-									ret.Image0 = SolutionErrorDetailsImage.WiFiAP;
-									ret.LineImage1to_LineImage2 = SolutionErrorDetailsImage.ROUTERWIZACCESSTOMODEM;
-									ret.LineImage1to_LineImage2State = SolutionErrorDetailsOverlayState.NONE;
+									ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.KachelHoriLine;
+									ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.Nothing;
+									ret.Image0 = SolutionErrorDetailsImage.WLANRouter;
+									ret.LineImage1to_LineImage2 = SolutionErrorDetailsImage.KachelHoriLine;
+									ret.LineImage1to_LineImage2State = SolutionErrorDetailsOverlayState.Nothing;
 								}
-								ret.Image0State = SolutionErrorDetailsOverlayState.NONE;
-								ret.Image1 = SolutionErrorDetailsImage.LOCALMODEMWIZACCESS;
-								ret.Image1State = SolutionErrorDetailsOverlayState.NONE;
-								ret.Image2 = SolutionErrorDetailsImage.LOCALMODEM;
-								ret.Image2State = SolutionErrorDetailsOverlayState.NONE;
+								ret.Image0State = SolutionErrorDetailsOverlayState.Nothing;
+								ret.Image1 = SolutionErrorDetailsImage.RAS_Verbindung;
+								ret.Image1State = SolutionErrorDetailsOverlayState.Nothing;
+								ret.Image2 = SolutionErrorDetailsImage.RAS_Verbindung;
+								ret.Image2State = SolutionErrorDetailsOverlayState.Nothing;
 							}
 							else
 								if (errcode == ErrorCode.W5320A || errcode == ErrorCode.W5320B || errcode == ErrorCode.W5320C)
@@ -291,17 +290,17 @@ namespace WizAccessErrorNS.Shared.View.Helper {
 									// is ROUTERWIZACCESS here.
 									if (wlan)
 									{
-										ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.ROUTERWIZACCESSTOMODEM;
-										ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.NONE;
-										ret.Image0 = SolutionErrorDetailsImage.WiFiAP;
-										ret.LineImage1to_LineImage2 = SolutionErrorDetailsImage.ROUTERWIZACCESSTOMODEM;
-										ret.LineImage1to_LineImage2State = SolutionErrorDetailsOverlayState.NONE;
+										ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.KachelHoriLine;
+										ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.Nothing;
+										ret.Image0 = SolutionErrorDetailsImage.WLANRouter;
+										ret.LineImage1to_LineImage2 = SolutionErrorDetailsImage.KachelHoriLine;
+										ret.LineImage1to_LineImage2State = SolutionErrorDetailsOverlayState.Nothing;
 									}
-									ret.Image0State = SolutionErrorDetailsOverlayState.NONE;
-									ret.Image1 = SolutionErrorDetailsImage.LOCALMODEMWIZACCESS;
-									ret.Image1State = SolutionErrorDetailsOverlayState.NONE;
-									ret.Image2 = SolutionErrorDetailsImage.ROUTERWIZACCESS;
-									ret.Image2State = SolutionErrorDetailsOverlayState.NONE;
+									ret.Image0State = SolutionErrorDetailsOverlayState.Nothing;
+									ret.Image1 = SolutionErrorDetailsImage.RAS_Verbindung;
+									ret.Image1State = SolutionErrorDetailsOverlayState.Nothing;
+									ret.Image2 = SolutionErrorDetailsImage.LANRouter;
+									ret.Image2State = SolutionErrorDetailsOverlayState.Nothing;
 								}
 								else
 									if (errcode == ErrorCode.W5310)
@@ -311,17 +310,17 @@ namespace WizAccessErrorNS.Shared.View.Helper {
 										// but it is kept as a separate condition for W5310.
 										if (wlan)
 										{
-											ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.ROUTERWIZACCESSTOMODEM;
-											ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.NONE;
-											ret.Image0 = SolutionErrorDetailsImage.WiFiAP;
-											ret.LineImage1to_LineImage2 = SolutionErrorDetailsImage.ROUTERWIZACCESSTOMODEM;
-											ret.LineImage1to_LineImage2State = SolutionErrorDetailsOverlayState.NONE;
+											ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.KachelHoriLine;
+											ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.Nothing;
+											ret.Image0 = SolutionErrorDetailsImage.WLANRouter;
+											ret.LineImage1to_LineImage2 = SolutionErrorDetailsImage.KachelHoriLine;
+											ret.LineImage1to_LineImage2State = SolutionErrorDetailsOverlayState.Nothing;
 										}
-										ret.Image0State = SolutionErrorDetailsOverlayState.NONE;
-										ret.Image1 = SolutionErrorDetailsImage.LOCALMODEMWIZACCESS;
-										ret.Image1State = SolutionErrorDetailsOverlayState.NONE;
-										ret.Image2 = SolutionErrorDetailsImage.ROUTERWIZACCESS;
-										ret.Image2State = SolutionErrorDetailsOverlayState.NONE;
+										ret.Image0State = SolutionErrorDetailsOverlayState.Nothing;
+										ret.Image1 = SolutionErrorDetailsImage.RAS_Verbindung;
+										ret.Image1State = SolutionErrorDetailsOverlayState.Nothing;
+										ret.Image2 = SolutionErrorDetailsImage.LANRouter;
+										ret.Image2State = SolutionErrorDetailsOverlayState.Nothing;
 									}
 									else
 				if(errcode == ErrorCode.L9410A
@@ -331,25 +330,25 @@ namespace WizAccessErrorNS.Shared.View.Helper {
 				|| errcode == ErrorCode.W8410A
 				|| errcode == ErrorCode.W8410B)
 									{ //DotNet Domain
-										ret.Image0 = SolutionErrorDetailsImage.APGROUP;
-										ret.Image0State = SolutionErrorDetailsOverlayState.NONE;
+										ret.Image0 = SolutionErrorDetailsImage.WLAN;
+										ret.Image0State = SolutionErrorDetailsOverlayState.Nothing;
 										if (wlan)
 										{
-											ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.ROUTERWIZACCESSTOMODEM;
-											ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.NONE;
-											ret.Image1 = SolutionErrorDetailsImage.ROUTERWIZACCESS;
+											ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.KachelHoriLine;
+											ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.Nothing;
+											ret.Image1 = SolutionErrorDetailsImage.LANRouter;
 										}
 										else
 										{
-											ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.ROUTERTOMODEM;
-											ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.NONE;
-											ret.Image1 = SolutionErrorDetailsImage.ROUTER;
+											ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.KachelHoriLine;
+											ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.Nothing;
+											ret.Image1 = SolutionErrorDetailsImage.LANRouter;
 										}
-										ret.Image1State = SolutionErrorDetailsOverlayState.ERROR;
-										ret.LineImage1to_LineImage2 = SolutionErrorDetailsImage.ROUTERTOPC;
-										ret.LineImage1to_LineImage2State = SolutionErrorDetailsOverlayState.NONE;
-										ret.Image2 = SolutionErrorDetailsImage.CLOUD;
-										ret.Image2State = SolutionErrorDetailsOverlayState.NONE;
+										ret.Image1State = SolutionErrorDetailsOverlayState.X;
+										ret.LineImage1to_LineImage2 = SolutionErrorDetailsImage.LAN;
+										ret.LineImage1to_LineImage2State = SolutionErrorDetailsOverlayState.Nothing;
+										ret.Image2 = SolutionErrorDetailsImage.Weltkugel;
+										ret.Image2State = SolutionErrorDetailsOverlayState.Nothing;
 									}
 
 				else
@@ -363,25 +362,25 @@ namespace WizAccessErrorNS.Shared.View.Helper {
 											// This is the same layout as the domain case above,
 											// but the router-to-cloud line is marked with ERROR as
 											// well.
-											ret.Image0 = SolutionErrorDetailsImage.APGROUP;
-											ret.Image0State = SolutionErrorDetailsOverlayState.NONE;
+											ret.Image0 = SolutionErrorDetailsImage.WLAN;
+											ret.Image0State = SolutionErrorDetailsOverlayState.Nothing;
 											if (wlan)
 											{
-												ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.ROUTERWIZACCESSTOMODEM;
-												ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.NONE;
-												ret.Image1 = SolutionErrorDetailsImage.ROUTERWIZACCESS;
+												ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.KachelHoriLine;
+												ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.Nothing;
+												ret.Image1 = SolutionErrorDetailsImage.LANRouter;
 											}
 											else
 											{
-												ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.ROUTERTOMODEM;
-												ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.NONE;
-												ret.Image1 = SolutionErrorDetailsImage.ROUTER;
+												ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.KachelHoriLine;
+												ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.Nothing;
+												ret.Image1 = SolutionErrorDetailsImage.LANRouter;
 											}
-											ret.Image1State = SolutionErrorDetailsOverlayState.ERROR;
-											ret.LineImage1to_LineImage2 = SolutionErrorDetailsImage.ROUTERTOPC;
-											ret.LineImage1to_LineImage2State = SolutionErrorDetailsOverlayState.ERROR;
-											ret.Image2 = SolutionErrorDetailsImage.CLOUD;
-											ret.Image2State = SolutionErrorDetailsOverlayState.NONE;
+											ret.Image1State = SolutionErrorDetailsOverlayState.X;
+											ret.LineImage1to_LineImage2 = SolutionErrorDetailsImage.LAN;
+											ret.LineImage1to_LineImage2State = SolutionErrorDetailsOverlayState.X;
+											ret.Image2 = SolutionErrorDetailsImage.Weltkugel;
+											ret.Image2State = SolutionErrorDetailsOverlayState.Nothing;
 										}
 										else
 											if (errcode == ErrorCode.L9422
@@ -391,25 +390,25 @@ namespace WizAccessErrorNS.Shared.View.Helper {
 												// The external-domain and license-server cases
 												// produce identical diagrams, with both the router
 												// and its cloud line marked as errors.
-												ret.Image0 = SolutionErrorDetailsImage.APGROUP;
-												ret.Image0State = SolutionErrorDetailsOverlayState.NONE;
+												ret.Image0 = SolutionErrorDetailsImage.WLAN;
+												ret.Image0State = SolutionErrorDetailsOverlayState.Nothing;
 												if (wlan)
 												{
-													ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.ROUTERWIZACCESSTOMODEM;
-													ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.NONE;
-													ret.Image1 = SolutionErrorDetailsImage.ROUTERWIZACCESS;
+													ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.KachelHoriLine;
+													ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.Nothing;
+													ret.Image1 = SolutionErrorDetailsImage.LANRouter;
 												}
 												else
 												{
-													ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.ROUTERTOMODEM;
-													ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.NONE;
-													ret.Image1 = SolutionErrorDetailsImage.ROUTER;
+													ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.KachelHoriLine;
+													ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.Nothing;
+													ret.Image1 = SolutionErrorDetailsImage.LANRouter;
 												}
-												ret.Image1State = SolutionErrorDetailsOverlayState.ERROR;
-												ret.LineImage1to_LineImage2 = SolutionErrorDetailsImage.ROUTERTOPC;
-												ret.LineImage1to_LineImage2State = SolutionErrorDetailsOverlayState.ERROR;
-												ret.Image2 = SolutionErrorDetailsImage.CLOUD;
-												ret.Image2State = SolutionErrorDetailsOverlayState.NONE;
+												ret.Image1State = SolutionErrorDetailsOverlayState.X;
+												ret.LineImage1to_LineImage2 = SolutionErrorDetailsImage.LAN;
+												ret.LineImage1to_LineImage2State = SolutionErrorDetailsOverlayState.X;
+												ret.Image2 = SolutionErrorDetailsImage.Weltkugel;
+												ret.Image2State = SolutionErrorDetailsOverlayState.Nothing;
 											}
 											else
 												if (errcode == ErrorCode.L9310
@@ -418,25 +417,25 @@ namespace WizAccessErrorNS.Shared.View.Helper {
 													{ //ISP Domain
 														// Only the router is marked with ERROR here. The
 														// line to the cloud carries no overlay.
-														ret.Image0 = SolutionErrorDetailsImage.APGROUP;
-														ret.Image0State = SolutionErrorDetailsOverlayState.NONE;
+														ret.Image0 = SolutionErrorDetailsImage.WLAN;
+														ret.Image0State = SolutionErrorDetailsOverlayState.Nothing;
 														if (wlan)
 														{
-															ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.ROUTERWIZACCESSTOMODEM;
-															ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.NONE;
-															ret.Image1 = SolutionErrorDetailsImage.ROUTERWIZACCESS;
+															ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.KachelHoriLine;
+															ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.Nothing;
+															ret.Image1 = SolutionErrorDetailsImage.LANRouter;
 														}
 														else
 														{
-															ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.ROUTERTOMODEM;
-															ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.NONE;
-															ret.Image1 = SolutionErrorDetailsImage.ROUTER;
+															ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.KachelHoriLine;
+															ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.Nothing;
+															ret.Image1 = SolutionErrorDetailsImage.LANRouter;
 														}
-														ret.Image1State = SolutionErrorDetailsOverlayState.ERROR;
-														ret.LineImage1to_LineImage2 = SolutionErrorDetailsImage.ROUTERTOPC;
-														ret.LineImage1to_LineImage2State = SolutionErrorDetailsOverlayState.NONE;
-														ret.Image2 = SolutionErrorDetailsImage.CLOUD;
-														ret.Image2State = SolutionErrorDetailsOverlayState.NONE;
+														ret.Image1State = SolutionErrorDetailsOverlayState.X;
+														ret.LineImage1to_LineImage2 = SolutionErrorDetailsImage.LAN;
+														ret.LineImage1to_LineImage2State = SolutionErrorDetailsOverlayState.Nothing;
+														ret.Image2 = SolutionErrorDetailsImage.Weltkugel;
+														ret.Image2State = SolutionErrorDetailsOverlayState.Nothing;
 													}
 
 
@@ -453,25 +452,25 @@ namespace WizAccessErrorNS.Shared.View.Helper {
 															// In the Routing case, the fault is shown on the
 															// router-to-cloud line alone, and the router itself
 															// carries no overlay.
-															ret.Image0 = SolutionErrorDetailsImage.APGROUP;
-															ret.Image0State = SolutionErrorDetailsOverlayState.NONE;
+															ret.Image0 = SolutionErrorDetailsImage.WLAN;
+															ret.Image0State = SolutionErrorDetailsOverlayState.Nothing;
 															if (wlan)
 															{
-																ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.ROUTERWIZACCESSTOMODEM;
-																ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.NONE;
-																ret.Image1 = SolutionErrorDetailsImage.ROUTERWIZACCESS;
+																ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.KachelHoriLine;
+																ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.Nothing;
+																ret.Image1 = SolutionErrorDetailsImage.LANRouter;
 															}
 															else
 															{
-																ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.ROUTERTOMODEM;
-																ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.NONE;
-																ret.Image1 = SolutionErrorDetailsImage.ROUTER;
+																ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.KachelHoriLine;
+																ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.Nothing;
+																ret.Image1 = SolutionErrorDetailsImage.LANRouter;
 															}
-															ret.Image1State = SolutionErrorDetailsOverlayState.NONE;
-															ret.LineImage1to_LineImage2 = SolutionErrorDetailsImage.ROUTERTOPC;
-															ret.LineImage1to_LineImage2State = SolutionErrorDetailsOverlayState.ERROR;
-															ret.Image2 = SolutionErrorDetailsImage.CLOUD;
-															ret.Image2State = SolutionErrorDetailsOverlayState.NONE;
+															ret.Image1State = SolutionErrorDetailsOverlayState.Nothing;
+															ret.LineImage1to_LineImage2 = SolutionErrorDetailsImage.LAN;
+															ret.LineImage1to_LineImage2State = SolutionErrorDetailsOverlayState.X;
+															ret.Image2 = SolutionErrorDetailsImage.Weltkugel;
+															ret.Image2State = SolutionErrorDetailsOverlayState.Nothing;
 														}
 														else
 															if (errcode == ErrorCode.L8200
@@ -483,25 +482,25 @@ namespace WizAccessErrorNS.Shared.View.Helper {
 																	// This branch has the same overlays as the
 																	// ISP-domain case, with only the router marked
 																	// ERROR.
-																	ret.Image0 = SolutionErrorDetailsImage.APGROUP;
-																	ret.Image0State = SolutionErrorDetailsOverlayState.NONE;
+																	ret.Image0 = SolutionErrorDetailsImage.WLAN;
+																	ret.Image0State = SolutionErrorDetailsOverlayState.Nothing;
 																	if (wlan)
 																	{
-																		ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.ROUTERWIZACCESSTOMODEM;
-																		ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.NONE;
-																		ret.Image1 = SolutionErrorDetailsImage.ROUTERWIZACCESS;
+																		ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.KachelHoriLine;
+																		ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.Nothing;
+																		ret.Image1 = SolutionErrorDetailsImage.LANRouter;
 																	}
 																	else
 																	{
-																		ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.ROUTERTOMODEM;
-																		ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.NONE;
-																		ret.Image1 = SolutionErrorDetailsImage.ROUTER;
+																		ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.KachelHoriLine;
+																		ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.Nothing;
+																		ret.Image1 = SolutionErrorDetailsImage.LANRouter;
 																	}
-																	ret.Image1State = SolutionErrorDetailsOverlayState.ERROR;
-																	ret.LineImage1to_LineImage2 = SolutionErrorDetailsImage.ROUTERTOPC;
-																	ret.LineImage1to_LineImage2State = SolutionErrorDetailsOverlayState.NONE;
-																	ret.Image2 = SolutionErrorDetailsImage.CLOUD;
-																	ret.Image2State = SolutionErrorDetailsOverlayState.NONE;
+																	ret.Image1State = SolutionErrorDetailsOverlayState.X;
+																	ret.LineImage1to_LineImage2 = SolutionErrorDetailsImage.LAN;
+																	ret.LineImage1to_LineImage2State = SolutionErrorDetailsOverlayState.Nothing;
+																	ret.Image2 = SolutionErrorDetailsImage.Weltkugel;
+																	ret.Image2State = SolutionErrorDetailsOverlayState.Nothing;
 																}
 																else
 																	if (errcode == ErrorCode.L7200
@@ -509,25 +508,25 @@ namespace WizAccessErrorNS.Shared.View.Helper {
 																	{ //RouterProxy
 																		// Like the license-server case, both the router and
 																		// its cloud line are marked ERROR.
-																		ret.Image0 = SolutionErrorDetailsImage.APGROUP;
-																		ret.Image0State = SolutionErrorDetailsOverlayState.NONE;
+																		ret.Image0 = SolutionErrorDetailsImage.WLAN;
+																		ret.Image0State = SolutionErrorDetailsOverlayState.Nothing;
 																		if (wlan)
 																		{
-																			ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.ROUTERWIZACCESSTOMODEM;
-																			ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.NONE;
-																			ret.Image1 = SolutionErrorDetailsImage.ROUTERWIZACCESS;
+																			ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.KachelHoriLine;
+																			ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.Nothing;
+																			ret.Image1 = SolutionErrorDetailsImage.LANRouter;
 																		}
 																		else
 																		{
-																			ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.ROUTERTOMODEM;
-																			ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.NONE;
-																			ret.Image1 = SolutionErrorDetailsImage.ROUTER;
+																			ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.KachelHoriLine;
+																			ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.Nothing;
+																			ret.Image1 = SolutionErrorDetailsImage.LANRouter;
 																		}
-																		ret.Image1State = SolutionErrorDetailsOverlayState.ERROR;
-																		ret.LineImage1to_LineImage2 = SolutionErrorDetailsImage.ROUTERTOPC;
-																		ret.LineImage1to_LineImage2State = SolutionErrorDetailsOverlayState.ERROR;
-																		ret.Image2 = SolutionErrorDetailsImage.CLOUD;
-																		ret.Image2State = SolutionErrorDetailsOverlayState.NONE;
+																		ret.Image1State = SolutionErrorDetailsOverlayState.X;
+																		ret.LineImage1to_LineImage2 = SolutionErrorDetailsImage.LAN;
+																		ret.LineImage1to_LineImage2State = SolutionErrorDetailsOverlayState.X;
+																		ret.Image2 = SolutionErrorDetailsImage.Weltkugel;
+																		ret.Image2State = SolutionErrorDetailsOverlayState.Nothing;
 																	}
 																	else
 																		if (errcode == ErrorCode.L7310A
@@ -536,25 +535,25 @@ namespace WizAccessErrorNS.Shared.View.Helper {
 																		|| errcode == ErrorCode.W6310B) 
 																				{ //Firewall
 																					// Only the router is marked ERROR here.
-																					ret.Image0 = SolutionErrorDetailsImage.APGROUP;
-																					ret.Image0State = SolutionErrorDetailsOverlayState.NONE;
+																					ret.Image0 = SolutionErrorDetailsImage.WLAN;
+																					ret.Image0State = SolutionErrorDetailsOverlayState.Nothing;
 																					if (wlan)
 																					{
-																						ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.ROUTERWIZACCESSTOMODEM;
-																						ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.NONE;
-																						ret.Image1 = SolutionErrorDetailsImage.ROUTERWIZACCESS;
+																						ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.KachelHoriLine;
+																						ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.Nothing;
+																						ret.Image1 = SolutionErrorDetailsImage.LANRouter;
 																					}
 																					else
 																					{
-																						ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.ROUTERTOMODEM;
-																						ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.NONE;
-																						ret.Image1 = SolutionErrorDetailsImage.ROUTER;
+																						ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.KachelHoriLine;
+																						ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.Nothing;
+																						ret.Image1 = SolutionErrorDetailsImage.LANRouter;
 																					}
-																					ret.Image1State = SolutionErrorDetailsOverlayState.ERROR;
-																					ret.LineImage1to_LineImage2 = SolutionErrorDetailsImage.ROUTERTOPC;
-																					ret.LineImage1to_LineImage2State = SolutionErrorDetailsOverlayState.NONE;
-																					ret.Image2 = SolutionErrorDetailsImage.CLOUD;
-																					ret.Image2State = SolutionErrorDetailsOverlayState.NONE;
+																					ret.Image1State = SolutionErrorDetailsOverlayState.X;
+																					ret.LineImage1to_LineImage2 = SolutionErrorDetailsImage.LAN;
+																					ret.LineImage1to_LineImage2State = SolutionErrorDetailsOverlayState.Nothing;
+																					ret.Image2 = SolutionErrorDetailsImage.Weltkugel;
+																					ret.Image2State = SolutionErrorDetailsOverlayState.Nothing;
 																				}
 																				else
 																					if (errcode == ErrorCode.L6330)
@@ -564,62 +563,62 @@ namespace WizAccessErrorNS.Shared.View.Helper {
 																											// is marked with ERROR and the rest of the diagram
 																											// is blanked with IMAGENONE. The wlan flag changes
 																											// only the line picture.
-																											ret.Image0 = SolutionErrorDetailsImage.APGROUP;
-																											ret.Image0State = SolutionErrorDetailsOverlayState.WARNING;
+																											ret.Image0 = SolutionErrorDetailsImage.WLAN;
+																											ret.Image0State = SolutionErrorDetailsOverlayState.Attention;
 																											if (wlan)
 																											{
-																												ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.ROUTERWIZACCESSTOMODEM;
+																												ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.KachelHoriLine;
 																											}
 																											else
 																											{
-																												ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.ROUTERTOMODEM;
+																												ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.KachelHoriLine;
 																											}
-																											ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.ERROR;
-																											ret.Image1 = SolutionErrorDetailsImage.IMAGENONE;
-																											ret.Image1State = SolutionErrorDetailsOverlayState.NONE;
-																											ret.LineImage1to_LineImage2 = SolutionErrorDetailsImage.IMAGENONE;
-																											ret.LineImage1to_LineImage2State = SolutionErrorDetailsOverlayState.NONE;
-																											ret.Image2 = SolutionErrorDetailsImage.IMAGENONE;
-																											ret.Image2State = SolutionErrorDetailsOverlayState.NONE;
+																											ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.X;
+																											ret.Image1 = SolutionErrorDetailsImage.Nothing;
+																											ret.Image1State = SolutionErrorDetailsOverlayState.Nothing;
+																											ret.LineImage1to_LineImage2 = SolutionErrorDetailsImage.Nothing;
+																											ret.LineImage1to_LineImage2State = SolutionErrorDetailsOverlayState.Nothing;
+																											ret.Image2 = SolutionErrorDetailsImage.Nothing;
+																											ret.Image2State = SolutionErrorDetailsOverlayState.Nothing;
 																										}
 																									
 				else
 							if (errcode == ErrorCode.L6220)
 				{ //check next DNS Settings
-					ret.Image0 = SolutionErrorDetailsImage.APGROUP;
-					ret.Image0State = SolutionErrorDetailsOverlayState.NONE;
-					ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.ROUTERTOPC;
-					ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.NONE;
-					ret.Image1 = SolutionErrorDetailsImage.ROUTERCLOUD;
-					ret.Image1State = SolutionErrorDetailsOverlayState.NONE;
-					ret.Image2 = SolutionErrorDetailsImage.CLOUD;
-					ret.Image2State = SolutionErrorDetailsOverlayState.NONE;
-					ret.LineImage1to_LineImage2 = SolutionErrorDetailsImage.ROUTERTOPC;
-					ret.LineImage1to_LineImage2State = SolutionErrorDetailsOverlayState.ERROR;
+					ret.Image0 = SolutionErrorDetailsImage.WLAN;
+					ret.Image0State = SolutionErrorDetailsOverlayState.Nothing;
+					ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.LAN;
+					ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.Nothing;
+					ret.Image1 = SolutionErrorDetailsImage.KachelHoriWLANLine;
+					ret.Image1State = SolutionErrorDetailsOverlayState.Nothing;
+					ret.Image2 = SolutionErrorDetailsImage.Weltkugel;
+					ret.Image2State = SolutionErrorDetailsOverlayState.Nothing;
+					ret.LineImage1to_LineImage2 = SolutionErrorDetailsImage.LAN;
+					ret.LineImage1to_LineImage2State = SolutionErrorDetailsOverlayState.X;
 				}
 							else
 							if (errcode == ErrorCode.H1040A
 							|| errcode == ErrorCode.H1040B)
 								{ //cloud ssv
-									ret.Image0 = SolutionErrorDetailsImage.APGROUP;
-									ret.Image0State = SolutionErrorDetailsOverlayState.NONE;
+									ret.Image0 = SolutionErrorDetailsImage.WLAN;
+									ret.Image0State = SolutionErrorDetailsOverlayState.Nothing;
 									if (wlan)
 									{
-										ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.ROUTERWIZACCESSTOMODEM;
-										ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.NONE;
-										ret.Image1 = SolutionErrorDetailsImage.ROUTERWIZACCESS;
+										ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.KachelHoriLine;
+										ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.Nothing;
+										ret.Image1 = SolutionErrorDetailsImage.LANRouter;
 									}
 									else
 									{
-										ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.ROUTERTOMODEM;
-										ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.NONE;
-										ret.Image1 = SolutionErrorDetailsImage.ROUTER;
+										ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.KachelHoriLine;
+										ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.Nothing;
+										ret.Image1 = SolutionErrorDetailsImage.LANRouter;
 									}
-									ret.Image1State = SolutionErrorDetailsOverlayState.NONE;
-									ret.LineImage1to_LineImage2 = SolutionErrorDetailsImage.ROUTERTOPC;
-									ret.LineImage1to_LineImage2State = SolutionErrorDetailsOverlayState.WARNING;
-									ret.Image2 = SolutionErrorDetailsImage.CLOUD;
-									ret.Image2State = SolutionErrorDetailsOverlayState.NONE;
+									ret.Image1State = SolutionErrorDetailsOverlayState.Nothing;
+									ret.LineImage1to_LineImage2 = SolutionErrorDetailsImage.LAN;
+									ret.LineImage1to_LineImage2State = SolutionErrorDetailsOverlayState.Attention;
+									ret.Image2 = SolutionErrorDetailsImage.Weltkugel;
+									ret.Image2State = SolutionErrorDetailsOverlayState.Nothing;
 								}
 								else
 									if (errcode == ErrorCode.H1001
@@ -643,25 +642,25 @@ namespace WizAccessErrorNS.Shared.View.Helper {
 											// carry WARNING rather than ERROR. These environment
 											// codes are the only ones that mark two positions with
 											// warnings.
-											ret.Image0 = SolutionErrorDetailsImage.APGROUP;
-											ret.Image0State = SolutionErrorDetailsOverlayState.NONE;
+											ret.Image0 = SolutionErrorDetailsImage.WLAN;
+											ret.Image0State = SolutionErrorDetailsOverlayState.Nothing;
 											if (wlan)
 											{
-												ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.ROUTERWIZACCESSTOMODEM;
-												ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.NONE;
-												ret.Image1 = SolutionErrorDetailsImage.ROUTERWIZACCESS;
+												ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.KachelHoriLine;
+												ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.Nothing;
+												ret.Image1 = SolutionErrorDetailsImage.LANRouter;
 											}
 											else
 											{
-												ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.ROUTERTOMODEM;
-												ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.NONE;
-												ret.Image1 = SolutionErrorDetailsImage.ROUTER;
+												ret.LineImage0to_LineImage1 = SolutionErrorDetailsImage.KachelHoriLine;
+												ret.LineImage0to_LineImage1State = SolutionErrorDetailsOverlayState.Nothing;
+												ret.Image1 = SolutionErrorDetailsImage.LANRouter;
 											}
-											ret.Image1State = SolutionErrorDetailsOverlayState.WARNING;
-											ret.LineImage1to_LineImage2 = SolutionErrorDetailsImage.ROUTERTOPC;
-											ret.LineImage1to_LineImage2State = SolutionErrorDetailsOverlayState.WARNING;
-											ret.Image2 = SolutionErrorDetailsImage.CLOUD;
-											ret.Image2State = SolutionErrorDetailsOverlayState.NONE;
+											ret.Image1State = SolutionErrorDetailsOverlayState.Attention;
+											ret.LineImage1to_LineImage2 = SolutionErrorDetailsImage.LAN;
+											ret.LineImage1to_LineImage2State = SolutionErrorDetailsOverlayState.Attention;
+											ret.Image2 = SolutionErrorDetailsImage.Weltkugel;
+											ret.Image2State = SolutionErrorDetailsOverlayState.Nothing;
 										}
 				}
 			}

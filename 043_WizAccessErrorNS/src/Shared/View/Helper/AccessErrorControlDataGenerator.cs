@@ -27,59 +27,59 @@ namespace WizAccessErrorNS.Shared.View.Helper
             if (state == AECState.Inet)
             {
                 data.OwnPCTooltip = OwnPCTooltipPos;
-                data.OwnPCState = Docu.MarkedGreen;
-                data.LinePC2RouterState = Docu.MarkedGreen;
+                data.OwnPCState = Docu.OK;
+                data.LinePC2RouterState = Docu.OK;
                 if (wlan) { data.LinePC2RouterTooltip = LinePC2RouterTooltipWLANPos; }
                 else      { data.LinePC2RouterTooltip = LinePC2RouterTooltipLANPos; }
-                data.RouterImage = RouterImage.L03;
-                data.RouterState = Docu.NotMarked;
+                data.RouterImage = RouterImage.Router;
+                data.RouterState = Docu.Nothing;
                 data.RouterTooltip = RouterTooltipPos;
-                data.LineRouter2InetState = Docu.MarkedGreen;
+                data.LineRouter2InetState = Docu.OK;
                 data.LineRouter2InetTooltip = LineRouter2InetTooltipPos;
                 data.InetTooltip = InetTooltip;
             }
             else if (state == AECState.RouterOKNoInet)
             {
                 data.OwnPCTooltip = OwnPCTooltipPos;
-                data.OwnPCState = Docu.MarkedGreen;
-                data.LinePC2RouterState = Docu.MarkedGreen;
+                data.OwnPCState = Docu.OK;
+                data.LinePC2RouterState = Docu.OK;
                 if (wlan) { data.LinePC2RouterTooltip = LinePC2RouterTooltipWLANPos; }
                 else { data.LinePC2RouterTooltip = LinePC2RouterTooltipLANPos; }
-                data.RouterImage = RouterImage.L03;
-                data.RouterState = Docu.NotMarked;
+                data.RouterImage = RouterImage.Router;
+                data.RouterState = Docu.Nothing;
                 data.RouterTooltip = RouterTooltipPos;
                 // Same as Inet except the router-to-internet line turns red with the negative
                 // tooltip, while the router itself stays unmarked.
-                data.LineRouter2InetState = Docu.MarkedRed;
+                data.LineRouter2InetState = Docu.X;
                 data.LineRouter2InetTooltip = LineRouter2InetTooltipNeg;
                 data.InetTooltip = InetTooltip;
             }
             else if (state == AECState.RouterErrorNoInet)
             {
                 data.OwnPCTooltip = OwnPCTooltipPos;
-                data.OwnPCState = Docu.MarkedGreen;
-                data.LinePC2RouterState = Docu.MarkedGreen;
+                data.OwnPCState = Docu.OK;
+                data.LinePC2RouterState = Docu.OK;
                 if (wlan) { data.LinePC2RouterTooltip = LinePC2RouterTooltipWLANPos; }
                 else { data.LinePC2RouterTooltip = LinePC2RouterTooltipLANPos; }
-                data.RouterImage = RouterImage.L03;
+                data.RouterImage = RouterImage.Router;
                 // The router itself is marked red here and no RouterTooltip is assigned, so it
                 // stays at its default.
-                data.RouterState = Docu.MarkedRed;
-                data.LineRouter2InetState = Docu.MarkedRed;
+                data.RouterState = Docu.X;
+                data.LineRouter2InetState = Docu.X;
                 data.LineRouter2InetTooltip = LineRouter2InetTooltipNeg;
                 data.InetTooltip = InetTooltip;
             }
             else if (state == AECState.NoRouterNoInet)
             {
                 data.OwnPCTooltip = OwnPCTooltipPos;
-                data.OwnPCState = Docu.MarkedGreen;
+                data.OwnPCState = Docu.OK;
                 // Without a router the PC-to-router line is unmarked and gets no tooltip, and the
                 // router picture switches to L02.
-                data.LinePC2RouterState = Docu.NotMarked;
-                data.RouterImage = RouterImage.L02;
-                data.RouterState = Docu.NotMarked;
+                data.LinePC2RouterState = Docu.Nothing;
+                data.RouterImage = RouterImage.Router;
+                data.RouterState = Docu.Nothing;
                 data.RouterTooltip = NoRouterTooltip;
-                data.LineRouter2InetState = Docu.NotMarked;
+                data.LineRouter2InetState = Docu.Nothing;
                 data.InetTooltip = InetTooltip;
             }
             else if (state == AECState.HardwareError)
@@ -87,39 +87,39 @@ namespace WizAccessErrorNS.Shared.View.Helper
                 // Only this state uses the negative PC tooltip and a red PC mark; the rest of the
                 // diagram matches NoRouterNoInet.
                 data.OwnPCTooltip = OwnPCTooltipNeg;
-                data.OwnPCState = Docu.MarkedRed;
-                data.LinePC2RouterState = Docu.NotMarked;
-                data.RouterImage = RouterImage.L02;
-                data.RouterState = Docu.NotMarked;
+                data.OwnPCState = Docu.X;
+                data.LinePC2RouterState = Docu.Nothing;
+                data.RouterImage = RouterImage.Router;
+                data.RouterState = Docu.Nothing;
                 data.RouterTooltip = NoRouterTooltip;
-                data.LineRouter2InetState = Docu.NotMarked;
+                data.LineRouter2InetState = Docu.Nothing;
                 data.InetTooltip = InetTooltip;
             }
             else if (state == AECState.RASNotConnectedNoInet)
             {
                 data.OwnPCTooltip = OwnPCTooltipPos;
                 // The PC is shown gray rather than green, but the positive PC tooltip is kept.
-                data.OwnPCState = Docu.MarkedGray;
-                data.LinePC2RouterState = Docu.NotMarked;
-                data.RouterImage = RouterImage.L02;
-                data.RouterState = Docu.NotMarked;
+                data.OwnPCState = Docu.Attention;
+                data.LinePC2RouterState = Docu.Nothing;
+                data.RouterImage = RouterImage.Router;
+                data.RouterState = Docu.Nothing;
                 data.RouterTooltip = NoRouterTooltip;
-                data.LineRouter2InetState = Docu.NotMarked;
+                data.LineRouter2InetState = Docu.Nothing;
                 data.InetTooltip = InetTooltip;
             }
             else if (state == AECState.RouterProblem_InetOK_Second_Inet_failed)
             {
                 data.OwnPCTooltip = OwnPCTooltipPos;
-                data.OwnPCState = Docu.MarkedGreen;
-                data.LinePC2RouterState = Docu.MarkedGreen;
+                data.OwnPCState = Docu.OK;
+                data.LinePC2RouterState = Docu.OK;
                 if (wlan) { data.LinePC2RouterTooltip = LinePC2RouterTooltipWLANPos; }
                 else { data.LinePC2RouterTooltip = LinePC2RouterTooltipLANPos; }
-                data.RouterImage = RouterImage.L03;
-                data.RouterState = Docu.NotMarked;
+                data.RouterImage = RouterImage.Router;
+                data.RouterState = Docu.Nothing;
                 // The router keeps the connected picture L03 but uses the no-router tooltip, and
                 // the internet line is gray with the negative tooltip.
                 data.RouterTooltip = NoRouterTooltip;
-                data.LineRouter2InetState = Docu.MarkedGray;
+                data.LineRouter2InetState = Docu.Attention;
                 data.LineRouter2InetTooltip = LineRouter2InetTooltipNeg;
                 data.InetTooltip = InetTooltip;
             }

@@ -13,6 +13,17 @@ namespace ObmeRia.MView.Helper.BaseClasses
     {
         protected VMainBase _vMain;
 
+        /// <summary>How the window was closed; null when there is no window.</summary>
+        public WizResultContainer ResultContainer
+        {
+            get { return _vMain != null ? _vMain.ResultContainer : null; }
+        }
+
+        public bool IsVisible()
+        {
+            return _vMain != null && _vMain.IsVisible;
+        }
+
         /// <summary>
         /// Makes owner the owner of the window when owner is shown; true when it was set.
         /// </summary>
@@ -33,8 +44,6 @@ namespace ObmeRia.MView.Helper.BaseClasses
         {
             if (_vMain == null)
                 return false;
-            if (_vMain.Owner != null)
-                _vMain.WindowStartupLocation = WindowStartupLocation.CenterOwner;
             _vMain.ShowDialog();
             return true;
         }

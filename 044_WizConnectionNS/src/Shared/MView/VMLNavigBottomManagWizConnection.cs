@@ -1,0 +1,141 @@
+using ObmeRia.MView.BaseClasses;
+using ObmeRia.MView.Helper;
+using WizConnectionNS.Shared.View.Helper;
+
+namespace WizConnectionNS.Shared.MView
+{
+    /// <summary>
+    /// The connection wizard's page manager for the bottom navigation bar (as in the firmware update wizard). It hosts the NavigBottom page and passes button
+    /// requests to whichever page is active.
+    /// </summary>
+    class VMLNavigBottomManagWizConnection : VMLPageManagBase, IVMLWizNavigButton
+    {
+        #region function of page
+
+        public override bool OnRealizePageView(VMLPageBase newPage)
+        {
+            var result = base.OnRealizePageView(newPage);
+            return result;
+        }
+        
+        public override bool Create()
+        {
+            var result = false;
+
+            result = base.Create();
+            if (false == result)
+            {
+                return result;
+            }
+            // The navigation page gets this manager as its _PM before it is added, so it can call
+            // back into it.
+            VMLPageBase lNavigBottom = new WizConnectionNS.NavigBottom.VMLNavigBottom();
+            lNavigBottom._PM = (VMLPageManagBase)this;
+            this.AddPage(lNavigBottom, (int)PageIDWizConnection.NavigBottom);
+
+            result = SetActivePage((int)PageIDWizConnection.NavigBottom, false);
+
+            return result;
+        }
+
+        public override void PageCalledOnInitPage(VMLPageBase page)
+        {
+            base.PageCalledOnInitPage(page);
+        }
+
+        /// <summary>
+        /// These page callbacks return true or do nothing, so here they never block a page change
+        /// or a cancel.
+        /// </summary>
+        public override bool PageCalledOnSetActive(VMLPageBase page)
+        {
+            return true;
+        }
+
+        public override void PageCalledOnShowPage(VMLPageBase page)
+        {
+
+        }
+
+        public override bool PageCalledOnKillActive(VMLPageBase page)
+        {
+            return true;
+        }
+
+        public override void PageCalledOnHidePage(VMLPageBase page)
+        {
+
+        }
+
+        public override void PageCalledOnCleanupPage(VMLPageBase page)
+        {
+
+        }
+
+        public override bool PageCalledOnQueryIsModified(VMLPageBase page)
+        {
+            // A null page counts as not modified.
+            return page != null && page.IsModified;
+        }
+
+        public override bool PageCalledOnQueryCancel(VMLPageBase page)
+        {
+            return true;
+        }
+
+        public override void PageCalledOnCancel(VMLPageBase page)
+        {
+
+        }
+
+        public override bool PageCalledOnApply(VMLPageBase page)
+        {
+            return true;
+        }
+
+        public override void PageCalledOnOK(VMLPageBase page)
+        {
+
+        }
+
+        public override bool PageCalledOnNext(VMLPageBase page)
+        {
+            return true;
+        }
+
+        public override bool PageCalledOnBack(VMLPageBase page)
+        {
+            return true;
+        }
+
+        public override bool PageCalledOnFinish(VMLPageBase page)
+        {
+            return true;
+        }
+
+        #region IVMLWizNavigButton Member
+
+        /// <summary>
+        /// Returns false when there is no active page, or when the active page does not handle
+        /// navigation buttons.
+        /// </summary>
+        public bool SetButtonNavigation(ObmeRia.View.Helper.NavigBottomBtnID id, NavigBottomParameter para)
+        {
+            var result = false;
+
+            var page = this.GetActivePage();
+            if (page != null)
+            {
+                if (page is IVMLWizNavigButton)
+                {
+                    result = ((IVMLWizNavigButton)page).SetButtonNavigation(id, para);
+                }
+            }
+            return result;
+        }
+
+        #endregion IVMLWizNavigButton Member
+
+        #endregion function of page
+    }
+}

@@ -1,0 +1,50 @@
+using System;
+using System.Collections.Generic;
+using MCommon.Dialer;
+using Xunit;
+
+namespace Tests.MCommon {
+  /// <summary>
+  /// Dialing (job M10) as DialProgressWorker drives it: the dialer that Connecting hands out for an engine type
+  /// checks the parameters through its engine and passes the engine's events to the caller's IDialerCallback.
+  /// The mobile broadband engine is used: its parameter checks and its break need no Windows API.
+  /// </summary>
+  public class DialerTests {
+    class Recorder : IDialerCallback {
+      public readonly List<string> Calls = new List<string>();
+      public DialResult Result;
+      public void OnDialStateChanged(DialState eDialState) { Calls.Add("state " + eDialState); }
+      public void OnOnlineStateChanged(OnlineState eOnlineState, DialError lDialError, DialResult dialResult) { Calls.Add("online " + eOnlineState + " " + lDialError); }
+      public void OnSubentryStateChanged(SubEntryState eSubentryState) { }
+      public void OnProgressMsg(string bStatusMsg, string bProgressMsg) { }
+      public void OnMessage(string message) { }
+      public void OnDialResult(DialResult dialResult) { Calls.Add("result"); Result = dialResult; }
+    }
+
+    [Fact]
+    public void MbnDialer_RefusesParametersWithoutInterface_AndABreakEndsTheDialOffline() {
+      Connecting.MbnDialer = null;
+      IDialer dialer = Connecting.MbnDialer;
+      Assert.Equal(DialerEngineType.Mbn, dialer.Type);
+      Assert.Same(dialer, Connecting.MbnDialer);
+
+      var param = new DialParameter { ProfileName = "Mobile", DialRequestReferer = 7 };
+      DialResult res = dialer.PreCheckDialParam(param, IntPtr.Zero);
+      Assert.True(res.HasDialError);
+      Assert.Equal(DialError.IFT_E_PARAMERROR, res.DialError);
+
+      var callback = new Recorder();
+      res = dialer.Dial(param, callback);
+      Assert.True(res.HasDialError);
+      Assert.Equal(7, res.DialRequestReferer);
+
+      res = dialer.Break();
+      Assert.True(res.IsDialFinished);
+      Assert.Equal(DialError.IFT_E_DIAL_BREAKREQUEST, res.DialError);
+      // the caller gets the engine's result before the state, so the state marks that result
+      Assert.Equal(new[] { "result", "online OFFLINE IFT_E_DIAL_BREAKREQUEST" }, callback.Calls);
+      Assert.Same(res, callback.Result);
+      Connecting.MbnDialer = null;
+    }
+  }
+}
