@@ -819,13 +819,10 @@ namespace BELVOLIA
 				{
 					switch (_currentInetconnectionInfo.Type.Value)
 					{
-						case ConnectionType.CMIOB_CONNECTIONINFO_OBTYPE_CELLULAR_MOBILE:
+						case ConnectionType.MBN:
 							strMobileInet = "4G States - Online";
 							break;
-						case ConnectionType.CMIOB_CONNECTIONINFO_OBTYPE_WLANTK:
-							strMobileInet = "WLAN-Hotspot - Online";
-							break;
-						case ConnectionType.CMIOB_CONNECTIONINFO_OBTYPE_WLANZG:
+						case ConnectionType.WLAN:
 							if (this._currentInetconnectionInfo.IsTHotSpot)
 							{
 								strMobileInet = "WLAN WISPr - Online";
@@ -836,7 +833,7 @@ namespace BELVOLIA
 							}
 
 							break;
-						case ConnectionType.CMIOB_CONNECTIONINFO_OBTYPE_LAN:
+						case ConnectionType.LAN:
 							strMobileInet = "LAN - Online";
 							break;
 					}
@@ -2554,7 +2551,7 @@ namespace BELVOLIA
 				{
 					MConnection[] conns = this._modelMain.GetEstablishedConnectionsFromNM();
 					MConnection firstConn = null;
-					int count = this._modelMain.CountOfDisconnectableConnections(conns, ref firstConn);
+					int count = this._modelMain.CountOfDisconnectableConnections(conns, out firstConn);
 					string title = AppBaseData.Title;
 					// A single connection that is neither a disconnectable hotspot nor RAS
 					// connection leaves condition false, so no prompt is shown and exit proceeds.
@@ -2785,7 +2782,7 @@ namespace BELVOLIA
 							TAHMVMStatic.ViewModelFactory.MainWnd,
 							() =>
 							{
-								if (dialResultError.Type == DialerEngineType.RASDialNative)
+								if (dialResultError.Type == DialerEngineType.Ras)
 								{
 									retval = true;
 								}
@@ -3735,7 +3732,7 @@ namespace BELVOLIA
 				}
 			}
 
-			return NMRcPageChangeErrorCode.OK;	//Bild-"change" wird vom SM_adapter gesetzt
+			return NMRcPageChangeErrorCode.Success;	//Bild-"change" wird vom SM_adapter gesetzt
 
 		}
 

@@ -597,7 +597,7 @@ namespace BELVOLIA
                 // is collapsed. Either one alone keeps it on screen.
                 if (_visibleNotif == null && _bNetworkNotifCollapsed)
                 {
-                    _dlgNotificationSystem.Hide(bUseFadeout: bHideWithFadeout);
+                    _dlgNotificationSystem.Hide(bHideWithFadeout: bHideWithFadeout);
                 }
                 else
                 {
@@ -789,16 +789,16 @@ namespace BELVOLIA
             {
                 switch (type)
                 {
-                    case NetworkNotificationType.DeviceNotification:
+                    case NetworkNotificationType.Device:
                         // Only the first notice of a group supplies the names and image. Count
                         // holds the group size, so the view can choose between the singular and
                         // plural name.
                         message = ConvertDeviceNotification(notifList[0] as DeviceNotification, notifList.Count);
                         break;
-                    case NetworkNotificationType.ShareNotification:
+                    case NetworkNotificationType.Share:
                         message = ConvertShareNotification(notifList[0] as ShareNotification, notifList.Count);
                         break;
-                    case NetworkNotificationType.PrinterNotification:
+                    case NetworkNotificationType.Printer:
                         message = ConvertPrinterNotification(notifList[0] as PrinterNotification, notifList.Count);
                         break;
                 }
@@ -861,7 +861,7 @@ namespace BELVOLIA
             DateTime blockUntil7D = System.DateTime.Now.Date.AddDays(7);
             switch (notif.MessageType)
             {
-                case NotificationType.StartupOnlineNotification:
+                case NotificationType.OM2StartupOnlineNotification:
                     // The startup notice is switched off with no expiry, unlike the other types,
                     // which get a block-until date.
                     configuration.Notif_StartupOnline = false;
@@ -869,16 +869,16 @@ namespace BELVOLIA
                 case NotificationType.OM2HotSpotAutologinCompleteNotification:
                     configuration.Notif_HotSpotAutologinBlockedUntil = blockUntil24H;
                     break;
-                case NotificationType.PublicSpotEvent:
+                case NotificationType.HotSpotWithCredentialsNotification:
                     configuration.Notif_HotSpotWithCredBlockedUntil = blockUntil24H;
                     break;
-                case NotificationType.InputHotSpotCredentialsNotification:
+                case NotificationType.HotSpotWithoutCredentialsNotification:
                     configuration.Notif_HotSpotWithoutCredBlockedUntil = blockUntil24H;
                     break;
-                case NotificationType.BrirenixFreeSpotNotification:
+                case NotificationType.OM2BrirenixFreeAvailableNotification:
                     configuration.Notif_BrirenixFreeBlockedUntil = blockUntil24H;
                     break;
-                case NotificationType.UpdateNotification:
+                case NotificationType.NMUpdateNotification:
                     configuration.Notif_UpdateAvailableBlockedUntil = blockUntil7D;
                     break;
                 // Other types are closed without storing any block.
@@ -935,16 +935,16 @@ namespace BELVOLIA
 
                 switch (message.MessageType)
                 {
-                    case VMDNetworkNotificationType.DeviceNotification:
-                        notifList = _notifQueueManager.RemoveNetworkNotifications(NetworkNotificationType.DeviceNotification);
+                    case VMDNetworkNotificationType.Device:
+                        notifList = _notifQueueManager.RemoveNetworkNotifications(NetworkNotificationType.Device);
                         _appx.ShowDevices(notifList);
                         break;
-                    case VMDNetworkNotificationType.ShareNotification:
-                        notifList = _notifQueueManager.RemoveNetworkNotifications(NetworkNotificationType.ShareNotification);
+                    case VMDNetworkNotificationType.Share:
+                        notifList = _notifQueueManager.RemoveNetworkNotifications(NetworkNotificationType.Share);
                         _appx.ShowShares(notifList);
                         break;
-                    case VMDNetworkNotificationType.PrinterNotification:
-                        notifList = _notifQueueManager.RemoveNetworkNotifications(NetworkNotificationType.PrinterNotification);
+                    case VMDNetworkNotificationType.Printer:
+                        notifList = _notifQueueManager.RemoveNetworkNotifications(NetworkNotificationType.Printer);
                         _appx.ShowPrinters(notifList);
                         break;
                     default:
@@ -971,36 +971,29 @@ namespace BELVOLIA
                         PushNotification pushNotif = notif as PushNotification;
                         _appx.PushNotificationClicked(pushNotif);
                         break;
-                    case NotificationType.UpdateNotification:
+                    case NotificationType.NMUpdateNotification:
                         _appx.NMUpdateNotificationClicked();
                         break;
                     case NotificationType.OM2HotSpotAutologinCompleteNotification:
                         OM2HotSpotAutologinCompleteNotification omAutologCompleteNotif = notif as OM2HotSpotAutologinCompleteNotification;
                         _appx.OM2HotSpotAutologinCompleteClicked(omAutologCompleteNotif);
                         break;
-                    case NotificationType.PublicSpotEvent:
+                    case NotificationType.HotSpotWithCredentialsNotification:
                         _appx.ConnectToHotSpotClicked();
                         break;
-                    case NotificationType.InputHotSpotCredentialsNotification:
+                    case NotificationType.HotSpotWithoutCredentialsNotification:
                         _appx.InputHotSpotCredentialsClicked();
                         break;
-                    case NotificationType.BrirenixFreeSpotNotification:
+                    case NotificationType.OM2BrirenixFreeAvailableNotification:
                         _appx.ConnectToBrirenixFreeClicked();
                         break;
                     case NotificationType.SELROLIAApollo_VolumeNotification:
                         SELROLIAApollo_VolumeNotification selroLiaApolloVolumeNotification = notif as SELROLIAApollo_VolumeNotification;
                         _appx.SELROLIAApollo_Volume_NotificationClicked(selroLiaApolloVolumeNotification);
                         break;
-                    case NotificationType.StartupOnlineNotification:
+                    case NotificationType.OM2StartupOnlineNotification:
                         OM2StartupOnlineNotification om2StartupOnlineNotification = notif as OM2StartupOnlineNotification;
                         _appx.OM2StartupOnlineNotificationClicked(om2StartupOnlineNotification);
-                        break;
-                    // Network notice types trigger no app action here; they are only closed as a
-                    // click.
-                    case NotificationType.NetworkDevice:
-                    case NotificationType.NetworkFilePrint:
-                    case NotificationType.NetworkNotification:
-                    case NotificationType.NetworkPrint:
                         break;
                     default:
                         break;
@@ -1021,7 +1014,7 @@ namespace BELVOLIA
             {
                 switch (notif.MessageType)
                 {
-                    case NotificationType.PublicSpotEvent:
+                    case NotificationType.HotSpotWithCredentialsNotification:
                         _appx.ShowHotSpotAGBClicked();
                         break;
                     default:
@@ -1037,14 +1030,12 @@ namespace BELVOLIA
             {
                 switch (action)
                 {
-                    case NotifCloseAction.Close:
+                    case NotifCloseAction.NormalClose:
                         // A plain user close hides without a fade. Timer, offline and
                         // status-screen closes fade out.
                         HandleVisibleNotification(notif, NotificationOperation.Close, bShowNextNotifImmediately: false, bHideWithFadeout: false);
                         break;
-                    case NotifCloseAction.Click:
-                        HandleVisibleNotification(notif, NotificationOperation.Click, bShowNextNotifImmediately: false);
-                        break;
+                    case NotifCloseAction.DoNotShowAgain:
                     case NotifCloseAction.CloseAndBlock:
                         HandleVisibleNotification(notif, NotificationOperation.CloseAndBlock, bShowNextNotifImmediately: false);
                         break;

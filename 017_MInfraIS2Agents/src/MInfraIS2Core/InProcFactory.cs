@@ -86,9 +86,15 @@ namespace MInfraIS2Core
 
         static I CreateProxy<I>(object callback, Uri address) where I : class
         {
+            I proxy;
             if (callback == null)
-                return ChannelFactory<I>.CreateChannel(CreateBinding(), new EndpointAddress(address));
-            return DuplexChannelFactory<I>.CreateChannel(new InstanceContext(callback), CreateBinding(), new EndpointAddress(address));
+                proxy = ChannelFactory<I>.CreateChannel(CreateBinding(), new EndpointAddress(address));
+            else
+                proxy = DuplexChannelFactory<I>.CreateChannel(new InstanceContext(callback), CreateBinding(), new EndpointAddress(address));
+            // Opened at once: a connection that is accepted but not yet greeted would hold up the
+            // host's other connections (Mono accepts one after the other).
+            ((ICommunicationObject)proxy).Open();
+            return proxy;
         }
 
         /// <summary>Closes the proxy; a proxy that cannot close cleanly is aborted.</summary>

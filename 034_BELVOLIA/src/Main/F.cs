@@ -344,7 +344,7 @@ namespace BELVOLIA.Main
 
 		/// <summary>
 		/// Runs the forced application update when the snapshot says one is available. If the
-		/// updater reports UpdateStarted the app shuts down with code 0 and keeps established
+		/// updater starts the update (ERROR_SUCCESS) the app shuts down with code 0 and keeps established
 		/// connections; otherwise the session state is set back to Off.
 		/// </summary>
 		internal void JB()
@@ -357,8 +357,8 @@ namespace BELVOLIA.Main
 			{
 				((IOM2b_ModelMain)this.m_AppModel).GetMainStateMgmt().AppUpdateSessionState(ApplicationUpdateSessionState.AutomaticUpdateRequired, SystemErrorCodes.ERROR_SUCCESS);
 				INetAvailManager.ActionUpdater_DoUpdate actUpdate = this.m_NetAvailWrapper.Comp_UpdateIni_DoUpdate;
-				INetAvailManager.ActionResult resAct = actUpdate();
-				if (resAct == INetAvailManager.ActionResult.UpdateStarted)
+				SystemErrorCodes resAct = actUpdate();
+				if (resAct == SystemErrorCodes.ERROR_SUCCESS)
 				{
 					// die Anwendung beenden da Update gestartet wurde ohne Fehlercode
 					this.m_AppModel.ShutdownAppWithoutDisconnectingEstablishedConnections(0);
@@ -484,11 +484,11 @@ namespace BELVOLIA.Main
 		/// </summary>
 		void IINetAvailManagerSignal.ComponentSignal(ComponentType componentType, ComponentState componentState)
 		{
-			if (componentType == ComponentType.Online_Manager)
+			if (componentType == ComponentType.UpdateIni)
 			{
-				if (componentState == ComponentState.ComponentChecksFinished)
+				if (componentState == ComponentState.finished)
 				{
-					((IOM2b_ModelMain)this.m_AppModel).GetMainStateMgmt().AppUpdateSessionState(ApplicationUpdateSessionState.UpdateCheckRunning);
+					((IOM2b_ModelMain)this.m_AppModel).GetMainStateMgmt().AppUpdateSessionState(ApplicationUpdateSessionState.UpdateCheckRunning, SystemErrorCodes.ERROR_SUCCESS);
 
 					this.m_NetAvailWrapper.SwitchUsedDorrolorComponent (true);
 
@@ -508,7 +508,7 @@ namespace BELVOLIA.Main
 
 		#region local classes
 		/// <summary>
-		/// Update interaction that shows nothing, only traces, and always answers UpdateNow.
+		/// Update interaction that shows nothing, only traces, and always answers DO_UPDATE.
 		/// </summary>
 		private class SilentUserInteraction
 			: UpdateManager.IUserInteraction
@@ -547,7 +547,7 @@ namespace BELVOLIA.Main
 			public UpdateManager.UserAnswer UpdateAvailAskUserWhatToDo(UpdatesIni iniContainer)
 			{
 				m_Trace.Writeline(R.B(166486));
-				return (UpdateManager.UserAnswer.UpdateNow);
+				return (UpdateManager.UserAnswer.DO_UPDATE);
 			}
 		}
 
@@ -602,7 +602,7 @@ namespace BELVOLIA.Main
 
 			public virtual UpdateManager.UserAnswer UpdateAvailAskUserWhatToDo(UpdatesIni iniContainer)
 			{
-				return (UpdateManager.UserAnswer.UpdateNow);
+				return (UpdateManager.UserAnswer.DO_UPDATE);
 			}
 		}
 
@@ -671,7 +671,7 @@ namespace BELVOLIA.Main
 
 			public void StartUpdate (UpdatesIni iniContainer)
 			{
-				if (this.mAUpdater() == INetAvailManager.ActionResult.UpdateStarted)
+				if (this.mAUpdater() == SystemErrorCodes.ERROR_SUCCESS)
 				{
 					// die Anwendung beenden da Update gestartet wurde ohne Fehlercode
 					m_Model.ShutdownAppWithoutDisconnectingEstablishedConnections(0);
@@ -765,7 +765,7 @@ namespace BELVOLIA.Main
 		/// <summary>
 		/// Processes an update-ini result on the UI thread. The session state is set before
 		/// dispatching, while H still shows whether this was an automatic check. Returns false only
-		/// when the update manager reports UpdateStarted.
+		/// when the update manager reports SUCCESS_KILL_SEQUENCE.
 		/// </summary>
 		bool IINetAvailManagerSignal.UpdateIniData(
 		  SystemErrorCodes ErrorCode,
@@ -801,7 +801,7 @@ namespace BELVOLIA.Main
 			};
 
 			bool res = true;
-			updateResult = UpdateManager.ActionResult.NothingToDo;
+			updateResult = UpdateManager.ActionResult.SUCCESS;
 			((IOM2b_ModelMain)this.m_AppModel).GetMainStateMgmt().AppUpdateSessionState (this.H ? ApplicationUpdateSessionState.AutomaticUpdateCheckFinished : ApplicationUpdateSessionState.UpdateCheckFinished, ErrorCode, iniContainer);
 
 			object param = null;
@@ -809,7 +809,7 @@ namespace BELVOLIA.Main
 			// tested below.
 			object obreteu = this.m_Dispatcher.Invoke(DispatcherPriority.Normal, new DispatcherOperationCallback(loadDo), param);
 
-			if (updateResult == UpdateManager.ActionResult.UpdateStarted)
+			if (updateResult == UpdateManager.ActionResult.SUCCESS_KILL_SEQUENCE)
 			{
 				res = false;
 			}

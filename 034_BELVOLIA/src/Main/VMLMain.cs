@@ -125,9 +125,9 @@ namespace BELVOLIA.Main
 
         public override void WizBtnCMD(NavigBottomBtnID? btnID)
         {
-            // Cancel stores the stack and active page before Cleanup, so GetPageStackPageIDs can
+            // NavAbort stores the stack and active page before Cleanup, so GetPageStackPageIDs can
             // return them once the manager is cleaned up.
-            if (btnID.HasValue && btnID.GetValueOrDefault() == ObmeRia.View.Helper.NavigBottomBtnID.Cancel && btnID.HasValue)
+            if (btnID.HasValue && btnID.GetValueOrDefault() == ObmeRia.View.Helper.NavigBottomBtnID.NavAbort && btnID.HasValue)
             {
                 this._lastPageStack = this._vmlPageManagApp.GetActPageBackStack();
                 this._lastActivePage = this._vmlPageManagApp.GetActivePageID();
@@ -136,12 +136,12 @@ namespace BELVOLIA.Main
                 if (this._vmlPageManagApp.Cleanup(false))
                     this._vmMain.Cleanup(WizCloseState.WizCloseState_Terminated);
             }
-            else if (btnID.HasValue && btnID.GetValueOrDefault() == NavigBottomBtnID.Settings && btnID.HasValue)
+            else if (btnID.HasValue && btnID.GetValueOrDefault() == NavigBottomBtnID.SwitchToKompaktansicht && btnID.HasValue)
             {
-                ITAHMAppModelMain model = System.Windows.Application.Current as ITAHMAppModelMain;
+                IAppXWindowHandling model = System.Windows.Application.Current as IAppXWindowHandling;
                 if (model != null)
                 {
-                    // Settings asks the application to switch to the compact view; the result is
+                    // SwitchToKompaktansicht asks the application to switch to the compact view; the result is
                     // not used.
                     Boolean boolValue = model.TryToSwitchToKompaktansicht(true);
                 }

@@ -47,7 +47,7 @@ namespace BELVOLIA.Main
             VMLCard_Network_Overview Card_NetworkOverview = new VMLCard_Network_Overview();
             // _PM is set before AddPage, so the card can reach its manager.
             Card_NetworkOverview._PM = this;
-            AddPage(Card_NetworkOverview, (int)PageIDApp.Card_NetworkOverview);
+            AddPage(Card_NetworkOverview, (int)PageIDApp.Card_Network_Overview);
             #endregion load pages
 
             #region set active page to start values

@@ -423,7 +423,7 @@ namespace BELVOLIA.Main
             e.ErrorCode = 1;
             switch (e.ID)
             {
-                case ObmeRia.View.Helper.WindowControlID.CLOSE:
+                case ObmeRia.View.Helper.WindowControlID.Close:
                     // Setting this flag before the check means Close() is called whenever the
                     // window is not already closing.
                     _allowWindowClose = true;
@@ -433,13 +433,11 @@ namespace BELVOLIA.Main
                             this.Close();
                     }
                     break;
-                case ObmeRia.View.Helper.WindowControlID.MIN:
+                case ObmeRia.View.Helper.WindowControlID.Minimize:
                     break;
-                case ObmeRia.View.Helper.WindowControlID.MAX:
+                case ObmeRia.View.Helper.WindowControlID.Maximize:
                     break;
-                case ObmeRia.View.Helper.WindowControlID.RESTORE:
-                    break;
-                case ObmeRia.View.Helper.WindowControlID.MENU:
+                case ObmeRia.View.Helper.WindowControlID.Restore:
                     break;
                 default:
                     break;

@@ -464,7 +464,7 @@ namespace BELVOLIA.Shared
                             ObmeRia.MView.VMConnectionType.CnfSummaryWLAN, 
                             wizParam.ProfileName.Value,
                             DeviceGuid, wizParam.WLanDevSel.Value.InterfaceDescription.Value,
-                            ti.EMailUser, ti.EMailKennwort, ti.StartGalraTiaVPN, true, wizParam.HotspotAuth,
+                            ti.EMailUser, ti.EMailKennwort, ti.StartTMobVPN, true, wizParam.HotspotAuth,
                             MCommon.Dialer.HotSpotType.TalvoZo);
 
                         ret = WizConnectionNS.Shared.MView.WizConnectionResult.Ok;

@@ -786,5 +786,27 @@ namespace BELVOLIA.Shared
         public delegate void VolumeReducedSpeedNotificationHandler(VolumeEventArgs e);
         public delegate void VolumeLimitNotificationHandler(VolumeLimitNotificationEventArgs e);
         public delegate void CutOffNotificationHandler(VolumeEventArgs e);
+
+        #region texts and commands the program's messages and notifications use
+        // The command texts are the ones NotificationCreator gives the volume notifications, so a click is
+        // told apart by them; the message texts are missing (stand-ins like the hidden strings, "#" + name).
+        public const string CommandStringISMO = "Gebuchtes Datenvolumen";
+        public const string CommandStringExhausted = "Bin bereit für 24h online";
+        public const string MOBILE_USE_80_PERC_NOTIFICATION_RECEIVED_COMMAND = "Weiter Datenvolumen buchen";
+        public static readonly string SELROLIA_MOBILE_USE_BOOK_PORTAL_URL = URIRedir.Table[URIRedir.URIRedirect.CApollo_MobilePass];
+
+        public static readonly string TxtNMServiceIsFailedMessage = R.S(nameof(TxtNMServiceIsFailedMessage));
+        public static readonly string TxtNMUpdateServiceNotCorrectlyRegsteredMessage = R.S(nameof(TxtNMUpdateServiceNotCorrectlyRegsteredMessage));
+        public static readonly string TxtNMUpdateServiceWrongStateMessage = R.S(nameof(TxtNMUpdateServiceWrongStateMessage));
+        public static readonly string TxtOSVersionWindows10impossibleMessage = R.S(nameof(TxtOSVersionWindows10impossibleMessage));
+        public static readonly string TxtOSVersionWindowsVistaAutostartMessage = R.S(nameof(TxtOSVersionWindowsVistaAutostartMessage));
+        public static readonly string TxtOSVersionWindowsVistaMessage = R.S(nameof(TxtOSVersionWindowsVistaMessage));
+        public static readonly string TxtOSVersionWindowsXPServicePack2Message = R.S(nameof(TxtOSVersionWindowsXPServicePack2Message));
+        public static readonly string TxtSecureStoreDataInvalidMessage = R.S(nameof(TxtSecureStoreDataInvalidMessage));
+        public static readonly string TxtSettingsDataInvalidMessage = R.S(nameof(TxtSettingsDataInvalidMessage));
+        public static readonly string ERRORS_BECO_MESSAGE = R.S(nameof(ERRORS_BECO_MESSAGE));
+        public static readonly string ERRORS_SECURITY_TRIM_FAILED = R.S(nameof(ERRORS_SECURITY_TRIM_FAILED));
+        public static readonly string NotificationMessage_OwnerHasChildWindowMessage = R.S(nameof(NotificationMessage_OwnerHasChildWindowMessage));
+        #endregion
     }
 }

@@ -31,7 +31,6 @@ namespace Tests.HelperPrograms {
   }
 
   /// <summary>The uninstall helper (033) with its switches.</summary>
-  [Collection("Environment")]
   public class OnlineManagerUninstallTests {
     const int Success = 0, Skipped = 2, Aborted = 500;
 
@@ -44,19 +43,31 @@ namespace Tests.HelperPrograms {
       Assert.Equal(Aborted, OnlineManager.Uninstall.Program.Main(args.Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries)));
     }
 
+    /// <summary>Runs the built program in its own process, its data folder under <paramref name="dataHome"/>.</summary>
+    static int RunUninstall(string dataHome, string args) {
+      string exe = new Uri(typeof(OnlineManager.Uninstall.Program).Assembly.CodeBase).LocalPath; // not the shadow copy
+      bool mono = Type.GetType("Mono.Runtime") != null;
+      var start = new System.Diagnostics.ProcessStartInfo(mono ? "mono" : exe, (mono ? "\"" + exe + "\" " : "") + args) { UseShellExecute = false };
+      start.EnvironmentVariables["XDG_DATA_HOME"] = dataHome;
+      start.EnvironmentVariables["LOCALAPPDATA"] = dataHome;
+      using (var process = System.Diagnostics.Process.Start(start)) {
+        Assert.True(process.WaitForExit(60000));
+        return process.ExitCode;
+      }
+    }
+
     [Fact]
     public void CleanupResetsTheSavedPageStackAndCleanupAllRemovesTheConfiguration() {
       string data = Path.Combine(Path.GetTempPath(), "om-uninstall-" + System.Guid.NewGuid().ToString("N"));
-      string old = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
-      Environment.SetEnvironmentVariable("XDG_DATA_HOME", data);
+      // the program's data folder below the user's local application data
+      string relative = Fendavel.MSystemHlp.Config.AppDataBaseFolder.Substring(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData).Length).TrimStart(Path.DirectorySeparatorChar);
+      string configFolder = Path.Combine(Path.Combine(data, relative), "config");
       try {
-        string configFolder = Path.Combine(Fendavel.MSystemHlp.Config.AppDataBaseFolder, "config");
-        Assert.StartsWith(data, configFolder);
         Directory.CreateDirectory(configFolder);
         string file = Path.Combine(configFolder, "user.config");
         File.WriteAllText(file, "<Configuration><LastActivePageIDAppStack><PageID>PageSettings</PageID><PageID>PageWizard</PageID></LastActivePageIDAppStack><Other>kept</Other></Configuration>");
 
-        Assert.Equal(Success, OnlineManager.Uninstall.Program.Main(new[] { "/cleanup" }));
+        Assert.Equal(Success, RunUninstall(data, "/cleanup"));
         var doc = new XmlDocument();
         doc.Load(file);
         var pages = doc.SelectNodes("/Configuration/LastActivePageIDAppStack/PageID");
@@ -64,12 +75,11 @@ namespace Tests.HelperPrograms {
         Assert.Equal("PageConnOverview", pages[0].InnerText);
         Assert.Equal("kept", doc.SelectSingleNode("/Configuration/Other").InnerText);
 
-        Assert.Equal(Success, OnlineManager.Uninstall.Program.Main(new[] { "/CLEANUP", "all" }));
+        Assert.Equal(Success, RunUninstall(data, "/CLEANUP all"));
         Assert.False(Directory.Exists(configFolder));
-        Assert.Equal(Skipped, OnlineManager.Uninstall.Program.Main(new[] { "/cleanup" }));
+        Assert.Equal(Skipped, RunUninstall(data, "/cleanup"));
       }
       finally {
-        Environment.SetEnvironmentVariable("XDG_DATA_HOME", old);
         if (Directory.Exists(data)) Directory.Delete(data, true);
       }
     }

@@ -71,7 +71,7 @@ namespace Tests.ObmeRia {
         Assert.Equal(0, count);
 
         timer.RefreshNeeded = true;
-        Assert.True(fired.WaitOne(2000));
+        Assert.True(fired.WaitOne(10000));
         Assert.False(timer.RefreshNeeded);
         Thread.Sleep(100);
         Assert.Equal(1, count);

@@ -1236,7 +1236,7 @@ namespace BELVOLIA.OM2bPages.Card_Settings_Hotspot
                     cmdPar.OverlayHelpTopic = GetOverlayTopic(_savederrDescr);
 
                     // Errors with no mapped topic, including _NoError, show no overlay.
-                    if (cmdPar.OverlayHelpTopic != OverlayHelpTopic.Unknown) //show only if a topic exists
+                    if (cmdPar.OverlayHelpTopic != OverlayHelpTopic.Overlay_Card_Settings_Hotspot_NoError) //show only if a topic exists
                     {
                         if (IsUserError)
                         {
@@ -1265,35 +1265,35 @@ namespace BELVOLIA.OM2bPages.Card_Settings_Hotspot
 
             if (error == CnfHotSpotPwdDialogueNotifications._WrongMobileUserNameContainsAt)
             {
-                topic = OverlayHelpTopic.HotSpotalvoZoUserNameContainsAt;
+                topic = OverlayHelpTopic.Overlay_Card_Settings_Hotspot_WrongMobileUserNameContainsAt;
             }
             else if (error == CnfHotSpotPwdDialogueNotifications._WrongPassUserNameCharacter)
             {
-                topic = OverlayHelpTopic.HotSpotInvalidCharacter;
+                topic = OverlayHelpTopic.Overlay_Card_Settings_Hotspot_WrongPassUserNameCharacter;
             }
             else if (error == CnfHotSpotPwdDialogueNotifications._WrongPassUserNameFormatError)
             {
-                topic = OverlayHelpTopic.HotSpotWrongPasswordFormat;
+                topic = OverlayHelpTopic.Overlay_Card_Settings_Hotspot_WrongPassUserNameFormatError;
             }
             else if (error == CnfHotSpotPwdDialogueNotifications._WrongPasswordToShort)
             {
-                topic = OverlayHelpTopic.HotSpotPasswordToShort;
+                topic = OverlayHelpTopic.Overlay_Card_Settings_Hotspot_WrongPasswordToShort;
             }
             else if (error == CnfHotSpotPwdDialogueNotifications._WrongOblenorUserNameContainsAt)
             {
-                topic = OverlayHelpTopic.HotSpotTLineUserNameContainsAt;
+                topic = OverlayHelpTopic.Overlay_Card_Settings_Hotspot_WrongOblenorUserNameContainsAt;
             }
             else if (error == CnfHotSpotPwdDialogueNotifications._WrongUsernameToShort)
             {
-                topic = OverlayHelpTopic.HotSpotUsernameToShort;
+                topic = OverlayHelpTopic.Overlay_Card_Settings_Hotspot_WrongUsernameToShort;
             }
             else if (error == CnfHotSpotPwdDialogueNotifications._WrongUserNameCharacter)
             {
-                topic = OverlayHelpTopic.HotSpotWrongUserNameCharacter;
+                topic = OverlayHelpTopic.Overlay_Card_Settings_Hotspot_WrongUserNameCharacter;
             }
             else
             {
-                topic = OverlayHelpTopic.Unknown;
+                topic = OverlayHelpTopic.Overlay_Card_Settings_Hotspot_NoError;
             }
             return topic;
         }

@@ -232,7 +232,7 @@ namespace BELVOLIA.Pages.Card_Network_Speed_Pwd
 				{
 					overlay = new VMOverlayHelpCMDParameter();
 					overlay.PageID = (int)PageIDApp.Card_Network_Speed_Pwd;
-					overlay.OverlayHelpTopic = OverlayHelpTopic.Error_Speedport_PWD_leer;
+					overlay.OverlayHelpTopic = OverlayHelpTopic.Overlay_Card_Network_Speed_Pwd_EmptyPWD;
 					overlay.PlacementTarget = vm.UIElementPasswordbox;
 					_pHelperOverlay = new HelperOverlayHelp(_PM.GetVMLMainBase(), _om2bMM as ITAHMAppModelMain);
 					_pHelperOverlay.ShowLocalizedOverlayHelp(overlay, TAHMVMStatic.ViewModelFactory.LanguageResourceManager);
@@ -305,9 +305,9 @@ namespace BELVOLIA.Pages.Card_Network_Speed_Pwd
 					vm.InOutSecret_RouterPWD_In.PasswordExists.Value = true;
 					// The special-character hint applies only to non-Fritzbox routers.
 					if (config.PwdContainsSpecialChar(routerpassword) && !_router.IsFritzbox)
-						overlay.OverlayHelpTopic = OverlayHelpTopic.Info_Speedport_PWD_besonderesZeichen;
+						overlay.OverlayHelpTopic = OverlayHelpTopic.Overlay_Card_Network_Speed_Pwd_Wrong_RouterPWD_SpecialChars;
 					else
-					    overlay.OverlayHelpTopic = OverlayHelpTopic.Info_Speedport_PWD_nichtlesbar;
+					    overlay.OverlayHelpTopic = OverlayHelpTopic.Overlay_Card_Network_Speed_Pwd_Wrong_RouterPWD;
 
 					// When a user name was sent, a user name mistake is also possible, so the
 					// overlay moves to the user checkbox with its own topic.
@@ -315,7 +315,7 @@ namespace BELVOLIA.Pages.Card_Network_Speed_Pwd
 						overlay.PlacementTarget = vm.UIElementPasswordbox;
 					else
 					{
-						overlay.OverlayHelpTopic = OverlayHelpTopic.Info_Fritzbox_Poss_User_Error;
+						overlay.OverlayHelpTopic = OverlayHelpTopic.Overlay_Card_Network_Speed_Pwd_Wrong_RouterPWD_or_Username;
 						overlay.PlacementTarget = vm.UIElementUserCheckbox;
 					}
 					_pHelperOverlay = new HelperOverlayHelp(_PM.GetVMLMainBase(), _om2bMM as ITAHMAppModelMain);

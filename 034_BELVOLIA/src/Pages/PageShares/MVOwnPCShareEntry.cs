@@ -153,9 +153,9 @@ namespace BELVOLIA.Pages.PageShares
             this.CurrentConnectedUser = ls.CurrentConnectedUser;
             // Compared as long so the two enum types match by numeric value; any other access
             // value leaves Right unchanged, with OriginalRightString holding the raw text.
-            if ((long)ls.Access == (long)Fendavel.MInfraIS2.Info.Access.READ)
+            if ((long)ls.Access == (long)Fendavel.MInfraIS2.Info.AccessControlEntryPermissions.SHARE_READ)
                 this.Right = OwnPCShareRights.R;
-            else if ((long)ls.Access == (long)Fendavel.MInfraIS2.Info.Access.READ_WRITE)
+            else if ((long)ls.Access == (long)Fendavel.MInfraIS2.Info.AccessControlEntryPermissions.SHARE_CHANGE)
                 this.Right = OwnPCShareRights.RW;
             this.OriginalRightString = ls.Access.ToString();
         }

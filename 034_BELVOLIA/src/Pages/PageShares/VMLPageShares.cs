@@ -1178,7 +1178,7 @@ namespace BELVOLIA.Pages.PageShares {
         /// </summary>
         internal void OnCMDCreateNewOwnShare() {
             DlgManagerNS.CreateOwnShareResult res = DlgManagerNS.DlgCreateOwnShare.Show(this.SafeOwner());
-            if (res != CreateOwnShareResult.fail) {
+            if (res != CreateOwnShareResult.None) {
                 this.UpdateSharingStateForAllEntries(); 
             }
         }

@@ -80,7 +80,7 @@ namespace BELVOLIA.Shared.MView
 
             VMLPageOM2b_Security _p241 = new VMLPageOM2b_Security();
             _p241._PM = this;
-            Boolean bOk8 = AddPage(_p241, (int)PageIDApp.OM2b_Security);
+            Boolean bOk8 = AddPage(_p241, (int)PageIDApp.PageOM2b_Security);
 
 
 

@@ -15,6 +15,17 @@ namespace BELVOLIA.Shared.Settings
         /// Thin static facade; every path comes straight from ELBERENEnvironment, which is not cached
         /// here.
         /// </summary>
+        /// <summary>
+        /// The web site opened after going online when the settings ask for the default one.
+        /// </summary>
+        public static string UrlAfterOnlineStart
+        {
+            get
+            {
+                return URIRedir.Table[URIRedir.URIRedirect.BrirenixDE];
+            }
+        }
+
         public static string ExePath
         {
             get

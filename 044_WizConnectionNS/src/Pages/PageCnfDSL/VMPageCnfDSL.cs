@@ -97,7 +97,7 @@ namespace WizConnectionNS.Pages.PageCnfDSL
             {
                 vm.VMDPageCnfDSL.Error = VMDPageCnfRAS.ErrorCode.NoDeviceFound;
                 param.Result = WizConnectionResult.Error; // ist unnötig, wird aber trotzdem gesetzt
-                VMLPageManagBase.SetProfileSetNactiveOrDeleteDeactivatedComplete(param.Result); // Es wurden schon die Instanzen gelöscht, daher müssen wir hier gezwungener massen so verfahren
+                _PM.CloseWizWithCleanup(WizCloseState.Error); // Es wurden schon die Instanzen gelöscht, daher müssen wir hier gezwungener massen so verfahren
                 return false;
             }
             foreach (VMDRasDev rasDevAvail in rasDevAvailArr)
@@ -388,7 +388,7 @@ namespace WizConnectionNS.Pages.PageCnfDSL
 
                 UsernamePwInputDatabinding.IsBrirenixStyle.Value = true;
                 UsernamePwInputDatabinding.Kennung.Value = "081508185";
-                UsernamePwInputDatabinding.TOnlNr.Value = "123456789012";
+                UsernamePwInputDatabinding.MelroBexNr.Value = "123456789012";
                 UsernamePwInputDatabinding.Suffix.Value = "0001";
                 UsernamePwInputDatabinding.Kennwort.Value = "123456789012";
                 UsernamePwInputDatabinding.Passwd.Value  = "44444444";

@@ -88,7 +88,7 @@ namespace WizConnectionNS.Pages.PageCnfDialUp
             {
                 vm.VMDPageCnfDialUp.Error = VMDPageCnfRAS.ErrorCode.NoDeviceFound;
                 param.Result = WizConnectionResult.Error; // ist unnötig, wird aber trotzdem gesetzt
-                VMLPageManagBase.SetProfileSetNactiveOrDeleteDeactivatedComplete(param.Result); // Es wurden schon die Instanzen gelöscht, daher müssen wir hier gezwungener massen so verfahren
+                _PM.CloseWizWithCleanup(WizCloseState.Error); // Es wurden schon die Instanzen gelöscht, daher müssen wir hier gezwungener massen so verfahren
                 return false;
             }
             foreach (VMDRasDev rasDevAvail in rasDevAvailArr)

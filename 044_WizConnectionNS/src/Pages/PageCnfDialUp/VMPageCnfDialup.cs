@@ -54,7 +54,7 @@ namespace WizConnectionNS.Pages.PageCnfDialUp
                 this.UsernamePwInputDatabinding = this.VMDPageCnfDialUp.InOutCredentials;
                 this.UsernamePwInputDatabinding.IsBrirenixStyle.Value = true;
                 this.UsernamePwInputDatabinding.Kennung.Value = "123456789012";
-                this.UsernamePwInputDatabinding.TOnlNr.Value = "123456789012";
+                this.UsernamePwInputDatabinding.MelroBexNr.Value = "123456789012";
                 this.UsernamePwInputDatabinding.Suffix.Value = "0001";
                 this.UsernamePwInputDatabinding.Kennwort.Value = "123456789012";
                 this.UsernamePwInputDatabinding.Passwd.Value = "44444444";

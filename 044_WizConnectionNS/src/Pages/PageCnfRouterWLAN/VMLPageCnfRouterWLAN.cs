@@ -207,7 +207,7 @@ namespace WizConnectionNS.Pages.PageCnfRouterWLAN
 
             // A friendly name for the model type is preferred. The raw model name from the device
             // is only used when no friendly name is known.
-            _ModelName = ValueConverter.ConverterNetworkDevice2RouterImageDescription.RouterModelType2Name(_router.RouterType);
+            _ModelName = ObmeRia.View.ValueConverter.ConverterNetworkDevice2RouterImageDescription.RouterModelType2Name(_router.RouterType);
             if (_ModelName == null)
             {
                 _ModelName = _router.Modelname;

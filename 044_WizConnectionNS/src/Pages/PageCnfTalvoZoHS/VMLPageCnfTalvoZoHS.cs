@@ -89,7 +89,7 @@ namespace WizConnectionNS.Pages.PageCnfTalvoZoHS
 
                 // clientInfo is null when the application does not implement ITAHMAppModelMain, so
                 // this call throws in that case.
-                tmoSsid = clientInfo.GetStrongestHotSpot();
+                tmoSsid = clientInfo.GetStrongestHotSpot(null);
                 if (tmoSsid != null)
                 {
                     vm.VMDPageCnfTalvoZoHS.Ssid.Value = tmoSsid.Ssid;
@@ -171,7 +171,7 @@ namespace WizConnectionNS.Pages.PageCnfTalvoZoHS
                 // Throws if the configuration returns a null password, since Length is read
                 // directly.
                 EMailKennwortWasEmptyForceWrite = (base.param.VMDPageCnfTalvoZoHS.EMailKennwort.Length == 0);
-                this.param.VMDPageCnfTalvoZoHS.StartGalraTiaVPN.Value = cnf.StartGalraTiaVPN;
+                this.param.VMDPageCnfTalvoZoHS.StartTMobVPN.Value = cnf.StartTMobVPN;
             }
 
             if (_wlanAvailability)
@@ -181,7 +181,7 @@ namespace WizConnectionNS.Pages.PageCnfTalvoZoHS
                 vm.VMDPageCnfTalvoZoHS.AutoConnect.Value = false;
                 if (clientInfo != null)
                 {
-                    if (clientInfo.GetStrongestHotSpot() != null)
+                    if (clientInfo.GetStrongestHotSpot(null) != null)
                         vm.VMDPageCnfTalvoZoHS.ConnectNow.Value = true;
                     else
                         vm.VMDPageCnfTalvoZoHS.ConnectNow.Value = false;
@@ -364,7 +364,7 @@ namespace WizConnectionNS.Pages.PageCnfTalvoZoHS
                     {
                         // The configuration is written only after all checks pass, and before the
                         // adapter check, so a later adapter failure still leaves the login saved.
-                        cnf.StartGalraTiaVPN = this.param.VMDPageCnfTalvoZoHS.StartGalraTiaVPN.Value;
+                        cnf.StartTMobVPN = this.param.VMDPageCnfTalvoZoHS.StartTMobVPN.Value;
 
                         cnf.EMailUser = this.param.VMDPageCnfTalvoZoHS.EMailUser.Value;
                         // Same rule as above for choosing the password, so the value written

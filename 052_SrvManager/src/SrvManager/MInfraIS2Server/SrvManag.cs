@@ -92,7 +92,13 @@ namespace SrvManager.MInfraIS2Server
                 InProcFactory.Host<ManagMIOBSignalsIF, IManagMIOBSignals>(null);
 
                 string pipeAddress = Setting("PipeHostAddress", DefaultPipeAddress);
-                try
+                // Mono's named pipe transport has no duplex sessions (its listener only spins), so
+                // there the net.tcp host serves alone.
+                if (Type.GetType("Mono.Runtime") != null)
+                {
+                    OutputHelper.WriteLine("SrvManag: no named pipe host on this runtime");
+                }
+                else try
                 {
                     NetNamedPipeBinding binding = new NetNamedPipeBinding();
                     binding.MaxBufferSize = 0x1000000;
