@@ -82,7 +82,9 @@ namespace Fendavel.MInfraIS2
         None = 0x0,
         AbortSupported = 0x01,
         ChangePrioSupported = 0x02,
-        PauseSupported = 0x04
+        PauseSupported = 0x04,
+        ProgressNumerical = 0x08,
+        ProgressRelation = 0x10
     };
 
     /// <summary>

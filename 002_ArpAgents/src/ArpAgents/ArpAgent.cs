@@ -70,14 +70,14 @@ namespace ArpAgents
         public AgentReturn ScanIPList(AgentPrio prio
             , SingleAdapterIPOptionsIPList options)
         {
-            AgentReturn returnX = AgentReturn.IntContError;
+            AgentReturn returnX = AgentReturn.NotPossible;
 
             // The start check, validation and prio check run under one lock so two callers cannot
             // both pass CheckStartXXX.
             lock (scanner)
             {
                 returnX = baseAgent.CheckStartXXX();
-                if (returnX != AgentReturn.NoError)
+                if (returnX != AgentReturn.OK)
                 {
                     return returnX;
                 }
@@ -91,24 +91,24 @@ namespace ArpAgents
 
                 if (options == null)
                 {
-                    return (AgentReturn.InvalidParameter);
+                    return (AgentReturn.ErrorParameter);
                 }
                 // An empty or null address list is rejected, as is a missing adapter address or
                 // subnet mask.
                 if (options.AlgoInfoListIps == null || options.AlgoInfoListIps.Count == 0)
                 {
-                    return (AgentReturn.InvalidParameter);
+                    return (AgentReturn.ErrorParameter);
                 }
                 if (options.AdapterIp == null || options.Subnetmask == null)
                 {
-                    return (AgentReturn.InvalidParameter);
+                    return (AgentReturn.ErrorParameter);
                 }
 
                 returnX = CheckRescanPrio(ref prio);
             }
             // Repeats the check after the lock because the lock block ends with the
             // CheckRescanPrio result.
-            if (returnX != AgentReturn.NoError)
+            if (returnX != AgentReturn.OK)
             {
                 return returnX;
             }
@@ -123,7 +123,7 @@ namespace ArpAgents
             t.IsBackground = true;
             t.Start();
 
-            returnX = AgentReturn.NoError;
+            returnX = AgentReturn.OK;
 
             return returnX;
         }
@@ -133,12 +133,12 @@ namespace ArpAgents
             , List<IPAddress> preferredAddresses
             , bool PreferArpTableEntries)
         {
-            AgentReturn returnX = AgentReturn.IntContError;
+            AgentReturn returnX = AgentReturn.NotPossible;
 
             lock (scanner)
             {
                 returnX = baseAgent.CheckStartXXX();
-                if (returnX != AgentReturn.NoError)
+                if (returnX != AgentReturn.OK)
                 {
                     return returnX;
                 }
@@ -146,17 +146,17 @@ namespace ArpAgents
                 // CheckOptionsRange may replace the options passed by ref before the scan uses
                 // them.
                 returnX = CheckOptionsRange(ref options);
-                if (returnX != AgentReturn.NoError)
+                if (returnX != AgentReturn.OK)
                 {
                     return returnX;
                 }
                 returnX = CheckRescanPrio(ref prio);
-                if (returnX != AgentReturn.NoError)
+                if (returnX != AgentReturn.OK)
                 {
                     return returnX;
                 }
             }
-            if (returnX != AgentReturn.NoError)
+            if (returnX != AgentReturn.OK)
             {
                 return returnX;
             }
@@ -170,7 +170,7 @@ namespace ArpAgents
             t.IsBackground = true;
             t.Start();
 
-            returnX = AgentReturn.NoError;
+            returnX = AgentReturn.OK;
 
             return returnX;
 
@@ -180,30 +180,30 @@ namespace ArpAgents
             , SingleAdapterIPOptionsRange options
             , bool prefereArpTableEntries)
         {
-            AgentReturn returnX = AgentReturn.IntContError;
+            AgentReturn returnX = AgentReturn.NotPossible;
 
             lock (scanner)
             {
                 returnX = baseAgent.CheckStartXXX();
-                if (returnX != AgentReturn.NoError)
+                if (returnX != AgentReturn.OK)
                 {
                     return returnX;
                 }
 
                 returnX = CheckOptionsRange(ref options);
 
-                if (returnX != AgentReturn.NoError)
+                if (returnX != AgentReturn.OK)
                 {
                     return returnX;
                 }
 
                 returnX = CheckRescanPrio(ref prio);
-                if (returnX != AgentReturn.NoError)
+                if (returnX != AgentReturn.OK)
                 {
                     return returnX;
                 }
             }
-            if (returnX != AgentReturn.NoError)
+            if (returnX != AgentReturn.OK)
             {
                 return returnX;
             }
@@ -217,7 +217,7 @@ namespace ArpAgents
             t.IsBackground = true;
             t.Start();
 
-            returnX = AgentReturn.NoError;
+            returnX = AgentReturn.OK;
 
             return returnX;
         }
@@ -372,7 +372,7 @@ namespace ArpAgents
 
                         return true;
                     }
-                    else if (AgentState.NotInitialized == newState)
+                    else if (AgentState.NotInit == newState)
                     {
                         // Returning to NotInitialized drops the stored options, blocked list and
                         // prio before forwarding.
@@ -382,7 +382,7 @@ namespace ArpAgents
 
                         return baseAgent.SetState(newState);
                     }
-                    else if (AgentState.Paused == newState)
+                    else if (AgentState.TaskPaused == newState)
                     {
                         return baseAgent.SetState(newState);
                     }
@@ -390,7 +390,7 @@ namespace ArpAgents
                     {
                         return baseAgent.SetState(newState);
                     }
-                    else if (AgentState.Cleanup == newState)
+                    else if (AgentState.Aborting == newState)
                     {
                         // Cleanup while no scan is active only records the stop request; the next
                         // Initializing is then forwarded instead of restarting.

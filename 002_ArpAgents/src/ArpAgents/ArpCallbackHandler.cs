@@ -9,7 +9,7 @@ namespace ArpAgents
     /// <summary>
     /// The accpted callback clients
     /// </summary>
-    internal sealed class ArpCallbackHandler
+    internal sealed partial class ArpCallbackHandler
         : AgentBaseCallbackHandler<IAgentArpCallback>
         , ICallbackHandler<IAgentArpCallback>
         , ICallbackMgmt<IAgentArpCallback>

@@ -86,10 +86,10 @@ namespace ArpAgents
       Main = main;
       hasProgress = true;
       returnOnLastEntry = true;
-      ResetWorkerParams(AgentState.STATUS_IDLE, true); // initially we're idling, but we always wanna reset
+      ResetWorkerParams(AgentState.Idle, true); // initially we're idling, but we always wanna reset
       // Capabilities and the abort timeout are only registered when a host was given. A null main
       // leaves the scanner usable without callbacks.
-      if (Main != null) Main.SetCapabilities(CapabilitiesFlags.ABORT | CapabilitiesFlags.PROGRESS_NUMERICAL | CapabilitiesFlags.PROGRESS_RELATION); // abort capability - only if Main was initialized                                                                                                                             
+      if (Main != null) Main.SetCapabilities(CapabilitiesFlags.AbortSupported | CapabilitiesFlags.ProgressNumerical | CapabilitiesFlags.ProgressRelation); // abort capability - only if Main was initialized                                                                                                                             
       if (Main != null) Main.SetAbortTimeout(abortTimeout);
     }
 
@@ -403,7 +403,7 @@ namespace ArpAgents
   }
 
   // container for methods
-  internal static class NativeIpHelper
+  internal static partial class NativeIpHelper
   {
     /// <summary>
     /// This must equal the SizeConst of PhysAddr, because MIB_IPNETROW has a fixed-length hardware

@@ -5,7 +5,7 @@ using Fendavel.MInfraIS2;
 
 namespace ArpAgents
 {
-    internal sealed class ArpRangeWorker : ScanAlgorithmBase
+    internal sealed partial class ArpRangeWorker : ScanAlgorithmBase
     {
         /// <summary>
         /// -1 marks that no address has been handed out yet.
@@ -19,7 +19,7 @@ namespace ArpAgents
         }
     }
 
-    internal sealed class ArpSubnetWorker : ScanAlgorithmBase
+    internal sealed partial class ArpSubnetWorker : ScanAlgorithmBase
     {
         private MInfraIS2Agents.ARPLib.HelperIPSubnet subnet;
         private bool started;

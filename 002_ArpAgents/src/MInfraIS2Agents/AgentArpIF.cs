@@ -37,7 +37,7 @@ namespace MInfraIS2Agents
         /// Creates a new AgentArpIF.
         /// </summary>
         public AgentArpIF()
-            : base(AgentType.atArp, false)
+            : base(AgentType.IAgentArp, false)
         {
             // The worker is created before any client call, so every service method can use it; it
             // is only set to null in OnDispose.
@@ -73,7 +73,7 @@ namespace MInfraIS2Agents
             if (_ArpWC != null)
             {
                 // Cleanup is only needed if the agent has been initialized.
-                if (GetState().actState != AgentState.NotInitialized)
+                if (GetState().actState != AgentState.NotInit)
                 {
                     // The cleanup result is not checked; disposal follows regardless of its value.
                     AgentReturn back = _ArpWC.Cleanup();
@@ -128,7 +128,7 @@ namespace MInfraIS2Agents
             // CheckInit gates initialization; on any result other than NoError the worker is never
             // called and no callback is added.
             AgentReturn returnX = CheckInit();
-            if (returnX == AgentReturn.NoError)
+            if (returnX == AgentReturn.OK)
             {
                 // The callback is registered only after the init check passes.
                 AddCallback();

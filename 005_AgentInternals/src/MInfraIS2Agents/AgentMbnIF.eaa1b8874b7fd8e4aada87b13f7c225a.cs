@@ -34,7 +34,7 @@ namespace MInfraIS2Agents
         /// <summary>
         /// Konstruktor
         /// </summary>
-        public AgentMbnIF() : base(AgentType.MbnAgent, true)
+        public AgentMbnIF() : base(AgentType.IAgentMbn, true)
         {
             { scanContext = new AgentInternals.MbnScanContext(this); }
         }
@@ -51,7 +51,7 @@ namespace MInfraIS2Agents
                 // Disposing outside Init state is only logged; the scan context is disposed
                 // regardless.
                 state = base.GetState().actState;
-                if (state != AgentState.Init)
+                if (state != AgentState.NotInit)
                 {
                     {
                         DebugOut("Called Dispose() while State is: #" + state);
@@ -96,7 +96,7 @@ namespace MInfraIS2Agents
                         // On failure the caller gets a fresh StateChange reporting Init instead of
                         // the base result.
                         stateChange = new StateChange();
-                        stateChange.actState = AgentState.Init;
+                        stateChange.actState = AgentState.NotInit;
                     }
                 }
 
@@ -112,7 +112,7 @@ namespace MInfraIS2Agents
                 // other than Ok goes straight back to the caller with the scan context left
                 // untouched.
                 result = base.CheckInit();
-                if (result != AgentReturn.Ok)
+                if (result != AgentReturn.OK)
                 {
                     {
                         return result;
@@ -154,7 +154,7 @@ namespace MInfraIS2Agents
             {
                 // A failed state check is logged here as well as returned.
                 result = base.CheckCleanup();
-                if (result != AgentReturn.Ok)
+                if (result != AgentReturn.OK)
                 {
                     {
                         DebugOut("Cleanup() - Called in wrong State #" + result);
@@ -188,7 +188,7 @@ namespace MInfraIS2Agents
             AgentReturn result;
             {
                 result = base.CheckPause();
-                if (result != AgentReturn.Ok)
+                if (result != AgentReturn.OK)
                 {
                     {
                         return result;
@@ -221,7 +221,7 @@ namespace MInfraIS2Agents
                 result = base.CheckResume();
                 // Checked the other way round from the other commands: only an Ok check reaches
                 // the scan context, otherwise the check's result is returned.
-                if (result == AgentReturn.Ok)
+                if (result == AgentReturn.OK)
                 {
                     {
                         try
@@ -251,7 +251,7 @@ namespace MInfraIS2Agents
             AgentReturn result;
             {
                 result = base.CheckAbort();
-                if (result != AgentReturn.Ok)
+                if (result != AgentReturn.OK)
                 {
                     {
                         return result;
@@ -323,7 +323,7 @@ namespace MInfraIS2Agents
             // The state check comes before the callback is registered, so a refused start leaves
             // the callback unregistered.
             AgentReturn result = base.CheckStartXXX();
-            if (result != AgentReturn.Ok)
+            if (result != AgentReturn.OK)
             {
                 {
                     return result;
@@ -457,7 +457,7 @@ namespace AgentInternals
                     }
                 }
 
-                return AgentReturn.Ok;
+                return AgentReturn.OK;
             }
         }
 
@@ -474,7 +474,7 @@ namespace AgentInternals
                     }
                 }
 
-                return AgentReturn.Ok;
+                return AgentReturn.OK;
             }
         }
     }

@@ -67,7 +67,7 @@ namespace App
             {
                 dbWorker.StartManagMIOBs(string.Format(StringResources.GetString(384), StringResources.GetString(401), ShortUUID));
             }
-            return AgentReturn.Ok;
+            return AgentReturn.OK;
         }
 
         protected override AgentReturn OnCleanup()
@@ -79,7 +79,7 @@ namespace App
             {
                 dbWorker.StopManagMIOBs();
             }
-            return AgentReturn.Ok;
+            return AgentReturn.OK;
         }
 
         protected override void OnWorkerStart(IScanPoolWorker worker)
@@ -96,7 +96,7 @@ namespace App
             DebugOut(string.Format(StringResources.GetString(459), worker.WorkerId, error));
             if (!worker.IsMasterWorker)
             {
-                if (AgentState.IDLE == MainAgent.GetState().actState)
+                if (AgentState.Idle == MainAgent.GetState().actState)
                 {
                     // The result of the unregister call is not used.
                     var flag = UnregisterWorker(worker.WorkerId);
@@ -149,11 +149,11 @@ namespace App
             {
                 bool changed = false;
                 continueScan = true;
-                if (ipMac.Visibility == Visibility.hiddenDevice)
+                if (ipMac.Visibility == Visibility.NotDetected)
                 {
-                    if (IPMacType.rasFakeTunnel == ipMac.NodeTyp)
+                    if (IPMacType.RasFakeTunnel == ipMac.NodeTyp)
                     {
-                        ipMac.NodeTyp = IPMacType.normal;
+                        ipMac.NodeTyp = IPMacType.Unknown;
                         ipMac.LastModifiedDateTime = DateTime.Now;
                         changed = true;
                     }

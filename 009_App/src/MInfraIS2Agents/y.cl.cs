@@ -21,7 +21,7 @@ namespace MInfraIS2Agents
         /// <summary>
         /// The false flag passed to the base constructor has meaning defined in the base class.
         /// </summary>
-        public AgentRouterI2IF() : base(AgentType.RT2, false)
+        public AgentRouterI2IF() : base(AgentType.IAgentRouterI2, false)
         {
             // The pool receives this agent so it can read the callback instance and set
             // capabilities and the abort timeout during its own construction.
@@ -66,7 +66,7 @@ namespace MInfraIS2Agents
                 DebugOut(ex, StringResources.GetString(22));
                 // A fresh StateChange replaces the base result, so any other fields the base
                 // filled in are dropped.
-                stateChange = new StateChange {actState = AgentState.DEAD};
+                stateChange = new StateChange {actState = AgentState.Dead};
             }
             return stateChange;
         }
@@ -114,7 +114,7 @@ namespace MInfraIS2Agents
         {
             var checkResult = CheckInit();
             AgentReturn initResult;
-            if (checkResult == AgentReturn.Ok)
+            if (checkResult == AgentReturn.OK)
             {
                 AddCallback();
                 try
@@ -141,7 +141,7 @@ namespace MInfraIS2Agents
         public AgentReturn Cleanup()
         {
             var result = CheckCleanup();
-            if (result == AgentReturn.Ok)
+            if (result == AgentReturn.OK)
             {
                 try
                 {
@@ -159,7 +159,7 @@ namespace MInfraIS2Agents
         public AgentReturn Pause()
         {
             var result = CheckPause();
-            if (result == AgentReturn.Ok)
+            if (result == AgentReturn.OK)
             {
                 try
                 {
@@ -178,7 +178,7 @@ namespace MInfraIS2Agents
         {
             var checkResult = CheckResume();
             AgentReturn resumeResult;
-            if (checkResult == AgentReturn.Ok)
+            if (checkResult == AgentReturn.OK)
             {
                 try
                 {
@@ -200,7 +200,7 @@ namespace MInfraIS2Agents
         public AgentReturn Abort()
         {
             var result = CheckAbort();
-            if (result == AgentReturn.Ok)
+            if (result == AgentReturn.OK)
             {
                 try
                 {
@@ -222,7 +222,7 @@ namespace MInfraIS2Agents
         AgentReturn IAgentRouterI2.Start(AgentPrio priority, string strSSDP_Location, Guid uuid)
         {
             var result = CheckStartXXX();
-            if (result == AgentReturn.Ok)
+            if (result == AgentReturn.OK)
             {
                 AddCallback();
                 try
@@ -245,7 +245,7 @@ namespace MInfraIS2Agents
         AgentReturn IAgentRouterI2.GetExtData()
         {
             var result = CheckPause();
-            if (result == AgentReturn.Ok)
+            if (result == AgentReturn.OK)
             {
                 AddCallback();
                 try
@@ -264,7 +264,7 @@ namespace MInfraIS2Agents
         AgentReturn IAgentRouterI2.GetHostList()
         {
             var result = CheckPause();
-            if (result == AgentReturn.Ok)
+            if (result == AgentReturn.OK)
             {
                 AddCallback();
                 try
@@ -284,7 +284,7 @@ namespace MInfraIS2Agents
         {
             var checkResult = CheckPause();
             AgentReturn stateResult;
-            if (checkResult == AgentReturn.Ok)
+            if (checkResult == AgentReturn.OK)
             {
                 AddCallback();
                 try
@@ -307,7 +307,7 @@ namespace MInfraIS2Agents
         AgentReturn IAgentRouterI2.SetTransferRateScanning(bool bParam)
         {
             var result = CheckPause();
-            if (result == AgentReturn.Ok)
+            if (result == AgentReturn.OK)
             {
                 AddCallback();
                 try

@@ -463,7 +463,7 @@ namespace MInfraIS2Agents
         #region internal
 
         /// <summary>
-        /// Init is allowed only from Invalid; Idle means already initialised, any other state means
+        /// Init is allowed only from NotInit; Idle means already initialised, any other state means
         /// an init is still pending.
         /// </summary>
         public AgentReturn CheckInit()
@@ -515,7 +515,7 @@ namespace MInfraIS2Agents
         }
 
         /// <summary>
-        /// Abort is allowed from InProg or Paused only.
+        /// Abort is allowed from TaskRunning or TaskPaused only.
         /// </summary>
         public AgentReturn CheckAbort()
         {

@@ -926,7 +926,9 @@ namespace Fendavel.MInfraIS2.Info
         [EnumMember]
         HomePlug = 6,
         [EnumMember]
-        WLanBridge = 7
+        WLanBridge = 7,
+        [EnumMember]
+        RasFakeTunnel = 8
     }
 
     #endregion public enum

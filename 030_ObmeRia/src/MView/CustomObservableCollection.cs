@@ -32,11 +32,6 @@ namespace ObmeRia.MView
 			this.View.Filter = predobj;
 		}
 
-		public Predicate<object> GetFilter()
-		{
-			return this.View.Filter;
-		}
-
 		/// <summary>
 		/// Raises a Reset event so bound views rebuild after a batch of changes. It is suppressed
 		/// while notifications are disabled.

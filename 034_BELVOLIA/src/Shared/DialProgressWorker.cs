@@ -190,13 +190,13 @@ namespace BELVOLIA.Shared
                     case DialerEngineType.Ras:
                         Connecting.RasDialer = null;
                         break;
-                    case DialerEngineType.MBN:
+                    case DialerEngineType.Mbn:
                         Connecting.MbnDialer = null;
                         break;
-                    case DialerEngineType.TalvoZo:
+                    case DialerEngineType.TalvoZoHS:
                         Connecting.TalvoZoDialer = null;
                         break;
-                    case DialerEngineType.WLan:
+                    case DialerEngineType.WLanHS:
                         Connecting.WLanDialer = null;
                         break;
                 }
@@ -218,7 +218,7 @@ namespace BELVOLIA.Shared
             {
                 case DialerEngineType.Ras:
                     break;
-                case DialerEngineType.TalvoZo:
+                case DialerEngineType.TalvoZoHS:
                     {
                         _DialParams.WLanGuid = dialParams.WLanGuid;
                         _DialParams.DeviceName = dialParams.DeviceName;
@@ -234,14 +234,14 @@ namespace BELVOLIA.Shared
                     }
                     break;
 
-                case DialerEngineType.WLan:
+                case DialerEngineType.WLanHS:
                     {
                         _DialParams.WLanGuid = dialParams.WLanGuid;
                         _DialParams.DeviceName = dialParams.DeviceName;
                     }
                     break;
 
-                case DialerEngineType.MBN:
+                case DialerEngineType.Mbn:
                     {
                         _DialParams.MbnInterfaceID = dialParams.MbnInterfaceID;
                         _DialParams.MbnReadyState = dialParams.MbnReadyState;
@@ -276,7 +276,7 @@ namespace BELVOLIA.Shared
             _DialParams.WLanGuid = wLANguid;
             _DialParams.DialRequestReferer = dialRequestReferer;
 
-            return ProcessPreCheckDialParams(DialerEngineType.WLan, IntPtr.Zero);
+            return ProcessPreCheckDialParams(DialerEngineType.WLanHS, IntPtr.Zero);
         }
 
         public bool PreCheckDialParams(string profileName, Guid? wLANguid, uint dialRequestReferer,
@@ -295,7 +295,7 @@ namespace BELVOLIA.Shared
             _DialParams.HotSpotName = HotSpotName;
             _DialParams.HotSpotSSID = HotSpotSSID;
 
-            return ProcessPreCheckDialParams(DialerEngineType.TalvoZo, IntPtr.Zero);
+            return ProcessPreCheckDialParams(DialerEngineType.TalvoZoHS, IntPtr.Zero);
         }
 
         #endregion
@@ -348,7 +348,7 @@ namespace BELVOLIA.Shared
 
                 // Hotspot logins flagged IsBrirenix_FON_Hotspot get 240 s, and all other attempts
                 // get 120 s.
-                if (_Result.Type == DialerEngineType.TalvoZo)
+                if (_Result.Type == DialerEngineType.TalvoZoHS)
                 {
                     if (_Result.IsBrirenix_FON_Hotspot) WaitForDialerEvents(240 * 1000);
                     else WaitForDialerEvents(120 * 1000);
@@ -414,10 +414,10 @@ namespace BELVOLIA.Shared
                         // up to 5 s for the dialer to report back.
                         if (dialresultHangup.Type == DialerEngineType.Ras
                             && (dialresultHangup.RasResult == RasError.ERROR_NO_CONNECTION || dialresultHangup.RasResult == RasError.ERROR_INVALID_HANDLE)) { }
-                        else if (dialresultHangup.Type == DialerEngineType.WLan
+                        else if (dialresultHangup.Type == DialerEngineType.WLanHS
                                  && dialresultHangup.WLanResult == SystemErrorCodes.ERROR_SUCCESS) { }
 
-                        else if (dialresultHangup.Type == DialerEngineType.TalvoZo
+                        else if (dialresultHangup.Type == DialerEngineType.TalvoZoHS
                                  && dialresultHangup.TalvoZoHSResult == WLANERRES.LOGIN_HOTSPOT_ALREADY_LOGGED_IN) { }
 
                         else WaitForDialerEvents(5 * 1000);
@@ -500,15 +500,15 @@ namespace BELVOLIA.Shared
                     Connecting.RasDialer = null;
                     _iDialer = Connecting.RasDialer;
                     break;
-                case DialerEngineType.TalvoZo:
+                case DialerEngineType.TalvoZoHS:
                     Connecting.TalvoZoDialer = null;
                     _iDialer = Connecting.TalvoZoDialer;
                     break;
-                case DialerEngineType.WLan:
+                case DialerEngineType.WLanHS:
                     Connecting.WLanDialer = null;
                     _iDialer = Connecting.WLanDialer;
                     break;
-                case DialerEngineType.MBN:
+                case DialerEngineType.Mbn:
                     Connecting.MbnDialer = null;
                     _iDialer = Connecting.MbnDialer;
                     break;
@@ -616,12 +616,12 @@ namespace BELVOLIA.Shared
                     _Result.RasResult = DialResult.RasResult;
                     var a = DialResult.RasResult.ToString();
                     break;
-                case DialerEngineType.WLan:
+                case DialerEngineType.WLanHS:
                     _Result.WLanResult = DialResult.WLanResult;
                     addinfostr = _Result.WLanResult.ToString();
                     _Result.ConnectedWLanBssid = DialResult.ConnectedWLanBssid;
                     break;
-                case DialerEngineType.TalvoZo:
+                case DialerEngineType.TalvoZoHS:
                     _Result.IsOnlineWithoutWISPr = _isOnlineWithoutWISPr;
                     _Result.TalvoZoHSResult = DialResult.TalvoZoHSResult;
                     var b = DialResult.TalvoZoHSResult.ToString();
@@ -630,7 +630,7 @@ namespace BELVOLIA.Shared
 
                     _Result.ConnectedWLanBssid = DialResult.ConnectedWLanBssid;
                     break;
-                case DialerEngineType.MBN:
+                case DialerEngineType.Mbn:
                     _Result.MbnErrorCode = DialResult.MbnErrorCode;
                     _Result.MbnHResult = DialResult.MbnHResult;
                     addinfostr = _Result.MbnHResult.ToString() + " - " + _Result.MbnErrorCode.ToString();

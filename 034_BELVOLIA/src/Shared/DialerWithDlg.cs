@@ -48,10 +48,10 @@ namespace BELVOLIA.Shared
             {
                 case VMConnectionType.ConnectionTypeMbn:
                     str = "Dial";
-                    MhsDialerEngineType = MCommon.Dialer.DialerEngineType.DialerEngineTypeMbn;
+                    MhsDialerEngineType = MCommon.Dialer.DialerEngineType.Mbn;
                     break;
                 default:
-                    return new MCommon.Dialer.DialResult(MCommon.Dialer.DialerEngineType.DialerEngineTypeUnknown);
+                    return new MCommon.Dialer.DialResult(MCommon.Dialer.DialerEngineType.invalid);
             }
 
             // Each request gets a fresh referer value before its parameters are built.
@@ -107,7 +107,7 @@ namespace BELVOLIA.Shared
             if (Type != VMConnectionType.ConnectionTypeWLanHS &&
                 Type != VMConnectionType.ConnectionTypeWLanHSUnknown)
             {
-                return new MCommon.Dialer.DialResult(MCommon.Dialer.DialerEngineType.DialerEngineTypeUnknown);
+                return new MCommon.Dialer.DialResult(MCommon.Dialer.DialerEngineType.invalid);
             }
 
             return Dial(Owner,
@@ -133,15 +133,15 @@ namespace BELVOLIA.Shared
             {
                 case VMConnectionType.ConnectionTypeRas:
                     str = "Dial";
-                    MhsDialerEngineType = MCommon.Dialer.DialerEngineType.DialerEngineTypeRas;
+                    MhsDialerEngineType = MCommon.Dialer.DialerEngineType.Ras;
                     break;
                 case VMConnectionType.ConnectionTypeWLanHS:
                 case VMConnectionType.ConnectionTypeWLanHSUnknown:
                     str = "Dial";
-                    MhsDialerEngineType = MCommon.Dialer.DialerEngineType.DialerEngineTypeWLanHSDial;
+                    MhsDialerEngineType = MCommon.Dialer.DialerEngineType.WLanHS;
                     break;
                 default:
-                    return new MCommon.Dialer.DialResult(MCommon.Dialer.DialerEngineType.DialerEngineTypeUnknown);
+                    return new MCommon.Dialer.DialResult(MCommon.Dialer.DialerEngineType.invalid);
             }
 
             DialRequestReferer++;
@@ -232,7 +232,7 @@ namespace BELVOLIA.Shared
         {
             // Defaults to a pre-check failure, so a rejected pre-check returns an error result
             // without dialing.
-            MCommon.Dialer.DialResult dialResult = new MCommon.Dialer.DialResult(MCommon.Dialer.DialerEngineType.DialerEngineTypeTalvoZoDirectHSDial);
+            MCommon.Dialer.DialResult dialResult = new MCommon.Dialer.DialResult(MCommon.Dialer.DialerEngineType.TalvoZoHS);
             DialProgressWorker dialProgressWorker = new DialProgressWorker(param.DialProtocolFileName);
             
             // init the default dialresult 
@@ -507,16 +507,16 @@ namespace BELVOLIA.Shared
             {
                 switch (dialResult.Type)
                 {
-                    case DialerEngineType.DialerEngineTypeRas:
+                    case DialerEngineType.Ras:
                         result = DialPostCheck_RAS(dialResult, param);
                         break;
-                    case DialerEngineType.DialerEngineTypeMbn:
+                    case DialerEngineType.Mbn:
                         result = DialPostCheck_Mbn(dialResult, param);
                         break;
-                    case DialerEngineType.DialerEngineTypeWLanHSDial:
+                    case DialerEngineType.WLanHS:
                         result = DialPostCheck_WLanHS(dialResult, param);
                         break;
-                    case DialerEngineType.DialerEngineTypeTalvoZoDirectHSDial:
+                    case DialerEngineType.TalvoZoHS:
                         result = DialPostCheck_TalvoZoHS(dialResult, param);
                         break;
                 }
@@ -532,7 +532,7 @@ namespace BELVOLIA.Shared
         {
             switch (dialResult.Type)
             {
-                case DialerEngineType.DialerEngineTypeTalvoZoDirectHSDial:
+                case DialerEngineType.TalvoZoHS:
                     ITAHMDialerSignals signalerT = System.Windows.Application.Current as ITAHMDialerSignals;
                     
                     // WLanGuid.Value throws if no GUID was supplied for a successful dial.
@@ -581,7 +581,7 @@ namespace BELVOLIA.Shared
         {
             switch (dialResult.Type)
             {
-                case DialerEngineType.DialerEngineTypeRas:
+                case DialerEngineType.Ras:
                     // --------------------------------------------------------------------------
                     if (dialResult.IsDialFinished && dialResult.HasDialError == false)
                     {
@@ -604,7 +604,7 @@ namespace BELVOLIA.Shared
                             signalerR.CurrentDialAttemptFailed(VMConnectionType.ConnectionTypeRas);
                     }
                     break;
-                case DialerEngineType.DialerEngineTypeWLanHSDial:
+                case DialerEngineType.WLanHS:
                     // --------------------------------------------------------------------------
                     if (dialResult.IsDialFinished && dialResult.HasDialError == false)
                     {
@@ -630,7 +630,7 @@ namespace BELVOLIA.Shared
                             signalerWH.CurrentDialAttemptFailed(VMConnectionType.ConnectionTypeWLanHS);
                     }
                     break;
-                case DialerEngineType.DialerEngineTypeTalvoZoDirectHSDial:
+                case DialerEngineType.TalvoZoHS:
                     // --------------------------------------------------------------------------
                     if (dialResult.IsDialFinished && dialResult.HasDialError == false)
                     {
@@ -674,7 +674,7 @@ namespace BELVOLIA.Shared
                                         param.WLanGuid);
                     }
                     break;
-                case DialerEngineType.DialerEngineTypeMbn:
+                case DialerEngineType.Mbn:
                     // --------------------------------------------------------------------------
                     if (dialResult.IsDialFinished && dialResult.HasDialError == false)
                     {
@@ -710,7 +710,7 @@ namespace BELVOLIA.Shared
         {
             // Same default-to-failure pattern as subDialDo_hidden. Without a protocol file, the
             // worker is given an empty XML document.
-            MCommon.Dialer.DialResult dialResult = new MCommon.Dialer.DialResult(MCommon.Dialer.DialerEngineType.DialerEngineTypeTalvoZoDirectHSDial);
+            MCommon.Dialer.DialResult dialResult = new MCommon.Dialer.DialResult(MCommon.Dialer.DialerEngineType.TalvoZoHS);
             System.Xml.XmlDocument hangupXml = new XmlDocument();
             HangupProgressWorker hangupProgressWorker = new HangupProgressWorker(hangupXml);
 
@@ -759,11 +759,11 @@ namespace BELVOLIA.Shared
             // Unknown result right away.
             if (VMWLanBssidType.WLanBssidTypeInfrastructure == bssidType)
             {
-                MhsDialerEngineType = MCommon.Dialer.DialerEngineType.DialerEngineTypeTalvoZoDirectHSDial;
+                MhsDialerEngineType = MCommon.Dialer.DialerEngineType.TalvoZoHS;
             }
             else
             {
-                return new MCommon.Dialer.DialResult(MCommon.Dialer.DialerEngineType.DialerEngineTypeUnknown);
+                return new MCommon.Dialer.DialResult(MCommon.Dialer.DialerEngineType.invalid);
             }
 
             DialRequestReferer++;
@@ -944,11 +944,11 @@ namespace BELVOLIA.Shared
             // one.
             if (VMConnectionType.ConnectionTypeRas == type)
             {
-                return new MCommon.Dialer.DialResult(MCommon.Dialer.DialerEngineType.DialerEngineTypeUnknown);
+                return new MCommon.Dialer.DialResult(MCommon.Dialer.DialerEngineType.invalid);
             }
             if (VMConnectionType.ConnectionTypeWLanHS != type)
             {
-                return new MCommon.Dialer.DialResult(MCommon.Dialer.DialerEngineType.DialerEngineTypeUnknown);
+                return new MCommon.Dialer.DialResult(MCommon.Dialer.DialerEngineType.invalid);
             }
 
             DialRequestReferer++;
@@ -989,14 +989,14 @@ namespace BELVOLIA.Shared
             // post-check and attaches param for a later step.
             if (allInOne)
                 return subDial(owner,
-                    MCommon.Dialer.DialerEngineType.DialerEngineTypeTalvoZoDirectHSDial,
+                    MCommon.Dialer.DialerEngineType.TalvoZoHS,
                     strMsgWaitingFor,
                     param,
                     triggerAfterdialActions);
 
             // From here: Do it in two steps
             MCommon.Dialer.DialResult dialRes = subDialDo(owner,
-                MCommon.Dialer.DialerEngineType.DialerEngineTypeTalvoZoDirectHSDial,
+                MCommon.Dialer.DialerEngineType.TalvoZoHS,
                 strMsgWaitingFor,
                 param,
                 triggerAfterdialActions);
@@ -1216,7 +1216,7 @@ namespace BELVOLIA.Shared
 
             // From here: Do it in two steps
             MCommon.Dialer.DialResult dialRes = subDialDo_hidden(owner,
-                MCommon.Dialer.DialerEngineType.DialerEngineTypeTalvoZoDirectHSDial,
+                MCommon.Dialer.DialerEngineType.TalvoZoHS,
                 strMsgWaitingFor,
                 param,
                 triggerAfterdialActions,

@@ -51,8 +51,12 @@ namespace Tests.App {
       using (var stream = new ELBERENStream(file, ELBERENStorageEncryption.Phrase) { Phrase = Secure("richtig") })
         Assert.Equal(data, stream.ReadAllBytes());
 
+      // a wrong phrase never gives the data back: the padding check refuses it (ELBERENWrongKeyException),
+      // or, when the random IV happens to leave valid padding, the bytes are garbage
+      byte[] wrong = null;
       using (var stream = new ELBERENStream(file, ELBERENStorageEncryption.Phrase) { Phrase = Secure("falsch") })
-        Assert.Throws<ELBERENWrongKeyException>(() => stream.ReadAllBytes());
+        try { wrong = stream.ReadAllBytes(); } catch (ELBERENWrongKeyException) { }
+      Assert.NotEqual(data, wrong);
     }
 
     [Fact]

@@ -19,6 +19,10 @@ namespace Tests.Notifications {
   /// database with its generator and update. One collection: the queue is a process-wide singleton and the
   /// database is static with its files under the program's data folder.
   /// </summary>
+  /// <summary>Runs alone: its servers, threads and timers would skew the timing of tests running beside it.</summary>
+  [CollectionDefinition("NotificationSystem", DisableParallelization = true)]
+  public class NotificationSystemCollection { }
+
   [Collection("NotificationSystem")]
   public class NotificationSystemTests {
     static readonly string DbDir = Path.Combine(Config.AppDataBaseFolder, "pushinfodb");

@@ -22,6 +22,10 @@ namespace Tests.UpdateManagerTests {
   /// while the internet is up, against the update server stand-in (stubs/UpdateServer), and the update
   /// decision of UpdateManager.ProcessUpdateResult.
   /// </summary>
+  /// <summary>Runs alone: its servers, threads and timers would skew the timing of tests running beside it.</summary>
+  [CollectionDefinition("UpdateManager", DisableParallelization = true)]
+  public class UpdateManagerCollection { }
+
   [Collection("UpdateManager")]
   public class UpdateManagerTests {
     const string RegKey = @"SOFTWARE\Example Corp\Online Manager";

@@ -89,8 +89,8 @@ namespace Tests.Wizards {
     }
   }
 
-  /// <summary>W3: which powerline adapter is updated next (045 HomePlug2UpdateSelector).</summary>
-  public class HomePlugSelectorTests {
+  /// <summary>W3: which device is updated next (045 HomePlug2UpdateSelector, Repeater2UpdateSelector).</summary>
+  public class UpdateSelectorTests {
     static CMIOB_IPMac Plug(string mac, string nmk, PlcStatus status) {
       var ipmac = new CMIOB_IPMac(MACAddress.Parse(mac), MACAddress.Parse(mac));
       ipmac.HomePlugInfo = new HomePlugInfo();
@@ -115,6 +115,28 @@ namespace Tests.Wizards {
       Assert.Same(other, selector.GetNextDevice2Update());
       selector.RemoveUpdatedDevice(other.MacAddress);
       Assert.Null(selector.GetNextDevice2Update());
+    }
+
+    static CMIOB_IPMac Repeater(string mac, HTTPSpecialDetectType type) {
+      var ipmac = new CMIOB_IPMac(MACAddress.Parse(mac), MACAddress.Parse(mac));
+      ipmac.HttpInfo = new HttpInfo { IsSpecialDetect = true, SpecialType = type.ToString() };
+      return ipmac;
+    }
+
+    [Fact]
+    public void RepeatersOfTheSelectedTypeComeFirstThenTheNextType() {
+      var w100a = Repeater("00:11:22:33:55:01", HTTPSpecialDetectType.Speedport_W_100_Repeater);
+      var lte = Repeater("00:11:22:33:55:02", HTTPSpecialDetectType.Speedport_LTE);
+      var w100b = Repeater("00:11:22:33:55:03", HTTPSpecialDetectType.Speedport_W_100_Repeater);
+      var selector = new Repeater2UpdateSelector();
+      selector.SetAvailableUpdateableDevices(new List<CMIOB_IPMac> { w100a, lte, w100b });
+      Assert.True(selector.SetSelectedDevice(w100b.MacAddress));
+
+      Assert.Same(w100a, selector.GetNextDevice2Update());
+      selector.RemoveUpdatedDevice(w100a.MacAddress);
+      Assert.Same(w100b, selector.GetNextDevice2Update());
+      selector.RemoveUpdatedDevice(w100b.MacAddress);
+      Assert.Same(lte, selector.GetNextDevice2Update());
     }
   }
 

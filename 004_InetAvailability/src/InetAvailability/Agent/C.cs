@@ -178,7 +178,7 @@ namespace InetAvailability.Agent
 }
 namespace InetAvailability.Agent
 {
-    internal class AgentStateMachine : StateMachine<AgentState>
+    internal partial class AgentStateMachine : StateMachine<AgentState>
     {
         /// <summary>
         /// This field is static, so every instance writes it and the key from the last constructor

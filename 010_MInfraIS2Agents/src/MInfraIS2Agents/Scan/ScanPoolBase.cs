@@ -209,7 +209,7 @@ namespace MInfraIS2Agents.Scan
             TraceMessage("Init [actState=" + mainAgent.GetState().actState);
 
             // first assume everything goes smoothly
-            AgentReturn returnValue = AgentReturn.GENERAL;
+            AgentReturn returnValue = AgentReturn.NotPossible;
             Monitor.Enter(workersLock);
             try
             {
@@ -224,12 +224,12 @@ namespace MInfraIS2Agents.Scan
                 // any workers still held from before without disposing them.
                 returnValue = OnInit();
                 // check if ok
-                if (returnValue == AgentReturn.SUCCESS)
+                if (returnValue == AgentReturn.OK)
                 {
                     // reinitialize internals
                     workerMap = new Dictionary<string, IWorkerControl>();
                     // set new Devstat
-                    bool success = mainAgent.SetState(AgentState.SLEEPING);
+                    bool success = mainAgent.SetState(AgentState.Idle);
                 }
             }
             finally
@@ -244,7 +244,7 @@ namespace MInfraIS2Agents.Scan
             TraceMessage("Cleanup [actState=" + mainAgent.GetState().actState);
 
             // first assume everything goes smoothly
-            AgentReturn returnValue = AgentReturn.GENERAL;
+            AgentReturn returnValue = AgentReturn.NotPossible;
 
             Monitor.Enter(workersLock);
             try
@@ -258,11 +258,11 @@ namespace MInfraIS2Agents.Scan
 
                 returnValue = OnCleanup();
                 // check if ok
-                if (returnValue == AgentReturn.SUCCESS)
+                if (returnValue == AgentReturn.OK)
                 {
                     // check if running or aborted
-                    if ((mainAgent.GetState().actState == AgentState.ACTIVE)
-                        || (mainAgent.GetState().actState == AgentState.ABORTED))
+                    if ((mainAgent.GetState().actState == AgentState.TaskRunning)
+                        || (mainAgent.GetState().actState == AgentState.Aborting))
                     {
                         // wait for all thread to finish
                         WaitForWorkersToStop();
@@ -273,7 +273,7 @@ namespace MInfraIS2Agents.Scan
                     FinishWork(true);
 
                     // set new Devstat
-                    bool success = mainAgent.SetState(AgentState.UNINITIALIZED);
+                    bool success = mainAgent.SetState(AgentState.NotInit);
                 }
             }
             finally
@@ -288,7 +288,7 @@ namespace MInfraIS2Agents.Scan
             TraceMessage("Pause [actState=" + mainAgent.GetState().actState);
 
             // first assume everything goes smoothly
-            AgentReturn returnValue = AgentReturn.GENERAL;
+            AgentReturn returnValue = AgentReturn.NotPossible;
 
             Monitor.Enter(workersLock);
             try
@@ -302,7 +302,7 @@ namespace MInfraIS2Agents.Scan
 
                 returnValue = OnPause();
                 // check if ok
-                if (returnValue == AgentReturn.SUCCESS)
+                if (returnValue == AgentReturn.OK)
                 {
                     // wait for all thread to finish
                     WaitForWorkersToStop();
@@ -313,7 +313,7 @@ namespace MInfraIS2Agents.Scan
                     FinishWork(false);
 
                     // set new Devstat
-                    mainAgent.SetState(AgentState.PAUSED);
+                    mainAgent.SetState(AgentState.TaskPaused);
                 }
             }
             finally
@@ -328,7 +328,7 @@ namespace MInfraIS2Agents.Scan
             TraceMessage("Resume [actState=" + mainAgent.GetState().actState);
 
             // first assume everything goes smoothly
-            AgentReturn returnValue = AgentReturn.GENERAL;
+            AgentReturn returnValue = AgentReturn.NotPossible;
 
             Monitor.Enter(workersLock);
             try
@@ -342,13 +342,13 @@ namespace MInfraIS2Agents.Scan
 
                 returnValue = OnResume();
                 // check if ok
-                if (returnValue == AgentReturn.SUCCESS)
+                if (returnValue == AgentReturn.OK)
                 {
                     // start all utilized workers
                     if (!AreAllWorkersStopped())
                     {
                         // obviously no workers  
-                        returnValue = AgentReturn.GENERAL;
+                        returnValue = AgentReturn.NotPossible;
                         TraceDebugMessage("No work to do. Prepare to abort");
                         StopAllWorkers();
                         FinishWork(false);
@@ -356,7 +356,7 @@ namespace MInfraIS2Agents.Scan
                     else
                     {
                         // set new Devstat
-                        bool success = mainAgent.SetState(AgentState.ACTIVE);
+                        bool success = mainAgent.SetState(AgentState.TaskRunning);
                     }
                 }
             }
@@ -372,7 +372,7 @@ namespace MInfraIS2Agents.Scan
             TraceMessage("Abort [actState=" + mainAgent.GetState().actState);
 
             // first assume everything goes smoothly
-            AgentReturn returnValue = AgentReturn.GENERAL;
+            AgentReturn returnValue = AgentReturn.NotPossible;
 
             Monitor.Enter(workersLock);
             try
@@ -386,13 +386,13 @@ namespace MInfraIS2Agents.Scan
 
                 returnValue = OnAbort();
                 // check if ok
-                if (returnValue == AgentReturn.SUCCESS)
+                if (returnValue == AgentReturn.OK)
                 {
                     // signal all workers to stop
                     StopAllWorkers();
 
                     // set new Devstat
-                    bool success = mainAgent.SetState(AgentState.ABORTED);
+                    bool success = mainAgent.SetState(AgentState.Aborting);
                 }
             }
             finally
@@ -417,7 +417,7 @@ namespace MInfraIS2Agents.Scan
 
                 OnGetAlive();
 
-                if (state.actState == AgentState.ACTIVE)
+                if (state.actState == AgentState.TaskRunning)
                 {
                     // While ACTIVE, a heartbeat that finds no running worker ends the session. The
                     // workers are disposed and both the agent state and the returned state become
@@ -429,10 +429,10 @@ namespace MInfraIS2Agents.Scan
                         FinishWork(true);
 
                         // we have to change the state internal
-                        bool success = mainAgent.SetState(AgentState.UNINITIALIZED);
+                        bool success = mainAgent.SetState(AgentState.NotInit);
 
                         // reset state for alive
-                        state.actState = AgentState.UNINITIALIZED;
+                        state.actState = AgentState.NotInit;
                     }
                 }
             }
@@ -463,7 +463,7 @@ namespace MInfraIS2Agents.Scan
                     return returnValue;
                 }
 
-                if (mainAgent.GetState().actState == AgentState.UNINITIALIZED)
+                if (mainAgent.GetState().actState == AgentState.NotInit)
                 {
                     TraceDebugMessage("No work to start!");
                     return returnValue;
@@ -496,7 +496,7 @@ namespace MInfraIS2Agents.Scan
                 workerMap.Add(newWorker.WorkerId, newWorker);
 
                 // check state of agent
-                if (mainAgent.GetState().actState == AgentState.ACTIVE)
+                if (mainAgent.GetState().actState == AgentState.TaskRunning)
                 {
                     // let the newWorker scan
                     OnWorkerStart(newWorker);
@@ -510,7 +510,7 @@ namespace MInfraIS2Agents.Scan
                             FinishWork(true);
 
                             // set state to uninitialized since we are not running anymore
-                            mainAgent.SetState(AgentState.UNINITIALIZED);
+                            mainAgent.SetState(AgentState.NotInit);
                         }
                     }
                 }
@@ -537,7 +537,7 @@ namespace MInfraIS2Agents.Scan
                     return success;
                 }
 
-                if (mainAgent.GetState().actState == AgentState.UNINITIALIZED)
+                if (mainAgent.GetState().actState == AgentState.NotInit)
                 {
                     TraceDebugMessage("No work registered.");
                     return success;
@@ -603,7 +603,7 @@ namespace MInfraIS2Agents.Scan
                     return success;
                 }
 
-                if (mainAgent.GetState().actState != AgentState.ACTIVE)
+                if (mainAgent.GetState().actState != AgentState.TaskRunning)
                 {
                     TraceDebugMessage("No work available");
                     return success;
@@ -675,7 +675,7 @@ namespace MInfraIS2Agents.Scan
                 }
 
                 // do not stop if not active
-                if (AgentState.ACTIVE != mainAgent.GetState().actState)
+                if (AgentState.TaskRunning != mainAgent.GetState().actState)
                 {
                     TraceDebugMessage("No work available");
                     return success;
@@ -737,7 +737,7 @@ namespace MInfraIS2Agents.Scan
             TraceMessage("Start [actState=" + mainAgent.GetState().actState);
 
             // first assume everything goes smoothly
-            AgentReturn returnValue = AgentReturn.GENERAL;
+            AgentReturn returnValue = AgentReturn.NotPossible;
 
             Monitor.Enter(workersLock);
             try
@@ -751,7 +751,7 @@ namespace MInfraIS2Agents.Scan
 
                 returnValue = OnStart();
                 // check if ok
-                if (returnValue == AgentReturn.SUCCESS)
+                if (returnValue == AgentReturn.OK)
                 {
                     // The priority is stored before the workers start, so they read the new value
                     // through IPoolScannerSignals.GetPrio.
@@ -760,7 +760,7 @@ namespace MInfraIS2Agents.Scan
                     // start all utilized workers
                     if (!AreAllWorkersStopped())
                     {
-                        returnValue = AgentReturn.GENERAL;
+                        returnValue = AgentReturn.NotPossible;
                         TraceDebugMessage("No work to do. Prepare to abort");
                         StopAllWorkers();
                         FinishWork(false);
@@ -768,7 +768,7 @@ namespace MInfraIS2Agents.Scan
                     else
                     {
                         // set new Devstat
-                        bool success = mainAgent.SetState(AgentState.ACTIVE);
+                        bool success = mainAgent.SetState(AgentState.TaskRunning);
                     }
                 }
             }
@@ -797,7 +797,7 @@ namespace MInfraIS2Agents.Scan
                         return success;
                     }
 
-                    if (AgentState.ACTIVE != MainAgent.GetState().actState)
+                    if (AgentState.TaskRunning != MainAgent.GetState().actState)
                     {
                         TraceDebugMessage("No work available");
                         return success;
@@ -850,7 +850,7 @@ namespace MInfraIS2Agents.Scan
         protected virtual AgentReturn OnInit()
         {
             // override me
-            return AgentReturn.SUCCESS;
+            return AgentReturn.OK;
         }
 
 
@@ -860,7 +860,7 @@ namespace MInfraIS2Agents.Scan
         protected virtual AgentReturn OnCleanup()
         {
             // override me
-            return AgentReturn.SUCCESS;
+            return AgentReturn.OK;
         }
 
 
@@ -870,27 +870,27 @@ namespace MInfraIS2Agents.Scan
         protected virtual AgentReturn OnPause()
         {
             // override me
-            return AgentReturn.SUCCESS;
+            return AgentReturn.OK;
         }
 
 
         protected virtual AgentReturn OnResume()
         {
             // override me
-            return AgentReturn.SUCCESS;
+            return AgentReturn.OK;
         }
 
 
         protected virtual AgentReturn OnAbort()
         {
             // override me
-            return AgentReturn.SUCCESS;
+            return AgentReturn.OK;
         }
 
         protected virtual AgentReturn OnStart()
         {
             // override me
-            return AgentReturn.SUCCESS;
+            return AgentReturn.OK;
         }
 
         protected virtual void OnWorkFinished()
@@ -1007,13 +1007,13 @@ namespace MInfraIS2Agents.Scan
                     // whole pool, and any other worker ends the run only when it was the last one
                     // running.
                     AgentState devState = mainAgent.GetState().actState;
-                    if ((AgentState.UNINITIALIZED == devState)
-                        || (AgentState.SLEEPING == devState)
-                        || (AgentState.PAUSED == devState))
+                    if ((AgentState.NotInit == devState)
+                        || (AgentState.Idle == devState)
+                        || (AgentState.TaskPaused == devState))
                     {
                         TraceMessage(String.Format("Cleanup already done or not active: {0}", devState));
                     }
-                    else if (AgentState.ABORTED == devState)
+                    else if (AgentState.Aborting == devState)
                     {
                         TraceMessage(String.Format("Startup again if necessary: {0}", devState));
                         if (!HasRunningWorkers())
@@ -1021,7 +1021,7 @@ namespace MInfraIS2Agents.Scan
                             TraceMessage("No worker running anymore");
                             FinishWork(false);
                             // set new Devstat
-                            bool k = MainAgent.SetState(AgentState.SLEEPING);
+                            bool k = MainAgent.SetState(AgentState.Idle);
                         }
                     }
                     else if (worker != null && worker.IsMasterWorker)
@@ -1037,7 +1037,7 @@ namespace MInfraIS2Agents.Scan
                             // begin the entire procedure again
                             TraceDebugMessage(String.Format("master worker all right {0}", worker.WorkerId));
                             FinishWork(false);
-                            MainAgent.SetState(AgentState.SLEEPING);
+                            MainAgent.SetState(AgentState.Idle);
                         }
                         else
                         {
@@ -1046,7 +1046,7 @@ namespace MInfraIS2Agents.Scan
                             MainAgent.SetLastError(e.MessageCode);
                             // we treat these an abnormal events, so we
                             // reset this session
-                            MainAgent.SetState(AgentState.UNINITIALIZED);
+                            MainAgent.SetState(AgentState.NotInit);
                         }
                     }
                     else
@@ -1056,7 +1056,7 @@ namespace MInfraIS2Agents.Scan
                             TraceMessage("No worker running anymore");
                             FinishWork(false);
                             // set new Devstat
-                            bool success = MainAgent.SetState(AgentState.SLEEPING);
+                            bool success = MainAgent.SetState(AgentState.Idle);
                         }
                     }
                 }
@@ -1105,7 +1105,7 @@ namespace MInfraIS2Agents.Scan
                 StopRetryTimer();
 
                 // only act if the agent was aborted
-                if (AgentState.ABORTED == mainAgent.GetState().actState)
+                if (AgentState.Aborting == mainAgent.GetState().actState)
                 {
                     // With thread abort disallowed, hanging workers are left running and only the
                     // state moves to SLEEPING.
@@ -1122,7 +1122,7 @@ namespace MInfraIS2Agents.Scan
                     // no real target state necessary, device specific
                     FinishWork(false);
 
-                    bool success = mainAgent.SetState(AgentState.SLEEPING);
+                    bool success = mainAgent.SetState(AgentState.Idle);
                 }
             }
             finally

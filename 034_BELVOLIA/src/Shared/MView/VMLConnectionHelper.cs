@@ -13,11 +13,11 @@ using System;
 using System.Windows;
 using System.Windows.Interop;
 using BELVOLIA.Shared.Model;
-using static BELVOLIA.Shared.MView.TAHMVMStatic;
 using WLanBssidFlatEncType = MCommon.Helper.WlanHelper.WLanBssidFlatEncType;
 
 namespace BELVOLIA.Shared.MView
 {
+    using static BELVOLIA.Shared.MView.TAHMVMStatic;
     public class VMLConnectionHelper
     {
         #region Fields
@@ -629,7 +629,7 @@ namespace BELVOLIA.Shared.MView
 
             if (aiDialer != null)
             {
-                if (aiDialer.Type != DialerEngineType.MBN)
+                if (aiDialer.Type != DialerEngineType.Mbn)
                 {
                     DialResult prevDialResult = aiDialer.Stop();
                     aiDialer = null;
@@ -1240,13 +1240,13 @@ namespace BELVOLIA.Shared.MView
                 case DialerEngineType.Ras:
                     ret = Decode_ExUI_Ras_DialResult(conn, dialResult, allowGui);
                     break;
-                case DialerEngineType.WLan:
+                case DialerEngineType.WLanHS:
                     ret = Decode_ExUI_WLan_DialResult(conn, dialResult, allowGui);
                     break;
-                case DialerEngineType.TalvozoHS:
+                case DialerEngineType.TalvoZoHS:
                     ret = Decode_ExUI_TalvoZoHS_DialResult(conn, dialResult, allowGui);
                     break;
-                case DialerEngineType.MBN:
+                case DialerEngineType.Mbn:
                     ret = Decode_ExUI_Mbn_DialResult(conn, dialResult, allowGui);
                     break;
             }
@@ -1506,7 +1506,7 @@ namespace BELVOLIA.Shared.MView
             {
                 // The result is tagged as a WLan engine result even though this is a RAS dial, so
                 // Decode_ExUI_DialResult sends it to the WLan decoder.
-                dialResult = new DialResult(DialerEngineType.WLan);
+                dialResult = new DialResult(DialerEngineType.WLanHS);
                 dialResult.DialError = DialError.ERROR_USE_WIN32_CLIENT;
                 dialResult.HasDialError = true;
                 string dllName = LocRes.LoadString("sIDS_GalratiaCustomDLLName");
@@ -1564,7 +1564,7 @@ namespace BELVOLIA.Shared.MView
 
             if (!WLanProfileExists)
             {
-                dialResult = new DialResult(DialerEngineType.WLan);
+                dialResult = new DialResult(DialerEngineType.WLanHS);
                 dialResult.DialError = DialError.WIFI_DIAL_NO_CAPABILITY;
                 dialResult.HasDialError = true;
             }
@@ -1576,19 +1576,19 @@ namespace BELVOLIA.Shared.MView
                 
                 if (CheckProfileMismatchReturn.MismatchAndAbort == ret)
                 {
-                    dialResult = new DialResult(DialerEngineType.WLan);
+                    dialResult = new DialResult(DialerEngineType.WLanHS);
                     dialResult.DialError = DialError.WIFI_DIAL_CANCEL_BY_USER;
                     dialResult.HasDialError = true;
                 }
                 else if (CheckProfileMismatchReturn.MismatchAndNoGUI == ret)
                 {
-                    dialResult = new DialResult(DialerEngineType.WLan);
+                    dialResult = new DialResult(DialerEngineType.WLanHS);
                     dialResult.DialError = DialError.WIFI_DIAL_CANCEL_BY_USER;
                     dialResult.HasDialError = true;
                 }
                 else if (CheckProfileMismatchReturn.MismatchAndSolve == ret)
                 {
-                    dialResult = new DialResult(DialerEngineType.WLan);
+                    dialResult = new DialResult(DialerEngineType.WLanHS);
                     dialResult.DialError = DialError.WIFI_DIAL_CANCEL_BY_USER;
                     dialResult.HasDialError = true;
                 }
@@ -1620,7 +1620,7 @@ namespace BELVOLIA.Shared.MView
             Configuration cfg = BELVOLIA.Shared.Model.Factory.Configuration;
             if (!GetHotSpotUserDataFromConfig(out HotSpotUsername, out HotSpotPassword))
             {
-                dialResult = new DialResult(DialerEngineType.TalvozoHS);
+                dialResult = new DialResult(DialerEngineType.TalvoZoHS);
                 dialResult.DialError = DialError.WIFI_DIAL_NO_AUTHENTIFICATION;
                 dialResult.HasDialError = true;
             }
@@ -1667,7 +1667,7 @@ namespace BELVOLIA.Shared.MView
             Configuration cfg = BELVOLIA.Shared.Model.Factory.Configuration;
             if (!GetHotSpotUserDataFromConfig(out HotSpotUsername, out HotSpotPassword))
             {
-                dialResult = new DialResult(DialerEngineType.TalvozoHS);
+                dialResult = new DialResult(DialerEngineType.TalvoZoHS);
                 dialResult.DialError = DialError.WIFI_DIAL_NO_AUTHENTIFICATION;
                 dialResult.HasDialError = true;
             }
@@ -1721,13 +1721,13 @@ namespace BELVOLIA.Shared.MView
             
             if (CheckProfileMismatchReturn.MismatchAndAbort == ret || CheckProfileMismatchReturn.MismatchAndNoGUI == ret)
             {
-                dialResult = new DialResult(DialerEngineType.WLan);
+                dialResult = new DialResult(DialerEngineType.WLanHS);
                 dialResult.DialError = DialError.ERROR_USE_WIN32_CLIENT;
                 dialResult.HasDialError = true;
             }
             else if (CheckProfileMismatchReturn.MismatchAndSolve == ret)
             {
-                dialResult = new DialResult(DialerEngineType.WLan);
+                dialResult = new DialResult(DialerEngineType.WLanHS);
                 dialResult.DialError = DialError.ERROR_USE_WIN32_CLIENT;
                 dialResult.HasDialError = true;
             }
@@ -1773,7 +1773,7 @@ namespace BELVOLIA.Shared.MView
                 // profiled silently and the method stops before anything is written.
                 if (dummy)
                 {
-                    dialResult = new DialResult(DialerEngineType.TalvozoHS);
+                    dialResult = new DialResult(DialerEngineType.TalvoZoHS);
                     dialResult.DialError = DialError.WIFI_DIAL_NO_CAPABILITY;
                     dialResult.HasDialError = true;
 
@@ -1798,7 +1798,7 @@ namespace BELVOLIA.Shared.MView
             }
             else
             {
-                dialResult = new DialResult(DialerEngineType.TalvozoHS);
+                dialResult = new DialResult(DialerEngineType.TalvoZoHS);
                 dialResult.DialError = DialError.WIFI_DIAL_NO_WLAN_PROFILE;
                 dialResult.HasDialError = true;
             }

@@ -1208,14 +1208,14 @@ namespace BELVOLIA.Shared.MView
         }
 
         /// <summary>
-        /// Only AdapterStateValues.Active yields true. Every other adapter state yields false.
+        /// Only AdapterStateValues.L3IP_Up yields true. Every other adapter state yields false.
         /// </summary>
         private bool ConnectionStateFrom(CMIOB_Adapter adapt)
         {
             bool result = false;
             switch (adapt.AdapterState)
             {
-                case AdapterStateValues.Active:
+                case AdapterStateValues.L3IP_Up:
                     result = true;
                     break;
             }
@@ -1401,9 +1401,9 @@ namespace BELVOLIA.Shared.MView
                 bestRouteIsConnected = _modelMain.MisMain(mm => mm.IsCMIOB_ConnectionEstablished(cm_conn));
                 // For plain Ethernet, the result of IsCMIOB_ConnectionEstablished is replaced:
                 // only a signalled connection whose LAN adapter is Active counts as connected.
-                if(cm_conn.eConnectionType == ConnectionType.Ethernet)
+                if(cm_conn.eConnectionType == ConnectionType.LAN)
                 {
-                    bestRouteIsConnected = cm_conn.isSignaled ? cm_conn.LanAdapterState == AdapterStateValues.Active : false;
+                    bestRouteIsConnected = cm_conn.isSignaled ? cm_conn.LanAdapterState == AdapterStateValues.L3IP_Up : false;
                 }
                 result.BestRouteConnected = bestRouteIsConnected;
 
@@ -1414,10 +1414,10 @@ namespace BELVOLIA.Shared.MView
                 {
                     switch(cm_conn.eConnectionType)
                     {
-                        case ConnectionType.EthernetBehindRouter:
-                        case ConnectionType.Wireless:
-                        case ConnectionType.Ethernet:
-                        case ConnectionType.MobileBroadband:
+                        case ConnectionType.Router:
+                        case ConnectionType.WLAN:
+                        case ConnectionType.LAN:
+                        case ConnectionType.MBN:
                             {
                                 var rtrOnBestConn = _modelMain.MisMain(mm => mm.GetGatewayTR64RouterForConnection(cm_conn));
                                 // Only routers accepted by the two type checks here become
@@ -1457,7 +1457,7 @@ namespace BELVOLIA.Shared.MView
                 result.BestRouteConnected = null;
                 SetBestRouteGatewayIdent(ref result, null);
                 CMIOB_Adapter arbitraryAdapter = null;
-                var arbitraryRtr = _modelMain.MisMain(mm => mm.GetArbitraryGatewayTR64Router(ref arbitraryAdapter));
+                var arbitraryRtr = _modelMain.MisMain(mm => mm.GetArbitraryGatewayTR64Router(out arbitraryAdapter));
                 SetRouter2State(ref result, arbitraryRtr, arbitraryAdapter);
             }
             #endregion BestRoute
@@ -1482,7 +1482,7 @@ namespace BELVOLIA.Shared.MView
                 VMDConnection conVMD = new VMDConnection();
                 switch(conn.eConnectionType)
                 {
-                    case ConnectionType.Wireless:
+                    case ConnectionType.WLAN:
                         MACAddress noWlanInfo = new MACAddress(new byte[6] { 0, 0, 0, 0, 0, 0 });
                         var cMIOB_WLanBssid = _modelMain.MisMain(misMain => misMain.GetWLanBssid4BssidAndDeviceGuid(conn.WLANBSSID_Key, conn.WLANorRtrDeviceID));
 
@@ -1520,7 +1520,7 @@ namespace BELVOLIA.Shared.MView
                         }
                         break;
 
-                    case ConnectionType.Ethernet:
+                    case ConnectionType.LAN:
                         {
                             var cMIOB_Adapter = _modelMain.MisMain(misMain => misMain.GetAdapter(conn.AdapterGUID, true));
                             if (cMIOB_Adapter == null)
@@ -1535,7 +1535,7 @@ namespace BELVOLIA.Shared.MView
                             TestCheck4SpeedstickLTEIV(SpeedstickLTEIV_Guids, cMIOB_Adapter);
                         }
                         break;
-                    case ConnectionType.MobileBroadband:
+                    case ConnectionType.MBN:
                         {
                             var cMIOB_MBDevices = _modelMain.MisMain(misMain =>
                                                                      misMain.GetMBDeviceObjects(
@@ -1551,7 +1551,7 @@ namespace BELVOLIA.Shared.MView
                                 var mbDevices = new List<CMIOB_MBDevice>(cMIOB_MBDevices);
                                 // Only the first device that is both signalled and visible is
                                 // used.
-                                conVMD.FillFromCMIOB_MBDevice(mbDevices.FirstOrDefault(e => e.isSignaled && e.Visibility == Visibility.Visible));
+                                conVMD.FillFromCMIOB_MBDevice(mbDevices.FirstOrDefault(e => e.isSignaled && e.Visibility == Visibility.Detected));
                             }
                             var cMIOB_Adapter = _modelMain.MisMain(misMain => misMain.GetAdapter(conn.AdapterGUID, true));
                             if (cMIOB_Adapter == null)
@@ -1561,7 +1561,7 @@ namespace BELVOLIA.Shared.MView
 
                         }
                         break;
-                    case ConnectionType.EthernetBehindRouter:
+                    case ConnectionType.Router:
                         break;
                 }
                 conVMD.AddFromCMIOB_Connection(conn);
@@ -1777,9 +1777,9 @@ namespace BELVOLIA.Shared.MView
 
                 var wlanAdapters = _modelMain.MisMain(mm => mm.GetAdaptersOfType(NetwInterfaceTypeValues.Ethernet80211, true));
                 // Complete list
-                var wlanBssids = new List<CMIOB_WLanBssid>(_modelMain.MisMain(misMain => misMain.GetWLanBssidObjects(bss => bss.isSignaled && bss.Visibility == Visibility.Visible)));
+                var wlanBssids = new List<CMIOB_WLanBssid>(_modelMain.MisMain(misMain => misMain.GetWLanBssidObjects(bss => bss.isSignaled && bss.Visibility == Visibility.Detected)));
                 var wlanBssidArray = wlanBssids != null ? wlanBssids.ToArray() : null;
-                var wlanProfiles = new List<CMIOB_WLanProfile>(_modelMain.MisMain(misMain => misMain.GetWLanProfileObjects(each => each.isSignaled && each.Visibility == Visibility.Visible && each.MatchingBssid == Fendavel.MSystemHlp.WLAN.WlanMatchType.None)));
+                var wlanProfiles = new List<CMIOB_WLanProfile>(_modelMain.MisMain(misMain => misMain.GetWLanProfileObjects(each => each.isSignaled && each.Visibility == Visibility.Detected && each.MatchingBssid == Fendavel.MSystemHlp.WLAN.WlanMatchType.None)));
                 var wlanProfileArray = wlanProfiles != null ? wlanProfiles.ToArray() : null;
                 var connectionsOfAdapters = new List<CMIOB_Connection>(_modelMain.MisMain(misMain => misMain.GetConnectionObjects(each => each.isSignaled)));
                 var connections = connectionsOfAdapters != null ? connectionsOfAdapters.ToArray() : null;
@@ -1878,7 +1878,7 @@ namespace BELVOLIA.Shared.MView
         {
             CMIOB_Adapter result = null;
             if (wlanAdapters != null && wlanAdapters.FirstOrDefault(p => !p.IsInactiveState()) == null)
-            { result = wlanAdapters.FirstOrDefault(p => p.AdapterState == AdapterStateValues.HardwareDisabled); }
+            { result = wlanAdapters.FirstOrDefault(p => p.AdapterState == AdapterStateValues.Disabled); }
             return result;
         }
 
@@ -1933,7 +1933,7 @@ namespace BELVOLIA.Shared.MView
                     if (each != null 
                         && (wlanAdapters != null ? wlanAdapters.Any(p => p.AdapterGUID == each.AdapterGuid && !p.IsInactiveState()) : true)
                         && each.isSignaled 
-                        && each.Visibility == Visibility.Visible 
+                        && each.Visibility == Visibility.Detected 
                         )
                     { AddBssid2Connectoids(ref connectoids, each, connections, establishedConnections, ref minOneWlanBssidHotSpotAvailable, ref minOneHotSpotIsConnected, ref minOneWlanBssidBrirenixFreeAvailable, ref minOneBrirenixFreeIsConnected); }
                 }
@@ -1948,7 +1948,7 @@ namespace BELVOLIA.Shared.MView
                                 (p.AdapterGUID == each.DeviceGUID) && !p.IsInactiveState()
                             ) : true)
                         && each.isSignaled
-                        && each.Visibility == Visibility.Visible
+                        && each.Visibility == Visibility.Detected
                         )
                     {
                         AddWlanProf2Connectoids(ref connectoids, each, wlanBssids, connections, establishedConnections, ref minOneWlanBssidHotSpotAvailable, ref minOneHotSpotIsConnected, ref minOneWlanBssidBrirenixFreeAvailable, ref minOneBrirenixFreeIsConnected);
@@ -2006,7 +2006,7 @@ namespace BELVOLIA.Shared.MView
         private void AddBssid2Connectoids(ref List<VMDConnection> connectoids, CMIOB_WLanBssid bssid,
             CMIOB_Connection[] connections, MCommon.Container.MConnection[] establishedConnections, ref bool minOneWlanBssidHotSpotAvailable, ref bool minOneHotSpotIsConnected, ref bool minOneWlanBssidBrirenixFreeAvailable, ref bool minOneBrirenixFreeIsConnected)
         {
-            if (connectoids == null || bssid == null || !bssid.isSignaled || bssid.Visibility != Visibility.Visible)
+            if (connectoids == null || bssid == null || !bssid.isSignaled || bssid.Visibility != Visibility.Detected)
             { return; }
 
             #region Prepare to examine either hotspot or regular wlan entry
@@ -2026,12 +2026,12 @@ namespace BELVOLIA.Shared.MView
                 conEntry = fake;
                 // Hotspot entries match connections by SSID alone, since one fake entry stands for
                 // several BSSIDs. Regular entries need both the same device and the same BSSID.
-                conn2bShownConnected = (conn => conn.eConnectionType == ConnectionType.Wireless && conn.isSignaled && conEntry.WLANSSID == conn.WLANSSID);
+                conn2bShownConnected = (conn => conn.eConnectionType == ConnectionType.WLAN && conn.isSignaled && conEntry.WLANSSID == conn.WLANSSID);
             }
             else
             { 
                 connectoids.Add(conEntry); 
-                conn2bShownConnected = (conn => conn.eConnectionType == ConnectionType.Wireless && conn.isSignaled && conEntry.DeviceID == conn.WLANorRtrDeviceID && conEntry.WLANBSSID != null && conEntry.WLANBSSID.Equals(conn.WLANBSSID_Key));
+                conn2bShownConnected = (conn => conn.eConnectionType == ConnectionType.WLAN && conn.isSignaled && conEntry.DeviceID == conn.WLANorRtrDeviceID && conEntry.WLANBSSID != null && conEntry.WLANBSSID.Equals(conn.WLANBSSID_Key));
             }
 
             #endregion Prepare to examine either hotspot or regular wlan entry
@@ -2083,7 +2083,7 @@ namespace BELVOLIA.Shared.MView
             CMIOB_WLanBssid[] wlanBssids, 
             CMIOB_Connection[] connections, MCommon.Container.MConnection[] establishedConnections, ref bool minOneWlanBssidHotSpotAvailable, ref bool minOneHotSpotIsConnected, ref bool minOneWlanBssidBrirenixFreeAvailable, ref bool minOneBrirenixFreeIsConnected)
         {
-            if(connectoids == null || profile == null || !profile.isSignaled || profile.Visibility != Visibility.Visible)
+            if(connectoids == null || profile == null || !profile.isSignaled || profile.Visibility != Visibility.Detected)
             { return; }
 
             #region Prepare to examine either hotspot, brirenix or regular wlan entry
@@ -2102,13 +2102,13 @@ namespace BELVOLIA.Shared.MView
                     connectoids.Add(conEntry);
                 }
                 
-                conn2bShownConnected = conn => conn.eConnectionType == ConnectionType.Wireless && conn.isSignaled && conEntry.DeviceID == conn.WLANorRtrDeviceID && conEntry.WLANBSSID != null && conEntry.WLANBSSID.Equals(conn.WLANBSSID_Key);
+                conn2bShownConnected = conn => conn.eConnectionType == ConnectionType.WLAN && conn.isSignaled && conEntry.DeviceID == conn.WLANorRtrDeviceID && conEntry.WLANBSSID != null && conEntry.WLANBSSID.Equals(conn.WLANBSSID_Key);
             }
             else
             {               
                 if(wlanBssids != null && minOneWlanBssidHotSpotAvailable)
                 {
-                    var bss = wlanBssids.FirstOrDefault(p => p.Ssid.Equals(profile.SSID) && p.Visibility == Visibility.Visible);
+                    var bss = wlanBssids.FirstOrDefault(p => p.Ssid.Equals(profile.SSID) && p.Visibility == Visibility.Detected);
                     if(bss != null)
                     {
                         conEntry = new VMDConnection();
@@ -2119,7 +2119,7 @@ namespace BELVOLIA.Shared.MView
                         fake.UpdateHotspotFakeFromWLanProfile(profile);
                     }
 
-                    conn2bShownConnected = conn=> conn.eConnectionType == ConnectionType.Wireless && conn.isSignaled && conEntry.WLANSSID == conn.WLANSSID;
+                    conn2bShownConnected = conn=> conn.eConnectionType == ConnectionType.WLAN && conn.isSignaled && conEntry.WLANSSID == conn.WLANSSID;
                 }
             }
 

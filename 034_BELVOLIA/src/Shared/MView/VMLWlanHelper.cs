@@ -8,13 +8,13 @@ using Fendavel.MInfraIS2.Info;
 using MCommon;
 using MCommon.Helper;
 using System.Windows;
-using static BELVOLIA.Shared.MView.TAHMVMStatic;
 using BELVOLIA.Shared.MView;
 using ObmeRia.MView;
 using ObmeRia.View.Helper;
 using WLanBssidFlatEncType = MCommon.Helper.WlanHelper.WLanBssidFlatEncType;
 namespace BELVOLIA.Shared.MView
 {
+    using static BELVOLIA.Shared.MView.TAHMVMStatic;
     public class VMLWlanHelper
     {
         private ObmeRia.Model.ITAHMAppModelMain _lorravexAppModelMain;

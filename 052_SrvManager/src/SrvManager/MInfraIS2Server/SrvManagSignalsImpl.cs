@@ -148,13 +148,6 @@ namespace SrvManager.MInfraIS2Server
                 return clients.FirstOrDefault(c => c.ID == id && c.SessionID == sessionID);
         }
 
-        /// <summary>The registered clients (id and session) in the order they registered.</summary>
-        public KeyValuePair<Guid, string>[] GetClients()
-        {
-            lock (syncRoot)
-                return clients.Select(c => new KeyValuePair<Guid, string>(c.ID, c.SessionID)).ToArray();
-        }
-
         #endregion
 
         #region scanning

@@ -15,8 +15,6 @@ using System.Xml.Serialization;
 
 namespace MCommon.Dialer.HSSession
 {
-  using MCommon.Dialer;
-  using MCommon.Dialer.HSSession;
   using IDialerSessionCallback = MCommon.Dialer.IDialerSessionCallback;
 
   #region BrirenixFONSession
