@@ -128,6 +128,7 @@ namespace ArpAgents
         }
       }
       ResetWorkerParams(AgentState.Idle, false);
+      if (Main != null) Main.SetState(AgentState.Idle);
     }
 
     /// <summary>
@@ -199,8 +200,8 @@ namespace ArpAgents
     {
       AgentReturn ret = Main.CheckInit();
       if (ret != AgentReturn.OK) return ret;
-      Main.SetState(AgentState.Initializing);
       ResetWorkerParams(AgentState.Idle, true);
+      Main.SetState(AgentState.Idle);
       return AgentReturn.OK;
     }
 
@@ -244,6 +245,7 @@ namespace ArpAgents
       if (ret != AgentReturn.OK) return ret;
       StopWorkers();
       ResetWorkerParams(AgentState.NotInit, true);
+      Main.SetState(AgentState.NotInit);
       return AgentReturn.OK;
     }
 
@@ -279,8 +281,8 @@ namespace ArpAgents
     }
 
     /// <summary>
-    /// Sets the scanner's state and tells the agent; with clearPools the worker lists of the last
-    /// scan are dropped too.
+    /// Sets the scanner's own state; with clearPools the worker lists of the last scan are dropped
+    /// too. The agent is told by the callers.
     /// </summary>
     private void ResetWorkerParams(AgentState state, bool clearPools)
     {
@@ -293,7 +295,6 @@ namespace ArpAgents
         }
       }
       WorkerStatusProp = state;
-      if (Main != null) Main.SetState(state);
     }
 
     private void ForEachRunningWorker(Action<ArpWorker> action)

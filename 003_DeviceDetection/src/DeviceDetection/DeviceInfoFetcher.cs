@@ -1,7 +1,7 @@
 namespace DeviceDetection
 {
     // reads device information from the status page of a gateway device
-    internal sealed class DeviceInfoFetcher : ProbeHandler<HttpProbeBase<SpecialProbeKind>, SpecialProbeKind>
+    internal sealed partial class DeviceInfoFetcher : ProbeHandler<HttpProbeBase<SpecialProbeKind>, SpecialProbeKind>
     {
         private SpecialDetectionProbe detector;
         private const string StatusPage = "/html/getstatus.cgi";
@@ -15,7 +15,7 @@ namespace DeviceDetection
         private char[] separators = new char[] { ',', '|' };
 
         internal DeviceInfoFetcher(SpecialDetectionProbe probe)
-            : base(probe, SpecialProbeKind.Page)
+            : base(probe, SpecialProbeKind.Primary)
         {
             detector = probe;
         }

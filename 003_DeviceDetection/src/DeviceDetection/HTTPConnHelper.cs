@@ -138,7 +138,7 @@ namespace DeviceDetection
 			// Must run before StartWorker so that Target already holds the initial state when the
 			// worker reads it.
 			InitState();
-			((IHttpProbe<TState>)this).StartWorker(HttpReqResult.AfterFirstSetting);
+			((IHttpProbe<TState>)this).StartWorker(HttpReqResult.none);
 		}
 
 		bool p.IRequestObserver.IsAvailable()
@@ -163,7 +163,7 @@ namespace DeviceDetection
 			}
 			// Only Success carries a response to the handler. Every other result goes to OnResult
 			// without one.
-			if (result == HttpReqResult.Success)
+			if (result == HttpReqResult.Html_OK)
 			{
 				this.handler.OnResponse(response);
 			}

@@ -10,7 +10,7 @@ namespace DeviceDetection
 		public override void OnAddress(IPAddress address)
 		{
 			// Starts a further worker for every address. Results and responses are ignored.
-			Probe.StartWorker(HttpReqResult.AfterFirstSetting);
+			Probe.StartWorker(HttpReqResult.none);
 		}
 		public override void OnResult(HttpReqResult result) { }
 		public override void OnResponse(HttpWebResponse response) { }
@@ -22,8 +22,8 @@ namespace DeviceDetection
 		{
 			Probe.WriteTrace("TestDirecet開始");
 			// Reports Exception to the listener before starting the next worker.
-			Context.RaiseResult(HttpReqResult.Exception);
-			Probe.StartWorker(HttpReqResult.AfterFirstSetting);
+			Context.RaiseResult(HttpReqResult.ErrorWebException);
+			Probe.StartWorker(HttpReqResult.none);
 		}
 		public override void OnResult(HttpReqResult result) { }
 		public override void OnResponse(HttpWebResponse response) { }

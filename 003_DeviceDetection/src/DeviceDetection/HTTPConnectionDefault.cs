@@ -48,7 +48,7 @@ namespace DeviceDetection
 		}
 	}
 
-	internal class ObserverWrapper : ISession, p.IRequestObserver
+	internal partial class ObserverWrapper : ISession, p.IRequestObserver
 	{
 		private readonly p.IRequestObserver Parent;
 		private Encoding Encode;
@@ -89,12 +89,12 @@ namespace DeviceDetection
 			}
 		}
 
-		private sealed class NullObserver : p.IRequestObserver
+		private sealed partial class NullObserver : p.IRequestObserver
 		{
 		}
 	}
 
-	internal sealed class SpecialDetectionProbe : HttpProbeBase<SpecialProbeKind>, IAddressProbe<SpecialProbeKind>, IDisposable
+	internal sealed partial class SpecialDetectionProbe : HttpProbeBase<SpecialProbeKind>, IAddressProbe<SpecialProbeKind>, IDisposable
 	{
 		private readonly HTTPSpecialDetectType DetectType;
 		private DefaultSession Bridge;
@@ -158,40 +158,40 @@ namespace DeviceDetection
 	/// </summary>
 	internal sealed class TimeoutProbe : ProbeHandler<HttpProbeBase<ProbeStage>, ProbeStage>
 	{
-		private StageProbe owner;
-		internal TimeoutProbe(StageProbe owner) : base(owner, ProbeStage.Parse)
+		private PageFetchJob owner;
+		internal TimeoutProbe(PageFetchJob owner) : base(owner, ProbeStage.Parse)
 		{
 			this.owner = owner;
 		}
 	}
 	internal sealed class InitialProbe : ProbeHandler<HttpProbeBase<ProbeStage>, ProbeStage>
 	{
-		private StageProbe owner;
-		internal InitialProbe(StageProbe owner) : base(owner, ProbeStage.Resolve)
+		private PageFetchJob owner;
+		internal InitialProbe(PageFetchJob owner) : base(owner, ProbeStage.Resolve)
 		{
 			this.owner = owner;
 		}
 	}
 	internal sealed class RetryProbe : ProbeHandler<HttpProbeBase<ProbeStage>, ProbeStage>
 	{
-		private StageProbe owner;
-		internal RetryProbe(StageProbe owner) : base(owner, ProbeStage.Receive)
+		private PageFetchJob owner;
+		internal RetryProbe(PageFetchJob owner) : base(owner, ProbeStage.Receive)
 		{
 			this.owner = owner;
 		}
 	}
 	internal sealed class ReadProbe : ProbeHandler<HttpProbeBase<ProbeStage>, ProbeStage>
 	{
-		private StageProbe owner;
-		internal ReadProbe(StageProbe owner) : base(owner, ProbeStage.Connect)
+		private PageFetchJob owner;
+		internal ReadProbe(PageFetchJob owner) : base(owner, ProbeStage.Connect)
 		{
 			this.owner = owner;
 		}
 	}
 	internal sealed class ConnectProbe : ProbeHandler<HttpProbeBase<ProbeStage>, ProbeStage>
 	{
-		private StageProbe owner;
-		internal ConnectProbe(StageProbe owner) : base(owner, ProbeStage.Send)
+		private PageFetchJob owner;
+		internal ConnectProbe(PageFetchJob owner) : base(owner, ProbeStage.Send)
 		{
 			this.owner = owner;
 		}

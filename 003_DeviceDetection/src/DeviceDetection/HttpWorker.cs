@@ -52,7 +52,7 @@ namespace DeviceDetection
             _haveMainPageRes = false;
 
             // and capabilities enumeration
-            _callingAgent.SetCapabilities(CapabilitiesFlags.none);
+            _callingAgent.SetCapabilities(CapabilitiesFlags.None);
             _callingAgent.SetAbortTimeout(500);
         }
 

@@ -2,7 +2,7 @@ using System;
 
 namespace DeviceDetection
 {
-    internal sealed class PageFetchJob : HttpProbeBase<ProbeStage>, IAddressProbe<ProbeStage>, IDisposable
+    internal sealed partial class PageFetchJob : HttpProbeBase<ProbeStage>, IAddressProbe<ProbeStage>, IDisposable
     {
         private ResultPublisher publisher;
         private RequestService requestService;

@@ -4,7 +4,7 @@ using Fendavel.MInfraIS2.Info;
 
 namespace DeviceDetection
 {
-    internal sealed class RequestChannel
+    internal sealed partial class RequestChannel
     {
         private HttpWebRequest request;
         private IRequestChannelHost host;

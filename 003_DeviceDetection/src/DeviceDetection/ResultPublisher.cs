@@ -1,6 +1,6 @@
 namespace DeviceDetection
 {
-    internal sealed class ResultPublisher : IDeviceResolver
+    internal sealed partial class ResultPublisher : IDeviceResolver
     {
         private IHttpProbe<ProbeStage> probe;
 

@@ -6,7 +6,7 @@ using Fendavel.MInfraIS2.Info;
 namespace DeviceDetection
 {
     // checks a device specific page, using a detection pattern per device type
-    internal sealed class SpecialPageProbe : ProbeHandler<HttpProbeBase<SpecialProbeKind>, SpecialProbeKind>
+    internal sealed partial class SpecialPageProbe : ProbeHandler<HttpProbeBase<SpecialProbeKind>, SpecialProbeKind>
     {
         private SpecialDetectionProbe detector;
         private IPAddress remoteAddress;
@@ -16,15 +16,15 @@ namespace DeviceDetection
         /// </summary>
         private Dictionary<HTTPSpecialDetectType, DetectPattern> patterns = new Dictionary<HTTPSpecialDetectType, DetectPattern>
         {
-            { HTTPSpecialDetectType.smart_mac, new DetectPattern("mac-prefix", "mac-suffix", "mac-suffix") },
-            { HTTPSpecialDetectType.smart_power, new DetectPattern("power-prefix", "power-suffix", "power-probe") },
+            { HTTPSpecialDetectType.Speedport_LTE, new DetectPattern("mac-prefix", "mac-suffix", "mac-suffix") },
+            { HTTPSpecialDetectType.Speedport_LTE2, new DetectPattern("power-prefix", "power-suffix", "power-probe") },
             { HTTPSpecialDetectType.none, new DetectPattern(string.Empty, string.Empty, string.Empty) },
         };
-        private HTTPSpecialDetectType macDetectType = HTTPSpecialDetectType.smart_mac;
-        private HTTPSpecialDetectType powerDetectType = HTTPSpecialDetectType.smart_power;
+        private HTTPSpecialDetectType macDetectType = HTTPSpecialDetectType.Speedport_LTE;
+        private HTTPSpecialDetectType powerDetectType = HTTPSpecialDetectType.Speedport_LTE2;
 
         internal SpecialPageProbe(SpecialDetectionProbe probe)
-            : base(probe, SpecialProbeKind.Page)
+            : base(probe, SpecialProbeKind.Primary)
         {
             detector = probe;
         }

@@ -22,7 +22,7 @@ namespace MInfraIS2Agents
         private string remPing;
 
         public AgentHttpIF()
-            : base(AgentType.http, false)
+            : base(AgentType.IAgentHttp, false)
         {
             protRunner = new HttpWorker(this);
             remPing = string.Empty;
@@ -39,7 +39,7 @@ namespace MInfraIS2Agents
 
             // With DEBUGOUT undefined, XDebugOut calls and their string building are removed at
             // compile time.
-            if (asta != AgentState.idle) XDebugOut("Dispose in state: " + asta.ToString());
+            if (asta != AgentState.Idle) XDebugOut("Dispose in state: " + asta.ToString());
 
             // Disposing the worker cancels it and waits for its thread before the fields are
             // cleared.

@@ -7,6 +7,8 @@ using MobileVolumeSupport;
 
 namespace MInfraIS2Agents
 {
+    using EmbeddedResources = MobileVolumeSupport.EmbeddedResources;
+
     /// <summary>
     /// The agent mobilevolume I f.
     /// </summary>
@@ -22,7 +24,7 @@ namespace MInfraIS2Agents
 		/// <summary>
 		/// Initializes a new instance of the &lt;see cref="AgentalvoZoVolumeIF"/&gt; class.
 		/// </summary>
-        public AgentalvoZoVolumeIF() : base(AgentType.MobileVolume, false) {
+        public AgentalvoZoVolumeIF() : base(AgentType.IAgentalvoZoVolume, false) {
             // The context gets this agent so it can reach the callback instance and set
             // capabilities. Every operation except GetAlive uses the field without a null check,
             // so it has to stay set until OnDispose.
@@ -125,7 +127,7 @@ namespace MInfraIS2Agents
             // called.
             AgentReturn check = CheckInit();
             AgentReturn result;
-            if (check == AgentReturn.Ok) {
+            if (check == AgentReturn.OK) {
                 AddCallback();
                 try {
                     result = scanContext.Init();
@@ -148,7 +150,7 @@ namespace MInfraIS2Agents
             // Cleanup, Pause, Resume and Abort do not register a callback. They depend on one
             // registered by an earlier call in this session.
             AgentReturn check = CheckCleanup();
-            if (check == AgentReturn.Ok) {
+            if (check == AgentReturn.OK) {
                 try {
                     AgentReturn result = scanContext.Cleanup();
                     return result;
@@ -167,7 +169,7 @@ namespace MInfraIS2Agents
 		/// <returns>The agent return.</returns>
         public AgentReturn Pause() {
             AgentReturn check = CheckPause();
-            if (check == AgentReturn.Ok) {
+            if (check == AgentReturn.OK) {
                 try {
                     AgentReturn result = scanContext.Pause();
                     return result;
@@ -187,7 +189,7 @@ namespace MInfraIS2Agents
         public AgentReturn Resume() {
             AgentReturn check = CheckResume();
             AgentReturn result;
-            if (check == AgentReturn.Ok) {
+            if (check == AgentReturn.OK) {
                 try {
                     result = scanContext.Resume();
                 }
@@ -207,7 +209,7 @@ namespace MInfraIS2Agents
 		/// <returns>The agent return.</returns>
         public AgentReturn Abort() {
             AgentReturn check = CheckAbort();
-            if (check == AgentReturn.Ok) {
+            if (check == AgentReturn.OK) {
                 try {
                     AgentReturn result = scanContext.Abort();
                     return result;
@@ -229,11 +231,11 @@ namespace MInfraIS2Agents
 		/// <param name="nextUpdate">The next update.</param>
 		/// <param name="httpOverrideUrl">The http override URL.</param>
 		/// <returns>The agent return.</returns>
-        public AgentReturn StartalvoZoVolumeScan(AgentPrio prio, string connectionKey, Info.ConnectionType connectionType, DateTime nextUpdate, string httpOverrideUrl) {
+        public AgentReturn StartalvoZoVolumeScan(AgentPrio prio, string connectionKey, Fendavel.MInfraIS2.Info.ConnectionType connectionType, DateTime nextUpdate, string httpOverrideUrl) {
             // The start is allowed only when the base check returns Ok. The arguments go to the
             // context unchanged, so any checks on the key, type or address happen there.
             AgentReturn check = CheckStartXXX();
-            if (check == AgentReturn.Ok) {
+            if (check == AgentReturn.OK) {
                 AddCallback();
                 try {
                     AgentReturn result = scanContext.an(prio, connectionKey, connectionType, nextUpdate, httpOverrideUrl);

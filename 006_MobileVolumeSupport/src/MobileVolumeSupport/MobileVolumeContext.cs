@@ -34,7 +34,7 @@ namespace MobileVolumeSupport
 		/// <summary>
 		/// The connection type.
 		/// </summary>
-		private Info.ConnectionType connectionType;
+		private Fendavel.MInfraIS2.Info.ConnectionType connectionType;
 
 		/// <summary>
 		/// The mobile volume tag.
@@ -89,7 +89,7 @@ namespace MobileVolumeSupport
             // ShortUUID, so each session gets its own name. Init reports Ok whenever this call
             // does not throw.
             databaseWorker.StartManagMIOBs(string.Format(EmbeddedResources.ap(283), EmbeddedResources.ap(300), base.ShortUUID));
-            return AgentReturn.Ok;
+            return AgentReturn.OK;
         }
 
 		/// <summary>
@@ -112,7 +112,7 @@ namespace MobileVolumeSupport
             if (databaseWorker != null) {
                 databaseWorker.StopManagMIOBs();
             }
-            return AgentReturn.Ok;
+            return AgentReturn.OK;
         }
 
 		/// <summary>

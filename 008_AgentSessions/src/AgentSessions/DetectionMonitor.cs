@@ -7,7 +7,6 @@ using Fendavel.MSystemHlp.OS;
 using Fendavel.MInfraIS2;
 using Fendavel.RtrAgent;
 using Fendavel.MInfraIS2.Info;
-using Fendavel.MInfraIS2.Utilities;
 
 using MInfraIS2Agents;
 

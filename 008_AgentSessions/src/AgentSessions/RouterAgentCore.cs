@@ -10,11 +10,9 @@ using Fendavel.MSystemHlp.OS;
 using Fendavel.MInfraIS2;
 using Fendavel.RtrAgent;
 using Fendavel.MInfraIS2.Info;
-using Fendavel.MInfraIS2.Utilities;
 using Fendavel.RtrAgent.DS;
 
 using MInfraIS2Agents;
-using Fendavel.RtrAgent.DS.PSD;
 
 namespace AgentSessions
 {
@@ -115,7 +113,7 @@ namespace AgentSessions
 			// router agent fails to initialise.
 			bool ok = m_CRtrAgent.Init(false);
 
-			m_CCallingAgent.SetCapabilities(CapabilitiesFlags.NoCapabilities);
+			m_CCallingAgent.SetCapabilities(CapabilitiesFlags.None);
 			// Abort timeout in milliseconds.
 			m_CCallingAgent.SetAbortTimeout(500);
 

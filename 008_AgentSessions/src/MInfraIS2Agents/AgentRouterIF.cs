@@ -10,7 +10,6 @@ using System.Timers;
 
 using Fendavel.MInfraIS2;
 using Fendavel.MInfraIS2.Info;
-using Fendavel.MInfraIS2.Utilities;
 using Fendavel.MSystemHlp;
 using Fendavel.MSystemHlp.OS;
 
@@ -37,7 +36,7 @@ namespace MInfraIS2Agents
 		/// Constructor.
 		/// </summary>
 		public AgentRouterIF()
-			: base(AgentType.AgentRouter, false)
+			: base(AgentType.IAgentRouter, false)
 		{
 			// The core gets this agent so it can reach the session ID, callback instance,
 			// capabilities and abort timeout; it reads them in its constructor, so the base
@@ -66,7 +65,7 @@ namespace MInfraIS2Agents
 			AgentState state = GetState().actState;
 			// Disposing while the agent still reports a live state is only traced; the cleanup
 			// below runs regardless.
-			if (AgentState.eNotAlive != state) 
+			if (AgentState.NotInit != state) 
 			{
 				DebugOut(StringResources.GetString(1) + state.ToString());
 			}
@@ -283,11 +282,11 @@ namespace MInfraIS2Agents
 			}
 			catch (Exception ex)
 			{
-				// A failure while querying liveness is reported as eNotAlive instead of being
+				// A failure while querying liveness is reported as Dead instead of being
 				// thrown, so callers polling liveness always get a StateChange.
 				this.ExcC(ex, StringResources.GetString(157));
 				sChange = new StateChange();
-				sChange.actState = AgentState.eNotAlive;
+				sChange.actState = AgentState.Dead;
 			}
 			return sChange;
 		}

@@ -35,6 +35,7 @@ namespace App
             {
                 var ssdp = new SSDP_Data();
                 ssdp.m_SSDP_Location = ssdpLocationOrAdapterIp;
+                ssdp.mac = RouterMac(location.Host);
                 registered = RegisterWorker<SsdpScanner, SsdpStartParams>(SsdpServiceName + location.Authority, true,
                     new SsdpStartParams(this, ssdp, new TRtrAgentI2.TRtrAgentI2()));
             }
@@ -48,6 +49,30 @@ namespace App
                 DebugOut("worker not registered for " + ssdpLocationOrAdapterIp);
             }
             return Start(priority);
+        }
+
+        /// <summary>
+        /// The MAC address that the object database knows for the router's address (so that the
+        /// router credentials stored for it apply), null when there is none.
+        /// </summary>
+        private PhysicalAddress RouterMac(string host)
+        {
+            try
+            {
+                CMIOB_IPMac[] entries = database == null ? null : database.FindCMIOB_IPMac4IP(host);
+                foreach (CMIOB_IPMac entry in entries ?? new CMIOB_IPMac[0])
+                {
+                    if (entry.MacAddress != null && !entry.MacAddress.IsNull())
+                    {
+                        return new PhysicalAddress(entry.MacAddress.MAC);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                DebugOut("no address table: " + ex.Message);
+            }
+            return null;
         }
 
         internal AgentReturn GetExtData()
@@ -151,7 +176,8 @@ namespace App
             TR64I2DetectResult detect = args.DetectResult;
             if (detect == null || !detect.m_bLastDetectSuccessfull || string.IsNullOrEmpty(detect.m_SerialNumber))
             {
-                SetStatus("detect failed");
+                SetStatus("detect failed: " + (detect == null || detect.methodResp == null ? "" : detect.methodResp.eResult.ToString())
+                    + (args.PhysicalAddress == null ? " (no MAC)" : ""));
                 return;
             }
             lock (stateLock)

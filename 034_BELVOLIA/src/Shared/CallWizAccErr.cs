@@ -112,7 +112,7 @@ namespace BELVOLIA.Shared
 						var theDC = new BELVOLIA.Shared.Model.DialConnection();
 
 						/* Allgemeine Anzeige der Connections */
-						if (DlgManagerNS.DlgDialConnection.Show(null, DlgManagerNS.DlgDialConnectionType.DDCT_DIALUP_PPPOE_DSL_CALL, ref outconn) == DlgDialConnectionResult.DDCR_STARTEN)
+						if (DlgManagerNS.DlgDialConnection.Show(null, DlgManagerNS.DlgDialConnectionType.RASPPPoE, out outconn) == DlgDialConnectionResult.Dial)
 						{
 							if (outconn != null)
 							{
@@ -161,7 +161,7 @@ namespace BELVOLIA.Shared
 						BELVOLIA.Shared.Model.DialConnection theDC = new BELVOLIA.Shared.Model.DialConnection();
 
 						/* Allgemeine Anzeige der Connections */
-						if (DlgManagerNS.DlgDialConnection.Show(ViewModelFactory.MainWnd, DlgManagerNS.DlgDialConnectionType.DDCT_DIALUP_WLAN_CALL, ref outconn) == DlgDialConnectionResult.DDCR_STARTEN)
+						if (DlgManagerNS.DlgDialConnection.Show(ViewModelFactory.MainWnd, DlgManagerNS.DlgDialConnectionType.WLAN, out outconn) == DlgDialConnectionResult.Dial)
 						{
 							if (outconn != null)
 							{

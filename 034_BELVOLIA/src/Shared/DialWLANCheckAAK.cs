@@ -75,11 +75,11 @@ namespace BELVOLIA.Shared
             foreach (var r in tr64Routers)
                 {
                 // Routers that are not signalled are skipped, and of the rest only those marked
-                // eVisible are returned.
+                // Detected are returned.
                 if (!r.isSignaled)
                     continue;
 
-                if (r.Visibility == Fendavel.MInfraIS2.Info.Visibility.eVisible)
+                if (r.Visibility == Fendavel.MInfraIS2.Info.Visibility.Detected)
                     routers.Add(r);
                 }
 

@@ -395,7 +395,7 @@ namespace BELVOLIA.Shared
             if (null == state || !state.IsNotificationAllowed || null == state.AppUpdate)
                 return false;
 
-            if (MVUpdateSessionState.UpdateAvailable != state.AppUpdate.UpdateSessionState)
+            if (ApplicationUpdateSessionState.UpdateCheckFinishedOk != state.AppUpdate.UpdateSessionState)
                 return false;
 
             // Both the session state and the flag must agree before an update counts as available.

@@ -113,8 +113,6 @@ namespace Fendavel.MSystemHlp.WMI
                 list.Add(new VistaSecurityProductInfos
                 {
                     displayName = AsString(o["displayName"]),
-                    productState = o["productState"] == null ? 0 : Convert.ToUInt32(o["productState"], CultureInfo.InvariantCulture),
-                    pathToSignedProductExe = AsString(o["pathToSignedProductExe"]),
                 });
             }
             return list.ToArray();

@@ -4,18 +4,5 @@ namespace Fendavel.MSystemHlp.WMI
     public class VistaSecurityProductInfos
     {
         public string displayName;
-        /// <summary>productState: product kind, whether it is on (bit 12) and whether its signatures are out of date (bit 4).</summary>
-        public uint productState;
-        public string pathToSignedProductExe;
-
-        public bool IsEnabled
-        {
-            get { return (productState & 0x1000) != 0; }
-        }
-
-        public bool IsUpToDate
-        {
-            get { return (productState & 0x10) == 0; }
-        }
     }
 }

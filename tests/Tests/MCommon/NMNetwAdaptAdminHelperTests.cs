@@ -9,6 +9,10 @@ namespace Tests.MCommon {
   /// quoted switch per argument and reads its exit code as NMNetwAdaptAdmin_ReturnValues. A script under the
   /// helper's name, found on PATH, records the arguments it is given and exits with a chosen code.
   /// </summary>
+  [CollectionDefinition("ProcessPath", DisableParallelization = true)]
+  public class ProcessPathCollection { }
+
+  [Collection("ProcessPath")] // runs alone: it puts the helper on the process-wide PATH
   public class NMNetwAdaptAdminHelperTests {
     static string[] RunWithHelper(int exitCode, Func<NMNetwAdaptAdmin_ReturnValues> call, out NMNetwAdaptAdmin_ReturnValues ret) {
       string dir = Path.Combine(Path.GetTempPath(), "nmadmin_" + Guid.NewGuid().ToString("N"));

@@ -7,28 +7,15 @@ using System.ServiceModel.Description;
 using System.Threading;
 using InetAvailability.Agent;
 using MInfraIS2Agents.INetAvailability.StateMachine;
-using Fendavel.MInfraIS2Agents.HttpRequest;
-using Fendavel.MInfraIS2Agents.Messages;
-using Fendavel.MInfraIS2Managers;
-using Fendavel.MInfraIS2Managers.MConfig;
-using Fendavel.MInfraIS2Managers.MProcess;
-using Fendavel.MInfraIS2Managers.MSubjectLocation;
-using Fendavel.MInfraIS2Managers.MUptime;
-using Fendavel.MInfraIS2Managers.MVan.NetBrand;
-using Fendavel.MInfraIS2Managers.MCallManagement;
-using Fendavel.MMobileVolume.Managers.MDataTraffic;
 using Fendavel.MSystemHlp;
 using Fendavel.MSystemHlp.Container;
-using Fendavel.MSystemHlp.Diagnostics;
-using Fendavel.MSystemHlp.Utils;
-using Fendavel.MSystemHlp.IO;
 using NETWORKLIST;
 namespace InetAvailability.Agent
 {
     /// <summary>
     /// The factory produces the IStateTransitions handler for a given AgentState.
     /// </summary>
-    internal abstract class StateFactory
+    internal abstract partial class StateFactory
     {
         internal abstract IStateTransitions CreateHandler(AgentState state);
     }
@@ -81,7 +68,7 @@ namespace InetAvailability.Agent
     /// Separate locks protect the listener, the queue and the thread, and they must not be
     /// confused.
     /// </summary>
-    internal sealed class NetworkEventMonitor : INetworkListListener, System.IDisposable
+    internal sealed partial class NetworkEventMonitor : INetworkListListener, System.IDisposable
     {
         private NetworkListener networkListener;
         private ManualResetEvent stopEvent;

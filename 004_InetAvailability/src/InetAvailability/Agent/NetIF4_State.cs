@@ -6,21 +6,11 @@ namespace InetAvailability.Agent
 {
     using Fendavel.MInfraIS2;
     using Fendavel.MInfraIS2.Info;
-    using Fendavel.MInfraIS2.Interfaces;
-    using Fendavel.MInfraIS2.MStackAdapter.Interfaces;
-    using Fendavel.MInfraIS2.StackAdapter.Interfaces;
-    using Fendavel.MInfraIS2Management;
-    using Fendavel.MInfraIS2Management.Hooks;
-    using Fendavel.MInfraIS2Management.Interfaces;
-    using Fendavel.MInfraIS2Management.Serializable;
-    using Fendavel.MSystem.Collections;
-    using Fendavel.MSystem.Interfaces;
     using Fendavel.MSystemHlp;
     using Fendavel.MSystemHlp.Container;
     using Fendavel.MSystemHlp.Web;
     using MInfraIS2Agents;
     using MInfraIS2Agents.INetAvailability.StateMachine;
-    using MInfraIS2Agents.Interfaces;
     using MInfraIS2Core;
     using NETWORKLIST;
     using System;
@@ -197,23 +187,23 @@ namespace InetAvailability.Agent
     }
 
     /// <summary>
-    /// The order of the members defines their underlying integer values, with Idle as 0 and the
+    /// The order of the members defines their underlying integer values, with Started as 0 and the
     /// default; inserting or reordering members changes those values for any code that stores or
     /// compares them as numbers.
     /// </summary>
     enum AgentState
     {
-        Idle,
-        Starting,
-        Connecting,
-        Connected,
-        Checking,
-        Routing,
-        Reporting,
-        Waiting,
-        Failing,
-        Recovering,
-        Stopping
+        Started,
+        Availability,
+        Connectivity,
+        InternetCheck,
+        RouterCheck,
+        RouterPublicIp,
+        RoutingDecision,
+        DelayedDecision,
+        WaitingForRouter,
+        NetworkDown,
+        Stopped
     }
 
     sealed partial class MobileVolumeAgent :
@@ -312,20 +302,29 @@ namespace InetAvailability.Agent
     {
         /// <summary>
         /// Typed as object so that callers can hand over either a Uri or a string; the getter
-        /// always returns the stored Uri or null.
+        /// returns the stored Uri, or the default endpoint when none is stored.
         /// </summary>
         internal object EndpointAddress
         {
             get
             {
-                return m_inpixurl_httpcommand;
+                lock (this.endpointLock)
+                {
+                    // endpointUri can be set to null, and readers then get the default endpoint
+                    // rather than null.
+                    if (null == this.endpointUri)
+                    {
+                        return defaultEndpointUri;
+                    }
+                    return this.endpointUri;
+                }
             }
             set
             {
                 // Every path through the setter runs under this lock; a null value, an empty
                 // string or an unparsable string leaves the previous address unchanged, and a bad
                 // value is only logged, never thrown.
-                lock (m_o_DORROLOR_URL)
+                lock (endpointLock)
                 {
                     if (value != null)
                     {
@@ -333,7 +332,7 @@ namespace InetAvailability.Agent
                         if (value is Uri)
                         {
                             // A Uri instance is stored as given, without being parsed again.
-                            m_inpixurl_httpcommand = value as Uri;
+                            endpointUri = value as Uri;
                             return;
                         }
 
@@ -347,7 +346,7 @@ namespace InetAvailability.Agent
                                     // new Uri accepts only an absolute address here; a relative
                                     // string throws UriFormatException, which is logged, and the
                                     // old address stays.
-                                    m_inpixurl_httpcommand = new Uri(value as string);
+                                    endpointUri = new Uri(value as string);
                                     return;
                                 }
                                 catch (ArgumentException ex)
@@ -364,14 +363,12 @@ namespace InetAvailability.Agent
                             LogError("empty inpixurl string!!!");
                             return;
                         }
-                        // This logs the currently stored address, not the rejected value; if no
-                        // address has been stored yet, the getter returns null and ToString throws
-                        // a NullReferenceException inside the lock.
+                        // This logs the currently stored address (or the default), not the
+                        // rejected value.
                         LogError("unsupported inpixurl type " + this.EndpointAddress.ToString());
                         return;
                     }
-                    // Same as above: a null assignment before any address was stored throws here
-                    // instead of logging.
+                    // Same as above: a null assignment logs the address in force.
                     LogError("error on inpixurl set " + this.EndpointAddress.ToString());
                 }
             }

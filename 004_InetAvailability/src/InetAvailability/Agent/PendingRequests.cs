@@ -4,7 +4,7 @@ using Fendavel.MSystemHlp.Web;
 
 namespace InetAvailability.Agent
 {
-    internal sealed class PendingRequests : ISessionProvider
+    internal sealed partial class PendingRequests : ISessionProvider
     {
         private readonly Fendavel.MSystemHlp.Web.IDorrolorRequestCB requestCallback;
 

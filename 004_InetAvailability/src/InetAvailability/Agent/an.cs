@@ -4,14 +4,14 @@ using System.Net;
 using Fendavel.MSystemHlp.Web;
 namespace InetAvailability.Agent
 {
-    internal sealed class DefaultStateFactory : StateFactory
+    internal sealed partial class DefaultStateFactory : StateFactory
     {
         public DefaultStateFactory()
         {
         }
     }
 
-    internal class StateTransitionsBase : IStateTransitions
+    internal partial class StateTransitionsBase : IStateTransitions
     {
         public StateTransitionsBase()
         {
@@ -22,7 +22,7 @@ namespace InetAvailability.Agent
     /// One probe against the check page: it holds the proxy settings to use and raises events when
     /// the proxy changes and when the probe ends.
     /// </summary>
-    internal sealed class InternetCheckRequest
+    internal sealed partial class InternetCheckRequest
     {
         private HttpRequest request;
         private bool isRunning;
@@ -136,7 +136,7 @@ namespace InetAvailability.Agent
     /// A probe that is still running; it has the same members as InternetCheckRequest but a
     /// different check page and a shorter default ReadTimeout.
     /// </summary>
-    internal sealed class PendingRequest
+    internal sealed partial class PendingRequest
     {
         private HttpRequest request;
         private bool isRunning;
@@ -247,7 +247,7 @@ namespace InetAvailability.Agent
     /// Exposes the probes for captive portal checks as channels; the channel count is the number of
     /// tracked requests.
     /// </summary>
-    internal sealed class ChannelProvider : IChannelProvider
+    internal sealed partial class ChannelProvider : IChannelProvider
     {
         private readonly IDorrolorRequestCB requestCallback;
         private readonly ICaptivePortalListener listener;
@@ -286,7 +286,7 @@ namespace InetAvailability.Agent
     /// Source of Dorrolor requests for the result listener; the endpoint can change at run time and
     /// falls back to a fixed default.
     /// </summary>
-    internal sealed class ServiceEndpoint : IDorrolorSource
+    internal sealed partial class ServiceEndpoint : IDorrolorSource
     {
         private IDorrolorRequestCB requestCallback;
         private IDorrolorResultListener listener;
@@ -310,23 +310,6 @@ namespace InetAvailability.Agent
         /// initializer always sees this value set.
         /// </summary>
         private static Uri defaultEndpointUri = new Uri(StringTable.ff(21332));
-
-        internal object EndpointAddress
-        {
-            get
-            {
-                lock (this.endpointLock)
-                {
-                    // endpointUri can be set to null, and readers then get the default endpoint
-                    // rather than null.
-                    if (null == this.endpointUri)
-                    {
-                        return defaultEndpointUri;
-                    }
-                    return this.endpointUri;
-                }
-            }
-        }
 
         private static string ProxyAddress
         {

@@ -203,7 +203,7 @@ namespace BELVOLIA.OM2bPages.Card_Apollo
 					}
 				}
 
-				bool res = _om2bMM.BrowserOfflineStart(IANA.Table[IANAEntry.MobileAlert_ManageContract]);
+				bool res = _om2bMM.BrowserOfflineStart(BrowserApolloURL);
 			}
 		}
 

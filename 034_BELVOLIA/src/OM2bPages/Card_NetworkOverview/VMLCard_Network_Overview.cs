@@ -17,6 +17,7 @@ using DlgMisc;
 using Fendavel.MSystemHlp.OS;
 using BELVOLIA.Shared.MView;
 using ObmeRia.View.Helper;
+using ObmeRia.View.AttachedProperties;
 using System.ComponentModel.Design;
 using System.Windows.Controls;
 using BELVOLIA.Shared.SELROLIA;

@@ -88,7 +88,7 @@ namespace BELVOLIA.Shared.MView
                 {
                     // Wenn ein bestimmter Eintrag zum automatischen Aufbau gesetzt ist dann gibt es diesen
                     // sonst wird eine leere Zeichenkette geliefert.
-                    if (Fendavel.MSystemHlp.Ras.RasHelper.CheckGetAutoConnectRasEntry(ref dialEntry))
+                    if (Fendavel.MSystemHlp.Ras.RasHelper.CheckGetAutoConnectRasEntry(out dialEntry))
                     {
                         // einen bestimmten Eintrag auswerten .
                         CMIOB_RASEntry[] myRASEntries = null;
@@ -100,7 +100,7 @@ namespace BELVOLIA.Shared.MView
                                 // An entry qualifies only if it is signaled, visible, and its name
                                 // matches the auto-connect entry exactly, using a case-sensitive
                                 // ordinal-culture compare.
-                                if (myRASEntryObj.isSignaled == true && myRASEntryObj.Visibility == Fendavel.MInfraIS2.Info.Visibility.Visible && String.Compare(myRASEntryObj.EntryName, dialEntry) == 0)
+                                if (myRASEntryObj.isSignaled == true && myRASEntryObj.Visibility == Fendavel.MInfraIS2.Info.Visibility.Detected && String.Compare(myRASEntryObj.EntryName, dialEntry) == 0)
                                 {
                                     manualDialConnectionExists = true;
                                     break;
@@ -235,7 +235,7 @@ namespace BELVOLIA.Shared.MView
         // gibt es einen aktiven TR64-Router?
                     foreach (CMIOB_TR64Router tr64RouterObj in resTR64RouterArr)
                     {
-                        if (Fendavel.MInfraIS2.Info.Visibility.Visible == tr64RouterObj._Visibility)
+                        if (Fendavel.MInfraIS2.Info.Visibility.Detected == tr64RouterObj._Visibility)
                         {
                             // true zurückliefern, es gibt einen Router, der per TR064 ansprechbar ist:
                             Debugout("Es wurde ein Router sichtbar gefunden: " + tr64RouterObj.ToString());
@@ -266,7 +266,7 @@ namespace BELVOLIA.Shared.MView
                                                      Window parentWindow)
         {
         // let's try:
-        DlgDialConnectionType dialConnectionType = DlgDialConnectionType.none;
+        DlgDialConnectionType dialConnectionType = DlgDialConnectionType.None;
 
         BrowserStartCodes retVal = BrowserStartCodes.unkwnownResult;
 
@@ -282,14 +282,14 @@ namespace BELVOLIA.Shared.MView
         dialConnectionType = dialConnection.Check4Dial(_lorravexAppModelMain,
                                                        out selectedVMDConnection);
 
-        if (dialConnectionType != DlgDialConnectionType.none)
+        if (dialConnectionType != DlgDialConnectionType.None)
         {
             // einen Verbindungsdialog mit der bestgeeigneststen Kombination öffnen:
             DlgDialConnectionResult dialResult = DlgDialConnection.Show(parentWindow,
                                                                         dialConnectionType,
-                                                                        ref selectedVMDConnection);
+                                                                        out selectedVMDConnection);
 
-            if (dialResult == DlgDialConnectionResult.selectMVDConn && selectedVMDConnection != null)
+            if (dialResult == DlgDialConnectionResult.Dial && selectedVMDConnection != null)
             {
                 // Dialvorgang jetzt durchführen:
                 retVal = dialConnection.StartDial(_lorravexAppModelMain, selectedVMDConnection)
@@ -297,7 +297,7 @@ namespace BELVOLIA.Shared.MView
 
 
             }
-            else if (dialResult == DlgDialConnectionResult.cancelStartWizard)
+            else if (dialResult == DlgDialConnectionResult.Cancel)
             {
                 retVal = BrowserStartCodes.errorNoInetConnect;
             }
@@ -307,7 +307,7 @@ namespace BELVOLIA.Shared.MView
                 retVal = BrowserStartCodes.unkwnownResult; // nicht behandelbarer Fall --> Fehler entsprechend behandeln!                    
             }
 
-        } // if (dialConnectionType != DlgDialConnectionType.none
+        } // if (dialConnectionType != DlgDialConnectionType.None
           // --> wir benutzen den direkten Pfad auch wenn es vielleicht mehrere V-Connections gibt, wir können uns dann 
           // zwar nicht zwischen den konfigurierten Entries entscheiden, aber der W'ard ist bei suppressImplicitDialogues
           // true auf jeden Fall sinnvoll.  

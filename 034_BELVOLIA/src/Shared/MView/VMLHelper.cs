@@ -18,10 +18,10 @@ namespace BELVOLIA.Shared.MView
 			{
 				// Mobile connections fall through to the WLAN case and are labelled by their
 				// WLANSSID field, not by a separate mobile name.
-				case Fendavel.MInfraIS2.Info.ConnectionType.Mobile:
-				case Fendavel.MInfraIS2.Info.ConnectionType.WLan:
+				case Fendavel.MInfraIS2.Info.ConnectionType.MBN:
+				case Fendavel.MInfraIS2.Info.ConnectionType.WLAN:
 					return con.WLANSSID;
-				case Fendavel.MInfraIS2.Info.ConnectionType.Dial:
+				case Fendavel.MInfraIS2.Info.ConnectionType.RAS:
 					return con.RASEntryName;
 				// Any other connection type gets a fixed localized resource text instead of a
 				// field from the connection.

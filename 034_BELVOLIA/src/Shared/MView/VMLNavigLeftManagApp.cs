@@ -12,7 +12,7 @@ using BELVOLIA.Shared.View.Helper;
 namespace BELVOLIA.Shared.MView
 {
     /// <summary>
-    /// Page manager for the side navigation pane; it holds a single page under NavigSide.
+    /// Page manager for the side navigation pane; it holds a single page under NavigLeft.
     /// </summary>
     class VMLNavigLeftManagApp : VMLPageManagBase
     {
@@ -36,11 +36,11 @@ namespace BELVOLIA.Shared.MView
             VMLNavigLeft pNavigLeft = new VMLNavigLeft();
             pNavigLeft._PM = this;
             pNavigLeft.ShortName = A.R.B(136150);
-            Boolean bOk = AddPage(pNavigLeft, (int)PageIDApp.NavigSide);
+            Boolean bOk = AddPage(pNavigLeft, (int)PageIDApp.NavigLeft);
 
             // The result of activating the navigation page, not of adding it, is what Create
             // returns.
-            fResult = SetActivePage((int)PageIDApp.NavigSide, false);
+            fResult = SetActivePage((int)PageIDApp.NavigLeft, false);
 
             return fResult;
         }

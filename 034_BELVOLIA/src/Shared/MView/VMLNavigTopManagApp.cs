@@ -5,6 +5,7 @@ using ObmeRia.Model;
 
 using ObmeRia.MView.Helper;
 using ObmeRia.View.Helper;
+using BELVOLIA.NavigTop;
 using BELVOLIA.Shared.View.Helper;
 
 namespace BELVOLIA.Shared.MView

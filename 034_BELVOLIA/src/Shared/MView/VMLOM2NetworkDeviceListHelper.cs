@@ -75,7 +75,7 @@ namespace BELVOLIA.Shared.MView
                                 addWithoutAdapterReference = true;
                                 foreach (Adapter_Ref d in each.Adapter_RefList.adapters)
                                 {
-                                    if (d.IPMacVisibilityOnAdapter == Visibility.IS_EXIST_OK_ON_ADAPTER_AS_OFFICE_DEVICE)
+                                    if (d.IPMacVisibilityOnAdapter == Visibility.Detected)
                                     {
                                         addWithoutAdapterReference = false;
                                         wasAdapterAssigned = true;
@@ -90,7 +90,7 @@ namespace BELVOLIA.Shared.MView
                                 // Once an office reference has been found, every other reference
                                 // of this IPMac is skipped.
                                 if (wasAdapterAssigned == true &&
-                                     adapterReference.IPMacVisibilityOnAdapter != Visibility.IS_EXIST_OK_ON_ADAPTER_AS_OFFICE_DEVICE)
+                                     adapterReference.IPMacVisibilityOnAdapter != Visibility.Detected)
                                 {
                                     continue;
                                 }
@@ -101,7 +101,7 @@ namespace BELVOLIA.Shared.MView
 
                                 // Alone CMIOB_IPMac's that must be displayed separately in the dialog (no other device connected via them)
                                 if (addWithoutAdapterReference == true &&
-                                     adapterReference.IPMacVisibilityOnAdapter != Visibility.IS_EXIST_OK_ON_ADAPTER_AS_OFFICE_DEVICE)
+                                     adapterReference.IPMacVisibilityOnAdapter != Visibility.Detected)
                                 {
                                     break;
                                 }
@@ -145,7 +145,7 @@ namespace BELVOLIA.Shared.MView
 
                     // The media-center entry is added after the merges, so it receives no adapter,
                     // router or UPnP data.
-                    if (BELVOLIA.Shared.Model.Factory.Configuration.MedienCenterLoginStatus == LORRAVEX.Model.SELROLIAServicesLoginVerificationStatus.MedienCenterLoginSuccessful)
+                    if (BELVOLIA.Shared.Model.Factory.Configuration.MedienCenterLoginStatus == LORRAVEX.Model.SELROLIAServicesLoginVerificationStatus.NoError)
                     {
                         // now show "Meine Medien"
                         CMIOB_MedienCenter[] MedienCenterObjects = misMain.GetMedienCenterObjects();

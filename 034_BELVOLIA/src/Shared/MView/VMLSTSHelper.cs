@@ -45,7 +45,7 @@ namespace BELVOLIA.Shared.MView
 		{
 			ObmeRia.Model.IConfiguration config = ((ObmeRia.Model.IOM2b_ModelMain)_lorravexAppModelMain).GetIConfiguration();
 
-			if(config.MeineDiensteLoginStatus == LORRAVEX.Model.SELROLIAServicesLoginVerificationStatus.LOGIN_SUCCEEDED_ONLINE)
+			if(config.MeineDiensteLoginStatus == LORRAVEX.Model.SELROLIAServicesLoginVerificationStatus.NoError)
 			{
 				//------------- there is no need to pass password and/or username because we have already logged in
 			}

@@ -104,7 +104,7 @@ namespace BELVOLIA.Shared.SELROLIA
 
 		private bool check_preconditions()
 		{
-			if( __iConfiguration.MedienCenterLoginStatus != SELROLIAServicesLoginVerificationStatus.loggedin )				
+			if( __iConfiguration.MedienCenterLoginStatus != SELROLIAServicesLoginVerificationStatus.NoError )				
 			{
 				bool resHandler = handle_login_error(__iConfiguration.MeineDiensteLoginStatus);
 				return false;
@@ -117,27 +117,20 @@ namespace BELVOLIA.Shared.SELROLIA
 		}
 
 		/// <summary>
-		/// Only loggedin counts as success. Every other value, including ones not listed, yields
+		/// Only NoError counts as success. Every other value, including ones not listed, yields
 		/// false.
 		/// </summary>
 		private bool handle_login_error(SELROLIAServicesLoginVerificationStatus err)
 		{
 			switch(err)
 			{
-				case SELROLIAServicesLoginVerificationStatus.invalid_wa_certificate:
-					goto case SELROLIAServicesLoginVerificationStatus.invalid_user_credentials;
-				case SELROLIAServicesLoginVerificationStatus.invalid_wa_hostname:
-					goto case SELROLIAServicesLoginVerificationStatus.invalid_user_credentials;
-               		case SELROLIAServicesLoginVerificationStatus.loggedin:
+				case SELROLIAServicesLoginVerificationStatus.Invalid_connection_error:
+					goto case SELROLIAServicesLoginVerificationStatus.Invalid_unauthorized_login_data;
+               		case SELROLIAServicesLoginVerificationStatus.NoError:
                     		return true;
-				case SELROLIAServicesLoginVerificationStatus.invalid_merged_user_credentials:
-					goto case SELROLIAServicesLoginVerificationStatus.invalid_user_credentials;
                 		default:
-    				case SELROLIAServicesLoginVerificationStatus.invalid_user_credentials:   
-    				case SELROLIAServicesLoginVerificationStatus.login_error:    
-    				case SELROLIAServicesLoginVerificationStatus.gda_error:    
-    				case SELROLIAServicesLoginVerificationStatus.snafu:   
-    				case SELROLIAServicesLoginVerificationStatus.snafu2:                                                                   			                                                                                                    return false;              		
+    				case SELROLIAServicesLoginVerificationStatus.Invalid_unauthorized_login_data:   
+    				case SELROLIAServicesLoginVerificationStatus.Invalid_unknown_error:                                                                   			                                                                                                    return false;              		
 			}
 			
 		}

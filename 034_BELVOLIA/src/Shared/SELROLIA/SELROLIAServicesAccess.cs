@@ -28,9 +28,9 @@ namespace BELVOLIA.Shared.SELROLIA
         /// <param name="Password"></param>
         /// <returns></returns>
         public static SELROLIAServicesLoginVerificationStatus verifyMeineDiensteStatus(String Login, String Password)
-        { // or SELROLIAServicesLoginVerificationStatus.UserNameInvalid
+        { // or SELROLIAServicesLoginVerificationStatus.Invalid_unauthorized_login_data
             // Always reports success whatever the input, including null or empty strings.
-            return SELROLIAServicesLoginVerificationStatus.STATUSOK;
+            return SELROLIAServicesLoginVerificationStatus.NoError;
         }
         /// <summary>
         /// This is no login but (due to a missing SELROLIA webservice) only a representation of the domain and password format check - the only thing we can do here is check whether SELROLIA uses the "user@domain / password" syntax
@@ -40,9 +40,9 @@ namespace BELVOLIA.Shared.SELROLIA
         /// <param name="Password"></param>
         /// <returns></returns>
         public static SELROLIAServicesLoginVerificationStatus verifyBandbreitenAnalyseDaten(String Login, String Password)
-        {// or SELROLIAServicesLoginVerificationStatus.UserNameInvalid
+        {// or SELROLIAServicesLoginVerificationStatus.Invalid_unauthorized_login_data
             // Always reports success whatever the input, including null or empty strings.
-            return SELROLIAServicesLoginVerificationStatus.STATUSOK;
+            return SELROLIAServicesLoginVerificationStatus.NoError;
         }
 
 

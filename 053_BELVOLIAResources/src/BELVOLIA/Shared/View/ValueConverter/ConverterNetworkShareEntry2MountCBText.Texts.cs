@@ -1,0 +1,10 @@
+// STAND-IN (shared/PLAN.md, "Hidden strings and resources"): the missing partial half with the converter's texts;
+// like the decoders of 053 it decodes nothing, each text reads "#" + its name. The README names it.
+namespace BELVOLIA.Shared.View.ValueConverter
+{
+    public partial class ConverterNetworkShareEntry2MountCBText
+    {
+        private static readonly string CCMountEntryCB = R.S("CCMountEntryCB");
+        private static readonly string CCMountedUnder = R.S("CCMountedUnder");
+    }
+}

@@ -1,0 +1,247 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Threading;
+using Fendavel.MInfraIS2;
+using Fendavel.MInfraIS2.Arp;
+using Fendavel.MInfraIS2.Http;
+using Fendavel.MInfraIS2.Info;
+using System.Text;
+using MInfraIS2Agents;
+using Xunit;
+
+namespace Tests.ServiceAgents
+{
+    /// <summary>Records what the ARP agent reports to its client.</summary>
+    public sealed class ArpRecorder : IAgentArpCallback
+    {
+        public readonly List<IPMACEntry> Active = new List<IPMACEntry>();
+        public readonly List<IPMACEntry> Inactive = new List<IPMACEntry>();
+        public readonly List<AgentState> States = new List<AgentState>();
+        public readonly ManualResetEvent BackToIdle = new ManualResetEvent(false);
+
+        public void ActiveIPFound(IPMACEntry hit) { lock (Active) Active.Add(hit); }
+        public void InactiveIPFound(IPMACEntry miss) { lock (Inactive) Inactive.Add(miss); }
+        public void StateChanged(StateChange args)
+        {
+            lock (States) States.Add(args.actState);
+            if (args.actState == AgentState.Idle && args.lastState == AgentState.TaskRunning) BackToIdle.Set();
+        }
+        public void PrioChanged(PrioChange args) { }
+        public void IsAlive() { }
+
+        public List<string> InactiveIps() { lock (Inactive) return Inactive.Select(e => e.Ip.ToString()).ToList(); }
+    }
+
+    /// <summary>Records what the HTTP device detection reports to its client.</summary>
+    public sealed class HttpRecorder : IAgentHttpCallback
+    {
+        public MainPageResult Main;
+        public HTTPSpecialDevice Special;
+        public readonly ManualResetEvent Finished = new ManualResetEvent(false);
+
+        public void MainPageFinished(MainPageResult res) { Main = res; Finished.Set(); }
+        public void SpecialPageFinished(HTTPSpecialDevice res, HTTPSpecialDetectType detectionType) { Special = res; Finished.Set(); }
+        public void StateChanged(StateChange args) { }
+        public void PrioChanged(PrioChange args) { }
+        public void IsAlive() { }
+    }
+
+    /// <summary>A device's web server on port 80 of a loopback address of its own (127.0.0.x).</summary>
+    public sealed class DevicePage : IDisposable
+    {
+        static int next = new Random().Next(2, 200);
+        public readonly IPAddress Address;
+        readonly HttpListener listener = new HttpListener();
+        public readonly List<string> Requests = new List<string>();
+
+        public DevicePage(Func<HttpListenerRequest, string> answer, string contentType)
+        {
+            Address = IPAddress.Parse("127.0.0." + Interlocked.Increment(ref next));
+            listener.Prefixes.Add("http://" + Address + ":80/");
+            listener.Start();
+            new Thread(() =>
+            {
+                while (listener.IsListening)
+                {
+                    HttpListenerContext ctx;
+                    try { ctx = listener.GetContext(); } catch { return; }
+                    lock (Requests) Requests.Add(ctx.Request.HttpMethod + " " + ctx.Request.Url.AbsolutePath);
+                    string text = answer(ctx.Request);
+                    if (text == null) { ctx.Response.StatusCode = 404; ctx.Response.Close(); continue; }
+                    byte[] data = Encoding.UTF8.GetBytes(text);
+                    ctx.Response.ContentType = contentType;
+                    ctx.Response.OutputStream.Write(data, 0, data.Length);
+                    ctx.Response.Close();
+                }
+            }) { IsBackground = true }.Start();
+        }
+
+        public void Dispose() { listener.Close(); }
+    }
+
+    public class AgentsATests
+    {
+        static readonly IPAddress Adapter = IPAddress.Parse("10.9.8.5");
+        static readonly IPAddress Mask29 = IPAddress.Parse("255.255.255.248");
+
+        static AgentArpIF NewArpAgent(ArpRecorder rec)
+        {
+            var agent = new AgentArpIF();
+            ((ICallbackMgmt<IAgentArpCallback>)agent.GetCallbackInstance()).SetCallback(rec);
+            Assert.Equal(AgentReturn.OK, agent.Init());
+            return agent;
+        }
+
+        // S2: the ARP scan of a range asks every host address but the blocked ones (where SendARP is
+        // missing, as here, each address is reported as not answering) and returns to Idle.
+        [Fact]
+        public void ArpRangeScanReportsEachHostButTheBlockedOnes()
+        {
+            var rec = new ArpRecorder();
+            var agent = NewArpAgent(rec);
+            var options = new SingleAdapterIPOptionsRange(Adapter, Mask29, null, null);
+            options.BlockedIPs = new[] { IPAddress.Parse("10.9.8.3") };
+
+            Assert.Equal(AgentReturn.OK, agent.ScanIPRange(new AgentPrio(1), options, false));
+            Assert.True(rec.BackToIdle.WaitOne(60000));
+
+            Assert.Equal(new[] { "10.9.8.1", "10.9.8.2", "10.9.8.4", "10.9.8.5", "10.9.8.6" }, rec.InactiveIps());
+            Assert.Empty(rec.Active);
+            Assert.Equal(AgentState.Idle, agent.GetState().actState);
+        }
+
+        [Fact]
+        public void ArpRangeWithPreferredAddressesAsksThemFirstAndOnce()
+        {
+            var rec = new ArpRecorder();
+            var agent = NewArpAgent(rec);
+            var options = new SingleAdapterIPOptionsRange(Adapter, Mask29, IPAddress.Parse("10.9.8.2"), IPAddress.Parse("10.9.8.5"));
+            var preferred = new List<IPAddress> { IPAddress.Parse("10.9.8.4") };
+
+            Assert.Equal(AgentReturn.OK, agent.ScanIPRange4List(new AgentPrio(1), options, preferred, false));
+            Assert.True(rec.BackToIdle.WaitOne(60000));
+
+            Assert.Equal(new[] { "10.9.8.4", "10.9.8.2", "10.9.8.3", "10.9.8.5" }, rec.InactiveIps());
+        }
+
+        [Fact]
+        public void ArpCallbackFlagsFilterWhatIsReported()
+        {
+            var rec = new ArpRecorder();
+            var agent = NewArpAgent(rec);
+            agent.SetEnableCallback(CallbackFlag.ActiveIp);
+            var list = new List<IPAddress> { IPAddress.Parse("10.9.8.1"), IPAddress.Parse("10.9.8.2") };
+
+            Assert.Equal(AgentReturn.OK, agent.ScanIPList(new AgentPrio(1), new SingleAdapterIPOptionsIPList(Adapter, Mask29, list)));
+            Assert.True(rec.BackToIdle.WaitOne(60000));
+            Assert.Empty(rec.Inactive);
+        }
+
+        [Fact]
+        public void ArpScanRefusesBadOptionsAndAnUninitialisedAgent()
+        {
+            var rec = new ArpRecorder();
+            var fresh = new AgentArpIF();
+            Assert.Equal(AgentReturn.ErrorNotAllowed, fresh.ScanIPRange(new AgentPrio(1), new SingleAdapterIPOptionsRange(Adapter, Mask29, null, null), false));
+
+            var agent = NewArpAgent(rec);
+            // a bound outside the adapter's subnet
+            Assert.Equal(AgentReturn.ErrorParameter, agent.ScanIPRange(new AgentPrio(1),
+                new SingleAdapterIPOptionsRange(Adapter, Mask29, IPAddress.Parse("10.9.8.1"), IPAddress.Parse("10.9.8.9")), false));
+            // min above max
+            Assert.Equal(AgentReturn.ErrorParameter, agent.ScanIPRange(new AgentPrio(1),
+                new SingleAdapterIPOptionsRange(Adapter, Mask29, IPAddress.Parse("10.9.8.5"), IPAddress.Parse("10.9.8.2")), false));
+            // an empty address list
+            Assert.Equal(AgentReturn.ErrorParameter, agent.ScanIPList(new AgentPrio(1),
+                new SingleAdapterIPOptionsIPList(Adapter, Mask29, new List<IPAddress>())));
+            Assert.Equal(AgentState.Idle, agent.GetState().actState);
+        }
+    
+        static AgentHttpIF NewHttpAgent(HttpRecorder rec)
+        {
+            var agent = new AgentHttpIF();
+            ((ICallbackMgmt<IAgentHttpCallback>)agent.GetCallbackInstance()).SetCallback(rec);
+            Assert.Equal(AgentReturn.OK, agent.Init());
+            return agent;
+        }
+
+        // S3: the main page of a device is read and the device is told by its title.
+        [Fact]
+        public void HttpMainPageIdentifiesTheDevice()
+        {
+            using (var page = new DevicePage(r => r.Url.AbsolutePath == "/"
+                ? "<html><head><TITLE>Speedport W 100 Router Adapter</TITLE></head><body>ok</body></html>" : null, "text/html"))
+            {
+                var rec = new HttpRecorder();
+                var agent = NewHttpAgent(rec);
+                Assert.Equal(AgentReturn.OK, ((IAgentHttp)agent).StartGetMainPage(page.Address));
+                Assert.True(rec.Finished.WaitOne(60000));
+
+                MainPageResult res = agent.GetMainPageResult();
+                Assert.Same(res, rec.Main);
+                Assert.Equal(HttpReqResult.Found, res.HttpReqResult);
+                Assert.Equal(HTTPDeviceType.Speedport_W_100_Bridge_RouterAdapter, res.HTTPType);
+                Assert.Equal("Speedport W 100 Router Adapter", res.Title);
+                Assert.Contains("<body>ok</body>", res.Content);
+            }
+        }
+
+        [Fact]
+        public void HttpMainPageOfAnUnknownDeviceIsReadButNotIdentified()
+        {
+            using (var page = new DevicePage(r => "<html><head><title>Printer</title></head></html>", "text/html"))
+            {
+                var rec = new HttpRecorder();
+                var agent = NewHttpAgent(rec);
+                ((IAgentHttp)agent).StartGetMainPage(page.Address);
+                Assert.True(rec.Finished.WaitOne(60000));
+                Assert.Equal(HttpReqResult.Html_OK, rec.Main.HttpReqResult);
+                Assert.Equal(HTTPDeviceType.none, rec.Main.HTTPType);
+                Assert.Equal("Printer", rec.Main.Title);
+            }
+        }
+
+        // S3: the repeater's status page gives firmware version, serial number and model.
+        [Fact]
+        public void HttpSpecialPageReadsTheRepeaterStatus()
+        {
+            string posted = null;
+            using (var page = new DevicePage(r =>
+            {
+                if (r.Url.AbsolutePath != "/html/getstatus.cgi" || r.HttpMethod != "POST") return null;
+                using (var reader = new System.IO.StreamReader(r.InputStream)) posted = reader.ReadToEnd();
+                return "InternetGatewayDevice.DeviceInfo,\"1.2.3\"|\"S100-42\"|\"W 100\"|";
+            }, "text/plain"))
+            {
+                var rec = new HttpRecorder();
+                var agent = NewHttpAgent(rec);
+                Assert.Equal(AgentReturn.OK, ((IAgentHttp)agent).StartGetSpecialPage(page.Address, HTTPSpecialDetectType.Speedport_W_100_Repeater));
+                Assert.True(rec.Finished.WaitOne(60000));
+
+                HTTPSpecialDevice dev = agent.GetSpecialDevicePageResult();
+                Assert.Equal("InternetGatewayDevice.DeviceInfo,SoftwareVersion|SerialNumber|ModelName", posted);
+                Assert.Equal(HttpReqResult.Found, dev.HttpReqResult);
+                Assert.Equal(HTTPSpecialDetectType.Speedport_W_100_Repeater, dev.SpecialType);
+                Assert.Equal("1.2.3", dev.FirmwareVersion);
+                Assert.Equal("S100-42", dev.SerialNumber);
+                Assert.Equal("W 100", dev.ModelName);
+            }
+        }
+
+        [Fact]
+        public void HttpSpecialPageTriesFiveTimesThenReportsTheError()
+        {
+            using (var page = new DevicePage(r => null, "text/plain"))
+            {
+                var rec = new HttpRecorder();
+                var agent = NewHttpAgent(rec);
+                ((IAgentHttp)agent).StartGetSpecialPage(page.Address, HTTPSpecialDetectType.Speedport_W_100_Repeater);
+                Assert.True(rec.Finished.WaitOne(60000));
+                Assert.Equal(HttpReqResult.ErrorWebException, rec.Special.HttpReqResult);
+                lock (page.Requests) Assert.Equal(5, page.Requests.Count);
+            }
+        }
+    }
+}
