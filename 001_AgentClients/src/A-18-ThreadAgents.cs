@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using Fendavel.MInfraIS2;
-using MSystemHlp;
 using MInfraIS2Core;
 
 namespace AgentClients

@@ -64,6 +64,7 @@ namespace DlgManagerNS
         None = 0,
         Cancel = 2,
         OK = 1,
+        Skip = 3,
     }
 
     public enum DlgRouterWiringImagesResult

@@ -153,7 +153,13 @@ namespace DlgManagerNS
       WRONG_PWD_SPECIAL_CHAR = 2,
       INIT = 3,
       LOADFROMCONFIG = 4,
-      CHECK_PWDVERSION_IS_DEFAULT = 5
+      CHECK_PWDVERSION_IS_DEFAULT = 5,
+      OnlyPwd = 6,
+      DontChange = 7,
+      ChangeForDslRouter = 8,
+      DlgPassword__3_Cancel_OK = 9,
+      DlgPassword__3_Cancel_OK__SA_256 = 10,
+      DlgPassword__3_Cancel_OK__SA_256_FilterSon = 11
     }
 
   }

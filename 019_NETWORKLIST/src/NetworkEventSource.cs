@@ -1,8 +1,4 @@
-using System;
 using System.Collections;
-using System.Runtime.InteropServices;
-using System.Runtime.InteropServices.ComTypes;
-using System.Threading;
 using NETWORKLIST;
 
 namespace NetworkMonitor
@@ -14,10 +10,7 @@ namespace NetworkMonitor
         /// </summary>
         private void Init()
         {
-            IConnectionPoint connectionPoint = null;
-            Guid iid = typeof(INetworkEvents).GUID;
-            source.FindConnectionPoint(ref iid, out connectionPoint);
-            m_connectionPoint = connectionPoint;
+            m_connectionPoint = ConnectionPointHelper.Find(source, typeof(INetworkEvents).GUID);
             m_aHelpers = new ArrayList();
         }
 
@@ -26,31 +19,7 @@ namespace NetworkMonitor
         /// </summary>
         public void Finalize()
         {
-            Monitor.Enter(this);
-            try
-            {
-                if (m_connectionPoint != null)
-                {
-                    if (m_aHelpers != null)
-                    {
-                        foreach (INetworkEvents_SinkHelper helper in m_aHelpers)
-                        {
-                            m_connectionPoint.Unadvise(helper.m_dwCookie);
-                        }
-                        m_aHelpers = null;
-                    }
-                    Marshal.ReleaseComObject(m_connectionPoint);
-                    m_connectionPoint = null;
-                }
-            }
-            catch (Exception)
-            {
-                // The source may already be gone; nothing is left to release then.
-            }
-            finally
-            {
-                Monitor.Exit(this);
-            }
+            ConnectionPointHelper.Release(this, ref m_connectionPoint, ref m_aHelpers, helper => ((INetworkEvents_SinkHelper)helper).m_dwCookie);
         }
     }
 }

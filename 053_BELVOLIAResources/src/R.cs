@@ -24,4 +24,9 @@ public static class R
     {
         return S(name);
     }
+
+    // named texts of the firmware update calls (034 CallWizFWUpdate)
+    public static string FWUpdate { get { return S("FWUpdate"); } }
+    public static string RepeaterUpdateNotPossible { get { return S("RepeaterUpdateNotPossible"); } }
+    public static string RepeaterUpdateNotPossibleAdapter { get { return S("RepeaterUpdateNotPossibleAdapter"); } }
 }

@@ -129,6 +129,8 @@ namespace DeviceDetection
         private AgentReturn StartProbe(Func<IDisposable> createProbe, IPAddress remAddr, Action finished)
         {
             if (remAddr == null) return AgentReturn.ErrorParameter;
+            IAgentBaseMainProtected<IAgentHttpCallback> agent = _callingAgent;
+            if (agent == null) return AgentReturn.NotPossible;
             lock (abortThread)
             {
                 if (mainThread != null && mainThread.IsAlive) return AgentReturn.NotPossible;
@@ -138,7 +140,7 @@ namespace DeviceDetection
                 cancelExecute = false;
                 mainThread = new Thread(delegate ()
                 {
-                    _callingAgent.SetState(AgentState.TaskRunning);
+                    agent.SetState(AgentState.TaskRunning);
                     IDisposable probe = createProbe();
                     try
                     {
@@ -163,7 +165,7 @@ namespace DeviceDetection
                     if (!cancelExecute)
                     {
                         finished();
-                        _callingAgent.SetState(AgentState.Idle);
+                        agent.SetState(AgentState.Idle);
                     }
                 });
                 mainThread.Name = "HttpWorker " + shortSession;

@@ -64,12 +64,14 @@ namespace MobileVolumeSupport
                 aw("no valid address: " + url);
                 return SystemErrorCodes.ERROR_INVALID_ADDRESS;
             }
+            aw("request " + uri);
             try
             {
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(uri);
                 request.Method = "GET";
                 request.Accept = "application/json";
                 request.Timeout = 30000;
+                request.KeepAlive = false;
                 using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
                 using (Stream stream = response.GetResponseStream())
                 {

@@ -148,6 +148,68 @@ namespace MCommon.Dialer
     /// </summary>
     IFT_E_DIAL_MBNAPI_HRESULT = 176,
     IFT_E_DIAL_MBNAPI_ERRORCODE = 177,
+
+    // results that the main program (034) sets or tells apart itself and the engines above have no code for
+    CONNECTION_NOT_READY = 1000,
+    ERROR_USE_WIN32_CLIENT = 1001,
+    Status_CONNECTION_ESTABLISHMENT_TIMEOUT = 1002,
+    Status_CONNECTOR_PSEUDOCOOKIE_REQUEST_ERR = 1003,
+    Status_CONNECTOR_PSEUDOCOOKIE_RESPONSE_ERR = 1004,
+    Status_DIAL_FAILED = 1005,
+    Status_DIAL_HOST_UNREACHABLE = 1006,
+    Status_HOME_SPOT_CONNECTION_NOT_ACTIVE = 1007,
+    Status_INVALID_AUTH = 1008,
+    Status_INVALID_HOTSPOT_URL = 1009,
+    Status_OTP_CONFIG_ERROR = 1010,
+    Status_OTP_EMPTY_CREDENTIALS = 1011,
+    Status_OTP_GENERIC_ERROR = 1012,
+    Status_OTP_INVALID_CREDENTIALS = 1013,
+    Status_OTP_MOBILE_NUMBER_FAILURE = 1014,
+    Status_OTP_NO_PREPASS = 1015,
+    Status_OTP_SUBSCRIPTION_FAILURE = 1016,
+    Status_OTP_VOUCHERID_FAILURE = 1017,
+    Status_Other_Error_CONFIGURE_CONFIRMATIONURL_NOT_PRESENT = 1018,
+    Status_Other_Error_CONNECT_DNS_TIMEOUT = 1019,
+    Status_Other_Error_CONNECT_TIMEOUT = 1020,
+    Status_TARIF_UNKNOWN = 1021,
+    Status_TG_PARAMS_ERR = 1022,
+    Status_URC_UNKNOWN_ERRORCODE = 1023,
+    Status_WZC_CONFIG_PARAM_NOT_FOUND = 1024,
+    Status_WZC_FAILED_INVALID_AUTH_MODES = 1025,
+    Status_WZC_FAILED_NET_NOT_FOUND = 1026,
+    Status_WZC_FAILED_NET_SECURITY_MISMATCH = 1027,
+    WIFI_DIAL_NO_AUTHENTIFICATION = 1028,
+    WIFI_DIAL_NO_CAPABILITY = 1029,
+    WLanProfileKeyAndEncryptionMismatch = 1030,
+    WLanProfileNumberOfCharacters = 1031,
+    dwError_TalvoZoDirectHSDial_UAM_AdmissionControlFalseFromPhpSite = 1032,
+    dwError_TalvoZoDirectHSDial_UAM_CredValidationFailedFromPhpSite = 1033,
+    dwError_TalvoZoDirectHSDial_UAM_LoginResultUnknown = 1034,
+    dwError_TalvoZoDirectHSDial_UAM_LoginWithUnknownError = 1035,
+    dwError_TalvoZoDirectHSDial_UAM_LookupTagsNotInjectedByPhpLogicFile = 1036,
+    dwError_TalvoZoDirectHSDial_UAM_LookupTagsNotInjectedByWISPrTags = 1037,
+    dwError_TalvoZoDirectHSDial_UAM_Notification_FLOWVIOLATION = 1038,
+    dwError_TalvoZoDirectHSDial_UAM_Notification_IPVIOLATION = 1039,
+    dwError_TalvoZoDirectHSDial_UAM_Notification_LOGFAILED = 1040,
+    dwError_TalvoZoDirectHSDial_UAM_Notification_NOUAMSERVERS = 1041,
+    dwError_TalvoZoDirectHSDial_UAM_Notification_PAYGOMSISDN = 1042,
+    dwError_TalvoZoDirectHSDial_UAM_Notification_PHYVIOLATION = 1043,
+    dwError_TalvoZoDirectHSDial_UAM_Notification_PROXYFAILED = 1044,
+    dwError_TalvoZoDirectHSDial_UAM_Notification_RATEVIOLATION = 1045,
+    dwError_TalvoZoDirectHSDial_UAM_Notification_SYSTEMFAILURE = 1046,
+    dwError_TalvoZoDirectHSDial_UAM_PortalcheckFailedFromInjectedWISPr = 1047,
+    dwError_TalvoZoDirectHSDial_UAM_RU3RespCodeWrongState = 1048,
+    dwError_TalvoZoDirectHSDial_UAM_RU5RespCodeWrongState = 1049,
+    dwError_TalvoZoDirectHSDial_UAM_RU7ForCredFrontAlgWrongState = 1050,
+    dwError_TalvoZoDirectHSDial_UAM_RU7RespCodeWrongState = 1051,
+    dwError_TalvoZoDirectHSDial_UAM_RU9RespCodeWrongState = 1052,
+    dwError_TalvoZoDirectHSDial_UAM_ReasonRU3WrongState = 1053,
+    dwError_TalvoZoDirectHSDial_UAM_ReasonUnescapeFailed = 1054,
+    dwError_TalvoZoDirectHSDial_UAM_RespNoCredentials = 1055,
+    dwError_TalvoZoDirectHSDial_UAM_VPNPasswordFalseFromPhpSite = 1056,
+    dwError_TalvoZoDirectHSDial_UAM_WISPrSuccessTickedNodDone = 1057,
+    dwError_VPN_PPP_authentication_error = 1058,
+    dwError_VPN_The_remote_computer_did_not_respond = 1059,
   }
 
   /// <summary>
@@ -180,7 +242,14 @@ namespace MCommon.Dialer
     WLanHS = 1,
     Ras = 2,
     Mbn = 3,
-    invalid = 4
+    invalid = 4,
+    Telephony = 5,
+    OpenVpn = 6,
+    DNLinkResolver = 7,
+    BrirenixFON = 8,
+    LAN = 9,
+    IPSec = 10,
+    eMail = 11
   }
 
   /// <summary>
@@ -194,7 +263,9 @@ namespace MCommon.Dialer
     CONFIG = 2,
     WLANCONFIG = 4,
     ErrorWIzzard = 8,
-    WISPrManual = 16
+    WISPrManual = 16,
+    Hangup_No = 32,
+    Hangup_PortalLogin = 64
   }
 
   public enum ErrorType: uint
@@ -216,7 +287,15 @@ namespace MCommon.Dialer
     Brirenix_FON = 3,
     talvozo = 4,
     Brirenix_BMW = 5,
-    Brirenix_LH_Lounges = 6
+    Brirenix_LH_Lounges = 6,
+    Brirenix_Service = 7,
+    Brirenix_Partner = 8,
+    HTPrep = 9,
+    HTPost = 10,
+    talvozoDB = 11,
+    talvozoUK = 12,
+    O2European = 13,
+    O2Global = 14
   }
 
 

@@ -10,6 +10,8 @@ namespace MCommon.Dialer
     CONNECTING,
     ONLINE,
     DISCONNECTING,
+    TIMEOUT,
+    OFFLINE_RETRY,
     MAX
   }
 

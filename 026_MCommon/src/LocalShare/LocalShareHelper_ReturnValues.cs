@@ -37,6 +37,7 @@ namespace MCommon.LocalShare
     /// <summary>
     /// Sharing was already in the requested state, so nothing changed.
     /// </summary>
-    EnableSharingNotChanged=32
+    EnableSharingNotChanged=32,
+    warning=33
   }
 }

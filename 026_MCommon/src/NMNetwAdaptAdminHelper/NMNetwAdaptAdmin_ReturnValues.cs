@@ -20,7 +20,8 @@ namespace MCommon.NMNetwAdaptAdminHelper
     Invalid_Path = 28,
     ExeNotFound = 29,
     ERROR_OPEN_FILES = 30,
-    ERROR_INVALID_PARAMETER = 31
+    ERROR_INVALID_PARAMETER = 31,
+    wait_timeout = 32
   }
 
 }

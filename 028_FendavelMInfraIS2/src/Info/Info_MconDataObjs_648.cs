@@ -279,7 +279,25 @@ namespace Fendavel.MInfraIS2.Info
         NotFoundButInDB,
 
         [EnumMember]
-        HardwareRemoved
+        HardwareRemoved,
+
+        [EnumMember]
+        Connecting,
+
+        [EnumMember]
+        Reconnecting,
+
+        [EnumMember]
+        Disconnecting,
+
+        [EnumMember]
+        MediaConnectStateDormant,
+
+        [EnumMember]
+        MediaBusy,
+
+        [EnumMember]
+        Wechselt
     }
 
     /// <summary>
@@ -318,7 +336,11 @@ namespace Fendavel.MInfraIS2.Info
         Detected,
 
         [EnumMember]
-        NotDetected
+        NotDetected,
+
+        // a profile the program made for itself that the user does not see (hotspot profiles)
+        [EnumMember]
+        NoUserWLanProfile
     }
 
     public enum ValidityPeriod
@@ -813,7 +835,9 @@ namespace Fendavel.MInfraIS2.Info
         [EnumMember]
         MBN = 7,
         [EnumMember]
-        Bonding = 8
+        Bonding = 8,
+        [EnumMember]
+        WLAN4WLANRouterHandling = 9
     }
 
     /// <summary>
@@ -880,7 +904,8 @@ namespace Fendavel.MInfraIS2.Info
         WaitingForIp = 100,
         Reconnecting = 101,
         ConnectedProfileChanged = 102,
-        SignedOnAtServer = 103
+        SignedOnAtServer = 103,
+        Reset = 104
     }
 
     // https://www.netzwelt.de/lanwlan/digitaler-alltag/172955-adresstyp.html
@@ -928,7 +953,11 @@ namespace Fendavel.MInfraIS2.Info
         [EnumMember]
         WLanBridge = 7,
         [EnumMember]
-        RasFakeTunnel = 8
+        RasFakeTunnel = 8,
+        [EnumMember]
+        NetworkStorage = 9,
+        [EnumMember]
+        IPMAC_HOSTED_DEVICE = 10
     }
 
     #endregion public enum

@@ -42,7 +42,10 @@ namespace ObmeRia.MView
       /// <summary>
       /// Automatically configured by TR.069, for example
       /// </summary>
-      AUTOMATICALLY_CONFIGURED = 4
+      AUTOMATICALLY_CONFIGURED = 4,
+
+      TR64ProvisioningCodeAccessCode_REVERSE_CALL_COMPLETE,
+      TR64ProvisioningCodeAccessCode_ACCESS_CREDENTIALS_OK
       }
     public Guid? BaseObID { get; set; }
     public CMIOBObjectType CMIOBObjectType {get; set;}

@@ -8,7 +8,8 @@ namespace ObmeRia.Model
         TalvoZo = 0,
         ObleNor = 1,
         None = 2,
-        HotSpotPass = 3
+        HotSpotPass = 3,
+        DeviceHotSpot = 4
     }
 
     /// <summary>

@@ -18,5 +18,6 @@ namespace ObmeRia.Model
         low = 0,
         medium = 1,
         high = 2,
+        Auto = 3,
     }
 }

@@ -80,21 +80,21 @@ namespace BELVOLIA.Shared
 					// Each branch reports first and acts afterwards, so the report is queued even
 					// if the following action fails.
 					_lorravexAppModelMain.GetIDorroLorReporting().EnqueueDorroLorFollowRedirects(strLORRAVEX_Erweiterung_Dorrolor_eintrag + wizAccErr._DorrolorErrorCode.ToString() + " Webbuilder", "35000727");
-					LorravexAppModelMain.WizConnCallCnfNew(MainWindowType.USMMAINDLG);
+					LorravexAppModelMain.WizConnCallCnfNew(MainWindowType.NM);
 				}
 				//....Fall 2: ZIEL : DSL WEBBUILDER
 				else if (wizAccErr._WizAccessErrorResult == WizAccessErrorResult.StartWizConnection4NewDSL)
 				{
 
 					_lorravexAppModelMain.GetIDorroLorReporting().EnqueueDorroLorFollowRedirects(strLORRAVEX_Erweiterung_Dorrolor_eintrag + wizAccErr._DorrolorErrorCode.ToString() + " DSL Webbuilder", "35000727");
-					LorravexAppModelMain.WizConnCallCnfNewDSL(MainWindowType.USMMAINDLG);
+					LorravexAppModelMain.WizConnCallCnfNewDSL(MainWindowType.NM);
 				}
 				//....Fall 3: ZIEL : AAK BROWSER START
 				else if (wizAccErr._WizAccessErrorResult == WizAccessErrorResult.StartAAK)
 				{
 
 					_lorravexAppModelMain.GetIDorroLorReporting().EnqueueDorroLorFollowRedirects(strLORRAVEX_Erweiterung_Dorrolor_eintrag + wizAccErr._DorrolorErrorCode.ToString() + " AAK active START BROWSER", "35000727");
-					LorravexAppModelMain.AAKBrowserCall(wizAccErr._Current_GatewayIP, MainWindowType.USMMAINDLG);
+					LorravexAppModelMain.AAKBrowserCall(wizAccErr._Current_GatewayIP, MainWindowType.NM);
 				}
 				//....Fall 4: ZIEL : PPPOE_DSL
 				else if (wizAccErr._WizAccessErrorResult == WizAccessErrorResult.LANDSL_RasDial)
@@ -133,7 +133,7 @@ namespace BELVOLIA.Shared
 				else if (wizAccErr._WizAccessErrorResult == WizAccessErrorResult.StartWizConnection4NewWLAN)
 				{
 					_lorravexAppModelMain.GetIDorroLorReporting().EnqueueDorroLorFollowRedirects(strLORRAVEX_Erweiterung_Dorrolor_eintrag + wizAccErr._DorrolorErrorCode.ToString() + " Webbuilder WLAN HS", "35000727");
-					LorravexAppModelMain.WizConnCallCnfNewWLANHS(MainWindowType.USMMAINDLG);
+					LorravexAppModelMain.WizConnCallCnfNewWLANHS(MainWindowType.NM);
 				}
 				//....Fall 7: ZIEL : WLAN
 				else if (wizAccErr._WizAccessErrorResult == WizAccessErrorResult.WLAN_Dial)

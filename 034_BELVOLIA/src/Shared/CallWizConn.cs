@@ -341,7 +341,7 @@ namespace BELVOLIA.Shared
 
             CallWizConnection(wizConn);
             // The channel wizard reports its outcome on its page rather than through
-            // ResultContainer. Only Failed and Busy produce a message, and the returned result
+            // ResultContainer. Only the two error results produce a message, and the returned result
             // always stays the default.
             CheckCnfWLANChannelResult(p.Result);
             wizConn.Cleanup();
@@ -350,13 +350,13 @@ namespace BELVOLIA.Shared
 
         private static void CheckCnfWLANChannelResult(WizConnectionNS.Shared.MView.VMDPageCnfWLANChannel.CnfWLANChannelResult result)
         {
-            if (result == WizConnectionNS.Shared.MView.VMDPageCnfWLANChannel.CnfWLANChannelResult.Failed)
+            if (result == WizConnectionNS.Shared.MView.VMDPageCnfWLANChannel.CnfWLANChannelResult.Error_RouterConnectionMissing)
             {
                 DlgManagerNS.MessageBox.Show(TAHMVMStatic.ViewModelFactory.MainWnd, A.R.B(1962),
                     A.R.B(112894), 
                     MessageBoxButton.OK, MessageBoxImage.Error);
             }
-            else if (result == WizConnectionNS.Shared.MView.VMDPageCnfWLANChannel.CnfWLANChannelResult.Busy)
+            else if (result == WizConnectionNS.Shared.MView.VMDPageCnfWLANChannel.CnfWLANChannelResult.Error_WlanCtrlNotInitializedGhz)
             {
                 var msgBoxResult = DlgManagerNS.MessageBox.Show(TAHMVMStatic.ViewModelFactory.MainWnd, A.R.B(1962),
                                              A.R.B(113128),
@@ -465,7 +465,7 @@ namespace BELVOLIA.Shared
                             wizParam.ProfileName.Value,
                             DeviceGuid, wizParam.WLanDevSel.Value.InterfaceDescription.Value,
                             ti.EMailUser, ti.EMailKennwort, ti.StartTMobVPN, true, wizParam.HotspotAuth,
-                            MCommon.Dialer.HotSpotType.TalvoZo);
+                            MCommon.Dialer.HotSpotType.talvozo);
 
                         ret = WizConnectionNS.Shared.MView.WizConnectionResult.Ok;
                     }

@@ -273,7 +273,7 @@ namespace BELVOLIA.Shared
                 default:
                     // Any other result is reported as no wireless network found, with no
                     // connection or password, so the error handler must accept nulls.
-                    handleDialError(new DialResult(MCommon.Dialer.DialerEngineType.Vanilla) { DialError = MCommon.Dialer.DialError.ETKDIALERROR_NOWLANFOUND },
+                    handleDialError(new DialResult(MCommon.Dialer.DialerEngineType.invalid) { DialError = MCommon.Dialer.DialError.IFT_E_DIAL_WLANPROFILENOTFOUND },
                         null, null);
                     break;
 

@@ -321,7 +321,7 @@ namespace BELVOLIA.Shared
             {
                 if (_worker.CancellationPending)
                 {
-                    _Result.DialError = DialError.Cancel;
+                    _Result.DialError = DialError.IFT_E_DIAL_BREAKREQUEST;
                     _Result.WLanResult = SystemErrorCodes.ERROR_CANCELLED;
                     _Result.HasDialError = true;
 
@@ -361,7 +361,7 @@ namespace BELVOLIA.Shared
                     if (_worker.CancellationPending)
                     {
                         _Result.HasDialError = true;
-                        _Result.DialError = DialError.Cancel;
+                        _Result.DialError = DialError.IFT_E_DIAL_BREAKREQUEST;
                         _Result.WLanResult = SystemErrorCodes.ERROR_CANCELLED;
 
                         Debugout("DialProgressWorker - Dial ende mit CancellationPending - Result.DialError = " + _Result.DialError);
@@ -418,7 +418,7 @@ namespace BELVOLIA.Shared
                                  && dialresultHangup.WLanResult == SystemErrorCodes.ERROR_SUCCESS) { }
 
                         else if (dialresultHangup.Type == DialerEngineType.TalvoZoHS
-                                 && dialresultHangup.TalvoZoHSResult == WLANERRES.LOGIN_HOTSPOT_ALREADY_LOGGED_IN) { }
+                                 && dialresultHangup.TalvoZoHSResult == WLANERRES.STILLCONNECTED) { }
 
                         else WaitForDialerEvents(5 * 1000);
 
@@ -441,7 +441,7 @@ namespace BELVOLIA.Shared
                 // callback, so the attempt is reported as a timeout.
                 if (!_worker.CancellationPending && !_Result.IsDialFinished)
                 {
-                    _Result.DialError = DialError.Timeout;
+                    _Result.DialError = DialError.IFT_E_DIAL_WLANTIMEOUT;
                     _Result.WLanResult = SystemErrorCodes.ERROR_CAN_NOT_COMPLETE;
                     _Result.HasDialError = true;
                 }
@@ -601,7 +601,7 @@ namespace BELVOLIA.Shared
         {
             // Reaching the authenticating state marks the attempt as not online without WISPr. The
             // flag is copied into the hotspot result in OnOnlineStateChanged.
-            if (DialState.wwan_dial_state_authenticating == eDialState) { this._isOnlineWithoutWISPr = false; }
+            if (DialState.WLANAUTH_START == eDialState) { this._isOnlineWithoutWISPr = false; }
 
             SetHistoryString("DialProgressWorker - IDialerCallback.OnDialStateChanged - " + eDialState.ToString());
         }
@@ -643,9 +643,9 @@ namespace BELVOLIA.Shared
             // Only Online or Timeout ends the wait in Dial. Other states just record engine
             // results. A success marks the dial finished, and any other error is stored as the
             // dial error before the event is released.
-            if (eOnlineState == OnlineState.Online || eOnlineState == OnlineState.Timeout)
+            if (eOnlineState == OnlineState.ONLINE || eOnlineState == OnlineState.TIMEOUT)
             {
-                if (DialError.Success != lDialError)
+                if (DialError.S_OK != lDialError)
                 {
                     _Result.HasDialError = true;
                     _Result.DialError = lDialError;

@@ -86,7 +86,30 @@ namespace BELVOLIA.Shared
             return routers;
             }
 
+        /// <summary>
+        /// Connects the WLAN profile the connection wizard checked, waits up to
+        /// _waitSecondsForOnlineAndRouter for the connection and a router in AAK mode, and opens the
+        /// router's redirect page. False when the dial fails or no such router shows up in time.
+        /// </summary>
+        public bool DialAndWLANCheckAAK(Window owner, string profileName, System.Guid? wlanDevGuid, string wlanDevInterfaceDescription)
+            {
+            DialResult dialResult = DialerWithDlg.DialWLan(owner, ObmeRia.MView.VMConnectionType.ConnectionTypeWLanHSUnknown,
+                default(ObmeRia.MView.VMWLanBssidType), profileName, wlanDevGuid, wlanDevInterfaceDescription, false);
+            if (dialResult.HasDialError || _mis == null)
+                return false;
 
+            for (int second = 0; second < _waitSecondsForOnlineAndRouter; second++)
+                {
+                if (IsINetAvailable())
+                    {
+                    List<CMIOB_TR64Router> aakRouters = GetAAKReadyTR64Router(GetTR64Router(_mis));
+                    if (aakRouters.Count > 0)
+                        return AAKBrowserCall.AAKActiveCheckRedirectStartBrowser(aakRouters[0].LocalIPAddr);
+                    }
+                System.Threading.Thread.Sleep(1000);
+                }
+            return false;
+            }
 
         }
 

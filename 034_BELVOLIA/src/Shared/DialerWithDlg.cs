@@ -236,7 +236,7 @@ namespace BELVOLIA.Shared
             DialProgressWorker dialProgressWorker = new DialProgressWorker(param.DialProtocolFileName);
             
             // init the default dialresult 
-            dialResult.DialError = DialError.dwError_DialProgressPreCheckFailed;
+            dialResult.DialError = DialError.IFT_E_PARAMERROR;
             dialResult.HasDialError = true;
 
             // hier noch DialRequestReferer induzieren:
@@ -281,7 +281,7 @@ namespace BELVOLIA.Shared
             // The same object is modified and returned, so result and dialResult are one instance.
             MCommon.Dialer.DialResult result = dialResult;
 
-            if (dialResult.DialError == DialError.dwError_DialProgressUserCanceled)
+            if (dialResult.DialError == DialError.IFT_E_DIAL_BREAKREQUEST)
             {
                 // User have canceled the dialing progress
                 // Only log it
@@ -347,7 +347,7 @@ namespace BELVOLIA.Shared
         {
             MCommon.Dialer.DialResult result = dialResult;
 
-            if (dialResult.DialError == DialError.dwError_DialProgressUserCanceled)
+            if (dialResult.DialError == DialError.IFT_E_DIAL_BREAKREQUEST)
             {
                 // User have canceled the dialing progress
                 // Only log it
@@ -384,7 +384,7 @@ namespace BELVOLIA.Shared
         {
             MCommon.Dialer.DialResult result = dialResult;
 
-            if (dialResult.DialError == DialError.dwError_DialProgressUserCanceled)
+            if (dialResult.DialError == DialError.IFT_E_DIAL_BREAKREQUEST)
             {
                 // User have canceled the dialing progress
                 // Only log it
@@ -401,7 +401,7 @@ namespace BELVOLIA.Shared
                     dialResult.ErrorMessage = string.Format("Verbindungsaufbau Profil {0} fehlgeschlagen. Grund ist {1}",
                         param.ProfileName, dialResult.WLanResult);
             }
-            else if (dialResult.DialError != DialError.dwError_DialProgressOk)
+            else if (dialResult.DialError != DialError.S_OK)
             {
                 // some other error
                 if (dialResult.ErrorRxxNumber != ((UInt32)0x00000000))
@@ -426,14 +426,14 @@ namespace BELVOLIA.Shared
         {
             MCommon.Dialer.DialResult result = dialResult;
 
-            if (dialResult.DialError == DialError.dwError_DialProgressUserCanceled)
+            if (dialResult.DialError == DialError.IFT_E_DIAL_BREAKREQUEST)
             {
                 // User have canceled the dialing progress
                 // Only log it
                 dialResult.HasDialError = true;
                 dialResult.IsDialFinished = true;
             }
-            else if (dialResult.DialError != DialError.dwError_DialProgressOk)
+            else if (dialResult.DialError != DialError.S_OK)
             {
                 // WISPr and portal errors get a generic message and a manual login address. All
                 // other errors get the per-profile message below.
@@ -475,7 +475,7 @@ namespace BELVOLIA.Shared
                             param.ProfileName, dialResult.TalvoZoHSResult);
                 }
             }
-            else if (dialResult.TalvoZoHSResult != MCommon.Dialer.WLANERRES.R0)
+            else if (dialResult.TalvoZoHSResult != MCommon.Dialer.WLANERRES.SUCCESS)
             {
                 // TalvoZoHS error
                 dialResult.ErrorMessage = string.Format("Verbindungsaufbau Profil {0} fehlgeschlagen. Grund ist {1}. Bitte versuchen Sie es erneut.",
@@ -715,7 +715,7 @@ namespace BELVOLIA.Shared
             HangupProgressWorker hangupProgressWorker = new HangupProgressWorker(hangupXml);
 
             // init the default dialresult 
-            dialResult.DialError = DialError.dwError_DialProgressPreCheckFailed;
+            dialResult.DialError = DialError.IFT_E_PARAMERROR;
             dialResult.HasDialError = true;
 
             // hier noch DialRequestReferer induzieren:

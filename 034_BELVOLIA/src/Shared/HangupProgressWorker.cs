@@ -74,7 +74,7 @@ namespace BELVOLIA.Shared
                 // run before one of them while a hanguper is set.
                 switch (_Result.Type)
                     {
-                    case DialerEngineType.WLan:
+                    case DialerEngineType.WLanHS:
                         Connecting.TalvoZoDialer = null;
                         break;
 
@@ -106,7 +106,7 @@ namespace BELVOLIA.Shared
             _HangupParams.DialRequestReferer = dialRequestReferer;
             switch (type)
                 {
-                case DialerEngineType.WLan:
+                case DialerEngineType.WLanHS:
                 // LAN hangups also go through the WLan engine, so _Result is always typed WLan
                 // here.
                 case DialerEngineType.LAN:        // use same engine as for WLAN
@@ -115,7 +115,7 @@ namespace BELVOLIA.Shared
                     result = true;
 
                     // we only need the last result
-                    _Result = new DialResult(DialerEngineType.WLan);
+                    _Result = new DialResult(DialerEngineType.WLanHS);
                     // Setting the shared dialer to null first ends any running process, and the
                     // read on the next line then supplies the engine used for this hangup.
                     Connecting.TalvoZoDialer = null;           // shutdown any running process
@@ -168,7 +168,7 @@ namespace BELVOLIA.Shared
             // marked as aborted and the engine is never asked to hang up.
             if (isBgwCancelled)
                 {
-                _Result.DialError = DialError.ProcessAbortedFromOutside;
+                _Result.DialError = DialError.IFT_E_DIAL_BREAKREQUEST;
                 _Result.WLanResult = SystemErrorCodes.ERROR_CANCELLED;
                 _Result.HasDialError = true;
 
@@ -225,7 +225,7 @@ namespace BELVOLIA.Shared
                 if (isBgwCancelled)
                     {
                     _Result.HasDialError = true;
-                    _Result.DialError = DialError.ProcessAbortedFromOutside;
+                    _Result.DialError = DialError.IFT_E_DIAL_BREAKREQUEST;
                     _Result.WLanResult = SystemErrorCodes.ERROR_CANCELLED;
 
                     this.Debugout("HangupProgressWorker.Hangup Exit with " + _Result.DialError);
@@ -238,7 +238,7 @@ namespace BELVOLIA.Shared
                 {
                 if (_Result.IsDialFinished == false)
                     {
-                    _Result.DialError = DialError.UserCancelled;
+                    _Result.DialError = DialError.IFT_E_DIAL_BREAKREQUEST;
                     _Result.WLanResult = SystemErrorCodes.ERROR_CAN_NOT_COMPLETE;
                     _Result.HasDialError = true;
                     }
@@ -336,7 +336,7 @@ namespace BELVOLIA.Shared
             // Only WLan results carry hotspot and BSSID data worth copying into the stored result.
             switch (_Result.Type)  // existing in call context
                 {
-                case DialerEngineType.WLan:         // copy hotspot result for later analyzing
+                case DialerEngineType.WLanHS:         // copy hotspot result for later analyzing
                     _Result.TalvoZoHSResult = DialResult.TalvoZoHSResult;
                     TalvoZoHSErrortext = _Result.TalvoZoHSResult.ToString();
                     _Result.ConnectedWLanBssid = DialResult.ConnectedWLanBssid;
@@ -355,10 +355,10 @@ namespace BELVOLIA.Shared
 
             // Both Offline and OfflineRetry count as the end of the hangup. The event is set in
             // either case, and IsDialFinished is set only when no error occurred.
-            if (eOnlineState == OnlineState.Offline ||
-                eOnlineState == OnlineState.OfflineRetry)
+            if (eOnlineState == OnlineState.OFFLINE ||
+                eOnlineState == OnlineState.OFFLINE_RETRY)
                 {
-                if (DialError.NoError == lDialError)
+                if (DialError.S_OK == lDialError)
                     {
                     // last Dial attempt was successful
                     this._Result.IsDialFinished = true;                         // final state reached

@@ -97,17 +97,7 @@ namespace Fendavel.MSystemHlp.Web
                     request.Proxy = UserProxySettings != null ? UserProxySettings.CreateWebProxy() : WebRequest.GetSystemWebProxy();
                     _current = request;
                     result.FinalUri = next;
-                    HttpWebResponse response;
-                    try
-                    {
-                        response = (HttpWebResponse)request.GetResponse();
-                    }
-                    catch (WebException ex)
-                    {
-                        response = ex.Response as HttpWebResponse;
-                        if (response == null)
-                            throw;
-                    }
+                    HttpWebResponse response = HttpSession.GetResponse(request);
                     using (response)
                     {
                         result.StatusCode = response.StatusCode;

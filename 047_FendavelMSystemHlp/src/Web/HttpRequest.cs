@@ -103,6 +103,9 @@ namespace Fendavel.MSystemHlp.Web
 
         private readonly object _lock = new object();
         private Thread _thread;
+        // true from Start until the result is about to be delivered, so the result callback (and a caller
+        // woken by it) may start the next request
+        private bool _running;
         private HttpWebRequest _current;
         private volatile bool _stopped;
         private int _requestCounter;
@@ -155,8 +158,9 @@ namespace Fendavel.MSystemHlp.Web
                 return false;
             lock (_lock)
             {
-                if (_thread != null && _thread.IsAlive)
+                if (_running)
                     return false;
+                _running = true;
                 _stopped = false;
                 int counter = ++_requestCounter;
                 _thread = new Thread(() => Run(webCallback, resultCallback, logTag, uri, proxySettings, counter));
@@ -310,6 +314,7 @@ namespace Fendavel.MSystemHlp.Web
                 lock (_lock)
                 {
                     _current = null;
+                    _running = false;
                 }
                 Trace(logTag, "end: " + result.Reason + " " + result.Status);
                 resultCallback(this, result);

@@ -70,17 +70,7 @@ namespace Fendavel.MSystemHlp.Web
                     }
                 }
                 OutputHelper.WriteLine("HttpSession[{0}]: {1} {2}", logTag, request.Method, uri);
-                HttpWebResponse response;
-                try
-                {
-                    response = (HttpWebResponse)request.GetResponse();
-                }
-                catch (WebException ex)
-                {
-                    response = ex.Response as HttpWebResponse;
-                    if (response == null)
-                        throw;
-                }
+                HttpWebResponse response = GetResponse(request);
                 using (response)
                 using (StreamReader reader = new StreamReader(response.GetResponseStream(), encoding ?? Encoding.UTF8))
                 {
@@ -111,6 +101,22 @@ namespace Fendavel.MSystemHlp.Web
                 _current = null;
             }
             return file;
+        }
+
+        /// <summary>The response of the request, an error status (4xx, 5xx) included; other failures throw.</summary>
+        internal static HttpWebResponse GetResponse(HttpWebRequest request)
+        {
+            try
+            {
+                return (HttpWebResponse)request.GetResponse();
+            }
+            catch (WebException ex)
+            {
+                HttpWebResponse response = ex.Response as HttpWebResponse;
+                if (response == null)
+                    throw;
+                return response;
+            }
         }
 
         /// <summary>Aborts a navigation that is still running on another thread.</summary>

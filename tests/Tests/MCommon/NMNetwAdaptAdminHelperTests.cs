@@ -4,15 +4,16 @@ using MCommon.NMNetwAdaptAdminHelper;
 using Xunit;
 
 namespace Tests.MCommon {
+  /// <summary>Tests that change process-wide state (PATH, static settings) run alone, after the others.</summary>
+  [CollectionDefinition("ProcessWide", DisableParallelization = true)]
+  public class ProcessWideCollection { }
+
   /// <summary>
   /// The caller side of the adapter admin helper (job P4): 026 starts the helper program by its name with one
   /// quoted switch per argument and reads its exit code as NMNetwAdaptAdmin_ReturnValues. A script under the
   /// helper's name, found on PATH, records the arguments it is given and exits with a chosen code.
   /// </summary>
-  [CollectionDefinition("ProcessPath", DisableParallelization = true)]
-  public class ProcessPathCollection { }
-
-  [Collection("ProcessPath")] // runs alone: it puts the helper on the process-wide PATH
+  [Collection("ProcessWide")] // it puts the helper on the process-wide PATH
   public class NMNetwAdaptAdminHelperTests {
     static string[] RunWithHelper(int exitCode, Func<NMNetwAdaptAdmin_ReturnValues> call, out NMNetwAdaptAdmin_ReturnValues ret) {
       string dir = Path.Combine(Path.GetTempPath(), "nmadmin_" + Guid.NewGuid().ToString("N"));

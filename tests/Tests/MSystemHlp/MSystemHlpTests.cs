@@ -323,6 +323,7 @@ namespace Tests.MSystemHlp {
   }
 
   /// <summary>The INI files (pidb.ini, AppBaseData.ini, updates.ini) and the XML/DataTable helpers of the push info database.</summary>
+  [Collection("ProcessWide")] // AppBaseIniData.Load sets the process-wide setup data
   public class FileHelperTests : IDisposable {
     readonly string _dir = Path.Combine(Path.GetTempPath(), "fms-" + Guid.NewGuid().ToString("N"));
     public FileHelperTests() { Directory.CreateDirectory(_dir); }

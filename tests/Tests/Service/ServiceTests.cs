@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.IO;
 using System.Net;
+using System.Net.Sockets;
 using System.ServiceModel;
 using System.Threading;
 using Fendavel.MInfraIS2;
@@ -60,9 +61,17 @@ namespace Tests.Service
         }
     }
 
+    [Collection("ProcessWide")] // SrvManag and Managers are process-wide
     public class ServiceTests
     {
-        static int port = 18730 + (System.Diagnostics.Process.GetCurrentProcess().Id % 500) * 4;
+        static int FreePort()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int free = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return free;
+        }
 
         static string NewDataRoot()
         {
@@ -77,13 +86,13 @@ namespace Tests.Service
         [Fact]
         public void ClientRegistersOverTcpAndReceivesAgentReports()
         {
-            int p = Interlocked.Add(ref port, 4);
+            int p = FreePort();
             string tcp = "net.tcp://127.0.0.1:" + p + "/MInfraIS2/ClientInfo";
             SrvManag.Settings = new NameValueCollection
             {
                 { "TcpHostAddress", tcp },
                 { "TcpHostSecurity", "None" },
-                { "InProcBaseAddress", "net.tcp://127.0.0.1:" + (p + 1) + "/MInfraIS2InProc/" },
+                { "InProcBaseAddress", "net.tcp://127.0.0.1:" + FreePort() + "/MInfraIS2InProc/" },
             };
             string root = NewDataRoot();
             SrvManag.Init(root);

@@ -9,6 +9,10 @@ using Fendavel.MInfraIS2.Http;
 using Fendavel.MInfraIS2.Info;
 using System.Text;
 using MInfraIS2Agents;
+using InetAvailability.Agent;
+using AgentState = Fendavel.MInfraIS2.AgentState;
+using InetState = InetAvailability.Agent.AgentState;
+using MInfraIS2Agents.INetAvailability.StateMachine;
 using Xunit;
 
 namespace Tests.ServiceAgents
@@ -79,6 +83,32 @@ namespace Tests.ServiceAgents
         }
 
         public void Dispose() { listener.Close(); }
+    }
+
+    /// <summary>Records what the internet availability state machine tells its agent.</summary>
+    public sealed class InetRecorder : InetStateMachineCallback
+    {
+        public readonly List<string> Calls = new List<string>();
+        public void ChangeDorrolorTimer(int interval) { Calls.Add("DorrolorTimer " + interval); }
+        public void UpdateOnlineStateConnection(INetSMDorrolorResult res) { Calls.Add("Online " + res.Found); }
+        public bool UpdateRemoteIp(string WANIpAddr) { Calls.Add("RemoteIp " + WANIpAddr); return true; }
+        public void ChangeRemoteIPTimer(int interval) { Calls.Add("RemoteIpTimer " + interval); }
+        public void UpdateOnlineStateConnectionRtrInfo(string rtrSerialNumber) { Calls.Add("Router " + rtrSerialNumber); }
+        public void RouteLostDorrolorWaiting() { Calls.Add("PortalLost"); }
+        public bool UpdateCaptivePortal(string CaptivePortalAddr) { Calls.Add("Portal " + CaptivePortalAddr); return true; }
+        public void ChangeCaptivePortalTimer(int interval) { Calls.Add("PortalTimer " + interval); }
+    }
+
+    /// <summary>An agent client that records what the session asks of it.</summary>
+    sealed class RecordingAgentClient : AgentClients.IAgentLifecycle
+    {
+        public readonly List<string> Calls = new List<string>();
+        public void Start() { Calls.Add("Start"); }
+        public void Stop() { Calls.Add("Stop"); }
+        public void Reconnect() { Calls.Add("Reconnect"); }
+        public void SetPrio(AgentPrio prio) { Calls.Add("Prio " + prio.Prio); }
+        public void Close() { Calls.Add("Close"); }
+        public void Dispose() { Calls.Add("Dispose"); }
     }
 
     public class AgentsATests
@@ -242,6 +272,130 @@ namespace Tests.ServiceAgents
                 Assert.Equal(HttpReqResult.ErrorWebException, rec.Special.HttpReqResult);
                 lock (page.Requests) Assert.Equal(5, page.Requests.Count);
             }
+        }
+    
+        static RouterDecisionMachine NewMachine(InetRecorder rec)
+        {
+            return new RouterDecisionMachine(rec, null, null, "adapter-1", null);
+        }
+
+        static void Online(IStateMachineEvents m, bool found)
+        {
+            m.OnDorrolorResult(new INetSMDorrolorResult { Found = found, RequestSendTime = DateTime.Now });
+        }
+
+        // S4: started, the machine checks availability, then connectivity, and stays in the internet
+        // check while the online check answers; each result goes to the agent.
+        [Fact]
+        public void InetMachineGoesOnlineThroughItsChecks()
+        {
+            var rec = new InetRecorder();
+            var m = NewMachine(rec);
+            IStateMachineEvents ev = m;
+            Assert.Equal(InetState.Stopped, m.CurrentState);
+
+            ev.Begin();
+            Assert.Equal(InetState.Availability, m.CurrentState);
+            Online(ev, true);
+            Assert.Equal(InetState.Connectivity, m.CurrentState);
+            Online(ev, true);
+            Assert.Equal(InetState.InternetCheck, m.CurrentState);
+            Online(ev, true);
+            Assert.Equal(InetState.InternetCheck, m.CurrentState);
+            Assert.Equal(new[] { "Online True", "Online True", "Online True" }, rec.Calls);
+
+            Online(ev, false);
+            Assert.Equal(InetState.Connectivity, m.CurrentState);
+            ev.Stop();
+            Assert.Equal(InetState.Stopped, m.CurrentState);
+        }
+
+        [Fact]
+        public void InetMachineAsksTheRouterAfterTheConnectivityRetries()
+        {
+            var rec = new InetRecorder();
+            var m = NewMachine(rec);
+            IStateMachineEvents ev = m;
+            ev.Begin();
+            Online(ev, true);
+            for (int i = 0; i < 7; i++)
+            {
+                Assert.Equal(InetState.Connectivity, m.CurrentState);
+                Online(ev, false);
+            }
+            Assert.Equal(InetState.RouterCheck, m.CurrentState);
+
+            ev.OnRouterFound(new INetSMRouter { KeyIdentifier = "SN1", IsWANConnected = true, WANIpAddr = "198.51.100.7", SignalTyp = MInfraIS2Agents.INetAvailability.StateMachine.SignalTyp.Update });
+            Assert.Equal(InetState.RouterPublicIp, m.CurrentState);
+            Assert.Contains("Router SN1", rec.Calls);
+            Assert.Contains("RemoteIp 198.51.100.7", rec.Calls);
+
+            ev.OnRemoteIpResult(new INetSMRemoteIpResult { Found = true, WANIpAddr = "198.51.100.7" });
+            Assert.Equal(InetState.WaitingForRouter, m.CurrentState);
+            Online(ev, true);
+            Assert.Equal(InetState.InternetCheck, m.CurrentState);
+        }
+
+        [Fact]
+        public void InetMachineRoutingDecisionsAndNetworkDown()
+        {
+            var rec = new InetRecorder();
+            var m = NewMachine(rec);
+            IStateMachineEvents ev = m;
+
+            // no transition from Stopped other than Started: an error leaves it stopped
+            ev.OnError(this);
+            Assert.Equal(InetState.Stopped, m.CurrentState);
+
+            ev.Begin();
+            Online(ev, false);
+            Assert.Equal(InetState.NetworkDown, m.CurrentState);
+            Online(ev, false);
+            Assert.Equal(InetState.NetworkDown, m.CurrentState);
+            Online(ev, true);
+            Assert.Equal(InetState.Connectivity, m.CurrentState);
+
+            // a changed router is asked at once; one without WAN leads to the routing decision
+            ev.OnRouterFound(new INetSMRouter { KeyIdentifier = "A", IsWANConnected = true, SignalTyp = MInfraIS2Agents.INetAvailability.StateMachine.SignalTyp.Update });
+            Assert.Equal(InetState.Connectivity, m.CurrentState);
+            ev.OnRouterFound(new INetSMRouter { KeyIdentifier = "B", IsWANConnected = true, SignalTyp = MInfraIS2Agents.INetAvailability.StateMachine.SignalTyp.Update });
+            Assert.Equal(InetState.RouterCheck, m.CurrentState);
+            ev.OnRouterFound(new INetSMRouter { KeyIdentifier = "B", IsWANConnected = false, SignalTyp = MInfraIS2Agents.INetAvailability.StateMachine.SignalTyp.Update });
+            Assert.Equal(InetState.RoutingDecision, m.CurrentState);
+            Online(ev, false);
+            Assert.Equal(InetState.DelayedDecision, m.CurrentState);
+            Online(ev, false);
+            Assert.Equal(InetState.RouterCheck, m.CurrentState);
+
+            ev.OnCaptivePortalResult(new INetSMCaptivePortalResult { Found = true, CaptivePortalAddr = "http://portal.invalid/login" });
+            Assert.Equal("Portal http://portal.invalid/login", rec.Calls.Last());
+            ev.OnError(this);
+            Assert.Equal(InetState.NetworkDown, m.CurrentState);
+        }
+    
+        // The agent session of an adapter hands a new priority to its agent clients once, keeps
+        // results only of the agents it knows, and closes them at its end.
+        [Fact]
+        public void AgentSessionSpreadsPrioAndClosesItsAgents()
+        {
+            var session = new AgentClients.AgentSession();
+            var client = new RecordingAgentClient();
+            session.AddAgent("ipmac", client);
+            session.ApplyPrio(new AgentPrio(3));
+            session.ApplyPrio(new AgentPrio(3));
+            PrioChange change = session.RequestPrioChange();
+            Assert.Equal(3, change.actPrio.Prio);
+            Assert.Equal(1, change.lastPrio.Prio);
+
+            var result = new IPMacResult { AdapterDeviceID = "dev" };
+            Assert.True(session.IsKnownAgent("ipmac"));
+            Assert.False(session.IsKnownAgent("other"));
+            session.ReportIpMacResult(result, "ipmac");
+            Assert.Same(result, session.GetIpMacResult("ipmac"));
+
+            session.Dispose();
+            Assert.Equal(new[] { "Prio 1", "Start", "Prio 3", "Reconnect", "Close", "Dispose" }, client.Calls);
+            Assert.False(session.IsKnownAgent("ipmac"));
         }
     }
 }

@@ -80,7 +80,7 @@ namespace Tests.ServiceAgents
                 File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "router-state.txt"))))
             {
                 router.Start();
-                MacAddress mac = new MacAddress("02:00:00:00:0B:01");
+                MacAddress mac = new MacAddress(System.Net.NetworkInformation.PhysicalAddress.Parse("020000000B01").ToString());
                 RtrCredentialStorage.Instance()[mac] = new RtrCredentials { User = "admin", Password = "secret" };
                 try
                 {
@@ -116,6 +116,117 @@ namespace Tests.ServiceAgents
                     RtrCredentials removed;
                     RtrCredentialStorage.Instance().TryRemove(mac, out removed);
                 }
+            }
+        }
+
+        /// <summary>The agent base rules through the router I2 agent: starts only after Init, Init
+        /// once, pause only while running; a master worker that ends with an error resets the
+        /// session to NotInit with its code as the last error (here: the SSDP search has no native
+        /// library).</summary>
+        [Fact]
+        public void AgentStateRulesAndMasterWorkerFailure()
+        {
+            WithService(delegate
+            {
+                AgentRouterI2IF agent = new AgentRouterI2IF();
+                IAgentRouterI2 i2 = agent;
+                Assert.Equal(AgentReturn.ErrorNotAllowed, i2.Start(new AgentPrio(1), "192.0.2.1", Guid.NewGuid()));
+                Assert.Equal(AgentReturn.OK, agent.Init());
+                Assert.Equal(AgentState.Idle, agent.GetState().actState);
+                Assert.Equal(AgentReturn.ErrorInitAlready, agent.Init());
+                Assert.Equal(AgentReturn.ErrorNotAllowed, agent.Pause());
+                Assert.Equal(AgentReturn.ErrorNotAllowed, i2.GetHostList());
+                Assert.Equal(AgentReturn.ErrorParameter, i2.Start(new AgentPrio(1), "", Guid.NewGuid()));
+                Assert.Equal(AgentState.Idle, agent.GetState().actState);
+
+                Assert.Equal(AgentReturn.OK, i2.Start(new AgentPrio(1), "192.0.2.1", Guid.NewGuid()));
+                for (int i = 0; i < 100 && agent.GetState().actState != AgentState.NotInit; i++)
+                    Thread.Sleep(100);
+                Assert.Equal(AgentState.NotInit, agent.GetState().actState);
+                Assert.Equal(-1, agent.GetLastError());
+                agent.Dispose();
+            });
+        }
+
+        /// <summary>The router agent's detection back-off: 0 s at first, 5 s after a change, then
+        /// doubling up to 80 s while the detection finds nothing new; a changed result starts over.</summary>
+        [Fact]
+        public void RouterDetectionBacksOffWhileNothingChanges()
+        {
+            DetectionMonitor monitor = new DetectionMonitor(null);
+            Assert.Equal(0, monitor.CurrentPeriod);
+            Assert.True(monitor._Evaluate(null));
+            Assert.Equal(5000, monitor.CurrentPeriod);
+            int[] expected = { 10000, 20000, 40000, 80000, 80000 };
+            foreach (int period in expected)
+            {
+                Assert.False(monitor._Evaluate(null));
+                Assert.Equal(period, monitor.CurrentPeriod);
+            }
+
+            TDetectResult router = new TDetectResult { m_bLastDetectSuccessfull = true, m_strSerialNumber = "S1", m_strRouterAddress = "192.168.2.1" };
+            Assert.True(monitor._Evaluate(new TRtrAgentDetectionEventArgs(router, 1)));
+            Assert.Equal(5000, monitor.CurrentPeriod);
+            Assert.False(monitor._Evaluate(new TRtrAgentDetectionEventArgs(router, 1)));
+            Assert.Equal(10000, monitor.CurrentPeriod);
+            router.m_bIsWANConnected = true;
+            Assert.True(monitor._Evaluate(new TRtrAgentDetectionEventArgs(router, 1)));
+            Assert.Equal(5000, monitor.CurrentPeriod);
+        }
+
+        /// <summary>S: the mobile volume agent reads the volume of the mobile connection from the
+        /// volume service (the override URL, a loopback page here) and writes it to the
+        /// connection's object.</summary>
+        [Fact]
+        public void MobileVolumeAgentWritesTheVolumeToTheConnection()
+        {
+            int port = FreePort();
+            using (HttpListener page = new HttpListener())
+            {
+                page.Prefixes.Add("http://*:" + port + "/volume/");
+                page.Start();
+                Thread server = new Thread(delegate()
+                {
+                    while (page.IsListening)
+                    {
+                    HttpListenerContext ctx;
+                    try { ctx = page.GetContext(); } catch (Exception) { return; }
+                    byte[] body = System.Text.Encoding.UTF8.GetBytes(
+                        "{\"Title\":\"Day pass\",\"PassName\":\"Pass 1\",\"InitialVolume\":1000,\"UsedVolume\":250,\"UsedPercentage\":25,\"RemainingSeconds\":3600,\"IsRoaming\":false}");
+                    ctx.Response.ContentType = "application/json";
+                    ctx.Response.OutputStream.Write(body, 0, body.Length);
+                    ctx.Response.Close();
+                    }
+                });
+                server.IsBackground = true;
+                server.Start();
+
+                WithService(delegate
+                {
+                    System.Diagnostics.Trace.Listeners.Add(new System.Diagnostics.TextWriterTraceListener("/tmp/agentsB/trace.txt")); System.Diagnostics.Trace.AutoFlush = true; //DEBUGX
+                    System.Diagnostics.Trace.WriteLine("DIRECT " + new WebClient().DownloadString("http://127.0.0.1:" + port + "/volume/")); //DEBUGX
+                    DBCMIOBWorker db = new DBCMIOBWorker();
+                    db.StartManagMIOBs("test");
+                    db.TA_ConnectionCreateWriteData(ConnectionType.MBN, "mobile-1", "test", (ref CMIOB_Connection c) => true);
+
+                    AgentalvoZoVolumeIF agent = new AgentalvoZoVolumeIF();
+                    Assert.Equal(AgentReturn.OK, agent.Init());
+                    Assert.Equal(AgentReturn.OK, agent.StartalvoZoVolumeScan(new AgentPrio(1), "mobile-1", ConnectionType.MBN,
+                        DateTime.Now, "http://127.0.0.1:" + port + "/volume/"));
+                    CMIOB_Connection connection = null;
+                    for (int i = 0; i < 300 && (connection == null || connection.MobileVolData == null); i++)
+                    {
+                        Thread.Sleep(100);
+                        connection = ((IManagMIOBDatabase)db).FindCMIOB_Connection(ConnectionType.MBN, "mobile-1");
+                    }
+                    Assert.True(connection.MobileVolData != null, Footprint(agent, "State") + " " + Footprint(agent, "LastUpdate") + " " + Footprint(agent, "Connection"));
+                    Assert.Equal(250, connection.MobileVolData.UsedVolume);
+                    Assert.Equal("Pass 1", connection.MobileVolData.PassName);
+                    Assert.True(connection.IsApolloAvailable());
+                    Assert.Equal(AgentReturn.OK, agent.Abort());
+                    agent.Dispose();
+                    db.StopManagMIOBs();
+                });
             }
         }
     }

@@ -16,6 +16,12 @@ namespace InetAvailability.Agent
         {
             LogEntry(" Warning ", msg);
         }
+
+        /// <summary> The transition handler of the state just entered. </summary>
+        protected void CreateStateHandler(AgentState state)
+        {
+            stateHandler = stateFactory.CreateHandler(state);
+        }
     }
 
     /// <summary>
@@ -201,7 +207,7 @@ namespace InetAvailability.Agent
         {
             if (ChangeState(trans))
             {
-                stateHandler = stateFactory.CreateHandler(trans);
+                CreateStateHandler(trans);
             }
             else
             {

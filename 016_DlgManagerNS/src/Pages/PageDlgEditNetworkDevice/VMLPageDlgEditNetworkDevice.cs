@@ -313,9 +313,17 @@ namespace DlgManagerNS.Pages.PageDlgEditNetworkDevice
             }
         }
 
+        /// <summary>
+        /// After a pick: the reset button is offered while the picked icon is not the default of the
+        /// device type. A cleared selection leaves it as it is.
+        /// </summary>
         internal void ChangeResetToDefaultVisibility()
         {
-            
+            if (param == null || param.NetworkDevice == null || vm.SelectedItemSearchComboBox.Value == null)
+                return;
+            bool isDefault = vm.SelectedItemSearchComboBox.Value.UserInfoIconIndex
+                == (int)GetUserInfoIconFromNetworkDeviceType(param.NetworkDevice.Type, param.NetworkDevice.IsFritzBox);
+            vm.ResetImageToDefaultVisibility.Value = isDefault ? Visibility.Hidden : Visibility.Visible;
         }
 
         #endregion

@@ -63,11 +63,24 @@ namespace DlgManagerNS.Pages.PageDlgMiniNM
 		public VMPageDlgMiniNM vm { get { return GetVM<VMPageDlgMiniNM>(); } }
         #endregion VMLPage access ...
 
+		private Fendavel.Transferrate.IRegisterForTransferRate _transferRateSource;
+		private Fendavel.Transferrate.BwInfoHandler _bwInfoHandler;
+
+		/// <summary>
+		/// Registers with the program's transfer rate source; the rates come as kBit/s (NormTokBitperSecond)
+		/// to BwInfoHandler, source errors are dropped.
+		/// </summary>
 		void InitTransferRateInformationSource()
 		{
-            
-            
-        }
+			if (_transferRateSource != null)
+				return;
+			_transferRateSource = _lorravexAppModelMain.GetTransferRateInformationSource();
+			if (_transferRateSource == null)
+				return;
+			_bwInfoHandler = (upload, download, interval, source) => BwInfoHandler(upload, download);
+			_transferRateSource.RegisterWithSource(_bwInfoHandler, _tFactory.GetDebugTracer(),
+				NormTokBitperSecond, NormTokBitperSecond, delegate(Exception e) { }, "MiniNM");
+		}
 
 		Double NormTokBitperSecond(Double value)
 		{ 
@@ -91,8 +104,11 @@ namespace DlgManagerNS.Pages.PageDlgMiniNM
 
 		void UninitTransferRateInformationSource()
 		{
-
-
+			if (_transferRateSource != null)
+			{
+				_transferRateSource.UnregisterFromSource(_bwInfoHandler);
+				_transferRateSource = null;
+			}
 		}
 
 		public override void OnInitPage()

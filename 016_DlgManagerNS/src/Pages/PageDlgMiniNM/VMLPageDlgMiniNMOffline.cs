@@ -149,10 +149,14 @@ namespace DlgManagerNS.Pages.PageDlgMiniNM
 
         internal void StartWizAcc()
         {
+            if (_lorravexAppModelMain != null)
+                _lorravexAppModelMain.WizAccCall(MainWindowType.MiniNM);
         }
 
         internal void NewConnection()
         {
+            if (_lorravexAppModelMain != null)
+                _lorravexAppModelMain.WizConnCallCnfNew(MainWindowType.MiniNM);
         }
 
         #endregion

@@ -115,10 +115,16 @@ namespace DlgManagerNS.Pages.PageDlgMiniNM
 
         internal void ChangeTopmost(bool? value)
         {
+            VMLMainBase main = _PM != null ? _PM.GetVMLMainBase() : null;
+            if (main != null && value.HasValue)
+                main.OnChangeWndTopMost(value.Value);
         }
 
         internal void ChangeShowInTaskbar(bool? value)
         {
+            VMLMainBase main = _PM != null ? _PM.GetVMLMainBase() : null;
+            if (main != null && value.HasValue)
+                main.OnChangeWndShowInTaskbar(value.Value);
         }
     }
 } //end of namespace DlgManagerNS.Pages.PageDlgMiniNM

@@ -21,6 +21,15 @@ namespace ObmeRia.MView.BaseClasses
 		}
 
 		/// <summary>
+		/// Handler of the Loaded event of the page's view (034 VML_OM2b_FullPageBase): hands on to the linked VML.
+		/// </summary>
+		public void OnLoaded(object sender, System.Windows.RoutedEventArgs e)
+		{
+			if (_vml != null)
+				_vml.OnLoaded();
+		}
+
+		/// <summary>
 		/// Null outside debug builds when no VML of that type is linked.
 		/// </summary>
 		public T GetVML<T>() where T : VMLPageBase

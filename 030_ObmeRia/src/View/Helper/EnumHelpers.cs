@@ -213,7 +213,8 @@ namespace ObmeRia.View.Helper
     {
         Public = 0,
         Private,
-        DomainAuthenticated
+        DomainAuthenticated,
+        Unknown
     }
 
     /// <summary>

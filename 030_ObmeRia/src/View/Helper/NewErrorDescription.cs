@@ -31,6 +31,13 @@ namespace ObmeRia.View.Helper
     {
         #region data
 
+        // the setting keys the WLAN profile descriptions (034 VMLOM2Helper) set
+        public const string CReserveWLANProfileKeyEmpty = "ReserveWLANProfileKeyEmpty";
+        public const string CReserveImageElementName = "ReserveImageElementName";
+        public const string CEnableWaitingCursor = "EnableWaitingCursor";
+        public const string CSetErrorMarks = "SetErrorMarks";
+        public const string CMarkFieldSSID = "MarkFieldSSID";
+
         public NewErrorDescription DefaultValues;
         public string strErrorKey;
         private string _focus_key;

@@ -225,6 +225,7 @@ namespace ObmeRia.View.Helper
             openHsFinder,
             unknown,
             openAccounting,
+            MobilePassBrirenix,
         }
         public ItemID    ID { get; set; }
         public bool      isLastEntry { get; set; }

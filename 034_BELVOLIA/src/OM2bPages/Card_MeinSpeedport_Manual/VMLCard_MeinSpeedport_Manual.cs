@@ -1200,7 +1200,7 @@ namespace BELVOLIA.OM2bPages.Card_MeinSpeedport_Manual
             }
             res = DlgPassword.Show(_PM.wndOwnable, "", dlgTitel,
                 DlgPassword.DlgPassword_Option.DlgPassword__3_Cancel_OK,
-                router, "", ref newRTRUser, ref newRTRPwd, ref saveToftp);
+                router, "", out newRTRUser, out newRTRPwd, out saveToftp);
 
             // The overlay is set again after the modal dialog, because the dialog may have cleared
             // it on closing.

@@ -342,7 +342,7 @@ namespace BELVOLIA.Pages.PageConnCnfNetw2
                     return;
                 }
 
-                LocalShareHelper_Network_Category category = LocalShareHelper_Network_Category.LocalShareHelper_Network_Category_Unauthenticated;
+                LocalShareHelper_Network_Category category = LocalShareHelper_Network_Category.None;
                 // A null category is handled as Unknown, which offers switching to public.
                 switch (selectedConnEntry.ConnectionCategory ?? ObmeRia.View.Helper.VMConnectionCategory.Unknown)
                 {
@@ -775,7 +775,7 @@ namespace BELVOLIA.Pages.PageConnCnfNetw2
                             &&  (entry.Value.ConnState == VMConnectionState.Connected))
                         {
                             entry.Value.ConnState = VMConnectionState.Disconnected;
-                            entry.Value.SetConnectionCategory(Fendavel.MInfraIS2.Info.NetworkCategory.Unauthenticated, Guid.Empty);
+                            entry.Value.SetConnectionCategory(Fendavel.MInfraIS2.Info.NetworkCategory.NotAvailable, Guid.Empty);
                             vm.Connections.View.Refresh();
                         }
                         
@@ -839,7 +839,7 @@ namespace BELVOLIA.Pages.PageConnCnfNetw2
                     return;
                 }
             } 
-            else if (changedCMIOBConn.eConnectionType == Fendavel.MInfraIS2.Info.ConnectionType.Adapter)
+            else if (changedCMIOBConn.eConnectionType == Fendavel.MInfraIS2.Info.ConnectionType.LAN)
             {
                 // A wired adapter entry matches by device ID. Only the category is updated, and
                 // its connection state comes from the adapter fill.
@@ -898,7 +898,7 @@ namespace BELVOLIA.Pages.PageConnCnfNetw2
                 if (entry.Value.ConnState != VMConnectionState.Disconnected)
                 {
                     entry.Value.ConnState = VMConnectionState.Disconnected;
-                    entry.Value.SetConnectionCategory(Fendavel.MInfraIS2.Info.NetworkCategory.Unauthenticated, Guid.Empty);
+                    entry.Value.SetConnectionCategory(Fendavel.MInfraIS2.Info.NetworkCategory.NotAvailable, Guid.Empty);
                     if(wlanList)
                     {
                         vm.ConnectionsWLAN.View.Refresh();

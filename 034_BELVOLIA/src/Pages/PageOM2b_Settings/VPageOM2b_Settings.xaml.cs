@@ -46,6 +46,7 @@ namespace BELVOLIA.Pages.PageOM2b_Settings
             _vm.PageLoaded( sender, e );
 
             _vm.TopNavigation = TopNavigation;
+            _vm.TopNavigation.Command = VMPageOM2b_Settings.CMDNavigTakeAction;
             _vm.TopNavigation.SelectionIndex = _vm.selectionIndex.Value; // Wert aus dem ViewModelTeil in der Oberfläche darstellen
 
 

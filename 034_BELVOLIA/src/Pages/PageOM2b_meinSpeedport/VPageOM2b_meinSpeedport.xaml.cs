@@ -46,6 +46,7 @@ namespace BELVOLIA.Pages.PageOM2b_meinSpeedport
 			_vm.PageLoaded(sender, e);
 
 			_vm.TopNavigation = this.TopNavigation;
+			_vm.TopNavigation.Command = VMPageOM2b_meinSpeedport.CMDNavigTakeAction;
 			_vm.TopNavigation.SelectionIndex = _vm.selectionIndex.Value;
 		}
 	}//eof public partial class VPageOM2b_meinSpeedport : Page

@@ -484,7 +484,7 @@ namespace BELVOLIA.Shared.MView
             profile.KeyIndex = 0;
             switch (EncType)
             {
-                case WLanBssidFlatEncType.WEP_40:
+                case WLanBssidFlatEncType.WEP64:
                     {
                         profile.KeyIndex = 0;
                         needKey = true;
@@ -499,7 +499,7 @@ namespace BELVOLIA.Shared.MView
                         profile.Authentication = Dot11AuthAlgorithm.DOT11_AUTH_ALGO_WPA_PSK;
                     }
                     break;
-                case WLanBssidFlatEncType.WPA2_802_1X:
+                case WLanBssidFlatEncType.WPA2:
                     {
                         needKey = true;
                         profile.Encryption = Dot11CipherAlgorithm.DOT11_CIPHER_ALGO_CCMP;
@@ -979,7 +979,7 @@ namespace BELVOLIA.Shared.MView
                         {
                             if (entry.eConnectionType == ConnectionType.WLAN)
                             {
-                                if (entry.WLANConnectedState == WlanConnectionState.wlan_Connected)
+                                if (entry.WLANConnectedState == WlanConnectionState.Connected)
                                 {
                                     CMIOB_WLanProfile prof = _lorravexMM.MisMain<CMIOB_WLanProfile>(mm => mm.GetWLanProfile4Ssid(entry.AdapterGUID, entry.LastWLANSSID, true));
                                     if (prof != null)
@@ -1076,7 +1076,7 @@ namespace BELVOLIA.Shared.MView
 
             switch (dialResult.DialError)
             {
-                case DialError.ERROR_SUCCESS:
+                case DialError.S_OK:
                     ret = true;
                     ForceRasRefreshCommand(ProfName);
                     break;
@@ -1114,7 +1114,7 @@ namespace BELVOLIA.Shared.MView
 
             switch (dialResult.DialError)
             {
-                case DialError.ERROR_SUCCESS:
+                case DialError.S_OK:
                     ret = true;
                     ForceWLanRefreshCommand(cProfGuidString, cProf);
                     break;
@@ -1166,7 +1166,7 @@ namespace BELVOLIA.Shared.MView
 
             switch (dialResult.DialError)
             {
-                case DialError.ERROR_SUCCESS:
+                case DialError.S_OK:
                     ret = true;
                     ForceWLanRefreshCommand(cProfGuidString, cProf);
                     break;
@@ -1219,7 +1219,7 @@ namespace BELVOLIA.Shared.MView
 
             switch (dialResult.DialError)
             {
-                case DialError.ERROR_SUCCESS:
+                case DialError.S_OK:
                     ret = true;
                     break;
             }
@@ -1427,30 +1427,30 @@ namespace BELVOLIA.Shared.MView
         }
 
         /// <summary>
-        /// Members not listed map to HotspotUnknown.
+        /// Members not listed map to unknown.
         /// </summary>
         private HotSpotType ConvertFromHotSpotType(HotSpotFakeSSID hotSpotType)
         {
-            HotSpotType ret = HotSpotType.HotspotUnknown;
+            HotSpotType ret = HotSpotType.unknown;
             switch (hotSpotType)
             {
                 case HotSpotFakeSSID.TalvoZo:
-                    ret = HotSpotType.HotspotTalvozo;
+                    ret = HotSpotType.talvozo;
                     break;
                 case HotSpotFakeSSID.TalvoZoDB:
-                    ret = HotSpotType.HotspotTalvozoDB;
+                    ret = HotSpotType.talvozoDB;
                     break;
                 case HotSpotFakeSSID.O2OnlineToEuropean:
-                    ret = HotSpotType.HotspotEuropean;
+                    ret = HotSpotType.O2European;
                     break;
                 case HotSpotFakeSSID.O2OnlineToGlobal:
-                    ret = HotSpotType.HotspotGlobal;
+                    ret = HotSpotType.O2Global;
                     break;
                 case HotSpotFakeSSID.TalvoZoUK:
-                    ret = HotSpotType.HotspotUK;
+                    ret = HotSpotType.talvozoUK;
                     break;
                 case HotSpotFakeSSID.FonHotspot:
-                    ret = HotSpotType.HotspotFon;
+                    ret = HotSpotType.Brirenix_FON;
                     break;
                 default:
                     break;
@@ -1577,19 +1577,19 @@ namespace BELVOLIA.Shared.MView
                 if (CheckProfileMismatchReturn.MismatchAndAbort == ret)
                 {
                     dialResult = new DialResult(DialerEngineType.WLanHS);
-                    dialResult.DialError = DialError.WIFI_DIAL_CANCEL_BY_USER;
+                    dialResult.DialError = DialError.IFT_E_DIAL_WLANUSERBREAK;
                     dialResult.HasDialError = true;
                 }
                 else if (CheckProfileMismatchReturn.MismatchAndNoGUI == ret)
                 {
                     dialResult = new DialResult(DialerEngineType.WLanHS);
-                    dialResult.DialError = DialError.WIFI_DIAL_CANCEL_BY_USER;
+                    dialResult.DialError = DialError.IFT_E_DIAL_WLANUSERBREAK;
                     dialResult.HasDialError = true;
                 }
                 else if (CheckProfileMismatchReturn.MismatchAndSolve == ret)
                 {
                     dialResult = new DialResult(DialerEngineType.WLanHS);
-                    dialResult.DialError = DialError.WIFI_DIAL_CANCEL_BY_USER;
+                    dialResult.DialError = DialError.IFT_E_DIAL_WLANUSERBREAK;
                     dialResult.HasDialError = true;
                 }
 
@@ -1799,7 +1799,7 @@ namespace BELVOLIA.Shared.MView
             else
             {
                 dialResult = new DialResult(DialerEngineType.TalvoZoHS);
-                dialResult.DialError = DialError.WIFI_DIAL_NO_WLAN_PROFILE;
+                dialResult.DialError = DialError.IFT_E_DIAL_WLANPROFILENOTFOUND;
                 dialResult.HasDialError = true;
             }
             return dialResult;

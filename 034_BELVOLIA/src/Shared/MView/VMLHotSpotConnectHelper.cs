@@ -108,7 +108,7 @@ namespace BELVOLIA.Shared.MView
 			{
 				// Any exception is passed to the shared error helper and null is returned, so
 				// callers must handle a null result as well as an error code.
-				ParameterTester.generateApplicationException(ex);
+				ParameterTester.generateApplicationException(ex, true, ex.Message);
 				return null;
 			}
 		}

@@ -315,18 +315,15 @@ namespace BELVOLIA.Shared.MView
                                               System.Action CredentialsErrorGotoConfig)
         {    switch (dialResult.Type)
                 {
-                    case DialerEngineType.WLanProfile:
+                    case DialerEngineType.WLanHS:
                         ShowWLANErrorDlgOnly(dialResult, safeOwner,
                             // this method will invoke low level window, CheckAction.Invoke should fire in this low level window context 
                                             dailRes => {CredentialsErrorGotoConfig();});
                         break;
-                    case DialerEngineType.WISPr:
+                    case DialerEngineType.TalvoZoHS:
                         ShowHotSpotErrorDlgOnly(dialResult, safeOwner,
                              // this method will invoke low level window, CheckAction.Invoke should fire in this low level window context 
                                                dailRes => {CredentialsErrorGotoConfig();});
-                        break;
-                    case DialerEngineType.WEP:
-                    case DialerEngineType.WPA:
                         break;
                 }
 
@@ -761,7 +758,7 @@ namespace BELVOLIA.Shared.MView
                                         // connection wizard opens.
                                         if (vMDToConnect.WLanProfileExists
                                             ||
-                                            (vMDToConnect.Encrypt == NDIS_802_11_WEP_STATUS.WEPEnabled &&
+                                            (vMDToConnect.Encrypt == WlanHelper.WLanBssidFlatEncType.WEP &&
                                              !vMDToConnect.IsHiddenFake)
                                             )
                                         {
@@ -994,11 +991,11 @@ namespace BELVOLIA.Shared.MView
             bool ret = false;
             switch (dialResult.Type)
             {
-                case DialerEngineType.WLanProfile:
+                case DialerEngineType.WLanHS:
                     switch (dialResult.DialError)
                     {
                         case DialError.WLanProfileKeyAndEncryptionMismatch:
-                        case DialError.WLanProfileKeyMissing:
+                        case DialError.IFT_E_DIAL_WPAX_INCOMPATIBLE_SETTINGS:
                             ret = true;
                             break;
                         case DialError.WLanProfileNumberOfCharacters:
@@ -1023,9 +1020,7 @@ namespace BELVOLIA.Shared.MView
                             break;
                     }
                     break;
-                case DialerEngineType.WEP:
-                case DialerEngineType.WISPr:
-                case DialerEngineType.WPA:
+                case DialerEngineType.TalvoZoHS:
                     break;
             }
             return ret;
@@ -1240,7 +1235,7 @@ namespace BELVOLIA.Shared.MView
 
             String keyValue = String.Empty;
             if (aEncType !=
-                WlanHelper.WLanBssidFlatEncType.None)
+                WlanHelper.WLanBssidFlatEncType.Open)
             {
                 // The key is written only when a password change was asked for, or when a
                 // non-empty password must be forced over a profile key that was empty. Otherwise

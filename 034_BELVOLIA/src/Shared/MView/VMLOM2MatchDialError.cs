@@ -129,11 +129,11 @@ namespace BELVOLIA.Shared.MView
         internal static bool IsUserBreakError(DialResult dialResult)
         {
             // A dial error counts as a real failure unless it is one of the two user-break codes,
-            // or DontUnderstand paired with the WLAN unload reason.
+            // or a WLAN API error paired with the WLAN unload reason.
             if ((dialResult.HasDialError) &&
-                (dialResult.DialError != DialError.Status_DIAL_USER_BREAK) &&
-                (dialResult.DialError != DialError.Status_Other_Error_CONNECT_USER_BREAK) &&
-                !((dialResult.DialError == DialError.DontUnderstand) &&
+                (dialResult.DialError != DialError.IFT_E_DIAL_MSDUNUSERBREAK) &&
+                (dialResult.DialError != DialError.IFT_E_DIAL_WLANUSERBREAK) &&
+                !((dialResult.DialError == DialError.IFT_E_DIAL_WLANAPIERROR) &&
                   (dialResult.WLanDialReason == Fendavel.MSystemHlp.WLAN.WlanReasonCode.WLAN_REASON_CODE_UNLOAD)))
             {
                 return false;
@@ -176,25 +176,25 @@ namespace BELVOLIA.Shared.MView
                 // failures below keep OK.
                 case DialError.Status_WZC_FAILED_NET_SECURITY_MISMATCH:
                     errMsg = VMLOM2MatchDialError.GetErrorMsg(WLANMsgTypes.UC_029c_Key_ov_w_14);
-                    selectButton = DlgManagerNS.OM2MessageBoxButton.Cancel;
+                    selectButton = DlgManagerNS.OM2MessageBoxButton.OKCancel;
                     break;
                 case DialError.Status_WZC_FAILED_INVALID_AUTH_MODES:
                 case DialError.Status_WZC_CONFIG_PARAM_NOT_FOUND:
                     errMsg = VMLOM2MatchDialError.GetErrorMsg(WLANMsgTypes.UC_029c_Key_ov_w_14);
-                    selectButton = DlgManagerNS.OM2MessageBoxButton.Cancel;
+                    selectButton = DlgManagerNS.OM2MessageBoxButton.OKCancel;
                     break;
                 // These codes point to a temporary condition. The retry text is shown and OK stays
                 // preselected.
                 case DialError.Status_WZC_FAILED_NET_NOT_FOUND:
-                case DialError.Status_DIAL_TIMEOUT:
+                case DialError.IFT_E_DIAL_WLANTIMEOUT:
                 case DialError.CONNECTION_NOT_READY:
                 case DialError.Status_Other_Error_CONNECT_DNS_TIMEOUT:
                     errMsg = VMLOM2MatchDialError.GetErrorMsg(WLANMsgTypes.UC_029c_Try_ov_w_15);
                     break;
-                // DontUnderstand carries no detail of its own, so the WLAN reason code decides the
+                // A WLAN API error carries no detail of its own, so the WLAN reason code decides the
                 // text. The unload reason never gets here because IsUserBreakError has already
                 // filtered it out.
-                case DialError.DontUnderstand:
+                case DialError.IFT_E_DIAL_WLANAPIERROR:
                     switch (dialResult.WLanDialReason)
                     {
                         // Incompatible profiles and association failures can also come from a
@@ -203,14 +203,14 @@ namespace BELVOLIA.Shared.MView
                         case Fendavel.MSystemHlp.WLAN.WlanReasonCode.WLAN_REASON_CODE_PROFILE_NOT_COMPATIBLE:
                         case Fendavel.MSystemHlp.WLAN.WlanReasonCode.WLAN_REASON_CODE_ASSOCIATION_FAILURE:
                             errMsg = VMLOM2MatchDialError.GetErrorMsg(WLANMsgTypes.UC_029c_Profile_ov_w_16);
-                            selectButton = DlgManagerNS.OM2MessageBoxButton.Cancel;
+                            selectButton = DlgManagerNS.OM2MessageBoxButton.OKCancel;
                             break;
                         case Fendavel.MSystemHlp.WLAN.WlanReasonCode.WLAN_REASON_CODE_BAD_PROFILE:
                         case Fendavel.MSystemHlp.WLAN.WlanReasonCode.WLAN_REASON_CODE_ASSOCIATION_RESPONSE_802_11:
                         case Fendavel.MSystemHlp.WLAN.WlanReasonCode.WLAN_REASON_CODE_MSMSEC_PEER_STA_AUTHEN_FAILURE:
                         case Fendavel.MSystemHlp.WLAN.WlanReasonCode.WLAN_REASON_CODE_MSMSEC_MIXED_CELL:
                             errMsg = VMLOM2MatchDialError.GetErrorMsg(WLANMsgTypes.UC_029c_Key_ov_w_14);
-                            selectButton = DlgManagerNS.OM2MessageBoxButton.Cancel;
+                            selectButton = DlgManagerNS.OM2MessageBoxButton.OKCancel;
                             break;
                         // Any reason not listed falls back to the unknown-error text and keeps OK.
                         default:
@@ -264,7 +264,7 @@ namespace BELVOLIA.Shared.MView
             }
             switch (dialResult.DialError)
             {
-                case DialError.Status_Other_Error_CONNECT_USER_BREAK:
+                case DialError.IFT_E_DIAL_WLANUSERBREAK:
                     return string.Empty;
                 // These codes leave the message empty even though the title has already been set.
                 // The caller gets an empty string with a non-empty title.
@@ -275,7 +275,7 @@ namespace BELVOLIA.Shared.MView
                 case DialError.CONNECTION_NOT_READY:
                 case DialError.Status_DIAL_FAILED:
                 case DialError.Status_INVALID_HOTSPOT_URL:
-                case DialError.Status_DIAL_TIMEOUT:
+                case DialError.IFT_E_DIAL_WLANTIMEOUT:
                 case DialError.Status_CONNECTION_ESTABLISHMENT_TIMEOUT:
                 case DialError.Status_CONNECTOR_PSEUDOCOOKIE_REQUEST_ERR:
                 case DialError.Status_CONNECTOR_PSEUDOCOOKIE_RESPONSE_ERR:
@@ -309,7 +309,7 @@ namespace BELVOLIA.Shared.MView
                         errMsg = VMLOM2MatchDialError.GetErrorMsg(HSMsgTypes.UC_029b_Wrong_ov_h_15);
                     }
 
-                    selectButton = DlgManagerNS.OM2MessageBoxButton.Cancel;
+                    selectButton = DlgManagerNS.OM2MessageBoxButton.OKCancel;
                     break;
                 // An unknown tariff reuses the generic WLAN unknown-error text under the hotspot
                 // title.
@@ -322,7 +322,7 @@ namespace BELVOLIA.Shared.MView
                 case DialError.Status_OTP_EMPTY_CREDENTIALS:
                 case DialError.Status_OTP_NO_PREPASS:
                     errMsg = VMLOM2MatchDialError.GetErrorMsg(FONMsgTypes.UC_029a_Wrong_ov_h_17);
-                    selectButton = DlgManagerNS.OM2MessageBoxButton.Cancel;
+                    selectButton = DlgManagerNS.OM2MessageBoxButton.OKCancel;
                     break;
                 case DialError.Status_OTP_VOUCHERID_FAILURE:
                 case DialError.Status_OTP_CONFIG_ERROR:
@@ -333,7 +333,7 @@ namespace BELVOLIA.Shared.MView
                 case DialError.Status_OTP_MOBILE_NUMBER_FAILURE:
                     errMsg = VMLOM2MatchDialError.GetErrorMsg(FONMsgTypes.UC_029a_FONTry_ov_h_18);
                     break;
-                case DialError.DontUnderstand:
+                case DialError.IFT_E_DIAL_WLANAPIERROR:
                     Fendavel.MSystemHlp.WLAN.WlanReasonCode reason = dialResult.WLanDialReason;
                     if (reason == Fendavel.MSystemHlp.WLAN.WlanReasonCode.WLAN_REASON_CODE_UNLOAD)
                     {

@@ -10,6 +10,7 @@ using Fendavel.MInfraIS2.Info;
 using Fendavel.MSystemHlp;
 using Fendavel.MSystemHlp.SELROLIA.Firmware;
 using FirmwareManager = Fendavel.MSystemHlp.SELROLIA.Firmware.Manager;
+using Locations = Fendavel.MSystemHlp.SELROLIA.Firmware.Manager.Locations;
 using Fendavel.MSystemHlp.OS;
 using static Fendavel.MSystemHlp.OutputHelper;
 using Fendavel.MSystemHlp.Web;
@@ -259,7 +260,7 @@ namespace BELVOLIA.Shared.MView {
       if (isManualAvailable2Load(router) && !isHintExpired(router)) {
         result = true;
       } else if (
-          router.eEasySupportState == EasySupportStates.Deactivated &&
+          router.eEasySupportState == EasySupportStates.DISABLED &&
           !router.IsFritzbox) {
         result = true;
       }
@@ -416,13 +417,13 @@ namespace BELVOLIA.Shared.MView {
       try {
         File.Delete(pathToFile);
       } catch (IOException e) {
-        debugOut("File seems to be still in use: {0}.", e.Message);
+        debugOut(Format("File seems to be still in use: {0}.", e.Message));
         return SystemErrorCodes.ERROR_OPEN_FILES;
       } catch (UnauthorizedAccessException ue) {
-        debugOut("Access denied: {0}.", ue.Message);
+        debugOut(Format("Access denied: {0}.", ue.Message));
         return SystemErrorCodes.ERROR_ACCESS_DENIED;
       } catch (Exception ex) {
-        debugOut("Error deleting file: {0}.", ex.Message);
+        debugOut(Format("Error deleting file: {0}.", ex.Message));
         return Win32Error.GetLastError();
       }
       return SystemErrorCodes.ERROR_SUCCESS;
@@ -486,9 +487,9 @@ namespace BELVOLIA.Shared.MView {
           bSetCredentials = false;
           // if ready with param box
           DlgPasswordResult ePwdRes = DlgPassword.Show(
-              owner, "", "", DlgPassword.DlgPassword_Option.ShowSaveCredentials, _router,
-              _RouterUsername, ref RouterUsername, ref RouterPWD, ref bSetCredentials);
-          if (ePwdRes == DlgPasswordResult.Ok) {
+              owner, "", "", DlgPassword.DlgPassword_Option.INIT, _router,
+              _RouterUsername, out RouterUsername, out RouterPWD, out bSetCredentials);
+          if (ePwdRes == DlgPasswordResult.OK) {
             // then send TR64_REquest again
             routerManager.SetEasySupportState(
                 owner, _router, newEasySupportState, RouterUsername, RouterPWD);

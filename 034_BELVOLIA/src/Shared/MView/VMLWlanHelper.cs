@@ -134,7 +134,7 @@ namespace BELVOLIA.Shared.MView
                 bool bActiveWlan = false;
                 if ((Wlan != null) && Wlan.IsWlan())
                 {
-                    if (Wlan.isSignaled && ((Wlan.AdapterState == AdapterStateValues.Connecting) || (Wlan.AdapterState == AdapterStateValues.Connected) || (Wlan.AdapterState == AdapterStateValues.Disconnecting)))
+                    if (Wlan.isSignaled && ((Wlan.AdapterState == AdapterStateValues.L3IP_Down) || (Wlan.AdapterState == AdapterStateValues.L3IP_Up)))
                     {
                         bActiveWlan = true;
                         if (retWlanDeviceList == null)
@@ -166,7 +166,7 @@ namespace BELVOLIA.Shared.MView
                         {
                             if (adp.IsWlan())
                             {
-                                if (adp.isSignaled && (adp.AdapterState == AdapterStateValues.Connecting || adp.AdapterState == AdapterStateValues.Connected || adp.AdapterState == AdapterStateValues.Disconnecting))
+                                if (adp.isSignaled && (adp.AdapterState == AdapterStateValues.L3IP_Down || adp.AdapterState == AdapterStateValues.L3IP_Up))
                                 {
                                     if (retWlanDeviceList == null)
                                         retWlanDeviceList = new List<VMDWlanInterface>();
@@ -255,7 +255,7 @@ namespace BELVOLIA.Shared.MView
                 {
                     if (adp.IsWlan())
                     {
-                        if (adp.isSignaled && (adp.AdapterState == AdapterStateValues.Connecting || adp.AdapterState == AdapterStateValues.Connected || adp.AdapterState == AdapterStateValues.Disconnecting))
+                        if (adp.isSignaled && (adp.AdapterState == AdapterStateValues.L3IP_Down || adp.AdapterState == AdapterStateValues.L3IP_Up))
                         {
                             available = true;
                             break;
@@ -462,8 +462,8 @@ namespace BELVOLIA.Shared.MView
                                 if ((EncType == WLanBssidFlatEncType.WPA) || (EncType == WLanBssidFlatEncType.WPA2)) // auf WPA oder WPA2
                                     bCheckSetupTmp = false;
                                 break;
-                            case WLanBssidFlatEncType.NONE: // von keinem
-                                if (EncType != WLanBssidFlatEncType.NONE) // auf verschlüsselt
+                            case WLanBssidFlatEncType.Open: // von keinem
+                                if (EncType != WLanBssidFlatEncType.Open) // auf verschlüsselt
                                     bCheckSetupTmp = false;
                                 break;
                         }
@@ -554,7 +554,7 @@ namespace BELVOLIA.Shared.MView
                 // converting it fails, the generic error message is shown.
                 if (reasonCode != WlanReasonCode.Success)
                 {
-                    if (this._wlanApiHelper.WlanReasonCodeToString(reasonCode, ref reasonStr) == SystemErrorCodes.ERROR_SUCCESS)
+                    if (this._wlanApiHelper.WlanReasonCodeToString(reasonCode, out reasonStr) == SystemErrorCodes.ERROR_SUCCESS)
                     {
                         if (this.ParentWindow != null)
                         {
@@ -765,8 +765,8 @@ namespace BELVOLIA.Shared.MView
                     profile.Authentication = Dot11AuthAlgorithm.WPA2PSK;
                     break;
                 case WLanBssidFlatEncType.Unknown:
-                case WLanBssidFlatEncType.None:
-                default:  // WLanBssidFlatEncType.NONE:
+                case WLanBssidFlatEncType.Open:
+                default:  // WLanBssidFlatEncType.Open:
                     profile.Encryption = Dot11CipherAlgorithm.None;
                     profile.Authentication = default(Dot11AuthAlgorithm);
                     break;

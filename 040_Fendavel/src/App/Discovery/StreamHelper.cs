@@ -5,13 +5,7 @@ namespace App.Discovery
   {
     internal static byte[] ReadAllBytes(System.IO.Stream stream)
     {
-      if (stream == null)
-        {
-          return null;
-        }
-      System.IO.MemoryStream memoryStream = new System.IO.MemoryStream();
-      stream.CopyTo(memoryStream);
-      return memoryStream.ToArray();
+      return Common.StreamHelper.av(stream);
     }
   }
 }

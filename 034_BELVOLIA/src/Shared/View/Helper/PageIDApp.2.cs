@@ -53,6 +53,10 @@ namespace BELVOLIA.Shared.View.Helper
         PageOM2b_feedback = 238,
         Card_Network_Overview = 239,
         PageOM2b_NetworkOverview = 240,
-        PageOM2b_Security = 241
+        PageOM2b_Security = 241,
+        /// <summary>
+        /// The settings page's third selection (VMLPageOM2b_Settings); no card is registered under it.
+        /// </summary>
+        Card_Settings_Messages = 242
     }
 }

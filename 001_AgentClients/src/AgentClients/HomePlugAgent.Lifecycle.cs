@@ -1,0 +1,105 @@
+using System;
+using Fendavel.MInfraIS2;
+using Fendavel.MInfraIS2.HomePlug;
+using Fendavel.MSystemHlp;
+using Fendavel.MSystemHlp.Container;
+using MInfraIS2Core;
+
+namespace AgentClients
+{
+    /// <summary>
+    /// Client of the in-process powerline agent (IAgentHomePlug) for one adapter: starts its
+    /// detection and tells the session what it finds.
+    /// </summary>
+    internal sealed partial class HomePlugAgent
+    {
+        private volatile bool cs;
+        private IAgentHomePlug ct;
+        private IAgentSink cr;
+        private readonly string adapterId;
+        private readonly MACAddress adapterMac;
+        private readonly string dataRoot;
+        private AgentPrio prio = new AgentPrio(1);
+
+        internal HomePlugAgent(IAgentSink sink, string adapterId, MACAddress adapterMac, string dataRoot)
+        {
+            cr = sink;
+            this.adapterId = adapterId;
+            this.adapterMac = adapterMac;
+            this.dataRoot = dataRoot;
+        }
+
+        private void cy(string msg)
+        {
+            OutputHelper.WriteLine("<HomePlugAgent " + adapterId + "> " + msg);
+        }
+
+        void IAgentLifecycle.Start()
+        {
+            if (cs) return;
+            if (HomePlugProxy == null)
+            {
+                HomePlugProxy = InProcFactory.CreateProxy<IAgentHomePlug>(this);
+                HomePlugProxy.Init();
+            }
+            AgentReturn ret = HomePlugProxy.StartDetect(prio, adapterId, adapterMac, dataRoot);
+            if (cr != null) cr.ReportStatus("HomePlug start: " + ret);
+        }
+
+        void IAgentLifecycle.Stop()
+        {
+            if (HomePlugProxy != null) HomePlugProxy.Abort();
+        }
+
+        void IAgentLifecycle.Reconnect()
+        {
+            HomePlugProxy = null;
+            if (!cs) ((IAgentLifecycle)this).Start();
+        }
+
+        void IAgentLifecycle.SetPrio(AgentPrio newPrio)
+        {
+            prio = newPrio;
+            if (HomePlugProxy != null) HomePlugProxy.ChangePrio(newPrio);
+        }
+
+        void IAgentLifecycle.Close()
+        {
+            if (HomePlugProxy == null) return;
+            try
+            {
+                HomePlugProxy.Cleanup();
+            }
+            catch (Exception ex)
+            {
+                cy("cleanup failed: " + ex.Message);
+            }
+            HomePlugProxy = null;
+        }
+
+        public void StateChanged(StateChange args)
+        {
+            if (!cs && cr != null && args != null) cr.ReportStatus("HomePlug " + args.actState);
+        }
+
+        public void PrioChanged(PrioChange args)
+        {
+            if (!cs && cr != null && args != null) cr.ApplyPrio(args.actPrio);
+        }
+
+        public void IsAlive()
+        {
+            if (!cs && cr != null) cr.ReportMessage("HomePlug alive");
+        }
+
+        public void FoundHomePlugDevice(HomePlugDevice res)
+        {
+            if (!cs && cr != null) cr.ReportMessage("HomePlug device " + res);
+        }
+
+        public void HomePlugListComplete(HomePlugResult res)
+        {
+            if (!cs && cr != null) cr.ReportStatus("HomePlug list complete " + res);
+        }
+    }
+}
