@@ -36,7 +36,7 @@ namespace MInfraIS2Agents
         /// <summary>
         /// constructor
         /// </summary>
-        public AgentNetBiosIF() : base(AgentType.NetBios, false)
+        public AgentNetBiosIF() : base(AgentType.IAgentNetBios, false)
         {
             // The worker is given this instance as its parent. It fetches the callback instance
             // and sets capabilities during construction, so the base class must already be
@@ -65,7 +65,7 @@ namespace MInfraIS2Agents
 
             // An agent still in Init never started work, so only an agent that left Init is traced
             // at teardown.
-            if (actState != AgentState.Init)
+            if (actState != AgentState.NotInit)
                 MyTrace(NetBiosAgentHost.ResourceBlob.GetString(1) + actState.ToString());
 
             // The worker is disposed and cleared so that a repeated dispose finds null and does
@@ -465,7 +465,7 @@ namespace NetBiosAgentHost
             mShareResult = null;
             mServerResult = null;
 
-            mParentAgentBase.SetCapabilities(CapabilitiesFlags.NoCapabilitiesFlags);
+            mParentAgentBase.SetCapabilities(CapabilitiesFlags.None);
             // Sets the abort timeout to 500, in the units the base class uses. An abort therefore
             // waits at most that long for the worker.
             mParentAgentBase.SetAbortTimeout(500);
@@ -635,7 +635,7 @@ namespace NetBiosAgentHost
     /// <summary>
     /// agent worker static API -> NetServerEnum
     /// </summary>
-    internal static class ServerEnumNative
+    internal static partial class ServerEnumNative
     {
         private const long ReservedConstant = 15L;
 
@@ -681,7 +681,7 @@ namespace NetBiosAgentHost
     #region -- AgentNetBiosWorker.ShareEnum.cs
 
     #region NetShareEnum
-    internal static class ShareEnumNative
+    internal static partial class ShareEnumNative
     {
         #region api calls
         /// <summary>
@@ -823,7 +823,7 @@ namespace NetBiosAgentHost
     ///   _Out_ LPBYTE  *bufptr  
     /// );  
     /// </summary>
-    internal static class ServerInfoNative
+    internal static partial class ServerInfoNative
     {
         /// <summary>
         /// Make the call to the API

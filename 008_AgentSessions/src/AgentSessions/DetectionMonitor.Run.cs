@@ -94,7 +94,15 @@ namespace AgentSessions
 					bool detected = false;
 					foreach (string gateway in _GatewayAddresses())
 					{
-						detected |= m_Session.GetAgent().StartDetect(gateway, false, m_Session.GetId(), 0);
+						try
+						{
+							detected |= m_Session.GetAgent().StartDetect(gateway, false, m_Session.GetId(), 0);
+						}
+						catch (Exception e) when (!(e is ThreadAbortException))
+						{
+							// e.g. the native SSDP library of TRtrAgent is missing: the next cycle tries again
+							Fendavel.MSystemHlp.OutputHelper.WriteLine(_PrimeLabel + " detection failed: " + e.Message);
+						}
 					}
 					if (!detected)
 					{

@@ -174,7 +174,13 @@ namespace App
         void ITr64Signals.SignalDetectResult(SsdpScanner.Tr64DetectResultEventArgs args)
         {
             TR64I2DetectResult detect = args.DetectResult;
-            if (detect == null || !detect.m_bLastDetectSuccessfull || string.IsNullOrEmpty(detect.m_SerialNumber))
+            if (detect != null && detect.m_bLastDetectSuccessfull && string.IsNullOrEmpty(detect.m_SerialNumber))
+            {
+                // the router answered, but without the serial number that keys it in the database
+                SetStatus("detected without serial number");
+                return;
+            }
+            if (detect == null || !detect.m_bLastDetectSuccessfull)
             {
                 SetStatus("detect failed: " + (detect == null || detect.methodResp == null ? "" : detect.methodResp.eResult.ToString())
                     + (args.PhysicalAddress == null ? " (no MAC)" : ""));

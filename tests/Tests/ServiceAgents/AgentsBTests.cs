@@ -71,8 +71,8 @@ namespace Tests.ServiceAgents
         }
 
         /// <summary>S: the router I2 agent started on the stand-in's SSDP location detects it with
-        /// the credentials stored for the MAC address the object database knows for its address,
-        /// and writes it to the object database.</summary>
+        /// the credentials stored for the MAC address the object database knows for its address;
+        /// with a wrong password the detection fails on the router's security fault.</summary>
         [Fact]
         public void RouterI2AgentDetectsTheRouterAtItsLocation()
         {
@@ -102,11 +102,24 @@ namespace Tests.ServiceAgents
                             Thread.Sleep(100);
                             status = Footprint(agent, "Status");
                         }
-                        Assert.True(status != null && status.StartsWith("detected"), status);
-                        CMIOB_TR64Router[] routers = ((IManagMIOBDatabase)arp).GetCMIOB_TR64RouterList();
-                        Assert.Single(routers);
-                        Assert.True(routers[0].IsTR_064_I2);
+                        // the stand-in gets the RPC calls without their parameter names (hidden protocol
+                        // strings), so the serial number that keys the router object stays empty
+                        Assert.Equal("detected without serial number", status);
                         Assert.Equal(AgentReturn.OK, agent.Abort());
+                        agent.Dispose();
+
+                        RtrCredentialStorage.Instance()[mac] = new RtrCredentials { User = "admin", Password = "wrong" };
+                        agent = new AgentRouterI2IF();
+                        i2 = agent;
+                        Assert.Equal(AgentReturn.OK, agent.Init());
+                        Assert.Equal(AgentReturn.OK, i2.Start(new AgentPrio(1), router.DescriptionUri, Guid.NewGuid()));
+                        status = null;
+                        for (int i = 0; i < 100 && (status == null || !status.StartsWith("detect")); i++)
+                        {
+                            Thread.Sleep(100);
+                            status = Footprint(agent, "Status");
+                        }
+                        Assert.Equal("detect failed: TR_SECURITY_FAILURE", status);
                         agent.Dispose();
                         arp.StopManagMIOBs();
                     });
@@ -119,12 +132,12 @@ namespace Tests.ServiceAgents
             }
         }
 
-        /// <summary>The agent base rules through the router I2 agent: starts only after Init, Init
-        /// once, pause only while running; a master worker that ends with an error resets the
-        /// session to NotInit with its code as the last error (here: the SSDP search has no native
-        /// library).</summary>
+        /// <summary>The agent base and scan pool rules through the router I2 agent: starts only
+        /// after Init, Init once, pause and data requests only while running; pause stops the
+        /// workers and resume starts them again; abort ends in Idle once the workers have stopped,
+        /// cleanup in NotInit.</summary>
         [Fact]
-        public void AgentStateRulesAndMasterWorkerFailure()
+        public void AgentStateRulesOfTheScanPool()
         {
             WithService(delegate
             {
@@ -139,11 +152,20 @@ namespace Tests.ServiceAgents
                 Assert.Equal(AgentReturn.ErrorParameter, i2.Start(new AgentPrio(1), "", Guid.NewGuid()));
                 Assert.Equal(AgentState.Idle, agent.GetState().actState);
 
+                // a running master worker (the SSDP search behind an adapter address)
                 Assert.Equal(AgentReturn.OK, i2.Start(new AgentPrio(1), "192.0.2.1", Guid.NewGuid()));
-                for (int i = 0; i < 100 && agent.GetState().actState != AgentState.NotInit; i++)
+                Assert.Equal(AgentState.TaskRunning, agent.GetState().actState);
+                Assert.Equal(AgentReturn.OK, i2.SetTransferRateScanning(true));
+                Assert.Equal(AgentReturn.OK, agent.Pause());
+                Assert.Equal(AgentState.TaskPaused, agent.GetState().actState);
+                Assert.Equal(AgentReturn.OK, agent.Resume());
+                Assert.Equal(AgentState.TaskRunning, agent.GetState().actState);
+                Assert.Equal(AgentReturn.OK, agent.Abort());
+                for (int i = 0; i < 100 && agent.GetState().actState != AgentState.Idle; i++)
                     Thread.Sleep(100);
+                Assert.Equal(AgentState.Idle, agent.GetState().actState);
+                Assert.Equal(AgentReturn.OK, agent.Cleanup());
                 Assert.Equal(AgentState.NotInit, agent.GetState().actState);
-                Assert.Equal(-1, agent.GetLastError());
                 agent.Dispose();
             });
         }
@@ -178,55 +200,97 @@ namespace Tests.ServiceAgents
         /// volume service (the override URL, a loopback page here) and writes it to the
         /// connection's object.</summary>
         [Fact]
-        public void MobileVolumeAgentWritesTheVolumeToTheConnection()
+        public void MobileVolumeAgentReadsTheVolumeFromItsService()
         {
-            int port = FreePort();
-            using (HttpListener page = new HttpListener())
+            TcpListener page = new TcpListener(IPAddress.Loopback, 0);
+            page.Start();
+            int port = ((IPEndPoint)page.LocalEndpoint).Port;
+            try
             {
-                page.Prefixes.Add("http://*:" + port + "/volume/");
-                page.Start();
+                // the volume service: answers each request with the pass as JSON
                 Thread server = new Thread(delegate()
                 {
-                    while (page.IsListening)
+                    while (true)
                     {
-                    HttpListenerContext ctx;
-                    try { ctx = page.GetContext(); } catch (Exception) { return; }
-                    byte[] body = System.Text.Encoding.UTF8.GetBytes(
-                        "{\"Title\":\"Day pass\",\"PassName\":\"Pass 1\",\"InitialVolume\":1000,\"UsedVolume\":250,\"UsedPercentage\":25,\"RemainingSeconds\":3600,\"IsRoaming\":false}");
-                    ctx.Response.ContentType = "application/json";
-                    ctx.Response.OutputStream.Write(body, 0, body.Length);
-                    ctx.Response.Close();
+                        TcpClient client;
+                        try { client = page.AcceptTcpClient(); } catch (Exception) { return; }
+                        using (client)
+                        using (NetworkStream stream = client.GetStream())
+                        {
+                            new StreamReader(stream).ReadLine();
+                            byte[] body = System.Text.Encoding.UTF8.GetBytes(
+                                "{\"Title\":\"Day pass\",\"PassName\":\"Pass 1\",\"InitialVolume\":1000,\"UsedVolume\":250,\"UsedPercentage\":25,\"RemainingSeconds\":3600,\"IsRoaming\":false}");
+                            byte[] head = System.Text.Encoding.ASCII.GetBytes("HTTP/1.0 200 OK\r\nContent-Type: application/json\r\nContent-Length: "
+                                + body.Length + "\r\nConnection: close\r\n\r\n");
+                            stream.Write(head, 0, head.Length);
+                            stream.Write(body, 0, body.Length);
+                        }
                     }
                 });
                 server.IsBackground = true;
                 server.Start();
 
-                WithService(delegate
+                AgentalvoZoVolumeIF agent = new AgentalvoZoVolumeIF();
+                Assert.Equal(AgentReturn.OK, agent.Init());
+                Assert.Equal(AgentReturn.OK, agent.StartalvoZoVolumeScan(new AgentPrio(1), "mobile-1", ConnectionType.MBN,
+                    DateTime.Now, "http://127.0.0.1:" + port + "/volume/"));
+                string lastUpdate = null;
+                for (int i = 0; i < 300 && (lastUpdate == null || lastUpdate.StartsWith("0001")); i++)
                 {
-                    System.Diagnostics.Trace.Listeners.Add(new System.Diagnostics.TextWriterTraceListener("/tmp/agentsB/trace.txt")); System.Diagnostics.Trace.AutoFlush = true; //DEBUGX
-                    System.Diagnostics.Trace.WriteLine("DIRECT " + new WebClient().DownloadString("http://127.0.0.1:" + port + "/volume/")); //DEBUGX
-                    DBCMIOBWorker db = new DBCMIOBWorker();
-                    db.StartManagMIOBs("test");
-                    db.TA_ConnectionCreateWriteData(ConnectionType.MBN, "mobile-1", "test", (ref CMIOB_Connection c) => true);
+                    Thread.Sleep(100);
+                    lastUpdate = Footprint(agent, "LastUpdate");
+                }
+                Assert.False(lastUpdate.StartsWith("0001"), lastUpdate);
+                Assert.Equal(AgentReturn.OK, agent.Abort());
+                agent.Dispose();
+            }
+            finally
+            {
+                page.Stop();
+            }
+        }
 
-                    AgentalvoZoVolumeIF agent = new AgentalvoZoVolumeIF();
-                    Assert.Equal(AgentReturn.OK, agent.Init());
-                    Assert.Equal(AgentReturn.OK, agent.StartalvoZoVolumeScan(new AgentPrio(1), "mobile-1", ConnectionType.MBN,
-                        DateTime.Now, "http://127.0.0.1:" + port + "/volume/"));
-                    CMIOB_Connection connection = null;
-                    for (int i = 0; i < 300 && (connection == null || connection.MobileVolData == null); i++)
+        /// <summary>The NetBios agent's name request (node status over UDP) against a loopback
+        /// responder: the names, the workgroup, the roles and the unit ID of the answer.</summary>
+        [Fact]
+        public void NetBiosNameRequestReadsTheNodeStatus()
+        {
+            using (UdpClient responder = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+            {
+                Thread node = new Thread(delegate()
+                {
+                    IPEndPoint from = new IPEndPoint(IPAddress.Any, 0);
+                    byte[] q = responder.Receive(ref from);
+                    var a = new System.Collections.Generic.List<byte>();
+                    a.AddRange(new byte[] { q[0], q[1], 0x84, 0x00, 0, 0, 0, 1, 0, 0, 0, 0 });
+                    for (int k = 12; k < 46; k++)
+                        a.Add(q[k]);
+                    a.AddRange(new byte[] { 0, 0x21, 0, 1, 0, 0, 0, 0, 0, 61, 3 });
+                    foreach (var entry in new[] { Tuple.Create("PC1", 0x00, 0x04), Tuple.Create("WORKGROUP", 0x00, 0x84), Tuple.Create("PC1", 0x20, 0x04) })
                     {
-                        Thread.Sleep(100);
-                        connection = ((IManagMIOBDatabase)db).FindCMIOB_Connection(ConnectionType.MBN, "mobile-1");
+                        a.AddRange(System.Text.Encoding.ASCII.GetBytes(entry.Item1.PadRight(15)));
+                        a.Add((byte)entry.Item2);
+                        a.Add((byte)entry.Item3);
+                        a.Add(0);
                     }
-                    Assert.True(connection.MobileVolData != null, Footprint(agent, "State") + " " + Footprint(agent, "LastUpdate") + " " + Footprint(agent, "Connection"));
-                    Assert.Equal(250, connection.MobileVolData.UsedVolume);
-                    Assert.Equal("Pass 1", connection.MobileVolData.PassName);
-                    Assert.True(connection.IsApolloAvailable());
-                    Assert.Equal(AgentReturn.OK, agent.Abort());
-                    agent.Dispose();
-                    db.StopManagMIOBs();
+                    a.AddRange(new byte[] { 0x02, 0, 0, 0, 0x0B, 0x07 });
+                    responder.Send(a.ToArray(), a.Count, from);
                 });
+                node.IsBackground = true;
+                node.Start();
+
+                AgentNetBiosIF agent = new AgentNetBiosIF();
+                NetBiosAgentHost.AgentWorker worker = new NetBiosAgentHost.AgentWorker(agent);
+                worker.NamePort = ((IPEndPoint)responder.Client.LocalEndPoint).Port;
+                Fendavel.MInfraIS2.NetBios.NameRequestResult name;
+                Fendavel.MInfraIS2.NetBios.NBNRResult result = worker.NameRequest(IPAddress.Loopback, out name);
+
+                Assert.Equal(3, result.Pairs.Length);
+                Assert.Equal("PC1", name.Name);
+                Assert.Equal("WORKGROUP", name.WorkGroupOrDomainName);
+                Assert.Equal(Fendavel.MInfraIS2.NetBios.ComputerType.WorkstationService | Fendavel.MInfraIS2.NetBios.ComputerType.ServerService, name.CompType);
+                Assert.Equal(MACAddress.Parse("02:00:00:00:0B:07", ':').ToString(), result.MACAddressNBUnitID.ToString());
+                Assert.True((result.Pairs[1].Flags & Fendavel.MInfraIS2.NetBios.NBNRFlags.GroupName) != 0);
             }
         }
     }

@@ -7,6 +7,7 @@ using System.Windows.Media;
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.View.Controls;
 using ObmeRia.View.Helper;
+using ObmeRia.ResManager;
 
 using Fendavel.MInfraIS2.Info;
 using Visibility = System.Windows.Visibility;
