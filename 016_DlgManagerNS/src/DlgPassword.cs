@@ -154,12 +154,7 @@ namespace DlgManagerNS
       INIT = 3,
       LOADFROMCONFIG = 4,
       CHECK_PWDVERSION_IS_DEFAULT = 5,
-      OnlyPwd = 6,
-      DontChange = 7,
-      ChangeForDslRouter = 8,
-      DlgPassword__3_Cancel_OK = 9,
-      DlgPassword__3_Cancel_OK__SA_256 = 10,
-      DlgPassword__3_Cancel_OK__SA_256_FilterSon = 11
+      OnlyPwd = 6
     }
 
   }

@@ -66,6 +66,9 @@ namespace DlgManagerNS.Pages.PageDlgPassword
                 vm.Speedport_PWD_Hint_Visibility.Value = Visibility.Collapsed;
 
             }
+            // OnlyPwd asks for the password alone, so the user-name checkbox is hidden for every router.
+            if (param.dlgOption == DlgPassword.DlgPassword_Option.OnlyPwd)
+                vm.UserName_Checkbox_Visibility.Value = Visibility.Collapsed;
 
             return base.PageCalledOnSetActive(this);
         }
@@ -132,7 +135,8 @@ namespace DlgManagerNS.Pages.PageDlgPassword
                 _pHelperOverlay = new HelperOverlayHelp(_PM.GetVMLMainBase(), _lorravexAppMM);
                 _pHelperOverlay.ShowLocalizedOverlayHelp<PageIDDlgManager>(OverlayHelpPar, DlgManagerVMStatic.ViewModelFactory.LanguageResourceManager);
             }
-            else if (param.dlgOption == DlgPassword.DlgPassword_Option.INIT || param.dlgOption == DlgPassword.DlgPassword_Option.LOADFROMCONFIG || param.dlgOption == DlgPassword.DlgPassword_Option.CHECK_PWDVERSION_IS_DEFAULT)
+            else if (param.dlgOption == DlgPassword.DlgPassword_Option.INIT || param.dlgOption == DlgPassword.DlgPassword_Option.LOADFROMCONFIG || param.dlgOption == DlgPassword.DlgPassword_Option.CHECK_PWDVERSION_IS_DEFAULT
+                || param.dlgOption == DlgPassword.DlgPassword_Option.OnlyPwd)
             {
                 // Fresh-entry options only focus the password box. Other options get neither focus
                 // nor overlay.

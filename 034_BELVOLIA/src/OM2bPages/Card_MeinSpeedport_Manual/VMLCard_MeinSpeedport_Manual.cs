@@ -1199,7 +1199,7 @@ namespace BELVOLIA.OM2bPages.Card_MeinSpeedport_Manual
                 dlgTitel = R.S(nameof(LORRAVEX_SPID_Resources.CommonRouter_Entry_SouterPassword_Caption));
             }
             res = DlgPassword.Show(_PM.wndOwnable, "", dlgTitel,
-                DlgPassword.DlgPassword_Option.DlgPassword__3_Cancel_OK,
+                DlgPassword.DlgPassword_Option.INIT,
                 router, "", out newRTRUser, out newRTRPwd, out saveToftp);
 
             // The overlay is set again after the modal dialog, because the dialog may have cleared
@@ -1316,8 +1316,8 @@ namespace BELVOLIA.OM2bPages.Card_MeinSpeedport_Manual
 
                 // The dialog option is chosen anew on every pass, because the special-character
                 // flag is updated after each failed attempt.
-                DlgManagerNS.DlgPassword.DlgPassword_Option passwordOption=DlgManagerNS.DlgPassword.DlgPassword_Option.DlgPassword__3_Cancel_OK__SA_256;
-                if (pwdContainsSpecialChars) passwordOption=DlgManagerNS.DlgPassword.DlgPassword_Option.DlgPassword__3_Cancel_OK__SA_256_FilterSon;
+                DlgManagerNS.DlgPassword.DlgPassword_Option passwordOption=DlgManagerNS.DlgPassword.DlgPassword_Option.WRONG_PWD;
+                if (pwdContainsSpecialChars) passwordOption=DlgManagerNS.DlgPassword.DlgPassword_Option.WRONG_PWD_SPECIAL_CHAR;
                 var dlgTitel = R.S(nameof(LORRAVEX_SPID_Resources.Router_Access_Data_Caption));
                 if (router.IsFritzbox)
                 {

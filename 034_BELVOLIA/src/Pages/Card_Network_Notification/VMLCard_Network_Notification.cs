@@ -838,14 +838,14 @@ namespace BELVOLIA.Pages.Card_Network_Notification
                     string newRTRPwd = "";
                     bool credentialsInPWDSafe = false;
 
-                    DlgPassword.DlgPassword_Option pwdDlgOption = DlgPassword.DlgPassword_Option.DontChange;
+                    DlgPassword.DlgPassword_Option pwdDlgOption = DlgPassword.DlgPassword_Option.WRONG_PWD;
                     // Asks for a password change in the dialog only when the stored password
                     // contains a special character.
                     if(aRouterConfigManager.PwdContainsSpecialChar(AppParam._Speedport_RouterPWD))
                     {
                         if (!_router.IsFritzbox)
                         {
-                            pwdDlgOption = DlgPassword.DlgPassword_Option.ChangeForDslRouter;
+                            pwdDlgOption = DlgPassword.DlgPassword_Option.WRONG_PWD_SPECIAL_CHAR;
                         }
                     }
 
