@@ -25,7 +25,7 @@ namespace Fendavel.Transferrate {
   /// lanConn, wlanConn and otheConn are read from interface counters; the TR64 values are router
   /// sources that push rates.
   /// </summary>
-  public enum TransferRate_Source { notConnected, lanConn, wlanConn, otheConn, TR64SpeedPort, TR64Fritz};
+  public enum TransferRate_Source { notConnected, lanConn, wlanConn, otheConn, TR64SpeedPort, TR64Fritz, SOURCE_SPEEDPORT_WIFI};
 
   public interface IConnection {
     IGetBandwidthStatistics GetNetworkInterfaceStatistics(); 

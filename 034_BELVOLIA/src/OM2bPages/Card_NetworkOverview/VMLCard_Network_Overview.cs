@@ -721,8 +721,7 @@ namespace BELVOLIA.OM2bPages.Card_NetworkOverview
 
             var openParams =
                 ExploreFolderDlgParams.Params(
-                   netbiosPath,
-                    ExploreFolderDlgPermissions.AllMinusRenameAndDelete);
+                   netbiosPath);
 
             openParams.DlgTitle = Resources.VMLCard_Network_Overview_Explorer_TitleError;
             // The error text has the share path appended so the user sees which share could not be

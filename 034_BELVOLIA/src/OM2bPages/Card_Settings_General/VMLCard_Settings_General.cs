@@ -459,7 +459,7 @@ namespace BELVOLIA.OM2bPages.Card_Settings_General
 		{
 			switch (transferRateSource)
 			{
-				case TransferRate_Source.SOURCE_SPEEDPORT_LAN:
+				case TransferRate_Source.TR64SpeedPort:
 					vm.Down_Upload_Data_Available_Visisbility.Value = Visibility.Visible;
 					strConnectionTextDownload = LocRes_Assembly.Settings_BandwidthDownload;
 					strConnectionTextDownloadSecond = LocRes_Assembly.Settings_BandwidthAtSpeedportLAN;
@@ -473,21 +473,21 @@ namespace BELVOLIA.OM2bPages.Card_Settings_General
 					strConnectionTextUpload = LocRes_Assembly.Settings_BandwidthUpload;
 					strConnectionTextUploadSecond = LocRes_Assembly.Settings_BandwidthAtSpeedportWLAN;
 					break;
-				case TransferRate_Source.SOURCE_INTERNET_LAN:
+				case TransferRate_Source.lanConn:
 					vm.Down_Upload_Data_Available_Visisbility.Value = Visibility.Visible;
 					strConnectionTextDownload = LocRes_Assembly.Settings_BandwidthDownload;
 					strConnectionTextDownloadSecond = LocRes_Assembly.Settings_BandwidthAtInetLAN;
 					strConnectionTextUpload = LocRes_Assembly.Settings_BandwidthUpload;
 					strConnectionTextUploadSecond = LocRes_Assembly.Settings_BandwidthAtInetLAN;
 					break;
-				case TransferRate_Source.SOURCE_INTERNET_WIFI:
+				case TransferRate_Source.wlanConn:
 					vm.Down_Upload_Data_Available_Visisbility.Value = Visibility.Visible;
 					strConnectionTextDownload = LocRes_Assembly.Settings_BandwidthDownload;
 					strConnectionTextDownloadSecond = LocRes_Assembly.Settings_BandwidthAtInetWLAN;
 					strConnectionTextUpload = LocRes_Assembly.Settings_BandwidthUpload;
 					strConnectionTextUploadSecond = LocRes_Assembly.Settings_BandwidthAtInetWLAN;
 					break;
-				case TransferRate_Source.SOURCE_INTERNETCONNECTIONNAME_BESTROUTE:
+				case TransferRate_Source.otheConn:
 					vm.Down_Upload_Data_Available_Visisbility.Value = Visibility.Visible;
 					var st = _om2bMM.MainState_Snap;
 
@@ -523,7 +523,7 @@ namespace BELVOLIA.OM2bPages.Card_Settings_General
 						strConnectionTextUploadSecond = LocRes_Assembly.Settings_BandwidthAtInet;
 					}
 					break;
-				case TransferRate_Source.SOURCE_NONE:
+				case TransferRate_Source.notConnected:
 				default:
 					// The first text lines are set to "-" and the method returns early. The
 					// second-line texts keep their previous values but sit in the hidden area.
@@ -631,7 +631,7 @@ namespace BELVOLIA.OM2bPages.Card_Settings_General
 				vm.AppUpdate_ImageSrc.Value = (ImageSource)image;
 				// "Unable" while the internet is not known to be available gets the message asking
 				// for a connection. Any other error gets the generic failure header.
-				if (update.ErrorCode == OnlineUpdateSessionError.Unable && state.INetAvailable != true)
+				if (update.ErrorCode == SystemErrorCodes.ERROR_NO_NETWORK && state.INetAvailable != true)
 				{
 					vm.AppUpdate_HeaderText.Value = LocRes_Assembly.Settings_ApplicationUpdate_FailureNeedInet;
 				}
@@ -876,9 +876,9 @@ namespace BELVOLIA.OM2bPages.Card_Settings_General
 					vm.BwCtrlManagerUpload.AddEntry(0);
 				}
 
-				// SOURCE_NONE sets both rate texts to "-" and hides the rate rows until a real
+				// notConnected sets both rate texts to "-" and hides the rate rows until a real
 				// source arrives.
-				SetBwInetConnBitValues(0, 0, TransferRate_Source.SOURCE_NONE);
+				SetBwInetConnBitValues(0, 0, TransferRate_Source.notConnected);
 			}));
 		}
 

@@ -636,10 +636,10 @@ namespace BELVOLIA.Pages.PageNetworkOverview
                     document = string.Format(@"\\{0}\", NetworkDevice.IP);
                 }
             }
-            ExploreFolderDlgParams parameter = ExploreFolderDlgParams.Params(document, ExploreFolderDlgParams.ExplorerItem.Shared);
+            ExploreFolderDlgParams parameter = ExploreFolderDlgParams.Params(document);
 
-            parameter.DlgTitle = Strings.DlgExploreFolder_DlgTitle;
-            parameter.DlgText = Strings.DlgExploreFolder_TextOpen + document.ToString();
+            parameter.DlgTitle = Strings.Strings.DlgExploreFolder_DlgTitle;
+            parameter.DlgText = Strings.Strings.DlgExploreFolder_TextOpen + document.ToString();
             SystemErrorCodes error = ExploreFolderDlg.ExploreFolder(this.SafeOwner(), parameter);
         }
 
@@ -741,7 +741,7 @@ namespace BELVOLIA.Pages.PageNetworkOverview
 
             if ((valres == RegistryError.WMP_NOT_INSTALLED) || (valres == RegistryError.NoFileEntrys) )
             {
-                MessageBoxResult result = DlgManagerNS.MessageBox.Show(this.SafeOwner(), Strings.Main_DlgNoWMPIntall_Text, Strings.Main_DlgNoWMPIntall_Title, MessageBoxButton.OKCancel, MessageBoxImage.Information);
+                MessageBoxResult result = DlgManagerNS.MessageBox.Show(this.SafeOwner(), Strings.Strings.Main_DlgNoWMPIntall_Text, Strings.Strings.Main_DlgNoWMPIntall_Title, MessageBoxButton.OKCancel, MessageBoxImage.Information);
                 if (result == MessageBoxResult.OK)
                 {
                     Boolean parameter = false;

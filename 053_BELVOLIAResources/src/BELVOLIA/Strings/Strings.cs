@@ -16,5 +16,11 @@ namespace BELVOLIA.Strings
         public const string info = "Info";
         public const string beenden = "Beenden";
         public const string NotParameterizedType = "";
+        // the network overview page's explorer dialog and media player texts: their table is missing too; like the
+        // decoders of 053 they decode nothing, each reads "#" + its name
+        public static readonly string DlgExploreFolder_DlgTitle = R.S("DlgExploreFolder_DlgTitle");
+        public static readonly string DlgExploreFolder_TextOpen = R.S("DlgExploreFolder_TextOpen");
+        public static readonly string Main_DlgNoWMPIntall_Title = R.S("Main_DlgNoWMPIntall_Title");
+        public static readonly string Main_DlgNoWMPIntall_Text = R.S("Main_DlgNoWMPIntall_Text");
     }
 }
