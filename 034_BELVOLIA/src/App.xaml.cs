@@ -3586,7 +3586,15 @@ namespace BELVOLIA
 
 		private void SwitchToKompaktansicht()
 		{
-			this.SwitchToMainView();
+			if (this._dlgMiniNM == null)
+			{
+				this._tahmapp.Hide();
+				this._dlgMiniNM = new DlgMiniNM();
+				this._dlgMiniNM.Init();
+				this._dlgMiniNM.Show();
+			}
+			this.MainWindow = this._dlgMiniNM.GetWindow();
+			this.ActiveMainWindow = MainWindowType.MiniNM;
 		}
 		/// <summary>
 		/// In compact view the window is closed and MainWindow cleared; ShowCurrentWindow then

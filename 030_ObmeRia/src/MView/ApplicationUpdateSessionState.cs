@@ -10,14 +10,14 @@ namespace ObmeRia.MView
         Off,
         NotAvailable,
         Check_Running,
-        UpdateCheckFinished,
         UpdateCheckError,
         Success,
         Pending_Manual,
         AutomaticUpdateRequired,
-        AutomaticUpdateCheckFinished,
         Uninitialized = None,
         UpdateCheckRunning = Check_Running,
-        UpdateCheckFinishedOk = Success
+        UpdateCheckFinished = Success,
+        UpdateCheckFinishedOk = Success,
+        AutomaticUpdateCheckFinished = Success
     }
 }
