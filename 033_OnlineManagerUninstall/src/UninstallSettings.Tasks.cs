@@ -157,15 +157,16 @@ namespace OnlineManager.Uninstall
     /// </summary>
     private static bool StopService (string service)
     {
+      // the filter drivers are kernel driver services, listed among the devices
+      if (!Array.Exists (ServiceController.GetDevices (), d => d.ServiceName == service))
+        return true;
       for (int attempt = 0; attempt < WaitRetryCount; attempt++)
       {
         try
         {
           using (ServiceController controller = new ServiceController (service))
           {
-            if (controller.Status == ServiceControllerStatus.Stopped)
-              return true;
-            if (controller.Status != ServiceControllerStatus.StopPending)
+            if (controller.Status != ServiceControllerStatus.Stopped && controller.Status != ServiceControllerStatus.StopPending)
               controller.Stop ();
             controller.WaitForStatus (ServiceControllerStatus.Stopped, TimeSpan.FromMilliseconds (ServiceStopTimeout));
             return true;
@@ -173,29 +174,12 @@ namespace OnlineManager.Uninstall
         }
         catch (InvalidOperationException)
         {
-          using (ServiceController controller = new ServiceController (service))
-          {
-            if (!Exists (controller))
-              return true;
-          }
         }
         catch (System.ServiceProcess.TimeoutException)
         {
         }
       }
       return false;
-    }
-
-    private static bool Exists (ServiceController controller)
-    {
-      try
-      {
-        return controller.ServiceName != null && controller.Status >= 0;
-      }
-      catch (InvalidOperationException)
-      {
-        return false;
-      }
     }
 
     private static UninstallStatus UnregisterAll ()
