@@ -18,7 +18,7 @@ namespace Router
   public class RouterServer : IDisposable
   {
     private const string SoapNs = "http://schemas.xmlsoap.org/soap/envelope/";
-    private static readonly string[] Services = { "DeviceInfo", "DeviceConfig", "LANConfigSecurity", "ManagementServer", "WLANConfiguration", "Hosts", "WANCommonInterfaceConfig", "WANPPPConnection", "RPC" };
+    private static readonly string[] Services = { "DeviceInfo", "DeviceConfig", "LANConfigSecurity", "ManagementServer", "WLANConfiguration", "Hosts", "WANCommonInterfaceConfig", "WANDSLInterfaceConfig", "WANPPPConnection", "X_VoIP", "RPC" };
 
     private readonly object _lock = new object();
     private readonly Dictionary<string, Dictionary<string, string>> _state = new Dictionary<string, Dictionary<string, string>>();

@@ -21,6 +21,9 @@ namespace AgentClients
         private DateTime lastPrioTime = DateTime.MinValue;
         private string lastStatus;
 
+        /// <summary> Raised with each IP/MAC result an agent reports (the adapter agent hands it on). </summary>
+        internal event Action<IPMacResult> IpMacResultReceived;
+
         /// <summary> Takes the agent client into the session under its name and starts it. </summary>
         internal void AddAgent(string agentName, IAgentLifecycle agent)
         {
@@ -30,6 +33,42 @@ namespace AgentClients
             }
             agent.SetPrio(actPrio);
             agent.Start();
+        }
+
+        /// <summary> The agent client under that name, null when the session has none. </summary>
+        internal IAgentLifecycle GetAgent(string agentName)
+        {
+            lock (syncRoot)
+            {
+                IAgentLifecycle agent;
+                return agents.TryGetValue(agentName, out agent) ? agent : null;
+            }
+        }
+
+        /// <summary> Names of the agents the session holds. </summary>
+        internal string[] AgentNames
+        {
+            get
+            {
+                lock (syncRoot)
+                {
+                    return new List<string>(agents.Keys).ToArray();
+                }
+            }
+        }
+
+        /// <summary> Takes one agent out of the session and releases it (no-op for an unknown name). </summary>
+        internal void RemoveAgent(string agentName)
+        {
+            IAgentLifecycle agent;
+            lock (syncRoot)
+            {
+                if (!agents.TryGetValue(agentName, out agent)) return;
+                agents.Remove(agentName);
+                ipMacResults.Remove(agentName);
+            }
+            ReleaseScope scope = new ReleaseScope { session = this, messagePrefix = "release failed: " };
+            new ServiceReleaser<IAgentLifecycle> { service = agent, outerScope = scope }.ReleaseService();
         }
 
         /// <summary> The last IP/MAC result of the agent, null when none came yet. </summary>
@@ -53,6 +92,8 @@ namespace AgentClients
             {
                 ipMacResults[agentName] = result;
             }
+            Action<IPMacResult> handler = IpMacResultReceived;
+            if (handler != null) handler(result);
         }
 
         public bool IsKnownAgent(string agentName)

@@ -18,7 +18,7 @@ namespace AgentClients
         private IAgentSink cr;
         private readonly string adapterId;
         private readonly MACAddress adapterMac;
-        private readonly string dataRoot;
+        private string dataRoot;
         private AgentPrio prio = new AgentPrio(1);
 
         internal HomePlugAgent(IAgentSink sink, string adapterId, MACAddress adapterMac, string dataRoot)
@@ -44,6 +44,19 @@ namespace AgentClients
             }
             AgentReturn ret = HomePlugProxy.StartDetect(prio, adapterId, adapterMac, dataRoot);
             if (cr != null) cr.ReportStatus("HomePlug start: " + ret);
+        }
+
+        /// <summary> Tells the powerline agent the adapter's new address. </summary>
+        internal AgentReturn AdapterIPChanged(string adapterIp, string adapterSubnet)
+        {
+            return HomePlugProxy != null ? HomePlugProxy.AdapterIPChanged(adapterId, adapterIp, adapterSubnet, adapterMac) : AgentReturn.NotInit;
+        }
+
+        /// <summary> The data root for the next start and for the running agent. </summary>
+        internal void SetClientDataRootPath(string clientDataRootPath)
+        {
+            dataRoot = clientDataRootPath;
+            if (HomePlugProxy != null) HomePlugProxy.SetClientDataRootPath(clientDataRootPath);
         }
 
         void IAgentLifecycle.Stop()

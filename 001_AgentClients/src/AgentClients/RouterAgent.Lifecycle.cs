@@ -43,6 +43,13 @@ namespace AgentClients
             if (dx != null) dx.ReportStatus("Router start: " + ret);
         }
 
+        /// <summary> A data request of the adapter agent (Force*) to the running router agent; NotInit without one. </summary>
+        internal AgentReturn Request(Func<IAgentRouter, AgentReturn> call)
+        {
+            IAgentRouter proxy = RouterProxy;
+            return proxy != null ? call(proxy) : AgentReturn.NotInit;
+        }
+
         void IAgentLifecycle.Stop()
         {
             if (RouterProxy != null) RouterProxy.Abort();

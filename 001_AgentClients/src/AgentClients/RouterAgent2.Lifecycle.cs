@@ -28,6 +28,13 @@ namespace AgentClients
             if (sink != null) sink.ReportStatus(agentLabel + " start: " + ret);
         }
 
+        /// <summary> A data request of the adapter agent (Force*) to the running RouterI2 agent; NotInit without one. </summary>
+        internal AgentReturn Request(Func<IAgentRouterI2, AgentReturn> call)
+        {
+            IAgentRouterI2 proxy = RouterProxy;
+            return proxy != null ? call(proxy) : AgentReturn.NotInit;
+        }
+
         void IAgentLifecycle.Stop()
         {
             if (RouterProxy != null) RouterProxy.Abort();

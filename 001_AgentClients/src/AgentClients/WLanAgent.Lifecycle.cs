@@ -1,5 +1,6 @@
 using System;
 using Fendavel.MInfraIS2;
+using Fendavel.MInfraIS2.Info;
 using Fendavel.MSystemHlp;
 using MInfraIS2Core;
 
@@ -34,6 +35,18 @@ namespace AgentClients
             }
             AgentReturn ret = WLanProxy.StartWLanScan(prio ?? new AgentPrio(1), sessionId, Environment.OSVersion.Version.Major >= 6, name, label);
             if (sink != null) sink.ReportStatus("WLan start: " + ret);
+        }
+
+        /// <summary> Reads the profile (all profiles when empty) of the interface anew. </summary>
+        internal void ForceProfileRefresh(string profileName)
+        {
+            if (WLanProxy != null) WLanProxy.ForceProfileRefresh(sessionId, profileName);
+        }
+
+        /// <summary> Tells the WLAN agent the adapter's new state. </summary>
+        internal void SignalAdapterState(AdapterStateValues adapterState)
+        {
+            if (WLanProxy != null) WLanProxy.SignalAdapterState(adapterState);
         }
 
         void IAgentLifecycle.Stop()

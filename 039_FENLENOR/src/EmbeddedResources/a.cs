@@ -127,7 +127,7 @@ namespace FENLENOR.AsynHttpWebRequest
     m_requestState.xmlDocument=xmlDocument;
     Boolean bResetResult0000=m_allReqDone.Reset();
     IAsyncResult result=(IAsyncResult)(objHTTPReq.BeginGetRequestStream(new AsyncCallback(WebRequest_BeginGetRequest.WriteCallBack),m_requestState));
-    if (null!=result && false==result.IsCompleted)
+    if (null!=result && false==m_allReqDone.WaitOne(0,false))
      {
       WaitHandle[] fWaitHandleArray=new WaitHandle[2];
 

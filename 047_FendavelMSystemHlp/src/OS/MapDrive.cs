@@ -206,7 +206,8 @@ namespace Fendavel.MSystemHlp.OS
             return (SystemErrorCodes)result;
         }
 
-        private static string GetRemoteName(string localName)
+        /// <summary>The network path that the drive (e.g. "M:") is mapped to; null when it is not mapped.</summary>
+        public static string GetRemoteName(string localName)
         {
             using (RegistryKey key = Registry.CurrentUser.OpenSubKey(@"Network\" + localName.Substring(0, 1)))
             {

@@ -10,5 +10,6 @@ namespace Fendavel.MSystemHlp.Ras
         public string szDeviceType;
         public string szDeviceName;
         public string szPhonebook;
+        public System.Guid guidEntry;
     }
 }

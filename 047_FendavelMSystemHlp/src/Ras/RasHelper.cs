@@ -119,6 +119,14 @@ namespace Fendavel.MSystemHlp.Ras
                 entry.szCustomDialDll = native.szCustomDialDll;
                 entry.dwType = (RasEntryTypes)native.dwType;
                 entry.dwfOptions = (RasEntryOptions)native.dwfOptions;
+                entry.guidId = native.guidId;
+                entry.dwCountryID = (uint)native.dwCountryID;
+                entry.dwCountryCode = (uint)native.dwCountryCode;
+                entry.szAreaCode = native.szAreaCode;
+                entry.dwfNetProtocols = (RasEntryProtocolOptions)native.dwfNetProtocols;
+                entry.dwFramingProtocol = (RasEntryFramingOptions)native.dwFramingProtocol;
+                entry.dwFrameSize = (uint)native.dwFrameSize;
+                entry.dwTcpWindowSize = (uint)native.dwTcpWindowSize;
 
                 List<string> names = new List<string> { native.szDeviceName };
                 for (int i = 1; i <= native.dwSubEntries; i++)
@@ -295,7 +303,44 @@ namespace Fendavel.MSystemHlp.Ras
                 connections = new RasConn[count];
                 for (int i = 0; i < count; i++)
                 {
-                    connections[i] = new RasConn { hrasconn = buffer[i].hrasconn, szEntryname = buffer[i].szEntryName, szDeviceType = buffer[i].szDeviceType, szDeviceName = buffer[i].szDeviceName, szPhonebook = buffer[i].szPhonebook };
+                    connections[i] = new RasConn { hrasconn = buffer[i].hrasconn, szEntryname = buffer[i].szEntryName, szDeviceType = buffer[i].szDeviceType, szDeviceName = buffer[i].szDeviceName, szPhonebook = buffer[i].szPhonebook, guidEntry = buffer[i].guidEntry };
+                }
+                return RasError.ERROR_SUCCESS;
+            }
+            catch (Exception ex) when (ex is DllNotFoundException || ex is EntryPointNotFoundException)
+            {
+                return RasError.ERROR_NOT_SUPPORTED;
+            }
+        }
+
+        /// <summary>
+        /// The names of the entries of the phone book (null: the all-users phone book).
+        /// </summary>
+        public static RasError RasEnumEntries(string phonebook, out string[] entryNames)
+        {
+            entryNames = new string[0];
+            try
+            {
+                int itemSize = Marshal.SizeOf(typeof(NativeMethods.RASENTRYNAME));
+                int count = 0;
+                int size = itemSize;
+                NativeMethods.RASENTRYNAME[] buffer = new NativeMethods.RASENTRYNAME[1];
+                buffer[0].dwSize = itemSize;
+                uint ret = NativeMethods.RasEnumEntries(null, phonebook, buffer, ref size, ref count);
+                if (ret == (uint)RasError.ERROR_BUFFER_TOO_SMALL)
+                {
+                    buffer = new NativeMethods.RASENTRYNAME[size / itemSize];
+                    buffer[0].dwSize = itemSize;
+                    ret = NativeMethods.RasEnumEntries(null, phonebook, buffer, ref size, ref count);
+                }
+                if (ret != 0)
+                {
+                    return (RasError)ret;
+                }
+                entryNames = new string[count];
+                for (int i = 0; i < count; i++)
+                {
+                    entryNames[i] = buffer[i].szEntryName;
                 }
                 return RasError.ERROR_SUCCESS;
             }
@@ -489,6 +534,15 @@ namespace Fendavel.MSystemHlp.Ras
             }
 
             [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+            internal struct RASENTRYNAME
+            {
+                public int dwSize;
+                [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 257)] public string szEntryName;
+                public int dwFlags;
+                [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 261)] public string szPhonebookPath;
+            }
+
+            [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
             internal struct RASSUBENTRY
             {
                 public int dwSize;
@@ -585,6 +639,9 @@ namespace Fendavel.MSystemHlp.Ras
 
             [DllImport("rasapi32.dll", CharSet = CharSet.Unicode)]
             internal static extern uint RasEnumConnections([In, Out] RASCONN[] lprasconn, ref int lpcb, ref int lpcConnections);
+
+            [DllImport("rasapi32.dll", CharSet = CharSet.Unicode)]
+            internal static extern uint RasEnumEntries(string reserved, string lpszPhonebook, [In, Out] RASENTRYNAME[] lprasentryname, ref int lpcb, ref int lpcEntries);
 
             [DllImport("rasapi32.dll", CharSet = CharSet.Unicode)]
             internal static extern uint RasGetEntryProperties(string lpszPhonebook, string lpszEntry, ref RASENTRY lpRasEntry, ref int lpdwEntryInfoSize, IntPtr lpbDeviceInfo, ref int lpdwDeviceInfoSize);

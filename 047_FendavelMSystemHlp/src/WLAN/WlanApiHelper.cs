@@ -237,6 +237,126 @@ namespace Fendavel.MSystemHlp.WLAN
         }
 
         /// <summary>
+        /// Asks the adapter for a new scan; wlanapi reports its end with the ACM notification scan complete or scan fail.
+        /// </summary>
+        public SystemErrorCodes WlanScan(Guid interfaceGuid)
+        {
+            IntPtr handle = Handle();
+            if (handle == IntPtr.Zero)
+            {
+                return SystemErrorCodes.ERROR_INVALID_HANDLE;
+            }
+            return (SystemErrorCodes)NativeMethods.WlanScan(handle, ref interfaceGuid, IntPtr.Zero, IntPtr.Zero, IntPtr.Zero);
+        }
+
+        /// <summary>
+        /// The access points of the adapter's last scan (WLAN_BSS_LIST; Vista and later).
+        /// </summary>
+        public SystemErrorCodes WlanGetNetworkBssList(Guid interfaceGuid, out WlanBssEntry[] entries)
+        {
+            entries = null;
+            IntPtr handle = Handle();
+            if (handle == IntPtr.Zero)
+            {
+                return SystemErrorCodes.ERROR_INVALID_HANDLE;
+            }
+            IntPtr list;
+            uint ret = NativeMethods.WlanGetNetworkBssList(handle, ref interfaceGuid, IntPtr.Zero, (int)Dot11BssType.Any, false, IntPtr.Zero, out list);
+            if (ret != 0)
+            {
+                return (SystemErrorCodes)ret;
+            }
+            int count = Marshal.ReadInt32(list, 4);
+            entries = new WlanBssEntry[count];
+            for (int i = 0; i < count; i++)
+            {
+                IntPtr e = list + 8 + i * 360;
+                WlanBssEntry b = new WlanBssEntry();
+                b.dot11Ssid = ReadSsid(e, 0);
+                b.dot11Bssid = ReadBytes(e, 40, 6);
+                b.dot11BssType = (Dot11BssType)Marshal.ReadInt32(e, 48);
+                b.lRssi = Marshal.ReadInt32(e, 56);
+                b.uLinkQuality = (uint)Marshal.ReadInt32(e, 60);
+                b.usCapabilityInformation = (ushort)Marshal.ReadInt16(e, 88);
+                b.ulChCenterFrequency = (uint)Marshal.ReadInt32(e, 92);
+                int rates = Math.Min(126, Marshal.ReadInt32(e, 96) / 2);
+                b.usRateSet = new ushort[rates];
+                for (int r = 0; r < rates; r++)
+                {
+                    b.usRateSet[r] = (ushort)Marshal.ReadInt16(e, 100 + 2 * r);
+                }
+                entries[i] = b;
+            }
+            NativeMethods.WlanFreeMemory(list);
+            return SystemErrorCodes.ERROR_SUCCESS;
+        }
+
+        /// <summary>
+        /// The networks the adapter sees, one entry per network and matching profile (WLAN_AVAILABLE_NETWORK_LIST).
+        /// </summary>
+        public SystemErrorCodes WlanGetAvailableNetworkList(Guid interfaceGuid, out WlanAvailableNetwork[] networks)
+        {
+            networks = null;
+            IntPtr handle = Handle();
+            if (handle == IntPtr.Zero)
+            {
+                return SystemErrorCodes.ERROR_INVALID_HANDLE;
+            }
+            IntPtr list;
+            uint ret = NativeMethods.WlanGetAvailableNetworkList(handle, ref interfaceGuid, 0, IntPtr.Zero, out list);
+            if (ret != 0)
+            {
+                return (SystemErrorCodes)ret;
+            }
+            int count = Marshal.ReadInt32(list, 0);
+            networks = new WlanAvailableNetwork[count];
+            for (int i = 0; i < count; i++)
+            {
+                IntPtr e = list + 8 + i * 628;
+                WlanAvailableNetwork n = new WlanAvailableNetwork();
+                n.strProfileName = Marshal.PtrToStringUni(e);
+                n.dot11Ssid = ReadSsid(e, 512);
+                n.dot11BssType = (Dot11BssType)Marshal.ReadInt32(e, 548);
+                n.bNetworkConnectable = Marshal.ReadInt32(e, 556) != 0;
+                n.wlanSignalQuality = (uint)Marshal.ReadInt32(e, 604);
+                n.bSecurityEnabled = Marshal.ReadInt32(e, 608) != 0;
+                n.dot11DefaultAuthAlgorithm = (Dot11AuthAlgorithm)Marshal.ReadInt32(e, 612);
+                n.dot11DefaultCipherAlgorithm = (Dot11CipherAlgorithm)Marshal.ReadInt32(e, 616);
+                n.dwFlags = (uint)Marshal.ReadInt32(e, 620);
+                networks[i] = n;
+            }
+            NativeMethods.WlanFreeMemory(list);
+            return SystemErrorCodes.ERROR_SUCCESS;
+        }
+
+        /// <summary>
+        /// The names of the adapter's profiles in the order of their preference (WLAN_PROFILE_INFO_LIST).
+        /// </summary>
+        public SystemErrorCodes WlanGetProfileList(Guid interfaceGuid, out string[] profileNames)
+        {
+            profileNames = null;
+            IntPtr handle = Handle();
+            if (handle == IntPtr.Zero)
+            {
+                return SystemErrorCodes.ERROR_INVALID_HANDLE;
+            }
+            IntPtr list;
+            uint ret = NativeMethods.WlanGetProfileList(handle, ref interfaceGuid, IntPtr.Zero, out list);
+            if (ret != 0)
+            {
+                return (SystemErrorCodes)ret;
+            }
+            int count = Marshal.ReadInt32(list, 0);
+            profileNames = new string[count];
+            for (int i = 0; i < count; i++)
+            {
+                profileNames[i] = Marshal.PtrToStringUni(list + 8 + i * 516);
+            }
+            NativeMethods.WlanFreeMemory(list);
+            return SystemErrorCodes.ERROR_SUCCESS;
+        }
+
+        /// <summary>
         /// Whether the WLAN API can be used: the library is there, the WLAN service runs, a client
         /// handle opens and at least one adapter exists.
         /// </summary>
@@ -560,6 +680,18 @@ namespace Fendavel.MSystemHlp.WLAN
 
             [DllImport("wlanapi.dll")]
             internal static extern uint WlanQueryInterface(IntPtr hClientHandle, ref Guid pInterfaceGuid, int OpCode, IntPtr pReserved, out uint pdwDataSize, out IntPtr ppData, out int pWlanOpcodeValueType);
+
+            [DllImport("wlanapi.dll")]
+            internal static extern uint WlanScan(IntPtr hClientHandle, ref Guid pInterfaceGuid, IntPtr pDot11Ssid, IntPtr pIeData, IntPtr pReserved);
+
+            [DllImport("wlanapi.dll")]
+            internal static extern uint WlanGetNetworkBssList(IntPtr hClientHandle, ref Guid pInterfaceGuid, IntPtr pDot11Ssid, int dot11BssType, bool bSecurityEnabled, IntPtr pReserved, out IntPtr ppWlanBssList);
+
+            [DllImport("wlanapi.dll")]
+            internal static extern uint WlanGetAvailableNetworkList(IntPtr hClientHandle, ref Guid pInterfaceGuid, uint dwFlags, IntPtr pReserved, out IntPtr ppAvailableNetworkList);
+
+            [DllImport("wlanapi.dll")]
+            internal static extern uint WlanGetProfileList(IntPtr hClientHandle, ref Guid pInterfaceGuid, IntPtr pReserved, out IntPtr ppProfileList);
 
             [DllImport("wlanapi.dll", CharSet = CharSet.Unicode)]
             internal static extern uint WlanReasonCodeToString(uint dwReasonCode, uint dwBufferSize, [Out] char[] pStringBuffer, IntPtr pReserved);

@@ -38,15 +38,18 @@ namespace Tests.Router
             _router.Dispose();
         }
 
-        private CRouterProxy CreateProxy()
+        private string Description()
         {
-            string description;
             using (WebClient client = new WebClient())
             {
                 client.Proxy = new WebProxy();
-                description = client.DownloadString(_router.DescriptionUri);
+                return client.DownloadString(_router.DescriptionUri);
             }
-            CRouterProxy proxy = new CRouterProxy(description, "127.0.0.1:" + _router.Port);
+        }
+
+        private CRouterProxy CreateProxy()
+        {
+            CRouterProxy proxy = new CRouterProxy(Description(), "127.0.0.1:" + _router.Port);
             proxy.createServices();
             proxy.Set_Break_Handle(new ManualResetEvent(false));
             return proxy;
@@ -60,7 +63,7 @@ namespace Tests.Router
             Assert.Equal("/upnp/control/deviceinfo", services.OfType<CDeviceInfo>().Single().pstrControlURL);
             // the RPC service is the last one in the description
             Assert.Equal("/upnp/control/rpc", services.OfType<CRPCMethods>().Single().pstrControlURL);
-            Assert.Equal(9, services.Count);
+            Assert.Equal(11, services.Count);
         }
 
         [Fact]
@@ -81,7 +84,7 @@ namespace Tests.Router
         [Fact]
         public void TRtrAgentI2DetectsChecksPasswordAndReboots()
         {
-            PhysicalAddress mac = PhysicalAddress.Parse("020000000001");
+            PhysicalAddress mac = PhysicalAddress.Parse("0200000000A1");
             TOTR64I2DataContainer container = new TOTR64I2DataContainer(new SSDP_Data { m_SSDP_Location = _router.DescriptionUri, mac = mac });
             TRtrAgentI2.TRtrAgentI2 agent = new TRtrAgentI2.TRtrAgentI2();
             RtrCredentialStorage.Instance()[new MacAddress(mac.ToString())] = new RtrCredentials { User = "admin", Password = Password };
@@ -106,6 +109,43 @@ namespace Tests.Router
                 RtrCredentials removed;
                 RtrCredentialStorage.Instance().TryRemove(new MacAddress(mac.ToString()), out removed);
             }
+        }
+
+        [Fact]
+        public void TRtrAgentI2SetIsAcceptedByTheRoutersRpcService()
+        {
+            PhysicalAddress mac = PhysicalAddress.Parse("0200000000A2");
+            TOTR64I2DataContainer container = new TOTR64I2DataContainer(new SSDP_Data { m_SSDP_Location = _router.DescriptionUri, mac = mac });
+            TRtrAgentI2.TRtrAgentI2 agent = new TRtrAgentI2.TRtrAgentI2();
+            RtrCredentialStorage.Instance()[new MacAddress(mac.ToString())] = new RtrCredentials { User = "admin", Password = Password };
+            try
+            {
+                TR64I2DetectResult detect = null;
+                Assert.True(agent.DoTR64Detect(ref container, ref detect, new ManualResetEvent(false)));
+
+                // SetParameterValues reaches the RPC service and its answer is read as accepted (a wrong action name would
+                // come back as a router fault, TR_ERROR); the parameter list itself is built from hidden element names
+                // and arrives empty (README, stubs/Router)
+                TR64I2SetParamValueResult result = null;
+                Assert.True(agent.DoSetEasySupportState(ref container, true, ref result, new ManualResetEvent(false)));
+                Assert.Equal(TOTR64V2_MethodResponseFault.E_METHODRESULT.METHODRESULT_OK, result.methodResp.eResult);
+            }
+            finally
+            {
+                RtrCredentials removed;
+                RtrCredentialStorage.Instance().TryRemove(new MacAddress(mac.ToString()), out removed);
+            }
+        }
+
+        [Fact]
+        public void TRtrAgentTakesTheRouterItsDiscoveryHandsOn()
+        {
+            // what FindSSDP4Mac does with a router the native SSDP search found: the device layer must find every
+            // service its jobs use (status, WLAN, hosts, configuration session) or it refuses the router
+            RtRAgentTR64 agent = new RtRAgentTR64(new RtrManagment(null));
+            agent.Set_BreakEvent(new ManualResetEvent(false));
+
+            Assert.True(agent.Init("127.0.0.1:" + _router.Port, Description(), new MacAddress("02:00:00:00:00:A3"), "127.0.0.1", "uuid:00000000-0000-0000-0000-000000000001", null));
         }
 
         [Fact]

@@ -121,9 +121,9 @@ namespace Tests.Service
                 worker.TA_AdapterCreateWriteData("dev-1", "test", (ref CMIOB_Adapter a) => { a.Name = "eth0"; return true; });
 
                 Assert.True(client.WaitFor("Adapter Update dev-1 eth0"));
+                // beside this machine's adapters, which the scan manager writes
                 CMIOB_Adapter[] list = proxy.GetCMIOB_AdapterList();
-                Assert.Single(list);
-                Assert.Equal("eth0", list[0].Name);
+                Assert.Equal("eth0", Assert.Single(list, a => a.DeviceID == "dev-1").Name);
                 worker.StopManagMIOBs();
                 proxy.StopScan(id);
                 Assert.Equal(AgentState.NotInit, scan.UPnPAgentState);
@@ -135,7 +135,7 @@ namespace Tests.Service
                 SrvManag.Cleanup();
             }
             Assert.True(File.Exists(Path.Combine(root, ManagMIOBDatabase.FileName)));
-            Assert.Single(new ManagMIOBDatabase(root).GetCMIOB_AdapterList());
+            Assert.Single(new ManagMIOBDatabase(root).GetCMIOB_AdapterList(), a => a.DeviceID == "dev-1");
         }
 
         [Fact]

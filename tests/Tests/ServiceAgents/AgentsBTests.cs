@@ -30,7 +30,7 @@ namespace Tests.ServiceAgents
     [Collection("ServiceAgentsB")] // runs alone: it starts the service manager (static) for the agents' database
     public class AgentsBTests
     {
-        static int FreePort()
+        internal static int FreePort()
         {
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
@@ -47,7 +47,7 @@ namespace Tests.ServiceAgents
 
         /// <summary>Runs the service manager with its in-process hosts, so that the agents' database
         /// workers reach the object database.</summary>
-        static void WithService(Action body)
+        internal static void WithService(Action body)
         {
             int p = FreePort();
             SrvManag.Settings = new NameValueCollection

@@ -27,6 +27,9 @@ namespace InetAvailability.Agent
         /// <summary> Creates the Network List Manager and subscribes to its network events. </summary>
         internal void Start()
         {
+            // off Windows a COM activation cannot be caught: Mono's runtime aborts on it
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+                throw new PlatformNotSupportedException("Network List Manager (COM) needs Windows");
             manager = (INetworkListManager)Activator.CreateInstance(Type.GetTypeFromCLSID(NetworkListManagerClsid, true));
             Guid iid = typeof(INetworkEvents).GUID;
             ((IConnectionPointContainer)manager).FindConnectionPoint(ref iid, out connectionPoint);

@@ -47,6 +47,12 @@ namespace InetAvailability.Agent
         /// <summary> Starts check number count against the endpoint; null when it cannot go out. </summary>
         INetSMDorrolor IDorrolorSource.GetDorrolor(int count)
         {
+            // the default address is a hidden text; only an absolute address can be requested
+            Uri address = this.EndpointAddress as Uri;
+            if (address == null || !address.IsAbsoluteUri)
+            {
+                return null;
+            }
             DorrolorRequest request = new DorrolorRequest();
             request.ReadTimeout = ReadTimeoutSeconds;
             request.UserProxySettings = this.proxySettings;
@@ -59,7 +65,7 @@ namespace InetAvailability.Agent
                 if (this.listener != null) this.listener.OnDorrolorResult(e);
             };
             DateTime sent = DateTime.Now;
-            if (!request.Start(this.requestCallback, (Uri)this.EndpointAddress, ServiceName, ProxyAddress))
+            if (!request.Start(this.requestCallback, address, ServiceName, ProxyAddress))
             {
                 return null;
             }

@@ -31,7 +31,7 @@ namespace InetAvailability.Agent
         private int readTimeout;
         private int requestCounter;
         private string checkAddress = StringTable.ff(19617);
-        private Uri checkUri = new Uri(StringTable.ff(19734));
+        private Uri checkUri = new Uri(StringTable.ff(19734), UriKind.RelativeOrAbsolute);
         private object syncRoot = new object();
         /// <summary>
         /// DateTime.MinValue marks that no check time has been recorded yet.
@@ -145,7 +145,7 @@ namespace InetAvailability.Agent
         private int readTimeout;
         private int requestCounter;
         private string checkAddress = StringTable.ff(19617);
-        private Uri checkUri = new Uri(StringTable.ff(19988));
+        private Uri checkUri = new Uri(StringTable.ff(19988), UriKind.RelativeOrAbsolute);
         private object syncRoot = new object();
         /// <summary>
         /// DateTime.MinValue marks that no check time has been recorded yet.
@@ -309,7 +309,7 @@ namespace InetAvailability.Agent
         /// Static fields are initialized before any instance is built, so the endpointUri
         /// initializer always sees this value set.
         /// </summary>
-        private static Uri defaultEndpointUri = new Uri(StringTable.ff(21332));
+        private static Uri defaultEndpointUri = new Uri(StringTable.ff(21332), UriKind.RelativeOrAbsolute);
 
         private static string ProxyAddress
         {

@@ -142,7 +142,7 @@ namespace FENLENOR.AsynHttpWebResponse
             {
                 CHTTPSOAPWebProxy.logstring("HTTPRequest invoking started+"); // async start
 
-                if (!r.IsCompleted)
+                if (!m_allDone.WaitOne(0, false))
                 {
                     do // bezüglich Abbruch prüfen
                     {

@@ -340,6 +340,7 @@ namespace SrvManager.MInfraIS2Server
             lock (syncRoot)
                 serviceState.UserProxySettings = UserProxySettings;
             InfoServiceState(SignalTyp.Update, serviceState);
+            SettingsChanged(false, null, null);
         }
 
         public void SetalvoZoOverrideUrl(Guid id, string MobileOverrideUrl, bool forceReload, bool INETOFFL)
@@ -352,6 +353,7 @@ namespace SrvManager.MInfraIS2Server
                 serviceState.INETOFFL = INETOFFL;
             }
             InfoServiceState(SignalTyp.Update, serviceState);
+            SettingsChanged(forceReload, null, null);
         }
 
         public void SeobleNorCheckParams(Guid id, string onlineCheckURI, int onlineCheckInterval)
@@ -364,6 +366,7 @@ namespace SrvManager.MInfraIS2Server
                 serviceState.OnlineCheckInterval = onlineCheckInterval;
             }
             InfoServiceState(SignalTyp.Update, serviceState);
+            SettingsChanged(false, null, null);
         }
 
         public void SetUserRasPhonebook(Guid id, string User, string PhoneBookPath)
@@ -371,8 +374,17 @@ namespace SrvManager.MInfraIS2Server
             Client client = Find(id);
             if (client == null)
                 return;
-            lock (syncRoot)
+            lock (RasPhonebooks)
                 RasPhonebooks[User ?? string.Empty] = PhoneBookPath;
+            SettingsChanged(false, User ?? string.Empty, PhoneBookPath);
+        }
+
+        /// <summary>Hands the changed settings on to the agents the scan manager runs.</summary>
+        void SettingsChanged(bool forceReload, string rasUser, string rasPhonebook)
+        {
+            ManagAdapter scanManager = ScanManager as ManagAdapter;
+            if (scanManager != null)
+                scanManager.SettingsChanged(serviceState, forceReload, rasUser, rasPhonebook);
         }
 
         /// <summary>The RAS phone book path of each user, as the clients set them.</summary>
