@@ -106,7 +106,7 @@ namespace MInfraIS2Core
             try
             {
                 if (proxy.State == CommunicationState.Opened)
-                    proxy.Close(TimeSpan.FromSeconds(2));
+                    proxy.Close(TimeSpan.FromMilliseconds(500));
                 else
                     proxy.Abort();
             }

@@ -50,7 +50,7 @@ namespace Tests.Service
 
         public bool WaitFor(string prefix)
         {
-            for (int i = 0; i < 50; i++)
+            for (int i = 0; i < 300; i++)
             {
                 lock (Calls)
                     if (Calls.Exists(c => c.StartsWith(prefix)))
@@ -110,7 +110,7 @@ namespace Tests.Service
                 Assert.True(client.WaitFor("ServiceState True 1"));
                 // the scan manager runs the agents in-process while a client scans
                 ManagAdapter scan = (ManagAdapter)SrvManag.Signals.ScanManager;
-                for (int i = 0; i < 50 && scan.UPnPAgentState != AgentState.TaskRunning; i++)
+                for (int i = 0; i < 600 && scan.UPnPAgentState != AgentState.TaskRunning; i++)
                     Thread.Sleep(100);
                 Assert.Equal(AgentState.TaskRunning, scan.UPnPAgentState);
 

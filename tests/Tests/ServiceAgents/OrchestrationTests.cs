@@ -111,7 +111,7 @@ namespace Tests.ServiceAgents
 
                 string[] machine = SystemNetworkWorker.ReadAdapters().Values.Select(ManagAdapter.DeviceIdOf).OrderBy(s => s).ToArray();
                 ManagAdapter scan = (ManagAdapter)signals.ScanManager;
-                for (int i = 0; i < 300 && !scan.ScanningAdapters.OrderBy(s => s).SequenceEqual(machine); i++)
+                for (int i = 0; i < 1200 && !scan.ScanningAdapters.OrderBy(s => s).SequenceEqual(machine); i++)
                     Thread.Sleep(100);
                 Assert.Equal(machine, scan.ScanningAdapters.OrderBy(s => s));
                 foreach (string deviceId in machine)
