@@ -12,19 +12,19 @@ namespace MInfraIS2Agents
     [ServiceBehavior(
         Namespace = "MInfraIS2AgentsBH",
         InstanceContextMode = InstanceContextMode.PerSession)]
-    public sealed class AgentCompExtendedIF : AgentBase<IAgentCompExtended, IAgentCompExtendedCallback>, IAgentCompExtended
+    public sealed class AgentCompExtendedIF : ScanContextAgent<IAgentCompExtended, IAgentCompExtendedCallback>, IAgentCompExtended
     {
         /// <summary>
-        /// Owned by this agent; OnDispose disposes it and sets it to null.
+        /// Owned by this agent (ScanContextAgent); null once the agent is disposed.
         /// </summary>
-        private CompExtendedScanContext MainScanner;
+        private CompExtendedScanContext MainScanner { get { return this.GetScanContext<CompExtendedScanContext>(); } }
 
         /// <summary>
         /// Used by WCF to create the agent of a session.
         /// </summary>
-        public AgentCompExtendedIF() : base(AgentType.IAgentCompExtended, false)
+        public AgentCompExtendedIF() : base(AgentType.IAgentCompExtended)
         {
-            this.MainScanner = new CompExtendedScanContext(this);
+            this.SetScanContext(new CompExtendedScanContext(this));
         }
 
         #region Overrides
@@ -34,115 +34,7 @@ namespace MInfraIS2Agents
             return new AgentCompExtendedCallbackHandler(this);
         }
 
-        protected override void OnDispose()
-        {
-            var tScnCtxt = this.MainScanner;
-            if (tScnCtxt != null)
-                tScnCtxt.Dispose();
-            this.MainScanner = null;
-        }
-
-        public override StateChange GetAlive(bool WithCallback)
-        {
-            StateChange tStateChange = base.GetAlive(WithCallback);
-            var tScnCtxt = this.MainScanner;
-            if (tScnCtxt != null)
-                tStateChange = tScnCtxt.GetAlive(tStateChange);
-            return tStateChange;
-        }
-
-        #endregion
-
-        #region IAgentBase
-
-        public AgentReturn Init()
-        {
-            AgentReturn tRet = this.CheckInit();
-            if (tRet != AgentReturn.OK)
-                return tRet;
-            this.AddCallback();
-            try
-            {
-                return this.MainScanner.Init();
-            }
-            catch (Exception exc)
-            {
-                this.HandleException(exc, "Init");
-                throw;
-            }
-        }
-
-        public AgentReturn Cleanup()
-        {
-            AgentReturn tRet = this.CheckCleanup();
-            if (tRet != AgentReturn.OK)
-                return tRet;
-            try
-            {
-                return this.MainScanner.Cleanup();
-            }
-            catch (Exception exc)
-            {
-                this.HandleException(exc, "Cleanup");
-                throw;
-            }
-        }
-
-        public AgentReturn Pause()
-        {
-            AgentReturn tRet = this.CheckPause();
-            if (tRet != AgentReturn.OK)
-                return tRet;
-            try
-            {
-                return this.MainScanner.Pause();
-            }
-            catch (Exception exc)
-            {
-                this.HandleException(exc, "Pause");
-                throw;
-            }
-        }
-
-        public AgentReturn Resume()
-        {
-            AgentReturn tRet = this.CheckResume();
-            if (tRet != AgentReturn.OK)
-                return tRet;
-            try
-            {
-                return this.MainScanner.Resume();
-            }
-            catch (Exception exc)
-            {
-                this.HandleException(exc, "Resume");
-                throw;
-            }
-        }
-
-        public AgentReturn Abort()
-        {
-            AgentReturn tRet = this.CheckAbort();
-            if (tRet != AgentReturn.OK)
-                return tRet;
-            try
-            {
-                return this.MainScanner.Abort();
-            }
-            catch (Exception exc)
-            {
-                this.HandleException(exc, "Abort");
-                throw;
-            }
-        }
-
-        public void ChangePrio(AgentPrio prio)
-        {
-            this.AddCallback();
-            this.MainScanner.ChangePrio(prio);
-        }
-
-        public Footprint GetFootprintTable(int label)
+        public override Footprint GetFootprintTable(int label)
         {
             this.AddCallback();
             return this.MainScanner.GetFootprintTable(label);
@@ -188,7 +80,7 @@ namespace MInfraIS2Agents
 
         #endregion
 
-        private void HandleException(Exception exc, string method)
+        protected override void HandleException(Exception exc, string method)
         {
             this.Trace("shares and drives agent " + method + " failed:" + Environment.NewLine + exc);
         }

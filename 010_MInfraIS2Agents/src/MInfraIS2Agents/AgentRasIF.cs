@@ -14,19 +14,19 @@ namespace MInfraIS2Agents
     [ServiceBehavior(
         Namespace = "MInfraIS2AgentsBH",
         InstanceContextMode = InstanceContextMode.PerSession)]
-    public sealed class AgentRasIF : AgentBase<IAgentRas, IAgentRasCallback>, IAgentRas
+    public sealed class AgentRasIF : ScanContextAgent<IAgentRas, IAgentRasCallback>, IAgentRas
     {
         /// <summary>
-        /// Owned by this agent; OnDispose disposes it and sets it to null.
+        /// Owned by this agent (ScanContextAgent); null once the agent is disposed.
         /// </summary>
-        private RasScanContext MainScanner;
+        private RasScanContext MainScanner { get { return this.GetScanContext<RasScanContext>(); } }
 
         /// <summary>
         /// Used by WCF to create the agent of a session.
         /// </summary>
-        public AgentRasIF() : base(AgentType.IAgentRas, false)
+        public AgentRasIF() : base(AgentType.IAgentRas)
         {
-            this.MainScanner = new RasScanContext(this);
+            this.SetScanContext(new RasScanContext(this));
         }
 
         #region Overrides
@@ -36,115 +36,7 @@ namespace MInfraIS2Agents
             return new AgentRasCallbackHandler(this);
         }
 
-        protected override void OnDispose()
-        {
-            var tScnCtxt = this.MainScanner;
-            if (tScnCtxt != null)
-                tScnCtxt.Dispose();
-            this.MainScanner = null;
-        }
-
-        public override StateChange GetAlive(bool WithCallback)
-        {
-            StateChange tStateChange = base.GetAlive(WithCallback);
-            var tScnCtxt = this.MainScanner;
-            if (tScnCtxt != null)
-                tStateChange = tScnCtxt.GetAlive(tStateChange);
-            return tStateChange;
-        }
-
-        #endregion
-
-        #region IAgentBase
-
-        public AgentReturn Init()
-        {
-            AgentReturn tRet = this.CheckInit();
-            if (tRet != AgentReturn.OK)
-                return tRet;
-            this.AddCallback();
-            try
-            {
-                return this.MainScanner.Init();
-            }
-            catch (Exception exc)
-            {
-                this.HandleException(exc, "Init");
-                throw;
-            }
-        }
-
-        public AgentReturn Cleanup()
-        {
-            AgentReturn tRet = this.CheckCleanup();
-            if (tRet != AgentReturn.OK)
-                return tRet;
-            try
-            {
-                return this.MainScanner.Cleanup();
-            }
-            catch (Exception exc)
-            {
-                this.HandleException(exc, "Cleanup");
-                throw;
-            }
-        }
-
-        public AgentReturn Pause()
-        {
-            AgentReturn tRet = this.CheckPause();
-            if (tRet != AgentReturn.OK)
-                return tRet;
-            try
-            {
-                return this.MainScanner.Pause();
-            }
-            catch (Exception exc)
-            {
-                this.HandleException(exc, "Pause");
-                throw;
-            }
-        }
-
-        public AgentReturn Resume()
-        {
-            AgentReturn tRet = this.CheckResume();
-            if (tRet != AgentReturn.OK)
-                return tRet;
-            try
-            {
-                return this.MainScanner.Resume();
-            }
-            catch (Exception exc)
-            {
-                this.HandleException(exc, "Resume");
-                throw;
-            }
-        }
-
-        public AgentReturn Abort()
-        {
-            AgentReturn tRet = this.CheckAbort();
-            if (tRet != AgentReturn.OK)
-                return tRet;
-            try
-            {
-                return this.MainScanner.Abort();
-            }
-            catch (Exception exc)
-            {
-                this.HandleException(exc, "Abort");
-                throw;
-            }
-        }
-
-        public void ChangePrio(AgentPrio prio)
-        {
-            this.AddCallback();
-            this.MainScanner.ChangePrio(prio);
-        }
-
-        public Footprint GetFootprintTable(int label)
+        public override Footprint GetFootprintTable(int label)
         {
             this.AddCallback();
             return this.MainScanner.GetFootprintTable(label);
@@ -202,7 +94,7 @@ namespace MInfraIS2Agents
 
         #endregion
 
-        private void HandleException(Exception exc, string method)
+        protected override void HandleException(Exception exc, string method)
         {
             this.Trace("RAS agent " + method + " failed:" + Environment.NewLine + exc);
         }

@@ -18,17 +18,18 @@ namespace MInfraIS2Agents
     Namespace = "MInfraIS2AgentsBH",
     InstanceContextMode = InstanceContextMode.PerSession)]
   public sealed class AgentSystemNetworkIF :
-    AgentBase<IAgentSystemNetwork, IAgentSystemNetworkCallback>, IAgentSystemNetwork,
+    ScanContextAgent<IAgentSystemNetwork, IAgentSystemNetworkCallback>, IAgentSystemNetwork,
     IAgentBaseMainProtected<IAgentSystemNetworkCallback>
     {
-    private SystemNetworkScanContext MainScanner;
+    private SystemNetworkScanContext MainScanner
+      { get { return this.GetScanContext<SystemNetworkScanContext>(); } }
 
     ///<summary>
     /// Default Constructor. Used to create AgentInstance.
     ///</summary>
-    public AgentSystemNetworkIF() : base(AgentType.IAgentSystemNetwork, false)
+    public AgentSystemNetworkIF() : base(AgentType.IAgentSystemNetwork)
     {
-      this.MainScanner = new SystemNetworkScanContext(this);
+      this.SetScanContext(new SystemNetworkScanContext(this));
     }
 
     #region Overrides
@@ -36,30 +37,11 @@ namespace MInfraIS2Agents
     /// <inheritdoc />
     protected override ICallbackHandler<IAgentSystemNetworkCallback> CreateCallbackInstance()
       { return new AgentSystemNetworkCallbackHandler(this); }
-
-    /// <inheritdoc />
-    protected override void OnDispose()
-    {
-      var tScnCtxt = this.MainScanner;
-      if (tScnCtxt != null)
-        tScnCtxt.Dispose();
-      this.MainScanner = null;
-    }
-
-    /// <inheritdoc />
-    public override StateChange GetAlive(bool WithCallback)
-      {
-      StateChange tStateChange = base.GetAlive(WithCallback);
-      var tScnCtxt = this.MainScanner;
-      if (tScnCtxt != null)
-          { tStateChange = tScnCtxt.GetAlive(tStateChange); }
-      return tStateChange;
-      }
     #endregion
 
     #region Agent specific Methods
     /// <inheritdoc />
-    public void ChangePrio(AgentPrio prio)
+    public override void ChangePrio(AgentPrio prio)
       {
       base.AddCallback();
       try
@@ -74,7 +56,7 @@ namespace MInfraIS2Agents
       }
 
     /// <inheritdoc />
-    public Footprint GetFootprintTable(int label)
+    public override Footprint GetFootprintTable(int label)
       {
       this.AddCallback();
       try
@@ -86,107 +68,6 @@ namespace MInfraIS2Agents
         HandleException(exc, "GetFootprintTable");
         throw;
         }
-      }
-
-    /// <inheritdoc />
-    public AgentReturn Init()
-      {
-      AgentReturn tRet = this.CheckInit();
-      if (tRet == AgentReturn.OK)
-        {
-        this.AddCallback();
-        try
-          {
-          return this.MainScanner.Init();
-          }
-        catch (Exception exc)
-          {
-          this.HandleException(exc, "Init");
-          throw;
-          }
-        }
-      else
-        { return tRet; }
-      }
-
-    /// <inheritdoc />
-    public AgentReturn Cleanup()
-      {
-      AgentReturn tRet = this.CheckCleanup();
-      if (tRet == AgentReturn.OK)
-        {
-        try
-          {
-          return this.MainScanner.Cleanup();
-          }
-        catch (Exception exc)
-          {
-          this.HandleException(exc, "Cleanup");
-          throw;
-          }
-        }
-      else
-        return tRet;
-      }
-
-    /// <inheritdoc />
-    public AgentReturn Pause()
-      {
-      AgentReturn tRet = this.CheckPause();
-      if (tRet == AgentReturn.OK)
-        {
-        try
-          {
-          return this.MainScanner.Pause();
-          }
-        catch (Exception exc)
-          {
-          this.HandleException(exc, "Pause");
-          throw;
-          }
-        }
-      else
-        return tRet;
-      }
-
-    /// <inheritdoc />
-    public AgentReturn Resume()
-      {
-      AgentReturn tRet = this.CheckResume();
-      if (tRet == AgentReturn.OK)
-        {
-        try
-          {
-          return this.MainScanner.Resume();
-          }
-        catch (Exception exc)
-          {
-          this.HandleException(exc, "Resume");
-          throw;
-          }
-        }
-      else
-        return tRet;
-      }
-
-    /// <inheritdoc />
-    public AgentReturn Abort()
-      {
-      AgentReturn tRet = this.CheckAbort();
-      if (tRet == AgentReturn.OK)
-        {
-        try
-          {
-          return this.MainScanner.Abort();
-          }
-        catch (Exception exc)
-          {
-          this.HandleException(exc, "Abort");
-          throw;
-          }
-        }
-      else
-        return tRet;
       }
     #endregion
 
@@ -214,7 +95,7 @@ namespace MInfraIS2Agents
 
     #region Helpers
 
-    private void HandleException(Exception exc, string Method)
+    protected override void HandleException(Exception exc, string Method)
       {
       this.Trace("Exception in " + Method + ":" + System.Environment.NewLine + exc.ToString());
       }

@@ -12,13 +12,13 @@ namespace MInfraIS2Agents
     /// notification and periodically (WLanScanContext, WLanScanner).
     /// </summary>
     [ServiceBehavior(Namespace = "MInfraIS2AgentsBH", InstanceContextMode = InstanceContextMode.PerSession)]
-    public sealed class AgentWLanIF : AgentBase<IAgentWLan, IAgentWLanCallback>, IAgentWLan
+    public sealed class AgentWLanIF : ScanContextAgent<IAgentWLan, IAgentWLanCallback>, IAgentWLan
     {
-        private WLanScanContext scanContext;
+        private WLanScanContext ScanContext { get { return GetScanContext<WLanScanContext>(); } }
 
-        public AgentWLanIF() : base(AgentType.IAgentWLan, false)
+        public AgentWLanIF() : base(AgentType.IAgentWLan)
         {
-            scanContext = new WLanScanContext(this);
+            SetScanContext(new WLanScanContext(this));
         }
 
         protected override ICallbackHandler<IAgentWLanCallback> CreateCallbackInstance()
@@ -26,67 +26,17 @@ namespace MInfraIS2Agents
             return new AgentWLanCallbackHandler(this);
         }
 
+        /// <summary>
+        /// Lets go of the scan context before disposing it.
+        /// </summary>
         protected override void OnDispose()
         {
-            WLanScanContext context = scanContext;
-            scanContext = null;
-            if (context != null)
-            {
-                context.Dispose();
-            }
+            DisposeScanContext(true);
         }
 
-        public override StateChange GetAlive(bool WithCallback)
+        public override Footprint GetFootprintTable(int label)
         {
-            StateChange state = base.GetAlive(WithCallback);
-            WLanScanContext context = scanContext;
-            return context != null ? context.GetAlive(state) : state;
-        }
-
-        public AgentReturn Init()
-        {
-            AgentReturn ret = CheckInit();
-            if (ret != AgentReturn.OK)
-            {
-                return ret;
-            }
-            AddCallback();
-            return scanContext.Init();
-        }
-
-        public AgentReturn Cleanup()
-        {
-            AgentReturn ret = CheckCleanup();
-            return ret == AgentReturn.OK ? scanContext.Cleanup() : ret;
-        }
-
-        public AgentReturn Pause()
-        {
-            AgentReturn ret = CheckPause();
-            return ret == AgentReturn.OK ? scanContext.Pause() : ret;
-        }
-
-        public AgentReturn Resume()
-        {
-            AgentReturn ret = CheckResume();
-            return ret == AgentReturn.OK ? scanContext.Resume() : ret;
-        }
-
-        public AgentReturn Abort()
-        {
-            AgentReturn ret = CheckAbort();
-            return ret == AgentReturn.OK ? scanContext.Abort() : ret;
-        }
-
-        public void ChangePrio(AgentPrio prio)
-        {
-            AddCallback();
-            scanContext.ChangePrio(prio);
-        }
-
-        public Footprint GetFootprintTable(int label)
-        {
-            return scanContext.GetFootprintTable(label);
+            return ScanContext.GetFootprintTable(label);
         }
 
         /// <summary>
@@ -105,17 +55,17 @@ namespace MInfraIS2Agents
                 return AgentReturn.ErrorParameter;
             }
             AddCallback();
-            return scanContext.StartWLanScan(prio, interfaceGuid, bVista, AdapterDeviceID, AdapterDeviceName);
+            return ScanContext.StartWLanScan(prio, interfaceGuid, bVista, AdapterDeviceID, AdapterDeviceName);
         }
 
         public void ForceProfileRefresh(Guid interfaceGuid, string ProfileName)
         {
-            scanContext.ForceProfileRefresh(interfaceGuid, ProfileName);
+            ScanContext.ForceProfileRefresh(interfaceGuid, ProfileName);
         }
 
         public void SignalAdapterState(AdapterStateValues adapterState)
         {
-            scanContext.SignalAdapterState(adapterState);
+            ScanContext.SignalAdapterState(adapterState);
         }
     }
 }

@@ -12,13 +12,13 @@ namespace MInfraIS2Agents
     /// last list for SearchHomePlugResult.
     /// </summary>
     [ServiceBehavior(Namespace = "MInfraIS2AgentsBH", InstanceContextMode = InstanceContextMode.PerSession)]
-    public sealed class AgentHomePlugIF : AgentBase<IAgentHomePlug, IAgentHomePlugCallback>, IAgentHomePlug
+    public sealed class AgentHomePlugIF : ScanContextAgent<IAgentHomePlug, IAgentHomePlugCallback>, IAgentHomePlug
     {
-        private HomePlugScanContext scanContext;
+        private HomePlugScanContext ScanContext { get { return GetScanContext<HomePlugScanContext>(); } }
 
-        public AgentHomePlugIF() : base(AgentType.IAgentHomePlug, false)
+        public AgentHomePlugIF() : base(AgentType.IAgentHomePlug)
         {
-            scanContext = new HomePlugScanContext(this);
+            SetScanContext(new HomePlugScanContext(this));
         }
 
         protected override ICallbackHandler<IAgentHomePlugCallback> CreateCallbackInstance()
@@ -26,67 +26,17 @@ namespace MInfraIS2Agents
             return new AgentHomePlugCallbackHandler(this);
         }
 
+        /// <summary>
+        /// Lets go of the scan context before disposing it.
+        /// </summary>
         protected override void OnDispose()
         {
-            HomePlugScanContext context = scanContext;
-            scanContext = null;
-            if (context != null)
-            {
-                context.Dispose();
-            }
+            DisposeScanContext(true);
         }
 
-        public override StateChange GetAlive(bool WithCallback)
+        public override Footprint GetFootprintTable(int label)
         {
-            StateChange state = base.GetAlive(WithCallback);
-            HomePlugScanContext context = scanContext;
-            return context != null ? context.GetAlive(state) : state;
-        }
-
-        public AgentReturn Init()
-        {
-            AgentReturn ret = CheckInit();
-            if (ret != AgentReturn.OK)
-            {
-                return ret;
-            }
-            AddCallback();
-            return scanContext.Init();
-        }
-
-        public AgentReturn Cleanup()
-        {
-            AgentReturn ret = CheckCleanup();
-            return ret == AgentReturn.OK ? scanContext.Cleanup() : ret;
-        }
-
-        public AgentReturn Pause()
-        {
-            AgentReturn ret = CheckPause();
-            return ret == AgentReturn.OK ? scanContext.Pause() : ret;
-        }
-
-        public AgentReturn Resume()
-        {
-            AgentReturn ret = CheckResume();
-            return ret == AgentReturn.OK ? scanContext.Resume() : ret;
-        }
-
-        public AgentReturn Abort()
-        {
-            AgentReturn ret = CheckAbort();
-            return ret == AgentReturn.OK ? scanContext.Abort() : ret;
-        }
-
-        public void ChangePrio(AgentPrio prio)
-        {
-            AddCallback();
-            scanContext.ChangePrio(prio);
-        }
-
-        public Footprint GetFootprintTable(int label)
-        {
-            return scanContext.GetFootprintTable(label);
+            return ScanContext.GetFootprintTable(label);
         }
 
         /// <summary>
@@ -105,22 +55,22 @@ namespace MInfraIS2Agents
                 return AgentReturn.ErrorParameter;
             }
             AddCallback();
-            return scanContext.StartDetect(prio, AdapterID, AdapterMac, ClientDataRootPath);
+            return ScanContext.StartDetect(prio, AdapterID, AdapterMac, ClientDataRootPath);
         }
 
         public AgentReturn AdapterIPChanged(string AdapterID, string AdapterIPAddress, string AdapterSubnet, MACAddress AdapterMac)
         {
-            return scanContext.AdapterIPChanged(AdapterID, AdapterIPAddress, AdapterSubnet, AdapterMac);
+            return ScanContext.AdapterIPChanged(AdapterID, AdapterIPAddress, AdapterSubnet, AdapterMac);
         }
 
         public HomePlugResult SearchHomePlugResult()
         {
-            return scanContext.LastResult;
+            return ScanContext.LastResult;
         }
 
         public AgentReturn SetClientDataRootPath(string ClientDataRootPath)
         {
-            return scanContext.SetClientDataRootPath(ClientDataRootPath);
+            return ScanContext.SetClientDataRootPath(ClientDataRootPath);
         }
     }
 }

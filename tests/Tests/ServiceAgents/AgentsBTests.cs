@@ -152,8 +152,9 @@ namespace Tests.ServiceAgents
                 Assert.Equal(AgentReturn.ErrorParameter, i2.Start(new AgentPrio(1), "", Guid.NewGuid()));
                 Assert.Equal(AgentState.Idle, agent.GetState().actState);
 
-                // a running master worker (the SSDP search behind an adapter address)
-                Assert.Equal(AgentReturn.OK, i2.Start(new AgentPrio(1), "192.0.2.1", Guid.NewGuid()));
+                // a running master worker (the router scanner of a location where nothing answers; the
+                // SSDP search behind an adapter address would end at once without the native library)
+                Assert.Equal(AgentReturn.OK, i2.Start(new AgentPrio(1), "http://127.0.0.1:" + FreePort() + "/tr64desc.xml", Guid.NewGuid()));
                 Assert.Equal(AgentState.TaskRunning, agent.GetState().actState);
                 Assert.Equal(AgentReturn.OK, i2.SetTransferRateScanning(true));
                 Assert.Equal(AgentReturn.OK, agent.Pause());
