@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net.NetworkInformation;
+using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
@@ -187,6 +188,7 @@ namespace MInfraIS2Agents
         IsUp = ni.OperationalStatus == OperationalStatus.Up,
         Speed = ReadSpeed(ni),
         IPAddresses = props.UnicastAddresses.Select(a => a.Address.ToString()).ToArray(),
+        SubnetMasks = props.UnicastAddresses.Select(a => a.Address.AddressFamily == AddressFamily.InterNetwork && a.IPv4Mask != null ? a.IPv4Mask.ToString() : null).ToArray(),
         Gateways = props.GatewayAddresses.Select(a => a.Address.ToString()).ToArray(),
         DnsServers = props.DnsAddresses.Select(a => a.ToString()).ToArray(),
         };

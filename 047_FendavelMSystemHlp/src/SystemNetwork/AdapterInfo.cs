@@ -35,6 +35,10 @@ namespace Fendavel.MSystemHlp.SystemNetwork
         [DataMember]
         public string[] IPAddresses { get; set; }
 
+        /// <summary>The subnet mask of each of IPAddresses (same index; null for an IPv6 address).</summary>
+        [DataMember]
+        public string[] SubnetMasks { get; set; }
+
         [DataMember]
         public string[] Gateways { get; set; }
 

@@ -3,7 +3,6 @@ namespace SrvManager.MInfraIS2Server
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using System.Net.NetworkInformation;
     using System.ServiceModel;
     using System.Threading;
     using System.Threading.Tasks;
@@ -493,7 +492,7 @@ namespace SrvManager.MInfraIS2Server
             a.NetwInterfaceType = info.InterfaceType;
             a.Speed = info.Speed;
             a.IPAddressv4 = Family(info.IPAddresses, false);
-            a.IPSubnetv4 = a.IPAddressv4.Select(SubnetMaskOf).ToArray();
+            a.IPSubnetv4 = a.IPAddressv4.Select(address => SubnetMaskOf(info, address)).ToArray();
             a.IPAddressv6 = Family(info.IPAddresses, true);
             a.DefaultIPGatewayIPv4 = Family(info.Gateways, false);
             a.DefaultIPGatewayIPv6 = Family(info.Gateways, true);
@@ -508,24 +507,11 @@ namespace SrvManager.MInfraIS2Server
             return a;
         }
 
-        /// <summary>
-        /// The mask of a local IPv4 address (the report names the address only; the IP/MAC scan
-        /// needs the subnet), as this machine's interfaces tell it; null when none does.
-        /// </summary>
-        static string SubnetMaskOf(string address)
+        /// <summary>The mask the report gives for the address (the IP/MAC scan needs the subnet); null when none.</summary>
+        static string SubnetMaskOf(AdapterInfo info, string address)
         {
-            try
-            {
-                foreach (NetworkInterface ni in NetworkInterface.GetAllNetworkInterfaces())
-                    foreach (UnicastIPAddressInformation unicast in ni.GetIPProperties().UnicastAddresses)
-                        if ((unicast.Address.ToString() == address) && (unicast.IPv4Mask != null))
-                            return unicast.IPv4Mask.ToString();
-            }
-            catch (NetworkInformationException ex)
-            {
-                OutputHelper.WriteLine("ManagAdapter: no subnet mask of " + address + ": " + ex.Message);
-            }
-            return null;
+            int index = Array.IndexOf(info.IPAddresses ?? new string[0], address);
+            return (index >= 0) && (info.SubnetMasks != null) && (index < info.SubnetMasks.Length) ? info.SubnetMasks[index] : null;
         }
 
         static string[] Family(string[] addresses, bool v6)
