@@ -68,9 +68,9 @@ namespace FENLENOR
                 XmlAttribute xNewAttribut;
 
                 xnArrayValueStruct = xmldoc.CreateNode(XmlNodeType.Element,
+                                        "soapenc",
                                         "ParameterValueStructList",
-                                        "http://www.soapdevice.example",
-                                        "soapenc");
+                                        "http://www.soapdevice.example");
                 xNewAttribut = xmldoc.CreateAttribute("enc",
                                         "arrayType",
                                         "http://schemas.xmlsoap.org/soap/encoding/");

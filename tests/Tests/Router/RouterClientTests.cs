@@ -5,10 +5,13 @@ using System.Net;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using System.Threading;
+using System.Xml;
 using FENLENOR;
 using FENLENOR.InternetGatewayDevice.DeviceInfo;
 using FENLENOR.TOTR064_I2V2_Methods;
+using Fendavel.MSystemHlp.Container;
 using Fendavel.RtrAgent;
+using MCommon.Router;
 using Router;
 using TRtrAgentI2;
 using Xunit;
@@ -82,6 +85,27 @@ namespace Tests.Router
         }
 
         [Fact]
+        public void SetParameterValuesListHoldsEachParameter()
+        {
+            SetParameterValuesIN request = new SetParameterValuesIN();
+            request.ParameterList = new[]
+            {
+                new ParameterValueStruct { Name = "InternetGatewayDevice.X_EasySupport.Enable", Value = true },
+                new ParameterValueStruct { Name = "InternetGatewayDevice.X_EasySupport.Interval", Value = 30 }
+            };
+            XmlDocument doc = new XmlDocument();
+            XmlNode body = doc.AppendChild(doc.CreateElement("Body"));
+
+            Assert.True(request.createParameterValueStructList_XML(doc, body, request.ParameterList));
+
+            XmlNode list = body.FirstChild;
+            Assert.Equal("ParameterValueStructList", list.LocalName);
+            Assert.Equal("xsd:anyType[2]", list.Attributes["arrayType", "http://schemas.xmlsoap.org/soap/encoding/"].Value);
+            Assert.Equal(new[] { "InternetGatewayDevice.X_EasySupport.Enable=1", "InternetGatewayDevice.X_EasySupport.Interval=30" },
+                list.ChildNodes.Cast<XmlNode>().Select(n => n["Name"].InnerText + "=" + n["Value"].InnerText).ToArray());
+        }
+
+        [Fact]
         public void TRtrAgentI2DetectsChecksPasswordAndReboots()
         {
             PhysicalAddress mac = PhysicalAddress.Parse("0200000000A1");
@@ -146,6 +170,33 @@ namespace Tests.Router
             agent.Set_BreakEvent(new ManualResetEvent(false));
 
             Assert.True(agent.Init("127.0.0.1:" + _router.Port, Description(), new MacAddress("02:00:00:00:00:A3"), "127.0.0.1", "uuid:00000000-0000-0000-0000-000000000001", null));
+        }
+
+        [Fact]
+        public void TRtrAgentDeviceInfoThatFailsIsNotReportedOK()
+        {
+            // the typed GetInfo ends with a client exception before its request (hidden strings, README)
+            RtRAgentTR64 agent = new RtRAgentTR64(new RtrManagment(null));
+            agent.Set_BreakEvent(new ManualResetEvent(false));
+            MacAddress mac = new MacAddress("02:00:00:00:00:A4");
+            Assert.True(agent.Init("127.0.0.1:" + _router.Port, Description(), mac, "127.0.0.1", "uuid:00000000-0000-0000-0000-000000000002", null));
+
+            TDeviceInfoGetInfoResult result = agent.GetDeviceInfoGetInfo(mac, 1);
+
+            Assert.Equal(E_ACTIONRESULT.CLIENTEXCEPTION, result.m_eResult);
+        }
+
+        [Fact]
+        public void CheckRouterPWDFailsForARouterThatWasNeverDetected()
+        {
+            TRtrProxy proxy = new TRtrProxy();
+            Assert.True(proxy.Init());
+
+            TRtrAgentDoXXXEventArgs result = proxy.CheckRouterPWD(new MACAddress(new byte[] { 2, 0, 0, 0, 0, 0xA5 }), "127.0.0.1");
+            proxy.Dispose();
+
+            Assert.Equal(E_ACTIONRESULT.CLIENTERROR, result.m_eResult);
+            Assert.False(result.m_configready);
         }
 
         [Fact]

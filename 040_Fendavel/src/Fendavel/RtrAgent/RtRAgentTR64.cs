@@ -762,9 +762,9 @@ namespace Fendavel.RtrAgent
         /* Call the mehot and processing the result */
         CTOTR64ActionResult pActionResult1 = m_pDeviceInfo.GetInfo(ref pDeviceInfo);
         /* Should work and if it didnot, it does not. No fallback method */
+        pTDeviceInfoGetInfoResult.m_eResult = (E_ACTIONRESULT)pActionResult1.eResult;
         if (CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pActionResult1.eResult)
         {
-          pTDeviceInfoGetInfoResult.m_eResult = E_ACTIONRESULT.OK;
           Ouput.WriteLine(string.Format("TRtrA: GetDeviceInfoGetInfo ModelName: " + pDeviceInfo.NewModelName + " Firmware(SoftwareVersion): " + pDeviceInfo.NewSoftwareVersion));
           pTDeviceInfoGetInfoResult.m_Firmware = pDeviceInfo.NewSoftwareVersion;
 

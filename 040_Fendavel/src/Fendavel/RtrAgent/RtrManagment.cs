@@ -1327,6 +1327,7 @@ namespace Fendavel.RtrAgent
 				Ouput.WriteLine(string.Format("TRtrM: RtrManagment::StartCheckRouterPWD Finished: No Data available!", fred));
 
 				TRtrAgentDoXXXEventArgs pEvent = new TRtrAgentDoXXXEventArgs(null, refer, mac, "Actionresult == null", true);
+				pEvent.m_eResult = E_ACTIONRESULT.CLIENTERROR;
 				if (null != this.m_TRtrAgent)
 				{
 					this.m_TRtrAgent.SignalTRtrAgentDoCheckRouterPWDEventHandler(this, pEvent);
@@ -1821,8 +1822,9 @@ namespace Fendavel.RtrAgent
 					{
 						case ThreadAction.StartDetection:
 							{
-								// Detection and status pass eResult inside a result object. The
-								// other actions send null and rely on the flag argument.
+								// Detection and status pass eResult inside a result object, the
+								// password check in m_eResult. The other actions send null and rely
+								// on the flag argument.
 								TRtrAgentDetectionEventArgs pEvent = new TRtrAgentDetectionEventArgs(new TDetectResult(eResult), pThreadingParams._refer);
 								this.SignalTRtrAgentDetectionEventHandler(this, pEvent);
 								break;
@@ -1872,6 +1874,7 @@ namespace Fendavel.RtrAgent
 						case ThreadAction.DOCheckroutorPWD:
 							{
 								TRtrAgentDoXXXEventArgs pEvent = new TRtrAgentDoXXXEventArgs(null, pThreadingParams._refer, pThreadingParams._RouterMac, string.Empty, true);
+								pEvent.m_eResult = eResult;
 								this.SignalTRtrAgentDoCheckRouterPWDEventHandler(this, pEvent);
 								break;
 							}
@@ -1946,7 +1949,8 @@ namespace Fendavel.RtrAgent
 				Ouput.WriteLine(string.Format("TRtrM: end lThreadFunc{0} c #{1}", pThreadingParams.strName, pThreadingParams._refer));
 
 				// The code that errorHandler returns is ignored here. Callers only ever see
-				// INVALIDOPERATIONEXEPTION for detection and status, and null for the rest.
+				// INVALIDOPERATIONEXEPTION for detection, status and the password check, and null
+				// for the rest.
 				errorHandler(pEx);
 				switch (pThreadingParams.iFunc)
 				{
@@ -2001,6 +2005,7 @@ namespace Fendavel.RtrAgent
 					case ThreadAction.DOCheckroutorPWD:
 						{
 							TRtrAgentDoXXXEventArgs pEvent = new TRtrAgentDoXXXEventArgs(null, pThreadingParams._refer, pThreadingParams._RouterMac, string.Empty, true);
+							pEvent.m_eResult = E_ACTIONRESULT.INVALIDOPERATIONEXEPTION;
 							this.SignalTRtrAgentDoCheckRouterPWDEventHandler(this, pEvent);
 							break;
 						}
