@@ -355,9 +355,9 @@ namespace BELVOLIA.OM2bPages.Card_MeinSpeedport_Manual
             // UriSource has to be set between BeginInit and EndInit; the BitmapImage is only
             // loaded when EndInit is called.
             imgDefaultPageBackground.BeginInit();
-            // Relative pack URI into the WizOM2b_Connection assembly; the image must be compiled
-            // there as a resource or loading fails at EndInit or on first render.
-            imgDefaultPageBackground.UriSource = new Uri("/WizOM2b_Connection;component/CD_OM2HomePage_internetconnected_standard.png", UriKind.Relative);
+            // Relative pack URI into the BELVOLIA assembly, which holds the WLAN wizard; the image must be
+            // compiled there as a resource or loading fails at EndInit or on first render.
+            imgDefaultPageBackground.UriSource = new Uri("/BELVOLIA;component/CD_OM2HomePage_internetconnected_standard.png", UriKind.Relative);
             imgDefaultPageBackground.EndInit();
             // Init_VM_Resources and Free_VM_Resources form a pair: the brush created here is
             // released again by Free_VM_Resources.

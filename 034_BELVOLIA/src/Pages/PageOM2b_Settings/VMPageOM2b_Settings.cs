@@ -154,14 +154,14 @@ namespace BELVOLIA.Pages.PageOM2b_Settings
 
         /// <summary>
         /// Builds the page background afresh on each activation; the pack URI has to resolve inside
-        /// the Wiz assembly.
+        /// the BELVOLIA assembly, which holds the wizards.
         /// </summary>
         public void Init_VM_Resources()
         {
             imgBrushDefaultPageBackground = new ImageBrush();
             BitmapImage src = new BitmapImage();
             src.BeginInit();
-            src.UriSource = new Uri( "pack://application:,,,/Wiz;component/Resources/LORRAVEX_BG_OM2b.png" );
+            src.UriSource = new Uri( "pack://application:,,,/BELVOLIA;component/Resources/LORRAVEX_BG_OM2b.png" );
             src.EndInit();
             imgBrushDefaultPageBackground.ImageSource = src;
 
