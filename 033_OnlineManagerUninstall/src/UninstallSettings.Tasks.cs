@@ -33,7 +33,7 @@ namespace OnlineManager.Uninstall
           case OMAppAdminTasks.Unregister: status = UnregisterDriver (DriverServiceOfThisSystem ()); break;
           case OMAppAdminTasks.UnregisterAll: status = UnregisterAll (); break;
           case OMAppAdminTasks.Cleanup: status = ResetLastActivePages (); break;
-          case OMAppAdminTasks.CleanupAll: status = DeleteConfigFolder (); break;
+          case OMAppAdminTasks.CleanupAll: status = DeleteConfigurations (); break;
           case OMAppAdminTasks.ForceShutdown: status = ForceShutdown (); break;
           default: status = UninstallStatus.Aborted; break;
         }
@@ -88,10 +88,18 @@ namespace OnlineManager.Uninstall
       get { return AppDomain.CurrentDomain.BaseDirectory; }
     }
 
+    /// <summary>
+    /// The program's storage (013) keeps each user's configuration, "user_&lt;name&gt;.config", in the data folder itself.
+    /// </summary>
     private static string ConfigFolder
     {
-      get { return Path.Combine (Config.AppDataBaseFolder, ConfigFolderName); }
+      get { return Config.AppDataBaseFolder; }
     }
+
+    /// <summary>
+    /// The page stack as the program (034 ConfigUser) saves it; LastActivePageXPath is the older form.
+    /// </summary>
+    private const string SavedPageStackXPath = "/LastUsedPages/LastActivePageIDAppStack/String";
 
     private static UninstallStatus RegisterDriver (string service, string relativePath)
     {
@@ -226,7 +234,7 @@ namespace OnlineManager.Uninstall
         {
           XmlDocument document = new XmlDocument ();
           document.Load (file);
-          XmlNodeList pages = document.SelectNodes (LastActivePageXPath);
+          XmlNodeList pages = document.SelectNodes (LastActivePageXPath + " | " + SavedPageStackXPath);
           if (pages.Count == 0)
             continue;
           pages[0].InnerText = DefaultPageId;
@@ -243,20 +251,24 @@ namespace OnlineManager.Uninstall
       return status;
     }
 
-    private static UninstallStatus DeleteConfigFolder ()
+    private static UninstallStatus DeleteConfigurations ()
     {
       if (!Directory.Exists (ConfigFolder))
         return UninstallStatus.Skipped;
-      try
+      UninstallStatus status = UninstallStatus.Success;
+      foreach (string file in Directory.GetFiles (ConfigFolder, "*" + ConfigExtension))
       {
-        Directory.Delete (ConfigFolder, true);
-        return UninstallStatus.Success;
+        try
+        {
+          File.Delete (file);
+        }
+        catch (Exception e)
+        {
+          Log ("{0}: {1}", file, e.Message);
+          status = UninstallStatus.ConfigFailed;
+        }
       }
-      catch (Exception e)
-      {
-        Log ("{0}: {1}", ConfigFolder, e.Message);
-        return UninstallStatus.ConfigFailed;
-      }
+      return status;
     }
 
     /// <summary>

@@ -4,8 +4,9 @@ using System.IO;
 namespace Fendavel.MSystemHlp
 {
     /// <summary>
-    /// Where the program keeps its data: the same per-user folder as its storage (013
-    /// ELBERENEnvironment), "%LOCALAPPDATA%\Example Vendor\Online Manager".
+    /// Where the program keeps its data: the program data folder of its storage (013
+    /// ELBERENEnvironment.ProgramDataPath, "%PROGRAMDATA%\Example Vendor\Online Manager", in lower case as the
+    /// storage maps it), which holds the users' configurations and secure stores too.
     /// </summary>
     public static class Config
     {
@@ -14,8 +15,8 @@ namespace Fendavel.MSystemHlp
         {
             get
             {
-                string localAppData = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-                return Path.Combine(Path.Combine(localAppData, "Example Vendor"), "Online Manager");
+                string programData = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
+                return Path.Combine(Path.Combine(programData, "Example Vendor"), "Online Manager").ToLower();
             }
         }
     }

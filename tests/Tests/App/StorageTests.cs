@@ -3,6 +3,7 @@ using System.IO;
 using System.Security;
 using System.Text;
 using System.Xml;
+using BELVOLIA.Shared.Settings;
 using ELBEREN.CoreStorage;
 using Xunit;
 
@@ -57,6 +58,49 @@ namespace Tests.App {
       using (var stream = new ELBERENStream(file, ELBERENStorageEncryption.Phrase) { Phrase = Secure("falsch") })
         try { wrong = stream.ReadAllBytes(); } catch (ELBERENWrongKeyException) { }
       Assert.NotEqual(data, wrong);
+    }
+
+    /// <summary>
+    /// Runs <paramref name="work"/> as a new start of the program would: in a new application domain (nothing cached)
+    /// whose entry assembly is one of the project's unsigned programs, as the storage's assembly check wants, with
+    /// the user key the domain's data "key" gives (the storage takes the Windows SID, which Mono lacks). Returns the
+    /// domain's data "read".
+    /// </summary>
+    internal static string InProgram(CrossAppDomainDelegate work, string userKey = "S-1-5-21-1001") {
+      AppDomain domain = AppDomain.CreateDomain("program", null, AppDomain.CurrentDomain.SetupInformation);
+      try {
+        domain.ExecuteAssembly(new Uri(typeof(NMNetwAdaptAdmin.Program).Assembly.CodeBase).LocalPath, new string[0]);
+        domain.SetData("key", userKey);
+        domain.DoCallBack(work);
+        return (string)domain.GetData("read");
+      }
+      finally { AppDomain.Unload(domain); }
+    }
+
+    static void SetPassword() {
+      ELBERENStream.UserKey = Secure((string)AppDomain.CurrentDomain.GetData("key"));
+      SecureStore.Speedport_Entry_1_Device_PWD = "geheim-1234";
+      AppDomain.CurrentDomain.SetData("read", SecureStore.Speedport_Entry_1_Device_PWD);
+    }
+
+    static void ReadPassword() {
+      ELBERENStream.UserKey = Secure((string)AppDomain.CurrentDomain.GetData("key"));
+      try { AppDomain.CurrentDomain.SetData("read", SecureStore.Speedport_Entry_1_Device_PWD); }
+      catch (ApplicationException e) { AppDomain.CurrentDomain.SetData("read", e.Message); }
+    }
+
+    [Fact]
+    public void SecureStoreKeepsAPasswordEncryptedWithTheUserKey() {
+      // the user's secure store in the program's data folder, which the storage shares with Config (047)
+      string file = Path.Combine(Fendavel.MSystemHlp.Config.AppDataBaseFolder, System.Environment.UserName.ToLower().Replace('.', '_') + ".data");
+      File.Delete(file);
+      try {
+        Assert.Equal("geheim-1234", InProgram(SetPassword));
+        Assert.DoesNotContain("geheim-1234", Encoding.UTF8.GetString(File.ReadAllBytes(file)));
+        Assert.Equal("geheim-1234", InProgram(ReadPassword));
+        Assert.NotEqual("geheim-1234", InProgram(ReadPassword, "S-1-5-21-1002"));
+      }
+      finally { File.Delete(file); }
     }
 
     [Fact]

@@ -2,6 +2,9 @@ using System;
 using System.IO;
 using System.Threading;
 using System.Xml;
+using BELVOLIA.Shared.Settings;
+using BELVOLIA.Shared.View.Helper;
+using Tests.App;
 using Xunit;
 
 namespace Tests.HelperPrograms {
@@ -32,7 +35,7 @@ namespace Tests.HelperPrograms {
 
   /// <summary>The uninstall helper (033) with its switches.</summary>
   public class OnlineManagerUninstallTests {
-    const int Success = 0, Skipped = 2, Aborted = 500;
+    const int Success = 0, Aborted = 500;
 
     [Theory]
     [InlineData("")]
@@ -43,44 +46,49 @@ namespace Tests.HelperPrograms {
       Assert.Equal(Aborted, OnlineManager.Uninstall.Program.Main(args.Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries)));
     }
 
-    /// <summary>Runs the built program in its own process, its data folder under <paramref name="dataHome"/>.</summary>
-    static int RunUninstall(string dataHome, string args) {
+    /// <summary>Runs the built program in its own process.</summary>
+    static int RunUninstall(string args) {
       string exe = new Uri(typeof(OnlineManager.Uninstall.Program).Assembly.CodeBase).LocalPath; // not the shadow copy
       bool mono = Type.GetType("Mono.Runtime") != null;
       var start = new System.Diagnostics.ProcessStartInfo(mono ? "mono" : exe, (mono ? "\"" + exe + "\" " : "") + args) { UseShellExecute = false };
-      start.EnvironmentVariables["XDG_DATA_HOME"] = dataHome;
-      start.EnvironmentVariables["LOCALAPPDATA"] = dataHome;
       using (var process = System.Diagnostics.Process.Start(start)) {
         Assert.True(process.WaitForExit(60000));
         return process.ExitCode;
       }
     }
 
+    static void SaveSettings() {
+      ConfigUser.NumberOfOnlineManagerStarts = 7;
+      ConfigUser.LastActivePageIDAppStack = new[] { PageIDApp.PageOM2b_main, PageIDApp.PageOM2b_Security };
+    }
+
+    static void ReadSettings() {
+      PageIDApp[] stack = ConfigUser.LastActivePageIDAppStack;
+      AppDomain.CurrentDomain.SetData("read", ConfigUser.NumberOfOnlineManagerStarts + " " + (stack == null ? "-" : string.Join(",", stack)));
+    }
+
     [Fact]
     public void CleanupResetsTheSavedPageStackAndCleanupAllRemovesTheConfiguration() {
-      string data = Path.Combine(Path.GetTempPath(), "om-uninstall-" + System.Guid.NewGuid().ToString("N"));
-      // the program's data folder below the user's local application data
-      string relative = Fendavel.MSystemHlp.Config.AppDataBaseFolder.Substring(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData).Length).TrimStart(Path.DirectorySeparatorChar);
-      string configFolder = Path.Combine(Path.Combine(data, relative), "config");
+      // the user's configuration as the program's storage writes it, in the data folder the helper reads
+      string file = Path.Combine(Fendavel.MSystemHlp.Config.AppDataBaseFolder, "user_" + System.Environment.UserName.ToLower().Replace('.', '_') + ".config");
+      File.Delete(file);
       try {
-        Directory.CreateDirectory(configFolder);
-        string file = Path.Combine(configFolder, "user.config");
-        File.WriteAllText(file, "<Configuration><LastActivePageIDAppStack><PageID>PageSettings</PageID><PageID>PageWizard</PageID></LastActivePageIDAppStack><Other>kept</Other></Configuration>");
+        StorageTests.InProgram(SaveSettings);
+        Assert.Equal("7 PageOM2b_main,PageOM2b_Security", StorageTests.InProgram(ReadSettings));
 
-        Assert.Equal(Success, RunUninstall(data, "/cleanup"));
+        Assert.Equal(Success, RunUninstall("/cleanup"));
         var doc = new XmlDocument();
         doc.Load(file);
-        var pages = doc.SelectNodes("/Configuration/LastActivePageIDAppStack/PageID");
-        Assert.Equal(1, pages.Count);
-        Assert.Equal("PageConnOverview", pages[0].InnerText);
-        Assert.Equal("kept", doc.SelectSingleNode("/Configuration/Other").InnerText);
+        Assert.Equal("PageConnOverview", doc.SelectSingleNode("/LastUsedPages/LastActivePageIDAppStack").InnerXml.Replace("<String>", "").Replace("</String>", ""));
+        // a page this version doesn't know: the program starts on its first page; the other settings stay
+        Assert.Equal("7 -", StorageTests.InProgram(ReadSettings));
 
-        Assert.Equal(Success, RunUninstall(data, "/CLEANUP all"));
-        Assert.False(Directory.Exists(configFolder));
-        Assert.Equal(Skipped, RunUninstall(data, "/cleanup"));
+        Assert.Equal(Success, RunUninstall("/CLEANUP all"));
+        Assert.False(File.Exists(file));
+        Assert.Equal("0 ", StorageTests.InProgram(ReadSettings)); // defaults, no page stack
       }
       finally {
-        if (Directory.Exists(data)) Directory.Delete(data, true);
+        File.Delete(file);
       }
     }
 

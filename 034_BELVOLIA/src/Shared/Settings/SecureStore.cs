@@ -8,7 +8,7 @@ namespace BELVOLIA.Shared.Settings
 {
     /// <summary>
     /// Static store for per-user login, device and SIM values, kept as attributes on the root
-    /// element of the user's secure.dat document; every property reads and writes through
+    /// element of the user's secure store document (its ".data" file); every property reads and writes through
     /// UserConfig.
     /// </summary>
     static class SecureStore
@@ -441,8 +441,8 @@ namespace BELVOLIA.Shared.Settings
                 XmlElement xmlUserData = UserConfig.SelectSingleNode("data") as XmlElement;
                 if (xmlUserData == null)
                 {
-                    // A new "data" element is created but not appended to the document in this
-                    // branch.
+                    // The root is "data" (the embedded secure.config), so this branch is only reached
+                    // for a document of another root; the element made here is not appended to it.
                     xmlUserData = UserConfig.CreateElement("data");
                     xmlUserData.SetAttribute(name, value.ToString());
 
