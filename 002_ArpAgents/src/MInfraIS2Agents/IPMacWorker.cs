@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Net;
+using System.ServiceModel;
 using System.Threading;
 
 using Fendavel.MSystemHlp;
@@ -8,6 +9,7 @@ using Fendavel.MSystemHlp.Container;
 using Fendavel.MSystemHlp.OS;
 using Fendavel.MInfraIS2;
 using Fendavel.MInfraIS2.Arp;
+using Fendavel.MInfraIS2.Http;
 using Fendavel.MInfraIS2.Info;
 using Fendavel.MInfraIS2.NetBios;
 using MInfraIS2Agents.ARPLib;
@@ -18,8 +20,8 @@ namespace MInfraIS2Agents
     /// Worker of the IP/MAC agent. Its scan thread scans the adapter's network once per interval:
     /// the adapter's IPv4 address and mask come from the object database, the hosts from the ARP
     /// agent (the hosts known on the adapter are asked first, the system's ARP table is reported
-    /// before the rest), the names of hosts not named yet from a NetBIOS name request. Each host
-    /// that answered is written as a detected CMIOB_IPMac, each host known on the adapter that did
+    /// before the rest), the names of hosts not named yet from a NetBIOS name request, the web
+    /// device of hosts not detected yet from the HTTP device detection. Each host that answered is written as a detected CMIOB_IPMac, each host known on the adapter that did
     /// not answer as not detected, and the hosts of the adapter go back as one IPMacResult.
     /// </summary>
     internal sealed class IPMacWorker : IAgentArpCallback, IDisposable
@@ -42,6 +44,8 @@ namespace MInfraIS2Agents
         private AgentArpIF arp;
         private AgentNetBiosIF netBiosAgent;
         private NetBiosAgentHost.AgentWorker netBios;
+        private AgentHttpIF http;
+        private HttpDone httpDone;
 
         internal IPMacWorker(IAgentBaseMainProtected<IAgentIPMacCallback> agent)
         {
@@ -141,7 +145,18 @@ namespace MInfraIS2Agents
             AgentArpIF a = arp;
             if (a != null)
             {
-                a.ChangePrio(prio);
+                // the ARP agent is this worker's own: the caller's WCF call must not become its
+                // callback channel (AddCallback would take the IP/MAC client's channel and throw)
+                OperationContext caller = OperationContext.Current;
+                OperationContext.Current = null;
+                try
+                {
+                    a.ChangePrio(prio);
+                }
+                finally
+                {
+                    OperationContext.Current = caller;
+                }
             }
         }
 
@@ -204,6 +219,15 @@ namespace MInfraIS2Agents
             {
                 netBiosAgent.Dispose();
                 netBiosAgent = null;
+            }
+            if (http != null)
+            {
+                if (http.GetState().actState != AgentState.NotInit)
+                {
+                    http.Cleanup();
+                }
+                http.Dispose();
+                http = null;
             }
         }
 
@@ -297,13 +321,14 @@ namespace MInfraIS2Agents
             }
             HelperIPSubnet subnet = new HelperIPSubnet(ip, mask);
 
-            // the hosts seen on this adapter before are asked first
+            // the hosts seen on this adapter before are asked first (a node without address, such
+            // as a powerline device the HomePlug agent found, is not the ARP scan's to judge)
             List<CMIOB_IPMac> known = new List<CMIOB_IPMac>();
             List<IPAddress> preferred = new List<IPAddress>();
             CMIOB_IPMac[] all = database.GetCMIOB_IPMacList();
             foreach (CMIOB_IPMac host in all ?? new CMIOB_IPMac[0])
             {
-                if (host.Adapter_RefList == null || !host.Adapter_RefList.IsDetectedOnAdapter(adapterDeviceID))
+                if (host.Adapter_RefList == null || !host.Adapter_RefList.IsDetectedOnAdapter(adapterDeviceID) || string.IsNullOrEmpty(host.IPAddress))
                 {
                     continue;
                 }
@@ -429,6 +454,7 @@ namespace MInfraIS2Agents
                 {
                     name = AskName(entry.Ip);
                 }
+                HttpInfo httpInfo = stored == null || stored.HttpInfo == null ? AskHttp(entry.Ip) : null;
                 IPMACEntry hit = entry;
                 CMIOB_IPMac written = null;
                 db.TA_IPMacCreateWriteData(entry.Mac, MACAddress.Null, label, delegate(ref CMIOB_IPMac o)
@@ -445,6 +471,10 @@ namespace MInfraIS2Agents
                         o.NBName = name.Name;
                         o.NBWorkGroupOrDomain = name.WorkGroupOrDomainName;
                         o.CompType = name.CompType.ToString();
+                    }
+                    if (httpInfo != null)
+                    {
+                        o.HttpInfo = httpInfo;
                     }
                     // a type another agent found (router, powerline, ...) stays
                     if (o.NodeTyp == IPMacType.Unknown)
@@ -558,6 +588,91 @@ namespace MInfraIS2Agents
                 Trace("no NetBIOS name of " + host + ": " + e.Message);
                 return null;
             }
+        }
+
+        /// <summary>
+        /// The HTTP device detection of the host: its main page and, where that page answered, the
+        /// special pages (repeater status, LTE routers). A special device found is kept as the
+        /// special result (HttpInfoSpecial), else the main page's; null when the scan was stopped
+        /// or the detection could not run.
+        /// </summary>
+        private HttpInfo AskHttp(IPAddress host)
+        {
+            try
+            {
+                if (http == null)
+                {
+                    http = new AgentHttpIF();
+                    httpDone = new HttpDone();
+                    ((ICallbackMgmt<IAgentHttpCallback>)http.GetCallbackInstance()).SetCallback(httpDone);
+                    http.Init();
+                }
+                IAgentHttp agent = http;
+                if (!RunHttp(() => agent.StartGetMainPage(host)))
+                {
+                    return null;
+                }
+                MainPageResult main = http.GetMainPageResult();
+                HttpInfo info = new HttpInfo();
+                info.Device = main.HTTPType;
+                info.ReqResult = main.HttpReqResult;
+                info.StartPageTitle = main.Title;
+                info.StartPageContent = main.Content;
+                info.StartPageContentType = main.ContentType;
+                info.HttpPort = main.HttpPort;
+                if (main.HttpReqResult != HttpReqResult.Found && main.HttpReqResult != HttpReqResult.Html_OK)
+                {
+                    return info;
+                }
+                foreach (HTTPSpecialDetectType type in new[] { HTTPSpecialDetectType.Speedport_W_100_Repeater, HTTPSpecialDetectType.Speedport_LTE, HTTPSpecialDetectType.Speedport_LTE2 })
+                {
+                    if (!RunHttp(() => agent.StartGetSpecialPage(host, type)))
+                    {
+                        return null;
+                    }
+                    HTTPSpecialDevice special = http.GetSpecialDevicePageResult();
+                    if (special.HttpReqResult == HttpReqResult.Found)
+                    {
+                        HttpInfo found = new HttpInfo();
+                        found.IsSpecialDetect = true;
+                        special.WriteContent2(new HttpInfoSpecial(found));
+                        return found;
+                    }
+                }
+                return info;
+            }
+            catch (Exception e)
+            {
+                Trace("no HTTP detection of " + host + ": " + e.Message);
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// One request of the HTTP agent, waited for; false when it did not start or the scan was
+        /// stopped. The agent takes a new request once the thread of the last one has ended.
+        /// </summary>
+        private bool RunHttp(Func<AgentReturn> start)
+        {
+            httpDone.Finished.Reset();
+            AgentReturn ret = start();
+            for (int i = 0; i < 50 && ret == AgentReturn.NotPossible && !stopEvent.WaitOne(20); i++)
+            {
+                ret = start();
+            }
+            return ret == AgentReturn.OK && WaitHandle.WaitAny(new WaitHandle[] { httpDone.Finished, stopEvent }) == 0;
+        }
+
+        /// <summary> Tells the scan thread that the HTTP agent's request has finished. </summary>
+        private sealed class HttpDone : IAgentHttpCallback
+        {
+            internal readonly ManualResetEvent Finished = new ManualResetEvent(false);
+
+            public void MainPageFinished(MainPageResult res) { Finished.Set(); }
+            public void SpecialPageFinished(HTTPSpecialDevice res, HTTPSpecialDetectType detectionType) { Finished.Set(); }
+            public void StateChanged(StateChange args) { }
+            public void PrioChanged(PrioChange args) { }
+            public void IsAlive() { }
         }
 
         private void Trace(string msg)

@@ -4,12 +4,15 @@ namespace AgentInternals
     using Fendavel.MInfraIS2;
     using Fendavel.MInfraIS2.Info;
     using Fendavel.MSystemHlp;
+    using Fendavel.MSystemHlp.Mbn;
     using MInfraIS2Agents;
     using MInfraIS2Agents.Mbn.Scan;
 
     /// <summary>
     /// The signal half of MbnScanContext: starts the scanner and writes each reported interface to
-    /// the object database as CMIOB_MBDevice (keyed by its interface id).
+    /// the object database as CMIOB_MBDevice (keyed by its interface id) and, once its connection
+    /// state is known, the interface's connection (CMIOB_Connection of type MBN keyed by the
+    /// interface id; connected: L3IP_Up), which the internet availability agent follows.
     /// </summary>
     sealed partial class MbnScanContext
     {
@@ -70,6 +73,22 @@ namespace AgentInternals
                     ob.LastModifiedDateTime = DateTime.Now;
                     return true;
                 });
+                ConnectionStateInfo state = interfaceData.ConnectionStateInfo;
+                Guid guid;
+                if (null != state && Guid.TryParse(interfaceData.InterfaceID, out guid))
+                {
+                    worker.TA_ConnectionCreateWriteData(ConnectionType.MBN, interfaceData.InterfaceID, "MbnAgentMain" + sessionId, delegate(ref CMIOB_Connection ob)
+                    {
+                        ob.AdapterGUID = guid;
+                        ob.WLANorRtrDeviceID = guid.ToString().ToUpper();
+                        ob.RASEntryName = state.ProfileName;
+                        ob.LanAdapterState = state.ActivationState == MbnConnectionState.Activated ? AdapterStateValues.L3IP_Up : AdapterStateValues.L3IP_Down;
+                        ob.Visibility = Visibility.Detected;
+                        ob.isSignaled = true;
+                        ob.LastModifiedDateTime = DateTime.Now;
+                        return true;
+                    });
+                }
             }
         }
 

@@ -10,8 +10,8 @@ namespace AgentInternals
 
     /// <summary>
     /// The scan half of MbnScanner: finds the mobile broadband interfaces (WWAN adapters that the
-    /// Mobile Broadband API knows), reads their ready state, follows their connection events and
-    /// reports each interface to the scan context. Rescans follow the thresholds table (ms): at
+    /// Mobile Broadband API knows), reads their ready and connection state, follows their connection
+    /// events and reports each interface to the scan context. Rescans follow the thresholds table (ms): at
     /// once, then ever longer while nothing changes; a change or a forced refresh starts it over.
     /// </summary>
     sealed partial class MbnScanner
@@ -120,7 +120,7 @@ namespace AgentInternals
         }
 
         /// <summary>
-        /// Reads one interface and reports it when it is new or its ready state changed.
+        /// Reads one interface and reports it when it is new or its ready or connection state changed.
         /// </summary>
         private bool RefreshInterface(string interfaceId)
         {
@@ -131,6 +131,8 @@ namespace AgentInternals
                 au("GetReadyState failed for " + interfaceId + ": " + hr);
                 return false;
             }
+            ConnectionStateInfo connectionState;
+            MbnApiHelper.GetConnectionState(interfaceId, out connectionState);
 
             MbnInterfaceData data;
             bool isNew;
@@ -146,11 +148,12 @@ namespace AgentInternals
                     data = new MbnInterfaceData(interfaceId);
                     interfacesById.Add(interfaceId, data);
                 }
-                else if (data.ReadyState == readyState)
+                else if (data.ReadyState == readyState && SameState(data.ConnectionStateInfo, connectionState))
                 {
                     return false;
                 }
                 data.ReadyState = readyState;
+                data.ConnectionStateInfo = connectionState;
             }
 
             if (isNew)
@@ -159,6 +162,11 @@ namespace AgentInternals
             }
             signals.NotifyInterfaceChanged(data);
             return true;
+        }
+
+        private static bool SameState(ConnectionStateInfo a, ConnectionStateInfo b)
+        {
+            return (a == null) ? (b == null) : (b != null && a.ActivationState == b.ActivationState && a.ProfileName == b.ProfileName);
         }
 
         /// <summary>
@@ -243,6 +251,11 @@ namespace AgentInternals
             if (MbnApiHelper.GetReadyState(interfaceId, out readyState) == HRESULT.S_OK)
             {
                 data.ReadyState = readyState;
+            }
+            ConnectionStateInfo connectionState;
+            if (MbnApiHelper.GetConnectionState(interfaceId, out connectionState) == HRESULT.S_OK)
+            {
+                data.ConnectionStateInfo = connectionState;
             }
             signals.NotifyInterfaceChanged(data);
         }

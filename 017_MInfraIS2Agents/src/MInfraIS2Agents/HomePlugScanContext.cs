@@ -10,10 +10,12 @@ namespace MInfraIS2Agents
 {
     /// <summary>
     /// Search session of the powerline agent: checks the driver library before the scanner thread
-    /// starts, starts a new search when the adapter's address changes and keeps the last list.
+    /// starts, starts a new search when the adapter's address changes and keeps the last list;
+    /// the devices found are written to the object database.
     /// </summary>
     public sealed class HomePlugScanContext : ScanContextBase<HomePlugScanner, HomePlugScanStartParams, IAgentHomePlugCallback>
     {
+        private readonly DBCMIOBWorker database = new DBCMIOBWorker();
         private readonly object resultLock = new object();
         private HomePlugResult lastResult;
         private HomePlugScanStartParams current;
@@ -23,6 +25,24 @@ namespace MInfraIS2Agents
         {
             MainAgent.SetCapabilities(CapabilitiesFlags.AbortSupported | CapabilitiesFlags.ChangePrioSupported | CapabilitiesFlags.PauseSupported);
             MainAgent.SetAbortTimeout(10000);
+        }
+
+        /// <summary>Where the scanner writes the devices it finds.</summary>
+        internal DBCMIOBWorker Database
+        {
+            get { return database; }
+        }
+
+        protected override AgentReturn OnInit()
+        {
+            database.StartManagMIOBs("HomePlugAgentMain" + ShortUUID + "DBC_MIOB");
+            return AgentReturn.OK;
+        }
+
+        protected override AgentReturn OnCleanup()
+        {
+            database.StopManagMIOBs();
+            return AgentReturn.OK;
         }
 
         /// <summary>The last complete list of the search; null before the first one.</summary>

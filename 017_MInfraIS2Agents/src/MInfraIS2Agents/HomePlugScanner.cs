@@ -12,8 +12,9 @@ namespace MInfraIS2Agents
 {
     /// <summary>
     /// The scanner thread of the powerline agent: searches the devices behind the adapter through
-    /// the driver library (SoftPlugDriver) every SearchInterval and on each forced refresh, tells
-    /// the client each device not in the last list and the list whenever it changed.
+    /// the driver library (SoftPlugDriver) every SearchInterval and on each forced refresh, writes
+    /// the devices as powerline nodes of the adapter (CMIOB_IPMac), tells the client each device
+    /// not in the last list and the list whenever it changed.
     /// </summary>
     public sealed class HomePlugScanner : ThreadScannerBase
     {
@@ -87,13 +88,14 @@ namespace MInfraIS2Agents
         }
 
         /// <summary>
-        /// Tells the client the devices not in the last list, then the list when it differs from
-        /// the last one (always the first time), and keeps it as the session's last list.
+        /// Writes the devices, tells the client those not in the last list, then the list when it
+        /// differs from the last one (always the first time), and keeps it as the session's last list.
         /// </summary>
-        private static void Publish(HomePlugScanStartParams p, HomePlugResult result)
+        internal static void Publish(HomePlugScanStartParams p, HomePlugResult result)
         {
             HomePlugResult last = p.Session.LastResult;
             List<HomePlugDevice> before = last != null ? last.devices : new List<HomePlugDevice>();
+            Write(p, result, before);
             foreach (HomePlugDevice device in result.devices.Where(d => !before.Any(b => b.PlcMac == d.PlcMac)))
             {
                 p.Callback.FoundHomePlugDevice(device);
@@ -104,6 +106,43 @@ namespace MInfraIS2Agents
             if (changed)
             {
                 p.Callback.HomePlugListComplete(result);
+            }
+        }
+
+        /// <summary>
+        /// Each device of the list becomes a detected powerline node of the adapter (CMIOB_IPMac of
+        /// type HomePlug, keyed by its MAC, the driver's LEA model); each device of the last list no
+        /// longer found is not detected there any more.
+        /// </summary>
+        private static void Write(HomePlugScanStartParams p, HomePlugResult result, List<HomePlugDevice> before)
+        {
+            DBCMIOBWorker db = p.Session.Database;
+            DateTime now = DateTime.Now;
+            string adapterMac = p.AdapterMac.ToString();
+            foreach (HomePlugDevice device in result.devices)
+            {
+                db.TA_IPMacCreateWriteData(device.PlcMac, MACAddress.Null, p.Label, delegate (ref CMIOB_IPMac o)
+                {
+                    o.NodeTyp = IPMacType.HomePlug;
+                    o.HomePlugInfo = new HomePlugInfo { HomePlugModel = HomePlugModel.LEAPowerline, PlcInfo = device.PlcInfo, PlcVersion = device.PlcVersion, PlcPhyRates = device.PlcPhyRates };
+                    o.Adapter_RefList.Add(p.AdapterID, now, Visibility.Detected, string.Empty, true, adapterMac, null, null);
+                    o.ChangeLastVisibleState2Detected(now, string.Empty, true);
+                    o.Visibility = Visibility.Detected;
+                    return true;
+                });
+            }
+            foreach (HomePlugDevice gone in before.Where(b => !result.devices.Any(d => d.PlcMac == b.PlcMac)))
+            {
+                db.TA_IPMacFindWriteData(gone.PlcMac, MACAddress.Null, p.Label, delegate (ref CMIOB_IPMac o)
+                {
+                    o.Adapter_RefList.Add(p.AdapterID, now, Visibility.NotDetected, string.Empty, true, adapterMac, null, null);
+                    o.ChangeLastVisibleState2NotDetect(now, string.Empty, false);
+                    if (!o.Adapter_RefList.IsDetectedStillInList(p.AdapterID))
+                    {
+                        o.Visibility = Visibility.NotDetected;
+                    }
+                    return true;
+                });
             }
         }
 

@@ -143,6 +143,27 @@ namespace Fendavel.MSystemHlp.Mbn
             }, out readyState);
         }
 
+        /// <summary>The activation state of the interface's connection and the profile it uses.</summary>
+        public static HRESULT GetConnectionState(string interfaceId, out ConnectionStateInfo stateInfo)
+        {
+            stateInfo = null;
+            IMbnInterface mbnInterface;
+            HRESULT hr = GetInterface(interfaceId, out mbnInterface);
+            if (hr != HRESULT.S_OK)
+            {
+                return hr;
+            }
+            return Call(() =>
+            {
+                IMbnConnection connection;
+                mbnInterface.GetConnection(out connection);
+                int state;
+                string profileName;
+                connection.GetConnectionState(out state, out profileName);
+                return new ConnectionStateInfo { ActivationState = (MbnConnectionState)state, ProfileName = profileName };
+            }, out stateInfo);
+        }
+
         public static void SubscribeToConnectionEvents(string interfaceId, IConnectionEventSink sink)
         {
             lock (_lock)

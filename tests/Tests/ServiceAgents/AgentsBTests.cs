@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Specialized;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -18,9 +19,9 @@ using Xunit;
 namespace Tests.ServiceAgents
 {
     /// <summary>
-    /// The service agents of 005-010: the router I2 agent against the router stand-in, the router
-    /// agent's detection back-off, the agent base state rules, the mobile volume request and the
-    /// NetBios name request.
+    /// The service agents of 005-011 and 017: the router I2 agent against the router stand-in, the
+    /// router agent's detection back-off, the agent base state rules, the mobile volume request, the
+    /// NetBios name request, and what the UPnP, powerline and mobile broadband agents write.
     /// </summary>
     [CollectionDefinition("ServiceAgentsB", DisableParallelization = true)]
     public class ServiceAgentsBCollection
@@ -293,6 +294,112 @@ namespace Tests.ServiceAgents
                 Assert.Equal(MACAddress.Parse("02:00:00:00:0B:07", ':').ToString(), result.MACAddressNBUnitID.ToString());
                 Assert.True((result.Pairs[1].Flags & Fendavel.MInfraIS2.NetBios.NBNRFlags.GroupName) != 0);
             }
+        }
+
+        /// <summary>S9: a UPnP device seen for the first time gets the devices of its description at
+        /// the SSDP location (served on loopback), with the fields the clients read.</summary>
+        [Fact]
+        public void NewUPnPDeviceGetsTheDevicesOfItsDescription()
+        {
+            const string description = "<?xml version=\"1.0\"?><root xmlns=\"urn:schemas-upnp-org:device-1-0\"><device>"
+                + "<deviceType>urn:schemas-upnp-org:device:InternetGatewayDevice:1</deviceType><friendlyName>Gateway</friendlyName>"
+                + "<modelName>Box 100</modelName><modelNumber>100</modelNumber><presentationURL>http://192.168.1.1/</presentationURL>"
+                + "<deviceList><device><deviceType>urn:schemas-upnp-org:device:WANDevice:1</deviceType><friendlyName>WAN</friendlyName></device></deviceList>"
+                + "</device></root>";
+            string location = "http://127.0.0.1:" + FreePort() + "/desc.xml";
+            using (HttpListener server = new HttpListener())
+            {
+                server.Prefixes.Add(location.Replace("desc.xml", ""));
+                server.Start();
+                server.BeginGetContext(r =>
+                {
+                    HttpListenerContext ctx = server.EndGetContext(r);
+                    byte[] data = System.Text.Encoding.UTF8.GetBytes(description);
+                    ctx.Response.OutputStream.Write(data, 0, data.Length);
+                    ctx.Response.Close();
+                }, null);
+                WithService(delegate
+                {
+                    AgentUPnPIF agent = new AgentUPnPIF();
+                    UPnPAgentCore.UPnPScanContext context = new UPnPAgentCore.UPnPScanContext(agent);
+                    Assert.Equal(AgentReturn.OK, context.Init());
+                    context.OnDeviceAdded(new Fendavel.MSystemHlp.UPnP.DeviceAddedEventArgs(Fendavel.MSystemHlp.UPnP.UPnPScanTarget.Parse(
+                        "HTTP/1.1 200 OK\r\nUSN: uuid:gw-1\r\nLOCATION: " + location + "\r\n\r\n", IPAddress.Loopback)));
+
+                    CMIOB_UPnPDevice device = Managers.MioDatabase4Signal.FindCMIOB_UPnPDevice("uuid:gw-1");
+                    Assert.Equal(location, device.DocumentURL);
+                    UPnPEmbeddedDevice[] devices = device.EmbeddedDevices.Devices;
+                    Assert.Equal(new[] { "urn:schemas-upnp-org:device:InternetGatewayDevice:1", "urn:schemas-upnp-org:device:WANDevice:1" },
+                        devices.Select(d => d.DeviceTypeURI));
+                    Assert.Equal(new[] { "Gateway", "Box 100", "100", "http://192.168.1.1/" },
+                        new[] { devices[0].FriendlyName, devices[0].ModelName, devices[0].ModelNumber, devices[0].PresentationURL });
+                    Assert.True(global::MCommon.Helper.UPnPDeviceHelper.IsRouter(new System.Collections.Generic.List<CMIOB_UPnPDevice> { device }));
+                    context.Cleanup();
+                    context.Dispose();
+                    agent.Dispose();
+                });
+            }
+        }
+
+        /// <summary>S10: the powerline devices of a search (the driver left out) become powerline
+        /// nodes of the adapter, as the clients look for them; one gone from the next list is no
+        /// longer detected there.</summary>
+        [Fact]
+        public void PowerlineDevicesOfASearchBecomeHomePlugNodes()
+        {
+            WithService(delegate
+            {
+                AgentHomePlugIF agent = new AgentHomePlugIF();
+                HomePlugScanContext context = new HomePlugScanContext(agent);
+                Assert.Equal(AgentReturn.OK, context.Init());
+                MACAddress adapter = MACAddress.Parse("02:00:00:00:0C:01", ':');
+                HomePlugScanStartParams p = new HomePlugScanStartParams("eth", context, "eth", adapter, agent.GetCallbackInstance());
+                var local = new System.Collections.Generic.KeyValuePair<ulong, MInfraIS2Agents.Helper.LEAPlcStatus>(0x00000B3B0001UL, MInfraIS2Agents.Helper.LEAPlcStatus.LocalDevice);
+                var remote = new System.Collections.Generic.KeyValuePair<ulong, MInfraIS2Agents.Helper.LEAPlcStatus>(0x00000B3B0002UL, MInfraIS2Agents.Helper.LEAPlcStatus.RemoteDevice);
+
+                HomePlugScanner.Publish(p, HomePlugScanner.BuildResult("eth", adapter, new[] { local, remote }));
+                CMIOB_IPMac plc = Managers.MioDatabase4Signal.FindCMIOB_IPMac(HomePlugScanner.ToMac(remote.Key), MACAddress.Null);
+                Assert.Equal(IPMacType.HomePlug, plc.NodeTyp);
+                Assert.Equal(HomePlugModel.LEAPowerline, plc.HomePlugInfo.HomePlugModel);
+                Assert.True(plc.Adapter_RefList.IsDetectedOnAdapter("eth"));
+
+                HomePlugScanner.Publish(p, HomePlugScanner.BuildResult("eth", adapter, new[] { local }));
+                plc = Managers.MioDatabase4Signal.FindCMIOB_IPMac(HomePlugScanner.ToMac(remote.Key), MACAddress.Null);
+                Assert.Equal(Visibility.NotDetected, plc.Visibility);
+                Assert.True(Managers.MioDatabase4Signal.FindCMIOB_IPMac(HomePlugScanner.ToMac(local.Key), MACAddress.Null).Adapter_RefList.IsDetectedOnAdapter("eth"));
+                context.Cleanup();
+                context.Dispose();
+                agent.Dispose();
+            });
+        }
+
+        /// <summary>S6: a mobile broadband interface reported with its connection active (the
+        /// Mobile Broadband API left out) writes its connection, keyed by the interface, as the
+        /// connected interface the internet availability agent starts the mobile volume for.</summary>
+        [Fact]
+        public void ActiveMobileBroadbandConnectionIsWrittenAsConnected()
+        {
+            WithService(delegate
+            {
+                AgentMbnIF agent = new AgentMbnIF();
+                AgentInternals.MbnScanContext context = new AgentInternals.MbnScanContext(agent);
+                Assert.Equal(AgentReturn.OK, context.Init());
+                string id = "{" + Guid.NewGuid().ToString().ToUpperInvariant() + "}";
+                var state = new Fendavel.MSystemHlp.Mbn.ConnectionStateInfo { ActivationState = Fendavel.MSystemHlp.Mbn.MbnConnectionState.Activated, ProfileName = "internet" };
+                ((AgentInternals.IMbnScanSignals)context).NotifyInterfaceChanged(new MInfraIS2Agents.Mbn.Scan.MbnInterfaceData(id) { ConnectionStateInfo = state });
+
+                CMIOB_Connection connection = Managers.MioDatabase4Signal.FindCMIOB_Connection(ConnectionType.MBN, id);
+                Assert.True(InetAvailability.Agent.InetObservation.IsConnected(connection));
+                Assert.Equal(Managers.MioDatabase4Signal.FindCMIOB_MBDevice(id).InterfaceGUID, connection.AdapterGUID);
+                Assert.Equal("internet", connection.RASEntryName);
+
+                state.ActivationState = Fendavel.MSystemHlp.Mbn.MbnConnectionState.Deactivated;
+                ((AgentInternals.IMbnScanSignals)context).NotifyInterfaceChanged(new MInfraIS2Agents.Mbn.Scan.MbnInterfaceData(id) { ConnectionStateInfo = state });
+                Assert.False(InetAvailability.Agent.InetObservation.IsConnected(Managers.MioDatabase4Signal.FindCMIOB_Connection(ConnectionType.MBN, id)));
+                context.Cleanup();
+                context.Dispose();
+                agent.Dispose();
+            });
         }
     }
 }

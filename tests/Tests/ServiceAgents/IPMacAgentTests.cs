@@ -8,6 +8,7 @@ using Fendavel.MInfraIS2.Info;
 using Fendavel.MSystemHlp.Container;
 using Fendavel.MSystemHlp.OS;
 using MInfraIS2Agents;
+using MInfraIS2Core;
 using MInfraIS2Mgmt;
 using Xunit;
 
@@ -113,6 +114,59 @@ namespace Tests.ServiceAgents
                 Assert.Equal(HostMac.ToString(), stored.Adapter_RefList.Find(Dev).GatewayMacAddressLastSeen_Ref);
                 worker.Dispose();
                 agent.Dispose();
+            });
+        }
+
+        // S3: a host the scan finds gets the HTTP device detection: a repeater's main page answers,
+        // so its status page is read, and the repeater lands in the host's object as the special
+        // result that the firmware update wizard takes it from.
+        [Fact]
+        public void AnsweringHostGetsTheHttpDeviceDetection()
+        {
+            using (var page = new DevicePage(r => r.Url.AbsolutePath == "/html/getstatus.cgi"
+                ? "InternetGatewayDevice.DeviceInfo,\"1.2.3\"|\"S100-42\"|\"W 100\"|" : "<html><head><title>Repeater</title></head></html>", "text/html"))
+            {
+                AgentsBTests.WithService(delegate
+                {
+                    CMIOB_Adapter adapter = PutAdapter("127.0.0.2", "255.255.255.248");
+                    AgentIPMacIF agent = new AgentIPMacIF();
+                    IPMacWorker worker = new IPMacWorker(agent);
+                    worker.Init();
+
+                    worker.Write(adapter, new List<IPMACEntry> { new IPMACEntry(page.Address, HostMac, true, 2) }, new List<CMIOB_IPMac>());
+
+                    HttpInfoSpecial special = Managers.MioDatabase4Signal.FindCMIOB_IPMac(HostMac, MACAddress.Null).HttpInfoSpecial;
+                    Assert.Equal(HTTPSpecialDetectType.Speedport_W_100_Repeater, special.SpecialType);
+                    Assert.Equal(HttpReqResult.Found, special.ReqResult);
+                    Assert.Equal("1.2.3", special.FirmwareVersion);
+                    Assert.Equal("S100-42", special.SerialNumber);
+                    Assert.Equal("W 100", special.ModelName);
+                    lock (page.Requests) Assert.Equal(new[] { "GET /", "POST /html/getstatus.cgi" }, page.Requests);
+                    worker.Dispose();
+                    agent.Dispose();
+                });
+            }
+        }
+
+        // The agent hosted as the adapter agent's client reaches it: a new priority during the scan
+        // goes to its ARP agent, which keeps the worker as its callback.
+        [Fact]
+        public void PriorityChangeDuringTheScanReachesTheHostedAgent()
+        {
+            AgentsBTests.WithService(delegate
+            {
+                PutAdapter("127.0.0.2", "255.255.255.248");
+                InProcFactory.Host<AgentIPMacIF, IAgentIPMac>(null);
+                IPMacRecorder rec = new IPMacRecorder();
+                IAgentIPMac agent = InProcFactory.CreateProxy<IAgentIPMac>(rec);
+                Assert.Equal(AgentReturn.OK, agent.Init());
+                Assert.Equal(AgentReturn.OK, agent.StartScan(Dev, 600000, null));
+                Assert.True(rec.Got.WaitOne(60000));
+
+                agent.ChangePrio(new AgentPrio(3));
+                Assert.Equal(3, agent.GetPrio().actPrio.Prio);
+                Assert.Equal(AgentReturn.OK, agent.Cleanup());
+                InProcFactory.CloseProxy(agent);
             });
         }
 
