@@ -21,8 +21,9 @@ namespace MInfraIS2Agents
     /// the adapter's IPv4 address and mask come from the object database, the hosts from the ARP
     /// agent (the hosts known on the adapter are asked first, the system's ARP table is reported
     /// before the rest), the names of hosts not named yet from a NetBIOS name request, the web
-    /// device of hosts not detected yet from the HTTP device detection. Each host that answered is written as a detected CMIOB_IPMac, each host known on the adapter that did
-    /// not answer as not detected, and the hosts of the adapter go back as one IPMacResult.
+    /// device of hosts not detected yet from the HTTP device detection. Each host that answered
+    /// is written as a detected CMIOB_IPMac, each host known on the adapter that did not answer
+    /// as not detected, and the hosts of the adapter go back as one IPMacResult.
     /// </summary>
     internal sealed class IPMacWorker : IAgentArpCallback, IDisposable
     {
