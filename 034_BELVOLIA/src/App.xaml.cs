@@ -1518,7 +1518,10 @@ namespace BELVOLIA
 			this.CloseOM2NotificationEventSource();
 			this.CloseMobileVolume();
 			this.CloseNotificationSystem();
-			this.INetAvailabilityIndicatorState.Dispose();
+			if (this.INetAvailabilityIndicatorState != null)
+			{
+				this.INetAvailabilityIndicatorState.Dispose();
+			}
 			this.CloseKompaktansichtSafe();
 			this.CloseTransferRateManagement();
 
@@ -3079,6 +3082,7 @@ namespace BELVOLIA
 					if (param != null)
 					{
 						param._OM2b_PageSwitch_deeplink = PageIDApp.Card_Settings_General;
+						param._OM2b_PageSwitch_deeplinkTag = "Update";
 						param.StartOMUpdate = true;
 
 						PageIDApp? activePage = this.GetActivePageID();
@@ -3512,7 +3516,7 @@ namespace BELVOLIA
 				Debugout("AppX-Close");
 			}
 
-			this._tahmapp.EnsureWindow(); // create new Window if needed at all
+			this._tahmapp.EnsureWindow(); // create new Window if needed at all, and show it
 
 			this.MainWindow = this._tahmapp.GetMainWindow();
 			TAHMVMStatic.ViewModelFactory.MainWnd = this._tahmapp.GetMainWindow();

@@ -105,8 +105,8 @@ namespace BELVOLIA
 
                         // The counter is never reset, so after the first shutdown signal it
                         // already carries earlier counts. It must exceed 3, meaning at least four
-                        // failed close calls, each up to about 1 second apart; 20 tries give
-                        // roughly 20 seconds at most.
+                        // calls that found no window left to close, each up to about 1 second
+                        // apart; 20 tries give roughly 20 seconds at most.
                         if (_lastWindowClosedCount > _lastWindowCloseSuccessCount)
                         {
                             shutdowned = true;
@@ -159,9 +159,9 @@ namespace BELVOLIA
         private object EvaluateLastWindowClosedCount(object arg)
         {
             Debugout("EvaluateLastWindowClosedCount: Call CloseAllTopWindowsBeneathActiveWindow()");
-            // A false result counts as "no window left to close"; only those results advance the
+            // A true result means "no window left to close"; only those results advance the
             // counter.
-            if (_lorravexAppModelMain.CloseAllTopWindowsBeneathActiveWindow() == false)
+            if (_lorravexAppModelMain.CloseAllTopWindowsBeneathActiveWindow() == true)
             {
                 Debugout("EvaluateLastWindowClosedCount: _lastWindowClosedCount " + _lastWindowClosedCount);
 

@@ -14,7 +14,7 @@ namespace BELVOLIA.Main
     /// <summary>
     /// The main window as AppX handles it: F (window, view models, update wrapper, reporting) under the
     /// names AppX calls. The window lives as long as the program (closing it hides it or ends the program);
-    /// EnsureWindow makes a new one only after it was closed.
+    /// EnsureWindow makes a new one only after it was closed, and shows and activates it.
     /// </summary>
     internal class LORRAVEXApp : F
     {
@@ -33,14 +33,14 @@ namespace BELVOLIA.Main
 
         public void EnsureWindow()
         {
-            if (!this._windowClosed)
+            if (this._windowClosed)
             {
-                return;
+                this._windowClosed = false;
+                this.BuildWindow();
+                this.WatchWindow();
+                this._vMain.Init();
             }
-            this._windowClosed = false;
-            this.BuildWindow();
-            this.WatchWindow();
-            this._vMain.Init();
+            this.Y();
         }
 
         public Window GetMainWindow() { return this.EB(); }

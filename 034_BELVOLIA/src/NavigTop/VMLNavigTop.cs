@@ -34,7 +34,7 @@ namespace BELVOLIA.NavigTop
                 {
                     KillStack = false,
                     SourcePage = (int)PageIDApp.NavigTop,
-                    TargetPage = (int)PageIDApp.NavTopBack,
+                    TargetPage = (int)PageIDApp.NavTopLink1,
                 },
                 IsEnabled = true,
             };

@@ -1,17 +1,23 @@
+using System;
 using System.Collections.Generic;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using System.Threading;
 using System.Windows.Threading;
+using BELVOLIA;
 using BELVOLIA.Shared.View.Helper;
 using BELVOLIA.Shared;
 using BELVOLIA.Shared.Model;
 using BELVOLIA.Shared.Model.StateMachine;
 using DlgManagerNS;
+using ObmeRia.Model;
 using ObmeRia.MView;
 using Xunit;
 
 namespace Tests.App {
   /// <summary>
   /// 034's jobs through its WPF-free classes: the page each main state shows, the service addresses
-  /// behind the link ids, and the dial decision.
+  /// behind the link ids, the dial decision, and the global shutdown event.
   /// </summary>
   public class AppJobsTests {
     [Fact]
@@ -35,6 +41,63 @@ namespace Tests.App {
         Assert.False(string.IsNullOrEmpty(URIRedir.Table[id]));
       Assert.StartsWith("https://", URIRedir.Table[URIRedir.URIRedirect.CHotSpot_Services_WG_WlanToGoHSPortal]);
       Assert.Equal("undefined", URIRedir.Table[URIRedir.URIRedirect.undef]);
+    }
+
+    /// <summary>The program as the shutdown scanner sees it: no dialog is open, and it records the shutdown asked for.</summary>
+    class NoDialogOpen : RealProxy {
+      public readonly ManualResetEventSlim ShutDown = new ManualResetEventSlim();
+      public int ExitCode = -1;
+      public NoDialogOpen() : base(typeof(ITAHMAppModelMain)) { }
+      public override IMessage Invoke(IMessage msg) {
+        var call = (IMethodCallMessage)msg;
+        object ret = null;
+        if (call.MethodName == "CloseAllTopWindowsBeneathActiveWindow")
+          ret = true; // nothing left to close
+        else if (call.MethodName == "ShutdownAppWithoutDisconnectingEstablishedConnections") {
+          ExitCode = (int)call.Args[0];
+          ShutDown.Set();
+        }
+        return new ReturnMessage(ret, null, 0, call.LogicalCallContext, call);
+      }
+    }
+
+    /// <summary>
+    /// The scanner in an application domain of its own: unloading that ends the scanner's thread, which would
+    /// otherwise go on taking the machine-wide event from the other tests.
+    /// </summary>
+    public class ScannerRun : MarshalByRefObject {
+      /// <summary>Sets the event as OnlineManagerUninstall /forceshutdown does; the exit code asked for, or -1.</summary>
+      public int ShutdownExitCode() {
+        PresentationFrameworkStandIn.Register(); // the scanner's model interface names Window and message box types
+        var app = new NoDialogOpen();
+        Dispatcher ui = null;
+        var ready = new ManualResetEventSlim();
+        new Thread(() => { ui = Dispatcher.CurrentDispatcher; ready.Set(); Dispatcher.PushFrame(new DispatcherFrame()); }) { IsBackground = true }.Start();
+        ready.Wait();
+        using (var shutdown = new EventWaitHandle(false, EventResetMode.AutoReset, @"Global\OnlineManagerShutdownMtx")) {
+          new AppXShutdownMsgScanner((ITAHMAppModelMain)app.GetTransparentProxy(), ui).StartShutdownMsgScanner();
+          shutdown.Set();
+          app.ShutDown.Wait(15000);
+        }
+        return app.ExitCode;
+      }
+    }
+
+    [Fact]
+    public void TheGlobalShutdownEventEndsTheProgramWhenNoDialogIsOpen() {
+      AppDomain domain = AppDomain.CreateDomain("shutdown scanner", null, AppDomain.CurrentDomain.SetupInformation);
+      try {
+        var run = (ScannerRun)domain.CreateInstanceAndUnwrap(typeof(ScannerRun).Assembly.FullName, typeof(ScannerRun).FullName);
+        Assert.Equal(0, run.ShutdownExitCode());
+      }
+      finally {
+        AppDomain.Unload(domain);
+      }
+      bool createdNew; // the scanner is gone with its domain: nothing takes the event any more
+      using (var shutdown = new EventWaitHandle(false, EventResetMode.AutoReset, @"Global\OnlineManagerShutdownMtx", out createdNew)) {
+        shutdown.Set();
+        Assert.True(shutdown.WaitOne(0));
+      }
     }
 
     [Fact]

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
-using System.Reflection.Emit;
 using System.Threading;
 using Fendavel.CommonUtils;
 using Fendavel.MSystemHlp;
@@ -31,21 +29,11 @@ namespace Tests.UpdateManagerTests {
     const string RegKey = @"SOFTWARE\Example Corp\Online Manager";
 
     /// <summary>
-    /// Mono has no PresentationFramework. Update (022) keeps a Window field (DlgParent, set by nothing
-    /// on this path), so loading it needs that assembly: an empty System.Windows.Window stands in.
+    /// Update (022) keeps a Window field (DlgParent, set by nothing on this path), so loading it needs
+    /// PresentationFramework, which Mono lacks.
     /// </summary>
     static UpdateManagerTests() {
-      Assembly wpf = null;
-      AppDomain.CurrentDomain.AssemblyResolve += (s, e) => {
-        if (!e.Name.StartsWith("PresentationFramework,", StringComparison.Ordinal))
-          return null;
-        if (wpf == null) {
-          var assembly = AppDomain.CurrentDomain.DefineDynamicAssembly(new AssemblyName(e.Name), AssemblyBuilderAccess.Run);
-          assembly.DefineDynamicModule("PresentationFramework").DefineType("System.Windows.Window", TypeAttributes.Public).CreateType();
-          wpf = assembly;
-        }
-        return wpf;
-      };
+      PresentationFrameworkStandIn.Register();
     }
 
     class AppSignal : IINetAvailManagerSignal {

@@ -98,7 +98,7 @@ namespace DlgManagerNS.Pages.PageDlgErrorMessage
     {
       // One collapsed, disabled instance is shared by all four buttons.
       NavigBottomParameter para_BottomBtn_null = new NavigBottomParameter(null, System.Windows.Visibility.Collapsed, false, false, false);
-      this.OnRealizeBottomButton(NavigBottomBtnID.NavFinish, para_BottomBtn_null);     // disable the button
+      this.OnRealizeBottomButton(NavigBottomBtnID.NavNext, para_BottomBtn_null);     // disable the button
       this.OnRealizeBottomButton(NavigBottomBtnID.NavCommit, para_BottomBtn_null);     // disable the button
       this.OnRealizeBottomButton(NavigBottomBtnID.NavAbort, para_BottomBtn_null);     // disable the button
       this.OnRealizeBottomButton(NavigBottomBtnID.NavFinish, para_BottomBtn_null);     // disable the button

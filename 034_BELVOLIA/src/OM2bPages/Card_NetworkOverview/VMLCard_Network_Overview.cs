@@ -1017,15 +1017,13 @@ namespace BELVOLIA.OM2bPages.Card_NetworkOverview
 
         internal void UpdateHomePlugFirmware(VMDNetworkDevice nwd)
         {
-
-            return;
-        
+            CallWizFWUpdate.CallWizFWUpdateHomePlug(nwd.MacAddressContainer);
         }
 
 
         internal void UpdateSpW100RepeaterFirmware(VMDNetworkDevice nwd)
         { 
-            return;
+            CallWizFWUpdate.CallWizFWUpdateRepeater(nwd.MacAddressContainer);
         }
         #region update
         internal void UpdateList(bool forceClearOfListBeforeUpdate)

@@ -115,9 +115,13 @@ namespace ObmeRia.View.BaseClasses
             _ivmFactory = ivmFactory;
         }
 
+        /// <summary>
+        /// The view model is also the window's DataContext, so the window can bind its settings.
+        /// </summary>
         public void SetVMMainBase(VMMainBase vmMain)
         {
             _vmMain = vmMain;
+            DataContext = vmMain;
         }
 
         /// <summary>
