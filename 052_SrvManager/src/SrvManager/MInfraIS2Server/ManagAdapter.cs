@@ -581,19 +581,6 @@ namespace SrvManager.MInfraIS2Server
             Call(() => agent.ChangeEvent(now, before, changes, addressChange), "ChangeEvent");
         }
 
-        /// <summary>A finished IP/MAC scan of the adapter is counted in its object.</summary>
-        void OnIPMacResult(string deviceId, IPMacResult result)
-        {
-            CMIOB_Adapter stored = FindAdapter(result != null && result.AdapterDeviceID != null ? result.AdapterDeviceID : deviceId);
-            if (stored == null)
-                return;
-            CMIOB_Adapter report = CMIOB_Adapter.Clone(stored);
-            report.IPMacScanCount++;
-            report.IPMacTestedCount = result != null && result.IPMacList != null ? result.IPMacList.Length : 0;
-            report.LastIPMacScanFinished = DateTime.Now;
-            Signal(report);
-        }
-
         void OnAdapterCountChange(string deviceId, bool add)
         {
             lock (syncRoot)
@@ -771,7 +758,9 @@ namespace SrvManager.MInfraIS2Server
 
             public void IPMacResult(IPMacResult IPMacResult)
             {
-                manager.Post(() => manager.OnIPMacResult(deviceId, IPMacResult));
+                // the IP/MAC agent has already counted the scan in the adapter's object
+                if (IPMacResult != null && IPMacResult.IPMacList != null)
+                    OutputHelper.WriteLine("ManagAdapter: IP/MAC scan of adapter " + deviceId + ": " + IPMacResult.IPMacList.Length + " host(s)");
             }
 
             public void ScanErrors(int error)
