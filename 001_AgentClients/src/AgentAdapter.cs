@@ -131,9 +131,16 @@ namespace AgentClients
 			{
 				try
 				{
-					// Reconnect runs before Close and Dispose; any failure in the three calls is
-					// logged and skips the rest.
-					service.Reconnect();
+					// Reconnect runs before Close and Dispose; a Reconnect failure is logged and
+					// Close and Dispose still run, while a later failure is logged and skips the rest.
+					try
+					{
+						service.Reconnect();
+					}
+					catch (Exception reconnectEx)
+					{
+						session.LogError(StringTable.Get(34241) + service.GetType().ToString() + StringTable.Get(22924) + reconnectEx.ToString());
+					}
 					service.Close();
 					service.Dispose();
 				}
