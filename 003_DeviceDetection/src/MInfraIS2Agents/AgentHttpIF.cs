@@ -74,7 +74,7 @@ namespace MInfraIS2Agents
         {
             AgentReturn ret;
 
-            ret = base.CheckCleanup();
+            if ((ret = base.CheckCleanup()) != AgentReturn.OK) return ret;
 
             return protRunner.Cleanup();
         }
@@ -83,18 +83,18 @@ namespace MInfraIS2Agents
         {
             AgentReturn ret;
 
-            ret = base.CheckPause();
+            if ((ret = base.CheckPause()) != AgentReturn.OK) return ret;
 
             AgentReturn sret = protRunner.PauseAgent();
 
-            return AgentReturn.OK;
+            return sret;
         }
 
         public AgentReturn Resume()
         {
             AgentReturn ret;
 
-            ret = base.CheckResume();
+            if ((ret = base.CheckResume()) != AgentReturn.OK) return ret;
 
             return protRunner.ResumeAgent();
         }
@@ -103,11 +103,11 @@ namespace MInfraIS2Agents
         {
             AgentReturn ret;
 
-            ret = base.CheckAbort();
+            if ((ret = base.CheckAbort()) != AgentReturn.OK) return ret;
 
             AgentReturn aret = protRunner.AbortAgent();
 
-            return AgentReturn.OK;
+            return aret;
         }
 
         /// <summary>
@@ -139,7 +139,10 @@ namespace MInfraIS2Agents
             remPing = remAddr.ToString();
             AgentReturn ret;
 
-            ret = CheckStartXXX();
+            // A busy agent is left to the worker, which answers NotPossible until the thread of the
+            // last request has ended (callers retry on that); the agent reads TaskRunning until the
+            // thread has told its result.
+            if ((ret = CheckStartXXX()) != AgentReturn.OK && base.GetState().actState != AgentState.TaskRunning) return ret;
 
             base.AddCallback();
 
@@ -156,7 +159,7 @@ namespace MInfraIS2Agents
             remPing = remAddr.ToString();
             AgentReturn ret;
 
-            ret = CheckStartXXX();
+            if ((ret = CheckStartXXX()) != AgentReturn.OK && base.GetState().actState != AgentState.TaskRunning) return ret;
 
             base.AddCallback();
 
