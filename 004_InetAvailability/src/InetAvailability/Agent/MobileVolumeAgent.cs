@@ -3,7 +3,7 @@ using Fendavel.MInfraIS2;
 
 namespace InetAvailability.Agent
 {
-    internal sealed class MobileVolumeAgent : IAgentBaseCallback, IAgentalvoZoVolumeCallback, IConnectionAgent, IDisposable
+    internal sealed partial class MobileVolumeAgent : IAgentBaseCallback, IAgentalvoZoVolumeCallback, IConnectionAgent, IDisposable
     {
         private string agentName;
 
