@@ -298,12 +298,15 @@ namespace App.Infrastructure
             {
                 try
                 {
-                    // BeginInvoke on a multicast delegate throws ArgumentException, and that case
-                    // is logged here rather than propagated.
-                    cn.BeginInvoke(
-                        new WorkerEventArgs(en, iMsTimeout),
-                        null,
-                        null);
+                    // BeginInvoke needs a delegate with a single target, so each handler is started
+                    // on its own. An ArgumentException is logged here rather than propagated.
+                    foreach (GenericEventHandler<WorkerEventArgs> h in cn.GetInvocationList())
+                    {
+                        h.BeginInvoke(
+                            new WorkerEventArgs(en, iMsTimeout),
+                            null,
+                            null);
+                    }
                 }
                 catch (ThreadAbortException)
                 {
