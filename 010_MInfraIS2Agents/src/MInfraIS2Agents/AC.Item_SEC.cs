@@ -183,11 +183,12 @@ namespace MInfraIS2Agents
         }
 
         /// <summary>
-        /// Clears and drops the agent's entry. Runs without the _callbackContainer lock taken by
+        /// Clears and drops the agent's entry. Runs under the same _callbackContainer lock taken by
         /// SetContractCallback.
         /// </summary>
         public static void ClearCallbacks<IContractCallback>(object callingAgent)
         {
+            lock (_callbackContainer)
             if (_callbackContainer.ContainsKey(typeof(IContractCallback)))
             {
                 var ctAgent = _callbackContainer[typeof(IContractCallback)];
@@ -211,6 +212,7 @@ namespace MInfraIS2Agents
         {
             List<IContractCallback> callbackList = null;
 
+            lock (_callbackContainer)
             if (_callbackContainer.ContainsKey(typeof(IContractCallback)))
             {
                 callbackList = new List<IContractCallback>();
@@ -236,6 +238,7 @@ namespace MInfraIS2Agents
         {
             List<IContractCallback> callbackList = null;
 
+            lock (_callbackContainer)
             if (_callbackContainer.ContainsKey(typeof(IContractCallback)))
             {
                 callbackList = new List<IContractCallback>();
