@@ -245,9 +245,8 @@ namespace Fendavel.Transferrate {
             if (h != null && h.onError != null) {
               h.onError(e);
             }
-            // Stops the shared timer, so an exception in one handler ends the updates for all
-            // handlers until the next connection change restarts it.
-            RemoveTimer();
+            // Removes only the failing handler, so the other handlers keep receiving updates.
+            UnregisterHandler(h.callback);
           }
         }), handlerCapsule));
       }
