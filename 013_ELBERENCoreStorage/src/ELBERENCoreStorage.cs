@@ -219,7 +219,7 @@ namespace ELBEREN.CoreStorage
             // Syntax gleichheit.
             if (element1.Attributes.Count != element2.Attributes.Count || element1.ChildNodes.Count != element2.ChildNodes.Count) return false;
 
-            if (element1.Value != element2.Value) return false;
+            if (DirectText(element1) != DirectText(element2)) return false;
 
             // Attributeigenschaften.
             foreach (XmlAttribute attribute in element1.Attributes)
@@ -249,6 +249,16 @@ namespace ELBEREN.CoreStorage
                     return false;
             }
             return true;
+        }
+
+        private static string DirectText(XmlElement element)
+        {
+            StringBuilder sb = new StringBuilder();
+            foreach (XmlNode node in element.ChildNodes)
+            {
+                if (node is XmlText || node is XmlCDataSection) sb.Append(node.Value);
+            }
+            return sb.ToString();
         }
         #endregion
 
@@ -539,6 +549,7 @@ namespace ELBEREN.CoreStorage
                 foreach (XmlNode node in childs)
                 {
                     string[] searches = node.Attributes["Path"].Value.Split(splitchars);
+                    thisnotforall = false;
                     for (i = 0; i < sources.Length && !thisnotforall; i++)
                     {
                         j = 0;
@@ -546,11 +557,12 @@ namespace ELBEREN.CoreStorage
                         {
                             ++j;
                             thisnotforall = true;
-                            for (int l = i + 1; l < searches.Length; l++)
+                            for (int l = i + 1; l < i + searches.Length; l++)
                             {
                                 thisnotforall = true;
-                                if (!sources[l].Equals(searches[j], StringComparison.CurrentCultureIgnoreCase))
+                                if (l >= sources.Length || !sources[l].Equals(searches[j], StringComparison.CurrentCultureIgnoreCase))
                                 { thisnotforall = false; break; }
+                                ++j;
                             }
                         }
                     }
@@ -658,7 +670,10 @@ namespace ELBEREN.CoreStorage
             if (string.IsNullOrEmpty(name)) return null;
             name = name.ToLower().Trim();
             XmlDocument doc;
-            if (Configurations.TryGetValue(name, out doc)) return doc; // #Performanz# 14 -> 6
+            lock (Configurations)
+            {
+                if (Configurations.TryGetValue(name, out doc)) return doc; // #Performanz# 14 -> 6
+            }
             try
             {
                 XmlDocument embedded = GetEmbeddedConfiguration(name);
@@ -687,8 +702,11 @@ namespace ELBEREN.CoreStorage
             catch (Exception e)
             {
                 Debugout("GetConfiguration pre ex:" + e.Message);
-                if (Configurations.TryGetValue(name, out doc))
-                    return doc; // #Performanz# 14 -> 6
+                lock (Configurations)
+                {
+                    if (Configurations.TryGetValue(name, out doc))
+                        return doc; // #Performanz# 14 -> 6
+                }
 
                 Debugout("GetConfiguration Exception to AppEx ex:" + e.Message);
                 throw new ApplicationException(string.Format("Fehler beim Lesen der Konfiguration '{0}'.", name));
@@ -918,7 +936,10 @@ namespace ELBEREN.CoreStorage
 
                     // Neue von den vorgegebenen unterscheiden.
                     name = name.ToLower().Trim();
-                    Configurations[name] = document;
+                    lock (Configurations)
+                    {
+                        Configurations[name] = document;
+                    }
                     XmlDocument source = GetEmbeddedConfiguration(name); // Hat es eine Vorlage.
                     if (!IsSealed(source))
                     {
@@ -1195,8 +1216,11 @@ namespace ELBEREN.CoreStorage
 
             if (string.IsNullOrEmpty(name)) return;
             name = name.ToLower().Trim();
-            if (Configurations.ContainsKey(name))
-                WriteConfiguration(name, GetConfiguration(name));
+            lock (Configurations)
+            {
+                if (!Configurations.ContainsKey(name)) return;
+            }
+            WriteConfiguration(name, GetConfiguration(name));
         }
         /// <summary>
         /// Schreibt die User Konfiguration einer gegebenen Komponente. Die Konfiguration darf nicht schreibgeschützt sein.
