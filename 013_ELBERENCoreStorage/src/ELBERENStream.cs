@@ -59,7 +59,9 @@ namespace ELBEREN.CoreStorage
 			try
             {
                 byte[] ret = new byte[StreamSize];
-                VariableStream.Read(ret, 0, ret.Length);
+                int total = 0, n;
+                while (total < ret.Length && (n = VariableStream.Read(ret, total, ret.Length - total)) > 0)
+                    total += n;
                 return ret;
 			} 
 			catch
@@ -545,7 +547,11 @@ namespace ELBEREN.CoreStorage
 		{
             if (checkedstream) return;
             checkedstream = true;
-            if (FileName != null && File.Exists(FileName))
+            if (VariableStream == null && BaseStream != null)
+            {
+                VariableStream = CreateReadStream(BaseStream, Encryption);
+            }
+            else if (FileName != null && File.Exists(FileName))
             {
                 if (VariableStream == null && CanRead)
                 {
@@ -639,7 +645,12 @@ namespace ELBEREN.CoreStorage
                 {
                     response = (HttpWebResponse)((HttpWebRequest)WebRequest.Create(filename)).GetResponse();
                     stream = response.GetResponseStream();
-                    byte[] buffer = (new ASCIIEncoding()).GetBytes(new StreamReader(stream).ReadToEnd());
+                    MemoryStream ms = new MemoryStream();
+                    byte[] chunk = new byte[4096];
+                    int n;
+                    while ((n = stream.Read(chunk, 0, chunk.Length)) > 0)
+                        ms.Write(chunk, 0, n);
+                    byte[] buffer = ms.ToArray();
                     BaseStream = new MemoryStream(buffer, false);
                     StreamSize = buffer.Length;
                     if (stream != null)
