@@ -166,6 +166,7 @@ namespace Fendavel.Deskband
 
                         if (this._transfer != null)
                         {
+                                this._transfer.UnregisterFromSource(this.UpdateDeskband);
                                 this._transfer.SourceResetted -= _transfer_SourceResetted;
                         }
 
