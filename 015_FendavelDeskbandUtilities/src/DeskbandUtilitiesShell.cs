@@ -131,10 +131,11 @@ public class DeskbandUtilitiesShell:IDisposable {
             DoSynchronouslyOnGuiDispatcher(()=>err=act());
         } catch(Exception e) {
             _tracer.Writeline("Catched exception: {0} while executing: {1}, referring to Errorhandler.",e.Message,Doc);
-            // An unspecified code is only traced, so a thrown exception is swallowed here.
+            // The exception is traced as unspecified and then passed on to the caller.
             ErrorHandler(DeskbandUtilError.MDU_ERROR_UNSPECIFIED);
+            throw;
         }
-        // After an exception err is still unspecified, so the error handler runs a second time.
+        // Reached only when the action returned a code.
         if (err!=DeskbandUtilError.MDU_SUCCESS) {
             ErrorHandler(err);
         }
