@@ -78,6 +78,10 @@ namespace DlgManagerNS
             
             DlgPassword dlgManag = new DlgPassword(owner);
 
+            dlgManag._parameter._windowTitle = title;
+            dlgManag._parameter.Header = header;
+            dlgManag._parameter.Router = Router;
+
             pwd = String.Empty;
             if (dlgManag.Init())
             {                
