@@ -36,10 +36,12 @@ namespace DlgManagerNS
         {
             SolveWlanProblemsResult result = SolveWlanProblemsResult.None;
             DlgSolveWlanProblems dlg = new DlgSolveWlanProblems(owner);
-            // Init's return value is ignored; None is returned if the dialog sets no result.
-            dlg.Init();
-            result = dlg.ShowDialog();
-            dlg.Cleanup();
+            // None is returned if Init fails or the dialog sets no result.
+            if (dlg.Init())
+            {
+                result = dlg.ShowDialog();
+                dlg.Cleanup();
+            }
             return result;
         }
     }
