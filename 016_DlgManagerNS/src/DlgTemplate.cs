@@ -56,9 +56,11 @@ namespace DlgManagerNS
             DlgTemplateResult result = DlgTemplateResult.None;
             var dlg = new DlgTemplate(owner);
             dlg.SetErrorMessage(title, message, msgBoxButton, msgBoxImage);
-            dlg.Init();
-            result = dlg.ShowDialog();
-            dlg.Cleanup();
+            if (dlg.Init())
+            {
+                result = dlg.ShowDialog();
+                dlg.Cleanup();
+            }
             return result;
         }
 
