@@ -201,8 +201,7 @@ public class VMLPageDlgHotSpotSettings : VMLPageBase
 		// UpdateResult Event wieder abmelden.
 		Fendavel.MSystemHlp.HSDB.HotspotDB.UpdateResult -= new Fendavel.MSystemHlp.HSDB.HotspotDB.UpdateResultEventHandler(HotspotDB_UpdateResult);
 
-		// Any UpdateResult dispatched before cleanup but run afterwards would dereference this
-		// null field.
+		// Any UpdateResult dispatched before cleanup but run afterwards finds this field null.
 		lorravexAppModelMain = null;
 		PageCalledOnCleanupPage(this);
 	}
@@ -307,7 +306,7 @@ public class VMLPageDlgHotSpotSettings : VMLPageBase
 					//Detektor der letzten Updateprüfung, Resultat in die Config übertragen!
 					if (e != null)
 					{
-						IHSDBUpdateSignalExternal hsdbUpdateSignalExtern = lorravexAppModelMain.GetIHSDBUpdateSignalExternal();
+						IHSDBUpdateSignalExternal hsdbUpdateSignalExtern = lorravexAppModelMain != null ? lorravexAppModelMain.GetIHSDBUpdateSignalExternal() : null;
 						// Saves the result before the UI changes, so the header refresh below
 						// reads the new check time.
 						if(hsdbUpdateSignalExtern != null) hsdbUpdateSignalExtern.SaveHSDBUpdateResultToConfig(e.ErrorCode, e);
