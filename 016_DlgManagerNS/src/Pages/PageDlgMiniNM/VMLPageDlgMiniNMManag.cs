@@ -122,7 +122,7 @@ namespace DlgManagerNS.Pages.PageDlgMiniNM
         public override bool ImformCmdReqApplyOK()
         {
             DlgMiniNMParameter dlgPara = this._para;
-            return base.ImformCmdReqCancel();
+            return base.ImformCmdReqApplyOK();
         }
 
         public override bool ImformCmdReqCancel()
@@ -134,7 +134,7 @@ namespace DlgManagerNS.Pages.PageDlgMiniNM
         public override bool ImformCmdReqFinish()
         {
             DlgMiniNMParameter dlgPara = this._para;
-            return base.ImformCmdReqCancel();
+            return base.ImformCmdReqFinish();
         }
 
 
