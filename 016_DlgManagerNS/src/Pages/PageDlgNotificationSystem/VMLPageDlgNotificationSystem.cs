@@ -154,8 +154,9 @@ namespace DlgManagerNS.Pages.PageDlgNotificationSystem
 
         public override bool OnSetActive()
         {
-            // The handler is attached on every activation and this page never detaches it, so
-            // repeated activation adds the same handler again.
+            // The handler is detached before it is attached, so repeated activation keeps a
+            // single subscription; cleanup detaches it.
+            param.NotificationSystemManager.NotifDataChanged -= new NotifDataChangedEventHandler(notificationManager_NotifDataChanged);
             param.NotificationSystemManager.NotifDataChanged += new NotifDataChangedEventHandler(notificationManager_NotifDataChanged);
             return this.PageCalledOnSetActive(this);
         }
@@ -177,6 +178,7 @@ namespace DlgManagerNS.Pages.PageDlgNotificationSystem
 
         public override void OnCleanupPage()
         {
+            param.NotificationSystemManager.NotifDataChanged -= new NotifDataChangedEventHandler(notificationManager_NotifDataChanged);
             this.PageCalledOnCleanupPage(this);
         }
 
