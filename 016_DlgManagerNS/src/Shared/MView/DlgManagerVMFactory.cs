@@ -564,6 +564,7 @@ namespace DlgManagerNS.Shared.MView
 			// dictionaries to be read again. That is why CurrentLanguage is assigned here directly
 			// after creating it.
 			this.LanguageResourceManager = new LanguageResourceManager<DlgManagerResourceContainer>();
+			this._currentLanguage = null;
 			if (HelperDesignTime.IsInDesignTime == false)
 			{
 				// The language is fixed to German and is never read from the system culture; in
