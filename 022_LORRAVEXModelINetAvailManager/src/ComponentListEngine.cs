@@ -162,6 +162,10 @@ namespace LORRAVEX.Model.INetAvailManager
                         }
                     }
                 }
+                else
+                {
+                    _threadStopSignal.Reset();
+                }
             }
             else
             {
