@@ -151,7 +151,13 @@ namespace LORRAVEX.Model.INetAvailManager
         private void CheckHSDBUpdateFinished()
         {
             DebugOutINETACTION("<> CheckHSDBUpdateFinished " + HSDBUpdater.started.ToString());
-            Thread BackgroundThread = new Thread((o) => { HSDBUpdater.Stop(); })
+            HSDBUpdate updater;
+            lock (_HSDBUpdaterLock)
+            {
+                updater = _HSDBUpdater;
+                _HSDBUpdater = null;
+            }
+            Thread BackgroundThread = new Thread((o) => { if (null != updater) updater.Stop(); })
             {
                 IsBackground    = true,
                 Name            = "HSDBUpdater.Stop"
