@@ -108,7 +108,7 @@ namespace LORRAVEX.Model.INetAvailManager
             if (this.CheckMedienCenterLogin)
             {
                 // Only a status of not-verified-yet triggers a request; with any other status
-                // neither this check nor the personal services check runs in this call.
+                // the hook is cleared and the personal services check runs directly.
                 if (this._iSelroliaUserLoginConfig.MedienCenterLoginStatus == SELROLIAServicesLoginVerificationStatus.Invalid_not_verified_yet)
                 {
                     SELROLIAServicesLoginVerificationStatus succ = SELROLIAServicesLoginVerificationStatus.Invalid_unknown_error;
@@ -131,6 +131,12 @@ namespace LORRAVEX.Model.INetAvailManager
                         Thread.Sleep(100);
                     }
                     this.CheckSELROLIAMedienCenterLoginFinished(succ, info);
+                    this.DebugOutINETACTION("<<< SignalOnline4CheckSELROLIAMedienCenterLogin()");
+                }
+                else
+                {
+                    this.UnHookMedienCenterCheck();
+                    this.SignalOnline4CheckSELROLIAMeineDiensteLogin();
                     this.DebugOutINETACTION("<<< SignalOnline4CheckSELROLIAMedienCenterLogin()");
                 }
             }
