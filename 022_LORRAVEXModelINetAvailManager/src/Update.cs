@@ -17,8 +17,8 @@ namespace LORRAVEX.Model.INetAvailManager
         private static readonly object m_lockUpdateStateChange = new object();
         private static volatile bool m_bUpdateCheckInProgress = false;
         private IUpdateSignal _cb;
-        private const string strUpdateIniUri_RedirReportingOff = "http://redirect.isp.example/access-software/om/updc_on.htm";
-        private const string strUpdateIniUri_RedirReportingOn = "http://redirect.isp.example/access-software/om/updc_off.htm";
+        private const string strUpdateIniUri_RedirReportingOff = "http://redirect.isp.example/access-software/om/updc_off.htm";
+        private const string strUpdateIniUri_RedirReportingOn = "http://redirect.isp.example/access-software/om/updc_on.htm";
         private const string strUpdateIniUri_Fallback = "http://www.updates.example/online_manager_2/setup/updates.ini";
         private const string strRegKeyUpdate = @"SOFTWARE\Example Corp\Online Manager";
         private const string strRegValUpdate = @"ServerUpdatesIniURL";
