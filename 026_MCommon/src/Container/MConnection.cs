@@ -136,8 +136,8 @@ namespace MCommon.Container
     }
 
     /// <summary>
-    /// Compares adapter GUID, BSSID and RAS entry name only; Type, SSID and MBN fields are not
-    /// compared, so two MBN connections with different profiles compare equal.
+    /// Compares adapter GUID, BSSID, RAS entry name and MBN interface ID and profile name; Type
+    /// and SSID are not compared.
     /// </summary>
     public override Boolean Equals(Object obj)
     {
@@ -155,6 +155,12 @@ namespace MCommon.Container
         return false;
 
       if (!String.Equals(this.RASEntryName, conn.RASEntryName))
+        return false;
+
+      if (!String.Equals(this.MBNInterfaceID, conn.MBNInterfaceID))
+        return false;
+
+      if (!String.Equals(this.MBNProfileName, conn.MBNProfileName))
         return false;
 
       return true;
