@@ -230,12 +230,7 @@ namespace MCommon.Dialer.HSSession
                             Trace("ERR Login:: Error: get Certificate ");
                         }
 
-                        if (ParseXMLContent(strHtmlPage))
-                        {
-                            m_eProgressState = EPROGRESSSTATES.STAGE_LOGINOK;
-                            dwRet = WLANERRES.NONE;
-
-                        }
+                        dwRet = this.HandleLoginResponse(strHtmlPage);
 
                     }
                 }
@@ -412,7 +407,11 @@ namespace MCommon.Dialer.HSSession
             {
                 if (MessageType == EMESSAGETYPE.AUTHENTICATION_NOTIFICATION)
                 {
-                    return dwRet;
+                    if (ERESPONSECODE.LOGINSUCCESS != ResponseCode)
+                    {
+                        return dwRet;
+                    }
+                    m_strLogoutURL = LogoffURL;
                 }
                 else if (MessageType == EMESSAGETYPE.AUTHENTICATION_POLL)
                 {
