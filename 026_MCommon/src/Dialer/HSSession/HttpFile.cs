@@ -13,7 +13,7 @@ namespace MCommon.Dialer.HSSession
     public class HttpFile
     {
         /// <summary>
-        /// Stays null until a response arrives; the header getters read it without a null check.
+        /// Stays null until a response arrives; the header getters check it for null before reading.
         /// </summary>
         public WebHeaderCollection Headers { get; set; }
         public X509Certificate ServicePoint_Certificate { get; set; }
@@ -60,7 +60,7 @@ namespace MCommon.Dialer.HSSession
             {
                 // Returns null, not empty, when the header is missing; null is also possible if
                 // IsFinished was set on the start-failure path, where Headers is never assigned.
-                strRetVal = this.Headers.Get("Location");
+                strRetVal = this.Headers != null ? this.Headers.Get("Location") : null;
             }
             return strRetVal;
         }
@@ -73,7 +73,7 @@ namespace MCommon.Dialer.HSSession
             {
                 // A Refresh header holds a delay and an optional URL; it is returned raw for the
                 // caller to parse.
-                strRetVal = this.Headers.Get("Refresh");
+                strRetVal = this.Headers != null ? this.Headers.Get("Refresh") : null;
             }
             return strRetVal;
         }
