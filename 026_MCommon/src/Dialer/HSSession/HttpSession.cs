@@ -24,6 +24,12 @@ namespace MCommon.Dialer.HSSession
         /// </summary>
         private object _RequestEngineLock = new object();
         /// <summary>
+        /// Guards the current request number, _HttpFile and the finish event against engine
+        /// callbacks that belong to an earlier request.
+        /// </summary>
+        private object _CallbackLock = new object();
+        private int _nRequestGeneration = 0;
+        /// <summary>
         /// Set by ResultEventHandler when the engine finishes; Navigate waits on it as wait index
         /// 0.
         /// </summary>
@@ -127,11 +133,16 @@ namespace MCommon.Dialer.HSSession
 
                 // Both events must be cleared before starting, or a signal left over from the last
                 // request would end this wait at once.
-                _heventTerminateThread.Reset();
+                int nGeneration;
+                lock (_CallbackLock)
+                {
+                    nGeneration = ++_nRequestGeneration;
+                    _heventTerminateThread.Reset();
+                    // A new HttpFile per call, so a result returned earlier is not overwritten; the
+                    // engine callbacks of this request only write into this field.
+                    _HttpFile = new HttpFile();
+                }
                 m_hDestroyEvent.Reset();
-                // A new HttpFile per call, so a result returned earlier is not overwritten; the
-                // engine callbacks write into this field.
-                _HttpFile = new HttpFile();
                 SignalNavigate_PreRequest(_HttpFile);
 
                 //
@@ -139,8 +150,8 @@ namespace MCommon.Dialer.HSSession
                 //
                 Uri workingUri = new Uri(strUrl);
                 if (!_HttpRequest.Start(
-                    new HttpRequest.WebCBEventHandler(WebCBEventHandler),
-                    new HttpRequest.ResultEventHandler(ResultEventHandler),
+                    new HttpRequest.WebCBEventHandler(delegate(object s, HttpRequest.WebCBEventArgs a) { lock (_CallbackLock) { return (nGeneration == _nRequestGeneration) ? WebCBEventHandler(s, a) : HttpRequest.WebCBRet.ABORT; } }),
+                    new HttpRequest.ResultEventHandler(delegate(object s, HttpRequest.ResultEventArgs a) { lock (_CallbackLock) { if (nGeneration == _nRequestGeneration) { ResultEventHandler(s, a); } } }),
                     "HttpSession",          // logtimestamp
                     workingUri,             // Uri 
                     null)                   // InternetProxySettings
