@@ -209,9 +209,16 @@ namespace MCommon.Dialer.HSSession
             string fakeXml = xmlChild.InnerText;
             Trace("RealXml: " + fakeXml);
 
-            // This second LoadXml is outside the try block. If the inner text is not well-formed,
-            // the XmlException propagates to the caller instead of returning false.
-            _doc.LoadXml(fakeXml);
+            // If the inner text is empty or not well-formed, parsing fails and false is returned.
+            try
+            {
+                _doc.LoadXml(fakeXml);
+            }
+            catch (XmlException e)
+            {
+                Trace(string.Format(" ERROR XmlException {0}", e.ToString()));
+                return ret;
+            }
             xmlManager = new XmlNamespaceManager(_doc.NameTable);
 
             root = _doc.DocumentElement;
