@@ -242,8 +242,8 @@ namespace MCommon.Dialer.HSSession
 			    Trace( String.Format( "NOTICE ProcessAuthenticateOK: Login to <<{0}>>", strLoginRes ) );
 
 			    // The redirect target is split at its first '?' and the query is sent as the POST
-			    // body. Substring ends one character before the '?', so for "a/b?x=1" the URL
-			    // becomes "a/" and the body "x=1".
+			    // body. Substring ends just before the '?', so for "a/b?x=1" the URL
+			    // becomes "a/b" and the body "x=1".
 			    string paramstr = null;
 
 			    int second_question_mark;
@@ -251,7 +251,7 @@ namespace MCommon.Dialer.HSSession
 			    if (-1 != second_question_mark)
 				    {
 				    paramstr = strLoginRes.Substring(second_question_mark + 1);
-				    strLoginRes = strLoginRes.Substring(0, second_question_mark - 1 );
+				    strLoginRes = strLoginRes.Substring(0, second_question_mark );
 				    }
 
 			    Trace( String.Format( "navigate to ({0})({1})", strLoginRes, paramstr ) );
