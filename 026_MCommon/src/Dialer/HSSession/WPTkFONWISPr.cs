@@ -190,6 +190,7 @@ namespace MCommon.Dialer.HSSession
 		    {
 		    WLANERRES lRetError = WLANERRES.NONE;
 
+		    _isPrematurelyAuthenticated = false;
 		    lRetError = GotoAuthRedir( GetRedirectURL2DoAuthenticate() );
 
 		    if( WLANERRES.NONE != lRetError)
