@@ -28,8 +28,10 @@ namespace MCommon.Dialer
 		/// <returns></returns>
 		DialResult IDialerEngine.Start()
 		{
-			// Resets the shared _Res at start, but HasDialError and IsDialFinished keep their
-			// values from an earlier attempt.
+			// Resets the shared _Res at start, including HasDialError and IsDialFinished from an
+			// earlier attempt.
+			_Res.HasDialError = false;
+			_Res.IsDialFinished = false;
 			_Res.DialError = DialError.undef_IFT;
 			_Res.MbnHResult = 0;
             _Res.MbnErrorCode = 0;
@@ -165,6 +167,11 @@ namespace MCommon.Dialer
 			// OnConnectComplete removes the subscription again.
 			MbnApiHelper.SubscribeToConnectionEvents(dialParamter.MbnInterfaceID, this);
 			_Res.MbnHResult = MbnApiHelper.MbnConnect(dialParamter.MbnInterfaceID);
+			if (_Res.MbnHResult != HRESULT.S_OK)
+			{
+				_Res.HasDialError = true;
+				_Res.DialError = DialError.IFT_E_DIAL_MBNAPI_HRESULT;
+			}
 
 			// MbnErrorCode is not set by MbnConnect, so this compares the value left from a
 			// previous step, not the connect result.
@@ -184,7 +191,16 @@ namespace MCommon.Dialer
 			}
 			MbnApiHelper.UnsubscribeToConnectionEvents(InterfaceId);
 			// Status Abfrage
-			_master.SignalOnlineStateChanged(_type, OnlineState.ONLINE, DialError.S_OK, _Res);
+			if (status == HRESULT.S_OK)
+			{
+				_master.SignalOnlineStateChanged(_type, OnlineState.ONLINE, DialError.S_OK, _Res);
+			}
+			else
+			{
+				_Res.HasDialError = true;
+				_Res.DialError = DialError.IFT_E_DIAL_MBNAPI_HRESULT;
+				_master.SignalOnlineStateChanged(_type, OnlineState.OFFLINE, DialError.IFT_E_DIAL_MBNAPI_HRESULT, _Res);
+			}
 		}
 
 		public void OnDisconnectComplete(string InterfaceId, uint requestID, HRESULT status)
