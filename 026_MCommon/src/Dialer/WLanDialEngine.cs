@@ -41,6 +41,7 @@ namespace MCommon.Dialer
         WlanMsmNotificationData _WlanMsmNotificationData = null;
 
         Thread _thread;
+        Timer _RestartTimer;
         int iNetworkTestError;
         IPAddress m_iPAddress;
         IPAddress m_SerIPAddress;
@@ -1262,8 +1263,8 @@ namespace MCommon.Dialer
                                     this._Res.ConnectedWLanBssid.IsNull())
                                 {
                                     // Vista and later read the BSSID from the stored MSM Connected
-                                    // data. XP looks it up through the profile.
-                                    if (false == OSInfo.IsOSWinXP())
+                                    // data when present. Otherwise it is looked up through the profile.
+                                    if (false == OSInfo.IsOSWinXP() && null != _WlanMsmNotificationData)
                                     { 
                                         this._Res.ConnectedWLanBssid = new MACAddress(_WlanMsmNotificationData.dot11MacAddr);
                                     }
@@ -1293,6 +1294,7 @@ namespace MCommon.Dialer
                                             // One-shot timer: due in 1000 ms, and a period of -1
                                             // means it does not repeat.
                                             Timer RestartTimer = new Timer(timerCb);
+                                            this._RestartTimer = RestartTimer;
                                             RestartTimer.Change(1000, -1);
                                         }
                                         catch (System.Exception) { }
