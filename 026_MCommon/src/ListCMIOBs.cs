@@ -75,7 +75,10 @@ namespace MCommon
         {
             if (privateList == null)
                 return;
-            privateList.Clear();
+            lock (privateList)
+            {
+                privateList.Clear();
+            }
         }
 
         #endregion Konstruktion
