@@ -364,7 +364,7 @@ namespace MCommon.LocalShare
         public static LocalShareHelper_ReturnValues EnableWinFwXP(bool enableFw)
         {
             return CallAdminProcess("\"/EnableWinFwXP\" " +
-                                "\" \"/SwitchWinFw:" + enableFw.ToString() +
+                                "\"/SwitchWinFw:" + enableFw.ToString() +
                                 "\"");
         }
 
@@ -386,7 +386,7 @@ namespace MCommon.LocalShare
         public static LocalShareHelper_ReturnValues EnableWinFwOtherXP(bool enableFw)
         {
             return CallAdminProcess("\"/EnableWinFwOtherXP\" " +
-                                "\" \"/SwitchWinFw:" + enableFw.ToString() +
+                                "\"/SwitchWinFw:" + enableFw.ToString() +
                                 "\"");
         }
 
@@ -477,6 +477,7 @@ namespace MCommon.LocalShare
             //Process wird ebenfalls auserhalb des Process-Blockes genutzt!
             //Bei Änderungen Process Start Block kontrollieren!!!
             Process myProc = null;
+            bool started = false;
             try
             {
                 psi = new ProcessStartInfo();
@@ -498,7 +499,7 @@ namespace MCommon.LocalShare
 
                 myProc = new Process();
                 myProc.StartInfo = psi;
-                myProc.Start();
+                started = myProc.Start();
                 myProc.WaitForExit(10000);
             }
             catch (System.ComponentModel.Win32Exception winExp)
@@ -523,7 +524,7 @@ namespace MCommon.LocalShare
                 {
                     // ExitCode may only be read after the process has exited. A process still
                     // running after the wait keeps the earlier result.
-                    if (myProc.HasExited)
+                    if (started && myProc.HasExited)
                         ret = (LocalShareHelper_ReturnValues)myProc.ExitCode;
                 }
                 else
