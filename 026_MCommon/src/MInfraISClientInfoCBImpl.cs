@@ -70,6 +70,13 @@ namespace MCommon
                 // Dispatcher.CurrentDispatcher creates the Dispatcher for the calling thread, so
                 // this line must run inside the new thread and not in the caller.
                 retVal = Dispatcher.CurrentDispatcher;
+                // A queued job that throws is reported and marked handled, so the loop keeps
+                // running for later jobs.
+                retVal.UnhandledException += (s, a) =>
+                {
+                    debugout(String.Format(" ###{0} ## unexp: {1}", label, a.Exception.ToString()));
+                    a.Handled = true;
+                };
                 // Set is signalled before Run, because Run does not return while the loop is alive
                 // and the caller would wait forever.
                 startEvent.Set();
@@ -80,9 +87,8 @@ namespace MCommon
                     Dispatcher.Run(); }
                 catch (System.Reflection.TargetInvocationException e)
                 {
-                    // Only TargetInvocationException is caught and reported; any other exception
-                    // ends the loop and the thread. With the no-op debugout passed by the
-                    // constructor, the report goes nowhere.
+                    // Exceptions from queued jobs are handled above; anything that still reaches
+                    // here ends the loop and the thread.
                     debugout(String.Format(" ###{0} ## unexp: {1}", label, e.ToString())); }
             });
             _offlineStateMachineThread.Name = label + "_SMTrd";
@@ -526,7 +532,7 @@ namespace MCommon
         {
             _IMInfraISSerivceWatcher = watcher;
             this.UseShadowLists = UseShadowLists;
-            _maiDispatcher = CreateWCFDispatcherThread("MInfraISClientInfoCBImpl", str => { }  );
+            _maiDispatcher = CreateWCFDispatcherThread("MInfraISClientInfoCBImpl", str => DebugOut(str)  );
             _doOnOwnDispatcher = DispatcherHelper.CreateDoOnDispatcher(_maiDispatcher, DispatcherPriority.Normal);
         }
 
