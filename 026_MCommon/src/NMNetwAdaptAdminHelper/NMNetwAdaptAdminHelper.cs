@@ -70,6 +70,7 @@ namespace MCommon.NMNetwAdaptAdminHelper
             NMNetwAdaptAdmin_ReturnValues ret = NMNetwAdaptAdmin_ReturnValues.Unknown_Failure;
             ProcessStartInfo adminproc = null;
             Process myProcess = null;
+            bool started = false;
             
             try
             {
@@ -97,7 +98,7 @@ namespace MCommon.NMNetwAdaptAdminHelper
 
                 myProcess = new Process();
                 myProcess.StartInfo = adminproc;
-                myProcess.Start();
+                started = myProcess.Start();
 
                 // wait for 10 secs
                 // the program should be ready in this interval
@@ -132,7 +133,7 @@ namespace MCommon.NMNetwAdaptAdminHelper
                  && (ret == NMNetwAdaptAdmin_ReturnValues.Unknown_Failure)
                  && (ret != NMNetwAdaptAdmin_ReturnValues.ExeNotFound))
             {
-                if (myProcess != null)
+                if (myProcess != null && started)
                 {
                     // If the helper is still running after the 10 second wait, the result stays
                     // Unknown_Failure even though the helper may still succeed later.
