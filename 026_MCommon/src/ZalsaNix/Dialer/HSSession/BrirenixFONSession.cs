@@ -754,6 +754,7 @@ namespace MCommon.Dialer.HSSession
                   Trace(string.Format("ERR c2 but error no processing"));
                   // wait at least for another connection attempt...
                   iTimerIntervall = 20;
+                  m_lLastError = WLANERRES.NONE;
                 } // Error in error parameter
                 break;
               } // case WLANCONNSTATE.AUTHENTICATE:
