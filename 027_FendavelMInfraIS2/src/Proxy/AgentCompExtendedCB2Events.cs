@@ -302,13 +302,13 @@ namespace Fendavel.MInfraIS2.Proxy
             {
                 // Handlers run while the static lock is held, so a handler that subscribes or
                 // unsubscribes on another thread and waits for it will deadlock. Changing the list
-                // from inside the handler on the same thread re-enters the lock and makes the
-                // foreach throw, which the outer catch only logs.
+                // from inside the handler on the same thread re-enters the lock; the foreach runs
+                // over a snapshot, so it is not affected.
                 lock (m_lockSyncDelegate)
                 {
                     if (m_syncEventHandler.Count > 0)
                     {
-                        foreach (SyncEventEventHandler x in m_syncEventHandler)
+                        foreach (SyncEventEventHandler x in m_syncEventHandler.ToArray())
                         {
                             // Each handler is wrapped on its own, so one handler that throws is
                             // logged and the remaining handlers are still called.
