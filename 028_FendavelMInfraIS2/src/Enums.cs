@@ -164,7 +164,7 @@ namespace Fendavel.MInfraIS2
     /// IFVersion 1.0.8
     /// </summary>
     [EnumMember]
-    IFVersionV108 = 0x2FFF,
+    IFVersionV108 = 0x3FFF,
     /// <summary>
     /// alle
     /// </summary>
