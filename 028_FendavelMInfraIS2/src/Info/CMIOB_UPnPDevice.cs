@@ -236,10 +236,11 @@ namespace Fendavel.MInfraIS2.Info
                 // 1) Compare and merge source to target and build target intermediate list (union)
                 int diff = 0;
                 // Pass 1 keeps only target entries that also appear in the source, each merged
-                // with its first match; target entries missing from the source are dropped without
-                // setting merged.
+                // with its first match; target entries missing from the source are dropped and
+                // set merged.
                 foreach (UPnPEmbeddedDevice element1 in this.Devices)
                 { 
+                    bool matched = false;
                     // Only the first equal source element is merged into a target element; later
                     // duplicates are ignored.
                     foreach (UPnPEmbeddedDevice element2 in source.Devices)
@@ -251,9 +252,12 @@ namespace Fendavel.MInfraIS2.Info
                                 merged = true;
                             // Add element (enriched with new information) to target
                             targetIntermediateList.Add(element1);
+                            matched = true;
                             break;
                         }
                     }
+                    if (!matched)
+                        merged = true;
                 }
 
                 // 2) Fetch elements from source to target intermediate list which are unique (complement)
