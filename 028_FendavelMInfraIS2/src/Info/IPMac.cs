@@ -562,6 +562,7 @@ namespace Fendavel.MInfraIS2.Info
 
 			
 			// dm cloudplug does not send a "Adapter_RefList", generate this information on our side
+			if(this.Adapter_RefList==null) this.Adapter_RefList = new Adapter_RefList();
 			if(this.Adapter_RefList.adapters == null || this.Adapter_RefList.adapters.Length == 0)
 			{
 				Adapter_RefList.Add(	this.DeviceIDAdapterLastSeen_Ref,
