@@ -869,7 +869,7 @@ namespace Fendavel.MInfraIS2.Info
         DISK_DRIVE_ADMIN = (uint)0x80000000,
         PRINT_QUEUE_ADMIN = (uint)0x80000001,
         DEVICE_ADMIN = (uint)0x80000002,
-        IPC_ADMIN = (uint)0x08000003
+        IPC_ADMIN = (uint)0x80000003
     }
 
     /// <summary>
