@@ -82,6 +82,7 @@ namespace Fendavel.MInfraIS2.Info
                             }
                         }
                     }
+                    if (ListResult.Count != this.Providers.Length) changed = true;
                     // Add objects that are new in source list
                     foreach (MBProvider a1 in source.Providers)
                     {
