@@ -404,7 +404,7 @@ namespace Fendavel.MInfraIS2.Info
 			// That value is then shown in GB/s instead of failing.
 			ulong x = unchecked((ulong)adapterSpeed);
 
-			string[] letter = { "B/s", "KB/s", "MB/s", "GB/s" };
+			string[] letter = { "GB/s", "MB/s", "KB/s", "B/s" };
             // The loop starts at the largest unit, 1000^3, and divides step by 1000 per unit. For
             // example, 54,000,000 is below 1e9 but at least 1e6, so it prints "54 MB/s".
             ulong step = (ulong)Math.Pow(1000, letter.Length - 1);
