@@ -412,8 +412,8 @@ namespace ObmeRia.MView {
             Rssi = conn.Rssi;
             DeviceID = conn.DeviceID;
             WlanDevGuid = conn.AdapterGuid;
-            // conn.ProfileName is dereferenced here, so it must not be null.
-            if(conn.ProfileName.Length > 0) {
+            // A null or empty conn.ProfileName means that no profile exists.
+            if(!string.IsNullOrEmpty(conn.ProfileName)) {
                 WLanProfileExists = true;
             }
             else {
@@ -464,7 +464,7 @@ namespace ObmeRia.MView {
             DeviceID = conn.DeviceID;
             WlanDevGuid = conn.AdapterGuid;
 
-            if(conn.ProfileName.Length > 0) {
+            if(!string.IsNullOrEmpty(conn.ProfileName)) {
                 WLanProfileExists = true;
             }
             else {
@@ -888,8 +888,8 @@ namespace ObmeRia.MView {
             }
             if(VMConnectionType.WLANBssid == this.Type || VMConnectionType.WLANThirdParty == this.Type) {
                 // Because && binds tighter than ||, two null BSSIDs count as a match. Otherwise
-                // the comparison calls Equals on this.WLANBSSID.
-                if(((null == this.WLANBSSID) && (null == conn.WLANBSSID_Key) || (this.WLANBSSID).Equals(conn.WLANBSSID_Key))) {
+                // the comparison calls Equals on this.WLANBSSID, and a null one matches nothing.
+                if(((null == this.WLANBSSID) && (null == conn.WLANBSSID_Key) || (null != this.WLANBSSID && (this.WLANBSSID).Equals(conn.WLANBSSID_Key)))) {
                     if(this.DeviceID == conn.WLANorRtrDeviceID) {
                         ret = true;
                     }
