@@ -300,6 +300,11 @@ namespace ObmeRia.MView
                 return false;
             }
 
+            if (this.CutOff_TotalChargeStr != vmd.CutOff_TotalChargeStr)
+            {
+                return false;
+            }
+
             if (this.Perc80Shown != vmd.Perc80Shown)
             {
                 return false;
