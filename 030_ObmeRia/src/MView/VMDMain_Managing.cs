@@ -143,6 +143,7 @@ namespace ObmeRia.MView
 
             mgVMDMain.IsCutOff = this.IsCutOff;
             mgVMDMain.CutOff_LastPassName = this.CutOff_LastPassName;
+            mgVMDMain.CutOff_TotalChargeStr = this.CutOff_TotalChargeStr;
             mgVMDMain.Perc80Shown = this.Perc80Shown;
 
             // Guid is a value type, so returning each entry unchanged fully copies it.
