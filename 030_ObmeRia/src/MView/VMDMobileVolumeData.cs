@@ -417,10 +417,10 @@ namespace ObmeRia.MView
             {
                 percentage = UsedPercentage;
             }
-            else if (-1 != UsedVolume && -1 != InitialVolume)
+            else if (-1 != UsedVolume && -1 != InitialVolume && 0 != InitialVolume)
             {
                 // The product is computed in long before the division, so large byte counts don't
-                // overflow int. An InitialVolume of 0 throws DivideByZeroException here.
+                // overflow int. An InitialVolume of 0 never reaches here and leaves the result -1.
                 percentage = (int)(100 * UsedVolume / InitialVolume);
                 percentage = Math.Min(100, percentage);
                 percentage = Math.Max(0, percentage);
