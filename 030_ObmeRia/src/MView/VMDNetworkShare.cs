@@ -660,9 +660,9 @@ namespace ObmeRia.MView
                     // null on both sides as equal.
                     return (other.PrinterName.Equals(PrinterName));
                 }
-                // This throws when the other entry's Share is null, which happens when SetShare
-                // was never called or the share had no name.
-                return (other.Share.Equals(Share));
+                // The other entry's Share is null when SetShare was never called or the share had
+                // no name. The static string.Equals treats null on both sides as equal.
+                return (string.Equals(other.Share, Share));
         }
 
         /// <summary>
