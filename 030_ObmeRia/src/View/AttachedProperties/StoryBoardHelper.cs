@@ -108,9 +108,9 @@ namespace ObmeRia.View.AttachedProperties
 
 		void RotateAnimation_Completed(object sender, EventArgs e)
 		{
-			// Raised without a null check, so a subscriber must be attached before the rotation
-			// can complete.
-			Completed(this, new EventArgs());
+			// Raised only when a subscriber is attached.
+			CompletedHandler handler = Completed;
+			if (handler != null) handler(this, new EventArgs());
 		}
 
 		public delegate void CompletedHandler(StoryBoardHelper sender, EventArgs e);
