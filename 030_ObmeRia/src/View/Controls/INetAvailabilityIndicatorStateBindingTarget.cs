@@ -68,7 +68,7 @@ namespace ObmeRia.View.Controls
             _om2bMM.GetMainStateMgmt().MainStateChanged -= 
                 new EventHandler<VMDMainStateEventArgs>(INetAvailabilityIndicatorStateBindingTarget_MainStateChanged);
             // INetAvailable is null after Dispose, so a callback already queued on the dispatcher
-            // will throw when it reads it.
+            // does nothing when it runs.
             INetAvailable = null;
         }
 
@@ -80,6 +80,8 @@ namespace ObmeRia.View.Controls
         {
             _guiDispatcher.BeginInvoke(DispatcherPriority.Normal, new DispatcherOperationCallback(delegate
             {
+                if (INetAvailable == null)
+                    return null;
                 INetAvailable.Value = e._newState.INetAvailable;
                 SetHeadingAndSubline2(e._newState);
                 bool Online = INetAvailable.Value.GetValueOrDefault(false);
