@@ -587,12 +587,6 @@ namespace ObmeRia.View.Controls
             {
                 return;
             }
-            // While hovered, closing is deferred to MouseLeave instead of happening now.
-            if (_sysPop.IsMouseOver)
-            {
-                _timerElapsedWithMouseOver = true;
-                return;
-            }
 
             // Close BaloonTip
             if (this.Dispatcher != null)
@@ -602,6 +596,12 @@ namespace ObmeRia.View.Controls
                 this.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new DispatcherOperationCallback(
                             delegate
                             {
+                                // While hovered, closing is deferred to MouseLeave instead of happening now.
+                                if (_sysPop.IsMouseOver)
+                                {
+                                    _timerElapsedWithMouseOver = true;
+                                    return null;
+                                }
                                 _sysPop.IsOpen = false;
                                 this.FirePopupClosed();                                
                                 _timerElapsedWithMouseOver = false;
