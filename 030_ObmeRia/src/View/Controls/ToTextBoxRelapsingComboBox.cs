@@ -94,6 +94,7 @@ namespace ObmeRia.View.Controls
 
     protected override void OnItemsChanged( NotifyCollectionChangedEventArgs e )
     {
+      base.OnItemsChanged( e );
       if ( Items == null )
         return;
 
