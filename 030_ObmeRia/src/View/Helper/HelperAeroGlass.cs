@@ -1,5 +1,6 @@
 using System;
 using System.Windows;
+using System.Runtime.InteropServices;
 using System.Windows.Interop;
 using System.Windows.Media;
 
@@ -16,6 +17,9 @@ namespace ObmeRia.View.Helper
         private WindowInteropHelper _hwnd;
         private bool _useGlassExt;
         private Window _window;
+
+        [DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
         #endregion Fields
 
         #region Constructors
@@ -87,6 +91,7 @@ namespace ObmeRia.View.Helper
                     bh.bTransitionOnMaximized = false;
 
                     Win32ApiAeroGlass.DwmEnableBlurBehindWindow(_hwnd.Handle, ref bh);
+                    DeleteObject(hRgn);
                 }
             }
         }
