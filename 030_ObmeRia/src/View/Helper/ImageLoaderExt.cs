@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Windows;
 using System.Windows.Markup;
 using System.Windows.Media;
+using System.Windows.Media.Imaging;
 
 
 namespace ObmeRia.View.Helper
@@ -1478,7 +1479,7 @@ namespace ObmeRia.View.Helper
                         relPath = "ObmeRia.View.Resources.Images.OM2.button-magenta-m-takingInput.xaml";
                         break;
                     case ImagesEnum.OM2_button_magenta_m_unavailable:
-                        relPath = "ObmeRia.View.Resources.Images.OM2.";
+                        relPath = "ObmeRia.View.Resources.Images.OM2.button-magenta-m-unavailable.xaml";
                         break;
                     case ImagesEnum.OM2_button_magenta_small_available:
                         relPath = "ObmeRia.View.Resources.Images.OM2.button-magenta-small-available.xaml";
@@ -2455,7 +2456,8 @@ namespace ObmeRia.View.Helper
 
 
         /// <summary>
-        /// Reads path from this assembly's manifest resources and parses it with XamlReader. It
+        /// Reads path from this assembly's manifest resources and parses it with XamlReader, or
+        /// wraps it in a DrawingImage when it is a png file. It
         /// returns null when no resource has that name, or when the root element of the parsed XAML
         /// is not a DrawingImage. Exceptions thrown while parsing are not caught here and pass up
         /// to the caller. The stream is disposed before the method returns.
@@ -2468,6 +2470,18 @@ namespace ObmeRia.View.Helper
             {
                 if (stream != null)
                 {
+                    if (path.EndsWith(".png", StringComparison.OrdinalIgnoreCase))
+                    {
+                        BitmapImage bitmap = new BitmapImage();
+                        bitmap.BeginInit();
+                        bitmap.CacheOption = BitmapCacheOption.OnLoad;
+                        bitmap.StreamSource = stream;
+                        bitmap.EndInit();
+                        DrawingImage pngImage = new DrawingImage(new ImageDrawing(bitmap, new Rect(0, 0, bitmap.Width, bitmap.Height)));
+                        pngImage.Freeze();
+                        return pngImage;
+                    }
+
                     // The pattern match rejects any other root type, such as a plain Drawing or a
                     // ResourceDictionary, without throwing.
                     if (XamlReader.Load(stream) is DrawingImage image)
