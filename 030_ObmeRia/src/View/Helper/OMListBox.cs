@@ -448,6 +448,13 @@ namespace ObmeRia.View.Helper
         private void ctrListBox_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             ListBox lb = sender as ListBox;
+            // Clicks outside any item container, such as on the scrollbar or empty space, run
+            // nothing.
+            DependencyObject source = e.OriginalSource as DependencyObject;
+            if (lb != null && (source == null || ItemsControl.ContainerFromElement(lb, source) == null))
+            {
+                return;
+            }
             // Handled stops the ListBox's own mouse-up processing only when the command path was
             // taken.
             if (ExecuteCommandForSelectedItemInListBox(lb))
