@@ -55,13 +55,19 @@ namespace ObmeRia.View.Helper
                     NavigLeft.SetValue(StateHelperAP.IsOnStatusScreenProperty, value);
 
                 // The menu button and the navigation border get the status flag before the
-                // property itself is stored. This only runs when the property is set from code;
-                // bindings and XAML go straight to SetValue.
+                // property itself is stored, even when it is unchanged. A binding or XAML goes
+                // straight to SetValue and reaches them through OnIsOnStatusPageChanged.
                 SetValue(IsOnStatusPageProperty, value);
             }
         }
         private static void OnIsOnStatusPageChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
+            TitleBar bar = d as TitleBar;
+            bool value = (bool)e.NewValue;
+            if (bar != null && bar.Menubutton != null)
+                bar.Menubutton.SetValue(StateHelperAP.IsOnStatusScreenProperty, value);
+            if (NavigLeft != null)
+                NavigLeft.SetValue(StateHelperAP.IsOnStatusScreenProperty, value);
         }
         public static readonly DependencyProperty IsOnlineProperty =
          DependencyProperty.Register("IsOnline", typeof(bool?), typeof(TitleBar), new PropertyMetadata(false, IsonlineChanged));
@@ -90,7 +96,14 @@ namespace ObmeRia.View.Helper
         public static readonly DependencyProperty MenuFrameProperty =
             DependencyProperty.Register("MenuFrame", typeof(Frame), typeof(TitleBar));
         public static readonly DependencyProperty TitleProperty =
-            DependencyProperty.Register("Title", typeof(string), typeof(TitleBar));
+            DependencyProperty.Register("Title", typeof(string), typeof(TitleBar), new PropertyMetadata(null, OnTitleChanged));
+        private static void OnTitleChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            // A title set through a binding or XAML bypasses the Title setter.
+            TitleBar bar = d as TitleBar;
+            if (bar != null)
+                bar.IsOnStatusPage = (string)e.NewValue == bar.STATUS_PAGE_TITLE;
+        }
         public static readonly DependencyProperty IconProperty =
             DependencyProperty.Register("Icon", typeof(ImageSource), typeof(TitleBar));
         public static readonly DependencyProperty ConnectedOverProperty =
