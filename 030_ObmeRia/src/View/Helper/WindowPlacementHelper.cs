@@ -104,11 +104,12 @@ namespace ObmeRia.View.Helper
         }
 
         /// <summary>
-        /// Returns the Win32 result. On false the out value is the zeroed struct.
+        /// Returns the Win32 result. On false the out value is the struct with only its length set.
         /// </summary>
         public static bool GetWindowPlacement(Window wnd, out WINDOWPLACEMENT wndPlacmement)
         {
             wndPlacmement = new WINDOWPLACEMENT();
+            wndPlacmement.length = Marshal.SizeOf(typeof(WINDOWPLACEMENT));
 
             var hwnd = new WindowInteropHelper(wnd).Handle;
             return GetWindowPlacement(hwnd, out wndPlacmement);
