@@ -229,9 +229,9 @@ namespace ObmeRia.View.Helper
         }
         /// <summary>
         /// Returns the state of the first connection whose WLANSSID equals the entry's Name
-        /// (ordinal, case-sensitive) and whose state is not none. With no match, or no app model or
-        /// info object, the result is None. Connection objects are fetched again on every call, so
-        /// each profile costs one fetch.
+        /// (ordinal, case-sensitive) and whose state is not none. With no match, or no app model,
+        /// info object or connection objects, the result is None. Connection objects are fetched
+        /// again on every call, so each profile costs one fetch.
         /// </summary>
         private VMConnectionState getRealConstate(VMDConnection wlanProfEntry)
         {
@@ -244,13 +244,16 @@ namespace ObmeRia.View.Helper
                     Fendavel.MInfraIS2.Info.CMIOB_Connection[] connections
                         = misMain.GetConnectionObjects();
 
-                    foreach (var connection in connections)
+                    if (connections != null)
                     {
-                        if ((connection.WLANSSID == wlanProfEntry.Name) &&
-                            (connection.WLANConnectedState !=
-                            Fendavel.MInfraIS2.Info.WlanConnectionState.NotReady))
+                        foreach (var connection in connections)
                         {
-                            return ConvertWlanToVMConnectionState(connection.WLANConnectedState);
+                            if ((connection.WLANSSID == wlanProfEntry.Name) &&
+                                (connection.WLANConnectedState !=
+                                Fendavel.MInfraIS2.Info.WlanConnectionState.NotReady))
+                            {
+                                return ConvertWlanToVMConnectionState(connection.WLANConnectedState);
+                            }
                         }
                     }
                 }
