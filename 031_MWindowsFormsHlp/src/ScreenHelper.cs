@@ -325,7 +325,7 @@ namespace MWindowsFormsHlp
       {
         left = screen.WorkingArea.X;
       }
-      else if (right > (screen.WorkingArea.Width - Math.Abs(screen.WorkingArea.X)))
+      else if (right > (screen.WorkingArea.Width + screen.WorkingArea.X))
       {
         left = screen.WorkingArea.Width + screen.WorkingArea.X - rectVal.Width;
       }
@@ -334,7 +334,7 @@ namespace MWindowsFormsHlp
       {
         top = screen.WorkingArea.Y;
       }
-      else if (bottom > (screen.WorkingArea.Height - Math.Abs(screen.WorkingArea.Y)))
+      else if (bottom > (screen.WorkingArea.Height + screen.WorkingArea.Y))
       {
         top = screen.WorkingArea.Height + screen.WorkingArea.Y - rectVal.Height;
       }
