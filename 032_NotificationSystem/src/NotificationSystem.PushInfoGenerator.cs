@@ -104,10 +104,10 @@ namespace NotificationSystem {
                     // A close error is dropped; shutdown proceeds regardless.
                     var oserr = PushInfoDB.Close();
                 }
-            }
 
-            m_cbPushinfoData = null;
-            m_cbNotifQueue = null;
+                m_cbPushinfoData = null;
+                m_cbNotifQueue = null;
+            }
 
             lock (m_pauseResumeSignalLock) {
                 // After this, click, close and pull-back callbacks return early instead of
@@ -272,10 +272,12 @@ namespace NotificationSystem {
             }
 
             List<PushInfoData> pushinfos = null;
+            INotificationQueueManager cbNotifQueue = null;
 
             lock (m_pushInfoDBLock) {
                 if (!CheckDBOpen())
                     return;
+                cbNotifQueue = m_cbNotifQueue;
 
                 // The database signals that it needs more state values with ERROR_MORE_DATA, and
                 // names them in flags.
@@ -321,7 +323,7 @@ namespace NotificationSystem {
                         var notif = DBPushDataToPushNotif(pi);
                         // Enqueueing happens under m_pauseResumeSignalLock, so the queue manager
                         // runs while this lock is held.
-                        m_cbNotifQueue.EnqueueNotification(notif);
+                        cbNotifQueue.EnqueueNotification(notif);
                     }
                 }
             }
