@@ -721,9 +721,9 @@ namespace NotificationSystem
 
 
                 andList.Add("(Parent.bDontShowAgain is null OR Parent.bDontShowAgain=false)");
-                andList.Add(string.Format("(Parent.dtShowNext is null OR Parent.dtShowNext<='#{0}#')", dtNow.ToString()));
-                andList.Add(string.Format("(StartDate is null OR StartDate<='#{0}#')", dtNow.ToString()));
-                andList.Add(string.Format("(ExpDate>='#{0}#')", dtNow.ToString()));
+                andList.Add(string.Format("(Parent.dtShowNext is null OR Parent.dtShowNext<=#{0}#)", dtNow.ToString(CultureInfo.InvariantCulture)));
+                andList.Add(string.Format("(StartDate is null OR StartDate<=#{0}#)", dtNow.ToString(CultureInfo.InvariantCulture)));
+                andList.Add(string.Format("(ExpDate>=#{0}#)", dtNow.ToString(CultureInfo.InvariantCulture)));
 
                 if (sysState.ShowMasterNotifOnly)
                 {
