@@ -221,10 +221,11 @@ namespace BELVOLIA.Main
                 _ProgramUsedInPixer = null;
             }
 
-            _ProgramUsedInPixer = new DorrolorRequest();
+            DorrolorRequest request = new DorrolorRequest();
+            _ProgramUsedInPixer = request;
             // The request's own timeout is 20 s, which is below the 25 s wait budget.
-            _ProgramUsedInPixer.ReadTimeout = 20;
-            _ProgramUsedInPixer.DorrolorResult += new DorrolorRequest.DorrolorResultEventHandler(_ProgramUsedInPixer_DorrolorResult);
+            request.ReadTimeout = 20;
+            request.DorrolorResult += new DorrolorRequest.DorrolorResultEventHandler(_ProgramUsedInPixer_DorrolorResult);
 
             try
             {
@@ -232,12 +233,12 @@ namespace BELVOLIA.Main
                 InternetProxySettings pSettings;
                 // The error code is not checked. The settings are used exactly as returned.
                 SystemErrorCodes ec = IpRoutingHelper.GetProxySettings(out pSettings);
-                _ProgramUsedInPixer.UserProxySettings = pSettings;
+                request.UserProxySettings = pSettings;
 
                 // Reset before Start, so a signal left over from an earlier call is not taken as
                 // this reply.
                 InPixallDone.Reset();
-                Boolean bRStart = _ProgramUsedInPixer.Start(this, new Uri(uri), category, OMDorrolorBaseURI);
+                Boolean bRStart = request.Start(this, new Uri(uri), category, OMDorrolorBaseURI);
 
                 WaitHandle[] event_handles = new WaitHandle[2];
                 event_handles[0] = _heventTerminateThread;
@@ -275,7 +276,7 @@ namespace BELVOLIA.Main
             {
                 // Detaching here keeps a late result from this request from setting the event for
                 // the next call.
-                _ProgramUsedInPixer.DorrolorResult -= new DorrolorRequest.DorrolorResultEventHandler(_ProgramUsedInPixer_DorrolorResult);
+                request.DorrolorResult -= new DorrolorRequest.DorrolorResultEventHandler(_ProgramUsedInPixer_DorrolorResult);
                 InPixallDone.Reset();
             }
             
