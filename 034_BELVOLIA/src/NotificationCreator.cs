@@ -271,8 +271,8 @@ namespace BELVOLIA
             vmn.InfoImage = NotificationIconType.Apollo_speed_down_140;
 
             
-            // No percentage value goes into this header; usedPerc is not used.
-            vmn.HeaderString = "" + "Von Ihrem gebuchten Datenvolumen sind nur noch " + "%  übrig.";
+            // The header names the share that is left, e.g. usedPerc 85 gives 15%.
+            vmn.HeaderString = "" + "Von Ihrem gebuchten Datenvolumen sind nur noch " + (100 - usedPerc) + "%  übrig.";
 
             
             // The format uses only {0}, so the NewLine argument has no effect.
