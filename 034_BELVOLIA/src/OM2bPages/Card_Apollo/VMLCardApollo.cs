@@ -418,7 +418,7 @@ namespace BELVOLIA.OM2bPages.Card_Apollo
 				{
 					// Custom TimeSpan formats need every literal character escaped. That is why
 					// the suffix text is written one escaped character at a time.
-					retval = diff.ToString("d \\T\\a\\g\\e");
+					retval = diff.ToString("d\\ \\T\\a\\g\\e");
 				}
 				else if (diff.Hours > 0)
 				{
