@@ -553,8 +553,8 @@ namespace BELVOLIA.OM2bPages.Card_MeinSpeedport_Devices
 
                 restoreSelection(currentSelection);
 
-                // A selection that was restored is kept. Only an initial fill, or a refresh with
-                // nothing selected, falls back to the first entry.
+                // A selection that was restored is kept. An initial fill, or a refresh with
+                // nothing selected, also falls back to the first entry.
                 if (isInitialFill || currentSelection == null)
                 {
                     selectFirstEntry();
@@ -576,10 +576,9 @@ namespace BELVOLIA.OM2bPages.Card_MeinSpeedport_Devices
                 return;
             }
 
-            // First throws if no item carries the same MAC address. That happens when the
-            // previously selected host is inactive now or gone. UpdateState swallows that
-            // exception, so the selection is then left as it is.
-            MViewType<OM2ListItemSettings> newItem = ((CustomObservableCollection<MViewType<OM2ListItemSettings>>)vm._Speedport_DeviceListbox.ListBox.ItemsSource).First(item =>
+            // No item carries the same MAC address when the previously selected host is
+            // inactive now or gone. The first entry is then selected instead.
+            MViewType<OM2ListItemSettings> newItem = ((CustomObservableCollection<MViewType<OM2ListItemSettings>>)vm._Speedport_DeviceListbox.ListBox.ItemsSource).FirstOrDefault(item =>
             {
                 if (item.Value.FilledFromVMDHostEntry == null)
                 {
@@ -593,11 +592,16 @@ namespace BELVOLIA.OM2bPages.Card_MeinSpeedport_Devices
                 return false;
             });
 
+            if (newItem == null)
+            {
+                selectFirstEntry();
+                return;
+            }
+
             int index = ((CustomObservableCollection<MViewType<OM2ListItemSettings>>)vm._Speedport_DeviceListbox.ListBox.ItemsSource).IndexOf(newItem);
             vm._Speedport_DeviceListbox.ListBox.SelectedIndex = index;
-            // Details come from the old selected item, so they show the host state as it was
-            // before the refresh.
-            switchToSelectedState(selectedItem);
+            // Details come from the freshly found item, so they show the current host state.
+            switchToSelectedState(newItem.Value);
         }
 
         #region HostEntry formatting
