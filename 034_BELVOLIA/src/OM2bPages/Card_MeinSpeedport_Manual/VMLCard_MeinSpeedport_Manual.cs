@@ -402,7 +402,7 @@ namespace BELVOLIA.OM2bPages.Card_MeinSpeedport_Manual
                     // The router is rebuilt when any shown field changes, and also when a stored
                     // password or Fritzbox user differs from the snapshot taken at the last
                     // rebuild.
-                    if (this._router.eEasySupportState != router.eEasySupportState
+                    if (null == this._router || this._router.eEasySupportState != router.eEasySupportState
                         
                         ||
                         (this._router.FirmwareVersion != router.FirmwareVersion) ||
@@ -691,7 +691,7 @@ namespace BELVOLIA.OM2bPages.Card_MeinSpeedport_Manual
                         }
 
                     }
-                    else if (isFirmwareOutDated == false)
+                    else if (isFirmwareOutDated == true)
                     {
                         vm.isEasySupportActive.Value = false;
                         this.MenuFirmwareSecondLineText = $"{R.S(nameof(LORRAVEX_SPID_Resources.Not_Recommended))}";
@@ -1346,6 +1346,7 @@ namespace BELVOLIA.OM2bPages.Card_MeinSpeedport_Manual
                                 config.Fritzbox_Entry_1_Device_PWD = newRTRPwd;
                                 config.Fritzbox_Entry_1_Device_Username = newRTRUser;
                             }
+                            _om2bMM.MisMain((mMain) => { mMain.SetRouterCredentials(router.MAC, new Fendavel.MInfraIS2.RouterCredentials() { User = newRTRUser, Password = newRTRPwd }); });
                         }
                         else
                         {
