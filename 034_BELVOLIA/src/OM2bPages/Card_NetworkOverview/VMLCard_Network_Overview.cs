@@ -988,8 +988,7 @@ namespace BELVOLIA.OM2bPages.Card_NetworkOverview
             RegistryError wmperror =
                 MediaPlayerClient.StartWmp(null);
 
-            if (wmperror == RegistryError.OK ||
-                wmperror == RegistryError.NotAvailable)
+            if (wmperror == RegistryError.NotAvailable)
             {
                 //show dialog
                 MessageBoxResult mboxresult =
