@@ -102,8 +102,10 @@ namespace BELVOLIA.OM2bPages.Card_Settings_General
 
         public void StopBandwidthOberservation()
         {
-            // The timer keeps running after stop; only re-setup through UpdateState is suppressed.
+            // The timer is stopped and re-setup through UpdateState is suppressed.
             _isActive = false;
+            if (_pcTimer != null)
+                _pcTimer.Dispose();
             _resetBwData();
         }
         public void UpdateState(VMDMain state)
