@@ -1064,10 +1064,10 @@ namespace BELVOLIA.OM2bPages.Card_Settings_Hotspot
         internal Boolean IsUserNameValide()
         {
             Boolean rtn = false;
-            // Accepts one '@', a local part of letters, '-' and '.' only, and a domain ending in
-            // letters. Digits in the local part fail the match. The unescaped '.' in the group
+            // Accepts one '@', a local part of letters, digits, '-' and '.' only, and a domain
+            // ending in letters. The unescaped '.' in the group
             // matches any character.
-            string emailDomain = @"^[-.a-zA-Z]+@([a-zA-Z]{0,}.)+[a-zA-Z]+$";
+            string emailDomain = @"^[-.a-zA-Z0-9]+@([a-zA-Z]{0,}.)+[a-zA-Z]+$";
             Regex DomainPatt = new Regex(emailDomain);
             int usernameLengthMin = 1 ;
 
