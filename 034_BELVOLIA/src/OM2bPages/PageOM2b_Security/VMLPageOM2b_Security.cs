@@ -236,6 +236,9 @@ namespace BELVOLIA.OM2bPages.PageOM2b_Security
         #region Dervice error info update.
         internal void OnCMDRefreshInformation()
             {
+            // While a worker still queries, a new refresh is skipped; its result fills the list.
+            if (_isAcquiring)
+                return;
             // The animation runs for at least _refreshTimeMs: the one-shot timer, with a period of
             // -1, stops it on the GUI thread after 1500 ms.
             vm.BeginAnimation(vm.refreshBtn);
@@ -263,6 +266,7 @@ namespace BELVOLIA.OM2bPages.PageOM2b_Security
             thAcquire.Name = R.B(88740)/* ThreadAcquireSecurityInfos */;
             // A background thread so a slow query cannot keep the process alive at exit.
             thAcquire.IsBackground = true;
+            _isAcquiring = true;
             thAcquire.Start(this);
             }
 
@@ -333,7 +337,7 @@ namespace BELVOLIA.OM2bPages.PageOM2b_Security
                 _bestRouteConn = mainState == null ? null : mainState.bestConnVMD;
                 }
 
-            _doOnGuiDispatcher(() => OnWorkerThreadComplete());
+            _doOnGuiDispatcher(() => { _isAcquiring = false; OnWorkerThreadComplete(); });
             }
         #endregion
 
@@ -432,6 +436,7 @@ namespace BELVOLIA.OM2bPages.PageOM2b_Security
 
         #region Member Variables
         private Timer _timerRefreshList = null;
+        private Boolean _isAcquiring = false;
         private AntiVirusProduct[] _avProducts;
         private VistaSecurityProductInfos[] _avProductsVista;
         private FirewallProduct[] _fwProducts;
