@@ -179,7 +179,12 @@ namespace BELVOLIA.Pages.Card_HotSpot_Details
             {
             IConfiguration cf = _om2bMM.GetIConfiguration();
 
-            ShowUserDeatils(bShowHotspotUserData);
+            if (!cf.HS_Using_Enabled)
+                setHsInactivDetail();
+            else if (!bShowHotspotUserData)
+                setHsActivDetail();
+            else
+                ShowUserDeatils(bShowHotspotUserData);
             }
 
         private void ShowUserDeatils(bool bShowHotspotUserData)
@@ -247,9 +252,8 @@ namespace BELVOLIA.Pages.Card_HotSpot_Details
         internal void CardClicked()
             {
             IConfiguration cf = _om2bMM.GetIConfiguration();
-            // This runs only the first time before the changes are saved. After the message,
-            // hotspot use is turned off and the data is marked changed, and that mark makes later
-            // exits ask the user first.
+            // This runs only the first time. After the message, hotspot use is turned off and the
+            // data is marked changed in the configuration, so later clicks show nothing.
             if (!cf.HotSpotDataChanged)
                 {
                 MessageBoxResult result = DlgManagerNS.MessageBox.Show(
