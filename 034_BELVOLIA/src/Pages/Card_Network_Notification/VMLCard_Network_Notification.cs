@@ -263,6 +263,7 @@ namespace BELVOLIA.Pages.Card_Network_Notification
                             {
                                 CurrentCardState = CardState.Unknown;
                                 easySupportActivatedInThisSession = false;
+                                showEasySupportActivated = false;
                             }
                         }
 
