@@ -31,6 +31,7 @@ namespace BELVOLIA.Pages.Card_Network_Speed_Pwd
         public TR64_ReturnValues _TR64_ReturnValues;
         private string _routerUser;
         private string _routerPwd;
+        private bool _newEasysupportState;
 
         protected readonly ObmeRia.Model.IOM2b_ModelMain _om2bMM;
 
@@ -178,7 +179,10 @@ namespace BELVOLIA.Pages.Card_Network_Speed_Pwd
                 {
                     // INet must be detected too
                     if (mainState is not null && mainState.INetAvailable.GetValueOrDefault())
+                    {
+                        _TR64_ReturnValues = TR64_ReturnValues.Success;
                         break;
+                    }
 
                     worker.ReportProgress(progress, MViewStrings.Network_RouterFoundButOffline);
                     _TR64_ReturnValues = TR64_ReturnValues.OfflineAfterReboot;
@@ -359,7 +363,7 @@ namespace BELVOLIA.Pages.Card_Network_Speed_Pwd
 
             // Prompts only when no password was passed and the router reports that it needs
             // credentials. A password passed in is used without asking.
-            if (string.IsNullOrEmpty(routerPwd) && router.RequiresCredentials)
+            if (string.IsNullOrEmpty(routerPwd) && _router.RequiresCredentials)
             {
                 bool bShowSavePWD = false;
                 DlgPasswordResult dlgResult;
@@ -488,7 +492,7 @@ namespace BELVOLIA.Pages.Card_Network_Speed_Pwd
             }
             if (_router is null)
                 return TR64_ReturnValues.RtrNotFound;
-            if (string.IsNullOrEmpty(routerPwd) && router.RequiresCredentials)
+            if (string.IsNullOrEmpty(routerPwd) && _router.RequiresCredentials)
             {
                 bool bShowSavePWD = false;
 
@@ -811,6 +815,8 @@ namespace BELVOLIA.Pages.Card_Network_Speed_Pwd
         {
             ParameterTester.TestObjectArgumentsOnNull(owner, router, routerPwd);
 
+            _newEasysupportState = newEasysupportState;
+
             _routerUser = routerUser;
             _routerPwd = routerPwd;
 
@@ -857,9 +863,8 @@ namespace BELVOLIA.Pages.Card_Network_Speed_Pwd
 
             ITRtrAgentClientWrapper wrapper = TRtrAgentClientWrapperManagement.GetTRtrWrapper(_router);
 
-            // The wrapper is always called with true, so newEasysupportState has no effect on what
-            // is sent.
-            _TR64_ReturnValues = wrapper.SetEasySupportState(_routerUser, _routerPwd, _router, true);
+            // The wrapper is called with the state requested by the caller.
+            _TR64_ReturnValues = wrapper.SetEasySupportState(_routerUser, _routerPwd, _router, _newEasysupportState);
 
             if (worker.CancellationPending)
             {
