@@ -85,9 +85,9 @@ namespace BELVOLIA.Pages.Card_Network_Speed_Pwd
                 // The reconnect is two steps: first end the current connection, then request a new
                 // one.
                 RouterReconnectRes2 = _rtrproxy.ForceTermination(routerMAC, router.LocalIP);
-                // This line reads fields of RouterReconnectRes2 without a null check, so the call
-                // must not yield null here.
-                Debugout ("ForceTermination()"+RouterReconnectRes2.m_eResult + " - " + RouterReconnectRes2.m_strTR64Errordescription + " - " + RouterReconnectRes2.m_ulTR64Errorcode);
+                // This line reads fields of RouterReconnectRes2 with null-conditional access, so a
+                // null result is tolerated here.
+                Debugout ("ForceTermination()"+RouterReconnectRes2?.m_eResult + " - " + RouterReconnectRes2?.m_strTR64Errordescription + " - " + RouterReconnectRes2?.m_ulTR64Errorcode);
 
                 // Wenn der Router (oder der Proxi) Verbindungen aufbauen können muss...
                 if (CheckRouterActionResult4ReconnectError(RouterReconnectRes2) == TR64_ReturnValues.Success)
