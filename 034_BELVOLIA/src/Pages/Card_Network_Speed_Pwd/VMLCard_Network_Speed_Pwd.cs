@@ -100,9 +100,9 @@ namespace BELVOLIA.Pages.Card_Network_Speed_Pwd
 
 			// The stored password is looked up per router type: an empty stored Speedport password
 			// counts only for non-Fritzbox routers, and an empty Fritzbox password only for
-			// Fritzbox. _router is dereferenced here before the null checks below.
-			if (string.IsNullOrEmpty(AppParam._Speedport_RouterPWD) && _router.IsFritzbox == false ||
-			    string.IsNullOrEmpty(AppParam._Fritzbox_Routerpwd) && _router.IsFritzbox == true)
+			// Fritzbox. A missing router is treated like a non-Fritzbox router here.
+			if (string.IsNullOrEmpty(AppParam._Speedport_RouterPWD) && (_router == null || _router.IsFritzbox == false) ||
+			    string.IsNullOrEmpty(AppParam._Fritzbox_Routerpwd) && _router != null && _router.IsFritzbox == true)
 			{
 				vm.PWD_Field_Visibility.Value = Visibility.Collapsed;
 				vm.PWD_ImageSpeedPwd_Visibility.Value = Visibility.Collapsed;
