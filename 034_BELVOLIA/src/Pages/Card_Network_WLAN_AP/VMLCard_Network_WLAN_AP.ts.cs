@@ -503,9 +503,9 @@ namespace BELVOLIA.Pages.Card_Network_WLAN_AP
                     }
                     else
                     {
-                        // Coming back from the no-adapter state restores the normal title and
-                        // hides both hints.
-                        if (vm.pageTitel.Value == vm.PAGE_TITEL_NO_ADAPTER)
+                        // Coming back from the no-adapter or third-party state restores the normal
+                        // title and hides both hints.
+                        if (vm.pageTitel.Value == vm.PAGE_TITEL_NO_ADAPTER || vm.pageTitel.Value == vm.PAGE_TITEL_THIRD_PARTY)
                         {
                             vm.pageTitel.Value = vm.PAGE_TITEL;
                             vm.NoWLAN_AvailableVisibility.Value = Visibility.Collapsed;
