@@ -129,7 +129,8 @@ namespace BELVOLIA.Pages.PageCnfConnHomeLAN
         /// </summary>
         public override bool OnKillActive()
         {
-            misCB.InfoCMIOB_Adapter_Changed -= misCB_InfoCMIOB_Adaper_Changed;
+            if (misCB != null)
+                misCB.InfoCMIOB_Adapter_Changed -= misCB_InfoCMIOB_Adaper_Changed;
             return PageCalledOnKillActive(this);
         }
 
