@@ -1329,6 +1329,10 @@ namespace BELVOLIA.Pages.PageConnCnfNetw2
                 // current selection.
                 DispatcherOperation op = _guiDispatcher.BeginInvoke(DispatcherPriority.Normal, new DispatcherOperationCallback(delegate(object o)
                 {
+                    if (_completeListRefreshTimer == null)
+                    {
+                        return null;
+                    }
                     SelectionSave();
                     RefreshCompleteList(false);
                     SelectionRestore();
