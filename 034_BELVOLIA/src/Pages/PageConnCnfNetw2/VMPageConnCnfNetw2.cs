@@ -293,6 +293,7 @@ namespace BELVOLIA.Pages.PageConnCnfNetw2
                             _cctWLANDisconnectSelectedWLAN.Visibility.Value = Visibility.Collapsed;
                             break;
                         case VMConnectionState.Connecting:
+                        case VMConnectionState.Connected:
                             _cctWLANConnectSelectedWLAN.Visibility.Value = Visibility.Collapsed;
                             _cctWLANDisconnectSelectedWLAN.Visibility.Value = Visibility.Visible;
                             break;
