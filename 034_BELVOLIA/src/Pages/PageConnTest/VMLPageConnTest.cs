@@ -492,14 +492,16 @@ namespace BELVOLIA.Pages.PageConnTest
                         vm._strTR64RouterPPPoEFailed_Modelname = o.Modelname;
 
                         // The seventh character of the provisioning code (index 6) holds the
-                        // access code. A code shorter than seven characters makes Substring throw.
-                        // A character that is not a name or number of
-                        // TR64ProvisioningCodeAccessCode makes Enum.Parse throw.
-                        cMode = o.ProvisioningCode.Substring(6, 1);
+                        // access code. A shorter code, or a character that is not a name or number
+                        // of TR64ProvisioningCodeAccessCode, gives UNKNOWN.
+                        cMode = (o.ProvisioningCode != null && o.ProvisioningCode.Length > 6) ? o.ProvisioningCode.Substring(6, 1) : null;
                         // A field is used because there is only one value. With several routers,
                         // the last activated one wins, and that value steers the header choice
                         // afterwards.
-                        _TR64ProvisioningCodeAccessCode = (TR64ProvisioningCodeAccessCode)Enum.Parse(typeof(TR64ProvisioningCodeAccessCode), cMode);
+                        if (cMode == null || Enum.TryParse(cMode, out _TR64ProvisioningCodeAccessCode) == false)
+                        {
+                            _TR64ProvisioningCodeAccessCode = TR64ProvisioningCodeAccessCode.UNKNOWN;
+                        }
 
                         if (_TR64RouterInAAKMode == null)
                         {
