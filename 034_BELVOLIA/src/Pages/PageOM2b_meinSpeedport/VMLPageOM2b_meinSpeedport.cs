@@ -250,9 +250,9 @@ namespace BELVOLIA.Pages.PageOM2b_meinSpeedport
 				if (conn.IsWlan)
 				{
 					//turn off if there is no PWD yet
-					if (
+					if (_router != null && (
 						(!string.IsNullOrEmpty(AppParam._Speedport_RouterPWD) && !_router.IsFritzbox) || 
-						(!string.IsNullOrEmpty(AppParam._Fritzbox_Routerpwd) && _router.IsFritzbox)
+						(!string.IsNullOrEmpty(AppParam._Fritzbox_Routerpwd) && _router.IsFritzbox))
 						)
 					{
 						//if WLAN was not yet reconfigured - enable speedport_wlan entry in selection bar
