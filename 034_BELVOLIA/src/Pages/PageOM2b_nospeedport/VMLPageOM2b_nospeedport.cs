@@ -658,7 +658,7 @@ namespace BELVOLIA.Pages.PageOM2b_nospeedport
             int context = 0;
 
             // defaultHSData is not used in this method's branches.
-            VMDHotspotDefaultConfiguration defaultHSData = GetHSData(mainState);
+            VMDHotspotDefaultConfiguration defaultHSData = mainState != null ? GetHSData(mainState) : null;
 
             //reset
             SetStatusIcon(OfflineGroupState.Default, mainState);
