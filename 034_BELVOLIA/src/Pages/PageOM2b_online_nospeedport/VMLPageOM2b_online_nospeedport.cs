@@ -346,9 +346,8 @@ namespace BELVOLIA.Pages.PageOM2b_online_nospeedport
 
                     if (bMobile == true)
                     {
-                        // For mobile, this overwrites the heading set at the top of the online
-                        // branch.
-                        SetConnCtrl_Heading_Text(R.B(64484));
+                        // For mobile, the subline shows the mobile connection text.
+                        SetConnCtrl_Subline_Text(R.B(64484));
                     }
                     else if (bWLAN == true)
                     {
