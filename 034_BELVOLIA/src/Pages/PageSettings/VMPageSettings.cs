@@ -376,7 +376,7 @@ namespace BELVOLIA.Pages.PageSettings
         {
             this.ShowDeskband.Value = !ShowDeskband.Value;
 
-            this.vml.ShowDeskbandChanged(!this.ShowDeskband.Value);
+            this.vml.ShowDeskbandChanged(this.ShowDeskband.Value);
         }
 
         private void ShowHotSpotAvailableNotification_PropertyChanged(object sender, PropertyChangedEventArgs e)
