@@ -191,6 +191,8 @@ namespace BELVOLIA.Pages.PageShares {
                 conf.MedienCenterLoginStatusChanged -= this.Configuration_MeineDiensteLoginStatusChanged;
             }
 
+            PrinterHelper.PrinterInstallFinishedEvent.GenericEvent -= this.PrinterInstallFinishedEvent_GenericEvent;
+
             ITAHMAppModelMain iAppMM = Application.Current as ITAHMAppModelMain;
                  if(iAppMM != null){
                         MInfraISClientInfoCBImpl misCB = iAppMM.GetMInfraISClientInfoCBImpl();
