@@ -533,7 +533,7 @@ namespace BELVOLIA.Pages.PageShares
             {
                 var ec = PrinterHelper.PrintJobQueueDlg(IntPtr.Zero, this.SelectedNetworkShare.Value.Value.PrinterName4APIs);
             }
-            else if (this.IsSelectedShareOpenable())
+            else if (this.IsSelectedShareOpenable() && this.SelectedNetworkShare.Value.Value.CanShareBeOpened)
             {
                 var shareName = GetPathToOpenInExplorerFromSelectedNetworkShare();
 
