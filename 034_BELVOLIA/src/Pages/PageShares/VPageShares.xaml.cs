@@ -74,8 +74,8 @@ namespace BELVOLIA.Pages.PageShares
         private void ListViewOwnPcShares_ContextMenuOpening(object sender, ContextMenuEventArgs e)
         {
             // Marking the event handled suppresses the menu when none of its items would be
-            // visible. _vm is not null-checked here, unlike in the double-click handlers.
-            if (!CustomCommandTargetHelper.IsMinimumOneItemForContextMenuVisible(_vm.CustomCommandTargetsOwnPCShares))
+            // visible, or when there is no view model to supply them.
+            if (_vm == null || !CustomCommandTargetHelper.IsMinimumOneItemForContextMenuVisible(_vm.CustomCommandTargetsOwnPCShares))
             {
                 e.Handled = true;
             }
@@ -83,7 +83,7 @@ namespace BELVOLIA.Pages.PageShares
 
         private void ListViewNetworkShares_ContextMenuOpening(object sender, ContextMenuEventArgs e)
         {
-            if (!CustomCommandTargetHelper.IsMinimumOneItemForContextMenuVisible(_vm.CustomCommandTargetsNetworkShares))
+            if (_vm == null || !CustomCommandTargetHelper.IsMinimumOneItemForContextMenuVisible(_vm.CustomCommandTargetsNetworkShares))
             {
                 e.Handled = true;
             }
