@@ -59,9 +59,9 @@ namespace BELVOLIA.Shared
             // Find in list the Repeater with the correct firmware
             Manager lcFWUpdateManager = CreateFWUpdateManager(misMain);
             Firmware lcFirmware4Device = null;
-            // If the selected device is not found, cmiobSelectedRepeater is dereferenced here
-            // without a null check, so the lookup result must not be null.
-            lcFirmware4Device = GetFirmware4DeviceDescripton(lcFWUpdateManager, cmiobSelectedRepeater.HttpInfoSpecial);
+            // If the selected device is not found, cmiobSelectedRepeater is null and no firmware
+            // is looked up, so the error path below is taken.
+            lcFirmware4Device = cmiobSelectedRepeater == null ? null : GetFirmware4DeviceDescripton(lcFWUpdateManager, cmiobSelectedRepeater.HttpInfoSpecial);
             if (lcFirmware4Device == null)
             {
                 ShowErrorMessageBoxNoRepeatersToUpdateFound(misMain, lcWindow);
@@ -221,9 +221,9 @@ namespace BELVOLIA.Shared
             // Find in list the HP with the correct firmware
             Manager lcFWUpdateManager = CreateFWUpdateManager(misMain);
             Firmware lcFirmware4Device = null;
-            // If the selected adapter is not found, cmiobSelectedHomePlug is dereferenced here
-            // without a null check, so the lookup result must not be null.
-            lcFirmware4Device = GetFirmware4DeviceDescripton(lcFWUpdateManager, cmiobSelectedHomePlug.HomePlugInfo);
+            // If the selected adapter is not found, cmiobSelectedHomePlug is null and no firmware
+            // is looked up, so the error path below is taken.
+            lcFirmware4Device = cmiobSelectedHomePlug == null ? null : GetFirmware4DeviceDescripton(lcFWUpdateManager, cmiobSelectedHomePlug.HomePlugInfo);
             if (lcFirmware4Device == null)
             {
                 ShowErrorMessageBoxNoHomePlugsToUpdateFound(misMain, lcWindow);
