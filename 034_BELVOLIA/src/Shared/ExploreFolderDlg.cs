@@ -182,6 +182,11 @@ namespace BELVOLIA.Shared
                         th.Abort();
                         };
 
+                    lock (bgwp.thLock)
+                        {
+                        bgwp._EC = ec;
+                        }
+
                     if (ec != SystemErrorCodes.ERROR_SUCCESS) // return with only putting actual error to log 
                         {
                         Debugout("ExploreOpenFolder succeeded with result: " + ec.ToString());
