@@ -59,7 +59,8 @@ namespace BELVOLIA.Shared.MView
 
 		/// <summary>
 		/// Checks run in a fixed order: adapter, hotspot, existing WLAN, online state, then
-		/// credentials; the first failing check decides the result code.
+		/// credentials (with an existing WLAN before it is dropped); the first failing check
+		/// decides the result code.
 		/// </summary>
 		public HotspotConnectResult GetNearestHotspotConnectionWithUserInteraction(Window owner) 
 		{
@@ -80,8 +81,10 @@ namespace BELVOLIA.Shared.MView
 				{
 					if (_userInteraction.DisconnectExistingAndConnectToHS(owner) != UserAnswer.Yes)
 						return HotspotConnectResult.CreateResult(ResultCode.Error_Canceled);
-					// Credentials are checked only after disconnecting, so a run ending in
-					// Error_NoCredentials may already have dropped the WLAN connections.
+					// Credentials are checked before disconnecting, so a run ending in
+					// Error_NoCredentials leaves the WLAN connections in place.
+					if (!_sysInteraction.DoWeHaveCredentials())
+						return HotspotConnectResult.CreateResult(ResultCode.Error_NoCredentials);
 					if (!_sysInteraction.DisconnectWlans(_sysInteraction.GetCurrentWLANConnections()))
 						return HotspotConnectResult.CreateResult(ResultCode.Error_CouldNotDisconnectWLANs);
 				}
