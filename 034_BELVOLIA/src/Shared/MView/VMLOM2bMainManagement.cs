@@ -1066,6 +1066,7 @@ namespace BELVOLIA.Shared.MView
                                 DebugOut(EmbeddedAssemblies.R.B(170922), _CurrentState.INetAvailable.ToString(), simulatedNewStateOnLastRun);
                                 InetAvailabilityStateChanged(newState, simulatedNewStateOnLastRun);
                                 _modelMain.INetAvailableStateChanged -= modelMain_INetAvailableStateChanged;
+                                state = _CurrentState.Clone();
                             }
                             else
                             { _modelMain.INetAvailableStateChanged -= modelMain_INetAvailableStateChanged; }
@@ -2022,6 +2023,8 @@ namespace BELVOLIA.Shared.MView
             if (bssid.IsHotspot)
             {
                 var fake = AddHotSpotFakeEntryToOrFindInList(ref connectoids, conEntry.WLANSSID, EmbeddedAssemblies.R.B(148617) + conEntry.ToString());
+                if (fake == null)
+                { return; }
                 fake.UpdateHotspotFakeFromCMIOB_WLanBssid(bssid);
                 conEntry = fake;
                 // Hotspot entries match connections by SSID alone, since one fake entry stands for
@@ -2115,6 +2118,8 @@ namespace BELVOLIA.Shared.MView
                         conEntry.FillFromCMIOB_WLanProfile(profile);
 
                         var fake = AddHotSpotFakeEntryToOrFindInList(ref connectoids, conEntry.WLANSSID, EmbeddedAssemblies.R.B(148632) + conEntry.ToString());
+                        if (fake == null)
+                        { return; }
                         conEntry = fake;
                         fake.UpdateHotspotFakeFromWLanProfile(profile);
                     }
