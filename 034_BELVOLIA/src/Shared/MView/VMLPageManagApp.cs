@@ -112,11 +112,10 @@ namespace BELVOLIA.Shared.MView
             else
             {   // set page main as start page
                 // With no start page list, the parameter's current page is used, falling back to
-                // START_PAGE. This branch dereferences _ivmFactory without the null check used
-                // above, and .Value throws if currentRealPage has no value.
+                // START_PAGE when the factory is not set or no current page is recorded.
                 PageIDApp pg = START_PAGE;
-                LORRAVEXAppParameter prm = this._ivmFactory.GetParameter() as LORRAVEXAppParameter;
-                if (prm != null)
+                LORRAVEXAppParameter prm = this._ivmFactory != null ? this._ivmFactory.GetParameter() as LORRAVEXAppParameter : null;
+                if (prm != null && prm.currentRealPage != null)
                 {
                     pg = prm.currentRealPage.Value;
                 }
