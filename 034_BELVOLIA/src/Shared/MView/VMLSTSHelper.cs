@@ -18,6 +18,8 @@ namespace BELVOLIA.Shared.MView
 		private static volatile bool _isSTSFinished = false;             //-- This is the flag whoch tells the login process to be finished
 		private static volatile bool _STSautomaticCancel = false;       //-- the login could be canceled automatically
 		private static volatile bool _STSalreadyShowingDialog = false;  //-- signals that the dialing dialog is already shown! I.e. avoid to show it more than once
+		private static readonly object _stsSync = new object();         //-- guards _stsLoginToken together with _isSTSFinished
+		private static volatile object _stsLoginToken = null;           //-- identifies the current login, so only its worker may set _isSTSFinished
 		
 		//-- time to wait before trying to connect to STS via access manager after starting dialing process (in [ms])
 		private static int _timeout_for_STS_login = 5000;
@@ -144,11 +146,16 @@ namespace BELVOLIA.Shared.MView
 				// The request runs on a worker thread so the progress dialog can poll
 				// _isSTSFinished through AbortDialingDialogueHandler and close once the request
 				// completes.
+				object loginToken = _stsLoginToken;
 				Thread t = new Thread(
 						delegate(object o)
 						{
 							retVal = getSSOURL(strURI, userEmail, password, out ssoURL);
-							_isSTSFinished = true;
+							lock(_stsSync)
+							{
+								if(loginToken == _stsLoginToken)
+								  _isSTSFinished = true;
+							}
 						});
 				
 				t.Start();
@@ -214,6 +221,7 @@ namespace BELVOLIA.Shared.MView
 				retVal = ShowDialog(parentWindow, message);
 				
 				UnHookInetEvents();
+				_STSalreadyShowingDialog = false;
 				
 				// The dialog closing after the login already finished counts as success rather
 				// than a user cancel.
@@ -277,7 +285,11 @@ namespace BELVOLIA.Shared.MView
 		{
 			// Must be reset first, because it is static and may still hold true from a previous
 			// login.
-			_isSTSFinished = false;
+			lock(_stsSync)
+			{
+				_stsLoginToken = new object();
+				_isSTSFinished = false;
+			}
 			ObmeRia.Model.BrowserStartCodes stsRet = ObmeRia.Model.BrowserStartCodes.ErrorBrowserStart;
 			string SSOUrl = String.Empty;
 
