@@ -316,8 +316,7 @@ namespace BELVOLIA.Shared.MView
             {
                 return bRetOK;
             }
-            // Only a message is shown here; execution goes on, and a null actProfName fails at the
-            // Equals call below.
+            // A missing current name shows a message and stops the save.
             if (string.IsNullOrEmpty(actProfName))
             {
                 if (this.ParentWindow != null)
@@ -325,6 +324,7 @@ namespace BELVOLIA.Shared.MView
                     string str = string.Format(A.R.B(151538));
                     MessageBoxResult mbr = DlgManagerNS.MessageBox.Show(this.ParentWindow, A.R.B(137790), str, MessageBoxButton.OK, MessageBoxImage.Hand);
                 }
+                return bRetOK;
             }
             // An empty target name means "keep the current name"; e.g. actProfName "Home" with
             // rename2ProfName "" saves as "Home" and no rename happens.
