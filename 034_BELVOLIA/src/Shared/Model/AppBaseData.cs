@@ -279,9 +279,9 @@ namespace BELVOLIA.Shared.Model
                 {
                     return null;
                 }
-                // Inverted: "yes" in any case gives false, any other non-empty value gives true. A
+                // "yes" in any case gives true, any other non-empty value gives false. A
                 // missing or empty entry gives null.
-                return !String.Equals(AppBaseIniData.Silent, "yes", StringComparison.OrdinalIgnoreCase);
+                return String.Equals(AppBaseIniData.Silent, "yes", StringComparison.OrdinalIgnoreCase);
             }
         }
 
@@ -294,8 +294,8 @@ namespace BELVOLIA.Shared.Model
                 {
                     return null;
                 }
-                // Same inversion as Silent: "yes" gives false, missing or empty gives null.
-                return !String.Equals(AppBaseIniData.Upgrade, "yes", StringComparison.OrdinalIgnoreCase);
+                // Same as Silent: "yes" gives true, missing or empty gives null.
+                return String.Equals(AppBaseIniData.Upgrade, "yes", StringComparison.OrdinalIgnoreCase);
             }
         }
 
@@ -349,7 +349,11 @@ namespace BELVOLIA.Shared.Model
         {
             // Invariant culture keeps the dot as decimal separator, e.g. "1.1" parses to 1.1m
             // regardless of system locale.
-            return Decimal.Parse(AppBaseData.GetInstallVersionString(), System.Globalization.NumberFormatInfo.InvariantInfo);
+            String _version = AppBaseData.GetInstallVersionString();
+            int _second = _version.IndexOf('.', _version.IndexOf('.') + 1);
+            if (_second >= 0)
+                _version = _version.Substring(0, _second);
+            return Decimal.Parse(_version, System.Globalization.NumberFormatInfo.InvariantInfo);
         }
     }
 }
