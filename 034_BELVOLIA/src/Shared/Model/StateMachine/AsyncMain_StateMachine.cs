@@ -555,7 +555,7 @@ namespace BELVOLIA.Shared.Model.StateMachine
 					return GoTo(context, AsyncMain_State.Offline);
 			else
 					if (context.IsOnline_NoSpeedport())
-					return IgnoreSignalHandling("Offline", context);
+					return GoTo(context, AsyncMain_State.Online);
 			return DefaultSignalHandling("Switch2Status", context);
 		}
 		public override AsyncMain_State Switch2Einstellung(IStateContext context)
