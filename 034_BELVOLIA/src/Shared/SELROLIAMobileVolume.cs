@@ -297,9 +297,8 @@ namespace BELVOLIA.Shared
                     Debugout(A.R.B(108835));
                 }
 
-                // A pending internet-loss flag is dropped when internet is back, or when the old
-                // state had no internet. In the second case the loss was not a fresh transition.
-                if (_detectedCutOff_4_INet && (true == newState.INetAvailable || true != oldState.INetAvailable))
+                // A pending internet-loss flag is dropped when internet is back.
+                if (_detectedCutOff_4_INet && true == newState.INetAvailable)
                 {
                     if (ResetPossibleCutOfData())
                     {
