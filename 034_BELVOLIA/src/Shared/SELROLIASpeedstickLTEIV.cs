@@ -94,9 +94,8 @@ namespace BELVOLIA.Shared
 			// traffic.
 			if (adapterName.Equals(AdapterName))
 			{
-				returnVal = true;
-				// All URLs must answer; the first one that fails ends the loop and the result
-				// becomes false. Each request can take up to HTTP_TIMEOUT seconds, so a worst case
+				// One URL that answers is enough; the first one that does ends the loop and the
+				// result becomes true. Each request can take up to HTTP_TIMEOUT seconds, so a worst case
 				// is several times that.
 				foreach (var httpUrl in HTTP_URLS)
 				{
@@ -104,9 +103,9 @@ namespace BELVOLIA.Shared
 					// An invalid server response still counts as the stick being present, since
 					// only a reachable web server produces one; timeouts, refusals and empty
 					// content count as absent.
-					if ((code != SystemErrorCodes.ERROR_HTTP_INVALID_SERVER_RESPONSE) && (code != SystemErrorCodes.ERROR_SUCCESS))
+					if ((code == SystemErrorCodes.ERROR_HTTP_INVALID_SERVER_RESPONSE) || (code == SystemErrorCodes.ERROR_SUCCESS))
 					{
-						returnVal = false;
+						returnVal = true;
 						break;
 					}
 				}
