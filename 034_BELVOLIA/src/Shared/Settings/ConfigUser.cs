@@ -652,7 +652,7 @@ namespace BELVOLIA.Shared.Settings
                 }
                 else
                 {
-                    lastUsedPagesPath = UserConfig.CreateElement("LastUsedPages");
+                    lastUsedPagesPath = UserConfig.DocumentElement ?? (XmlElement)UserConfig.AppendChild(UserConfig.CreateElement("LastUsedPages"));
                     lastUsedPagesPath.SetAttribute(name, value.ToString());
                     wasWritten = true;
                 }
