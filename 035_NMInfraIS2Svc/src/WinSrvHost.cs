@@ -100,6 +100,7 @@ namespace NMInfraIS2Svc
             {
                 DebugOut("StartServiceFunction: " + ex.ToString());
                 if (ex.InnerException != null) { DebugOut("InnerException: " + ex.InnerException.ToString()); }
+                throw;
             }
             finally
             {
