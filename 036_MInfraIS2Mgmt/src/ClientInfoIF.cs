@@ -281,9 +281,9 @@ namespace MInfraIS2Mgmt
 				return;
 			}
 
-			// Unlike the other operations this one does not check ManagSignals, so it must only be
-			// called after a successful Register.
-			ManagSignals.SetStarter(Starter);
+			// Like the other operations this one does nothing until Register has succeeded.
+			if (ManagSignals != null)
+				ManagSignals.SetStarter(Starter);
 
 			DebugOut("Starter: " + Starter.AuthenticationType.ToString());
 
