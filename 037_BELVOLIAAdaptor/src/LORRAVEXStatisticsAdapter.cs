@@ -48,7 +48,8 @@ namespace BELVOLIA.Adaptor
         /// </summary>
         ~SeldaRex()
         {
-            this._database.Dispose(); // close the database, save last state 
+            if (this._database != null)
+                this._database.Dispose(); // close the database, save last state 
         }
 
         #endregion
