@@ -78,8 +78,8 @@ namespace BELVOLIA.Adaptor
 
                             // ReceivedBytes = oldDownValue + Dv
                             // SentBytes = oldUPvalue + Uv
-                this._downloadBase += (old_rec - this._ReceivedBytes); 
-                this._uploadBase += (old_up - this._SentBytes); 
+                if (this._ReceivedBytes < old_rec) this._downloadBase += (old_rec - this._ReceivedBytes); 
+                if (this._SentBytes < old_up) this._uploadBase += (old_up - this._SentBytes); 
             }); 
         }
 
