@@ -69,9 +69,17 @@ namespace FENLENOR.AsynHttpWebResponse
                    } // if break event is not present
                 else if (0 == nResult)
                    {                       
-                        // The response is assumed to be set already when the break event is seen;
+                        // The response is ended and closed here when the break event is seen;
                         // m_allDone is not set on this path.
-                        myResponseState.response.Close();
+                        try
+                           {
+                             myResponseState.response = myResponseState.request.EndGetResponse(asynchronousResult);
+                             myResponseState.response.Close();
+                           }
+                        catch (Exception e)
+                           {
+                             CHTTPSOAPWebProxy.logstring("Exception in RespCallback. Typ of Exception: " + e.GetType().ToString() + " : " + e.Message);
+                           }
                        CHTTPSOAPWebProxy.logstring(" AsynHttpWebResponse:  RespCallback break event detected exit without cleanup, thread breaked");
                    }
             } // method RespCallback
@@ -133,6 +141,7 @@ namespace FENLENOR.AsynHttpWebResponse
                   }
                 catch (Exception e)
                     {
+                    myResponseState.eException = e;
                     myResponseState.m_allDone.Set();
                     CHTTPSOAPWebProxy.logstring("Exception in ReadCallBack. Typ of Exception: " + e.GetType().ToString() + " : " + e.Message);
                     responseStream.Close();
