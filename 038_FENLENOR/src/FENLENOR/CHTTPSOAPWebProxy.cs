@@ -231,7 +231,7 @@ namespace FENLENOR
                                 byte flag3 = (elementsByTagName.Count != 0) ? ((byte)1) : ((byte)0);
                                 Debug.Assert(flag3 != 0);
                                 logstring("TOTR064V2_MethodResponseFault.eResult = TOTR064V2_MethodResponseFault.METHODRESULT_CPEERROR;");
-                                if (1 != elementsByTagName.Count)
+                                if (0 != elementsByTagName.Count)
                                 {
                                     faults.eResult = TOTR64V2_MethodResponseFault.E_METHODRESULT.METHODRESULT_CPEERROR;
                                 }
@@ -330,6 +330,11 @@ namespace FENLENOR
                                     bool flag5 = faults.DecodeXML(document2);
                                     faults.eResult = TOTR64V2_MethodResponseFault.E_METHODRESULT.METHODRESULT_CPEERROR;
                                     logstring("xResponse.TOTR64V2_MethodResponseFault.faultstring=" + faults.FaultStringCWMP + " ; xResponse.faultCode=" + faults.FaultStringCWMP);
+                                }
+                                else
+                                {
+                                    faults.eResult = TOTR64V2_MethodResponseFault.E_METHODRESULT.METHODRESULT_WEBEXCEPTIONNOSOAPFAULTPACKET;
+                                    faults.faultcodeSOAP = "Xml Discarded by CPE";
                                 }
                             }
                             else
