@@ -75,10 +75,10 @@ namespace FENLENOR
                     String strsearch = "<controlURL>";
 
                     // start controlURL after the controlURL-tag
-                    indStart = m_pstrServiceList.IndexOf(strsearch, index) + 1;
+                    indStart = m_pstrServiceList.IndexOf(strsearch, index) + strsearch.Length;
 
                     // tag-end
-                    indEnd = m_pstrServiceList.IndexOf(strsearch, indStart) - indStart;
+                    indEnd = m_pstrServiceList.IndexOf("</controlURL>", indStart) - indStart;
 
                     String strControlURL;
 
