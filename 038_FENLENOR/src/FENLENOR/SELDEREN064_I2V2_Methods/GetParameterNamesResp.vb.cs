@@ -144,7 +144,7 @@ namespace FENLENOR.TOTR064_I2V2_Methods
 				CHTTPSOAPWebProxy.logstring(StringTable.at(2773));
 				CHTTPSOAPWebProxy.logstring(StringTable.at(2854) + xmlDocuResp.OuterXml);
 			}
-			return false;
+			return elementsByTagName.Count == 1;
 		}
 
 		private void DisposeManaged()
