@@ -120,9 +120,10 @@ namespace FENLENOR.TOTR064_I2V2_Methods
 			if (xndetail.Count==1)
 			{
 				// Get the various informations : the "detail" node will hold the description field if the fault code is known. Set here any more specifics codes
-				XmlNodeList xnDetailFaultStruct = xmlDocuResponse.GetElementsByTagName("detail","FaultStruct");
+				XmlNodeList xnDetailFaultStruct = xmlDocuResponse.GetElementsByTagName("FaultStruct");
 				if (xnDetailFaultStruct.Count==1)
 				{
+					int nFaultIndex = 0;
 					foreach(XmlNode DetailFaultChild in xnDetailFaultStruct.Item(0).ChildNodes)
 					{
 						// FaultCode field
@@ -138,9 +139,11 @@ namespace FENLENOR.TOTR064_I2V2_Methods
 							if (DetailFaultChild.Name.Equals("SetParameterValuesFault"))
 							{
 								SetParameterValuesFault	myFault = new SetParameterValuesFault();
-								// The list gets one slot for every three child nodes, so 6
-								// children give a length of 2.
-								Array taArray = new SetParameterValuesFault[DetailFaultChild.ChildNodes.Count/3];
+								// The list gets one slot for every SetParameterValuesFault
+								// element, earlier entries are kept.
+								Array taArray = new SetParameterValuesFault[nFaultIndex+1];
+								if (nFaultIndex > 0)
+									Array.Copy(_SetParameterValuesFaultList, taArray, nFaultIndex);
 								_SetParameterValuesFaultList = (SetParameterValuesFault[])taArray;
 								// Later fields of the same name overwrite earlier ones in the
 								// single myFault.
@@ -163,7 +166,7 @@ namespace FENLENOR.TOTR064_I2V2_Methods
 										// Unknown XML Tag
 										CHTTPSOAPWebProxy.logstring("Fault unknown XML <"+DetailFaultChild.Name+"> contains <"+DetailFaultChild.InnerText+">");
 								} // FaultChild loop
-								_SetParameterValuesFaultList.SetValue(myFault,0);
+								_SetParameterValuesFaultList.SetValue(myFault,nFaultIndex++);
 							} //		if (DetailFaultChild.Name.Equals("SetParameterValuesFault"))
 						} // Fi CWMP faultstring
 	
