@@ -90,12 +90,16 @@ namespace FENLENOR.TOTR064_I2V2_Methods
             StringTable.at(478));
          XmlNode setParaValuesChild = xmlNodebody.AppendChild(parameterValues);
 
-         // The helper's result is ignored, so this method always reports true.
+         // If the helper fails, this method reports false and builds nothing more.
          Boolean fResult =
             createParameterValueStructList_XML(
             xmldoc,
             parameterValues,
             ParameterListArrayTmp);
+         if (false == fResult)
+         {
+            return false;
+         }
 
          // The key element is appended after the list, keeping list then key in that order.
          tmpNode = xmldoc.CreateNode(
