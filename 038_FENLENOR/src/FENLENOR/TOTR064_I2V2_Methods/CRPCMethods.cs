@@ -104,9 +104,10 @@ namespace FENLENOR.TOTR064_I2V2_Methods
 
 
             }
-            catch (System.Exception excp) // any exception should be caught and mapped into an argument in method firing operation
+            catch (System.Exception excp) // any exception is passed on to the caller of method firing operation
             {
                 // no response, that's wrong, we need a response!, so the endstation is no good!
+                throw;
             }
             return FaultResponse;
         } // public TFBV2_MethodResponseFault GetRPCMethods([System.Runtime.InteropServices.InAttribute()][System.Runtime.InteropServices.OutAttribute()] ref GetRPCMethodsResp GetRPCMethodsResponse)
@@ -157,9 +158,10 @@ namespace FENLENOR.TOTR064_I2V2_Methods
 
 
             }
-            catch (System.Exception excp) // any exception should be caught and mapped into an argument in method OPERATION
+            catch (System.Exception excp) // any exception is passed on to the caller of method OPERATION
             {
                 // no response, that's wrong, we need a response!, so the endstation is no good!
+                throw;
             }
             return FaultResponse;
         } // public TOTR64V2_MethodResponseFault GetParameterNames(..)
@@ -444,9 +446,10 @@ namespace FENLENOR.TOTR064_I2V2_Methods
                 // -------------------------
                 FaultResponse = httpsoapproxy.InvokeSOAPMessage(pstrControlURL, pstrServiceType, "AddObject", AddObjectInParam, AddObjectResponse);
             }
-            catch (System.Exception excp) // any exception should be caught and mapped into an argument in method OPERATION
+            catch (System.Exception excp) // any exception is passed on to the caller of method OPERATION
             {
                 // no response, that's wrong, we need a response!, so the endstation is no good!
+                throw;
             }
 
             return FaultResponse;
@@ -499,9 +502,10 @@ namespace FENLENOR.TOTR064_I2V2_Methods
                 FaultResponse = httpsoapproxy.InvokeSOAPMessage(pstrControlURL, pstrServiceType, "DeleteObject", DeleteObjectInParam, DeleteObjectResponse);
 
             }
-            catch (System.Exception excp) // any exception should be caught and mapped into an argument in method OPERATION
+            catch (System.Exception excp) // any exception is passed on to the caller of method OPERATION
             {
                 // no response, that's wrong, we need a response!, so the endstation is no good!
+                throw;
             }
 
             return FaultResponse;
@@ -553,8 +557,9 @@ namespace FENLENOR.TOTR064_I2V2_Methods
                 TOTR064_I2V2_MethodResponse resp = new TOTR064_I2V2_MethodResponse();
                 FaultResponse = httpsoapproxy.InvokeSOAPMessage(pstrControlURL, pstrServiceType, "Reboot", RebootInParam, resp);
             }
-            catch (System.Exception excp) // any exception should be caught and mapped into an argument in method OPERATION
+            catch (System.Exception excp) // any exception is passed on to the caller of method OPERATION
             {
+                throw;
             }
 
             return FaultResponse;
