@@ -70,7 +70,14 @@ namespace FENLENOR.AsynHttpWebRequest
             {
                 // On break the call is still ended and its stream closed so the pending operation
                 // completes; m_allReqDone is not set on this path.
-                requestState.request.EndGetRequestStream(asyncResult).Close();
+                try
+                {
+                    requestState.request.EndGetRequestStream(asyncResult).Close();
+                }
+                catch (Exception e)
+                {
+                    requestState.eException = e;
+                }
             }
         }
 
