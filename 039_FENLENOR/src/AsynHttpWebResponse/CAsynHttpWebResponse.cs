@@ -42,9 +42,8 @@ namespace FENLENOR.AsynHttpWebResponse
 			
 			if (asynResult != null)
 			{
-				// If the request completed synchronously the wait is skipped and lErrorRequest
-				// keeps the value the caller passed in.
-				if (!asynResult.IsCompleted)
+				// The wait runs even when the request reports completed, since the callback
+				// may still be reading the response body.
 				{
 					// Wait for the response, the break event or the timeout,
 					// otherwise we should run the danger of hanging in this thread for ever and ever
@@ -61,6 +60,7 @@ namespace FENLENOR.AsynHttpWebResponse
 					else if (1 == iReturnedEvent)
 					{
 						lErrorRequest = 1;
+						objHTTPReq.Abort();
 					}
 					else
 					{
@@ -68,6 +68,7 @@ namespace FENLENOR.AsynHttpWebResponse
 						{
 							// Return the rest state, the timeout
 						lErrorRequest = 258;
+						objHTTPReq.Abort();
 						}
 					}
 					m_allDone.Reset();
