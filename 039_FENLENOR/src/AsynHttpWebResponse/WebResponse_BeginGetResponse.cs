@@ -13,6 +13,8 @@ namespace FENLENOR.AsynHttpWebResponse
     {
         //一次接受的数据包的大小
         public static int BUFFER_SIZE = 1024;
+        private static readonly ConditionalWeakTable<ResponseState, Decoder> s_decoders =
+            new ConditionalWeakTable<ResponseState, Decoder>();
         //完成地发送和接受同步线程对象
         public ManualResetEvent m_allDone = null;
         public static void RespCallback(IAsyncResult asynchronousResult)  //  异步回应回调函数
@@ -64,7 +66,16 @@ namespace FENLENOR.AsynHttpWebResponse
             else if (0 == iWaitingResult)
             {
                 //中断的话，关闭回应以尽快清除异步操作
-                responseState.response.Close();
+                try
+                {
+                    responseState.request.EndGetResponse(asynchronousResult).Close();
+                }
+                catch (Exception)
+                {
+                    // The request was cancelled by the caller, so ending it may fail; that is no
+                    // error of the response and the caller keeps its break result.
+                }
+                responseState.m_allDone.Set();
             }
         }
         public static void ReadCallBack(IAsyncResult asyncResult)   //异步读出反馈函数
@@ -79,9 +90,12 @@ namespace FENLENOR.AsynHttpWebResponse
                 //if have some bytes to read.
                 if (read > 0)
                 {
-                    // Each chunk of up to 1024 bytes is decoded on its own and appended, e.g. a
-                    // 2500-byte body could arrive as 1024, 1024 and 452.
-                    string strval = Encoding.UTF8.GetString(responseState.bufferRead, 0, read);
+                    // Each chunk of up to 1024 bytes is decoded with a decoder kept per response and
+                    // appended, e.g. a 2500-byte body could arrive as 1024, 1024 and 452.
+                    Decoder decoder = s_decoders.GetValue(responseState, s => Encoding.UTF8.GetDecoder());
+                    char[] chars = new char[decoder.GetCharCount(responseState.bufferRead, 0, read)];
+                    int charCount = decoder.GetChars(responseState.bufferRead, 0, read, chars, 0);
+                    string strval = new string(chars, 0, charCount);
                     responseState.ResponseData.Append(strval);
 
                     // Each read starts the next from its callback until EndRead returns 0 at end
@@ -98,10 +112,11 @@ namespace FENLENOR.AsynHttpWebResponse
 
                 }// end of if
             }
-            catch (Exception)
+            catch (Exception e)
             {
                 // m_allDone is set on a read error too so a waiting caller stops blocking; text
                 // read so far stays in ResponseData.
+                responseState.eException = e;
                 responseState.m_allDone.Set();
                 responseStream.Close();
 
