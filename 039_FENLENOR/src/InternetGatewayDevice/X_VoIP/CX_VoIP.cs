@@ -366,7 +366,7 @@ namespace FENLENOR.InternetGatewayDevice.X_VoIP
                 if (CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == eResult.eResult)
                 {
                     pGetHideNumberResponse = new GetHideNumberResponse();
-                    if (!strings[0].Equals("1"))
+                    if (strings[0].Equals("1"))
                     {
                         pGetHideNumberResponse.NewHideNumber = true;
                     }
@@ -400,7 +400,7 @@ namespace FENLENOR.InternetGatewayDevice.X_VoIP
                 strings2.Insert(1, "NewHideNumber");
                 System.Collections.Specialized.StringCollection strings = new System.Collections.Specialized.StringCollection();
                 strings.Insert(0, Convert.ToString(uiNewPhoneJackNr));
-                if (flag != bNewHideNumber)
+                if (flag == bNewHideNumber)
                 {
                     strings.Insert(1, "1");
                 }
@@ -807,7 +807,7 @@ namespace FENLENOR.InternetGatewayDevice.X_VoIP
                     // The area code is read from "NewVoIPAreaCode" but stored in the NewAreaCode
                     // property.
                     pGetVoIPEntryEx.NewAreaCode = strings[7];
-                    if (!strings[8].Equals("1"))
+                    if (strings[8].Equals("1"))
                     {
                         pGetVoIPEntryEx.NewVoIPEnableAreaCode = true;
                     }
@@ -815,7 +815,7 @@ namespace FENLENOR.InternetGatewayDevice.X_VoIP
                     {
                         pGetVoIPEntryEx.NewVoIPEnableAreaCode = false;
                     }
-                    if (!strings[9].Equals("1"))
+                    if (strings[9].Equals("1"))
                     {
                         pGetVoIPEntryEx.NewVoIPVAD = true;
                     }
@@ -825,7 +825,7 @@ namespace FENLENOR.InternetGatewayDevice.X_VoIP
                     }
                     // DTMF is passed through as text without interpretation.
                     pGetVoIPEntryEx.NewDTMF = strings[10];
-                    if (flag != strings[11].Equals("1"))
+                    if (flag == strings[11].Equals("1"))
                     {
                         pGetVoIPEntryEx.NewVoIPBandwOptiCompress = true;
                     }
@@ -1214,7 +1214,7 @@ namespace FENLENOR.InternetGatewayDevice.X_VoIP
                 if (CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == eResult.eResult)
                 {
                     pGetVoIPEnableAreaCodeResponse = new GetVoIPEnableAreaCodeResponse();
-                    if (!strings[0].Equals("1"))
+                    if (strings[0].Equals("1"))
                     {
                         pGetVoIPEnableAreaCodeResponse.NewVoIPEnableAreaCode = true;
                     }
@@ -1247,7 +1247,7 @@ namespace FENLENOR.InternetGatewayDevice.X_VoIP
                 strings2.Insert(1, "NewVoIPEnableAreaCode");
                 System.Collections.Specialized.StringCollection strings = new System.Collections.Specialized.StringCollection();
                 strings.Insert(0, Convert.ToString(uiNewVoIPTableIndex));
-                if (flag != bNewVoIPEnableAreaCode)
+                if (flag == bNewVoIPEnableAreaCode)
                 {
                     strings.Insert(1, "1");
                 }
@@ -1286,7 +1286,7 @@ namespace FENLENOR.InternetGatewayDevice.X_VoIP
                 if (CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == eResult.eResult)
                 {
                     pGetVoIPVADResponse = new GetVoIPVADResponse();
-                    if (!strings[0].Equals("1"))
+                    if (strings[0].Equals("1"))
                     {
                         pGetVoIPVADResponse.NewVoIPVAD = true;
                     }
@@ -1317,7 +1317,7 @@ namespace FENLENOR.InternetGatewayDevice.X_VoIP
                 System.Collections.Specialized.StringCollection strings = new System.Collections.Specialized.StringCollection();
                 strings.Insert(0, "NewVoIPVAD");
                 System.Collections.Specialized.StringCollection strings2 = new System.Collections.Specialized.StringCollection();
-                if (flag != bNewVoIPVAD)
+                if (flag == bNewVoIPVAD)
                 {
                     strings2.Insert(0, "1");
                 }
@@ -1357,7 +1357,7 @@ namespace FENLENOR.InternetGatewayDevice.X_VoIP
                 if (CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == eResult.eResult)
                 {
                     pGetVoIPVADResponse = new GetVoIPVADResponse();
-                    if (flag != strings[0].Equals("1"))
+                    if (flag == strings[0].Equals("1"))
                     {
                         pGetVoIPVADResponse.NewVoIPVAD = true;
                     }
@@ -1387,7 +1387,7 @@ namespace FENLENOR.InternetGatewayDevice.X_VoIP
                 strings2.Insert(1, "NewVoIPVAD");
                 System.Collections.Specialized.StringCollection strings = new System.Collections.Specialized.StringCollection();
                 strings.Insert(0, Convert.ToString(uiNewVoIPTableIndex));
-                if (flag != bNewVoIPVAD)
+                if (flag == bNewVoIPVAD)
                 {
                     strings.Insert(1, "1");
                 }
@@ -1483,7 +1483,7 @@ namespace FENLENOR.InternetGatewayDevice.X_VoIP
                 if (CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == eResult.eResult)
                 {
                     pGetVoIPBandwOptiCompressResponse = new GetVoIPBandwOptiCompressResponse();
-                    if (!strings[0].Equals("1"))
+                    if (strings[0].Equals("1"))
                     {
                         pGetVoIPBandwOptiCompressResponse.NewVoIPBandwOptiCompress = true;
                     }
@@ -1516,7 +1516,7 @@ namespace FENLENOR.InternetGatewayDevice.X_VoIP
                 strings2.Insert(1, "NewVoIPBandwOptiCompress");
                 System.Collections.Specialized.StringCollection strings = new System.Collections.Specialized.StringCollection();
                 strings.Insert(0, Convert.ToString(uiNewVoIPTableIndex));
-                if (flag != bNewVoIPBandwOptiCompress)
+                if (flag == bNewVoIPBandwOptiCompress)
                 {
                     strings.Insert(1, "1");
                 }
