@@ -147,10 +147,10 @@ namespace FENLENOR.LANDevice.LANEthernetInterfaceConfig
 				//InArgumente der SOAP-Methode instantiieren 
 				System.Collections.Specialized.StringCollection pcollinargs = new System.Collections.Specialized.StringCollection();
 
-				pcollinargs.Insert(0, "BytesSent");
-				pcollinargs.Insert(1, "BytesReceived");
-				pcollinargs.Insert(2, "PacketsSent");
-				pcollinargs.Insert(3, "PacketsReceived");
+				pcollinargs.Insert(0, "NewBytesSent");
+				pcollinargs.Insert(1, "NewBytesReceived");
+				pcollinargs.Insert(2, "NewPacketsSent");
+				pcollinargs.Insert(3, "NewPacketsReceived");
 
 				//OutArgumente der SOAP-Methode instantiieren 
 				System.Collections.Specialized.StringCollection pcolloutargs = new System.Collections.Specialized.StringCollection();
