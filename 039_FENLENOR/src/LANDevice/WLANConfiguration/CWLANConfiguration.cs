@@ -1114,9 +1114,9 @@ namespace FENLENOR.LANDevice.WLANConfiguration
                stringcollection.Insert(0, "NewAutoRateFallBackEnabled");
                stringCollection = new StringCollection();
 				if (true == bNewAutoRateFallBackEnabled)
-					stringCollection.Insert(0, "0");
+					stringCollection.Insert(0, "1");
 				else
-                    stringCollection.Insert(0, "1");
+                    stringCollection.Insert(0, "0");
 
                 result = httpsoapproxy.InvokeSOAPMessage(pstrControlURL, pstrServiceType, "SetAutoRateFallBackMode", stringcollection, stringCollection, new StringCollection(), new StringCollection());
                 return result;
@@ -1147,7 +1147,7 @@ namespace FENLENOR.LANDevice.WLANConfiguration
 				if (CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == result.eResult)
 				{
 					pGetAutoRateFallBackModeResponse = new GetAutoRateFallBackModeResponse();
-					if (stringCollection[0].Equals("0"))
+					if (!stringCollection[0].Equals("0"))
 					pGetAutoRateFallBackModeResponse.NewAutoRateFallBackEnabled = true;
 					else
 					pGetAutoRateFallBackModeResponse.NewAutoRateFallBackEnabled = false;
