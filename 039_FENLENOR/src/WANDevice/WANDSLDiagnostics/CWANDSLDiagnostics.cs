@@ -130,12 +130,13 @@ namespace FENLENOR.WANDevice.WANDSLDiagnostics
                     int uiNewHLINSCds = Convert.ToInt32(strarrOutArgumentValues[4]);
                     pcLoopDiagnosticsResults.NewHLINSCds = uiNewHLINSCds;
                     // The last five outputs are read as text without conversion, so they cannot
-                    // cause a parse failure.
-                    string strNewQLNpsds = strarrOutArgumentValues[5];
-                    string strNewSNRpsus = strarrOutArgumentValues[6];
-                    string strNewLATNpsds = strarrOutArgumentValues[7];
-                    string strNewSATNpsus = strarrOutArgumentValues[8];
-                    string strNewHLOGpsds = strarrOutArgumentValues[9];
+                    // cause a parse failure; like the first five they are stored in the order of
+                    // the results class.
+                    pcLoopDiagnosticsResults.NewHLINpsds = strarrOutArgumentValues[5];
+                    pcLoopDiagnosticsResults.NewQLNpsds = strarrOutArgumentValues[6];
+                    pcLoopDiagnosticsResults.NewSNRpsds = strarrOutArgumentValues[7];
+                    pcLoopDiagnosticsResults.NewBITSpsds = strarrOutArgumentValues[8];
+                    pcLoopDiagnosticsResults.NewGAINSpsds = strarrOutArgumentValues[9];
                 }
             }
             catch (Exception exception)
