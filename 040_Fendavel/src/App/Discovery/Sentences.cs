@@ -33,6 +33,7 @@ protected bool IsDisposed;
             // not read them during construction.
             dialSession = new DialSession(this);
             this.Transport = dialSession;
+            this.StopEvent = new System.Threading.ManualResetEvent(false);
             dialSession.ho(this.StopEvent);
             this.Agent = oTRtrAgent;
             this.IsDisposed = false;
