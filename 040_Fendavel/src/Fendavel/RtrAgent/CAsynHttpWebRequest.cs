@@ -24,7 +24,6 @@ namespace Fendavel.RtrAgent
 				  objHTTPReq.BeginGetRequestStream(new AsyncCallback(WebRequest_BeginGetRequest.WriteCallBack), m_objRequestState);
 
 			if(null != objResult)
-				if(0 == objResult.IsCompleted.CompareTo(true))
 				{
 					ManualResetEvent[] aREvents = new ManualResetEvent[2];
 					aREvents[0] = WebRequest_BeginGetRequest.allReqDone;
@@ -32,7 +31,7 @@ namespace Fendavel.RtrAgent
 
 					int threadId = WaitHandle.WaitAny(aREvents, 30000, false);
 					bool bCurrentState = WebRequest_BeginGetRequest.allReqDone.Reset();
-					bRetVal = true;
+					bRetVal = (0 == threadId);
 				}
 
 			// Retrieve the state of the method.
