@@ -28,7 +28,6 @@ namespace Fendavel.RtrAgent
 
 			if(null != r)
 			{
-				if(0 == r.IsCompleted.CompareTo(true))
 				{
 					ManualResetEvent[] aREvents = new ManualResetEvent[2];
 					aREvents[0] = WebResponse_BeginGetResponse.allDone;
