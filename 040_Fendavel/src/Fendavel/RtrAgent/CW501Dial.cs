@@ -443,7 +443,7 @@ namespace Fendavel.RtrAgent
                         }
                         else
                         {
-                            base.m_strWANIpAddr = strLine.Substring(strLine.Length - nIdx);
+                            base.m_strWANIpAddr = strInfo.Substring(nIdx);
                         }
                     }
                     else
