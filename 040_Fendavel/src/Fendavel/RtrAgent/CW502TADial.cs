@@ -105,8 +105,9 @@ namespace Fendavel.RtrAgent
                                 return 304;
                             continue;
                         }
-                        // The rate runs from the end of the marker to the first MAXSTR in the
-                        // line. There is no continue, so the next marker is also tested on this
+                        // The downstream rate runs from the end of its marker to the first MAXSTR
+                        // in the line; the upstream rate runs to the first MAXSTR after its
+                        // marker. There is no continue, so the next marker is also tested on this
                         // line.
                         nIndex = strLine.IndexOf(Resource1.marker_ProviderConnectSpeed);
                         if (-1 != nIndex)
@@ -123,7 +124,7 @@ namespace Fendavel.RtrAgent
                         if (-1 != nIndex)
                         {
                             nIndex += Resource1.marker_ProviderEstablishedConnectSpeed.Length;
-                            int nStop = strLine.IndexOf(Resource1.MAXSTR);
+                            int nStop = strLine.IndexOf(Resource1.MAXSTR, nIndex);
                             if (nStop != -1)
                             {
                                 String strAux = strLine.Substring(nIndex, nStop - nIndex);
