@@ -106,7 +106,7 @@ namespace Fendavel.RtrAgent
 							continue;
 						}
 					
-						if ( -1 != (nCharPos = strLine.IndexOf("ipaddr")) )
+						if ( -1 == strLine.IndexOf("strwanipaddr") && -1 != (nCharPos = strLine.IndexOf("ipaddr")) )
 						{
 							nRet = Einet( strLine, nCharPos );
 							continue;
