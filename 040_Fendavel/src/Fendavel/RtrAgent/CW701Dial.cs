@@ -394,7 +394,7 @@ namespace Fendavel.RtrAgent
                 }
                 if (0 > (nAccessData + 6))
                     break;
-                strAccessLine = webpage[i] as String;
+                strAccessLine = (i < webpage.Count) ? webpage[i] as String : null;
                 i = i + 1;
             }
             return (1);
@@ -551,7 +551,7 @@ namespace Fendavel.RtrAgent
                 if ((bReadNext == false) && (0 > winSize))
                     break;
 
-                next = webpage[i] as String;
+                next = (i < webpage.Count) ? webpage[i] as String : null;
                 i = i + 1;
                 if (null == next)
                     break;
