@@ -70,6 +70,10 @@ namespace Fendavel.RtrAgent
 
 		public override int GetHashCode()
 		{
+			if (string.IsNullOrEmpty(this.address))
+			{
+				return 0;
+			}
 			string text = this.address.ToUpperInvariant();
 			return text.GetHashCode();
 		}
