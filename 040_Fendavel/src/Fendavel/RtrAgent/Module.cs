@@ -330,7 +330,7 @@ namespace Fendavel.RtrAgent
         #region debugout
         static void Debugout(String str)
         {
-            Ouput.WriteLine(String.Format("Tr64: " + "TR64DeviceDescrXMLParser: " + str));
+            Ouput.WriteLine(String.Format("Tr64: " + "TR64DeviceDescrXMLParser: {0}", str));
         }
         #endregion
     }
