@@ -349,7 +349,7 @@ namespace Fendavel.RtrAgent
         }
 
         // WLAN Config specific settings 
-        pActionResult = SetWLANConfig(mac, Refer, pWLANConfigSet);
+        pActionResult = SetWLANConfig(mac, Refer, pWLANConfigSet) ?? pActionResult;
         
         if (CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK != pActionResult.eResult)
         {
@@ -361,7 +361,7 @@ namespace Fendavel.RtrAgent
         if ( ( (pWLANConfigSet.m_RTR_CONFIG_ACTIONS & E_TRT_CONFIG_ACTIONS.SET_BEACONTYPE) != 0)
           || ((pWLANConfigSet.m_RTR_CONFIG_ACTIONS & E_TRT_CONFIG_ACTIONS.SET_SECURITYKEYS) != 0) )
         {
-          pActionResult = SetWLANSecurity(mac, Refer, pWLANConfigSet);   
+          pActionResult = SetWLANSecurity(mac, Refer, pWLANConfigSet) ?? pActionResult;
         }
        
         // final action for configuration
@@ -605,6 +605,7 @@ namespace Fendavel.RtrAgent
         else  
         {
           Ouput.WriteLine(string.Format("TRtrA: WANPPPConnection.GetInfo"));
+          pVoIPWANnfo = new TVoIPWANGetData();
         }
 
         //telephone number stuff
@@ -673,7 +674,7 @@ namespace Fendavel.RtrAgent
           }
           uiErrorCode = pActionResult.ulTR64Errorcode;
           
-        } while (uiErrorCode != 713 && uiErrorCode != 702 && i <= 2);
+        } while (CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == pActionResult.eResult && uiErrorCode != 713 && uiErrorCode != 702 && i <= 2);
         pVoIPWANnfo.m_NumberOfPhoneJacks = i;
       }
       else
