@@ -1182,6 +1182,11 @@ namespace Fendavel.RtrAgent
         /// </summary>
         private bool m_blBreakDetected;
 
+        /// <summary>
+        /// Makes the check and set of the shared busy flag one step.
+        /// </summary>
+        private readonly object m_parallelAccessLock = new object();
+
         #endregion Attributes
 
         #region Constructor
@@ -1301,19 +1306,23 @@ namespace Fendavel.RtrAgent
 
             // Detection is guarded by one flag on the shared device object, not by a per-MAC lock.
             // While any flag-guarded call is running, detection for every gateway is refused.
-            if (!this.TRtrAgentSettings.m_blProtectedParallelAccess)
+            if (this.TryEnterProtectedParallelAccess())
             {
-                // The flag is set before detection starts so that a second flag-guarded call
-                // arriving meanwhile takes the BUSY branch.
-                this.TRtrAgentSettings.m_blProtectedParallelAccess = true;
-                bool bHorst = this.TRtrAgentSettings.TRtrAgentModelDetect(strGatewayIP, bOnlyTR064Detect, Refer, duration);
+                // TryEnterProtectedParallelAccess has set the flag before detection starts, so a
+                // second flag-guarded call arriving meanwhile takes the BUSY branch.
+                try
+                {
+                    bool bHorst = this.TRtrAgentSettings.TRtrAgentModelDetect(strGatewayIP, bOnlyTR064Detect, Refer, duration);
 
-                // evaluate result
-                bResult = bHorst;
-
-                // Clearing the flag lets the next detection or flag-guarded operation run. It must
-                // come after TRtrAgentModelDetect has returned.
-                this.TRtrAgentSettings.m_blProtectedParallelAccess = false;
+                    // evaluate result
+                    bResult = bHorst;
+                }
+                finally
+                {
+                    // Clearing the flag lets the next detection or flag-guarded operation run. It must
+                    // come after TRtrAgentModelDetect has returned.
+                    this.TRtrAgentSettings.m_blProtectedParallelAccess = false;
+                }
             }
             else
             {
@@ -1344,19 +1353,23 @@ namespace Fendavel.RtrAgent
 
             // This uses the same shared busy flag as StartDetect. The two detect calls and the
             // password, termination, connection and reboot calls all exclude one another.
-            if (!this.TRtrAgentSettings.m_blProtectedParallelAccess)
+            if (this.TryEnterProtectedParallelAccess())
             {
-                this.TRtrAgentSettings.m_blProtectedParallelAccess = true;
-                // This overload passes the adapter ID as well. The parameter notes say the adapter
-                // may be left empty when a gateway IP is given.
-                bool bHorst = this.TRtrAgentSettings.TRtrAgentModelDetect(strGatewayIP, strDeviceIDAdapter, bOnlyTR064Detect, Refer, duration);
+                try
+                {
+                    // This overload passes the adapter ID as well. The parameter notes say the adapter
+                    // may be left empty when a gateway IP is given.
+                    bool bHorst = this.TRtrAgentSettings.TRtrAgentModelDetect(strGatewayIP, strDeviceIDAdapter, bOnlyTR064Detect, Refer, duration);
 
-                // evaluate result
-                bResult = bHorst;
-
-                // The flag is cleared only after detection has returned. Keep the set and the
-                // clear paired on every path through this block.
-                this.TRtrAgentSettings.m_blProtectedParallelAccess = false;
+                    // evaluate result
+                    bResult = bHorst;
+                }
+                finally
+                {
+                    // The flag is cleared only after detection has returned. Keep the set and the
+                    // clear paired on every path through this block.
+                    this.TRtrAgentSettings.m_blProtectedParallelAccess = false;
+                }
             }
             else
             {
@@ -1392,14 +1405,19 @@ namespace Fendavel.RtrAgent
                 // MAC and must not be skipped by an early return between the two.
                 this.TRtrAgentSettings.TRtrAgentProtectedAccessCS(mac);
 
-                // call program code
-                bool bHorst = this.TRtrAgentSettings.TRtrAgentModelState(mac, Refer);
+                try
+                {
+                    // call program code
+                    bool bHorst = this.TRtrAgentSettings.TRtrAgentModelState(mac, Refer);
 
-                // evaluate result
-                bResult = bHorst;
-
-                // release semaphore
-                this.TRtrAgentSettings.TRtrAgentReleaseProtectedAccessCS(mac);
+                    // evaluate result
+                    bResult = bHorst;
+                }
+                finally
+                {
+                    // release semaphore
+                    this.TRtrAgentSettings.TRtrAgentReleaseProtectedAccessCS(mac);
+                }
             }
             else
             {
@@ -1439,11 +1457,16 @@ namespace Fendavel.RtrAgent
                 // the same MAC cannot take access.
                 this.TRtrAgentSettings.TRtrAgentProtectedAccessCS(mac);
 
-                // call program code
-                bResult = this.TRtrAgentSettings.TRtrAgentDo_WLANGetInfo(mac, strGatewayIP, Refer);
-
-                // release semaphore
-                this.TRtrAgentSettings.TRtrAgentReleaseProtectedAccessCS(mac);
+                try
+                {
+                    // call program code
+                    bResult = this.TRtrAgentSettings.TRtrAgentDo_WLANGetInfo(mac, strGatewayIP, Refer);
+                }
+                finally
+                {
+                    // release semaphore
+                    this.TRtrAgentSettings.TRtrAgentReleaseProtectedAccessCS(mac);
+                }
             }
             else
             {
@@ -1483,14 +1506,19 @@ namespace Fendavel.RtrAgent
                 // it.
                 this.TRtrAgentSettings.TRtrAgentProtectedAccessCS(mac);
 
-                // call program code
-                bool bHorst = this.TRtrAgentSettings.TRtrAgentDo_WLANConfigSet(mac, strGatewayIP, Refer, pWLANConfigSet);
+                try
+                {
+                    // call program code
+                    bool bHorst = this.TRtrAgentSettings.TRtrAgentDo_WLANConfigSet(mac, strGatewayIP, Refer, pWLANConfigSet);
 
-                // evaluate result
-                bResult = bHorst;
-
-                // release semaphore
-                this.TRtrAgentSettings.TRtrAgentReleaseProtectedAccessCS(mac);
+                    // evaluate result
+                    bResult = bHorst;
+                }
+                finally
+                {
+                    // release semaphore
+                    this.TRtrAgentSettings.TRtrAgentReleaseProtectedAccessCS(mac);
+                }
             }
             else
             {
@@ -1520,14 +1548,19 @@ namespace Fendavel.RtrAgent
             {
                 this.TRtrAgentSettings.TRtrAgentProtectedAccessCS(mac);
 
-                // call program code
-                bool bHorst = this.TRtrAgentSettings.TRtrAgentWLANGet(mac, strGatewayIP, Refer);
+                try
+                {
+                    // call program code
+                    bool bHorst = this.TRtrAgentSettings.TRtrAgentWLANGet(mac, strGatewayIP, Refer);
 
-                // evaluate result
-                bResult = bHorst;
-
-                // release semaphore
-                this.TRtrAgentSettings.TRtrAgentReleaseProtectedAccessCS(mac);
+                    // evaluate result
+                    bResult = bHorst;
+                }
+                finally
+                {
+                    // release semaphore
+                    this.TRtrAgentSettings.TRtrAgentReleaseProtectedAccessCS(mac);
+                }
             }
             else
             {
@@ -1556,14 +1589,19 @@ namespace Fendavel.RtrAgent
             {
                 this.TRtrAgentSettings.TRtrAgentProtectedAccessCS(mac);
 
-                // call program code
-                bool bHorst = this.TRtrAgentSettings.TRtrAgentDo_VoIPWANGetData(mac, strGatewayIP, Refer);
+                try
+                {
+                    // call program code
+                    bool bHorst = this.TRtrAgentSettings.TRtrAgentDo_VoIPWANGetData(mac, strGatewayIP, Refer);
 
-                // evaluate result
-                bResult = bHorst;
-
-                // release semaphore
-                this.TRtrAgentSettings.TRtrAgentReleaseProtectedAccessCS(mac);
+                    // evaluate result
+                    bResult = bHorst;
+                }
+                finally
+                {
+                    // release semaphore
+                    this.TRtrAgentSettings.TRtrAgentReleaseProtectedAccessCS(mac);
+                }
             }
             else
             {
@@ -1593,14 +1631,19 @@ namespace Fendavel.RtrAgent
             {
                 this.TRtrAgentSettings.TRtrAgentProtectedAccessCS(mac);
 
-                // call program code
-                bool bHorst = this.TRtrAgentSettings.TRtrAgentDo_ExistingTelefonNumbersGet(mac, strGatewayIP, Refer);
+                try
+                {
+                    // call program code
+                    bool bHorst = this.TRtrAgentSettings.TRtrAgentDo_ExistingTelefonNumbersGet(mac, strGatewayIP, Refer);
 
-                // evaluate result
-                bResult = bHorst;
-
-                // release semaphore
-                this.TRtrAgentSettings.TRtrAgentReleaseProtectedAccessCS(mac);
+                    // evaluate result
+                    bResult = bHorst;
+                }
+                finally
+                {
+                    // release semaphore
+                    this.TRtrAgentSettings.TRtrAgentReleaseProtectedAccessCS(mac);
+                }
             }
             else
             {
@@ -1631,14 +1674,19 @@ namespace Fendavel.RtrAgent
                 // The channel change holds the per-MAC access until the device object returns.
                 this.TRtrAgentSettings.TRtrAgentProtectedAccessCS(mac);
 
-                // call program code
-                bool bHorst = this.TRtrAgentSettings.TRtrAgentDo_WLANSetChannel(mac, strGatewayIP, Refer, pWLANSetWLANChannel);
+                try
+                {
+                    // call program code
+                    bool bHorst = this.TRtrAgentSettings.TRtrAgentDo_WLANSetChannel(mac, strGatewayIP, Refer, pWLANSetWLANChannel);
 
-                // evaluate result
-                bResult = bHorst;
-
-                // release semaphore
-                this.TRtrAgentSettings.TRtrAgentReleaseProtectedAccessCS(mac);
+                    // evaluate result
+                    bResult = bHorst;
+                }
+                finally
+                {
+                    // release semaphore
+                    this.TRtrAgentSettings.TRtrAgentReleaseProtectedAccessCS(mac);
+                }
             }
             else
             {
@@ -1667,11 +1715,17 @@ namespace Fendavel.RtrAgent
             {
                 this.TRtrAgentSettings.TRtrAgentProtectedAccessCS(mac);
 
-                // call program code
-                bResult = this.TRtrAgentSettings.TRtrAgentDo_DeviceInfoGetInfo(mac, strGatewayIP, Refer);
+                try
+                {
+                    // call program code
+                    bResult = this.TRtrAgentSettings.TRtrAgentDo_DeviceInfoGetInfo(mac, strGatewayIP, Refer);
+                }
+                finally
+                {
                 
-                // release semaphore
-                this.TRtrAgentSettings.TRtrAgentReleaseProtectedAccessCS(mac);
+                    // release semaphore
+                    this.TRtrAgentSettings.TRtrAgentReleaseProtectedAccessCS(mac);
+                }
             }
             else
             {
@@ -1763,20 +1817,23 @@ namespace Fendavel.RtrAgent
             // Unlike the per-MAC methods, this call does not validate the MAC first. A password
             // check can therefore run for a MAC that has not been through detection. It is guarded
             // by the shared busy flag instead.
-            if (!this.TRtrAgentSettings.m_blProtectedParallelAccess)
+            if (this.TryEnterProtectedParallelAccess())
             {
                 // Setting the flag makes a concurrent detection, termination, connection or reboot
                 // request return false as BUSY.
-                this.TRtrAgentSettings.m_blProtectedParallelAccess = true;
+                try
+                {
+                    bool bHorst = this.TRtrAgentSettings.TRtrAgentCheckPassword(mac, strGatewayIP, Refer);
 
-                bool bHorst = this.TRtrAgentSettings.TRtrAgentCheckPassword(mac, strGatewayIP, Refer);
-
-                // evaluate result
-                bResult = bHorst;
-
-                // The flag is cleared only after the password check has returned, so the next
-                // flag-guarded call can run.
-                this.TRtrAgentSettings.m_blProtectedParallelAccess = false;
+                    // evaluate result
+                    bResult = bHorst;
+                }
+                finally
+                {
+                    // The flag is cleared only after the password check has returned, so the next
+                    // flag-guarded call can run.
+                    this.TRtrAgentSettings.m_blProtectedParallelAccess = false;
+                }
             }
             else
             {
@@ -1803,18 +1860,21 @@ namespace Fendavel.RtrAgent
 
             // Forced termination uses the shared busy flag and does not validate the MAC, like
             // CheckRouterPWD.
-            if (!this.TRtrAgentSettings.m_blProtectedParallelAccess)
+            if (this.TryEnterProtectedParallelAccess())
             {
-                this.TRtrAgentSettings.m_blProtectedParallelAccess = true;
+                try
+                {
+                    bool bHorst = this.TRtrAgentSettings.TRtrAgentDo_ForceTermination(mac, strGatewayIP, Refer);
 
-                bool bHorst = this.TRtrAgentSettings.TRtrAgentDo_ForceTermination(mac, strGatewayIP, Refer);
-
-                // evaluate result
-                bResult = bHorst;
-
-                // The flag must be cleared after the termination call. Otherwise every later
-                // flag-guarded call returns BUSY.
-                this.TRtrAgentSettings.m_blProtectedParallelAccess = false;
+                    // evaluate result
+                    bResult = bHorst;
+                }
+                finally
+                {
+                    // The flag must be cleared after the termination call. Otherwise every later
+                    // flag-guarded call returns BUSY.
+                    this.TRtrAgentSettings.m_blProtectedParallelAccess = false;
+                }
             }
             else
             {
@@ -1838,16 +1898,19 @@ namespace Fendavel.RtrAgent
             Ouput.WriteLine($"TRtrAgent::RequestConnection() ID {Refer} MAC {mac.ToString()}");
 
             // The connection request uses the shared busy flag and does not validate the MAC.
-            if (!this.TRtrAgentSettings.m_blProtectedParallelAccess)
+            if (this.TryEnterProtectedParallelAccess())
             {
-                this.TRtrAgentSettings.m_blProtectedParallelAccess = true;
+                try
+                {
+                    bool bHorst = this.TRtrAgentSettings.TRtrAgentDo_RequestConnection(mac, strGatewayIP, Refer);
 
-                bool bHorst = this.TRtrAgentSettings.TRtrAgentDo_RequestConnection(mac, strGatewayIP, Refer);
-
-                // evaluate result
-                bResult = bHorst;
-
-                this.TRtrAgentSettings.m_blProtectedParallelAccess = false;
+                    // evaluate result
+                    bResult = bHorst;
+                }
+                finally
+                {
+                    this.TRtrAgentSettings.m_blProtectedParallelAccess = false;
+                }
             }
             else
             {
@@ -1873,18 +1936,21 @@ namespace Fendavel.RtrAgent
 
             // The reboot request uses the shared busy flag and does not validate the MAC. While it
             // runs, detection and the other flag-guarded calls are refused.
-            if (!this.TRtrAgentSettings.m_blProtectedParallelAccess)
+            if (this.TryEnterProtectedParallelAccess())
             {
-                this.TRtrAgentSettings.m_blProtectedParallelAccess = true;
+                try
+                {
+                    bool bHorst = this.TRtrAgentSettings.TRtrAgentDo_RequestReboot(mac, strGatewayIP, Refer);
 
-                bool bHorst = this.TRtrAgentSettings.TRtrAgentDo_RequestReboot(mac, strGatewayIP, Refer);
-
-                // evaluate result
-                bResult = bHorst;
-
-                // The flag is cleared once the device object has returned, whether or not the
-                // reboot succeeded.
-                this.TRtrAgentSettings.m_blProtectedParallelAccess = false;
+                    // evaluate result
+                    bResult = bHorst;
+                }
+                finally
+                {
+                    // The flag is cleared once the device object has returned, whether or not the
+                    // reboot succeeded.
+                    this.TRtrAgentSettings.m_blProtectedParallelAccess = false;
+                }
             }
             else
             {
@@ -1913,14 +1979,19 @@ namespace Fendavel.RtrAgent
             {
                 this.TRtrAgentSettings.TRtrAgentProtectedAccessCS(mac);
 
-                // call program code
-                bool bHorst = this.TRtrAgentSettings.TRtrAgentDo_WLANGetChannelInfo(mac, strGatewayIP, Refer);
+                try
+                {
+                    // call program code
+                    bool bHorst = this.TRtrAgentSettings.TRtrAgentDo_WLANGetChannelInfo(mac, strGatewayIP, Refer);
 
-                // evaluate result
-                bResult = bHorst;
-
-                // release semaphore
-                this.TRtrAgentSettings.TRtrAgentReleaseProtectedAccessCS(mac);
+                    // evaluate result
+                    bResult = bHorst;
+                }
+                finally
+                {
+                    // release semaphore
+                    this.TRtrAgentSettings.TRtrAgentReleaseProtectedAccessCS(mac);
+                }
             }
             else
             {
@@ -1949,14 +2020,19 @@ namespace Fendavel.RtrAgent
             {
                 this.TRtrAgentSettings.TRtrAgentProtectedAccessCS(mac);
 
-                // call program code
-                bool bHorst = this.TRtrAgentSettings.TRtrAgentDo_WANCommonTotalBytes(mac, strGatewayIP, Refer);
+                try
+                {
+                    // call program code
+                    bool bHorst = this.TRtrAgentSettings.TRtrAgentDo_WANCommonTotalBytes(mac, strGatewayIP, Refer);
 
-                // evaluate result
-                bResult = bHorst;
-
-                // release semaphore
-                this.TRtrAgentSettings.TRtrAgentReleaseProtectedAccessCS(mac);
+                    // evaluate result
+                    bResult = bHorst;
+                }
+                finally
+                {
+                    // release semaphore
+                    this.TRtrAgentSettings.TRtrAgentReleaseProtectedAccessCS(mac);
+                }
             }
             else
             {
@@ -1985,14 +2061,19 @@ namespace Fendavel.RtrAgent
             {
                 this.TRtrAgentSettings.TRtrAgentProtectedAccessCS(mac);
 
-                // call program code
-                bool bHorst = this.TRtrAgentSettings.TRtrAgentDo_EasySupportStateGet(mac, strGatewayIP, Refer);
+                try
+                {
+                    // call program code
+                    bool bHorst = this.TRtrAgentSettings.TRtrAgentDo_EasySupportStateGet(mac, strGatewayIP, Refer);
 
-                // evaluate result
-                bResult = bHorst;
-
-                // release semaphore
-                this.TRtrAgentSettings.TRtrAgentReleaseProtectedAccessCS(mac);
+                    // evaluate result
+                    bResult = bHorst;
+                }
+                finally
+                {
+                    // release semaphore
+                    this.TRtrAgentSettings.TRtrAgentReleaseProtectedAccessCS(mac);
+                }
             }
             else
             {
@@ -2022,14 +2103,19 @@ namespace Fendavel.RtrAgent
             {
                 this.TRtrAgentSettings.TRtrAgentProtectedAccessCS(mac);
 
-                // call program code
-                bool bHorst = this.TRtrAgentSettings.TRtrAgentDo_HostEntriesGet(mac, strGatewayIP, Refer);
+                try
+                {
+                    // call program code
+                    bool bHorst = this.TRtrAgentSettings.TRtrAgentDo_HostEntriesGet(mac, strGatewayIP, Refer);
 
-                // evaluate result
-                bResult = bHorst;
-
-                // release semaphore
-                this.TRtrAgentSettings.TRtrAgentReleaseProtectedAccessCS(mac);
+                    // evaluate result
+                    bResult = bHorst;
+                }
+                finally
+                {
+                    // release semaphore
+                    this.TRtrAgentSettings.TRtrAgentReleaseProtectedAccessCS(mac);
+                }
             }
             else
             {
@@ -2059,14 +2145,19 @@ namespace Fendavel.RtrAgent
             {
                 this.TRtrAgentSettings.TRtrAgentProtectedAccessCS(mac);
 
-                // call program code
-                bool bHorst = this.TRtrAgentSettings.TRtrAgentDo_EasySupportStateSet(mac, strGatewayIP, Refer, pSetEasySupportState);
+                try
+                {
+                    // call program code
+                    bool bHorst = this.TRtrAgentSettings.TRtrAgentDo_EasySupportStateSet(mac, strGatewayIP, Refer, pSetEasySupportState);
 
-                // evaluate result
-                bResult = bHorst;
-
-                // release semaphore
-                this.TRtrAgentSettings.TRtrAgentReleaseProtectedAccessCS(mac);
+                    // evaluate result
+                    bResult = bHorst;
+                }
+                finally
+                {
+                    // release semaphore
+                    this.TRtrAgentSettings.TRtrAgentReleaseProtectedAccessCS(mac);
+                }
             }
             else
             {
@@ -2074,6 +2165,23 @@ namespace Fendavel.RtrAgent
             }
 
             return bResult;
+        }
+
+        /// <summary>
+        /// Checks and sets the shared busy flag in one step.
+        /// </summary>
+        private bool TryEnterProtectedParallelAccess()
+        {
+            lock (this.m_parallelAccessLock)
+            {
+                if (this.TRtrAgentSettings.m_blProtectedParallelAccess)
+                {
+                    return false;
+                }
+
+                this.TRtrAgentSettings.m_blProtectedParallelAccess = true;
+                return true;
+            }
         }
 
         #endregion
