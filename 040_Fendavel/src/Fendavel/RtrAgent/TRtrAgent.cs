@@ -90,6 +90,7 @@ namespace Fendavel.RtrAgent
     public System.Net.WebResponse response;
     public System.IO.Stream responseStream;
     public System.Exception eException;
+    public System.Text.Decoder decoder = System.Text.Encoding.UTF8.GetDecoder();
     public ResponseState()
     {
       this.eException = null;
@@ -172,17 +173,20 @@ namespace Fendavel.RtrAgent
         {
           try 
           {
-            // Each chunk is decoded on its own, so a multi-byte UTF-8 character split across two
-            // 1024-byte reads decodes as replacement characters.
-            string text = System.Text.Encoding.UTF8.GetString(rState.bufferRead, 0, read);
+            // The decoder keeps incomplete multi-byte UTF-8 sequences between reads, so a character
+            // split across two 1024-byte reads is decoded whole.
+            char[] chars = new char[rState.decoder.GetCharCount(rState.bufferRead, 0, read)];
+            int charCount = rState.decoder.GetChars(rState.bufferRead, 0, read, chars, 0);
+            string text = new string(chars, 0, charCount);
             string strResp = text;
             System.Text.StringBuilder builder = rState.ResponseData.Append(strResp);
             System.IAsyncResult result = ReadStream.BeginRead(rState.bufferRead, 0, 1024, new System.AsyncCallback(WebResponse_BeginGetResponse.ReadCallBack), rState);
             System.IAsyncResult asyncRead = result;
           }
-          catch (System.Exception ) 
+          catch (System.Exception ex) 
           {
             ReadStream.Close();
+            rState.eException = ex;
             WebResponse_BeginGetResponse.allDone.Set();
           }
         }
@@ -192,9 +196,10 @@ namespace Fendavel.RtrAgent
           bool signaled = WebResponse_BeginGetResponse.allDone.Set();
         }
       }
-      catch (System.Exception ) 
+      catch (System.Exception ex) 
       {
         ReadStream.Close();
+        rState.eException = ex;
         bool signaled = WebResponse_BeginGetResponse.allDone.Set();
       }
     }
