@@ -23,9 +23,9 @@ namespace Fendavel.RtrAgent
 		//  RFC 2616, RFC 2068
 
 		// ManualResetEvent instances signal completion.
-		private static ManualResetEvent m_connectDone;
-		private static ManualResetEvent m_sendDone;
-		private static ManualResetEvent m_receiveDone;
+		private ManualResetEvent m_connectDone;
+		private ManualResetEvent m_sendDone;
+		private ManualResetEvent m_receiveDone;
 
 		// The response from the remote device.
 		private static string m_response;
@@ -116,6 +116,7 @@ namespace Fendavel.RtrAgent
 			int retValue = WaitHandle.WaitAny(events, 10000, false);
 			if(retValue != 0)
 			{
+				handler.Close();
 				return null;
 			}
 
@@ -143,6 +144,7 @@ namespace Fendavel.RtrAgent
 					break;
 			}
 
+			handler.Close();
 			return new StringReader(response);
 		}
 
@@ -177,7 +179,7 @@ namespace Fendavel.RtrAgent
 			return null;
 		}
 
-		private static void MyBeginConnectCallback(IAsyncResult ar)
+		private void MyBeginConnectCallback(IAsyncResult ar)
 		{
 			// Complete the connection.
 			try 
@@ -197,7 +199,7 @@ namespace Fendavel.RtrAgent
 			return;
 		}
 
-		private static void MyBeginSendCallback(IAsyncResult ar)
+		private void MyBeginSendCallback(IAsyncResult ar)
 		{
 			try 
 			{
@@ -214,7 +216,7 @@ namespace Fendavel.RtrAgent
 			}
 		}
 
-		private static void MyBeginReceiveCallback(IAsyncResult ar)
+		private void MyBeginReceiveCallback(IAsyncResult ar)
 		{
 			try 
 			{
