@@ -43,6 +43,9 @@ namespace TRtrAgentI2.AsynHttpWebResponse
 		public TextReader MakeAsyncResponse(HttpWebRequest objHTTPReq, ref int lErrorRequest)
 		{
 			TextReader reader = null;
+			ManualResetEvent heventBreak = m_State.m_heventBreak;
+			m_State = new ResponseState(m_allDone);
+			m_State.m_heventBreak = heventBreak;
 			m_State.request = objHTTPReq;
 
 			// Cleared before the request so a signal left from an earlier call cannot end this
@@ -76,6 +79,11 @@ namespace TRtrAgentI2.AsynHttpWebResponse
 					else if (258 == WaitHandle2WaitPrim)
 					{
 						lErrorRequest = 258;
+					}
+
+					if (0 != WaitHandle2WaitPrim)
+					{
+						objHTTPReq.Abort();
 					}
 
 					m_allDone.Reset();
