@@ -64,7 +64,10 @@ namespace TRtrAgentI2.AsynHttpWebResponse
             {
                 // Index 0 is the break event, so cancellation closes the stored response instead
                 // of completing the request.
-                myRequestState.response.Close();
+                if (null != myRequestState.response)
+                {
+                    myRequestState.response.Close();
+                }
             }
         }
 
@@ -94,10 +97,11 @@ namespace TRtrAgentI2.AsynHttpWebResponse
                         IAsyncResult asynchronousResult = responseStream.BeginRead(myResState.bufferRead, 0, myResState.BUFFER_SIZE, new AsyncCallback(WebResponse_BeginGetResponse.ReadCallBack), myResState);
                         return;
                    }
-                    catch (System.Exception)
+                    catch (System.Exception excp)
                     {
-                        // On any failure, waiters are released before the stream is closed, so the
-                        // request always finishes with whatever data was already appended.
+                        // On any failure, the exception is kept and waiters are released before the
+                        // stream is closed, so the request finishes with the error recorded.
+                        myResState.eException = excp;
                         myResState.m_allDone.Set();
                         responseStream.Close();
                         return;
@@ -111,8 +115,9 @@ namespace TRtrAgentI2.AsynHttpWebResponse
                     return;
                 }
             } 
-            catch (System.Exception)
+            catch (System.Exception excp)
             {
+                myResState.eException = excp;
                 myResState.m_allDone.Set();
                 responseStream.Close();
             }
