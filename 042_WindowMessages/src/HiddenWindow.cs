@@ -78,6 +78,8 @@ namespace WindowMessages
             if (_hwndSource != null)
             {
                 _hwndSource.RemoveHook(WindowProc);
+                _hwndSource = null;
+                Close();
             }
         }
 
