@@ -142,9 +142,9 @@ namespace WizAccessErrorNS.PageFault
                 if (hybridrouter._Visibility == Fendavel.MInfraIS2.Info.Visibility.Detected && hybridrouter.isSignaled)//hybridrouter is enabled and signaled
                 {
 
-                    // Throws when no gateway adapter is reported while an active hybrid router
+                    // No match when no gateway adapter is reported while an active hybrid router
                     // exists.
-                    if (gwadapter.DeviceID == hybridrouter.DeviceIDAdapterLastSeen_Ref)
+                    if (gwadapter != null && gwadapter.DeviceID == hybridrouter.DeviceIDAdapterLastSeen_Ref)
                     {
                        result = true;
                     }
