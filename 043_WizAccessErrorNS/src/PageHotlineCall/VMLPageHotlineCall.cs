@@ -155,9 +155,8 @@ namespace WizAccessErrorNS.PageHotlineCall
                 if (hybridrouter._Visibility == Fendavel.MInfraIS2.Info.Visibility.Detected && hybridrouter.isSignaled)//hybridrouter is enabled and signaled
                 {
 
-                    // gwadapter is dereferenced without a null check, so a missing gateway adapter
-                    // throws here when a hybrid router is active.
-                    if (gwadapter.DeviceID == hybridrouter.DeviceIDAdapterLastSeen_Ref)
+                    // A missing gateway adapter means the hybrid router is not in the best route.
+                    if (gwadapter != null && gwadapter.DeviceID == hybridrouter.DeviceIDAdapterLastSeen_Ref)
                     {
                         result = true;
                     }
