@@ -84,8 +84,8 @@ namespace WizAccessErrorNS.Shared.MView
             if (current_TR64Router != null)
             {
                 // The solution page opens only when the router is visible and was last seen on the
-                // same adapter as the active gateway. A visible router on another adapter sets no
-                // page, and bRes keeps the value from base.Create().
+                // same adapter as the active gateway. A visible router on another adapter starts
+                // on the result page.
                 if (current_TR64Router._Visibility == Fendavel.MInfraIS2.Info.Visibility.Detected)
                 {
                     // injectEthAdapter is dereferenced with no null check, so a router without an
@@ -94,6 +94,8 @@ namespace WizAccessErrorNS.Shared.MView
                     {
                         bRes = SetActivePage((int)PageIDWizAccessError.PageSolution, false);
                     }
+                    else
+                        bRes = SetActivePage((int)PageIDWizAccessError.PageResult, false);
                 }
                 else
                     bRes = SetActivePage((int)PageIDWizAccessError.PageResult, false);
