@@ -124,9 +124,9 @@ namespace WizConnectionNS.Pages.PageCnfRouterPwd
 						_PM.CloseWizWithCleanup(WizCloseState.ok);        					
 						return true;
 					}
-					// Check4ErrorResults returns false on success, so this returns true only if an
-					// error was found and shown.
-					return this.Check4ErrorResults();
+					// Check4ErrorResults returns false on success, so this returns true only if no
+					// error was found.
+					return !this.Check4ErrorResults();
 				}
 
 				// -------------------------------------------------------------------
