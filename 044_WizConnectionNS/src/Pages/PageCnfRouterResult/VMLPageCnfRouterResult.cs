@@ -303,7 +303,7 @@ namespace WizConnectionNS.Pages.PageCnfRouterResult
             if (param.VMDPageCnfRouterWLAN.EnableWlan.Value == false)
                 return Profile; //wifi was switch off
 
-            // The key as the user entered it. Only WEP turns it into another form, below.
+            // The key from the page data. For WEP it is already held in hexadecimal form.
             string str_flatkey = param.VMDPageCnfRouterWLAN.rtrWLANEncrKey;
 
             Profile = new WlanObleNorProfile();
@@ -329,9 +329,9 @@ namespace WizConnectionNS.Pages.PageCnfRouterResult
                     // that slot.
                     int wepindex = 0;
                     Profile.KeyIndex = wepindex;
-                    // Stored in hexadecimal mode. The entered text is converted to hex, so the key
-                    // mode and the stored material match.
-                    string str_hexkey = WlanKeyConverterValidator.AsciiToHex(str_flatkey);
+                    // Stored in hexadecimal mode. The page data already holds the key in hex, so
+                    // the key mode and the stored material match.
+                    string str_hexkey = str_flatkey;
                     Profile.WepKeyMode = WlanObleNorWepKeyMode.HexaDecimal;
                     Profile.WepKeyMaterial[wepindex] = str_hexkey;
                     break;
@@ -566,6 +566,13 @@ namespace WizConnectionNS.Pages.PageCnfRouterResult
                 // A fresh data object for every attempt, so flags from an earlier try are never
                 // carried into a retry.
                 _setWLANData = new TWLANTransferConfigData();
+
+                if (_rtrproxy == null)
+                {
+                    _rtrproxy = new MCommon.Router.TRtrProxy();
+                    if (param.pageCnfTR64RouterConfigMode != PageCnfTR64RouterConfigMode.Edit)
+                        _rtrproxy.Init();
+                }
 
                 _rtrproxy.SetRouterCredentials(_router.MacAddressRtr, null, param.VMDPageCnfRouterWLAN.rtrConfigPwd);
 
