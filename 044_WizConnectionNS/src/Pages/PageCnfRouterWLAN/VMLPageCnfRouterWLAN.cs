@@ -191,6 +191,10 @@ namespace WizConnectionNS.Pages.PageCnfRouterWLAN
             vm.VMDPageCnfRouterWLAN.EnableWlan.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(vm.EnableWLan_PropertyChanged);
 
             _router = null;
+            if (_newRouterWlanData == null)
+            {
+                _newRouterWlanData = new TWLANTransferConfigData();
+            }
             if (_misMain != null)
             {
                 _router = _misMain.GetTR64Router4SerialNumber(this.param.VMDPageCnfRouterWLAN.rtrSerialnumber_Key);
@@ -761,7 +765,7 @@ namespace WizConnectionNS.Pages.PageCnfRouterWLAN
                     int keyIndex = 0;
                     retProfil.KeyIndex = keyIndex;
 
-                    string wepHexKeyString = WlanKeyConverterValidator.AsciiToHex(wlanKeyString);
+                    string wepHexKeyString = wlanKeyString;
 
                     retProfil.WepKeyMode = WlanObleNorWepKeyMode.Hexadecimal;
                     retProfil.WepKeyMaterial[keyIndex] = wepHexKeyString;
