@@ -388,9 +388,7 @@ namespace WizConnectionNS.Pages.PageCnfRouterWLAN2
 							this.vm.Error.Value = CnfRouterWLANDialogueNotifications.KeyTooShort;
 							keyAccepted = false;
 						}
-						else if ((WpaWpa2ConvertResult == WPAWPA2KeyValidationState.E_WPA_PSK_AsciiOK) ||
-							(WpaWpa2ConvertResult == WPAWPA2KeyValidationState.E_WPA_PSK_HexOK) ||
-							(WpaWpa2ConvertResult == WPAWPA2KeyValidationState.E_WPA_PSK_TooLong))
+						else if (WpaWpa2ConvertResult == WPAWPA2KeyValidationState.E_WPA_PSK_TooLong)
 						{
 							this.vm.Error.Value = CnfRouterWLANDialogueNotifications.KeyTooLong;
 							keyAccepted = false;
