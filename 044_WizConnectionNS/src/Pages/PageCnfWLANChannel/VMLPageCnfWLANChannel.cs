@@ -62,11 +62,10 @@ namespace WizConnectionNS.Pages.PageCnfWLANChannel
             {
                 param.VMDPageCnfWLANChannel.Result = Shared.MView.VMDPageCnfWLANChannel.CnfWLANChannelResult.Error_WlanCtrlNotInitializedGhz;
                 this._PM.CloseWizWithCleanup(WizCloseState.Error);
+                return false;
             }
 
-            // The rest still runs after an unknown band. GHzMode then keeps its earlier value,
-            // which is null on a fresh view model, and both validation and the error message treat
-            // that as "no valid channel".
+            // The rest runs only for a known band, so GHzMode is set from this BSSID.
             UpdateWlanCoverage(wlanConnectionToRouter);
             UpdateWlanConnectionToRouter(wlanConnectionToRouter);
 
@@ -192,9 +191,9 @@ namespace WizConnectionNS.Pages.PageCnfWLANChannel
                 }
             }
 
-            // A typed "0" also gets past this check and is passed on like a reset request, because
-            // 0 skips the band validation.
-            if (selectedChannel != 0 && !ValidateSelectedChannel(selectedChannel))
+            // Only the reset option skips the band validation; a typed "0" is checked like any
+            // other channel.
+            if (!vm.ResetRouter.Value && !ValidateSelectedChannel(selectedChannel))
             {
                 ShowSelectedChannelErrorMessage();
                 return false;
