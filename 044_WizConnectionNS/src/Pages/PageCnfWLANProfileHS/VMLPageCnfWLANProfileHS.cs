@@ -441,6 +441,10 @@ namespace WizConnectionNS.Pages.PageCnfWLANProfileHS
         {
             // Only access points are kept that are visible, have a known SSID equal to the
             // profile's SSID, and report WPS.
+            if (_misMain == null)
+            {
+                return new List<CMIOB_WLanBssid>();
+            }
             return new List<CMIOB_WLanBssid>(_misMain.GetWLanBssidObjects(
                 delegate(CMIOB_WLanBssid b)
                 {
