@@ -61,7 +61,8 @@ namespace MInfraIS2Agents.Scan
 
         /// <summary>
         /// Completion is reported asynchronously through BeginInvoke, so Run does not wait for
-        /// listeners. A multicast delegate throws ArgumentException, which is logged.
+        /// listeners. BeginInvoke needs a delegate with a single target, so each listener is
+        /// started on its own.
         /// </summary>
         private void RaiseScanMessage(int iTime)
         {
@@ -70,7 +71,10 @@ namespace MInfraIS2Agents.Scan
             {
                 try
                 {
-                    IAsyncResult ar = handler.BeginInvoke(new ScannerMessageEventArgs(iTime), null, null);
+                    foreach (GenericEventHandler<ScannerMessageEventArgs> h in handler.GetInvocationList())
+                    {
+                        IAsyncResult ar = h.BeginInvoke(new ScannerMessageEventArgs(iTime), null, null);
+                    }
                 }
                 catch (ThreadAbortException)
                 {
