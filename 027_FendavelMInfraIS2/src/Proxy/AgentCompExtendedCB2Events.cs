@@ -375,7 +375,7 @@ namespace Fendavel.MInfraIS2.Proxy
                 {
                     if (m_syncEventsFiredEventHandler.Count > 0)
                     {
-                        foreach (AllSyncEventsFiredEventHandler x in m_syncEventsFiredEventHandler)
+                        foreach (AllSyncEventsFiredEventHandler x in m_syncEventsFiredEventHandler.ToArray())
                         {
                             try
                             {
@@ -437,7 +437,7 @@ namespace Fendavel.MInfraIS2.Proxy
                     if (m_changeEventEventHandler.Count > 0)
                     {
                         // invoke each single event in the SubscriberCallbackList
-                        foreach (ChangeEventEventHandler x in m_changeEventEventHandler)
+                        foreach (ChangeEventEventHandler x in m_changeEventEventHandler.ToArray())
                         {
                             try
                             {
