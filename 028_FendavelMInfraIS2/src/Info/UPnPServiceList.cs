@@ -88,8 +88,7 @@ namespace Fendavel.MInfraIS2.Info
                 // 1) Compare and merge source to target and build target intermediate list (union)
                 int diff = 0;
                 // Pass 1 keeps target services that have a source match and merges fields into
-                // them; target services missing from the source are dropped without setting
-                // merged.
+                // them; target services missing from the source are dropped and set merged.
                 foreach (UPnPService element1 in this.Services)
                 {
                     foreach (UPnPService element2 in source.Services)
@@ -105,6 +104,8 @@ namespace Fendavel.MInfraIS2.Info
                         }
                     }
                 }
+                if (targetIntermediateList.Count != this.Services.Length)
+                    merged = true;
 
                 // 2) Fetch elements from source to target intermediate list which are unique (complement)
                 foreach (UPnPService element1 in source.Services)
