@@ -99,6 +99,8 @@ namespace Fendavel.MInfraIS2.Info
 					}
 				}
 			}
+			if (TMP_lst.Count != Icons.Length)
+				HasChanged = true;
 
 			// A source icon that matches any stored icon was already handled in the first pass, so
 			// only unmatched ones are added.
@@ -120,8 +122,6 @@ namespace Fendavel.MInfraIS2.Info
 				HasChanged = true;
 			}
 
-			// Dropping a stored icon does not by itself set HasChanged; only merged field changes
-			// or added icons do.
 			Icons = TMP_lst.ToArray();
 			return HasChanged;
 		}
@@ -248,7 +248,7 @@ namespace Fendavel.MInfraIS2.Info
 
 		/// <summary>
 		/// Returns true if DeviceDocs changed. A null source clears the list, and stored docs
-		/// missing from source are dropped without setting HasChanged.
+		/// missing from source are dropped.
 		/// </summary>
 		public bool Merge(DLNADeviceDocList source)
 		{
@@ -291,6 +291,8 @@ namespace Fendavel.MInfraIS2.Info
 							}
 						}
 					}
+					if (TMP_lst.Count != DeviceDocs.Length)
+						HasChanged = true;
 
 					foreach (var doc_source in source.DeviceDocs)
 					{
