@@ -74,6 +74,8 @@ namespace Fendavel.MInfraIS2.Info
                             }
                         }
                     }
+                    if (buffer.Count != this.PlcPhyRates.Length)
+                        changed = true;
 
                     // Source entries with no stored match are appended after the kept ones, so the
                     // result holds stored order first, then new entries in source order.
@@ -512,6 +514,8 @@ namespace Fendavel.MInfraIS2.Info
                             }
                         }
                     }
+                    if (buffer.Count != this.upnpdevices.Count)
+                        changed = true;
 
                     foreach (KeyValuePair<string, UPnP_Ref> el in source.upnpdevices)
                     {
