@@ -179,6 +179,7 @@ namespace Fendavel.MInfraIS2.Info {
                                         break;
                                     }
                             }
+                            if (merged.Count != networks.Count) result = true;
 
                             // Second pass appends entries that exist only in the source, after all
                             // surviving entries, so the merged order is target order first, then
