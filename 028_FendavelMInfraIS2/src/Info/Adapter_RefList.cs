@@ -265,6 +265,7 @@ namespace Fendavel.MInfraIS2.Info
                                         }
                                     }
                                 }
+                                if (newlst.Count != this.adapters.Length) { retas = true; }
 
                                 //and now add from source what is missing in this. Virtual UNION.
                                 foreach (Adapter_Ref sourceav in source.adapters)
