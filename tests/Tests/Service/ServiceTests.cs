@@ -138,6 +138,30 @@ namespace Tests.Service
             Assert.Single(new ManagMIOBDatabase(root).GetCMIOB_AdapterList(), a => a.DeviceID == "dev-1");
         }
 
+        sealed class StartableHost : NMInfraIS2Svc.WinSrvHost
+        {
+            public void Start() { OnStart(new string[0]); }
+        }
+
+        /// <summary>A manager that cannot start (its data folder is a file) fails the service
+        /// start instead of leaving the service running without it.</summary>
+        [Fact]
+        public void ServiceStartFailsWhenTheManagerCannotStart()
+        {
+            string file = Path.Combine(NewDataRoot(), "data");
+            File.WriteAllText(file, "");
+            SrvManag.Settings = new NameValueCollection { { "DataRootPath", file } };
+            try
+            {
+                using (StartableHost host = new StartableHost())
+                    Assert.ThrowsAny<IOException>(() => host.Start());
+            }
+            finally
+            {
+                SrvManag.Cleanup();
+            }
+        }
+
         [Fact]
         public void RegisterRefusesEmptyIdAndSecondInstance()
         {
