@@ -153,6 +153,21 @@ namespace Tests.MInfraIS2
         }
 
         [Fact]
+        public void SystemNetworkCB2Events_AHandlerThatUnsubscribesDoesNotSkipTheOthers()
+        {
+            var events = new AgentSystemNetworkCB2Events();
+            int synced = 0;
+            AgentSystemNetworkCB2Events.SyncEventEventHandler once = null;
+            once = (s, e) => events.SyncEventEvent -= once;
+            events.SyncEventEvent += once;
+            events.SyncEventEvent += (s, e) => synced++;
+
+            events.SyncEvent(new Fendavel.MSystemHlp.SystemNetwork.AdapterInfo { Name = "eth0" });
+            events.SyncEvent(new Fendavel.MSystemHlp.SystemNetwork.AdapterInfo { Name = "wlan0" });
+            Assert.Equal(2, synced);
+        }
+
+        [Fact]
         public void CommandParams_ParseWhatToStringWrites()
         {
             var action = new AdapterActionModeParams("BlockWLanScan:3");
