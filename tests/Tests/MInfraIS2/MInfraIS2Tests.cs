@@ -46,6 +46,18 @@ namespace Tests.MInfraIS2
             Assert.Null(stored.User);
         }
 
+        // An IP/MAC object that came without an adapter list (as from a cloudplug) gets the one of
+        // the adapter it was last seen on.
+        [Fact]
+        public void IPMac_DBInitWithoutAdapterListBuildsIt()
+        {
+            string adapter = "{8C1B4A56-2F3D-4E5A-9B6C-7D8E9F0A1B2C}";
+            var ipMac = new CMIOB_IPMac(new MACAddress(new byte[] { 0, 1, 2, 3, 4, 5 }), MACAddress.Null) { DeviceIDAdapterLastSeen_Ref = adapter, Adapter_RefList = null };
+
+            ipMac.DBInit();
+            Assert.Equal(adapter, Assert.Single(ipMac.Adapter_RefList.adapters).DeviceIDAdapterLastSeen_Ref);
+        }
+
         [Fact]
         public void Connection_KeyOfEachTypeRoundTripsThroughTheDatabaseConstructor()
         {
