@@ -719,7 +719,10 @@ namespace ELBEREN.CoreStorage
             if (string.IsNullOrEmpty(name)) return null;
             name = name.ToLower().Trim();
             XmlDocument doc;
-            if (UserConfigurations.TryGetValue(name, out doc)) return doc; // #Performanz# 14 -> 6
+            lock (UserConfigurations)
+            {
+                if (UserConfigurations.TryGetValue(name, out doc)) return doc; // #Performanz# 14 -> 6
+            }
             try
             {
                 XmlDocument embedded = GetEmbeddedConfiguration(name);
@@ -748,8 +751,11 @@ namespace ELBEREN.CoreStorage
             catch (Exception e)
             {
                 Debugout("GetUserConfiguration pre ex:" + e.Message);
-                if (UserConfigurations.TryGetValue(name, out doc))
-                    return doc; // #Performanz# 14 -> 6
+                lock (UserConfigurations)
+                {
+                    if (UserConfigurations.TryGetValue(name, out doc))
+                        return doc; // #Performanz# 14 -> 6
+                }
 
                 Debugout("GetUserConfiguration Exception to AppEx ex:" + e.Message);
                 throw new ApplicationException(string.Format("Fehler beim Lesen der User Konfiguration '{0}'.", name));
@@ -762,7 +768,10 @@ namespace ELBEREN.CoreStorage
             if (string.IsNullOrEmpty(name) || string.IsNullOrEmpty(rootname)) return null;
             name = name.ToLower().Trim();
             XmlDocument doc;
-            if (UserConfigurations.TryGetValue(name, out doc)) return doc; // #Performanz# 14 -> 6
+            lock (UserConfigurations)
+            {
+                if (UserConfigurations.TryGetValue(name, out doc)) return doc; // #Performanz# 14 -> 6
+            }
             rootname = rootname.ToLower().Trim();
             try
             {
@@ -792,8 +801,11 @@ namespace ELBEREN.CoreStorage
             catch (Exception e)
             {
                 Debugout("GetUser2Configuration pre ex:" + e.Message);
-                if (UserConfigurations.TryGetValue(name, out doc))
-                    return doc; // #Performanz# 14 -> 6
+                lock (UserConfigurations)
+                {
+                    if (UserConfigurations.TryGetValue(name, out doc))
+                        return doc; // #Performanz# 14 -> 6
+                }
 
                 Debugout("GetUser2Configuration Exception to AppEx ex:" + e.Message);
                 throw new ApplicationException(string.Format("Fehler beim Lesen der User2 Konfiguration '{0}' '{1}'.", name, rootname));
@@ -806,7 +818,10 @@ namespace ELBEREN.CoreStorage
             if (string.IsNullOrEmpty(name) || string.IsNullOrEmpty(rootname)) return null;
             name = name.ToLower().Trim();
             XmlDocument doc;
-            if (UserDatas.TryGetValue(name, out doc)) return doc; // #Performanz# 14 -> 6
+            lock (UserDatas)
+            {
+                if (UserDatas.TryGetValue(name, out doc)) return doc; // #Performanz# 14 -> 6
+            }
             rootname = rootname.ToLower().Trim();
             try
             {
@@ -836,8 +851,11 @@ namespace ELBEREN.CoreStorage
             catch (Exception e)
             {
                 Debugout("GetUser2Datas pre ex:" + e.Message);
-                if (UserDatas.TryGetValue(name, out doc))
-                    return doc; // #Performanz# 14 -> 6
+                lock (UserDatas)
+                {
+                    if (UserDatas.TryGetValue(name, out doc))
+                        return doc; // #Performanz# 14 -> 6
+                }
 
                 Debugout("GetUser2Datas Exception to AppEx ex:" + e.Message);
                 throw new ApplicationException(string.Format("Fehler beim Lesen der User2 Daten '{0}' '{1}'.", name, rootname));
@@ -999,7 +1017,10 @@ namespace ELBEREN.CoreStorage
 
                     // Neue von den vorgegebenen unterscheiden.
                     name = name.ToLower().Trim();
-                    UserConfigurations[name] = document;
+                    lock (UserConfigurations)
+                    {
+                        UserConfigurations[name] = document;
+                    }
                     XmlDocument source = GetEmbeddedConfiguration(name); // Hat es eine Vorlage.
                     if (!IsSealed(source))
                     {
@@ -1059,7 +1080,10 @@ namespace ELBEREN.CoreStorage
 
                     // Neue von den vorgegebenen unterscheiden.
                     name = name.ToLower().Trim();
-                    UserConfigurations[name] = document;
+                    lock (UserConfigurations)
+                    {
+                        UserConfigurations[name] = document;
+                    }
                     rootname = rootname.ToLower().Trim();
                     XmlDocument source = GetEmbeddedConfiguration(rootname); // Hat es eine Vorlage.
                     if (!IsSealed(source))
@@ -1120,7 +1144,10 @@ namespace ELBEREN.CoreStorage
 
                     // Neue von den vorgegebenen unterscheiden.
                     name = name.ToLower().Trim();
-                    UserDatas[name] = document;
+                    lock (UserDatas)
+                    {
+                        UserDatas[name] = document;
+                    }
                     rootname = rootname.ToLower().Trim();
                     XmlDocument source = GetEmbeddedConfiguration(rootname); // Hat es eine Vorlage.
                     if (!IsSealed(source))
@@ -1230,8 +1257,11 @@ namespace ELBEREN.CoreStorage
         {
             if (string.IsNullOrEmpty(name)) return;
             name = name.ToLower().Trim();
-            if (UserConfigurations.ContainsKey(name))
-                WriteUserConfiguration(name, GetUserConfiguration(name));
+            lock (UserConfigurations)
+            {
+                if (!UserConfigurations.ContainsKey(name)) return;
+            }
+            WriteUserConfiguration(name, GetUserConfiguration(name));
         }
         /// <summary>
         /// Schreibt die User2 Konfiguration einer gegebenen Komponente. Die Konfiguration darf nicht schreibgeschützt sein.
@@ -1241,8 +1271,11 @@ namespace ELBEREN.CoreStorage
         {
             if (string.IsNullOrEmpty(name)) return;
             name = name.ToLower().Trim();
-            if (UserConfigurations.ContainsKey(name))
-                WriteUser2Configuration(name, GetUser2Configuration(name, rootname), rootname);
+            lock (UserConfigurations)
+            {
+                if (!UserConfigurations.ContainsKey(name)) return;
+            }
+            WriteUser2Configuration(name, GetUser2Configuration(name, rootname), rootname);
         }
         /// <summary>
         /// Schreibt die User2 Daten einer gegebenen Komponente. Die Konfiguration darf nicht schreibgeschützt sein.
@@ -1252,8 +1285,11 @@ namespace ELBEREN.CoreStorage
         {
             if (string.IsNullOrEmpty(name)) return;
             name = name.ToLower().Trim();
-            if (UserDatas.ContainsKey(name))
-                WriteUser2Datas(name, GetUser2Datas(name, rootname), rootname);
+            lock (UserDatas)
+            {
+                if (!UserDatas.ContainsKey(name)) return;
+            }
+            WriteUser2Datas(name, GetUser2Datas(name, rootname), rootname);
         }
 
         /// <summary>
