@@ -11,7 +11,8 @@ namespace BELVOLIA.Adaptor
         #region Methods
         ~TR64RouterStatisticsAdaptor()
         {
-            this._callBackImpl.InfoCMIOB_TR64Router_Changed -= TR64signal; 
+            if (this._callBackImpl != null)
+                this._callBackImpl.InfoCMIOB_TR64Router_Changed -= TR64signal; 
         }
         #endregion 
 
