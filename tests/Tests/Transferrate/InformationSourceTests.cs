@@ -101,6 +101,30 @@ namespace Tests.Transferrate {
     }
 
     [Fact]
+    public void AHandlerThatThrowsIsDroppedAndTheOthersKeepGettingRates() {
+      var rates = new BlockingQueue();
+      BwInfoHandler handler = (up, down, interval, src) => rates.Add(Tuple.Create(up, down, src));
+      BwInfoHandler failing = (up, down, interval, src) => { throw new InvalidOperationException("display gone"); };
+      using (var ui = new DispatcherThread(() => {
+        ((IRegisterForTransferRate)Source).RegisterWithSource(handler, TraceFactory.GetDebugTracer(), e => { }, "test");
+        ((IRegisterForTransferRate)Source).RegisterWithSource(failing, TraceFactory.GetDebugTracer(), e => { }, "failing");
+      })) {
+        try {
+          ((IConnectionChanged)Source).ConnectionChanged(new Connection() { Key = "lan-" + Guid.NewGuid() }, TransferRate_Source.lanConn);
+          Assert.NotNull(rates.Take(TimeSpan.FromSeconds(10)));
+          Assert.NotNull(rates.Take(TimeSpan.FromSeconds(5)));
+          Assert.NotNull(rates.Take(TimeSpan.FromSeconds(5)));
+          Assert.False(((IRegisterForTransferRate)Source).UnregisterFromSource(failing));
+        }
+        finally {
+          ((IRegisterForTransferRate)Source).UnregisterFromSource(handler);
+          ((IRegisterForTransferRate)Source).UnregisterFromSource(failing);
+          ((IConnectionChanged)Source).NoConnection(TransferRate_Source.notConnected);
+        }
+      }
+    }
+
+    [Fact]
     public void UnregisteringAnUnknownHandlerReportsFalseAndNoHandlerIsCalledAfterwards() {
       BwInfoHandler never = (up, down, interval, src) => { };
       Assert.False(((IRegisterForTransferRate)Source).UnregisterFromSource(never));
