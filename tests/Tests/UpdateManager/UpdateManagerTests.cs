@@ -173,6 +173,46 @@ namespace Tests.UpdateManagerTests {
     }
 
     [Fact]
+    public void AHotspotDBCheckWithNoUpdateDueLeavesTheNextDueUpdateReportingItsResult() {
+      string hsdbDir = HotspotDB.DataFolder;
+      if (Directory.Exists(hsdbDir))
+        Directory.Delete(hsdbDir, true);
+      WithUpdateServer(server => {
+        var app = new AppSignal { Initial = false };
+        var settings = new Settings {
+          HotSpotSettingsAutoUpdate = true,
+          HotSpotSettingsLastUpdateCheck = DateTime.Now.AddDays(-2),
+          HSDBUpdateNextLoadInterval = 7,
+        };
+        var usage = new Usage { LastProgramUsedDorroLor = DateTime.Now };
+        INetAvailManager manager = INetAvailManager.Create(app);
+        manager.Init(usage, settings, settings, new PushSignal());
+        manager.SwitchUsedDorrolorComponent(false);
+        try {
+          // two of seven days: this check starts no update
+          manager.ActivateHSDBUpdateComponent();
+          manager.SignalInetAvailState(true);
+          for (int i = 0; i < 300 && manager.GetPendingComponents().Contains("HSDBUpdate"); i++)
+            Thread.Sleep(100);
+          Assert.DoesNotContain("HSDBUpdate", manager.GetPendingComponents());
+          Thread.Sleep(1000);
+
+          DateTime start = DateTime.Now;
+          settings.HotSpotSettingsLastUpdateCheck = DateTime.Now.AddDays(-10);
+          manager.ActivateHSDBUpdateComponent();
+          manager.SignalInetAvailState(true);
+          for (int i = 0; i < 300 && settings.HotSpotSettingsLastUpdateCheck < start; i++)
+            Thread.Sleep(100);
+          Assert.True(settings.HotSpotSettingsLastUpdateCheck >= start);
+          Assert.Equal(14u, settings.HSDBUpdateNextLoadInterval);
+        } finally {
+          manager.SignalInetAvailState(false);
+          manager.Cleanup();
+        }
+      });
+    }
+
+    [Fact]
     public void UpdateCheckIntervalStartsTheClockWaitsTheDaysAndResetsOnATimeShift() {
       var update = new Update();
       var settings = new Settings { UpdateNextLoadInterval = 7 };
