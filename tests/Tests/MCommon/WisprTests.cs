@@ -46,5 +46,11 @@ namespace Tests.MCommon {
       Assert.False(parser.ParseXMLContent("<html>no wispr here"));
       Assert.False(parser.ParseXMLContent(Page("<Proxy><MessageType>100</MessageType></Proxy>")));
     }
+
+    [Fact]
+    public void Parser_PlainPortalPage_IsNoPacket() {
+      // a well-formed page whose first node carries plain text, not the gateway XML
+      Assert.False(new TalvoZoWISPrParser().ParseXMLContent("<html><body>Welcome to the hotspot</body></html>"));
+    }
   }
 }
