@@ -60,14 +60,19 @@ namespace Tests.MCommon {
             "<AccessProcedure>1.0</AccessProcedure><AccessLocation>cafe</AccessLocation><LocationName>Cafe</LocationName>" +
             "<LoginURL>" + _base + "login</LoginURL><MessageType>100</MessageType><ResponseCode>0</ResponseCode>" +
             "</Redirect></WISPAccessGatewayParam>--><body>Login</body></html>");
-        } else if (path == "/start") {
+        } else if (path == "/start" || path == "/start-direct") {
+          string login = path == "/start" ? "login" : "login-direct";
           Reply(ctx, 200, Wispr("<Redirect><AccessProcedure>1.0</AccessProcedure><AccessLocation>cafe</AccessLocation>" +
-            "<LocationName>Cafe</LocationName><LoginURL>" + _base + "login?res=login&amp;uamip=10.0.0.1</LoginURL>" +
+            "<LocationName>Cafe</LocationName><LoginURL>" + _base + login + "?res=login&amp;uamip=10.0.0.1</LoginURL>" +
             "<AbortLoginURL>" + _base + "abort</AbortLoginURL><MessageType>100</MessageType><ResponseCode>0</ResponseCode></Redirect>"));
         } else if (path == "/login") {
           bool ok = body.Contains("UserName=alice%40example") && body.Contains("Password=s%26cret");
           ctx.Response.RedirectLocation = _base + (ok ? "status/ok" : "status/denied");
           Reply(ctx, 302, string.Empty);
+        } else if (path == "/login-direct") {
+          // this portal answers the credentials itself, without a redirect to a status page
+          Reply(ctx, 200, Wispr("<AuthenticationPollReply><MessageType>140</MessageType><ResponseCode>100</ResponseCode>" +
+            "<ReplyMessage>No such user</ReplyMessage><FONResponseCode>902</FONResponseCode></AuthenticationPollReply>"));
         } else if (path == "/status/ok") {
           Reply(ctx, 200, Wispr("<AuthenticationPollReply><MessageType>140</MessageType><ResponseCode>50</ResponseCode>" +
             "<ReplyMessage>Welcome</ReplyMessage><LogoffURL>" + _base + "logoff</LogoffURL></AuthenticationPollReply>"));
@@ -111,6 +116,15 @@ namespace Tests.MCommon {
       string text;
       Assert.Equal(WLANERRES.SELROLIA_FON_LOGINFAILED_902_USER_NOT_FOUND, auth.GetAuthenticateError(out text));
       Assert.Equal("No such user", text);
+      Assert.False(auth.IsLoginCompleted());
+    }
+
+    [Fact]
+    public void FonLogin_RefusedInTheLoginAnswer_IsNoLogin() {
+      var auth = new TkFONWISPrAuth(new HttpSession());
+      Assert.Equal(WLANERRES.NONE, auth.GetLoginAction(_base + "start-direct"));
+      auth.SetCredentials("mallory", "guess");
+      Assert.Equal(WLANERRES.SELROLIA_FON_LOGINFAILED_902_USER_NOT_FOUND, auth.Login());
       Assert.False(auth.IsLoginCompleted());
     }
 
