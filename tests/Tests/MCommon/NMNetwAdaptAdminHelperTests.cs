@@ -58,5 +58,20 @@ namespace Tests.MCommon {
     public void MissingHelper_GivesExeNotFound() {
       Assert.Equal(NMNetwAdaptAdmin_ReturnValues.ExeNotFound, NMNetwAdaptAdminHelper.EnableNWAdapter(false, "{G}"));
     }
+
+    [Fact]
+    public void HelperThatCannotStart_GivesUnknownFailure() {
+      // the helper's name is found but cannot be run: the start fails with access denied
+      string dir = Path.Combine(Path.GetTempPath(), "nmadmin_" + Guid.NewGuid().ToString("N"));
+      Directory.CreateDirectory(Path.Combine(dir, "OnlineManager_Adapter_Verwaltung"));
+      string path = Environment.GetEnvironmentVariable("PATH");
+      Environment.SetEnvironmentVariable("PATH", dir + Path.PathSeparator + path);
+      try {
+        Assert.Equal(NMNetwAdaptAdmin_ReturnValues.Unknown_Failure, NMNetwAdaptAdminHelper.EnableNWAdapterDHCP(false, "{G}"));
+      } finally {
+        Environment.SetEnvironmentVariable("PATH", path);
+        Directory.Delete(dir, true);
+      }
+    }
   }
 }
