@@ -115,7 +115,7 @@ namespace ObmeRia.MView
       this.Type = ( wlanbssid.IsHotspot ? VMWLanBssidType.TMobHS : VMWLanBssidType.WLanAP );
       this.EncType = ConverterWLanBssidEncType2Image.ConvertCMIOB_WLanBssidEncryptType2WLANBssidEncType( wlanbssid.EncryptType );
       this.Rssi = wlanbssid.Rssi;
-      this.ProfileExists = ( 0 < wlanbssid.ProfileName.Length );
+      this.ProfileExists = !string.IsNullOrEmpty( wlanbssid.ProfileName );
 
       this.IsWPSAvailable           = wlanbssid.IsWPSAvailable;
       }
