@@ -54,7 +54,7 @@ namespace BELVOLIA.Shared.MView
 
             if (bssid != null)
             {
-                ProfileExists = (bssid.ProfileName.Length > 0);
+                ProfileExists = !string.IsNullOrEmpty(bssid.ProfileName);
                 ProfileName = bssid.ProfileName;
                 ssid = bssid.Ssid;
                 // AdapterGuid is a value type here, so its string is never empty and the
