@@ -4,6 +4,7 @@ using System.Linq;
 using System.Net;
 using System.Threading;
 using Fendavel.MInfraIS2.Info;
+using Fendavel.MSystemHlp.Container;
 using Fendavel.MSystemHlp.Ras;
 using ObmeRia;
 using ObmeRia.Model;
@@ -162,6 +163,21 @@ namespace Tests.ObmeRia {
       changed.Subscriptions = new[] { "a", "c" };
       Assert.False(shown.VMDViewRelevantEquals(new VMDMobileVolumeData(changed)));
       Assert.False(shown.VMDViewRelevantEquals(new VMDMobileVolumeData(Volume(PassStage.ReducedSpeed))));
+    }
+
+    [Fact]
+    public void AScannedAccessPointWithoutProfileIsListedAsSuch() {
+      // as the WLAN lists (030 WlanConnectionsHelper, 044 access point list) show a scan: the scanner sends no profile name
+      CMIOB_WLanBssid scanned = new CMIOB_WLanBssid(new MACAddress(new byte[] { 2, 0, 0, 0, 0x0A, 1 }), "dev") { Ssid = "Cafe", ProfileName = null };
+      VMDConnection conn = new VMDConnection();
+      conn.FillFromCMIOB_WLanBssid(scanned);
+      Assert.Equal("Cafe", conn.Name);
+      Assert.False(conn.WLanProfileExists);
+
+      VMDWLanBssid ap = new VMDWLanBssid();
+      ap.FillFromCMIOB_WLanBssid(scanned);
+      Assert.Equal("Cafe", ap.ProfileName);
+      Assert.False(ap.ProfileExists);
     }
   }
 }
