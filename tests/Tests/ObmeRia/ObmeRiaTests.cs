@@ -179,5 +179,14 @@ namespace Tests.ObmeRia {
       Assert.Equal("Cafe", ap.ProfileName);
       Assert.False(ap.ProfileExists);
     }
+
+    [Fact]
+    public void AMobileVolumeWithoutInitialVolumeHasNoPercentage() {
+      MobileVolumeData data = Volume(PassStage.FullSpeed);
+      data.UsedPercentage = -1;
+      data.InitialVolume = 0;
+      data.UsedVolume = 1024;
+      Assert.Equal(-1, new VMDMobileVolumeData(data).GetUsedPercentage());
+    }
   }
 }
