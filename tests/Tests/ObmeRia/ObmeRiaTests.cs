@@ -188,5 +188,17 @@ namespace Tests.ObmeRia {
       data.UsedVolume = 1024;
       Assert.Equal(-1, new VMDMobileVolumeData(data).GetUsedPercentage());
     }
+
+    [Fact]
+    public void ANewCutOffChargeReachesTheView() {
+      // as the main state (034 VMLOM2bMainManagement) publishes a clone only when it differs from the shown state
+      VMDMain_Managing shown = new VMDMain_Managing { IsCutOff = true, CutOff_LastPassName = "Day Flat", CutOff_TotalChargeStr = "4,95 EUR" };
+      VMDMain_Managing next = shown.Clone();
+      Assert.Equal("4,95 EUR", next.CutOff_TotalChargeStr);
+      Assert.True(next.VMDViewRelevantEquals(shown));
+
+      next.CutOff_TotalChargeStr = "9,90 EUR";
+      Assert.False(next.VMDViewRelevantEquals(shown));
+    }
   }
 }
