@@ -35,14 +35,13 @@ namespace DlgManagerNS
         }
 
         /// <summary>
-        /// Init's return value is ignored; Cleanup always runs after the modal dialog closes.
+        /// The dialog is shown only when Init succeeds; Cleanup always runs.
         /// </summary>
         static public DlgConnectionStatisticsResult Show(Window owner)
         {
             DlgConnectionStatisticsResult result = DlgConnectionStatisticsResult.None;
             DlgConnectionStatistics dlg = new DlgConnectionStatistics(owner);
-            dlg.Init();
-            result = dlg.ShowDialog();
+            if (dlg.Init()) result = dlg.ShowDialog();
             dlg.Cleanup();
             return result;
         }

@@ -38,9 +38,8 @@ namespace DlgManagerNS
         {
             CreateOwnShareResult result = CreateOwnShareResult.None;
             DlgCreateOwnShare dlg = new DlgCreateOwnShare(owner);
-            // Init's return value is ignored; None is returned if the dialog sets no result.
-            dlg.Init();
-            result = dlg.ShowDialog();
+            // None is returned if Init fails or the dialog sets no result.
+            if (dlg.Init()) result = dlg.ShowDialog();
             dlg.Cleanup();
             return result;
         }

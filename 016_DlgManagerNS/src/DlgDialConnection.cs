@@ -54,8 +54,7 @@ namespace DlgManagerNS
         {
             var dlg = new DlgDialConnection(owner);
             dlg.SetConnectionType(connType);
-            dlg.Init();
-            var result = dlg.ShowDialog();
+            var result = dlg.Init() ? dlg.ShowDialog() : DlgDialConnectionResult.None;
             connectionToDial = dlg.GetConnectionToDial();
             dlg.Cleanup();
             return result;

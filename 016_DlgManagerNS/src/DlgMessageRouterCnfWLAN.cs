@@ -63,8 +63,7 @@ namespace DlgManagerNS
             MessageBoxResult result = MessageBoxResult.None;
             DlgMessageRouterCnfWLAN dlg = new DlgMessageRouterCnfWLAN(owner);
             dlg.SetErrorMessage(title, message, msgBoxButton, msgBoxImage, profileToWrite);
-            dlg.Init();
-            result = dlg.ShowDialog();
+            if (dlg.Init()) result = dlg.ShowDialog();
             dlg.Cleanup();
             return result;
         }

@@ -37,12 +37,11 @@ namespace DlgManagerNS
 
         static public DlgOM_om_exit_overlayResult Show(Window owner)
         {
-            // Overwritten by ShowDialog below; Init's return value is ignored, so the dialog is
-            // shown even if Init fails.
+            // Overwritten by ShowDialog below; it stays Canceled when Init fails and no dialog is
+            // shown.
             DlgOM_om_exit_overlayResult result = DlgOM_om_exit_overlayResult.Canceled;
             DlgOM_om_exit_overlay dlg = new DlgOM_om_exit_overlay(owner);
-            dlg.Init();
-            result = dlg.ShowDialog();
+            if (dlg.Init()) result = dlg.ShowDialog();
             dlg.Cleanup();
             return result;
         }

@@ -54,8 +54,7 @@ namespace DlgManagerNS
             _parameter = new DlgRouterWiringImagesParameter();
             _parameter.WiringImage = _wiringImage;
             _dlgManager = new DlgManager(owner, _parameter);
-            Init();
-            ShowDialog(WindowStartupLocation.CenterScreen);
+            if (Init()) ShowDialog(WindowStartupLocation.CenterScreen);
             // Cleanup runs before ClosedState is read, so the result container must still be
             // readable after cleanup.
             Cleanup();

@@ -36,15 +36,14 @@ namespace DlgManagerNS
         }
 
         /// <summary>
-        /// Runs create, Init, show, Cleanup in that order; Init's return value is ignored, and None
-        /// is returned if the dialog sets no result.
+        /// Runs create, Init, show, Cleanup in that order; None is returned if Init fails or the
+        /// dialog sets no result.
         /// </summary>
         static public DlgRouterWiringSelectorResult Show(Window owner, bool isConnectionToRouterWLAN)
         {
             DlgRouterWiringSelectorResult result = DlgRouterWiringSelectorResult.None;
             DlgRouterWiringSelector dlg = new DlgRouterWiringSelector(owner, isConnectionToRouterWLAN);
-            dlg.Init();
-            result = dlg.ShowDialog();
+            if (dlg.Init()) result = dlg.ShowDialog();
             dlg.Cleanup();
             return result;
         }

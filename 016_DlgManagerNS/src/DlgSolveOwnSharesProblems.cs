@@ -36,10 +36,8 @@ namespace DlgManagerNS
         {
             SolveOwnSharesProblemsResult result = SolveOwnSharesProblemsResult.None;
             DlgSolveOwnSharesProblems dlg = new DlgSolveOwnSharesProblems(owner);
-            // Init's return value is ignored, so the dialog is shown even if Init fails; Cleanup
-            // always follows.
-            dlg.Init();
-            result = dlg.ShowDialog();
+            // The dialog is shown only when Init succeeds; Cleanup always follows.
+            if (dlg.Init()) result = dlg.ShowDialog();
             dlg.Cleanup();
             return result;
         }

@@ -77,10 +77,9 @@ namespace DlgManagerNS
 
         MessageBox msgBox = new MessageBox(owner);
         msgBox.SetErrorMessage(title, message, (OM2MessageBoxButton)msgBoxButton, msgBoxImage);
-        // The result of Init is ignored; the dialog is shown even if Init fails and then gives
-        // None.
-        msgBox.Init();
-        rc = msgBox.ShowDialog(); // show error message to the user
+        // The dialog is shown only when Init succeeds; otherwise None is returned.
+        if (msgBox.Init())
+            rc = msgBox.ShowDialog(); // show error message to the user
         // Cleanup runs after the result is read, and not at all if ShowDialog throws.
         msgBox.Cleanup();
 
@@ -92,8 +91,8 @@ namespace DlgManagerNS
 
         MessageBox msgBox = new MessageBox(owner);
         msgBox.SetErrorMessage(title, message, msgBoxButton, msgBoxImage);
-        msgBox.Init();
-        rc = msgBox.ShowDialog(); // show error message to the user
+        if (msgBox.Init())
+            rc = msgBox.ShowDialog(); // show error message to the user
         msgBox.Cleanup();
 
         return rc;

@@ -711,9 +711,7 @@ namespace BELVOLIA.Pages.PageNetworkOverview
         internal void OnCMDChangeDescription(VMDNetworkDevice clickedNetworkDevice)
         {
             var dlg = new DlgEditNetworkDevice(this.SafeOwner(), clickedNetworkDevice);
-            var init = dlg.Init();
-
-            var dlgresult = dlg.ShowDialog();
+            var dlgresult = dlg.Init() ? dlg.ShowDialog() : DlgEditNetworkDeviceResult.None;
             if (dlgresult == DlgEditNetworkDeviceResult.OK && dlg.GetUserChangedValue() == true)
             {
                 var success = SetUserInfos(clickedNetworkDevice.BaseObID, clickedNetworkDevice.CMIOBObjectType, dlg.GetResultDescription(), dlg.GetResultUserInfoIconIndex());
