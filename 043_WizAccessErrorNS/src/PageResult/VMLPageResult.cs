@@ -127,8 +127,9 @@ namespace WizAccessErrorNS.PageResult
         Fendavel.MInfraIS2.Info.CMIOB_Connection connection;
         Fendavel.MInfraIS2.Info.CMIOB_IPMac r0;
         bool isLastActiveRouter;
-        // The adapter out value is compared below only when gwFound is true.
-        bool gwFound = this._misMain.GetActiveDefaultGatewayInfo(out RouterIP, out adapter, out connection, out r0, out isLastActiveRouter);
+        // The adapter out value is compared below only when gwFound is true, which needs the
+        // gateway's adapter to be reported too.
+        bool gwFound = this._misMain.GetActiveDefaultGatewayInfo(out RouterIP, out adapter, out connection, out r0, out isLastActiveRouter) && adapter != null;
 
         foreach (Fendavel.MInfraIS2.Info.CMIOB_Adapter adapterRef in adapterLst)
         {

@@ -88,9 +88,8 @@ namespace WizAccessErrorNS.Shared.MView
                 // on the result page.
                 if (current_TR64Router._Visibility == Fendavel.MInfraIS2.Info.Visibility.Detected)
                 {
-                    // injectEthAdapter is dereferenced with no null check, so a router without an
-                    // active adapter throws here.
-                    if (injectEthAdapter.DeviceID == current_TR64Router.DeviceIDAdapterLastSeen_Ref)
+                    // Without a reported gateway adapter the router counts as seen on another one.
+                    if (injectEthAdapter != null && injectEthAdapter.DeviceID == current_TR64Router.DeviceIDAdapterLastSeen_Ref)
                     {
                         bRes = SetActivePage((int)PageIDWizAccessError.PageSolution, false);
                     }
