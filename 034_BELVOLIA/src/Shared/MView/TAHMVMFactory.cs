@@ -431,6 +431,7 @@ namespace BELVOLIA.Shared.MView
             // A new manager replaces any previous one on each call. It must exist before
             // CurrentLanguage is set below, because the setter reads dictionaries through it.
             LanguageResourceManager = new LanguageResourceManager<LORRAVEXLanguageResourceContainer>();
+            _currentLanguage = null;
 
             if (!HelperDesignTime.IsInDesignTime)
             {

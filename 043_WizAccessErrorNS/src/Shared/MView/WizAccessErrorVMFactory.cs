@@ -188,6 +188,7 @@ namespace WizAccessErrorNS.Shared.MView
         public void ReadResourceDLL()
         {
             LanguageResourceManager = new LanguageResourceManager<WizAccessErrorResourceContainer>();
+            _currentLanguage = null;
             if (HelperDesignTime.IsInDesignTime == false)
             {
                 // German is the default language. At design time no culture is set, so no

@@ -558,6 +558,7 @@ namespace WizConnectionNS.Shared.MView
         public void ReadResourceDLL()
         {
             LanguageResourceManager = new LanguageResourceManager<WizConnectionResourceContainer>();
+            _currentLanguage = null;
             // In the designer no language is set, so no dictionaries are read and CurrentLanguage
             // stays null.
             if (HelperDesignTime.IsInDesignTime == false)

@@ -256,6 +256,7 @@ namespace WizFWUpdateNS.Shared.MView
 			// The manager must be created before CurrentLanguage is set, since the setter reads
 			// the dictionaries through it.
 			LanguageResourceManager = new LanguageResourceManager<WizFWUpdateResourceContainer>();
+			_currentLanguage = null;
 			if (!HelperDesignTime.IsInDesignTime)
 			{
 				// The starting language is fixed to German; in design time no dictionaries are

@@ -170,6 +170,7 @@ namespace WizOM2b_ConnectionNS.Shared.MView
             // The manager is created on every call, even at design time, before any language is
             // set.
             LanguageResourceManager = new LanguageResourceManager<WizOM2b_ConnectionResourceContainer>();
+            _currentLanguage = null;
             if (!ObmeRia.MView.Helper.HelperDesignTime.IsInDesignTime)
             {
                 // German is set only at run time; the designer keeps no language, and dictionaries
