@@ -130,7 +130,7 @@ namespace DlgManagerNS.Pages.PageDlgMessageRouterCnfWLAN
                 if (opRb != Fendavel.MSystemHlp.OS.SystemErrorCodes.ERROR_SUCCESS)
                 {
                     string msg = String.Format("Das WLAN-Datenprofil konnte nicht erzeugt werden.\n\n(Fehlercode {0})", opRb);
-                    System.Windows.MessageBox.Show(SafeOwner(), "Verbindungsassistent", msg, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
+                    System.Windows.MessageBox.Show(SafeOwner(), msg, "Verbindungsassistent", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
                 }
             }
         }
