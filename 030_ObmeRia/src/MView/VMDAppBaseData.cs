@@ -41,9 +41,14 @@ namespace ObmeRia.MView
 
     public decimal GetInstallVersionDecimal()
     {
-      // Parsing uses the invariant culture, so "1.5" reads as 1.5 on any system locale; a null
-      // InstallVersion throws ArgumentNullException and a non-numeric one throws FormatException.
-      return decimal.Parse(InstallVersion, NumberFormatInfo.InvariantInfo);
+      // Parsing uses the invariant culture, so "1.5" reads as 1.5 on any system locale; a third
+      // part is left out, so "1.2.3" reads as 1.2. A null InstallVersion throws
+      // ArgumentNullException and a non-numeric one throws FormatException.
+      string version = InstallVersion;
+      int second = version == null ? -1 : version.IndexOf('.', version.IndexOf('.') + 1);
+      if (second >= 0)
+        version = version.Substring(0, second);
+      return decimal.Parse(version, NumberFormatInfo.InvariantInfo);
     }
 
 
