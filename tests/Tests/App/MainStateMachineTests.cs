@@ -26,6 +26,7 @@ namespace Tests.App {
       { AsyncMain_State.SplashScreen, new State_SplashScreen() },
       { AsyncMain_State.Loading, new State_Loading() },
       { AsyncMain_State.Online, new State_Online() },
+      { AsyncMain_State.SpeedportManagement, new State_SpeedportManagement() },
     };
 
     static State_SignalsBase In(Context c) { return States[c.CurrentState]; }
@@ -59,6 +60,12 @@ namespace Tests.App {
     public void StatusButtonAlwaysLeavesLoading() {
       var c = new Context { CurrentState = AsyncMain_State.Loading };
       Assert.Equal(AsyncMain_State.Offline, In(c).Switch2Status(c));
+    }
+
+    [Fact]
+    public void StatusButtonLeavesRouterManagementOnceTheRouterIsGone() {
+      var c = new Context { CurrentState = AsyncMain_State.SpeedportManagement, OnlineNoSpeedport = true };
+      Assert.Equal(AsyncMain_State.Online, In(c).Switch2Status(c));
     }
   }
 }
