@@ -28,6 +28,12 @@ namespace Tests.App {
     }
 
     [Fact]
+    public void VolumeWarningNamesTheShareThatIsLeft() {
+      SELROLIAApollo_VolumeNotification warning = NotificationCreator.CreateSELROLIAApollo_Volume_SpeedWarningNotification(85, "Pass");
+      Assert.Contains(" 15%", warning.HeaderString);
+    }
+
+    [Fact]
     public void PushLinkNamesItsPageOrNothing() {
       Assert.Equal(PageIDApp.PageOM2b_feedback, PushInfoCommandLinkInternal2PageIDApp.GetPageIDForNotificationCommandLinkInternal("OM2b_feedback"));
       Assert.Equal(PageIDApp.Card_MeinSpeedport_Devices, PushInfoCommandLinkInternal2PageIDApp.GetPageIDForNotificationCommandLinkInternalSub("cardMeinSpeedport_Network_Devices"));
