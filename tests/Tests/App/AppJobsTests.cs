@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
 using System.Threading;
@@ -105,6 +106,25 @@ namespace Tests.App {
       VMDConnection c;
       Assert.Equal(DlgDialConnectionType.None, new DialConnection().Check4Dial(null, out c));
       Assert.Null(c);
+    }
+  }
+
+  /// <summary>The setup data (AppBaseData.ini) the program reads at its start.</summary>
+  [Collection("ProcessWide")] // AppBaseIniData.Load sets the process-wide setup data
+  public class AppBaseDataTests {
+    [Fact]
+    public void SetupIniIsReadAsWritten() {
+      string ini = Path.Combine(Path.GetTempPath(), "appbase-" + Guid.NewGuid().ToString("N") + ".ini");
+      File.WriteAllLines(ini, new[] { "[General]", "Version=1.2.3", "Silent=yes", "Upgrade=no" });
+      try {
+        Fendavel.MSystemHlp.AppBaseIniData.Load(ini);
+        Assert.Equal(1.2m, AppBaseData.GetInstallVersionDecimal());
+        Assert.True(AppBaseData.Silent);
+        Assert.False(AppBaseData.Upgrade);
+      }
+      finally {
+        File.Delete(ini);
+      }
     }
   }
 }
