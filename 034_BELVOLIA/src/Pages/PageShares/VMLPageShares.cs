@@ -1607,6 +1607,9 @@ namespace BELVOLIA.Pages.PageShares {
         void _completeListNetworkSharesRefreshTimer_Refresh(object sender, EventArgs e) {
             if (this._guiDispatcher != null) {
                 DispatcherOperation dispatcherOperation = this._guiDispatcher.BeginInvoke(DispatcherPriority.Normal, new DispatcherOperationCallback(delegate(object a) {
+                    if (this._completeListNetworkSharesRefreshTimer == null) {
+                        return null;
+                    }
                     this._visualStateCache = this.VisualStateSave();
                     bool b = this.UpdateNetworkSharesList();
                     this._completeListNetworkSharesRefreshTimer.RefreshNeeded = false;
