@@ -53,6 +53,10 @@ namespace BELVOLIA.OM2bPages.PageOM2b_Loading
             {
                 _guiDispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new System.Windows.Threading.DispatcherOperationCallback(delegate(object arg)
                 {
+                    if (_progressBarRefreshTimer == null)
+                    {
+                        return null;
+                    }
                     // Re-arms the timer for the next tick; PrepareClosePage clears it to stop
                     // ticking.
                     _progressBarRefreshTimer.RefreshNeeded = true;
