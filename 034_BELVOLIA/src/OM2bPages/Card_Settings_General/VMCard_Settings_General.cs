@@ -95,11 +95,10 @@ namespace BELVOLIA.OM2bPages.Card_Settings_General
 
         internal void ShowDeskbandChanged()
         {
-            // The flag is flipped first, so the logic layer gets the negated new value, which
-            // equals the value before the click. Example: false becomes true, and false is passed
-            // on.
+            // The flag is flipped first, and the logic layer gets the new value. Example: false
+            // becomes true, and true is passed on.
             isBandwidth_IsChecked.Value = !isBandwidth_IsChecked.Value;
-            this.vml.ShowDeskbandChanged(!isBandwidth_IsChecked.Value);
+            this.vml.ShowDeskbandChanged(isBandwidth_IsChecked.Value);
         }
 
         public MViewType<OM2ListItemSettings> NotificationItem { get; set; }
