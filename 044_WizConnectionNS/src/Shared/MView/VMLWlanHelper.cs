@@ -287,6 +287,10 @@ namespace WizConnectionNS.Shared.MView
                 var sMessageString = string.Format("Fehler in der internen Verarbeitung: Für das Speichern muss ein Profilname angegeben werden.");
                 DlgManagerNS.MessageBox.Show(ParentWindow, "Verbindungsassistent", sMessageString, MessageBoxButton.OK, MessageBoxImage.Hand);
             }
+            if (string.IsNullOrEmpty(actProfName))
+            {
+                return retVal;
+            }
             if (string.IsNullOrEmpty(rename2ProfName))
             {
                 rename2ProfName = actProfName;
