@@ -154,9 +154,10 @@ namespace TRtrAgentI2
 			{
 				// Connected counts only when the seventh character of m_ProvisioningCode is
 				// neither "C" nor "D"; otherwise it is reported as UNCONFIGURED. A null code or
-				// one shorter than seven characters throws.
-				if ((m_ProvisioningCode.Substring(6, 1) != "C") &&
-					(m_ProvisioningCode.Substring(6, 1) != "D"))
+				// one shorter than seven characters has no such character.
+				string accessCode = (m_ProvisioningCode != null && m_ProvisioningCode.Length > 6) ? m_ProvisioningCode.Substring(6, 1) : null;
+				if ((accessCode != "C") &&
+					(accessCode != "D"))
 				{
 					res = RTR_CONNECTION_STATUS.CONNECTED;
 					m_bIsWANConnected = true;
