@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
 using System.Threading;
@@ -10,7 +12,9 @@ using BELVOLIA.Shared.View.Helper;
 using BELVOLIA.Shared;
 using BELVOLIA.Shared.Model;
 using BELVOLIA.Shared.Model.StateMachine;
+using BELVOLIA.Shared.MView;
 using DlgManagerNS;
+using Fendavel.MInfraIS2.Info;
 using ObmeRia.Model;
 using ObmeRia.MView;
 using Xunit;
@@ -106,6 +110,20 @@ namespace Tests.App {
       VMDConnection c;
       Assert.Equal(DlgDialConnectionType.None, new DialConnection().Check4Dial(null, out c));
       Assert.Null(c);
+    }
+
+    [Fact]
+    public void AHotspotOfNoKnownKindLeavesTheOtherWlansInTheList() {
+      // the WLAN list of the main state: a hotspot whose SSID names no fake hotspot kind gets no entry
+      var bssids = new[] {
+        new CMIOB_WLanBssid { Ssid = "Cafe", IsHotspot = true, isSignaled = true, Visibility = Visibility.Detected },
+        new CMIOB_WLanBssid { Ssid = "Home", isSignaled = true, Visibility = Visibility.Detected },
+      };
+      var args = new object[] { bssids, null, null, null, null, false, false, false, false };
+      var list = (List<VMDConnection>)typeof(VMLOM2bMainManagement).GetMethod("CreateWlanConnectoids", BindingFlags.NonPublic | BindingFlags.Instance)
+        .Invoke(VMLOM2bMainManagement.GetInstance(), args);
+      Assert.Equal(new[] { "Home" }, list.Select(e => e.WLANSSID).ToArray());
+      Assert.True((bool)args[5]);
     }
   }
 
