@@ -162,6 +162,15 @@ namespace Tests.Router
         }
 
         [Fact]
+        public void TRtrAgentI2StatusOfAConnectedRouterWithoutProvisioningCode()
+        {
+            // the router scan writes this state for every status it reads; an empty code has no C or D access character
+            TR64I2StatusResult status = new TR64I2StatusResult { m_ConnectionStatusPPP = "Connected", m_ProvisioningCode = "" };
+            Assert.Equal(TRtrAgentI2.RTR_CONNECTION_STATUS.CONNECTED, status.GetPPPConnectionState());
+            Assert.True(status.m_bIsWANConnected);
+        }
+
+        [Fact]
         public void TRtrAgentTakesTheRouterItsDiscoveryHandsOn()
         {
             // what FindSSDP4Mac does with a router the native SSDP search found: the device layer must find every
