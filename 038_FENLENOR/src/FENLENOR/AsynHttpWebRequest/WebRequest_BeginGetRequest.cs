@@ -68,8 +68,15 @@ namespace FENLENOR.AsynHttpWebRequest
                 else if (0 == nResult)
                    {
                        // On break the async operation is still ended and its stream closed, but
-                       // m_allReqDone is not set.
-                       myRequestState.request.EndGetRequestStream(asyncResult).Close();
+                       // m_allReqDone is not set; a failure of the cancelled request is only logged.
+                       try
+                          {
+                            myRequestState.request.EndGetRequestStream(asyncResult).Close();
+                          }
+                       catch (Exception e)
+                          {
+                            CHTTPSOAPWebProxy.logstring("Exception in WriteCallBack. Typ of Exception: " + e.GetType().ToString() + " : " + e.Message);
+                          }
                        CHTTPSOAPWebProxy.logstring(" AsynHttpWebResponse:  RespCallback break event detected exit without cleanup, thread breaked");
                    }
            } // method WriteCallBack
