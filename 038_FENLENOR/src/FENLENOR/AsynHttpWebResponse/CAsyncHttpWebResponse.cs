@@ -29,6 +29,8 @@ namespace FENLENOR.AsynHttpWebResponse
 
         public Exception eException;
 
+        public Decoder decoder = Encoding.UTF8.GetDecoder();
+
         /// <summary>
         /// Breakhandler ist gesetzt, wenn eine Aktion verworfen werden soll
         /// </summary>

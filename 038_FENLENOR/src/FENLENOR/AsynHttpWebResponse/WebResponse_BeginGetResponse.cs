@@ -102,10 +102,10 @@ namespace FENLENOR.AsynHttpWebResponse
                            {
                               try
                                  {
-                                    // Each chunk is decoded on its own, so a UTF-8 character split
-                                    // across two 1024-byte reads may decode wrongly at the
-                                    // boundary.
-                                    String s = Encoding.UTF8.GetString(myResponseState.bufferRead, 0, read);
+                                    // The decoder of the response keeps a UTF-8 character split
+                                    // across two 1024-byte reads until its last byte has come.
+                                    char[] chars = new char[myResponseState.decoder.GetCharCount(myResponseState.bufferRead, 0, read)];
+                                    String s = new String(chars, 0, myResponseState.decoder.GetChars(myResponseState.bufferRead, 0, read, chars, 0));
                                     myResponseState.ResponseData.Append(s);
                                     CHTTPSOAPWebProxy.logstring(s);
                                     IAsyncResult asynchronousResult = responseStream.BeginRead( myResponseState.bufferRead, 0, BUFFER_SIZE, new AsyncCallback(ReadCallBack), myResponseState);
@@ -113,7 +113,9 @@ namespace FENLENOR.AsynHttpWebResponse
                               catch (Exception e)      // log this exception
                                  {
                                     // Every exit path sets m_allDone, either at the end of the
-                                    // body or on error, so the waiting caller is always released.
+                                    // body or on error, so the waiting caller is always released;
+                                    // the error is kept, as the data read so far is not the whole body.
+                                    myResponseState.eException = e;
                                     myResponseState.m_allDone.Set();
                                     CHTTPSOAPWebProxy.logstring("expected Exception in ReadCallBack. Typ of Exception: " + e.GetType().ToString() + " : " + e.Message);
                                     responseStream.Close();     
