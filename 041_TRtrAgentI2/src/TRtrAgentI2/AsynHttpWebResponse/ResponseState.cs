@@ -19,6 +19,7 @@ namespace TRtrAgentI2.AsynHttpWebResponse
 		// Буфер для храниения данных
 		public StringBuilder ResponseData = null;
 		public byte[] bufferRead = null;
+		public Decoder decoder = Encoding.UTF8.GetDecoder();
 
 		// поток запроса
 		public WebRequest request = null;

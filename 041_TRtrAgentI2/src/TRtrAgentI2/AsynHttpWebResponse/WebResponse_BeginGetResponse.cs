@@ -88,9 +88,10 @@ namespace TRtrAgentI2.AsynHttpWebResponse
                 {
                     try 
                     {
-                        // Each chunk is decoded on its own, so a multi-byte UTF-8 character split
-                        // across two reads is not joined back together.
-                        String str1 = Encoding.UTF8.GetString(myResState.bufferRead, 0, read);
+                        // The decoder of the response keeps a multi-byte UTF-8 character split
+                        // across two reads until its last byte has come.
+                        char[] chars = new char[myResState.decoder.GetCharCount(myResState.bufferRead, 0, read)];
+                        String str1 = new String(chars, 0, myResState.decoder.GetChars(myResState.bufferRead, 0, read, chars, 0));
                         myResState.ResponseData.Append(str1);
 
                         // continue the reading operation
