@@ -21,7 +21,7 @@ namespace Fendavel.RtrAgent
 			m_objResponseState.request = objHTTPReq;
 
 			//set allDone
-			bool bInitRes = WebResponse_BeginGetResponse.allDone.Reset();
+			bool bInitRes = m_objResponseState.allDone.Reset();
 
 			// Make the call to Begin
 			IAsyncResult r = (IAsyncResult)objHTTPReq.BeginGetResponse(new AsyncCallback(WebResponse_BeginGetResponse.RespCallback), m_objResponseState);
@@ -30,10 +30,10 @@ namespace Fendavel.RtrAgent
 			{
 				{
 					ManualResetEvent[] aREvents = new ManualResetEvent[2];
-					aREvents[0] = WebResponse_BeginGetResponse.allDone;
+					aREvents[0] = m_objResponseState.allDone;
 					aREvents[1] = bEvent;
 					int threadId = WaitHandle.WaitAny(aREvents, 30000, false);
-					bool bCurrentState = WebResponse_BeginGetResponse.allDone.Reset();
+					bool bCurrentState = m_objResponseState.allDone.Reset();
 					bCurrentState = bEvent.Reset();
 				}
 			}

@@ -91,6 +91,7 @@ namespace Fendavel.RtrAgent
     public System.IO.Stream responseStream;
     public System.Exception eException;
     public System.Text.Decoder decoder = System.Text.Encoding.UTF8.GetDecoder();
+    public System.Threading.ManualResetEvent allDone = new System.Threading.ManualResetEvent(false);
     public ResponseState()
     {
       this.eException = null;
@@ -108,11 +109,6 @@ namespace Fendavel.RtrAgent
   {
 
     private System.Threading.ManualResetEvent resetEvent = null;
-
-    /// <summary>
-    /// Shared by every response and never reset here; overlapping requests signal the same event.
-    /// </summary>
-    public static System.Threading.ManualResetEvent allDone = new System.Threading.ManualResetEvent(false);
 
     public static int BUFFER_SIZE = 1024;
 
@@ -152,7 +148,7 @@ namespace Fendavel.RtrAgent
           ReadStream.Close();
 
         rState.eException = ex;
-        bool signaled = WebResponse_BeginGetResponse.allDone.Set();
+        bool signaled = rState.allDone.Set();
       }
     }
 
@@ -187,20 +183,20 @@ namespace Fendavel.RtrAgent
           {
             ReadStream.Close();
             rState.eException = ex;
-            WebResponse_BeginGetResponse.allDone.Set();
+            rState.allDone.Set();
           }
         }
         else 
         {
           ReadStream.Close();
-          bool signaled = WebResponse_BeginGetResponse.allDone.Set();
+          bool signaled = rState.allDone.Set();
         }
       }
       catch (System.Exception ex) 
       {
         ReadStream.Close();
         rState.eException = ex;
-        bool signaled = WebResponse_BeginGetResponse.allDone.Set();
+        bool signaled = rState.allDone.Set();
       }
     }
   }
