@@ -117,6 +117,13 @@ namespace FENLENOR
                 bool flag = MethodInParam.CreateXML(ref newNode, document3);
                 logstring("---------- xmlMessage.InnerXml" + newNode.OuterXml);
                 logstring("-------------------------");
+                if (!flag)
+                {
+                    // a parameter could not be written: the truncated request is not sent
+                    logstring("Invalid parameters filled\n");
+                    faults.eResult = TOTR64V2_MethodResponseFault.E_METHODRESULT.METHODRESULT_CLIENTERROR;
+                    return faults;
+                }
             }
             catch (Exception exception)
             {
