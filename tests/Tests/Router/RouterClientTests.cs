@@ -106,6 +106,15 @@ namespace Tests.Router
         }
 
         [Fact]
+        public void WebUIHostReadsTheRoutersWholePage()
+        {
+            // the web-UI dialers read the router's pages through getWebPage, which waits for the whole answer
+            System.IO.TextReader page = new WebUIHost(new ManualResetEvent(false)).getWebPage(_router.DescriptionUri);
+
+            Assert.Equal(Description(), page.ReadToEnd());
+        }
+
+        [Fact]
         public void TRtrAgentI2DetectsChecksPasswordAndReboots()
         {
             PhysicalAddress mac = PhysicalAddress.Parse("0200000000A1");
