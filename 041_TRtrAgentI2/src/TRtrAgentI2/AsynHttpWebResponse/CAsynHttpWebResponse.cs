@@ -57,9 +57,8 @@ namespace TRtrAgentI2.AsynHttpWebResponse
 			if (result != null)
 			{
 				int WaitHandle2WaitPrim;
-				// When the request completed synchronously, no wait happens and lErrorRequest
-				// keeps the caller's value.
-				if (result.IsCompleted == false)
+				// The wait runs even when the request reports completed, since the callback may
+				// still be reading the response body.
 				{
 					WaitHandle[] bHandles = new WaitHandle[2];
 					bHandles[0] = m_allDone;
