@@ -341,7 +341,7 @@ namespace Fendavel.RtrAgent
             // The flag is reset so that a section without a WAN status tag reports the WAN as not
             // connected.
             m_bIsWANConnected = false;
-            strAccessLine = webpage[i] as String;
+            strAccessLine = (i < webpage.Count) ? webpage[i] as String : null;
             i = i + 1;
             while (null != strAccessLine)
             {
@@ -500,7 +500,7 @@ namespace Fendavel.RtrAgent
             String strLong;
             String next;
 
-            next = webpage[i] as String;
+            next = (i < webpage.Count) ? webpage[i] as String : null;
             i = i + 1;
             if (null == next)
                 return (1);
