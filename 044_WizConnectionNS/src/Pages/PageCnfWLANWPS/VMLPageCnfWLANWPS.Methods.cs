@@ -276,9 +276,9 @@ namespace WizConnectionNS.Pages.PageCnfWLANWPS
       case VMDPageCnfWLANWPS.WPSResult.Error_NotSupported:
         return VMPageCnfWLANWPS.WPSDialogueNotifications.Error_NotSupported;
       case VMDPageCnfWLANWPS.WPSResult.Error_DeviceNotFound:
-        return VMPageCnfWLANWPS.WPSDialogueNotifications.Error_WPSAPNotDiscovered;
-      case VMDPageCnfWLANWPS.WPSResult.Error_WPSAPNotDiscovered:
         return VMPageCnfWLANWPS.WPSDialogueNotifications.Error_DeviceNotDiscovered;
+      case VMDPageCnfWLANWPS.WPSResult.Error_WPSAPNotDiscovered:
+        return VMPageCnfWLANWPS.WPSDialogueNotifications.Error_WPSAPNotDiscovered;
       case VMDPageCnfWLANWPS.WPSResult.Error_DeviceRemoved:
         return VMPageCnfWLANWPS.WPSDialogueNotifications.Error_DeviceRemoved;
       case VMDPageCnfWLANWPS.WPSResult.Error_WlanApi:
@@ -522,15 +522,14 @@ namespace WizConnectionNS.Pages.PageCnfWLANWPS
 
     void SpinWaitOnHAndles(object o, DoWorkEventArgs e)
     {
-      PrepareHandles();
-
       // WaitAny returns the index of the signalled handle, so the order of _waitHandles must match
-      // the Handles enum. On timeout the push-button wait is closed, and the WaitTimeout value is
-      // still cast into _handleNo, which then matches neither Worker nor Cancel.
+      // the Handles enum. On timeout the push-button wait is closed, and the run is treated as a
+      // cancel, so the worker thread is aborted.
       int hndl = WaitHandle.WaitAny(_waitHandles, _overall_dialog_timeout, false);
       if (hndl == WaitHandle.WaitTimeout)
       {
         _pbWait.Close();
+        hndl = (int)Handles.Cancel;
       }
 
       // StartConfig reads _handleNo after the dialog's worker returns. Only Cancel leads to
@@ -605,6 +604,7 @@ namespace WizConnectionNS.Pages.PageCnfWLANWPS
       bool retval = false;
 
       SetupProgressDialog();
+      PrepareHandles();
       StartWorkerThread();
       StartProgressDialogAndWait();
 
@@ -673,10 +673,10 @@ namespace WizConnectionNS.Pages.PageCnfWLANWPS
     EventWaitHandle[] _waitHandles = new EventWaitHandle[(uint)Handles.NumberHandles];
 
     /// <summary>
-    /// The overall wait is the push-button wait plus the WPS sync wait: 120000 + 20000 = 140000 ms.
-    /// Discovery's own 15000 ms is not added in.
+    /// The overall wait is the push-button wait plus the discovery wait plus the WPS sync wait:
+    /// 120000 + 15000 + 20000 = 155000 ms.
     /// </summary>
-    const int _overall_dialog_timeout = _wait_for_push_button_time_out + _time_to_wait_for_wps_sync_in_ms;
+    const int _overall_dialog_timeout = _wait_for_push_button_time_out + _time_to_wait_on_single_discovery_in_ms + _time_to_wait_for_wps_sync_in_ms;
 
     DlgTProgress _progressDialog = null;
 
