@@ -361,6 +361,8 @@ namespace WizConnectionNS.Pages.PageConnNew
                     // The outer break stops once a device has no match.
                     foreach (MSysHlp.Ras.RasDevInfo iDD in dialUpDeviceInfoArr)
                     {
+                        bIsDialUpAvailable = true;
+
                         foreach (CMIOB_RASEntry iRasEntry in iRASEntryArr)
                         {
                             // Seen entry
