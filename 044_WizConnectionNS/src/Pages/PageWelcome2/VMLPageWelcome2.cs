@@ -198,6 +198,7 @@ namespace WizConnectionNS.Pages.PageWelcome2
         {
             // Reset on each activation so a result from an earlier visit is not carried over.
             base.param.pageWelcomeINetAvailable = false;
+            base.param.pageWelcomeRouterInAAKModeAvailable = false;
 
             _PM.SetWizardButtons(VMLPageManagBase.PageManagWizButtonsFlags.wbuttNone);
             _PM.OnRealizeBottomButton(
