@@ -679,7 +679,7 @@ namespace WizConnectionNS.Shared.MView
 
                                     case WLanObleNorEncryption.WPAPSK:
                                         this.param.VMDPageCnfWLANProfileManual.EncType = WLanBssidFlatEncType.WPA_PSK;
-                                        this.param.VMDPageCnfWLANProfileManual.GivenNetzwerkschluessel = this.param.ImportedWlanRouterXMLProfile.WpaMixPskKeyMaterial;
+                                        this.param.VMDPageCnfWLANProfileManual.GivenNetzwerkschluessel = this.param.ImportedWlanRouterXMLProfile.WpaPskKeyMaterial;
                                         break;
 
                                     // Mixed WPA/WPA2 is entered as WPAPSK, using WpaPskKeyMaterial
