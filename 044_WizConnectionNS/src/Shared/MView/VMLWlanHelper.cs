@@ -414,7 +414,7 @@ namespace WizConnectionNS.Shared.MView
                 SetProfileEncryptParams(ref profile, EncType, out bKeyNeeded);
                 // A non-empty key replaces the stored one. It is checked against the new EncType,
                 // not the profile's old encryption.
-                if (netzwerkschluessel.Length > 0)
+                if (!string.IsNullOrEmpty(netzwerkschluessel))
                 {
                     {
                         //if key is "given" then we will "overwrite" the actual one
