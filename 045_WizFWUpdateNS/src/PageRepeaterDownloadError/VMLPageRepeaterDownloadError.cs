@@ -86,8 +86,8 @@ namespace WizFWUpdateNS.PageRepeaterDownloadError
     }
 
     /// <summary>
-    /// The result code takes precedence. When it has a value, its switch always returns, so the
-    /// exception code is read only when no result code is set.
+    /// The result code takes precedence. When it has a value other than NO_INTIZIALIZED, its switch
+    /// returns, so the exception code is read only when no usable result code is set.
     /// </summary>
     private void SetErrorMessage(FWDownloadErrorInformation fWDownloadErrorInformation)
     {
@@ -106,9 +106,9 @@ namespace WizFWUpdateNS.PageRepeaterDownloadError
         switch (fWDownloadErrorInformation.DownloadResultCode.Value)
         {
           case DownloadResultCode.NO_INTIZIALIZED:
-            // This case leaves the view model untouched, so the page shows whatever text was set
-            // before, or the "ERROR"/"SOLUTION" defaults from the constructor.
-            return;
+            // An uninitialised result code carries no information, so the exception code below
+            // decides the message.
+            break;
           case DownloadResultCode.OPEN:
             SetGenericErrorMessage();
             return;
@@ -173,7 +173,7 @@ namespace WizFWUpdateNS.PageRepeaterDownloadError
         }
 
 
-      // Reached only when neither a result code nor an exception code is set.
+      // Reached when neither code tells the failure.
       SetGenericErrorMessage();
     }
 
