@@ -102,6 +102,7 @@ namespace WizOM2b_ConnectionNS.PageWLAN_SSID
             {
                 base.param._WizOM2b_ConnectionResult = WizOM2b_ConnectionResult.TalvoZoHS_Dial;
                 _PM.ImformCmdReqFinish();
+                return;
             }
             #endregion test auf TalvoZo WebNGN
 
