@@ -682,11 +682,11 @@ namespace WizConnectionNS.Shared.MView
                                         this.param.VMDPageCnfWLANProfileManual.GivenNetzwerkschluessel = this.param.ImportedWlanRouterXMLProfile.WpaPskKeyMaterial;
                                         break;
 
-                                    // Mixed WPA/WPA2 is entered as WPAPSK, using WpaPskKeyMaterial
-                                    // rather than the WPA2 key field.
+                                    // Mixed WPA/WPA2 is entered as WPAPSK, with the key from the
+                                    // mixed-mode field, as the router WLAN pages read it.
                                     case WLanObleNorEncryption.WPAPSK_WPA2PSK:
                                         this.param.VMDPageCnfWLANProfileManual.EncType = WLanBssidFlatEncType.WPA_PSK;
-                                        this.param.VMDPageCnfWLANProfileManual.GivenNetzwerkschluessel = this.param.ImportedWlanRouterXMLProfile.WpaPskKeyMaterial;
+                                        this.param.VMDPageCnfWLANProfileManual.GivenNetzwerkschluessel = this.param.ImportedWlanRouterXMLProfile.WpaMixPskKeyMaterial;
                                         break;
 
                                     default:
