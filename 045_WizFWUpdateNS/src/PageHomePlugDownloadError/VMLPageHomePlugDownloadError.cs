@@ -83,8 +83,8 @@ namespace WizFWUpdateNS.PageHomePlugDownloadError
     }
 
     /// <summary>
-    /// The result code wins over the exception code. Every branch of the first switch returns, so
-    /// the second switch runs only when no result code is present.
+    /// The result code wins over the exception code. Every branch of the first switch but
+    /// NO_INTIZIALIZED returns, so the second switch runs only when no usable result code is present.
     /// </summary>
     private void SetErrorMessage(FWDownloadErrorInformation fWDownloadErrorInformation)
     {
@@ -98,9 +98,9 @@ namespace WizFWUpdateNS.PageHomePlugDownloadError
         switch (fWDownloadErrorInformation.DownloadResultCode.Value)
         {
           case DownloadResultCode.NO_INTIZIALIZED:
-            // The view model is left as it is, so earlier text or the constructor placeholders
-            // remain shown.
-            return;
+            // An uninitialised result code carries no information, so the exception code below
+            // decides the message.
+            break;
           case DownloadResultCode.OPEN:
             SetGenericErrorMessage();
             return;
@@ -167,7 +167,7 @@ namespace WizFWUpdateNS.PageHomePlugDownloadError
         }
 
 
-      // Reached only when both codes are unset.
+      // Reached when neither code tells the failure.
       SetGenericErrorMessage();
     }
 
