@@ -36,7 +36,7 @@ namespace Tests.App {
         .Concat(Resources(typeof(BELVOLIA.Shared.URIRedir).Assembly)).ToDictionary(p => p.Key, p => p.Value);
       var named = new List<string>();
       var keys = new List<string>();
-      foreach (string file in Directory.GetDirectories(RepoRoot(), "0*_*").SelectMany(d => Directory.GetFiles(d, "*", SearchOption.AllDirectories))
+      foreach (string file in Directory.GetFiles(Path.Combine(RepoRoot(), "src"), "*", SearchOption.AllDirectories)
                  .Where(f => f.EndsWith(".cs") || f.EndsWith(".xaml"))) {
         string text = File.ReadAllText(file);
         foreach (Match m in Regex.Matches(text, "\"(?:pack://application:,,,)?/(\\w+);component/([^\"]+)\"", RegexOptions.IgnoreCase))
