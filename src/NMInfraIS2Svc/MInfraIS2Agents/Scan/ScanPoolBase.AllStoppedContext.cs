@@ -3,8 +3,9 @@ namespace MInfraIS2Agents.Scan
     public partial class ScanPoolBase<C>
     {
         /// <summary>
-        /// The fields of the start context (ScanPoolBase.2.cs): the pool whose workers are started
-        /// and the shared result, true until a master worker fails to start.
+        /// The fields of the start context (ScanPoolBase.AllStoppedContext.WorkerStart.cs): the
+        /// pool whose workers are started and the shared result, true until a master worker fails
+        /// to start.
         /// </summary>
         private sealed partial class AllStoppedContext
         {
