@@ -57,7 +57,7 @@ namespace DeviceDetection
 	}
 
 	// HTTP 汎用 ワーカスレッド
-	internal abstract partial class HttpProbeBase<TState> : IHttpProbe<TState>, IDisposable, p.IRequestObserver
+	internal abstract partial class HttpProbeBase<TState> : IHttpProbe<TState>, IDisposable, IRequestObserver
 	{
 		protected string hostName;
 		protected IPAddress address;
@@ -141,21 +141,21 @@ namespace DeviceDetection
 			((IHttpProbe<TState>)this).StartWorker(HttpReqResult.none);
 		}
 
-		bool p.IRequestObserver.IsAvailable()
+		bool IRequestObserver.IsAvailable()
 		{
 			// Reports false while the app domain is unloading.
 			return !AppDomain.CurrentDomain.IsFinalizingForUnload();
 		}
-		void p.IRequestObserver.RequestStarting(HttpWebRequest request)
+		void IRequestObserver.RequestStarting(HttpWebRequest request)
 		{
 		}
-		void p.IRequestObserver.RequestConnected(HttpWebRequest request)
+		void IRequestObserver.RequestConnected(HttpWebRequest request)
 		{
 		}
-		void p.IRequestObserver.ResponseConnected(HttpWebResponse response)
+		void IRequestObserver.ResponseConnected(HttpWebResponse response)
 		{
 		}
-		void p.IRequestObserver.RequestCompleted(HttpReqResult result, HttpWebResponse response)
+		void IRequestObserver.RequestCompleted(HttpReqResult result, HttpWebResponse response)
 		{
 			if (this.handler == null)
 			{

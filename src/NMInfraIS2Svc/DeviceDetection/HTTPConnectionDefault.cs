@@ -26,7 +26,7 @@ namespace DeviceDetection
 		void LogDetail(string message, string detail, bool flag1, bool flag2);
 		string ReadStream(Stream stream);
 		void ConnectTo(IPAddress address, string value1, string value2, string value3, bool flag1, bool flag2);
-		p.IRequestObserver Observer { get; }
+		IRequestObserver Observer { get; }
 	}
 
 	internal interface IProbeHandler
@@ -43,31 +43,31 @@ namespace DeviceDetection
 
 	internal sealed class DefaultSession : ObserverWrapper, ISession
 	{
-		internal DefaultSession(p.IRequestObserver parent) : base(parent)
+		internal DefaultSession(IRequestObserver parent) : base(parent)
 		{
 		}
 	}
 
-	internal partial class ObserverWrapper : ISession, p.IRequestObserver
+	internal partial class ObserverWrapper : ISession, IRequestObserver
 	{
-		private readonly p.IRequestObserver Parent;
+		private readonly IRequestObserver Parent;
 		private Encoding Encode;
 		/// <summary>
 		/// Fallback used when the parent is missing or unusable.
 		/// </summary>
-		private p.IRequestObserver Bridge = new NullObserver();
+		private IRequestObserver Bridge = new NullObserver();
 
-		internal ObserverWrapper(p.IRequestObserver parent)
+		internal ObserverWrapper(IRequestObserver parent)
 		{
 			Parent = parent;
 		}
 
-		public p.IRequestObserver Observer2
+		public IRequestObserver Observer2
 		{
 			[System.Diagnostics.DebuggerStepThrough]
 			get
 			{
-				p.IRequestObserver instance = this.Parent;
+				IRequestObserver instance = this.Parent;
 				if (this.Parent == null)
 				{
 					instance = Bridge;
@@ -89,7 +89,7 @@ namespace DeviceDetection
 			}
 		}
 
-		private sealed partial class NullObserver : p.IRequestObserver
+		private sealed partial class NullObserver : IRequestObserver
 		{
 		}
 	}

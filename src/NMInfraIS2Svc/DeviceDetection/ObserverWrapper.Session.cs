@@ -25,7 +25,7 @@ namespace DeviceDetection
 		{
 		}
 
-		public p.IRequestObserver Observer
+		public IRequestObserver Observer
 		{
 			get { return Observer2; }
 		}
@@ -72,27 +72,27 @@ namespace DeviceDetection
 			}
 		}
 
-		bool p.IRequestObserver.IsAvailable()
+		bool IRequestObserver.IsAvailable()
 		{
 			return Observer2.IsAvailable();
 		}
 
-		void p.IRequestObserver.RequestStarting(HttpWebRequest request)
+		void IRequestObserver.RequestStarting(HttpWebRequest request)
 		{
 			Observer2.RequestStarting(request);
 		}
 
-		void p.IRequestObserver.RequestConnected(HttpWebRequest request)
+		void IRequestObserver.RequestConnected(HttpWebRequest request)
 		{
 			Observer2.RequestConnected(request);
 		}
 
-		void p.IRequestObserver.ResponseConnected(HttpWebResponse response)
+		void IRequestObserver.ResponseConnected(HttpWebResponse response)
 		{
 			Observer2.ResponseConnected(response);
 		}
 
-		void p.IRequestObserver.RequestCompleted(HttpReqResult result, HttpWebResponse response)
+		void IRequestObserver.RequestCompleted(HttpReqResult result, HttpWebResponse response)
 		{
 			Observer2.RequestCompleted(result, response);
 		}
@@ -125,7 +125,7 @@ namespace DeviceDetection
 		}
 
 		/// <summary> A channel host seen as an observer. </summary>
-		private sealed class HostObserver : p.IRequestObserver
+		private sealed class HostObserver : IRequestObserver
 		{
 			private readonly RequestChannel.IRequestChannelHost host;
 

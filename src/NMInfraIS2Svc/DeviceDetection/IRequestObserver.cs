@@ -2,7 +2,7 @@ using System.Net;
 
 using Fendavel.MInfraIS2.Info;
 
-namespace p
+namespace DeviceDetection
 {
 	/// <summary>
 	/// Follows one HTTP request of the device detection (003): asked whether it still wants the
