@@ -1,8 +1,7 @@
 namespace AgentClients
 {
     /// <summary>
-    /// Stand-in for the hidden texts of the agent clients (shared/PLAN.md, hidden strings):
-    /// decodes nothing, each id gives "#" + id.
+    /// Stand-in for the hidden texts of the agent clients: decodes nothing, each id gives "#" + id.
     /// </summary>
     internal static class StringTable
     {

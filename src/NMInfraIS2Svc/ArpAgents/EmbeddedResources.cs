@@ -1,8 +1,7 @@
 namespace ArpAgents
 {
     /// <summary>
-    /// Stand-in for the hidden texts of the ARP agent (shared/PLAN.md, hidden strings): decodes
-    /// nothing, each id gives "#" + id.
+    /// Stand-in for the hidden texts of the ARP agent: decodes nothing, each id gives "#" + id.
     /// </summary>
     internal static class EmbeddedResources
     {

@@ -3,8 +3,7 @@ namespace UPnPAgentCore
   internal sealed partial class EmbeddedResources
     {
     /// <summary>
-    /// Stand-in for the hidden strings of the UPnP agent (shared/PLAN.md): decodes nothing, each
-    /// id gives "#" + id.
+    /// Stand-in for the hidden strings of the UPnP agent: decodes nothing, each id gives "#" + id.
     /// </summary>
     internal static string GetValue(int id)
       {

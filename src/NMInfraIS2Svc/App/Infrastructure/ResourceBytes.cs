@@ -1,8 +1,8 @@
 namespace App.Infrastructure
 {
     /// <summary>
-    /// Stand-in for the hidden trace texts of the agent base classes (shared/PLAN.md, hidden
-    /// strings): decodes nothing, each id gives "#" + id.
+    /// Stand-in for the hidden trace texts of the agent base classes: decodes nothing, each id
+    /// gives "#" + id.
     /// </summary>
     internal static class ResourceBytes
     {
