@@ -37,13 +37,13 @@ namespace AgentClients
         {
             // The flag is set before anything is torn down, so code that checks it sees the agent
             // as disposed during the Close call below.
-            cs = true;
-            cy(StringTable.da(23087));
+            isDisposed = true;
+            DebugOut(StringTable.da(23087));
             ((IAgentLifecycle)this).Close();
             // Cleared after Close, which may still need the proxy and the other reference while it
             // runs.
-            ct = null;
-            cr = null;
+            homePlugProxy = null;
+            sink = null;
         }
         //**************************************************************
 
@@ -53,39 +53,39 @@ namespace AgentClients
             [DebuggerNonUserCode]
             get
             {
-                return ct;
+                return homePlugProxy;
             }
 
             [DebuggerNonUserCode]
             set
             {
                 // A non-null value replaces the current proxy without closing it, so the old one
-                // must be closed first by assigning null. Assigning null while ct is already null
-                // falls to the else branch and just stores null again.
-                if (value == null && ct != null)
+                // must be closed first by assigning null. Assigning null while homePlugProxy is
+                // already null falls to the else branch and just stores null again.
+                if (value == null && homePlugProxy != null)
                 {
                     try
                     {
                         // Only CommunicationObjectFaultedException is caught here; any other
                         // exception from closing reaches the caller, Dispose included.
-                        InProcFactory.CloseProxy(ct);
-                        cy(StringTable.da(25264) + typeof(IAgentHomePlug).ToString());
-                        // Cleared only after a successful close. When the close faults, ct keeps
-                        // the faulted proxy and the getter still returns it.
-                        ct = null;
+                        InProcFactory.CloseProxy(homePlugProxy);
+                        DebugOut(StringTable.da(25264) + typeof(IAgentHomePlug).ToString());
+                        // Cleared only after a successful close. When the close faults,
+                        // homePlugProxy keeps the faulted proxy and the getter still returns it.
+                        homePlugProxy = null;
                     }
                     catch (System.ServiceModel.CommunicationObjectFaultedException ee)
                     {
-                        cy(StringTable.da(25333) + ee.Message);
+                        DebugOut(StringTable.da(25333) + ee.Message);
                         if (ee.InnerException != null)
                         {
-                            cy(StringTable.da(25333) + ee.InnerException.ToString());
+                            DebugOut(StringTable.da(25333) + ee.InnerException.ToString());
                         }
                     }
                 }
                 else
                 {
-                    ct = value;
+                    homePlugProxy = value;
                 }
             }
         }
@@ -101,19 +101,20 @@ namespace AgentClients
         {
             // The flag is set first so that work racing with disposal sees it before the fields
             // below are released.
-            dk = true;
-            dm(StringTable.da(23087));
-            // dd is closed and released, and io cleared, before the lifecycle Close runs.
-            if (dd != null)
+            isDisposed = true;
+            DebugOut(StringTable.da(23087));
+            // watchdogTimer is closed and released, and adapterDeviceId cleared, before the
+            // lifecycle Close runs.
+            if (watchdogTimer != null)
             {
-                dd.Close();
-                dd = null;
+                watchdogTimer.Close();
+                watchdogTimer = null;
             }
-            io = null;
+            adapterDeviceId = null;
             ((IAgentLifecycle)this).Close();
             // Cleared only after Close has run, so Close can still reach these fields.
-            dl = null;
-            dh = null;
+            ipMacProxy = null;
+            sink = null;
         }
         //**************************************************************
 
@@ -123,7 +124,7 @@ namespace AgentClients
             [DebuggerNonUserCode]
             get
             {
-                return dl;
+                return ipMacProxy;
             }
 
             [DebuggerNonUserCode]
@@ -131,27 +132,28 @@ namespace AgentClients
             {
                 // Unlike the other agents, this setter catches every exception from closing, so
                 // disposal continues even when the close fails for a reason other than a fault.
-                if (value == null && dl != null)
+                if (value == null && ipMacProxy != null)
                 {
                     try
                     {
-                        InProcFactory.CloseProxy(dl);
-                        dm(StringTable.da(26706) + typeof(IAgentIPMac).ToString());
-                        // Reached only when the close succeeds. On failure dl keeps the old proxy.
-                        dl = null;
+                        InProcFactory.CloseProxy(ipMacProxy);
+                        DebugOut(StringTable.da(26706) + typeof(IAgentIPMac).ToString());
+                        // Reached only when the close succeeds. On failure ipMacProxy keeps the old
+                        // proxy.
+                        ipMacProxy = null;
                     }
                     catch (Exception ee)
                     {
-                        dm(StringTable.da(26769) + ee.Message);
+                        DebugOut(StringTable.da(26769) + ee.Message);
                         if (ee.InnerException != null)
                         {
-                            dm(StringTable.da(26830) + ee.InnerException.ToString());
+                            DebugOut(StringTable.da(26830) + ee.InnerException.ToString());
                         }
                     }
                 }
                 else if (value != null)
                 {
-                    dl = value;
+                    ipMacProxy = value;
                 }
             }
         }
@@ -194,12 +196,12 @@ namespace AgentClients
         {
             // The flag is set before Close so the rest of the class can tell the shutdown has
             // begun.
-            dy = true;
-            ea(StringTable.da(23087));
+            isDisposed = true;
+            DebugOut(StringTable.da(23087));
             ((IAgentLifecycle)this).Close();
             // Cleared after Close so that Close can still use the proxy.
-            dz = null;
-            dx = null;
+            routerProxy = null;
+            sink = null;
         }
         //**************************************************************
 
@@ -209,7 +211,7 @@ namespace AgentClients
             [DebuggerNonUserCode]
             get
             {
-                return dz;
+                return routerProxy;
             }
 
             [DebuggerNonUserCode]
@@ -218,24 +220,24 @@ namespace AgentClients
                 if (value == null)
                 {
                     // A null assigned while no proxy is held does nothing.
-                    if (dz != null)
+                    if (routerProxy != null)
                     {
                         try
                         {
                             // Only a faulted communication object is caught. Other exceptions from
                             // closing propagate to the caller.
-                            InProcFactory.CloseProxy(dz);
-                            ea(StringTable.da(28320) + typeof(IAgentRouter).ToString());
-                            // Skipped when closing faults, so dz still refers to the faulted
+                            InProcFactory.CloseProxy(routerProxy);
+                            DebugOut(StringTable.da(28320) + typeof(IAgentRouter).ToString());
+                            // Skipped when closing faults, so routerProxy still refers to the faulted
                             // proxy.
-                            dz = null;
+                            routerProxy = null;
                         }
                         catch (System.ServiceModel.CommunicationObjectFaultedException ee)
                         {
-                            ea(StringTable.da(28385) + ee.Message);
+                            DebugOut(StringTable.da(28385) + ee.Message);
                             if (ee.InnerException != null)
                             {
-                                ea(StringTable.da(28448) + ee.InnerException.ToString());
+                                DebugOut(StringTable.da(28448) + ee.InnerException.ToString());
                             }
                         }
                     }
@@ -244,7 +246,7 @@ namespace AgentClients
                 {
                     // Overwrites any existing proxy without closing it. Assign null first to
                     // release the old one.
-                    dz = value;
+                    routerProxy = value;
                 }
             }
         }

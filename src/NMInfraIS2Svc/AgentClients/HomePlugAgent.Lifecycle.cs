@@ -13,9 +13,9 @@ namespace AgentClients
     /// </summary>
     internal sealed partial class HomePlugAgent
     {
-        private volatile bool cs;
-        private IAgentHomePlug ct;
-        private IAgentSink cr;
+        private volatile bool isDisposed;
+        private IAgentHomePlug homePlugProxy;
+        private IAgentSink sink;
         private readonly string adapterId;
         private readonly MACAddress adapterMac;
         private string dataRoot;
@@ -23,27 +23,27 @@ namespace AgentClients
 
         internal HomePlugAgent(IAgentSink sink, string adapterId, MACAddress adapterMac, string dataRoot)
         {
-            cr = sink;
+            this.sink = sink;
             this.adapterId = adapterId;
             this.adapterMac = adapterMac;
             this.dataRoot = dataRoot;
         }
 
-        private void cy(string msg)
+        private void DebugOut(string msg)
         {
             OutputHelper.WriteLine("<HomePlugAgent " + adapterId + "> " + msg);
         }
 
         void IAgentLifecycle.Start()
         {
-            if (cs) return;
+            if (isDisposed) return;
             if (HomePlugProxy == null)
             {
                 HomePlugProxy = InProcFactory.CreateProxy<IAgentHomePlug>(this);
                 HomePlugProxy.Init();
             }
             AgentReturn ret = HomePlugProxy.StartDetect(prio, adapterId, adapterMac, dataRoot);
-            if (cr != null) cr.ReportStatus("HomePlug start: " + ret);
+            if (sink != null) sink.ReportStatus("HomePlug start: " + ret);
         }
 
         /// <summary> Tells the powerline agent the adapter's new address. </summary>
@@ -67,7 +67,7 @@ namespace AgentClients
         void IAgentLifecycle.Reconnect()
         {
             HomePlugProxy = null;
-            if (!cs) ((IAgentLifecycle)this).Start();
+            if (!isDisposed) ((IAgentLifecycle)this).Start();
         }
 
         void IAgentLifecycle.SetPrio(AgentPrio newPrio)
@@ -85,34 +85,34 @@ namespace AgentClients
             }
             catch (Exception ex)
             {
-                cy("cleanup failed: " + ex.Message);
+                DebugOut("cleanup failed: " + ex.Message);
             }
             HomePlugProxy = null;
         }
 
         public void StateChanged(StateChange args)
         {
-            if (!cs && cr != null && args != null) cr.ReportStatus("HomePlug " + args.actState);
+            if (!isDisposed && sink != null && args != null) sink.ReportStatus("HomePlug " + args.actState);
         }
 
         public void PrioChanged(PrioChange args)
         {
-            if (!cs && cr != null && args != null) cr.ApplyPrio(args.actPrio);
+            if (!isDisposed && sink != null && args != null) sink.ApplyPrio(args.actPrio);
         }
 
         public void IsAlive()
         {
-            if (!cs && cr != null) cr.ReportMessage("HomePlug alive");
+            if (!isDisposed && sink != null) sink.ReportMessage("HomePlug alive");
         }
 
         public void FoundHomePlugDevice(HomePlugDevice res)
         {
-            if (!cs && cr != null) cr.ReportMessage("HomePlug device " + res);
+            if (!isDisposed && sink != null) sink.ReportMessage("HomePlug device " + res);
         }
 
         public void HomePlugListComplete(HomePlugResult res)
         {
-            if (!cs && cr != null) cr.ReportStatus("HomePlug list complete " + res);
+            if (!isDisposed && sink != null) sink.ReportStatus("HomePlug list complete " + res);
         }
     }
 }

@@ -13,60 +13,60 @@ namespace AgentClients
     /// </summary>
     internal sealed partial class IpMacAgent
     {
-        private volatile bool dk;
-        private Timer dd;
-        private string io;
-        private IAgentIPMac dl;
-        private IAgentSink dh;
+        private volatile bool isDisposed;
+        private Timer watchdogTimer;
+        private string adapterDeviceId;
+        private IAgentIPMac ipMacProxy;
+        private IAgentSink sink;
         private readonly string name;
         private readonly int intervalMs;
         private readonly string dataRoot;
 
         internal IpMacAgent(IAgentSink sink, string name, string adapterDeviceId, int intervalMs, string dataRoot)
         {
-            dh = sink;
+            this.sink = sink;
             this.name = name;
-            io = adapterDeviceId;
+            this.adapterDeviceId = adapterDeviceId;
             this.intervalMs = intervalMs;
             this.dataRoot = dataRoot;
         }
 
-        private void dm(string msg)
+        private void DebugOut(string msg)
         {
             OutputHelper.WriteLine("<IpMacAgent " + name + "> " + msg);
         }
 
         void IAgentLifecycle.Start()
         {
-            if (dk) return;
+            if (isDisposed) return;
             if (IpMacProxy == null)
             {
                 IpMacProxy = InProcFactory.CreateProxy<IAgentIPMac>(this);
                 IpMacProxy.Init();
             }
-            AgentReturn ret = IpMacProxy.StartScan(io, intervalMs, dataRoot);
-            if (dh != null) dh.ReportStatus(name + " start: " + ret);
-            if (dd == null)
+            AgentReturn ret = IpMacProxy.StartScan(adapterDeviceId, intervalMs, dataRoot);
+            if (sink != null) sink.ReportStatus(name + " start: " + ret);
+            if (watchdogTimer == null)
             {
-                dd = new Timer(Math.Max(1000, intervalMs) * 3.0);
-                dd.AutoReset = false;
-                dd.Elapsed += delegate { if (!dk) ((IAgentLifecycle)this).Reconnect(); };
+                watchdogTimer = new Timer(Math.Max(1000, intervalMs) * 3.0);
+                watchdogTimer.AutoReset = false;
+                watchdogTimer.Elapsed += delegate { if (!isDisposed) ((IAgentLifecycle)this).Reconnect(); };
             }
-            dd.Stop();
-            dd.Start();
+            watchdogTimer.Stop();
+            watchdogTimer.Start();
         }
 
         void IAgentLifecycle.Stop()
         {
-            if (dd != null) dd.Stop();
+            if (watchdogTimer != null) watchdogTimer.Stop();
             if (IpMacProxy != null) IpMacProxy.Abort();
         }
 
         void IAgentLifecycle.Reconnect()
         {
-            dm("reconnect");
+            DebugOut("reconnect");
             IpMacProxy = null;
-            if (!dk) ((IAgentLifecycle)this).Start();
+            if (!isDisposed) ((IAgentLifecycle)this).Start();
         }
 
         void IAgentLifecycle.SetPrio(AgentPrio prio)
@@ -76,7 +76,7 @@ namespace AgentClients
 
         void IAgentLifecycle.Close()
         {
-            if (dd != null) dd.Stop();
+            if (watchdogTimer != null) watchdogTimer.Stop();
             if (IpMacProxy == null) return;
             try
             {
@@ -84,37 +84,37 @@ namespace AgentClients
             }
             catch (Exception ex)
             {
-                dm("cleanup failed: " + ex.Message);
+                DebugOut("cleanup failed: " + ex.Message);
             }
             IpMacProxy = null;
         }
 
         public void StateChanged(StateChange args)
         {
-            if (!dk && dh != null && args != null) dh.ReportStatus(name + " " + args.actState);
+            if (!isDisposed && sink != null && args != null) sink.ReportStatus(name + " " + args.actState);
         }
 
         public void PrioChanged(PrioChange args)
         {
-            if (!dk && dh != null && args != null) dh.ApplyPrio(args.actPrio);
+            if (!isDisposed && sink != null && args != null) sink.ApplyPrio(args.actPrio);
         }
 
         public void IsAlive()
         {
-            if (!dk && dh != null) dh.ReportMessage(name + " alive");
+            if (!isDisposed && sink != null) sink.ReportMessage(name + " alive");
         }
 
         /// <summary> A result restarts the watchdog and goes to the session while it knows this agent. </summary>
         public void IPMacResult(IPMacResult result)
         {
-            if (dk || dh == null) return;
-            Timer watchdog = dd;
+            if (isDisposed || sink == null) return;
+            Timer watchdog = watchdogTimer;
             if (watchdog != null)
             {
                 watchdog.Stop();
                 watchdog.Start();
             }
-            if (dh.IsKnownAgent(name)) dh.ReportIpMacResult(result, name);
+            if (sink.IsKnownAgent(name)) sink.ReportIpMacResult(result, name);
         }
     }
 }

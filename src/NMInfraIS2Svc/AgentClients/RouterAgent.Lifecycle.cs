@@ -10,9 +10,9 @@ namespace AgentClients
     /// </summary>
     internal sealed partial class RouterAgent
     {
-        private volatile bool dy;
-        private IAgentRouter dz;
-        private IAgentSink dx;
+        private volatile bool isDisposed;
+        private IAgentRouter routerProxy;
+        private IAgentSink sink;
         private readonly string routerIp;
         private readonly string adapterDeviceId;
         private readonly Guid wmiGuid;
@@ -20,27 +20,27 @@ namespace AgentClients
 
         internal RouterAgent(IAgentSink sink, string routerIp, string adapterDeviceId, Guid wmiGuid)
         {
-            dx = sink;
+            this.sink = sink;
             this.routerIp = routerIp;
             this.adapterDeviceId = adapterDeviceId;
             this.wmiGuid = wmiGuid;
         }
 
-        private void ea(string msg)
+        private void DebugOut(string msg)
         {
             OutputHelper.WriteLine("<RouterAgent " + routerIp + "> " + msg);
         }
 
         void IAgentLifecycle.Start()
         {
-            if (dy) return;
+            if (isDisposed) return;
             if (RouterProxy == null)
             {
                 RouterProxy = InProcFactory.CreateProxy<IAgentRouter>(this);
                 RouterProxy.Init();
             }
             AgentReturn ret = RouterProxy.StartRouterScanning(prio, routerIp, adapterDeviceId, wmiGuid);
-            if (dx != null) dx.ReportStatus("Router start: " + ret);
+            if (sink != null) sink.ReportStatus("Router start: " + ret);
         }
 
         /// <summary> A data request of the adapter agent (Force*) to the running router agent; NotInit without one. </summary>
@@ -58,7 +58,7 @@ namespace AgentClients
         void IAgentLifecycle.Reconnect()
         {
             RouterProxy = null;
-            if (!dy) ((IAgentLifecycle)this).Start();
+            if (!isDisposed) ((IAgentLifecycle)this).Start();
         }
 
         void IAgentLifecycle.SetPrio(AgentPrio newPrio)
@@ -76,24 +76,24 @@ namespace AgentClients
             }
             catch (Exception ex)
             {
-                ea("cleanup failed: " + ex.Message);
+                DebugOut("cleanup failed: " + ex.Message);
             }
             RouterProxy = null;
         }
 
         public void StateChanged(StateChange args)
         {
-            if (!dy && dx != null && args != null) dx.ReportStatus("Router " + args.actState);
+            if (!isDisposed && sink != null && args != null) sink.ReportStatus("Router " + args.actState);
         }
 
         public void PrioChanged(PrioChange args)
         {
-            if (!dy && dx != null && args != null) dx.ApplyPrio(args.actPrio);
+            if (!isDisposed && sink != null && args != null) sink.ApplyPrio(args.actPrio);
         }
 
         public void IsAlive()
         {
-            if (!dy && dx != null) dx.ReportMessage("Router alive");
+            if (!isDisposed && sink != null) sink.ReportMessage("Router alive");
         }
     }
 }
