@@ -39,7 +39,7 @@ namespace App.Infrastructure
             }
 
             T0 newScanner = new T0();
-            newScanner.je += new Fendavel.MSystemHlp.GenericEventHandler<PoolScannerBase.y>(this.OnScannerFinished);
+            newScanner.ScanFinished += new Fendavel.MSystemHlp.GenericEventHandler<PoolScannerBase.ScanFinishedEventArgs>(this.OnScannerFinished);
             this.scanner = newScanner;
             T1 p = this.startParams;
             this.thread = new Thread(delegate() { newScanner.Run(this, p); });
@@ -74,12 +74,12 @@ namespace App.Infrastructure
             return this.finishedEvent;
         }
 
-        private void OnScannerFinished(PoolScannerBase.y e)
+        private void OnScannerFinished(PoolScannerBase.ScanFinishedEventArgs e)
         {
             PoolScannerBase finished = this.scanner;
             if (null != finished)
             {
-                finished.je -= new Fendavel.MSystemHlp.GenericEventHandler<PoolScannerBase.y>(this.OnScannerFinished);
+                finished.ScanFinished -= new Fendavel.MSystemHlp.GenericEventHandler<PoolScannerBase.ScanFinishedEventArgs>(this.OnScannerFinished);
             }
             this.active = false;
             this.RaiseMessageReceived(this, e.Result);

@@ -278,7 +278,7 @@ namespace App.Infrastructure
             {
                 // Detaching the handler keeps the scanner from calling back into this released
                 // worker.
-                this.scanner.je -= new GenericEventHandler<PoolScannerBase.y>(this.OnScannerFinished);
+                this.scanner.ScanFinished -= new GenericEventHandler<PoolScannerBase.ScanFinishedEventArgs>(this.OnScannerFinished);
             }
 
             this.thread = null;

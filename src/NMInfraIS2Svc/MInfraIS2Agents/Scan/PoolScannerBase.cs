@@ -26,7 +26,7 @@ namespace MInfraIS2Agents.Scan
         /// <summary>
         /// Raised once when StartScan has returned (also after an exception or an abort).
         /// </summary>
-        internal event GenericEventHandler<y> je;
+        internal event GenericEventHandler<ScanFinishedEventArgs> ScanFinished;
 
         internal void Run(IWorkerEventSource workerEvents, PoolScannerStartParams startParams)
         {
@@ -52,10 +52,10 @@ namespace MInfraIS2Agents.Scan
                 finished.Set();
             }
 
-            GenericEventHandler<y> handler = this.je;
+            GenericEventHandler<ScanFinishedEventArgs> handler = this.ScanFinished;
             if (null != handler)
             {
-                handler(new y(iResult));
+                handler(new ScanFinishedEventArgs(iResult));
             }
         }
 
@@ -111,11 +111,11 @@ namespace MInfraIS2Agents.Scan
         /// <summary>
         /// Finish signal of the scanner: the exit code of StartScan.
         /// </summary>
-        internal sealed class y : EventArgs
+        internal sealed class ScanFinishedEventArgs : EventArgs
         {
             internal readonly int Result;
 
-            internal y(int result)
+            internal ScanFinishedEventArgs(int result)
             {
                 this.Result = result;
             }
