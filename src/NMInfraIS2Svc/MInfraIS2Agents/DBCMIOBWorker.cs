@@ -53,11 +53,11 @@ namespace MInfraIS2Agents
     #region flags to control Signalling to Agents way
     public void StartManagMIOBs (string label)
     {
-      this.defCMIOBWorker.cg(label);
+      this.defCMIOBWorker.Start(label);
     }
     public void StopManagMIOBs ()
     {
-      this.defCMIOBWorker.ji();
+      this.defCMIOBWorker.Stop();
     }
     /// <summary>
     /// Sets only the trace prefix used by WriteTrace(string). It does not touch the proxy.
@@ -86,14 +86,14 @@ namespace MInfraIS2Agents
     // Signalling Wrapper Functions
     public bool IsInited()
     {
-      return defCMIOBWorker.cg();
+      return defCMIOBWorker.IsDatabaseInited();
     }
 
     //------------------------------------------------------------------------
     // MIOBObjectDatabase Wrapper Functions
     public string GetStatistics()
     {
-      return defCMIOBWorker.jj();
+      return defCMIOBWorker.GetStatistics();
     }
 
     /// <summary>

@@ -3,7 +3,7 @@ using System;
 namespace App.Infrastructure
 {
     /// <summary>
-    /// The other half of ProxyHolder: start and stop (cg/ji), the statistics line (jj) and the
+    /// The other half of ProxyHolder: start and stop, the statistics line and the
     /// members of the database and signal contracts, each passed on to the proxy of its host.
     /// As callback object of both proxies it takes their IsInited and IsAlive notices.
     /// </summary>
@@ -15,7 +15,7 @@ namespace App.Infrastructure
         /// Starts the holder for the agent named by label: both proxies are built at once, so the
         /// first report does not wait for the channel.
         /// </summary>
-        public void cg(string label)
+        public void Start(string label)
         {
             lock (syncRoot)
             {
@@ -29,7 +29,7 @@ namespace App.Infrastructure
         /// <summary>
         /// True when the database host answers that it is initialised.
         /// </summary>
-        public bool cg()
+        public bool IsDatabaseInited()
         {
             Fendavel.MInfraIS2.IManagMIOBDatabase db = Proxy;
             if (db == null)
@@ -48,7 +48,7 @@ namespace App.Infrastructure
         /// <summary>
         /// Stops the holder: both proxies are closed and dropped.
         /// </summary>
-        public void ji()
+        public void Stop()
         {
             Fendavel.MInfraIS2.IManagMIOBDatabase db;
             Fendavel.MInfraIS2.IManagMIOBSignals signals;
@@ -67,7 +67,7 @@ namespace App.Infrastructure
         /// <summary>
         /// One line of counters: proxies opened and rebuilt, and the last state the hosts reported.
         /// </summary>
-        public string jj()
+        public string GetStatistics()
         {
             return string.Format("{0}: open {1}/{2}/{3}, retries {4}, reset db {5}, reset signals {6}, state {7}",
                 Host, requestOpenProxyCountHost, requestOpenProxyCount, requestOpenProxyCountSignal,
