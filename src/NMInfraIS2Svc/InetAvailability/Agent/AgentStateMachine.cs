@@ -232,7 +232,7 @@ namespace InetAvailability.Agent
             // This is the single way to leave Stopped, and Stopped is also the state the base
             // class is given at construction.
             Allow(AgentState.Stopped, AgentState.Started, StringTable.ff(10030));
-            stateFactory = StateFactory.jy();
+            stateFactory = StateFactory.Create();
             // The handler is created for the initial state, Stopped, right after the factory
             // exists. Every transition must therefore be registered before this point.
             stateHandler = stateFactory.CreateHandler(CurrentState);
@@ -291,7 +291,7 @@ namespace InetAvailability.Agent
                 // The message is built and logged before the lock is taken, so it shows the
                 // incoming value next to the limit that was in force before this call.
                 String decisionIterationsString = String.Format(StringTable.ff(10173), value.ToString(), decisionIterationLimit.ToString());
-                jw(decisionIterationsString);
+                LogInfo(decisionIterationsString);
                 // The limit is written only under iterationLock. The field is also volatile, so
                 // readers outside the lock still see the newest value.
                 lock (iterationLock)
@@ -302,7 +302,7 @@ namespace InetAvailability.Agent
                     if (value >= MinDecisionIterations)
                         decisionIterationLimit = value;
                     else
-                        jv(StringTable.ff(10264) + decisionIterationLimit);
+                        LogWarning(StringTable.ff(10264) + decisionIterationLimit);
                 }
             }
         }

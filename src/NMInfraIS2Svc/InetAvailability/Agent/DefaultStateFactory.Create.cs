@@ -3,7 +3,7 @@ namespace InetAvailability.Agent
     internal abstract partial class StateFactory
     {
         /// <summary> The factory the agent state machines use. </summary>
-        internal static StateFactory jy()
+        internal static StateFactory Create()
         {
             return new DefaultStateFactory();
         }

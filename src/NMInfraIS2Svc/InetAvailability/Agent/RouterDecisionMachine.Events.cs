@@ -6,13 +6,13 @@ namespace InetAvailability.Agent
     internal partial class AgentStateMachine
     {
         /// <summary> Information of the machine, to its log. </summary>
-        protected void jw(string msg)
+        protected void LogInfo(string msg)
         {
             LogEntry(" Info ", msg);
         }
 
         /// <summary> Warning of the machine, to its log. </summary>
-        protected void jv(string msg)
+        protected void LogWarning(string msg)
         {
             LogEntry(" Warning ", msg);
         }
@@ -92,7 +92,7 @@ namespace InetAvailability.Agent
         void IStateMachineEvents.OnError(object sender)
         {
             if (paused) return;
-            jv("error from " + sender);
+            LogWarning("error from " + sender);
             Decide(AgentState.NetworkDown);
         }
 
@@ -178,7 +178,7 @@ namespace InetAvailability.Agent
         void IAgentState.Pause()
         {
             paused = true;
-            jw("paused in " + CurrentState);
+            LogInfo("paused in " + CurrentState);
         }
 
         void IAgentState.Resume()
@@ -193,7 +193,7 @@ namespace InetAvailability.Agent
             DateTime now = DateTime.Now;
             if (lastRestart != DateTime.MinValue && (now - lastRestart).TotalSeconds < RestartIntervalSeconds)
             {
-                jv("restart suppressed, last one at " + lastRestart.ToString("HH:mm:ss"));
+                LogWarning("restart suppressed, last one at " + lastRestart.ToString("HH:mm:ss"));
                 RtrGn_DecisionIterations = 0;
                 return;
             }
@@ -211,14 +211,14 @@ namespace InetAvailability.Agent
             }
             else
             {
-                jv(String.Format("{0} -> {1} refused ({2})", CurrentState, trans, deviceKey));
+                LogWarning(String.Format("{0} -> {1} refused ({2})", CurrentState, trans, deviceKey));
             }
             return CurrentState;
         }
 
         void IAgentState.LogMessage(string reason)
         {
-            jw(reason);
+            LogInfo(reason);
         }
 
         void IAgentState.Release()
