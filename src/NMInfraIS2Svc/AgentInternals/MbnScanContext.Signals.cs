@@ -16,7 +16,7 @@ namespace AgentInternals
     /// </summary>
     sealed partial class MbnScanContext
     {
-        internal AgentReturn ah(AgentPrio prio)
+        internal AgentReturn StartDetect(AgentPrio prio)
         {
             return Start(prio, new MbnScanStartParams("MbnScanner" + sessionId, this));
         }

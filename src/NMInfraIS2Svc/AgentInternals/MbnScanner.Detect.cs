@@ -19,11 +19,11 @@ namespace AgentInternals
         /// <summary>
         /// First stage: the API must be there; opens it and makes the interface table.
         /// </summary>
-        private SystemErrorCodes ar()
+        private SystemErrorCodes InitScan()
         {
             if (MbnApiHelper.MbnIsApiAvailable() != MbnOperationResult.MBN_SUCCESS)
             {
-                au("Mobile Broadband API not available");
+                DebugOut("Mobile Broadband API not available");
                 return SystemErrorCodes.ERROR_NOT_SUPPORTED;
             }
 
@@ -38,11 +38,11 @@ namespace AgentInternals
         /// <summary>
         /// Whether the scan goes on: the last step succeeded and no abort was asked for.
         /// </summary>
-        private bool aq(ref SystemErrorCodes result, string step)
+        private bool CanContinue(ref SystemErrorCodes result, string step)
         {
             if (result != SystemErrorCodes.ErrorSuccess)
             {
-                au(step + " failed: " + result);
+                DebugOut(step + " failed: " + result);
                 return false;
             }
             return !PeekAbortMessage();
@@ -51,7 +51,7 @@ namespace AgentInternals
         /// <summary>
         /// Second stage: scans until an abort arrives.
         /// </summary>
-        private SystemErrorCodes aq()
+        private SystemErrorCodes RunScan()
         {
             int step = 0;
             while (true)
@@ -128,7 +128,7 @@ namespace AgentInternals
             HRESULT hr = MbnApiHelper.GetReadyState(interfaceId, out readyState);
             if (hr != HRESULT.S_OK)
             {
-                au("GetReadyState failed for " + interfaceId + ": " + hr);
+                DebugOut("GetReadyState failed for " + interfaceId + ": " + hr);
                 return false;
             }
             ConnectionStateInfo connectionState;
@@ -172,7 +172,7 @@ namespace AgentInternals
         /// <summary>
         /// Cleanup after the scan: stops following the connection events.
         /// </summary>
-        private void at()
+        private void ExitScan()
         {
             lock (syncLock)
             {
@@ -187,12 +187,12 @@ namespace AgentInternals
             }
         }
 
-        private void aq(Exception ex, string message)
+        private void DebugOut(Exception ex, string message)
         {
-            au("ERROR: " + message + ": " + Environment.NewLine + ex);
+            DebugOut("ERROR: " + message + ": " + Environment.NewLine + ex);
         }
 
-        private void au(string message)
+        private void DebugOut(string message)
         {
             OutputHelper.WriteLine("MbnScanner: " + message);
         }
@@ -225,7 +225,7 @@ namespace AgentInternals
 
         void IConnectionEventSink.OnVoiceCallStateChange(string InterfaceId)
         {
-            au("Voice call state changed: " + InterfaceId);
+            DebugOut("Voice call state changed: " + InterfaceId);
         }
 
         void IConnectionEventSink.OnConnectStateChange(string InterfaceId)

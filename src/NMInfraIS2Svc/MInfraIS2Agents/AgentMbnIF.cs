@@ -336,7 +336,7 @@ namespace MInfraIS2Agents
                 {
                     // The priority is handed to the scan context, which starts detection; its
                     // result is returned directly.
-                    return scanContext.ah(prio);
+                    return scanContext.StartDetect(prio);
                 }
             }
 
@@ -577,13 +577,13 @@ namespace AgentInternals
                     // ArgumentException handler.
                     scanParams = startParams as MbnScanStartParams;
                     signals = scanParams.ScannerSignals as IMbnScanSignals;
-                    // The status from ar() is kept as the return value unless the check below
+                    // The status from InitScan() is kept as the return value unless the check below
                     // passes and the second stage replaces it.
-                    result = ar();
-                    if (this.aq(ref result, "IsDisposed?"))
+                    result = InitScan();
+                    if (this.CanContinue(ref result, "IsDisposed?"))
                     {
                         {
-                            result = this.aq();
+                            result = this.RunScan();
                         }
                     }
                 }
@@ -592,7 +592,7 @@ namespace AgentInternals
             catch (System.ArgumentException argEx)
             {
                 {
-                    au("Wrong param passed: " + argEx.ToString());
+                    DebugOut("Wrong param passed: " + argEx.ToString());
                     result = Fendavel.MSystemHlp.OS.SystemErrorCodes.ErrorInvalidParameter;
                 }
             }
@@ -600,7 +600,7 @@ namespace AgentInternals
             catch (System.Exception ex)
             {
                 {
-                    this.aq(ex, "Error in BackgroundMbnScan");
+                    this.DebugOut(ex, "Error in BackgroundMbnScan");
                     // The returned code is whatever the last Win32 error happens to be when the
                     // exception is handled, which can be ErrorSuccess if no Win32 call set one.
                     result = Fendavel.MSystemHlp.OS.Win32Error.GetLastError();
@@ -612,7 +612,7 @@ namespace AgentInternals
                 {
                     // Runs on success, on both handled exception paths and on early returns, so
                     // the scan's cleanup step is never skipped.
-                    at();
+                    ExitScan();
                 }
             }
 
