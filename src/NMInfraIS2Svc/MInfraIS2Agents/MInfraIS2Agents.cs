@@ -238,7 +238,7 @@ namespace MInfraIS2Agents
             if (check == AgentReturn.OK) {
                 AddCallback();
                 try {
-                    AgentReturn result = scanContext.an(prio, connectionKey, connectionType, nextUpdate, httpOverrideUrl);
+                    AgentReturn result = scanContext.StartVolumeScan(prio, connectionKey, connectionType, nextUpdate, httpOverrideUrl);
                     return result;
                 }
                 catch (Exception ex) {
@@ -258,7 +258,7 @@ namespace MInfraIS2Agents
             // There is no state check and no callback registration here, so this is forwarded in
             // any state.
             try {
-                scanContext.an(httpOverrideUrl, forceReload);
+                scanContext.RefreshVolume(httpOverrideUrl, forceReload);
             }
             catch (Exception ex) {
                 DebugOut(ex, EmbeddedResources.ap(197));

@@ -26,7 +26,7 @@ namespace MobileVolumeSupport
             get { return MobileVolumeTag + ShortUUID; }
         }
 
-        internal AgentReturn an(AgentPrio prio, string key, ConnectionType type, DateTime nextUpdate, string httpOverrideUrl)
+        internal AgentReturn StartVolumeScan(AgentPrio prio, string key, ConnectionType type, DateTime nextUpdate, string httpOverrideUrl)
         {
             if (string.IsNullOrEmpty(key))
             {
@@ -46,7 +46,7 @@ namespace MobileVolumeSupport
         /// Reads the volume at once; a new override URL is taken when given. Without forceReload
         /// a scan that is running keeps its turn.
         /// </summary>
-        internal void an(string httpOverrideUrl, bool forceReload)
+        internal void RefreshVolume(string httpOverrideUrl, bool forceReload)
         {
             lock (syncLock)
             {
@@ -62,7 +62,7 @@ namespace MobileVolumeSupport
             ForceRefresh(MainAgent.GetAbortTimeout());
         }
 
-        private void an(string databaseStatistics)
+        private void SetStatistics(string databaseStatistics)
         {
             lock (syncLock)
             {

@@ -99,7 +99,7 @@ namespace MobileVolumeSupport
             // After OnDispose the worker is null, so statistics are only gathered while it still
             // exists.
             if (databaseWorker != null) {
-                this.an(databaseWorker.GetStatistics());
+                this.SetStatistics(databaseWorker.GetStatistics());
             }
         }
 

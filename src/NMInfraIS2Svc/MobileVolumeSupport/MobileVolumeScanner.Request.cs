@@ -19,7 +19,7 @@ namespace MobileVolumeSupport
     /// </summary>
     internal sealed partial class MobileVolumeScanner
     {
-        private SystemErrorCodes av(DateTime nextUpdate)
+        private SystemErrorCodes RunScan(DateTime nextUpdate)
         {
             int wait = Math.Max(FiveSecondsMs, (int)Math.Min(int.MaxValue, Math.Max(0, (nextUpdate - DateTime.Now).TotalMilliseconds)));
             while (true)
@@ -61,10 +61,10 @@ namespace MobileVolumeSupport
             Uri uri;
             if (!Uri.TryCreate(url, UriKind.Absolute, out uri))
             {
-                aw("no valid address: " + url);
+                DebugOut("no valid address: " + url);
                 return SystemErrorCodes.ERROR_INVALID_ADDRESS;
             }
-            aw("request " + uri);
+            DebugOut("request " + uri);
             try
             {
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(uri);
@@ -81,12 +81,12 @@ namespace MobileVolumeSupport
             }
             catch (WebException ex)
             {
-                aw("request failed: " + ex.Message);
+                DebugOut("request failed: " + ex.Message);
                 return ex.Status == WebExceptionStatus.Timeout ? SystemErrorCodes.ERROR_TIMEOUT : SystemErrorCodes.ERROR_HTTP_INVALID_SERVER_RESPONSE;
             }
             catch (SerializationException ex)
             {
-                aw("invalid answer: " + ex.Message);
+                DebugOut("invalid answer: " + ex.Message);
                 return SystemErrorCodes.ERROR_INVALID_DATA;
             }
         }
@@ -97,7 +97,7 @@ namespace MobileVolumeSupport
             return string.IsNullOrEmpty(key) ? EmbeddedResources.ap(1521) : key;
         }
 
-        private void aw(string message)
+        private void DebugOut(string message)
         {
             OutputHelper.WriteLine("MobileVolumeScanner: " + message);
         }

@@ -54,13 +54,13 @@ namespace MobileVolumeSupport
                 result = SystemErrorCodes.ERROR_INVALID_PARAMETER;
             }
             if (result == SystemErrorCodes.ERROR_SUCCESS) {
-                aw(string.Format(EmbeddedResources.ap(1389), nextUpdate));
+                DebugOut(string.Format(EmbeddedResources.ap(1389), nextUpdate));
                 // The as cast gives null when the signals do not implement
                 // IMobileVolumeScanSignals, so later users of the field must allow for null.
                 scannerSignals = scanParams.ScannerSignals as IMobileVolumeScanSignals;
                 // The scan's result code becomes the return value, converted to int for the base
                 // class.
-                result = av(nextUpdate);
+                result = RunScan(nextUpdate);
             }
             return (int)result;
         }
