@@ -12,15 +12,15 @@ namespace MInfraIS2Agents.Scan
             /// OnWorkerStart runs before Initialize. Only a master worker that fails to start
             /// clears the result, and a non-master failure leaves it unchanged.
             /// </summary>
-            internal bool HandleWorkerStart(IWorkerControl cgw)
+            internal bool HandleWorkerStart(IWorkerControl worker)
             {
-                this.owner.OnWorkerStart(cgw);
+                this.owner.OnWorkerStart(worker);
 
-                bool bRunning = cgw.Initialize();
+                bool bRunning = worker.Initialize();
 
-                if (false != cgw.IsMasterWorker && false == bRunning)
+                if (false != worker.IsMasterWorker && false == bRunning)
                 {
-                    this.owner.TraceDebugMessage(string.Format(ResourceBytes.bf(18373), cgw.WorkerId));
+                    this.owner.TraceDebugMessage(string.Format(ResourceBytes.bf(18373), worker.WorkerId));
                     this.result = false;
                 }
 
