@@ -227,8 +227,7 @@ namespace MInfraIS2Agents
                         try
                         {
                             {
-                                AgentReturn contextResult = scanContext.Resume();
-                                return contextResult;
+                                return scanContext.Resume();
                             }
                         }
 

@@ -152,8 +152,7 @@ namespace MInfraIS2Agents
             AgentReturn check = CheckCleanup();
             if (check == AgentReturn.OK) {
                 try {
-                    AgentReturn result = scanContext.Cleanup();
-                    return result;
+                    return scanContext.Cleanup();
                 }
                 catch (Exception ex) {
                     DebugOut(ex, EmbeddedResources.ap(104));
@@ -171,8 +170,7 @@ namespace MInfraIS2Agents
             AgentReturn check = CheckPause();
             if (check == AgentReturn.OK) {
                 try {
-                    AgentReturn result = scanContext.Pause();
-                    return result;
+                    return scanContext.Pause();
                 }
                 catch (Exception ex) {
                     DebugOut(ex, EmbeddedResources.ap(119));
@@ -211,8 +209,7 @@ namespace MInfraIS2Agents
             AgentReturn check = CheckAbort();
             if (check == AgentReturn.OK) {
                 try {
-                    AgentReturn result = scanContext.Abort();
-                    return result;
+                    return scanContext.Abort();
                 }
                 catch (Exception ex) {
                     DebugOut(ex, EmbeddedResources.ap(143));
@@ -238,8 +235,7 @@ namespace MInfraIS2Agents
             if (check == AgentReturn.OK) {
                 AddCallback();
                 try {
-                    AgentReturn result = scanContext.StartVolumeScan(prio, connectionKey, connectionType, nextUpdate, httpOverrideUrl);
-                    return result;
+                    return scanContext.StartVolumeScan(prio, connectionKey, connectionType, nextUpdate, httpOverrideUrl);
                 }
                 catch (Exception ex) {
                     DebugOut(ex, EmbeddedResources.ap(154));

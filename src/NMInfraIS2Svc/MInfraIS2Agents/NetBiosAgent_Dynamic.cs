@@ -165,8 +165,7 @@ namespace MInfraIS2Agents
             // Each query refreshes the callback registration, which keeps the client connection
             // count in the log up to date.
             AddCallback();  // -> need to update because logs client connection count
-            Footprint fpt = mAgentNetBios_Worker.GetFootprintTable(label);
-            return fpt;
+            return mAgentNetBios_Worker.GetFootprintTable(label);
         }
 
         #region test mode
