@@ -1,4 +1,4 @@
-// Stand-in (shared/PLAN.md, hidden resources): returns the bytes of the resource it is given, null when there is none.
+// Stand-in (hidden resources): returns the bytes of the resource it is given, null when there is none.
 namespace EmbeddedResources
 {
 internal sealed class StreamHelper

@@ -1,4 +1,4 @@
-// Stand-in (shared/PLAN.md, hidden strings): the string decoder a.c that CTime calls is missing.
+// Stand-in (hidden strings): the string decoder a.c that CTime calls is missing.
 // It decodes nothing: each id comes back as "#" + id, so the ids stay distinct.
 namespace a
 {

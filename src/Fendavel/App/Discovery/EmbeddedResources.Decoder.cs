@@ -1,4 +1,4 @@
-// Stand-in (shared/PLAN.md, hidden strings): the decoder half of App.Discovery.EmbeddedResources is missing.
+// Stand-in (hidden strings): the decoder half of App.Discovery.EmbeddedResources is missing.
 // It decodes nothing: each id comes back as "#" + id, so the ids stay distinct.
 namespace App.Discovery
 {
