@@ -44,7 +44,7 @@ namespace FENLENOR.InternetGatewayDevice.Layer3Forwarding
 		/// the grid. The gateway and the fields after it sit under Layer3Forwarding.
 		/// </summary>
 		[System.ComponentModel.Category("NewForwardingEntry")]
-		[System.ComponentModel.DefaultValue((string)(""))]
+		[System.ComponentModel.DefaultValue("")]
 		public string NewDestIPAddress
 		{
 			get
@@ -53,12 +53,12 @@ namespace FENLENOR.InternetGatewayDevice.Layer3Forwarding
 			}
 			set
 			{
-				this.destIPAddress = (string)(value);
+				this.destIPAddress = value;
 			}
 		}
 
 		[System.ComponentModel.Category("NewForwardingEntry")]
-		[System.ComponentModel.DefaultValue((string)(""))]
+		[System.ComponentModel.DefaultValue("")]
 		public string NewDestSubnetMask
 		{
 			get
@@ -67,12 +67,12 @@ namespace FENLENOR.InternetGatewayDevice.Layer3Forwarding
 			}
 			set
 			{
-				this.destSubnetMask = (string)(value);
+				this.destSubnetMask = value;
 			}
 		}
 
 		[System.ComponentModel.Category("NewForwardingEntry")]
-		[System.ComponentModel.DefaultValue((string)(""))]
+		[System.ComponentModel.DefaultValue("")]
 		public string NewSourceIPAddress
 		{
 			get
@@ -81,12 +81,12 @@ namespace FENLENOR.InternetGatewayDevice.Layer3Forwarding
 			}
 			set
 			{
-				this.sourceIPAddress = (string)(value);
+				this.sourceIPAddress = value;
 			}
 		}
 
 		[System.ComponentModel.Category("NewForwardingEntry")]
-		[System.ComponentModel.DefaultValue((string)(""))]
+		[System.ComponentModel.DefaultValue("")]
 		public string NewSourceSubnetMask
 		{
 			get
@@ -95,7 +95,7 @@ namespace FENLENOR.InternetGatewayDevice.Layer3Forwarding
 			}
 			set
 			{
-				this.sourceSubnetMask = (string)(value);
+				this.sourceSubnetMask = value;
 			}
 		}
 
@@ -103,7 +103,7 @@ namespace FENLENOR.InternetGatewayDevice.Layer3Forwarding
 		/// The category changes from here on, so these fields appear in a separate grid section.
 		/// </summary>
 		[System.ComponentModel.Category("Layer3Forwarding")]
-		[System.ComponentModel.DefaultValue((string)(""))]
+		[System.ComponentModel.DefaultValue("")]
 		public string NewGatewayIPAddress
 		{
 			get
@@ -112,12 +112,12 @@ namespace FENLENOR.InternetGatewayDevice.Layer3Forwarding
 			}
 			set
 			{
-				this.gatewayIPAddress = (string)(value);
+				this.gatewayIPAddress = value;
 			}
 		}
 
 		[System.ComponentModel.Category("Layer3Forwarding")]
-		[System.ComponentModel.DefaultValue((string)(""))]
+		[System.ComponentModel.DefaultValue("")]
 		public string NewInterface
 		{
 			get
@@ -126,12 +126,12 @@ namespace FENLENOR.InternetGatewayDevice.Layer3Forwarding
 			}
 			set
 			{
-				this.interfaceName = (string)(value);
+				this.interfaceName = value;
 			}
 		}
 
 		[System.ComponentModel.Category("Layer3Forwarding")]
-		[System.ComponentModel.DefaultValue((string)(""))]
+		[System.ComponentModel.DefaultValue("")]
 		public string NewType
 		{
 			get
@@ -140,7 +140,7 @@ namespace FENLENOR.InternetGatewayDevice.Layer3Forwarding
 			}
 			set
 			{
-				this.type = (string)(value);
+				this.type = value;
 			}
 		}
 
@@ -148,7 +148,7 @@ namespace FENLENOR.InternetGatewayDevice.Layer3Forwarding
 		/// Signed int with no range check, so a negative metric is stored as given.
 		/// </summary>
 		[System.ComponentModel.Category("Layer3Forwarding")]
-		[System.ComponentModel.DefaultValue((string)(""))]
+		[System.ComponentModel.DefaultValue("")]
 		public int NewForwardingMetric
 		{
 			get
@@ -157,12 +157,12 @@ namespace FENLENOR.InternetGatewayDevice.Layer3Forwarding
 			}
 			set
 			{
-				this.forwardingMetric = (int)(value);
+				this.forwardingMetric = value;
 			}
 		}
 
 		[System.ComponentModel.Category("Layer3Forwarding")]
-		[System.ComponentModel.DefaultValue((string)(""))]
+		[System.ComponentModel.DefaultValue("")]
 		public string NewStatus
 		{
 			get
@@ -171,12 +171,12 @@ namespace FENLENOR.InternetGatewayDevice.Layer3Forwarding
 			}
 			set
 			{
-				this.status = (string)(value);
+				this.status = value;
 			}
 		}
 
 		[System.ComponentModel.Category("Layer3Forwarding")]
-		[System.ComponentModel.DefaultValue((string)(""))]
+		[System.ComponentModel.DefaultValue("")]
 		public bool NewEnable
 		{
 			// If passed to native code, the bool is marshalled as a one-byte value.
@@ -188,7 +188,7 @@ namespace FENLENOR.InternetGatewayDevice.Layer3Forwarding
 			[param: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
 			set
 			{
-				this.enable = (bool)(value);
+				this.enable = value;
 			}
 		}
 

@@ -21,7 +21,7 @@ namespace FENLENOR.InternetGatewayDevice.X_VoIP
 		{
 		}
 
-		[System.ComponentModel.DefaultValue((string)(""))]
+		[System.ComponentModel.DefaultValue("")]
 		[System.ComponentModel.Category("X_VoIP")]
 		public uint NewExistingVoIPNumbers
 		{
@@ -31,7 +31,7 @@ namespace FENLENOR.InternetGatewayDevice.X_VoIP
 			}
 			set
 			{
-				this.existingVoIPNumbers = (uint)(value);
+				this.existingVoIPNumbers = value;
 			}
 		}
 

@@ -22,7 +22,7 @@ namespace FENLENOR.InternetGatewayDevice.X_VoIP
 		}
 
 		[System.ComponentModel.Category("X_VoIP")]
-		[System.ComponentModel.DefaultValue((string)(""))]
+		[System.ComponentModel.DefaultValue("")]
 		public bool NewHideNumber
 		{
 			// Marshalled as a one-byte value if passed to native code.
@@ -34,7 +34,7 @@ namespace FENLENOR.InternetGatewayDevice.X_VoIP
 			[param: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
 			set
 			{
-				this.hideNumber = (bool)(value);
+				this.hideNumber = value;
 			}
 		}
 

@@ -36,7 +36,7 @@ namespace FENLENOR.LANDevice.Hosts
 		/// Every property here shares the Hosts category, so the grid shows them as one group.
 		/// </summary>
 		[System.ComponentModel.Category("Hosts")]
-		[System.ComponentModel.DefaultValue((string)(""))]
+		[System.ComponentModel.DefaultValue("")]
 		public string NewMACAddress
 		{
 			get
@@ -45,12 +45,12 @@ namespace FENLENOR.LANDevice.Hosts
 			}
 			set
 			{
-				this.macAddress = (string)(value);
+				this.macAddress = value;
 			}
 		}
 
 		[System.ComponentModel.Category("Hosts")]
-		[System.ComponentModel.DefaultValue((string)(""))]
+		[System.ComponentModel.DefaultValue("")]
 		public string NewIPAddress
 		{
 			get
@@ -59,12 +59,12 @@ namespace FENLENOR.LANDevice.Hosts
 			}
 			set
 			{
-				this.ipAddress = (string)(value);
+				this.ipAddress = value;
 			}
 		}
 
 		[System.ComponentModel.Category("Hosts")]
-		[System.ComponentModel.DefaultValue((string)(""))]
+		[System.ComponentModel.DefaultValue("")]
 		public string NewAddressSource
 		{
 			get
@@ -73,7 +73,7 @@ namespace FENLENOR.LANDevice.Hosts
 			}
 			set
 			{
-				this.addressSource = (string)(value);
+				this.addressSource = value;
 			}
 		}
 
@@ -81,7 +81,7 @@ namespace FENLENOR.LANDevice.Hosts
 		/// Signed int with no range check, so a negative remaining lease is stored as given.
 		/// </summary>
 		[System.ComponentModel.Category("Hosts")]
-		[System.ComponentModel.DefaultValue((string)(""))]
+		[System.ComponentModel.DefaultValue("")]
 		public int NewLeaseTimeRemaining
 		{
 			get
@@ -90,12 +90,12 @@ namespace FENLENOR.LANDevice.Hosts
 			}
 			set
 			{
-				this.leaseTimeRemaining = (int)(value);
+				this.leaseTimeRemaining = value;
 			}
 		}
 
 		[System.ComponentModel.Category("Hosts")]
-		[System.ComponentModel.DefaultValue((string)(""))]
+		[System.ComponentModel.DefaultValue("")]
 		public string NewInterfaceType
 		{
 			get
@@ -104,12 +104,12 @@ namespace FENLENOR.LANDevice.Hosts
 			}
 			set
 			{
-				this.interfaceType = (string)(value);
+				this.interfaceType = value;
 			}
 		}
 
 		[System.ComponentModel.Category("Hosts")]
-		[System.ComponentModel.DefaultValue((string)(""))]
+		[System.ComponentModel.DefaultValue("")]
 		public bool NewActive
 		{
 			// Marshalled as a one-byte value if passed to native code.
@@ -121,12 +121,12 @@ namespace FENLENOR.LANDevice.Hosts
 			[param: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
 			set
 			{
-				this.active = (bool)(value);
+				this.active = value;
 			}
 		}
 
 		[System.ComponentModel.Category("Hosts")]
-		[System.ComponentModel.DefaultValue((string)(""))]
+		[System.ComponentModel.DefaultValue("")]
 		public string NewHostName
 		{
 			get
@@ -135,7 +135,7 @@ namespace FENLENOR.LANDevice.Hosts
 			}
 			set
 			{
-				this.hostName = (string)(value);
+				this.hostName = value;
 			}
 		}
 

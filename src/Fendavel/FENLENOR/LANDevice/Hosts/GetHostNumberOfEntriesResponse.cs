@@ -21,7 +21,7 @@ namespace FENLENOR.LANDevice.Hosts
 		}
 
 		[System.ComponentModel.Category("Hosts")]
-		[System.ComponentModel.DefaultValue((string)(""))]
+		[System.ComponentModel.DefaultValue("")]
 		public uint NewHostNumberOfEntries
 		{
 			get
@@ -30,7 +30,7 @@ namespace FENLENOR.LANDevice.Hosts
 			}
 			set
 			{
-				this.hostNumberOfEntries = (uint)(value);
+				this.hostNumberOfEntries = value;
 			}
 		}
 

@@ -29,7 +29,7 @@ namespace FENLENOR.LANDevice.LANHostConfigManagement
 		}
 
 		[System.ComponentModel.Category("NewIPInterface")]
-		[System.ComponentModel.DefaultValue((string)(""))]
+		[System.ComponentModel.DefaultValue("")]
 		public bool NewEnable
 		{
 			// Marshalled as a one-byte value if passed to native code.
@@ -41,12 +41,12 @@ namespace FENLENOR.LANDevice.LANHostConfigManagement
 			[param: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
 			set
 			{
-				this.enable = (bool)(value);
+				this.enable = value;
 			}
 		}
 
 		[System.ComponentModel.Category("NewIPInterface")]
-		[System.ComponentModel.DefaultValue((string)(""))]
+		[System.ComponentModel.DefaultValue("")]
 		public string NewIPAddress
 		{
 			get
@@ -55,12 +55,12 @@ namespace FENLENOR.LANDevice.LANHostConfigManagement
 			}
 			set
 			{
-				this.ipAddress = (string)(value);
+				this.ipAddress = value;
 			}
 		}
 
 		[System.ComponentModel.Category("NewIPInterface")]
-		[System.ComponentModel.DefaultValue((string)(""))]
+		[System.ComponentModel.DefaultValue("")]
 		public string NewSubnetMask
 		{
 			get
@@ -69,12 +69,12 @@ namespace FENLENOR.LANDevice.LANHostConfigManagement
 			}
 			set
 			{
-				this.subnetMask = (string)(value);
+				this.subnetMask = value;
 			}
 		}
 
 		[System.ComponentModel.Category("NewIPInterface")]
-		[System.ComponentModel.DefaultValue((string)(""))]
+		[System.ComponentModel.DefaultValue("")]
 		public string NewIPAddressingType
 		{
 			get
@@ -83,7 +83,7 @@ namespace FENLENOR.LANDevice.LANHostConfigManagement
 			}
 			set
 			{
-				this.ipAddressingType = (string)(value);
+				this.ipAddressingType = value;
 			}
 		}
 
@@ -92,7 +92,7 @@ namespace FENLENOR.LANDevice.LANHostConfigManagement
 		/// fields above.
 		/// </summary>
 		[System.ComponentModel.Category("Hosts")]
-		[System.ComponentModel.DefaultValue((string)(""))]
+		[System.ComponentModel.DefaultValue("")]
 		public uint NewIPInterfaceNumberOfEntries
 		{
 			get
@@ -101,7 +101,7 @@ namespace FENLENOR.LANDevice.LANHostConfigManagement
 			}
 			set
 			{
-				this.ipInterfaceNumberOfEntries = (uint)(value);
+				this.ipInterfaceNumberOfEntries = value;
 			}
 		}
 

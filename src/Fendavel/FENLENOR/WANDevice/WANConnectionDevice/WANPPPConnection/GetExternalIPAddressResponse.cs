@@ -22,7 +22,7 @@ namespace FENLENOR.WANDevice.WANConnectionDevice.WANPPPConnection
 		}
 
 		[System.ComponentModel.Category("WANPPPConnection")]
-		[System.ComponentModel.DefaultValue((string)(""))]
+		[System.ComponentModel.DefaultValue("")]
 		public string NewExternalIPAddress
 		{
 			get
@@ -31,7 +31,7 @@ namespace FENLENOR.WANDevice.WANConnectionDevice.WANPPPConnection
 			}
 			set
 			{
-				this.externalIPAddress = (string)(value);
+				this.externalIPAddress = value;
 			}
 		}
 

@@ -35,7 +35,7 @@ namespace FENLENOR.WANDevice.WANConnectionDevice.WANPPPConnection
 		}
 
 		[System.ComponentModel.Category("WANPPPConnection")]
-		[System.ComponentModel.DefaultValue((string)(""))]
+		[System.ComponentModel.DefaultValue("")]
 		public string NewRemoteHost
 		{
 			get
@@ -44,12 +44,12 @@ namespace FENLENOR.WANDevice.WANConnectionDevice.WANPPPConnection
 			}
 			set
 			{
-				this.remoteHost = (string)(value);
+				this.remoteHost = value;
 			}
 		}
 
 		[System.ComponentModel.Category("WANPPPConnection")]
-		[System.ComponentModel.DefaultValue((string)(""))]
+		[System.ComponentModel.DefaultValue("")]
 		public string NewProtocol
 		{
 			get
@@ -58,7 +58,7 @@ namespace FENLENOR.WANDevice.WANConnectionDevice.WANPPPConnection
 			}
 			set
 			{
-				this.protocol = (string)(value);
+				this.protocol = value;
 			}
 		}
 
@@ -67,7 +67,7 @@ namespace FENLENOR.WANDevice.WANConnectionDevice.WANPPPConnection
 		/// given.
 		/// </summary>
 		[System.ComponentModel.Category("WANPPPConnection")]
-		[System.ComponentModel.DefaultValue((string)(""))]
+		[System.ComponentModel.DefaultValue("")]
 		public uint NewExternalPort
 		{
 			get
@@ -76,7 +76,7 @@ namespace FENLENOR.WANDevice.WANConnectionDevice.WANPPPConnection
 			}
 			set
 			{
-				this.externalPort = (uint)(value);
+				this.externalPort = value;
 			}
 		}
 
@@ -85,7 +85,7 @@ namespace FENLENOR.WANDevice.WANConnectionDevice.WANPPPConnection
 		/// WANPPPConnection, and the rest show under NewPortMappingEntry.
 		/// </summary>
 		[System.ComponentModel.Category("NewPortMappingEntry")]
-		[System.ComponentModel.DefaultValue((string)(""))]
+		[System.ComponentModel.DefaultValue("")]
 		public uint NewInternalPort
 		{
 			get
@@ -94,12 +94,12 @@ namespace FENLENOR.WANDevice.WANConnectionDevice.WANPPPConnection
 			}
 			set
 			{
-				this.internalPort = (uint)(value);
+				this.internalPort = value;
 			}
 		}
 
 		[System.ComponentModel.Category("NewPortMappingEntry")]
-		[System.ComponentModel.DefaultValue((string)(""))]
+		[System.ComponentModel.DefaultValue("")]
 		public string NewInternalClient
 		{
 			get
@@ -108,12 +108,12 @@ namespace FENLENOR.WANDevice.WANConnectionDevice.WANPPPConnection
 			}
 			set
 			{
-				this.internalClient = (string)(value);
+				this.internalClient = value;
 			}
 		}
 
 		[System.ComponentModel.Category("NewPortMappingEntry")]
-		[System.ComponentModel.DefaultValue((string)(""))]
+		[System.ComponentModel.DefaultValue("")]
 		public bool NewEnabled
 		{
 			// Marshalled as one byte if passed to native code.
@@ -125,12 +125,12 @@ namespace FENLENOR.WANDevice.WANConnectionDevice.WANPPPConnection
 			[param: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
 			set
 			{
-				this.enabled = (bool)(value);
+				this.enabled = value;
 			}
 		}
 
 		[System.ComponentModel.Category("NewPortMappingEntry")]
-		[System.ComponentModel.DefaultValue((string)(""))]
+		[System.ComponentModel.DefaultValue("")]
 		public string NewPortMappingDescription
 		{
 			get
@@ -139,7 +139,7 @@ namespace FENLENOR.WANDevice.WANConnectionDevice.WANPPPConnection
 			}
 			set
 			{
-				this.portMappingDescription = (string)(value);
+				this.portMappingDescription = value;
 			}
 		}
 
@@ -147,7 +147,7 @@ namespace FENLENOR.WANDevice.WANConnectionDevice.WANPPPConnection
 		/// Stored as given; both 0 and the uint maximum of 4294967295 are accepted.
 		/// </summary>
 		[System.ComponentModel.Category("NewPortMappingEntry")]
-		[System.ComponentModel.DefaultValue((string)(""))]
+		[System.ComponentModel.DefaultValue("")]
 		public uint NewLeaseDuration
 		{
 			get
@@ -156,7 +156,7 @@ namespace FENLENOR.WANDevice.WANConnectionDevice.WANPPPConnection
 			}
 			set
 			{
-				this.leaseDuration = (uint)(value);
+				this.leaseDuration = value;
 			}
 		}
 

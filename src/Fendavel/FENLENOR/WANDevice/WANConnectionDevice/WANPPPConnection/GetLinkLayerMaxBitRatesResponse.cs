@@ -27,7 +27,7 @@ namespace FENLENOR.WANDevice.WANConnectionDevice.WANPPPConnection
 		/// Both rates sit under WANDSLLinkConfig in the grid, not under the WANPPPConnection name
 		/// of the namespace.
 		/// </summary>
-		[System.ComponentModel.DefaultValue((string)(""))]
+		[System.ComponentModel.DefaultValue("")]
 		[System.ComponentModel.Category("WANDSLLinkConfig")]
 		public uint NewUpstreamMaxBitRate
 		{
@@ -37,11 +37,11 @@ namespace FENLENOR.WANDevice.WANConnectionDevice.WANPPPConnection
 			}
 			set
 			{
-				this.upstreamMaxBitRate = (uint)(value);
+				this.upstreamMaxBitRate = value;
 			}
 		}
 
-		[System.ComponentModel.DefaultValue((string)(""))]
+		[System.ComponentModel.DefaultValue("")]
 		[System.ComponentModel.Category("WANDSLLinkConfig")]
 		public uint NewDownstreamMaxBitRate
 		{
@@ -51,7 +51,7 @@ namespace FENLENOR.WANDevice.WANConnectionDevice.WANPPPConnection
 			}
 			set
 			{
-				this.downstreamMaxBitRate = (uint)(value);
+				this.downstreamMaxBitRate = value;
 			}
 		}
 
