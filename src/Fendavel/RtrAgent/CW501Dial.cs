@@ -173,26 +173,20 @@ namespace Fendavel.RtrAgent
                             int nRet3 = _DetecobleNorInfo5(sb2, ref iLineCounter, strLine);
                             continue;
                         }
-                        String str1 = strLine;
                         // This literal is handled exactly like marker_BildInet5.
-                        String str2 = "newInternetStatus[5]";
-                        nIndex = str1.IndexOf(str2);
+                        nIndex = strLine.IndexOf("newInternetStatus[5]");
                         if (-1 != nIndex)
                         {
                             int nRet3 = _DetecobleNorInfo5(sb2, ref iLineCounter, strLine);
                             continue;
                         }
-                        String str3 = strLine;
-                        String str4 = Resource1.marker_BildInet9;
-                        nIndex = str3.IndexOf(str4);
+                        nIndex = strLine.IndexOf(Resource1.marker_BildInet9);
                         if (-1 != nIndex)
                         {
                             int nRet4 = _DetecobleNorInfo9(sb2, ref iLineCounter, strLine, nIndex);
                             continue;
                         }
-                        String str5 = strLine;
-                        String str6 = Resource1.marker_BildInet3_15;
-                        nIndex = str5.IndexOf(str6);
+                        nIndex = strLine.IndexOf(Resource1.marker_BildInet3_15);
                         if (-1 != nIndex)
                         {
                             int nRet5 = _DetecobleNorInfo3(sb2, ref iLineCounter, strLine, nIndex);
@@ -252,9 +246,7 @@ namespace Fendavel.RtrAgent
                 String strConnectionEstablished = obj1 as String;
                 if (strConnectionEstablished != null)
                 {
-                    String str1 = strConnectionEstablished;
-                    String str2 = "Firmware Version:";
-                    int nIndex = str1.IndexOf(str2);
+                    int nIndex = strConnectionEstablished.IndexOf("Firmware Version:");
                     if (-1 != nIndex)
                     {
                         // Skips the 17-character label plus two more characters. With the label at
@@ -263,13 +255,9 @@ namespace Fendavel.RtrAgent
                         int end_index = strConnectionEstablished.IndexOf(Resource1.marker_FirmwareEnd, nIndex);
                         if (-1 != end_index)
                         {
-                            String strVersionPlusAfterwards = strConnectionEstablished.Substring(nIndex, end_index - nIndex);
-                            String firmware = strVersionPlusAfterwards;
+                            String firmware = strConnectionEstablished.Substring(nIndex, end_index - nIndex);
                             m_strFirmware = firmware;
-                            String str3 = firmware;
-                            String patchLevel = Resource1.Patchlevel;
-                            int pl = str3.IndexOf(patchLevel);
-                            int pl_index = pl;
+                            int pl_index = firmware.IndexOf(Resource1.Patchlevel);
                             if (-1 != pl_index)
                             {
                                 // Anything from Patchlevel onward is cut off, so only the base
@@ -371,9 +359,7 @@ namespace Fendavel.RtrAgent
                             base.m_eInetStatus = EINETSTATE.NOACCESSDATA;
                             break;
                         }
-                        String str3 = objWAN;
-                        String str5 = Resource1.marker_WANTableStart;
-                        int nIdx = str3.IndexOf(str5);
+                        int nIdx = objWAN.IndexOf(Resource1.marker_WANTableStart);
                         // The WAN marker does not end the scan, so a later line in the window can
                         // still set a status or a newer address.
                         if (-1 != nIdx)
@@ -383,9 +369,7 @@ namespace Fendavel.RtrAgent
                             // CRstring, or to the end of the line if there is no CR. With the
                             // marker at 40, it starts at 47.
                             nIdx += 7;
-                            String str6 = objWAN;
-                            String str7 = Resource1.CRstring;
-                            iIdx = str6.IndexOf(str7, nIdx);
+                            iIdx = objWAN.IndexOf(Resource1.CRstring, nIdx);
                             if (-1 != iIdx)
                             {
                                 base.m_strWANIpAddr = objWAN.Substring(nIdx, iIdx - nIdx);

@@ -183,9 +183,7 @@ namespace Fendavel.RtrAgent
                 nIndex = Resource1.marker_WAN_connection_detail.Length;
                 nTemp = nIndex + nTemp;
                 int nAux = -1;
-                String str1 = strLine;
-                String str2 = Resource1.marker_StatusEnd;
-                int nStatusEnd = str1.IndexOf(str2, nTemp);
+                int nStatusEnd = strLine.IndexOf(Resource1.marker_StatusEnd, nTemp);
                 // The digit is only read when marker_StatusEnd follows it somewhere on the line.
                 if (nAux != nStatusEnd)
                 {

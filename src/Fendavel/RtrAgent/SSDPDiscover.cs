@@ -454,8 +454,7 @@ namespace Fendavel.RtrAgent
 				int dwInit = dwINIT;
 				Ouput.WriteLine(String.Format(EmbeddedResources.ao(24796) + dwInit, new object[0]) );
 
-				int tmpCL = pITOTR64Device.Cleanup();
-				int num = tmpCL;
+				int num = pITOTR64Device.Cleanup();
 				if (pITOTR64Device.ERROR_SUCCESS() != num)
 				{
 					Ouput.WriteLine(String.Format(EmbeddedResources.ao(24644) + num, new object[0]) );
@@ -641,8 +640,7 @@ namespace Fendavel.RtrAgent
 				int dwInit = dwINIT;
 				Ouput.WriteLine(String.Format(EmbeddedResources.ao(24796) + dwInit, new object[0]) );
 
-				int tmpCL = pITOTR64Device.Cleanup();
-				int num = tmpCL;
+				int num = pITOTR64Device.Cleanup();
 				if (pITOTR64Device.ERROR_SUCCESS() != num)
 				{
 					Ouput.WriteLine(String.Format(EmbeddedResources.ao(24644) + num, new object[0]) );

@@ -54,14 +54,13 @@ namespace Fendavel.RtrAgent
       StrmWriter = null;
       try 
       {
-        System.IO.Stream stream = frmRequest.EndGetRequestStream(asyncResult);
-        ReqStream = stream;
+        ReqStream = frmRequest.EndGetRequestStream(asyncResult);
         StrmWriter = new System.IO.StreamWriter(ReqStream);
         xmlDoc.Save(StrmWriter);
         // The writer is closed before the stream so buffered XML is flushed into the request body.
         StrmWriter.Close();
         ReqStream.Close();
-        bool signaled = WebRequest_BeginGetRequest.allReqDone.Set();
+        WebRequest_BeginGetRequest.allReqDone.Set();
       }
       catch (System.Exception e) 
       {
@@ -72,7 +71,7 @@ namespace Fendavel.RtrAgent
           ReqStream.Close();
 
         rState.eException = e;
-        bool signaled = WebRequest_BeginGetRequest.allReqDone.Set();
+        WebRequest_BeginGetRequest.allReqDone.Set();
       }
     }
   }
@@ -123,23 +122,19 @@ namespace Fendavel.RtrAgent
     /// </summary>
     public static void RespCallback(System.IAsyncResult asynchronousResult)
     {
-      object state = asynchronousResult.AsyncState;
-      ResponseState rState = state as ResponseState;
+      ResponseState rState = asynchronousResult.AsyncState as ResponseState;
       System.IO.Stream ReadStream;
       System.Net.WebResponse webResp;
       System.Net.WebRequest wrReq = rState.request;
       try 
       {
-        System.Net.WebResponse response = wrReq.EndGetResponse(asynchronousResult);
-        webResp = response;
+        webResp = wrReq.EndGetResponse(asynchronousResult);
         rState.response = webResp;
-        System.IO.Stream stream = webResp.GetResponseStream();
-        ReadStream = stream;
+        ReadStream = webResp.GetResponseStream();
         rState.responseStream = ReadStream;
         // The length 1024 must not exceed bufferRead, which ResponseState allocates at exactly
         // 1024 bytes.
-        System.IAsyncResult result = ReadStream.BeginRead(rState.bufferRead, 0, 1024, new System.AsyncCallback(WebResponse_BeginGetResponse.ReadCallBack), rState);
-        System.IAsyncResult asyncRead = result;
+        ReadStream.BeginRead(rState.bufferRead, 0, 1024, new System.AsyncCallback(WebResponse_BeginGetResponse.ReadCallBack), rState);
       }
       catch (System.Exception ex) 
       {
@@ -148,7 +143,7 @@ namespace Fendavel.RtrAgent
           ReadStream.Close();
 
         rState.eException = ex;
-        bool signaled = rState.allDone.Set();
+        rState.allDone.Set();
       }
     }
 
@@ -163,8 +158,7 @@ namespace Fendavel.RtrAgent
       ReadStream = rState.responseStream;
       try 
       {
-        int count = ReadStream.EndRead(asyncResult);
-        int read = count;
+        int read = ReadStream.EndRead(asyncResult);
         if (read > 0) 
         {
           try 
@@ -173,11 +167,9 @@ namespace Fendavel.RtrAgent
             // split across two 1024-byte reads is decoded whole.
             char[] chars = new char[rState.decoder.GetCharCount(rState.bufferRead, 0, read)];
             int charCount = rState.decoder.GetChars(rState.bufferRead, 0, read, chars, 0);
-            string text = new string(chars, 0, charCount);
-            string strResp = text;
-            System.Text.StringBuilder builder = rState.ResponseData.Append(strResp);
-            System.IAsyncResult result = ReadStream.BeginRead(rState.bufferRead, 0, 1024, new System.AsyncCallback(WebResponse_BeginGetResponse.ReadCallBack), rState);
-            System.IAsyncResult asyncRead = result;
+            string strResp = new string(chars, 0, charCount);
+            rState.ResponseData.Append(strResp);
+            ReadStream.BeginRead(rState.bufferRead, 0, 1024, new System.AsyncCallback(WebResponse_BeginGetResponse.ReadCallBack), rState);
           }
           catch (System.Exception ex) 
           {
@@ -189,14 +181,14 @@ namespace Fendavel.RtrAgent
         else 
         {
           ReadStream.Close();
-          bool signaled = rState.allDone.Set();
+          rState.allDone.Set();
         }
       }
       catch (System.Exception ex) 
       {
         ReadStream.Close();
         rState.eException = ex;
-        bool signaled = rState.allDone.Set();
+        rState.allDone.Set();
       }
     }
   }

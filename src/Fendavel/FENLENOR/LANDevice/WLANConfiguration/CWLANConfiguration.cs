@@ -318,8 +318,7 @@ namespace FENLENOR.LANDevice.WLANConfiguration
                 CTOTR64ActionResult ctotr64actionresult = new CTOTR64ActionResult();
                 ctotr64actionresult.eResult = CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_CLIENTEXCEPTION;
                 ctotr64actionresult.strSOAPFaultstring = ex.ToString();
-                CTOTR64ActionResult result = ctotr64actionresult;
-                return result;
+                return ctotr64actionresult;
             }
 
 
@@ -573,8 +572,7 @@ namespace FENLENOR.LANDevice.WLANConfiguration
 				CTOTR64ActionResult ctotr64actionresult2 = new CTOTR64ActionResult();
 				ctotr64actionresult2.eResult = CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_CLIENTEXCEPTION;
 				ctotr64actionresult2.strSOAPFaultstring = ex.ToString();
-				CTOTR64ActionResult ctotr64actionresult3 = ctotr64actionresult2;
-			    return ctotr64actionresult3;
+				return ctotr64actionresult2;
 			}
         }
 
@@ -633,8 +631,7 @@ namespace FENLENOR.LANDevice.WLANConfiguration
 				CTOTR64ActionResult ctotr64actionresult = new CTOTR64ActionResult();
 				ctotr64actionresult.eResult = CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_CLIENTEXCEPTION;
 				ctotr64actionresult.strSOAPFaultstring = ex.ToString();
-				CTOTR64ActionResult ctotr64actionresult2 = ctotr64actionresult;
-				return ctotr64actionresult2;
+				return ctotr64actionresult;
 			}
 
 		}
@@ -1312,8 +1309,7 @@ namespace FENLENOR.LANDevice.WLANConfiguration
                 CTOTR64ActionResult ctotr64actionresult = new CTOTR64ActionResult();
                 ctotr64actionresult.eResult = CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_CLIENTEXCEPTION;
                 ctotr64actionresult.strSOAPFaultstring = ex.ToString();
-                CTOTR64ActionResult result = ctotr64actionresult;
-                return result;
+                return ctotr64actionresult;
 			}
 
         }
