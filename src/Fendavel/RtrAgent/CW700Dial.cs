@@ -74,7 +74,7 @@ namespace Fendavel.RtrAgent
 				aryServerFile = new ArrayList( 100 );
 
 				// Buffers the whole page before parsing; a null from ReadLine marks its end.
-				while ( (string)null != (strLine = srServerFile.ReadLine()) )
+				while ( null != (strLine = srServerFile.ReadLine()) )
 					aryServerFile.Add( strLine );
 
 				// Starts every scan as UNKNOWN, so it stays UNKNOWN if no "wizinetstate" line

@@ -92,7 +92,7 @@ namespace Fendavel.RtrAgent
 							SSDPDataCnt entryToClean = (SSDPDataCnt)m_ssdpDataList[ai];
 							if (null != entryToClean)
 							{
-								IDisposable FPObject = (object)entryToClean as IDisposable;
+								IDisposable FPObject = entryToClean as IDisposable;
 								if (null != FPObject )
 								{
 									FPObject.Dispose();
