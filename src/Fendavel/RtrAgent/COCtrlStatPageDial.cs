@@ -121,8 +121,7 @@ namespace Fendavel.RtrAgent
          }
          catch (System.Exception ex)
          {
-            int nResult = errorHandler(ex);
-            return nResult;
+            return errorHandler(ex);
 
          }
 

@@ -37,8 +37,7 @@ namespace Fendavel.RtrAgent
         /// </summary>
         public override int OnlineCheck(String strRouterAddr)
         {
-            int nRet = _InetDetect(strRouterAddr, false);
-            return nRet;
+            return _InetDetect(strRouterAddr, false);
         }
 
         /// <summary>
@@ -199,8 +198,7 @@ namespace Fendavel.RtrAgent
             {
                 // Also skips the closing log line, so that line appears only after a parse that
                 // did not throw.
-                int nRslt = errorHandler(exTA);
-                return nRslt;
+                return errorHandler(exTA);
             }
             object[] argument2 = new object[0];
             Ouput.WriteLine(String.Format(Resource1.fmt_That_Is, argument2));

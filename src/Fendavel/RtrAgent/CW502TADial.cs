@@ -22,8 +22,7 @@ namespace Fendavel.RtrAgent
 
         public override int InitialCheck(String strRouterAddr)
         {
-            int nRet = _InetDetect(strRouterAddr, true);
-            return nRet;
+            return _InetDetect(strRouterAddr, true);
         }
 
         public override int OnlineCheck(String strRouterAddr)
@@ -138,8 +137,7 @@ namespace Fendavel.RtrAgent
             {
                 // Parse errors such as non-numeric rates also end up here, and the closing log
                 // line is skipped.
-                int nRslt = errorHandler(ex);
-                return nRslt;
+                return errorHandler(ex);
             }
             object[] argument2 = new object[0];
             Ouput.WriteLine(String.Format(Resource1.fmt_That_Is_W502, argument2));

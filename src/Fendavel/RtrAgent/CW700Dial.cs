@@ -43,16 +43,14 @@ namespace Fendavel.RtrAgent
 		public override int InitialCheck( string strRouterAddr )
 		{
 			// true enables the firmware and provider lines, which OnlineCheck skips.
-			int nRet = ReadRouterInfo( strRouterAddr, true );
-			return nRet;
+			return ReadRouterInfo( strRouterAddr, true );
 		}
 		
 		/// <param name="strRouterAddr"></param>
 		/// <returns></returns>
 		public override int OnlineCheck( string strRouterAddr )
 		{
-			int nRet = ReadRouterInfo( strRouterAddr, false );
-			return nRet;
+			return ReadRouterInfo( strRouterAddr, false );
 		}
 		#endregion //public method
 
