@@ -89,7 +89,7 @@ namespace OnlineManager.Uninstall
     }
 
     /// <summary>
-    /// The program's storage (013) keeps each user's configuration, "user_&lt;name&gt;.config", in the data folder itself.
+    /// The program's storage keeps each user's configuration, "user_&lt;name&gt;.config", in the data folder itself.
     /// </summary>
     private static string ConfigFolder
     {
@@ -97,7 +97,7 @@ namespace OnlineManager.Uninstall
     }
 
     /// <summary>
-    /// The page stack as the program (034 ConfigUser) saves it; LastActivePageXPath is the older form.
+    /// The page stack as the program (ConfigUser) saves it; LastActivePageXPath is the older form.
     /// </summary>
     private const string SavedPageStackXPath = "/LastUsedPages/LastActivePageIDAppStack/String";
 

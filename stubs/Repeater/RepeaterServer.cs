@@ -1,4 +1,4 @@
-// STAND-IN: a W100 repeater's web interface as the firmware update wizard (045 SPW100RepeaterHelper) uses it, on
+// STAND-IN: a W100 repeater's web interface as the firmware update wizard (SPW100RepeaterHelper) uses it, on
 // 127.0.0.1. getstatus.cgi answers the requested device-info parameters from the repeater's own state; uploadimage.cgi
 // stores the uploaded image in the image folder and restarts the repeater: while it restarts every page answers 503,
 // then it runs the firmware version written in the image ("version=<v>" on its first line; otherwise the old one).

@@ -21,7 +21,7 @@ using Xunit;
 
 namespace Tests.App {
   /// <summary>
-  /// 034's jobs through its WPF-free classes: the page each main state shows, the service addresses
+  /// The main program's jobs through its WPF-free classes: the page each main state shows, the service addresses
   /// behind the link ids, the dial decision, and the global shutdown event.
   /// </summary>
   public class AppJobsTests {

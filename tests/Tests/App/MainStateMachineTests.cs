@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests.App {
   /// <summary>
-  /// The states of the main state machine (034) that decide which page the main window shows: the start
+  /// The states of the main state machine that decide which page the main window shows: the start
   /// through splash screen and loading, and the rules of the status and router buttons.
   /// </summary>
   public class MainStateMachineTests {

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests.App {
   /// <summary>
-  /// 034's notifications: what NotificationCreator makes goes into the queue (032) in priority order, and a
+  /// The main program's notifications: what NotificationCreator makes goes into the queue in priority order, and a
   /// push notification's internal link leads to the page it names.
   /// </summary>
   [Collection("NotificationSystem")]

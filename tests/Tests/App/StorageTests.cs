@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Tests.App {
   /// <summary>
-  /// 013 storage as the main program's configuration and secure store use it: an XML document written through
+  /// The storage as the main program's configuration and secure store use it: an XML document written through
   /// ELBERENStream into an encrypted file and read back; a file written under one key does not open under another.
   /// </summary>
   public class StorageTests : IDisposable {
@@ -91,7 +91,7 @@ namespace Tests.App {
 
     [Fact]
     public void SecureStoreKeepsAPasswordEncryptedWithTheUserKey() {
-      // the user's secure store in the program's data folder, which the storage shares with Config (047)
+      // the user's secure store in the program's data folder, which the storage shares with Config
       string file = Path.Combine(Fendavel.MSystemHlp.Config.AppDataBaseFolder, System.Environment.UserName.ToLower().Replace('.', '_') + ".data");
       File.Delete(file);
       try {

@@ -12,11 +12,11 @@ using ObmeRia.View.Helper;
 using Xunit;
 
 namespace Tests.Dialogs {
-  /// <summary>The WPF-free logic of the dialogs (016) that runs under Mono.</summary>
+  /// <summary>The WPF-free logic of the dialogs that runs under Mono.</summary>
   public class DialogsTests {
     [Fact]
     public void EditNetworkDeviceOffersTheIconOfTheDeviceTypeAsDefault() {
-      // D5: a device without an icon picked by the user shows the default of its type
+      // a device without an icon picked by the user shows the default of its type
       VMLPageDlgEditNetworkDevice page = new VMLPageDlgEditNetworkDevice();
       Assert.Equal(NetworkDeviceUserInfoIcon.networkpc, page.GetUserInfoIconFromNetworkDeviceType(MVNetworkDeviceType.PC, false));
       Assert.Equal(NetworkDeviceUserInfoIcon.router, page.GetUserInfoIconFromNetworkDeviceType(MVNetworkDeviceType.PC, true));
@@ -27,7 +27,7 @@ namespace Tests.Dialogs {
 
     [Fact]
     public void DialConnectionListTakesTheLiveStateOfTheMatchingConnection() {
-      // D6: the service's live WLAN connection is merged onto the profile entry of the same name and adapter
+      // the service's live WLAN connection is merged onto the profile entry of the same name and adapter
       VMLPageDlgDialConnection page = new VMLPageDlgDialConnection();
       CMIOB_Connection live = new CMIOB_Connection(ConnectionType.WLAN, "00:11:22:33:44:55");
       live.WLANProfile = "Home";
@@ -64,7 +64,7 @@ namespace Tests.Dialogs {
     }
   }
 
-  /// <summary>D7 hotspot settings: the country tree from the countries of the hotspot database (hsdb.ini).</summary>
+  /// <summary>Hotspot settings: the country tree from the countries of the hotspot database (hsdb.ini).</summary>
   [Collection("UpdateManager")] // the update manager tests write the same hotspot database folder
   public class HotSpotCountryTreeTests : IDisposable {
     readonly string _ini = Path.Combine(HotspotDB.DataFolder, "hsdb.ini");

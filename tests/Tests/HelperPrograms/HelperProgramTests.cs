@@ -8,7 +8,7 @@ using Tests.App;
 using Xunit;
 
 namespace Tests.HelperPrograms {
-  /// <summary>The adapter admin helper (020) as 026 NMNetwAdaptAdminHelper starts it.</summary>
+  /// <summary>The adapter admin helper as NMNetwAdaptAdminHelper starts it.</summary>
   public class NMNetwAdaptAdminTests {
     const string Guid = "/DeviceGuid:{4D36E972-E325-11CE-BFC1-08002BE10318}";
     const int InvalidCmdLine = 26;
@@ -33,7 +33,7 @@ namespace Tests.HelperPrograms {
     }
   }
 
-  /// <summary>The uninstall helper (033) with its switches.</summary>
+  /// <summary>The uninstall helper with its switches.</summary>
   public class OnlineManagerUninstallTests {
     const int Success = 0, Aborted = 500;
 

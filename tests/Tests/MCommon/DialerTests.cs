@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests.MCommon {
   /// <summary>
-  /// Dialing (job M10) as DialProgressWorker drives it: the dialer that Connecting hands out for an engine type
+  /// Dialing as DialProgressWorker drives it: the dialer that Connecting hands out for an engine type
   /// checks the parameters through its engine and passes the engine's events to the caller's IDialerCallback.
   /// The mobile broadband engine is used: its parameter checks and its break need no Windows API.
   /// </summary>

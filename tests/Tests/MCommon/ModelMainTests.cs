@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests.MCommon {
   /// <summary>
-  /// The main program's online/offline state (job P1, ModelMain): the service reports the online state as
+  /// The main program's online/offline state (ModelMain): the service reports the online state as
   /// the WAN connection object keyed "OnlineState" through the client callback; ModelMain derives the
   /// internet state from it and raises a transition event only when the state turns. One ModelMain per test
   /// process: its callback thread runs Dispatcher.Run, which Mono's WindowsBase allows on one thread only.

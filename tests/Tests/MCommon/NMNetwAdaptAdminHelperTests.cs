@@ -9,7 +9,7 @@ namespace Tests.MCommon {
   public class ProcessWideCollection { }
 
   /// <summary>
-  /// The caller side of the adapter admin helper (job P4): 026 starts the helper program by its name with one
+  /// The caller side of the adapter admin helper: NMNetwAdaptAdminHelper starts the helper program by its name with one
   /// quoted switch per argument and reads its exit code as NMNetwAdaptAdmin_ReturnValues. A script under the
   /// helper's name, found on PATH, records the arguments it is given and exits with a chosen code.
   /// </summary>

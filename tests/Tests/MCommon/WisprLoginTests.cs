@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Tests.MCommon {
   /// <summary>
-  /// Hotspot login flow (job M10) through the program's own HttpSession and WISPr clients, against a
+  /// Hotspot login flow through the program's own HttpSession and WISPr clients, against a
   /// loopback portal: the portal gives the WISPr redirect, takes the posted credentials, redirects to its
   /// status page and answers there with the WISPr poll reply (login success, or the FON error code).
   /// </summary>

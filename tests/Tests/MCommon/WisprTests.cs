@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Tests.MCommon {
   /// <summary>
-  /// Hotspot login (job M10): the WISPr gateway answers carry their XML inside an HTML comment; the parser
+  /// Hotspot login: the WISPr gateway answers carry their XML inside an HTML comment; the parser
   /// reads the packet type, the message type and response code, and the login/logoff addresses.
   /// </summary>
   public class WisprTests {

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Tests.MInfraIS2
 {
-    // Parts 027-029: the data objects the agents signal, merge into the service database and send
+    // The data objects the agents signal, merge into the service database and send
     // to the clients, their keys, the wire format and the callback-to-event adapters.
     public class MInfraIS2Tests
     {

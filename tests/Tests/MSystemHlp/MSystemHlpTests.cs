@@ -114,7 +114,7 @@ namespace Tests.MSystemHlp {
     }
   }
 
-  /// <summary>The notification queue and the grouped network notifications (032).</summary>
+  /// <summary>The notification queue and the grouped network notifications.</summary>
   public class ContainerTests {
     [Fact]
     public void PriorityQueueGivesTheLowestPriorityFirstAndEqualOnesInOrder() {

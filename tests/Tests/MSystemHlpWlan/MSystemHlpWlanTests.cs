@@ -11,7 +11,7 @@ using Tests.MSystemHlp;
 using Xunit;
 
 namespace Tests.MSystemHlpWlan {
-  /// <summary>Key checks of the WLAN key entry (034/044 VMLWlanHelper, router WLAN pages).</summary>
+  /// <summary>Key checks of the WLAN key entry (VMLWlanHelper, router WLAN pages).</summary>
   public class WlanKeyConverterValidatorTests {
     [Theory]
     [InlineData("1234567", WPAWPA2KeyValidationState.E_WPA_PSK_TooShort)]
@@ -126,7 +126,7 @@ namespace Tests.MSystemHlpWlan {
     }
   }
 
-  /// <summary>The firmware Manager as 034 CallWizFWUpdate and 045 use it: update check, download, flash.</summary>
+  /// <summary>The firmware Manager as CallWizFWUpdate and the firmware update wizard use it: update check, download, flash.</summary>
   public class FirmwareManagerTests : IDisposable {
     class Device : IFirmwareDescriptor {
       public string ProductClass { get; set; }
@@ -261,7 +261,7 @@ namespace Tests.MSystemHlpWlan {
     }
   }
 
-  /// <summary>The routing of the WLAN notifications into the WLAN dial engine (IWLanNotifY of 026 WLanDialEngine).</summary>
+  /// <summary>The routing of the WLAN notifications into the WLAN dial engine (IWLanNotifY of WLanDialEngine).</summary>
   public class WLanNotificationDecoderTests {
     class Recorder : IWLanNotifY {
       public readonly List<string> Calls = new List<string>();

@@ -15,7 +15,7 @@ using Xunit;
 
 namespace Tests.Notifications {
   /// <summary>
-  /// The notification queue (032) as 034's NotificationSystemManager uses it, and the push information
+  /// The notification queue as the main program's NotificationSystemManager uses it, and the push information
   /// database with its generator and update. One collection: the queue is a process-wide singleton and the
   /// database is static with its files under the program's data folder.
   /// </summary>

@@ -14,7 +14,7 @@ using ObmeRia.View.Controls;
 using Xunit;
 
 namespace Tests.ObmeRia {
-  /// <summary>The WPF-free logic of the framework (030) that runs under Mono.</summary>
+  /// <summary>The WPF-free logic of the framework that runs under Mono.</summary>
   public class ObmeRiaTests {
     [Fact]
     public void ASubnetHoldsItsHostsAndNoOthers() {
@@ -30,7 +30,7 @@ namespace Tests.ObmeRia {
 
     [Fact]
     public void TheErrorHistoryKeepsTheNewestEntriesInItsFile() {
-      // as the error assistant (043) logs each diagnosis and the diagnosis page (034) reads it
+      // as the error assistant logs each diagnosis and the diagnosis page reads it
       string dir = Path.Combine(Path.GetTempPath(), "obmeria-" + Guid.NewGuid().ToString("N"));
       string file = Path.Combine(dir, "errors.bin");
       try {
@@ -62,7 +62,7 @@ namespace Tests.ObmeRia {
 
     [Fact]
     public void TheRefreshTimerFiresOnlyWhileARefreshIsNeeded() {
-      // as the loading page (034) moves its progress bar
+      // as the loading page moves its progress bar
       using (RefreshTimer timer = new RefreshTimer(20)) {
         int count = 0;
         AutoResetEvent fired = new AutoResetEvent(false);
@@ -85,7 +85,7 @@ namespace Tests.ObmeRia {
     }
     [Fact]
     public void TheProvidersAccessDataAreBuiltAndReadBack() {
-      // as the connection wizard (044) saves a DSL entry and reads it again
+      // as the connection wizard saves a DSL entry and reads it again
       UsernamePwInputDatabinding input = new UsernamePwInputDatabinding();
       input.Kennung.Value = "000333444555";
       input.MelroBexNr.Value = "999444888333";
@@ -145,7 +145,7 @@ namespace Tests.ObmeRia {
 
     [Fact]
     public void TheMobileVolumeShowsItsStateFromTheServiceData() {
-      // as the mobile volume card (034) shows the data the service reports
+      // as the mobile volume card shows the data the service reports
       VMDMobileVolumeData reduced = new VMDMobileVolumeData(Volume(PassStage.ReducedSpeed));
       Assert.True(reduced.IsReducedSpeed());
       Assert.Equal(VMMobileVolumeState.StepDown, reduced.FindApolloState());
@@ -167,7 +167,7 @@ namespace Tests.ObmeRia {
 
     [Fact]
     public void AScannedAccessPointWithoutProfileIsListedAsSuch() {
-      // as the WLAN lists (030 WlanConnectionsHelper, 044 access point list) show a scan: the scanner sends no profile name
+      // as the WLAN lists (WlanConnectionsHelper, the connection wizard's access point list) show a scan: the scanner sends no profile name
       CMIOB_WLanBssid scanned = new CMIOB_WLanBssid(new MACAddress(new byte[] { 2, 0, 0, 0, 0x0A, 1 }), "dev") { Ssid = "Cafe", ProfileName = null };
       VMDConnection conn = new VMDConnection();
       conn.FillFromCMIOB_WLanBssid(scanned);
@@ -191,7 +191,7 @@ namespace Tests.ObmeRia {
 
     [Fact]
     public void ANewCutOffChargeReachesTheView() {
-      // as the main state (034 VMLOM2bMainManagement) publishes a clone only when it differs from the shown state
+      // as the main state (VMLOM2bMainManagement) publishes a clone only when it differs from the shown state
       VMDMain_Managing shown = new VMDMain_Managing { IsCutOff = true, CutOff_LastPassName = "Day Flat", CutOff_TotalChargeStr = "4,95 EUR" };
       VMDMain_Managing next = shown.Clone();
       Assert.Equal("4,95 EUR", next.CutOff_TotalChargeStr);

@@ -15,7 +15,7 @@ using Xunit;
 namespace Tests.Pages
 {
     /// <summary>
-    /// The WPF-free logic of the main program's pages and cards (034 Pages/, OM2bPages/).
+    /// The WPF-free logic of the main program's pages and cards (Pages/, OM2bPages/).
     /// </summary>
     public class PagesTests
     {

@@ -19,7 +19,7 @@ using Xunit;
 namespace Tests.Router
 {
     /// <summary>
-    /// The router clients (038/039 TR-064, 040 TRtrAgent, 041 TRtrAgentI2) against the router stand-in on 127.0.0.1.
+    /// The router clients (TR-064, TRtrAgent, TRtrAgentI2) against the router stand-in on 127.0.0.1.
     /// </summary>
     public class RouterClientTests : IDisposable
     {

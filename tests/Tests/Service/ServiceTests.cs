@@ -80,7 +80,7 @@ namespace Tests.Service
             return dir;
         }
 
-        /// <summary>S1 and P3: the service manager starts, a client registers over net.tcp on
+        /// <summary>The service manager starts, a client registers over net.tcp on
         /// 127.0.0.1, an agent report reaches it as a callback and through the list query, and
         /// Cleanup saves the object database.</summary>
         [Fact]

@@ -124,7 +124,7 @@ namespace Tests.ServiceAgents
             return agent;
         }
 
-        // S2: the ARP scan of a range asks every host address but the blocked ones (where SendARP is
+        // the ARP scan of a range asks every host address but the blocked ones (where SendARP is
         // missing, as here, each address is reported as not answering) and returns to Idle.
         [Fact]
         public void ArpRangeScanReportsEachHostButTheBlockedOnes()
@@ -197,7 +197,7 @@ namespace Tests.ServiceAgents
             return agent;
         }
 
-        // S3: the main page of a device is read and the device is told by its title.
+        // the main page of a device is read and the device is told by its title.
         [Fact]
         public void HttpMainPageIdentifiesTheDevice()
         {
@@ -233,7 +233,7 @@ namespace Tests.ServiceAgents
             }
         }
 
-        // S3: the repeater's status page gives firmware version, serial number and model.
+        // the repeater's status page gives firmware version, serial number and model.
         [Fact]
         public void HttpSpecialPageReadsTheRepeaterStatus()
         {
@@ -284,7 +284,7 @@ namespace Tests.ServiceAgents
             m.OnDorrolorResult(new INetSMDorrolorResult { Found = found, RequestSendTime = DateTime.Now });
         }
 
-        // S4: started, the machine checks availability, then connectivity, and stays in the internet
+        // started, the machine checks availability, then connectivity, and stays in the internet
         // check while the online check answers; each result goes to the agent.
         [Fact]
         public void InetMachineGoesOnlineThroughItsChecks()

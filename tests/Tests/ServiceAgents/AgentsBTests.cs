@@ -19,7 +19,7 @@ using Xunit;
 namespace Tests.ServiceAgents
 {
     /// <summary>
-    /// The service agents of 005-011 and 017: the router I2 agent against the router stand-in, the
+    /// The service agents: the router I2 agent against the router stand-in, the
     /// router agent's detection back-off, the agent base state rules, the mobile volume request, the
     /// NetBios name request, and what the UPnP, powerline and mobile broadband agents write.
     /// </summary>
@@ -71,7 +71,7 @@ namespace Tests.ServiceAgents
             }
         }
 
-        /// <summary>S: the router I2 agent started on the stand-in's SSDP location detects it with
+        /// <summary>The router I2 agent started on the stand-in's SSDP location detects it with
         /// the credentials stored for the MAC address the object database knows for its address;
         /// with a wrong password the detection fails on the router's security fault.</summary>
         [Fact]
@@ -198,7 +198,7 @@ namespace Tests.ServiceAgents
             Assert.Equal(5000, monitor.CurrentPeriod);
         }
 
-        /// <summary>S: the mobile volume agent reads the volume of the mobile connection from the
+        /// <summary>The mobile volume agent reads the volume of the mobile connection from the
         /// volume service (the override URL, a loopback page here) and writes it to the
         /// connection's object.</summary>
         [Fact]
@@ -296,7 +296,7 @@ namespace Tests.ServiceAgents
             }
         }
 
-        /// <summary>S9: a UPnP device seen for the first time gets the devices of its description at
+        /// <summary>A UPnP device seen for the first time gets the devices of its description at
         /// the SSDP location (served on loopback), with the fields the clients read.</summary>
         [Fact]
         public void NewUPnPDeviceGetsTheDevicesOfItsDescription()
@@ -341,7 +341,7 @@ namespace Tests.ServiceAgents
             }
         }
 
-        /// <summary>S10: the powerline devices of a search (the driver left out) become powerline
+        /// <summary>The powerline devices of a search (the driver left out) become powerline
         /// nodes of the adapter, as the clients look for them; one gone from the next list is no
         /// longer detected there.</summary>
         [Fact]
@@ -373,7 +373,7 @@ namespace Tests.ServiceAgents
             });
         }
 
-        /// <summary>S6: a mobile broadband interface reported with its connection active (the
+        /// <summary>A mobile broadband interface reported with its connection active (the
         /// Mobile Broadband API left out) writes its connection, keyed by the interface, as the
         /// connected interface the internet availability agent starts the mobile volume for.</summary>
         [Fact]

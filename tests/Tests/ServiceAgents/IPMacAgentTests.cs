@@ -55,7 +55,7 @@ namespace Tests.ServiceAgents
             return agent;
         }
 
-        // S: a scan of the adapter's network: the host seen on the adapter before no longer
+        // a scan of the adapter's network: the host seen on the adapter before no longer
         // answers, so it is written as not detected there, and the scan reports it in one result.
         [Fact]
         public void ScanWritesTheHostsOfTheAdapterAndReportsThem()
@@ -117,7 +117,7 @@ namespace Tests.ServiceAgents
             });
         }
 
-        // S3: a host the scan finds gets the HTTP device detection: a repeater's main page answers,
+        // a host the scan finds gets the HTTP device detection: a repeater's main page answers,
         // so its status page is read, and the repeater lands in the host's object as the special
         // result that the firmware update wizard takes it from.
         [Fact]

@@ -12,7 +12,7 @@ using Xunit;
 namespace Tests.ServiceAgents
 {
     /// <summary>
-    /// S4: the internet availability agent observes the connected interface of the object database
+    /// The internet availability agent observes the connected interface of the object database
     /// with the online check page on 127.0.0.1 and writes the online state into its connection and
     /// the WAN connection "OnlineState"; an unreachable page is offline, and after the connectivity
     /// retries the router's WAN address is written.

@@ -52,7 +52,7 @@ namespace Tests.ServiceAgents
             };
         }
 
-        // S: an access point of the scan becomes the adapter's CMIOB_WLanBssid: signal, channel and
+        // an access point of the scan becomes the adapter's CMIOB_WLanBssid: signal, channel and
         // rates from the BSS entry, profile and encryption from the connected network of its SSID;
         // a hidden one has no match, an open one without a profile none to use.
         [Fact]
@@ -94,7 +94,7 @@ namespace Tests.ServiceAgents
             Assert.Equal(WL802Dot11EcryptType.None, cafe.EncryptType);
         }
 
-        // S: a stored profile becomes the adapter's CMIOB_WLanProfile with its place in the list,
+        // a stored profile becomes the adapter's CMIOB_WLanProfile with its place in the list,
         // whether it is in reach and the best signal of its SSID; the key type follows the cipher.
         [Fact]
         public void StoredProfilesBecomeProfileObjects()
@@ -169,7 +169,7 @@ namespace Tests.ServiceAgents
             }
         }
 
-        // S: the devices the driver lists become the adapter's list: local device first, no empty,
+        // the devices the driver lists become the adapter's list: local device first, no empty,
         // repeated or own address, each with its status.
         [Fact]
         public void DriverDeviceListBecomesTheHomePlugResult()

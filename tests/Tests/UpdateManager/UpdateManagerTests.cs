@@ -16,7 +16,7 @@ using Xunit;
 
 namespace Tests.UpdateManagerTests {
   /// <summary>
-  /// The update manager (022) as 034's INetAvailManagWrapper and Main.F drive it: the components that run
+  /// The update manager as the main program's INetAvailManagWrapper and Main.F drive it: the components that run
   /// while the internet is up, against the update server stand-in (stubs/UpdateServer), and the update
   /// decision of UpdateManager.ProcessUpdateResult.
   /// </summary>
@@ -29,7 +29,7 @@ namespace Tests.UpdateManagerTests {
     const string RegKey = @"SOFTWARE\Example Corp\Online Manager";
 
     /// <summary>
-    /// Update (022) keeps a Window field (DlgParent, set by nothing on this path), so loading it needs
+    /// Update keeps a Window field (DlgParent, set by nothing on this path), so loading it needs
     /// PresentationFramework, which Mono lacks.
     /// </summary>
     static UpdateManagerTests() {

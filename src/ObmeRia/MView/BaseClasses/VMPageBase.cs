@@ -21,7 +21,7 @@ namespace ObmeRia.MView.BaseClasses
 		}
 
 		/// <summary>
-		/// Handler of the Loaded event of the page's view (034 VML_OM2b_FullPageBase): hands on to the linked VML.
+		/// Handler of the Loaded event of the page's view (the main program's VML_OM2b_FullPageBase): hands on to the linked VML.
 		/// </summary>
 		public void OnLoaded(object sender, System.Windows.RoutedEventArgs e)
 		{

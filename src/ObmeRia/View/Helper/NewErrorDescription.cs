@@ -31,7 +31,7 @@ namespace ObmeRia.View.Helper
     {
         #region data
 
-        // the setting keys the WLAN profile descriptions (034 VMLOM2Helper) set
+        // the setting keys the WLAN profile descriptions (the main program's VMLOM2Helper) set
         public const string CReserveWLANProfileKeyEmpty = "ReserveWLANProfileKeyEmpty";
         public const string CReserveImageElementName = "ReserveImageElementName";
         public const string CEnableWaitingCursor = "EnableWaitingCursor";
