@@ -283,10 +283,9 @@ namespace ObmeRia.MView
 
         protected static IPAddress UIntNetworkOrder2IP(uint ip)
         {
-            // Reverses the packing of IP2UIntNetworkOrder; the cast through uint to long keeps the
-            // value non-negative for the IPAddress(long) constructor.
-            IPAddress bcip = new IPAddress((long)(uint)IPAddress.NetworkToHostOrder((int)ip));
-            return bcip;
+            // Reverses the packing of IP2UIntNetworkOrder; the cast to uint keeps the value
+            // non-negative for the IPAddress(long) constructor.
+            return new IPAddress((uint)IPAddress.NetworkToHostOrder((int)ip));
         }
 
         #endregion

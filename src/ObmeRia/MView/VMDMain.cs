@@ -105,7 +105,7 @@ namespace ObmeRia.MView
                 IsRadioEnabledOneWlan, IsLastWlanAdapterDisabled, DisabledWlanAdapterGuid, IsAirplaneMode, IsOneWlanAdapterActive, IsBrirenixFreeAvailable, IsBrirenixFreeConnected, IsOnlyBrirenixFreeConnectable
                 );
             sb.AppendFormat(", hs:{0}, Ac:{1}, AcPrg:{2}, HSses:{3}, AS:{4}, base:{5}, Updt:{6}, cp:{7}, ntf:{8}",
-                IsOnlyHotspotConnectable, IsHotSpotAutologinEnabled, IsHotSpotAutologinInProgress, HSSessionAliveError, WasAppAutostarted, AppBaseData != null ? (object)AppBaseData.InstallVersion : "<null>", AppUpdate, WLAN_CaptivePortalAddr, IsNotificationAllowed
+                IsOnlyHotspotConnectable, IsHotSpotAutologinEnabled, IsHotSpotAutologinInProgress, HSSessionAliveError, WasAppAutostarted, AppBaseData != null ? AppBaseData.InstallVersion : "<null>", AppUpdate, WLAN_CaptivePortalAddr, IsNotificationAllowed
                 );
             sb.AppendFormat(", co:{0}, cn:{1}, ps:{2}, spIV:{3}",
                  IsCutOff, CutOff_LastPassName, Perc80Shown, (SpeedstickLTEIV_Guids != null) ? SpeedstickLTEIV_Guids.Count.ToString() : "-"

@@ -854,7 +854,7 @@ namespace ObmeRia.MView
 
             // A router that is no longer Detected while this item still is clears the TR64 type,
             // so the view does not show a stale router.
-            if (this.VisibilityState == MVNetworkDeviceVisibility.Detected && ((CMIOB_VisibilityBaseOb)router).Visibility != Visibility.Detected)
+            if (this.VisibilityState == MVNetworkDeviceVisibility.Detected && router.Visibility != Visibility.Detected)
             {
                 this.TR64RouterType = TR64RouterType.None;
             }

@@ -400,7 +400,7 @@ namespace ObmeRia.MView
         HasSync = true;
         }
 
-      this.eEasySupportState = (EasySupportStates)router.EasySupportState;
+      this.eEasySupportState = router.EasySupportState;
       this.IsHybridTR64Router = router.IsHybrid();
 
       if ( this.IsHybridTR64Router )

@@ -102,7 +102,7 @@ namespace ObmeRia.View.Controls
 
         public System.Windows.Media.Brush imgBrushOnlineBackground
         {
-            get { return (System.Windows.Media.Brush)BackgroundOnline.Background; }
+            get { return BackgroundOnline.Background; }
             set { BackgroundOnline.Background = value;
                 // The stored storyboards are rebuilt whenever a brush is set, so they always
                 // target the current elements.
@@ -112,7 +112,7 @@ namespace ObmeRia.View.Controls
 
         public System.Windows.Media.Brush imgBrushOfflineBackground
         {
-              get { return (System.Windows.Media.Brush)BackgroundOffline.Background; }
+              get { return BackgroundOffline.Background; }
               set { BackgroundOffline.Background = value;
                      creatStoryBoards();
                 }

@@ -16,7 +16,7 @@ namespace ObmeRia.View.Controls
             DependencyProperty.Register("TextBoxesDataContext", typeof(object), typeof(NotificationMessageWithIcon));
         public object TextBoxesDataContext
         {
-            get { return (object)GetValue(TextBoxesDataContextProperty); }
+            get { return GetValue(TextBoxesDataContextProperty); }
             set { SetValue(TextBoxesDataContextProperty, value); }
         }
 

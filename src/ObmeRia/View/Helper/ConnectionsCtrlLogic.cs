@@ -438,7 +438,7 @@ namespace ObmeRia.View.Helper
             foreach (CMIOB_Connection conn in connections)
             {
                 // Unsignaled connections are ignored completely, including for the online state.
-                if ((conn as CMIOB_BaseOb).isSignaled)
+                if (conn.isSignaled)
                 {
                     switch (conn.eConnectionType)
                     {
@@ -454,7 +454,7 @@ namespace ObmeRia.View.Helper
                                 {
                                     #region RAS: If connection != default connection => Else continue; -> Select the DefaultConnection
                                     if (defaultInetConnection == null || 
-                                        object.Equals((conn as CMIOB_BaseOb).ID, (defaultInetConnection as CMIOB_BaseOb).ID))
+                                        object.Equals(conn.ID, defaultInetConnection.ID))
                                     {
                                         if (conn.eConnectionType == ConnectionType.RAS)
                                         {
@@ -509,7 +509,7 @@ namespace ObmeRia.View.Helper
                                 {
                                     #region WLAN: If connection != default connection => Else continue; -> Select the DefaultConnection
                                     if (defaultInetConnection == null ||
-                                        object.Equals((conn as CMIOB_BaseOb).ID, (defaultInetConnection as CMIOB_BaseOb).ID))
+                                        object.Equals(conn.ID, defaultInetConnection.ID))
                                     {
                                         if (conn.eConnectionType == ConnectionType.RAS)
                                         {
@@ -559,7 +559,7 @@ namespace ObmeRia.View.Helper
                                 {
                                     #region LAN: If connection != default connection => Else continue; -> Select the DefaultConnection
                                     if (defaultInetConnection == null ||
-                                        object.Equals((conn as CMIOB_BaseOb).ID, (defaultInetConnection as CMIOB_BaseOb).ID))
+                                        object.Equals(conn.ID, defaultInetConnection.ID))
                                     {
                                         if (conn.eConnectionType == ConnectionType.RAS)
                                         {
@@ -607,7 +607,7 @@ namespace ObmeRia.View.Helper
                             {
                                 #region Router: If connection != default connection => Else continue; -> Select the DefaultConnection
                                 if (defaultInetConnection == null ||
-                                        object.Equals((conn as CMIOB_BaseOb).ID, (defaultInetConnection as CMIOB_BaseOb).ID))
+                                        object.Equals(conn.ID, defaultInetConnection.ID))
                                 {
                                     if (conn.eConnectionType == ConnectionType.RAS)
                                     {
@@ -673,7 +673,7 @@ namespace ObmeRia.View.Helper
 
                                 #region WAN: If connection != default connection => Else continue; -> Select the DefaultConnection
                                 if (defaultInetConnection == null ||
-                                        object.Equals((conn as CMIOB_BaseOb).ID, (defaultInetConnection as CMIOB_BaseOb).ID))
+                                        object.Equals(conn.ID, defaultInetConnection.ID))
                                 {
                                     if (conn.eConnectionType == ConnectionType.RAS)
                                     {

@@ -117,7 +117,7 @@ namespace ObmeRia.View.Helper
         {
             get
             {
-                return (object)GetValue(SelectedItemProperty);
+                return GetValue(SelectedItemProperty);
             }
             set
             {
