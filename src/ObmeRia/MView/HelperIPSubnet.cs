@@ -108,8 +108,7 @@ namespace ObmeRia.MView
         #region Construction Helper
         protected uint GetBroadcast(uint networkNetworkOrder, uint wildcardNetworkOrder)
         {
-            uint bc = networkNetworkOrder | wildcardNetworkOrder;
-            return bc;
+            return networkNetworkOrder | wildcardNetworkOrder;
         }
         protected uint GetWildcard(int prefix)
         {
@@ -122,8 +121,7 @@ namespace ObmeRia.MView
         {
             uint u_ip = IP2UIntNetworkOrder(ip);
             uint u_sub = IP2UIntNetworkOrder(sub);
-            uint net = u_ip & u_sub;
-            return net;
+            return u_ip & u_sub;
         }
         protected int GetPrefix(IPAddress sub)
         {
@@ -270,8 +268,7 @@ namespace ObmeRia.MView
 
         internal static uint IP2UIntNetworkOrder(IPAddress ip)
         {
-            uint n = (uint)IPAddress.HostToNetworkOrder(GetIPAddress(ip));
-            return n;
+            return (uint)IPAddress.HostToNetworkOrder(GetIPAddress(ip));
         }
 
         internal static int GetIPAddress(IPAddress IP)

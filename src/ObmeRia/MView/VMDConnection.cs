@@ -164,8 +164,7 @@ namespace ObmeRia.MView {
                 // Converts the enum to its underlying number. ToString relies on that number,
                 // treating 5 as roaming and 6 as external, so reordering the HotSpotFakeSSID
                 // members changes both sorting and debug text.
-                uint ret = (uint)Convert.ChangeType(HotSpotType, typeof(uint));
-                return ret;
+                return (uint)Convert.ChangeType(HotSpotType, typeof(uint));
             }
         }
 
