@@ -11,64 +11,64 @@ namespace ObmeRia.View.Helper
             ImagesEnum? bmap = null;
             // Same mapping as GetImageFromIconIndex with 1000 added, e.g. 1008 gives the white
             // games icon, as 8 gives the outline one.
-            if (iconIndex == 1008)
+            if (iconIndex == (int)NetworkDeviceUserInfoIcon.gameconsole_white)
             {
                 bmap = ImagesEnum.OM2_d3_games_outline_white;
             }
-            else if (iconIndex == 1006)
+            else if (iconIndex == (int)NetworkDeviceUserInfoIcon.mediareceiver_white)
             {
                 bmap = ImagesEnum.OM2_d3_media_receiver_outline_white;
             }
-            else if (iconIndex == 1007)
+            else if (iconIndex == (int)NetworkDeviceUserInfoIcon.nas_white)
             {
                 bmap = ImagesEnum.OM2_d3_sd_card_outline_white;
             }
-            else if (iconIndex == 1002)
+            else if (iconIndex == (int)NetworkDeviceUserInfoIcon.networkpc_white)
             {
                 // 1001, 1002 and 1015 all map to the computer icon.
                 bmap = ImagesEnum.OM2_d3_computer_outline_white;
             }
-            else if (iconIndex == 1001)
+            else if (iconIndex == (int)NetworkDeviceUserInfoIcon.ownpc_white)
             {
                 bmap = ImagesEnum.OM2_d3_computer_outline_white;
             }
-            else if (iconIndex == 1004)
+            else if (iconIndex == (int)NetworkDeviceUserInfoIcon.printer_white)
             {
                 bmap = ImagesEnum.OM2_d3_print_outline_white;
             }
-            else if (iconIndex == 1003)
+            else if (iconIndex == (int)NetworkDeviceUserInfoIcon.router_white)
             {
                 bmap = ImagesEnum.OM2_d3_router_outline_white;
             }
-            else if (iconIndex == 1005)
+            else if (iconIndex == (int)NetworkDeviceUserInfoIcon.repeater_white)
             {
                 bmap = ImagesEnum.OM2_d3_wi_fi_repeater_outline_white;
             }
-            else if (iconIndex == 1015)
+            else if (iconIndex == (int)NetworkDeviceUserInfoIcon.unknown_white)
             {
                 bmap = ImagesEnum.OM2_d3_computer_outline_white;
             }
-            else if (iconIndex == 1009)
+            else if (iconIndex == (int)NetworkDeviceUserInfoIcon.telefon_white)
             {
                 bmap = ImagesEnum.OM2_d3_speedphone_outline_white;
             }
-            else if (iconIndex == 1010)
+            else if (iconIndex == (int)NetworkDeviceUserInfoIcon.powerlan_white)
             {
                 bmap = ImagesEnum.OM2_d3_powerline_white;
             }
-            else if (iconIndex == 1011)
+            else if (iconIndex == (int)NetworkDeviceUserInfoIcon.tv_white)
             {
                 bmap = ImagesEnum.OM2_d3_iptv_outline_white;
             }
-            else if (iconIndex == 1012)
+            else if (iconIndex == (int)NetworkDeviceUserInfoIcon.Handy_white)
             {
                 bmap = ImagesEnum.OM2_d3_smartphone_outline_white;
             }
-            else if (iconIndex == 1013)
+            else if (iconIndex == (int)NetworkDeviceUserInfoIcon.Tablet_PC_white)
             {
                 bmap = ImagesEnum.OM2_d3_tablet_pc_outline_white;
             }
-            else if (iconIndex == 1014)
+            else if (iconIndex == (int)NetworkDeviceUserInfoIcon.Server_white)
             {
                 bmap = ImagesEnum.OM2_d3_server_outline_white;
             }
@@ -82,64 +82,64 @@ namespace ObmeRia.View.Helper
         {
 
             ImagesEnum? bmap = null;
-            if (iconIndex == 8)
+            if (iconIndex == (int)NetworkDeviceUserInfoIcon.gameconsole)
             {
                 bmap = ImagesEnum.OM2_d3_games_outline;
             }
-            else if (iconIndex == 6)
+            else if (iconIndex == (int)NetworkDeviceUserInfoIcon.mediareceiver)
             {
                 bmap = ImagesEnum.OM2_d3_media_receiver_outline;
             }
-            else if (iconIndex == 7)
+            else if (iconIndex == (int)NetworkDeviceUserInfoIcon.nas)
             {
                 bmap = ImagesEnum.OM2_d3_sd_card_outline;
             }
-            else if (iconIndex == 2)
+            else if (iconIndex == (int)NetworkDeviceUserInfoIcon.networkpc)
             {
                 // 1, 2 and 15 all map to the computer icon.
                 bmap = ImagesEnum.OM2_d3_computer_outline;
             }
-            else if (iconIndex == 1)
+            else if (iconIndex == (int)NetworkDeviceUserInfoIcon.ownpc)
             {
                 bmap = ImagesEnum.OM2_d3_computer_outline;
             }
-            else if (iconIndex == 4)
+            else if (iconIndex == (int)NetworkDeviceUserInfoIcon.printer)
             {
                 bmap = ImagesEnum.OM2_d3_print_outline;
             }
-            else if (iconIndex == 3)
+            else if (iconIndex == (int)NetworkDeviceUserInfoIcon.router)
             {
                 bmap = ImagesEnum.OM2_d3_router_outline;
             }
-            else if (iconIndex == 5)
+            else if (iconIndex == (int)NetworkDeviceUserInfoIcon.repeater)
             {
                 bmap = ImagesEnum.OM2_d3_wi_fi_repeater_outline;
             }
-            else if (iconIndex == 15)
+            else if (iconIndex == (int)NetworkDeviceUserInfoIcon.unknown)
             {
                 bmap = ImagesEnum.OM2_d3_computer_outline;
             }
-            else if (iconIndex == 9)
+            else if (iconIndex == (int)NetworkDeviceUserInfoIcon.telefon)
             {
                 bmap = ImagesEnum.OM2_d3_speedphone_outline;
             }
-            else if (iconIndex == 10)
+            else if (iconIndex == (int)NetworkDeviceUserInfoIcon.powerlan)
             {
                 bmap = ImagesEnum.OM2_d3_powerline;
             }
-            else if (iconIndex == 11)
+            else if (iconIndex == (int)NetworkDeviceUserInfoIcon.tv)
             {
                 bmap = ImagesEnum.OM2_d3_iptv_outline;
             }
-            else if (iconIndex == 12)
+            else if (iconIndex == (int)NetworkDeviceUserInfoIcon.Handy)
             {
                 bmap = ImagesEnum.OM2_d3_smartphone_outline;
             }
-            else if (iconIndex == 13)
+            else if (iconIndex == (int)NetworkDeviceUserInfoIcon.Tablet_PC)
             {
                 bmap = ImagesEnum.OM2_d3_tablet_pc_outline;
             }
-            else if (iconIndex == 14)
+            else if (iconIndex == (int)NetworkDeviceUserInfoIcon.Server)
             {
                 bmap = ImagesEnum.OM2_d3_server_outline;
             }
