@@ -4,7 +4,7 @@ using ObmeRia.View.BaseClasses;
 using ObmeRia.View.Interfaces;
 using System.Windows.Controls;
 using WizOM2b_ConnectionNS;
-using VWizOM2b_ConnectionNS.Shared.View.Helper;
+using WizOM2b_ConnectionNS.Shared.View.Helper;
 
 namespace WizOM2b_ConnectionNS
 {
@@ -68,16 +68,16 @@ namespace WizOM2b_ConnectionNS
                 if (p != null) return p;
             }
 
-            return GetPageInstance((VWizOM2b_ConnectionNS.Shared.View.Helper.PageIDWizOM2b_Connection)id, vm);
+            return GetPageInstance((WizOM2b_ConnectionNS.Shared.View.Helper.PageIDWizOM2b_Connection)id, vm);
         }
 
         public Page GetPageInstance(
-            VWizOM2b_ConnectionNS.Shared.View.Helper.PageIDWizOM2b_Connection id, ObmeRia.MView.BaseClasses.VMPageBase vm)
+            WizOM2b_ConnectionNS.Shared.View.Helper.PageIDWizOM2b_Connection id, ObmeRia.MView.BaseClasses.VMPageBase vm)
         {
             System.Windows.Controls.Page p = null;
 
 
-            if (id == VWizOM2b_ConnectionNS.Shared.View.Helper.PageIDWizOM2b_Connection.NavigBottom)
+            if (id == WizOM2b_ConnectionNS.Shared.View.Helper.PageIDWizOM2b_Connection.NavigBottom)
             {
                 p = new ObmeRia.View.Controls.VNavigBottom();
                 // Only the navigation page takes the view model as its DataContext on the page

@@ -5,7 +5,7 @@ using ObmeRia.MView;
 using ObmeRia.MView.DatabindingHelper;
 using WizOM2b_ConnectionNS.Shared.MView;
 using ObmeRia.MView.BaseClasses;
-using VWizOM2b_ConnectionNS.Shared.View.Helper;
+using WizOM2b_ConnectionNS.Shared.View.Helper;
 #endregion
 
 namespace WizOM2b_ConnectionNS.Main

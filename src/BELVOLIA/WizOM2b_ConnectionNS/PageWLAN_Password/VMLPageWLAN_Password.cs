@@ -13,7 +13,7 @@ using ObmeRia.MView.DatabindingHelper;
 using ObmeRia.MView.BaseClasses;
 using System;
 using System.Windows.Media;
-using VWizOM2b_ConnectionNS.Shared.View.Helper;
+using WizOM2b_ConnectionNS.Shared.View.Helper;
 
 
 #endregion

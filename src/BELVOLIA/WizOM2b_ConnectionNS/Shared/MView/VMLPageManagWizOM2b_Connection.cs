@@ -7,7 +7,7 @@ using ObmeRia.MView.BaseClasses;
 using WizOM2b_ConnectionNS.Shared.MView;
 using ObmeRia.MView;
 using ObmeRia.View.Helper;
-using VWizOM2b_ConnectionNS.Shared.View.Helper;
+using WizOM2b_ConnectionNS.Shared.View.Helper;
 
 /// <summary>
 /// Hier ist alles Was die Logik des PM und Wizard auf MV-Ebene angeht 

@@ -6,7 +6,6 @@ using System.Globalization;
 using System.Windows.Markup;
 using System.Windows;
 using WizOM2b_ConnectionNS.Shared.View.Helper;
-using VWizOM2b_ConnectionNS.Shared.View.Helper;
 
 
 namespace WizOM2b_ConnectionNS.Shared.MView

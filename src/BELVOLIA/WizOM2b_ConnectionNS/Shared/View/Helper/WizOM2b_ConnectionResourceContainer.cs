@@ -1,5 +1,4 @@
 using ObmeRia.MView.Helper;
-using VWizOM2b_ConnectionNS.Shared.View.Helper;
 
 namespace WizOM2b_ConnectionNS.Shared.View.Helper
 {

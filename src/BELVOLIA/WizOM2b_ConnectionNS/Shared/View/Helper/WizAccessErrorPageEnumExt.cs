@@ -4,7 +4,7 @@ using System.Windows.Markup;
 using System.Xml.Serialization;
 
 
-namespace VWizOM2b_ConnectionNS.Shared.View.Helper
+namespace WizOM2b_ConnectionNS.Shared.View.Helper
 {
     public class WizAccessErrorPageEnumExt : MarkupExtension
     {

@@ -1,4 +1,4 @@
-namespace VWizOM2b_ConnectionNS.Shared.View.Helper
+namespace WizOM2b_ConnectionNS.Shared.View.Helper
 {
     /// <summary>
     /// Negative values are navigation commands, and positive ones are windows and pages.
