@@ -6,7 +6,7 @@ using System.Xml.Serialization;
 
 namespace WizOM2b_ConnectionNS.Shared.View.Helper
 {
-    public class WizAccessErrorPageEnumExt : MarkupExtension
+    public class WizOM2b_ConnectionPageEnumExt : MarkupExtension
     {
         public PageIDWizOM2b_Connection? PageID { get; set; }
 
