@@ -6,7 +6,7 @@ using WizConnectionNS.Pages.PageCnfEMail;
 namespace WizConnectionNS
 {
   /// <summary>
-  /// Interaction logic for VPagePageCnfEMail.xaml
+  /// Interaction logic for VPageCnfEMail.xaml
   /// </summary>
   public partial class VPageCnfEMail : Page
   {

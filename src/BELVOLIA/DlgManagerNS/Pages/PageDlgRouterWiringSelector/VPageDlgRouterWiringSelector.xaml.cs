@@ -14,7 +14,7 @@ using DlgManagerNS.Shared.MView;
 namespace DlgManagerNS.Pages.PageDlgRouterWiringSelector
 {
     /// <summary>
-    /// Interaktionslogik für V_PageDlgRouterWiringSelector.xaml
+    /// Interaktionslogik für VPageDlgRouterWiringSelector.xaml
     /// </summary>
     public partial class VPageDlgRouterWiringSelector : Page
     {
