@@ -108,7 +108,7 @@ namespace DlgManagerNS.Main
 			// an das CurrentWnd, an den DlgManagerVMMain
 			// und an den DlgManagerVMLMain
 
-			IVMFactory ifac = (IVMFactory)_vmFactory;
+			IVMFactory ifac = _vmFactory;
 			
 			// All three objects share the same factory instance, so they resolve the same cached
 			// page view models.
@@ -224,7 +224,7 @@ namespace DlgManagerNS.Main
 			if(Parameter.Width.HasValue)
 				_vMain.Width = Parameter.Width.Value;
 			if(Parameter.Height.HasValue)
-				_vMain.Height = (double)Parameter.Height.Value;
+				_vMain.Height = Parameter.Height.Value;
 
 			_vMain.SizeToContent = Parameter.SizeToContent;
 			

@@ -19,7 +19,7 @@ namespace WizFWUpdateNS.NavigBottom
     public override void OnInitPage()
     {
       base.OnInitPage();
-      base.PageCalledOnInitPage((VMLPageBase)this);
+      base.PageCalledOnInitPage(this);
       // The view model is fetched only here, so every later member must tolerate vm being null if
       // init has not run.
       vm = this.GetVM<VMNavigBottom>();
@@ -27,7 +27,7 @@ namespace WizFWUpdateNS.NavigBottom
 
     public override bool OnSetActive()
     {
-      return base.PageCalledOnSetActive((VMLPageBase)this);
+      return base.PageCalledOnSetActive(this);
     }
 
     public override void OnShowPage()
@@ -46,37 +46,37 @@ namespace WizFWUpdateNS.NavigBottom
         vm.SetBtnFinished(new NavigBottomParameter(finishedNavBottomLocStr, Visibility.Visible, true, false, false));
         vm.SetBtnNext(new NavigBottomParameter(nextNavBottomLocStr, Visibility.Visible, true, false, false));
       }
-      base.PageCalledOnShowPage((VMLPageBase)this);
+      base.PageCalledOnShowPage(this);
     }
 
     public override bool OnKillActive()
     {
-      return base.PageCalledOnKillActive((VMLPageBase)this);
+      return base.PageCalledOnKillActive(this);
     }
 
     public override void OnHidePage()
     {
-      base.PageCalledOnHidePage((VMLPageBase)this);
+      base.PageCalledOnHidePage(this);
     }
 
     public override void OnCleanupPage()
     {
-      base.PageCalledOnCleanupPage((VMLPageBase)this);
+      base.PageCalledOnCleanupPage(this);
     }
 
     public override bool OnQueryIsModified()
     {
-      return base.PageCalledOnQueryIsModified((VMLPageBase)this);
+      return base.PageCalledOnQueryIsModified(this);
     }
 
     public override bool OnQueryCancel()
     {
-      return base.PageCalledOnQueryCancel((VMLPageBase)this);
+      return base.PageCalledOnQueryCancel(this);
     }
 
     public override void OnCancel()
     {
-      base.PageCalledOnCancel((VMLPageBase)this);
+      base.PageCalledOnCancel(this);
     }
     #endregion
 

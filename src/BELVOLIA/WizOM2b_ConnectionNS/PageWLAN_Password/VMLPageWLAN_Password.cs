@@ -179,7 +179,7 @@ namespace WizOM2b_ConnectionNS.PageWLAN_Password
 
                         _pHelperOverlay = new ObmeRia.MView.Helper.HelperOverlayHelp(_PM.GetVMLMainBase() as VMLMainBase, _om2bMM as ITAHMAppModelMain);
 
-                        _pHelperOverlay.ShowLocalizedOverlayHelp<PageIDWizOM2b_Connection>(overlayPageParams, (ILanguageResourceManager)WizOM2b_ConnectionVMStatic.ViewModelFactory.LanguageResourceManager);
+                        _pHelperOverlay.ShowLocalizedOverlayHelp<PageIDWizOM2b_Connection>(overlayPageParams, WizOM2b_ConnectionVMStatic.ViewModelFactory.LanguageResourceManager);
 
                         // Returns early and skips base.OnLoaded.
                         return;
@@ -230,7 +230,7 @@ namespace WizOM2b_ConnectionNS.PageWLAN_Password
 
                         _pHelperOverlay = new ObmeRia.MView.Helper.HelperOverlayHelp(_PM.GetVMLMainBase() as VMLMainBase, _om2bMM as ITAHMAppModelMain);
 
-                        _pHelperOverlay.ShowLocalizedOverlayHelp<PageIDWizOM2b_Connection>(overlayPageParams, (ILanguageResourceManager)WizOM2b_ConnectionVMStatic.ViewModelFactory.LanguageResourceManager);
+                        _pHelperOverlay.ShowLocalizedOverlayHelp<PageIDWizOM2b_Connection>(overlayPageParams, WizOM2b_ConnectionVMStatic.ViewModelFactory.LanguageResourceManager);
 
                         // Clears the error and mode after the overlay is shown, so the same error
                         // is not shown again on the next load.
@@ -355,7 +355,7 @@ namespace WizOM2b_ConnectionNS.PageWLAN_Password
 
                     _pHelperOverlay = new ObmeRia.MView.Helper.HelperOverlayHelp(_PM.GetVMLMainBase() as VMLMainBase, _om2bMM as ITAHMAppModelMain);
 
-                    _pHelperOverlay.ShowLocalizedOverlayHelp<PageIDWizOM2b_Connection>(overlayPageParams, (ILanguageResourceManager)WizOM2b_ConnectionVMStatic.ViewModelFactory.LanguageResourceManager);
+                    _pHelperOverlay.ShowLocalizedOverlayHelp<PageIDWizOM2b_Connection>(overlayPageParams, WizOM2b_ConnectionVMStatic.ViewModelFactory.LanguageResourceManager);
 
                     return;
                 }
@@ -365,7 +365,7 @@ namespace WizOM2b_ConnectionNS.PageWLAN_Password
 
                 _pHelperOverlay = new ObmeRia.MView.Helper.HelperOverlayHelp(_PM.GetVMLMainBase() as VMLMainBase, _om2bMM as ITAHMAppModelMain);
 
-                _pHelperOverlay.ShowLocalizedOverlayHelp<PageIDWizOM2b_Connection>(overlayPageParams, (ILanguageResourceManager)WizOM2b_ConnectionVMStatic.ViewModelFactory.LanguageResourceManager);
+                _pHelperOverlay.ShowLocalizedOverlayHelp<PageIDWizOM2b_Connection>(overlayPageParams, WizOM2b_ConnectionVMStatic.ViewModelFactory.LanguageResourceManager);
 
                 return;
             }

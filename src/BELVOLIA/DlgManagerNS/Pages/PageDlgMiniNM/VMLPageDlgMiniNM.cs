@@ -356,7 +356,7 @@ namespace DlgManagerNS.Pages.PageDlgMiniNM
             {
                 _converterWLanBssidRssi2Image = new ConverterWLanBssidRssi2Image();
             }
-            vm.CurrentInetConnImage.Value = _converterWLanBssidRssi2Image.Convert((uint)wlanrssi, null, null, null) as ImageSource;
+            vm.CurrentInetConnImage.Value = _converterWLanBssidRssi2Image.Convert(wlanrssi, null, null, null) as ImageSource;
         }
 
         internal void StartInet()

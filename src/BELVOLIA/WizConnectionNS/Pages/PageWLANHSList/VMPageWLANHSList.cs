@@ -209,7 +209,7 @@ namespace WizConnectionNS.Pages.PageWLANHSList
         /// </summary>
         internal void SelectedElementDoubleClicked()
         {
-            ((VMLPageBase)vml).OnNext();
+            vml.OnNext();
         }
     }
 }

@@ -140,52 +140,52 @@ namespace WizFWUpdateNS.Shared.MView
 				case PageIDWizFWUpdate.PageRepeaterDownloadError:
 					if (this.PageRepeaterDownloadError == null)
 						this.PageRepeaterDownloadError = new VMPageRepeaterDownloadError();
-					o = (object)this.PageRepeaterDownloadError;
+					o = this.PageRepeaterDownloadError;
 					break;
 				case PageIDWizFWUpdate.PageRepeaterInfo:
 					if (this.PageRepeaterInfo == null)
 						this.PageRepeaterInfo = new VMPageRepeaterInfo();
-					o = (object)this.PageRepeaterInfo;
+					o = this.PageRepeaterInfo;
 					break;
 				case PageIDWizFWUpdate.PageRepeaterSuccess:
 					if (this.PageRepeaterSuccess == null)
 						this.PageRepeaterSuccess = new VMPageRepeaterSuccess();
-					o = (object)this.PageRepeaterSuccess;
+					o = this.PageRepeaterSuccess;
 					break;
 				case PageIDWizFWUpdate.PageRepeaterUpdateError:
 					if (this.PageRepeaterUpdateError == null)
 						this.PageRepeaterUpdateError = new VMPageRepeaterUpdateError();
-					o = (object)this.PageRepeaterUpdateError;
+					o = this.PageRepeaterUpdateError;
 					break;
 				case PageIDWizFWUpdate.PageHomePlugDownloadError:
 					if (this.PageHomePlugDownloadError == null)
 						this.PageHomePlugDownloadError = new VMPageHomePlugDownloadError();
-					o = (object)this.PageHomePlugDownloadError;
+					o = this.PageHomePlugDownloadError;
 					break;
 				case PageIDWizFWUpdate.PageHomePlugInfo:
 					if (this.PageHomePlugInfo == null)
 						this.PageHomePlugInfo = new VMPageHomePlugInfo();
-					o = (object)this.PageHomePlugInfo;
+					o = this.PageHomePlugInfo;
 					break;
 				case PageIDWizFWUpdate.PageHomePlugSuccess:
 					if (this.PageHomePlugSuccess == null)
 						this.PageHomePlugSuccess = new VMPageHomePlugSuccess();
-					o = (object)this.PageHomePlugSuccess;
+					o = this.PageHomePlugSuccess;
 					break;
 				case PageIDWizFWUpdate.PageHomePlugUpdateError:
 					if (this.PageHomePlugUpdateError == null)
 						this.PageHomePlugUpdateError = new VMPageHomePlugUpdateError();
-					o = (object)this.PageHomePlugUpdateError;
+					o = this.PageHomePlugUpdateError;
 					break;
 				case PageIDWizFWUpdate.NavigTop:
 					if (this.NavigTopVMInstance == null)
 						this.NavigTopVMInstance = new VMNavigTop();
-					o = (object)this.NavigTopVMInstance;
+					o = this.NavigTopVMInstance;
 					break;
 				case PageIDWizFWUpdate.NavigBottom:
 					if (this.NavigBottomVMInstance == null)
 						this.NavigBottomVMInstance = new VMNavigBottom();
-					o = (object)this.NavigBottomVMInstance;
+					o = this.NavigBottomVMInstance;
 					break;
 			}
 
@@ -208,34 +208,34 @@ namespace WizFWUpdateNS.Shared.MView
 			switch (PageID)
 			{
 				case PageIDWizFWUpdate.PageRepeaterDownloadError:
-					o = (object)this.PageRepeaterDownloadError;
+					o = this.PageRepeaterDownloadError;
 					break;
 				case PageIDWizFWUpdate.PageRepeaterInfo:
-					o = (object)this.PageRepeaterInfo;
+					o = this.PageRepeaterInfo;
 					break;
 				case PageIDWizFWUpdate.PageRepeaterSuccess:
-					o = (object)this.PageRepeaterSuccess;
+					o = this.PageRepeaterSuccess;
 					break;
 				case PageIDWizFWUpdate.PageRepeaterUpdateError:
-					o = (object)this.PageRepeaterUpdateError;
+					o = this.PageRepeaterUpdateError;
 					break;
 				case PageIDWizFWUpdate.PageHomePlugDownloadError:
-					o = (object)this.PageHomePlugDownloadError;
+					o = this.PageHomePlugDownloadError;
 					break;
 				case PageIDWizFWUpdate.PageHomePlugInfo:
-					o = (object)this.PageHomePlugInfo;
+					o = this.PageHomePlugInfo;
 					break;
 				case PageIDWizFWUpdate.PageHomePlugSuccess:
-					o = (object)this.PageHomePlugSuccess;
+					o = this.PageHomePlugSuccess;
 					break;
 				case PageIDWizFWUpdate.PageHomePlugUpdateError:
-					o = (object)this.PageHomePlugUpdateError;
+					o = this.PageHomePlugUpdateError;
 					break;
 				case PageIDWizFWUpdate.NavigTop:
-					o = (object)this.NavigTopVMInstance;
+					o = this.NavigTopVMInstance;
 					break;
 				case PageIDWizFWUpdate.NavigBottom:
-					o = (object)this.NavigBottomVMInstance;
+					o = this.NavigBottomVMInstance;
 					break;
 			}
 
