@@ -26,9 +26,7 @@ namespace WizFWUpdateNS.Main
         {
             get
             {
-                object o = _vmFactory.GetParameter();
-                WizFWUpdateParameter para = o as WizFWUpdateParameter;
-                return para;
+                return _vmFactory.GetParameter() as WizFWUpdateParameter;
             }
         }
 

@@ -265,8 +265,7 @@ namespace DlgManagerNS.Pages.PageDlgErrorMessage
         VPageBackStackInfoStack backstack = new VPageBackStackInfoStack(); // we don't use backstack. Bake a dummy-model
 
         // update view
-        bool rc = _vmlMainBase.OnSetStack(backstack, actPage);
-        return rc;
+        return _vmlMainBase.OnSetStack(backstack, actPage);
 
     }
     public override void OnRealizeClose(WizCloseState closedState)

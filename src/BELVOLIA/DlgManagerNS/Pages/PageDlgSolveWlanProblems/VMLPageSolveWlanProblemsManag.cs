@@ -178,9 +178,7 @@ namespace DlgManagerNS.Pages.PageDlgSolveWlanProblems
       // A new empty stack is passed on; the incoming pageBackStack is not used.
       VPageBackStackInfoStack pageBackStackCopy = new VPageBackStackInfoStack();
 
-      bool returnValue = _vmlMainBase.OnSetStack(pageBackStackCopy, actPage);
-
-      return returnValue;
+      return _vmlMainBase.OnSetStack(pageBackStackCopy, actPage);
     }
 
     public override void OnRealizeClose(WizCloseState closedState)

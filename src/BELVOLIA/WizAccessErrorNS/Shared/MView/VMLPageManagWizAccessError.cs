@@ -130,9 +130,7 @@ namespace WizAccessErrorNS.Shared.MView
         public override string GetResourceString(int? pageid, string key)
         {
             // Returns null when the entry is missing or is not a string.
-            var ddd = WizAccessErrorVMStatic.ViewModelFactory.LanguageResourceManager.GetRDEntry(pageid, key);
-            var sss = ddd as string;
-            return sss;
+            return WizAccessErrorVMStatic.ViewModelFactory.LanguageResourceManager.GetRDEntry(pageid, key) as string;
         }
         public override object GetResourceObject(int? pageid, string key)
         {

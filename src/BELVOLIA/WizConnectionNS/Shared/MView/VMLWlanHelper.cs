@@ -509,9 +509,7 @@ namespace WizConnectionNS.Shared.MView
             }
             // The same name is passed for the old and new profile, and the create flag is set. So
             // the handler never deletes anything here, and only shows the error dialog on failure.
-            bool retVal = SaveProfileWithErrorMessageErrorHandler(ec, ref reasonCode, true, true, guid, profile.Name, profile.Name);
-
-            return retVal;
+            return SaveProfileWithErrorMessageErrorHandler(ec, ref reasonCode, true, true, guid, profile.Name, profile.Name);
         }
 
         /// <summary>

@@ -14,8 +14,7 @@ namespace WizFWUpdateNS.Shared.MView
 
         public override bool OnRealizePageView(VMLPageBase newPage)
         {
-            var result = base.OnRealizePageView(newPage);
-            return result;
+            return base.OnRealizePageView(newPage);
         }
         
         public override bool Create()
