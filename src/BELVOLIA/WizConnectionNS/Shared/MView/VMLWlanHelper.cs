@@ -66,7 +66,7 @@ namespace WizConnectionNS.Shared.MView
             // ec returns the WlanOpen result, so the caller can show or log the error code after a
             // false return.
             ec = _wlanApiHelper.WlanOpen();
-            if (ec != (SystemErrorCodes)SystemErrorCodes.WlanApiSuccess)
+            if (ec != SystemErrorCodes.WlanApiSuccess)
             {
                 if (ParentWindow != null)
                 {
@@ -83,7 +83,7 @@ namespace WizConnectionNS.Shared.MView
         public SystemErrorCodes WlanGetProfileWithErrorMsg(Guid guid, string profName, out WLanProfile Profile)
         {
             // When no API helper exists, the result is GeneralError and Profile is null.
-            SystemErrorCodes ec = (SystemErrorCodes)SystemErrorCodes.GeneralError;
+            SystemErrorCodes ec = SystemErrorCodes.GeneralError;
             Profile = null;
             if (_wlanApiHelper != null)
             {
@@ -276,7 +276,7 @@ namespace WizConnectionNS.Shared.MView
         internal bool SaveProfileWithErrorMsg(bool? createNewProfile, Guid guid, string actProfName, string rename2ProfName, string ssid, string netzwerkschluessel, MCommon.Helper.WlanHelper.WLanBssidFlatEncType EncType, bool autoConnect, bool NonBroadcast, out SystemErrorCodes ec, out WlanReasonCode reasonCode)
         {
             bool retVal = false;
-            ec = (SystemErrorCodes)SystemErrorCodes.GeneralError;
+            ec = SystemErrorCodes.GeneralError;
             reasonCode = (WlanReasonCode)WlanReasonCodeValues.UnspecifedFailure;
             if (_wlanApiHelper == null)
             {
@@ -318,7 +318,7 @@ namespace WizConnectionNS.Shared.MView
             if (!bCreateNewProfile)
             {
                 ec = _wlanApiHelper.WlanGetProfile(guid, actProfName, out profile);
-                if (ec != (SystemErrorCodes)SystemErrorCodes.WlanApiSuccess)
+                if (ec != SystemErrorCodes.WlanApiSuccess)
                 {
                     bCreateNewProfile = true;
                 }
@@ -334,7 +334,7 @@ namespace WizConnectionNS.Shared.MView
 
                 WLanProfile existentProild = null;
                 ec = _wlanApiHelper.WlanGetProfile(guid, rename2ProfName, out existentProild);
-                if (ec == (SystemErrorCodes)SystemErrorCodes.WlanApiSuccess)
+                if (ec == SystemErrorCodes.WlanApiSuccess)
                 {
                     if (ParentWindow != null)
                     {
@@ -482,7 +482,7 @@ namespace WizConnectionNS.Shared.MView
 
             // The profile is recorded as user-created only after the API accepted it, so the
             // record never lists a profile that was not saved.
-            if (ec == (SystemErrorCodes)SystemErrorCodes.WlanApiSuccess)
+            if (ec == SystemErrorCodes.WlanApiSuccess)
             {
                 MCommon.Helper.WlanHelper.AddUserCreatedProfile(guid, profile.Name);
             }
@@ -503,7 +503,7 @@ namespace WizConnectionNS.Shared.MView
 
             reasonCode = (WlanReasonCode)WlanReasonCodeValues.UnspecifedFailure;
             SystemErrorCodes ec = (SystemErrorCodes)_wlanApiHelper.WlanSetProfile(guid, profile, overwrite, ref reasonCode);
-            if (ec == (SystemErrorCodes)SystemErrorCodes.WlanApiSuccess)
+            if (ec == SystemErrorCodes.WlanApiSuccess)
             {
                 MCommon.Helper.WlanHelper.AddUserCreatedProfile(guid, profile.Name);
             }
@@ -521,16 +521,16 @@ namespace WizConnectionNS.Shared.MView
         {
             bool retVal;
 
-            if (ec == (SystemErrorCodes)SystemErrorCodes.WlanApiSuccess)
+            if (ec == SystemErrorCodes.WlanApiSuccess)
             {
                 // A newly created profile has no old name that needs removing, even when
                 // actProfName differs from rename2ProfName.
                 if (bRenameProfile && !bCreateNewProfile)
                 {
                     //remove old ai.sw.network.profile
-                    SystemErrorCodes ecDel = (SystemErrorCodes)SystemErrorCodes.GeneralError;
+                    SystemErrorCodes ecDel = SystemErrorCodes.GeneralError;
                     ecDel = _wlanApiHelper.WlanDeleteProfile(guid, actProfName);
-                    if (ecDel != (SystemErrorCodes)SystemErrorCodes.WlanApiSuccess)
+                    if (ecDel != SystemErrorCodes.WlanApiSuccess)
                     {
                         if (ParentWindow != null)
                         {
@@ -553,7 +553,7 @@ namespace WizConnectionNS.Shared.MView
                 string reasonString = string.Empty;
                 // The detailed message needs a non-success reason code that the API can turn into
                 // text. Otherwise the generic message is shown.
-                if (reasonCode != (WlanReasonCode)WlanReasonCodeValues.ERROR_SUCCESS && _wlanApiHelper.WlanReasonCodeToString(reasonCode, out reasonString) == (SystemErrorCodes)SystemErrorCodes.WlanApiSuccess)
+                if (reasonCode != (WlanReasonCode)WlanReasonCodeValues.ERROR_SUCCESS && _wlanApiHelper.WlanReasonCodeToString(reasonCode, out reasonString) == SystemErrorCodes.WlanApiSuccess)
                 {
                     if (ParentWindow != null)
                     {
@@ -829,7 +829,7 @@ namespace WizConnectionNS.Shared.MView
         public bool DeleteProfile(Guid guid, string actProfName, out SystemErrorCodes ec)
         {
             bool retVal = false;
-            ec = (SystemErrorCodes)SystemErrorCodes.GeneralError;
+            ec = SystemErrorCodes.GeneralError;
             if (_wlanApiHelper == null)
             {
                 return retVal;
@@ -842,7 +842,7 @@ namespace WizConnectionNS.Shared.MView
 
             ec = _wlanApiHelper.WlanDeleteProfile(guid, actProfName);
 
-            if (ec == (SystemErrorCodes)SystemErrorCodes.WlanApiSuccess)
+            if (ec == SystemErrorCodes.WlanApiSuccess)
             {
                 retVal = true;
             }
@@ -854,7 +854,7 @@ namespace WizConnectionNS.Shared.MView
         //-------------------------------------------------------------------------
         public SystemErrorCodes CloseWlanApi()
         {
-            SystemErrorCodes retVal = (SystemErrorCodes)SystemErrorCodes.GeneralError;
+            SystemErrorCodes retVal = SystemErrorCodes.GeneralError;
             if (_wlanApiHelper != null)
             {
                 retVal = _wlanApiHelper.WlanClose();
