@@ -6,6 +6,7 @@ using ObmeRia.MView.Helper;
 using ObmeRia.View.Helper;
 using System.Windows;
 using System.Windows.Controls;
+using DlgManagerNS.Shared.View.Helper;
 
 namespace DlgManagerNS.NavigBottom
 {
@@ -45,12 +46,12 @@ namespace DlgManagerNS.NavigBottom
             if (this.vm != null)
             {
                 //Resourcen laden
-                string strBtnNext = DlgManagerVMStatic.ViewModelFactory.LanguageResourceManager.GetRDEntry(2, "StringBtnNext") as string;
+                string strBtnNext = DlgManagerVMStatic.ViewModelFactory.LanguageResourceManager.GetRDEntry((int)PageIDDlgManager.NavigBottom, "StringBtnNext") as string;
                 // A non-string entry yields null through as, leaving that button without a label
                 // text.
-                string strBtnAbort = DlgManagerVMStatic.ViewModelFactory.LanguageResourceManager.GetRDEntry(2, "StringBtnAbort") as string;
-                string strBtnCommit = DlgManagerVMStatic.ViewModelFactory.LanguageResourceManager.GetRDEntry(2, "StringBtnCommit") as string;
-                string strBtnFinished = DlgManagerVMStatic.ViewModelFactory.LanguageResourceManager.GetRDEntry(2, "StringBtnFinished") as string;
+                string strBtnAbort = DlgManagerVMStatic.ViewModelFactory.LanguageResourceManager.GetRDEntry((int)PageIDDlgManager.NavigBottom, "StringBtnAbort") as string;
+                string strBtnCommit = DlgManagerVMStatic.ViewModelFactory.LanguageResourceManager.GetRDEntry((int)PageIDDlgManager.NavigBottom, "StringBtnCommit") as string;
+                string strBtnFinished = DlgManagerVMStatic.ViewModelFactory.LanguageResourceManager.GetRDEntry((int)PageIDDlgManager.NavigBottom, "StringBtnFinished") as string;
 
                 // die Buttondefaultwerte setzen
                 vm.SetBtnAbort(new NavigBottomParameter(strBtnAbort, Visibility.Visible, true, false, false));

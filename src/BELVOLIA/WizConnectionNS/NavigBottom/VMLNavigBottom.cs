@@ -32,10 +32,10 @@ namespace WizConnectionNS.NavigBottom {
 			if (vm != null) {
 				// Button captions come from resource page 2. A missing or non-text entry gives
 				// null, which is passed to the buttons unchanged.
-				string next = WizConnectionNS.Shared.MView.WizConnectionVMStatic.ViewModelFactory.LanguageResourceManager.GetRDEntry(2, "StringBtnNext") as string;
-				string abort = WizConnectionNS.Shared.MView.WizConnectionVMStatic.ViewModelFactory.LanguageResourceManager.GetRDEntry(2, "StringBtnAbort") as string;
-				string commit = WizConnectionNS.Shared.MView.WizConnectionVMStatic.ViewModelFactory.LanguageResourceManager.GetRDEntry(2, "StringBtnCommit") as string;
-				string finish = WizConnectionNS.Shared.MView.WizConnectionVMStatic.ViewModelFactory.LanguageResourceManager.GetRDEntry(2, "StringBtnFinished") as string;
+				string next = WizConnectionNS.Shared.MView.WizConnectionVMStatic.ViewModelFactory.LanguageResourceManager.GetRDEntry((int)WizConnectionNS.Shared.View.Helper.PageIDWizConnection.NavigBottom, "StringBtnNext") as string;
+				string abort = WizConnectionNS.Shared.MView.WizConnectionVMStatic.ViewModelFactory.LanguageResourceManager.GetRDEntry((int)WizConnectionNS.Shared.View.Helper.PageIDWizConnection.NavigBottom, "StringBtnAbort") as string;
+				string commit = WizConnectionNS.Shared.MView.WizConnectionVMStatic.ViewModelFactory.LanguageResourceManager.GetRDEntry((int)WizConnectionNS.Shared.View.Helper.PageIDWizConnection.NavigBottom, "StringBtnCommit") as string;
+				string finish = WizConnectionNS.Shared.MView.WizConnectionVMStatic.ViewModelFactory.LanguageResourceManager.GetRDEntry((int)WizConnectionNS.Shared.View.Helper.PageIDWizConnection.NavigBottom, "StringBtnFinished") as string;
 
 				// All four buttons are shown and enabled each time the page is shown. Pages limit
 				// them later through SetButtonNavigation.

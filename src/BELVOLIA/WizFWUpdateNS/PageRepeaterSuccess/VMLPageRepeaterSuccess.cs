@@ -4,6 +4,7 @@ using ObmeRia.MView.BaseClasses;
 using ObmeRia.MView.Helper;
 using ObmeRia.View.Helper;
 using WizFWUpdateNS.Shared.MView;
+using WizFWUpdateNS.Shared.View.Helper;
 
 namespace WizFWUpdateNS.PageRepeaterSuccess
 {
@@ -84,7 +85,7 @@ namespace WizFWUpdateNS.PageRepeaterSuccess
                     System.Windows.MessageBoxButton.YesNo,
                     System.Windows.MessageBoxImage.Question) == System.Windows.MessageBoxResult.Yes)
             {
-                this._PM.SetActivePage(11, false, true);
+                this._PM.SetActivePage((int)PageIDWizFWUpdate.PageRepeaterInfo, false, true);
                 return false;
             }
             else

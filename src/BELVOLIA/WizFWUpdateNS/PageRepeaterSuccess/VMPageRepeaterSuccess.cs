@@ -2,6 +2,7 @@ using System.Windows.Controls;
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.MView.DatabindingHelper;
 using ObmeRia.View.Helper;
+using WizFWUpdateNS.Shared.View.Helper;
 
 namespace WizFWUpdateNS.PageRepeaterSuccess
 {
@@ -21,7 +22,7 @@ namespace WizFWUpdateNS.PageRepeaterSuccess
         /// </summary>
         private void CCTUpdateOtherRepeater_Executed(object sender, object parameter)
         {
-            ((VMLPage2ManagWrapper)this.vml)._PM.SetActivePage(11, false, true);
+            ((VMLPage2ManagWrapper)this.vml)._PM.SetActivePage((int)PageIDWizFWUpdate.PageRepeaterInfo, false, true);
         }
 
         public VMPageRepeaterSuccess()

@@ -21,6 +21,7 @@ using Fendavel.MSystemHlp.WLAN;
 
 using Fendavel.MSystemHlp;
 using DatabindingHelper = ObmeRia.MView.DatabindingHelper;
+using WizOM2b_ConnectionNS.Shared.View.Helper;
 
 
 namespace WizOM2b_ConnectionNS.PageWLAN_SSID
@@ -155,7 +156,7 @@ namespace WizOM2b_ConnectionNS.PageWLAN_SSID
                 if (testMVDcurConn.Value.SsidUnknown)
                 {
                     base.param._WizzardMode = WizOM2b_ConnectionParameter_WizzardMode.WLAN_KEY_PAGE_HIDDEN_WITHOUT_ERROR;
-                    _PM.SetActivePage(7, true);
+                    _PM.SetActivePage((int)PageIDWizOM2b_Connection.PageWLAN_Password, true);
                     return;
                 }
                 else
@@ -169,7 +170,7 @@ namespace WizOM2b_ConnectionNS.PageWLAN_SSID
             }
             else
             {
-                _PM.SetActivePage(7, true);
+                _PM.SetActivePage((int)PageIDWizOM2b_Connection.PageWLAN_Password, true);
             }
         }
 

@@ -5,6 +5,7 @@ using ObmeRia.Model;
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.MView.Helper;
 using ObmeRia.View.Helper;
+using DlgManagerNS.Shared.View.Helper;
 
 namespace DlgManagerNS.Pages.PageDlgConnectionStatistics
 {
@@ -25,14 +26,14 @@ namespace DlgManagerNS.Pages.PageDlgConnectionStatistics
             // The page must get its manager before AddPage, since the page lifecycle calls report
             // back through _PM.
             VMLPageBase page = new VMLPageDlgConnectionStatistics() { _PM = this };
-            base.AddPage(page, 20);
+            base.AddPage(page, (int)PageIDDlgManager.PageDlgConnectionStatistics);
 
             _para = _ivmFactory.GetParameter() as DlgConnectionStatisticsParameter;
 
             ConfigureButtons();
   
             // The id must match the one passed to AddPage above.
-            return base.SetActivePage(20, false);
+            return base.SetActivePage((int)PageIDDlgManager.PageDlgConnectionStatistics, false);
         }
 
         private void ConfigureButtons()

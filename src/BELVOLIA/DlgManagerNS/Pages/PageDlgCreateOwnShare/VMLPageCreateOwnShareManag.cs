@@ -3,6 +3,7 @@ using System.Windows;
 using ObmeRia.MView.BaseClasses;
 using ObmeRia.MView.Helper;
 using ObmeRia.View.Helper;
+using DlgManagerNS.Shared.View.Helper;
 
 namespace DlgManagerNS.Pages.PageDlgCreateOwnShare
 {
@@ -24,7 +25,7 @@ namespace DlgManagerNS.Pages.PageDlgCreateOwnShare
             pageshare.SetPM(this);
 
             // The id 11 has to match the one passed to SetActivePage below.
-            AddPage(pageshare, 11);
+            AddPage(pageshare, (int)PageIDDlgManager.PageDlgCreateOwnShare);
 
             var para = _ivmFactory.GetParameter() as DlgCreateOwnShareParameter;
             this._para = para;
@@ -38,7 +39,7 @@ namespace DlgManagerNS.Pages.PageDlgCreateOwnShare
 
             // Returns whatever activating the single page returns, so a failed activation makes
             // Create fail.
-            return SetActivePage(11, false);
+            return SetActivePage((int)PageIDDlgManager.PageDlgCreateOwnShare, false);
         }
 
 

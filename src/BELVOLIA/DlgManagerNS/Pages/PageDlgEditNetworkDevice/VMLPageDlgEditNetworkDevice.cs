@@ -6,6 +6,7 @@ using ObmeRia.MView.Helper;
 using ObmeRia.View.ValueConverter;
 using ObmeRia.View.Helper;
 using DlgMisc;
+using DlgManagerNS.Shared.View.Helper;
 
 namespace DlgManagerNS.Pages.PageDlgEditNetworkDevice
 {
@@ -348,7 +349,7 @@ namespace DlgManagerNS.Pages.PageDlgEditNetworkDevice
             VMLPageDlgEditNetworkDevice p = new VMLPageDlgEditNetworkDevice();
             p._PM = this;
             // The id passed to AddPage must match the one given to SetActivePage below.
-            base.AddPage(p, 12);
+            base.AddPage(p, (int)PageIDDlgManager.PageDlgEditNetworkDevice);
 
             ParameterBase para = _ivmFactory.GetParameter() as ParameterBase;
             _para = para as DlgEditNetworkDeviceParameter;
@@ -359,7 +360,7 @@ namespace DlgManagerNS.Pages.PageDlgEditNetworkDevice
                 DisableAllButtons();
             }
 
-            return base.SetActivePage(12, false);
+            return base.SetActivePage((int)PageIDDlgManager.PageDlgEditNetworkDevice, false);
         }
 
         private void DisableAllButtons()

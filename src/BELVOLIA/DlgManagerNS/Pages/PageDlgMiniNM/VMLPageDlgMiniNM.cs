@@ -20,6 +20,7 @@ using ObmeRia.View.ValueConverter;
 using ObmeRia.View.Helper;
 using Fendavel.MInfraIS2.Info;
 using Fendavel.MSystemHlp;
+using DlgManagerNS.Shared.View.Helper;
 
 namespace DlgManagerNS.Pages.PageDlgMiniNM
 {
@@ -383,7 +384,7 @@ namespace DlgManagerNS.Pages.PageDlgMiniNM
 
         internal void OpenSettings()
         {
-           _PM.SetActivePage(18, false, true);
+           _PM.SetActivePage((int)PageIDDlgManager.PageDlgMiniNMSettings, false, true);
 		}
 
         internal void CloseMiniNM()

@@ -2,6 +2,7 @@ using ObmeRia.MView.BaseClasses;
 using ObmeRia.MView.Helper;
 using ObmeRia.View.Helper;
 using DlgManagerNS.NavigBottom;
+using DlgManagerNS.Shared.View.Helper;
 
 namespace DlgManagerNS.Shared.MView
 {
@@ -39,12 +40,12 @@ namespace DlgManagerNS.Shared.MView
 			// Back pointer from the page to this manager, set before AddPage so the page can reach
 			// its manager while it is being added.
 			vml1._PM = this;
-			base.AddPage(vml1, 2);
+			base.AddPage(vml1, (int)PageIDDlgManager.NavigBottom);
 
 			
 			#endregion Pages des Managers registrieren
 
-			ret = SetActivePage(2, false);
+			ret = SetActivePage((int)PageIDDlgManager.NavigBottom, false);
 			return ret;
 		}
 

@@ -2,6 +2,7 @@ using ObmeRia.MView.BaseClasses;
 using ObmeRia.MView.Helper;
 using ObmeRia.View.Helper;
 using DlgManagerNS.Shared.MView;
+using DlgManagerNS.Shared.View.Helper;
 
 namespace DlgManagerNS.Shared.MView
 {
@@ -37,13 +38,13 @@ namespace DlgManagerNS.Shared.MView
 			DlgManagerNS.NavigTop.VMLNavigTop vml1 = new DlgManagerNS.NavigTop.VMLNavigTop();
 			// und setze einen Backpointer vom VML-Page auf den PageManager
 			vml1._PM = this;
-			base.AddPage(vml1, 1);
+			base.AddPage(vml1, (int)PageIDDlgManager.NavigTop);
 
 
 			
 			#endregion Pages des Managers registrieren
 
-			ret = SetActivePage(1, false);
+			ret = SetActivePage((int)PageIDDlgManager.NavigTop, false);
 			return ret;
 		}
 

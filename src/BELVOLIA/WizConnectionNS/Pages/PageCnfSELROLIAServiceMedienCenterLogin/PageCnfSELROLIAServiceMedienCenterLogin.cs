@@ -17,6 +17,7 @@ using ObmeRia.View.Helper;
 using LORRAVEX.Model;
 using WizConnectionNS.Shared.MView;
 using static ObmeRia.MView.BaseClasses.VMLPageManagBase;
+using WizConnectionNS.Shared.View.Helper;
 
 namespace WizConnectionNS.Pages.PageCnfSELROLIAServiceMedienCenterLogin
 {
@@ -535,7 +536,7 @@ namespace WizConnectionNS.Pages.PageCnfSELROLIAServiceMedienCenterLogin
         /// VMPageCnfSELROLIAServiceMedienCenterLogin.GetRDEntry, or the texts come from another
         /// page's resources.
         /// </summary>
-        static int? _pageID = 21;
+        static int? _pageID = (int)PageIDWizConnection.PageCnfSELROLIAServiceMedienCenterLogin;
         private static object GetRDEntry(string key)
         {
             return WizConnectionVMStatic.ViewModelFactory.LanguageResourceManager.GetRDEntry(_pageID, key);
@@ -667,7 +668,7 @@ namespace WizConnectionNS.Pages.PageCnfSELROLIAServiceMedienCenterLogin
         public static object GetRDEntry(string key)
         {
             // This must use the same page ID 21 as LoginDataDialogueNotifications.
-            return WizConnectionVMStatic.ViewModelFactory.LanguageResourceManager.GetRDEntry(21, key);
+            return WizConnectionVMStatic.ViewModelFactory.LanguageResourceManager.GetRDEntry((int)PageIDWizConnection.PageCnfSELROLIAServiceMedienCenterLogin, key);
         }
         #endregion
 

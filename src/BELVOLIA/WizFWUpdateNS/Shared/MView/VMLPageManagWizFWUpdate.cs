@@ -53,7 +53,7 @@ namespace WizFWUpdateNS.Shared.MView
             var result = false;
             // Device type 0 means nothing is created and base.Create is never called, so the
             // wizard has no pages and Create returns false.
-            if ((int)param.WorkingDeviceType == 0)
+            if (param.WorkingDeviceType == UpdateableDeviceTypes.unknown)
             {
                 return result;
             }
