@@ -9,6 +9,7 @@ using ObmeRia.MView.BaseClasses;
 
 using ObmeRia.Model;
 using LORRAVEX.Model;
+using WizConnectionNS.Shared.View.Helper;
 
 namespace WizConnectionNS.Pages.PageCnfBandbreitenAnalyseLogin {
 	// For dialogues that are intended to verify or obtain new data for configuration objects
@@ -19,7 +20,7 @@ namespace WizConnectionNS.Pages.PageCnfBandbreitenAnalyseLogin {
 		/// <summary>
 		/// Resource page whose language entries hold the notification texts.
 		/// </summary>
-		static int? _pageID = 32;
+		static int? _pageID = (int)PageIDWizConnection.PageCnfBandbreitenAnalyseLogin;
 		public static ObmeRia.View.Helper.NewErrorDescription Nothing;
 		public static ObmeRia.View.Helper.NewErrorDescription NoError; // when loading data this would clear
 		public static ObmeRia.View.Helper.NewErrorDescription EMailWrongInputCharacter;

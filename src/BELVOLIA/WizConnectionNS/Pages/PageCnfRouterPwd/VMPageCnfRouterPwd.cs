@@ -20,6 +20,7 @@ using System.Text;
 using DlgManagerNS;
 using Visibility = System.Windows.Visibility;
 using MessageBox = DlgManagerNS.MessageBox;
+using WizConnectionNS.Shared.View.Helper;
 
 namespace WizConnectionNS.Pages.PageCnfRouterPwd
 {
@@ -33,7 +34,7 @@ namespace WizConnectionNS.Pages.PageCnfRouterPwd
         /// Page id that is passed to the language resource lookup, so the texts below are looked up
         /// for this page only.
         /// </summary>
-        private static int? _pageID = 24;
+        private static int? _pageID = (int)PageIDWizConnection.PageIDCnfRouterPwd;
         private static object GetRDEntry(string key)
         {
             return WizConnectionVMStatic.ViewModelFactory.LanguageResourceManager.GetRDEntry(CnfRouterPwdDialogueNotifications._pageID, key);

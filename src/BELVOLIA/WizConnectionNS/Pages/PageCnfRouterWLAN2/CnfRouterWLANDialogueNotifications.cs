@@ -2,6 +2,7 @@ using System;
 
 using ObmeRia.View.Helper;
 using WizConnectionNS.Shared.MView;
+using WizConnectionNS.Shared.View.Helper;
 
 namespace WizConnectionNS.Pages.PageCnfRouterWLAN2
 {
@@ -26,7 +27,7 @@ namespace WizConnectionNS.Pages.PageCnfRouterWLAN2
 		}
 		//-------------------------
 		// Fields for Resource manager:
-		private static Nullable<int> _pageID = 27;	// PageID				// Eindeutige, fortlaufende Zahl
+		private static Nullable<int> _pageID = (int)PageIDWizConnection.PageCnfRouterWLAN2;	// PageID				// Eindeutige, fortlaufende Zahl
 		//-------------------------
 		// Basic error notifications
 		public static NewErrorDescription NoError = new NewErrorDescription(null, "", new ErrorSetting[] { 

@@ -18,6 +18,7 @@ using LORRAVEX.Model;
 
 
 using WizConnectionNS.Shared.MView;
+using WizConnectionNS.Shared.View.Helper;
 
 namespace WizConnectionNS.Pages.PageCnfSELROLIAServiceMeineDiensteLogin
 {
@@ -525,7 +526,7 @@ namespace WizConnectionNS.Pages.PageCnfSELROLIAServiceMeineDiensteLogin
     public class LoginDataDialogueNotifications 
     {
         /* Page Identification - Section ------------------------------------*/
-        private static int? _pageID = 22;
+        private static int? _pageID = (int)PageIDWizConnection.PageCnfSELROLIAServiceMeineDiensteLogin;
 
         /// <summary>
         /// All messages are looked up in the resource table of page 22.

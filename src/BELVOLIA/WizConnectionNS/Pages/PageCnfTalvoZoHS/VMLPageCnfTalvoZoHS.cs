@@ -12,6 +12,7 @@ using System.Windows.Threading;
 using Fendavel.MInfraIS2.Info;
 using ObmeRia.View.Helper;
 using Visibility = System.Windows.Visibility;
+using WizConnectionNS.Shared.View.Helper;
 
 namespace WizConnectionNS.Pages.PageCnfTalvoZoHS
 {
@@ -464,7 +465,7 @@ namespace WizConnectionNS.Pages.PageCnfTalvoZoHS
         /// <summary>
         /// Page identifier used to look up this page's language resources.
         /// </summary>
-        private static int? _pageID = 11;
+        private static int? _pageID = (int)PageIDWizConnection.PageCnfTalvoZoHS;
         public static NewErrorDescription NoError = new NewErrorDescription(null, "", new ErrorSetting[]
                                                                                     {
                                                                                         new ErrorSetting("notification", null),

@@ -9,6 +9,7 @@ using ObmeRia.MView.DatabindingHelper;
 using ObmeRia.View.Controls;
 using ObmeRia.View.Helper;
 using WizConnectionNS.Shared.MView;
+using WizConnectionNS.Shared.View.Helper;
 
 namespace WizConnectionNS.Pages.PageCnfWLANProfileManual {
 
@@ -26,7 +27,7 @@ namespace WizConnectionNS.Pages.PageCnfWLANProfileManual {
         /// Page id for resource lookups. It is declared before the descriptions, so static
         /// initialisation, which runs in textual order, sets it before GetRDEntry is called.
         /// </summary>
-        private static int? _pageID = 9;
+        private static int? _pageID = (int)PageIDWizConnection.PageCnfWLANProfileManual;
         /// <summary>
         /// Base state: no text, no image and no field highlighted. The other descriptions inherit
         /// from it, so it must be initialised first.

@@ -7,6 +7,7 @@ using ObmeRia.MView.DatabindingHelper;
 using ObmeRia.MView.Helper;
 using ObmeRia.View.Helper;
 using WizConnectionNS.Shared.MView;
+using WizConnectionNS.Shared.View.Helper;
 
 namespace WizConnectionNS.Pages.PageCnfWLANWPS
 {
@@ -81,7 +82,7 @@ namespace WizConnectionNS.Pages.PageCnfWLANWPS
             /// Page ID passed to the language resource lookup; every text below is resolved under
             /// this ID.
             /// </summary>
-            private static int? _pageID = 30;
+            private static int? _pageID = (int)PageIDWizConnection.PageCnfWLANWPS;
 
             public static object GetRDEntry(string key)
             {
