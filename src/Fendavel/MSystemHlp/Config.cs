@@ -4,8 +4,8 @@ using System.IO;
 namespace Fendavel.MSystemHlp
 {
     /// <summary>
-    /// Where the program keeps its data: the program data folder of its storage (013
-    /// ELBERENEnvironment.ProgramDataPath, "%PROGRAMDATA%\Example Vendor\Online Manager", in lower case as the
+    /// Where the program keeps its data: the program data folder of its storage
+    /// (ELBERENEnvironment.ProgramDataPath, "%PROGRAMDATA%\Example Vendor\Online Manager", in lower case as the
     /// storage maps it), which holds the users' configurations and secure stores too.
     /// </summary>
     public static class Config

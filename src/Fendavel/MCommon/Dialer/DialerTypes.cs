@@ -149,7 +149,7 @@ namespace MCommon.Dialer
     IFT_E_DIAL_MBNAPI_HRESULT = 176,
     IFT_E_DIAL_MBNAPI_ERRORCODE = 177,
 
-    // results that the main program (034) sets or tells apart itself and the engines above have no code for
+    // results that the main program sets or tells apart itself and the engines above have no code for
     CONNECTION_NOT_READY = 1000,
     ERROR_USE_WIN32_CLIENT = 1001,
     Status_CONNECTION_ESTABLISHMENT_TIMEOUT = 1002,

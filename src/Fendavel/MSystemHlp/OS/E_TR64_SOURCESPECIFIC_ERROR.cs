@@ -1,8 +1,8 @@
 namespace Fendavel.MSystemHlp.OS
 {
     /// <summary>
-    /// The router's own (source-specific) TR-064 error codes that the older router wrapper (034
-    /// TRTRAgentClientWrapper) tells apart in a CPEERROR result. Their values are not in the repository:
+    /// The router's own (source-specific) TR-064 error codes that the older router wrapper
+    /// (TRTRAgentClientWrapper) tells apart in a CPEERROR result. Their values are not in the repository:
     /// the members take numbers above any code a TR-064 fault carries (at most four digits), so none of
     /// them matches a real reply and such a reply goes the wrapper's general CPEError way until the values
     /// are known.
