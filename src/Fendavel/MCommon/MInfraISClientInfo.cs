@@ -186,7 +186,7 @@ namespace MCommon
                 {
                     if (value == null)
                     {
-                        IDisposable disposable = info as IDisposable;
+                        IDisposable disposable = info;
                         if (disposable != null)
                         {
                             try

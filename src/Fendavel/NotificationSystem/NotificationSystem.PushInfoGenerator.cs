@@ -363,7 +363,7 @@ namespace NotificationSystem {
             }
             if ((flags & SystemStateMissingData.UsageCnt) != 0) {
                 // The cast matches the UInt64? property type.
-                sysState.UsageCnt = (ulong)m_cbPushinfoData.NumberOfOnlineManagerStarts();
+                sysState.UsageCnt = m_cbPushinfoData.NumberOfOnlineManagerStarts();
             }
             if ((flags & SystemStateMissingData.ServiceMC) != 0) {
                 sysState.ServiceMC = m_cbPushinfoData.MedienCenterLoginStatusValidated();

@@ -175,7 +175,7 @@ namespace MCommon.Dialer
 
 			// MbnErrorCode is not set by MbnConnect, so this compares the value left from a
 			// previous step, not the connect result.
-			if ((SystemErrorCodes)_Res.MbnErrorCode == SystemErrorCodes.ERROR_INVALID_STATE)
+			if (_Res.MbnErrorCode == SystemErrorCodes.ERROR_INVALID_STATE)
 			{
 				// ungültiger Zustand
 				_Res.HasDialError = true;

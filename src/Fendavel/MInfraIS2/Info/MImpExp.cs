@@ -624,7 +624,7 @@ namespace Fendavel.MInfraIS2.Info {
         {
             // Reference comparison only: an equal but distinct instance counts as a change and
             // replaces p.
-            if ((object)n != (object)p) { p = n; ChangesBitMask += 1; }
+            if (n != p) { p = n; ChangesBitMask += 1; }
             return p;
         }
 

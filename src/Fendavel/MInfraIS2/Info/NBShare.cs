@@ -80,7 +80,7 @@ namespace Fendavel.MInfraIS2.Info {
             IsSeen = CMIOB_BaseOb.ch(IsSeen, source.IsSeen, ref ChangesBitMask);
             LastSeenDateTime = CMIOB_BaseOb.ch(LastSeenDateTime, source.LastSeenDateTime, ref submask);
             // Changes is cleared on every merge, so it reflects only the latest one.
-            Changes = (NBShareChangeFlags)0;
+            Changes = 0;
             // This must run before the next line overwrites the value, or the comparison would
             // always find them equal.
             if (LastChangeToDetected != source.LastChangeToDetected){

@@ -61,7 +61,7 @@ namespace Fendavel.MSystemHlp.WLAN
             StringBuilder sb = new StringBuilder(ascii.Length * 2);
             foreach (char c in ascii)
             {
-                sb.Append(((int)c & 0xFF).ToString("X2", CultureInfo.InvariantCulture));
+                sb.Append((c & 0xFF).ToString("X2", CultureInfo.InvariantCulture));
             }
             return sb.ToString();
         }

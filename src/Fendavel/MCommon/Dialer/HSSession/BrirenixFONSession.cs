@@ -680,7 +680,7 @@ namespace MCommon.Dialer.HSSession
                   if (null != m_pcProvider)
                   {
                     Trace(string.Format("<>TimerAction ({0}) . ACTION5", m_eConnState));
-                    lWlanRes = (WLANERRES)m_pcProvider.DoAuthenticate(null, null, m_secstrWebUser, m_secstrWebPassword);
+                    lWlanRes = m_pcProvider.DoAuthenticate(null, null, m_secstrWebUser, m_secstrWebPassword);
 
                     if (WLANERRES.NONE != lWlanRes)
                     {

@@ -128,7 +128,7 @@ namespace MCommon.Dialer.HSSession
                 _HttpRequest.AllowAutoRedirect = false;
                 _HttpRequest.Method = nVerb;
                 // ReadTimeout from the caller is ignored; this fixed value is always used.
-                _HttpRequest.ReadTimeout = (int)(240);
+                _HttpRequest.ReadTimeout = 240;
                 _HttpRequest.PostData = lpOptional;
 
                 // Both events must be cleared before starting, or a signal left over from the last
@@ -177,12 +177,12 @@ namespace MCommon.Dialer.HSSession
                 DateTime startTime = DateTime.Now;
                 // The order fixes the WaitAny indexes checked below: 0 finished, 1 Break, 2 user
                 // break; the third slot exists only when a user break event was set.
-                WaitHandle[] a_hAll = (m_hUserBreakEvent != null) ? new WaitHandle[3] { (WaitHandle)_heventTerminateThread, (WaitHandle)m_hDestroyEvent, m_hUserBreakEvent } : new WaitHandle[2] { _heventTerminateThread, m_hDestroyEvent };
+                WaitHandle[] a_hAll = (m_hUserBreakEvent != null) ? new WaitHandle[3] { _heventTerminateThread, m_hDestroyEvent, m_hUserBreakEvent } : new WaitHandle[2] { _heventTerminateThread, m_hDestroyEvent };
 
                 int dwRet;
                 // The remaining budget is two minutes less time already used; it can never be
                 // negative, because negative TimeSpans other than infinite make WaitAny throw.
-                TimeSpan tsUsed = (TimeSpan)(DateTime.Now - startTime);
+                TimeSpan tsUsed = DateTime.Now - startTime;
 
                 TimeSpan TwoMinutes = new TimeSpan(0, 2, 0);
                 if (TwoMinutes > tsUsed)
@@ -197,12 +197,12 @@ namespace MCommon.Dialer.HSSession
 
                 // WaitAny returns the lowest signalled index, so a finished request wins over a
                 // simultaneous Break or user break.
-                dwRet = (int)WaitHandle.WaitAny(a_hAll, tsUsed, false);
+                dwRet = WaitHandle.WaitAny(a_hAll, tsUsed, false);
 
                 // In case we waited till timeout
                 if (WaitHandle.WaitTimeout == dwRet)
                 {
-                    TimeSpan dTime = (TimeSpan)(DateTime.Now - startTime);
+                    TimeSpan dTime = DateTime.Now - startTime;
                     nRetVal = WLANERRES.NAVIGATE_NOTOK;
 
                     System.Diagnostics.Debug.WriteLine("HttpSession.Navigate() == Terminated by timeout <WaitHandle.WaitTimeout>, Time since started=" + dTime.TotalSeconds);
@@ -275,7 +275,7 @@ namespace MCommon.Dialer.HSSession
                 // recorded like 200.
                 if (httpres != null)
                 {
-                    _HttpFile.Headers = (WebHeaderCollection)httpres.Headers;
+                    _HttpFile.Headers = httpres.Headers;
                     bIsNotEmpty = true;
                     _HttpFile.StatusCode = httpres.StatusCode;
                     _HttpFile.Content = args.RequestReadData.ToString();

@@ -282,7 +282,7 @@ namespace MCommon.Dialer.HSSession
                     }
                     if (WaitHandle.WaitTimeout == iRet) // timed out, after period of waiting cycle
                     {
-                        TimeSpan uage1 = (TimeSpan)(System.DateTime.Now - datestart);
+                        TimeSpan uage1 = System.DateTime.Now - datestart;
                         datestart = System.DateTime.Now;
                         TimerAction(m_hConnection, ref ConnectionLevel);
                     }
@@ -811,7 +811,7 @@ namespace MCommon.Dialer.HSSession
             {
                 case WlanHotspotAuthentication.Open:
                 case WlanHotspotAuthentication.BasicAuthentication:
-                    lProvider = new WPTMobManual(this as WLanProvider.IProviderEvents, hotspotAuth);
+                    lProvider = new WPTMobManual(this, hotspotAuth);
                     if (lProvider != null)
                     {
                         lProvider.SetUserBreakEvent(m_hUserBreakEvent);
@@ -826,7 +826,7 @@ namespace MCommon.Dialer.HSSession
 
                     // WISPr providers are given fixed logon and logoff addresses on the operator's
                     // hotspot server.
-                    lProvider = new WPTalvoZoWISPr(this as WLanProvider.IProviderEvents, hotspotAuth, logon, logoff, 30);
+                    lProvider = new WPTalvoZoWISPr(this, hotspotAuth, logon, logoff, 30);
                     if (lProvider != null)
                     {
                         lProvider.SetUserBreakEvent(m_hUserBreakEvent);

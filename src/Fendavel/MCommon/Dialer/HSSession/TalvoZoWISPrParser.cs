@@ -289,7 +289,7 @@ namespace MCommon.Dialer.HSSession
                 // name. The name match is exact and case-sensitive.
                 for (int i = 0; i < child.Count; i++)
                 {
-                    contentNode = (XmlNode)child[i];
+                    contentNode = child[i];
                     if (true == contentNode.Name.Equals(HTTPPARSE_WISP_REDIR_ACCESSPROCEDURE))
                     {
                         break;
@@ -309,7 +309,7 @@ namespace MCommon.Dialer.HSSession
                 //********************
                 for (int i = 0; i < child.Count; i++)
                 {
-                    contentNode = (XmlNode)child[i];
+                    contentNode = child[i];
                     if (true == contentNode.Name.Equals(HTTPPARSE_WISP_REDIR_ACCESSLOCATION))
                     {
                         break;
@@ -327,7 +327,7 @@ namespace MCommon.Dialer.HSSession
                 //********************
                 for (int i = 0; i < child.Count; i++)
                 {
-                    contentNode = (XmlNode)child[i];
+                    contentNode = child[i];
                     if (true == contentNode.Name.Equals(HTTPPARSE_WISP_REDIR_LOCATIONNAME))
                     {
                         break;
@@ -345,7 +345,7 @@ namespace MCommon.Dialer.HSSession
                 //********************
                 for (int i = 0; i < child.Count; i++)
                 {
-                    contentNode = (XmlNode)child[i];
+                    contentNode = child[i];
                     if (true == contentNode.Name.Equals(HTTPPARSE_WISP_REDIR_LOGINURL))
                     {
                         break;
@@ -389,7 +389,7 @@ namespace MCommon.Dialer.HSSession
             //find my node
             for (int i = 0; i < child.Count; i++)
             {
-                contentNode = (XmlNode)child[i];
+                contentNode = child[i];
                 if (true == contentNode.Name.Equals(HTTPPARSE_WISP_AUTHREP_LOGOFFURL))
                 {
                     break;
@@ -411,7 +411,7 @@ namespace MCommon.Dialer.HSSession
             //find my node
             for (int i = 0; i < child.Count; i++)
             {
-                contentNode = (XmlNode)child[i];
+                contentNode = child[i];
                 if (true == contentNode.Name.Equals(HTTPPARSE_WISP_AUTHREP_REDIRURL))
                 {
                     break;
@@ -434,7 +434,7 @@ namespace MCommon.Dialer.HSSession
             //find my node
             for (int i = 0; i < child.Count; i++)
             {
-                contentNode = (XmlNode)child[i];
+                contentNode = child[i];
                 if (true == contentNode.Name.Equals(HTTPPARSE_WISP_AUTHREP_REPLYMSG))
                 {
                     break;
@@ -479,7 +479,7 @@ namespace MCommon.Dialer.HSSession
 
             for (int i = 0; i < child.Count; i++)
             {
-                contentNode = (XmlNode)child[i];
+                contentNode = child[i];
                 if (true == contentNode.Name.Equals(HTTPPARSE_WISP_PARAM_MESSAGETYPE))
                 {
                     break;
@@ -516,7 +516,7 @@ namespace MCommon.Dialer.HSSession
 
                 for (int i = 0; i < child.Count; i++)
                 {
-                    contentNode = (XmlNode)child[i];
+                    contentNode = child[i];
                     if (true == contentNode.Name.Equals(HTTPPARSE_WISP_PARAM_RESPONSECODE))
                     {
                         break;

@@ -33,7 +33,7 @@ namespace MCommon.Dialer.HSSession
         {
             // This ticker does nothing on the per-second signal; all work happens in
             // HandleTickerOnTimer.
-            pResult = (long) 0;
+            pResult = 0;
             return WLANERRES.NONE;
         }
 
@@ -131,7 +131,7 @@ namespace MCommon.Dialer.HSSession
                 {
                     // Ticker_InetError is raised only once the limit is passed; the caller still
                     // receives the mapped error from this method.
-                    SignalTickerEvent(TickerEvents.ETICKEVENTS.Ticker_InetError, m_dwErrorFromInternet, (string) file.WebExceptionStatusMessage );
+                    SignalTickerEvent(TickerEvents.ETICKEVENTS.Ticker_InetError, m_dwErrorFromInternet, file.WebExceptionStatusMessage );
                 }else{
                     Trace(String.Format(" tolerate some errors #{0} ProcessOneTick error ", _RepeatingErrorCount));  
                     iWlanErr = WLANERRES.NONE;

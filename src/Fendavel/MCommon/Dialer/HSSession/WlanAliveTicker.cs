@@ -249,7 +249,7 @@ namespace MCommon.Dialer.HSSession
                     {
                         fDone = true;
                     }
-                    else if ((int)WaitHandle.WaitTimeout == eventThatSignaled)
+                    else if (WaitHandle.WaitTimeout == eventThatSignaled)
                     {
                         timerCb(this);
 
