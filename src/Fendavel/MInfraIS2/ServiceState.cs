@@ -398,7 +398,7 @@ namespace Fendavel.MInfraIS2
         {
             StringBuilder sb = new StringBuilder("Params:");
             sb.AppendFormat("UserName:{0} UserProxVer:{1} OnlineCheckUri:{2} OnlineCheckInterval:{3} ({4}) ScanninMode:{5}",
-                UserName, UserProxySettings == null ? "NULL" : ((int)UserProxySettings.Flags & 2) == 2 ? "ProxyEnabled" : "ProxyDisabled",  
+                UserName, UserProxySettings == null ? "NULL" : (UserProxySettings.Flags & InternetProxySettings.PROXY_TYPE_PROXY) == InternetProxySettings.PROXY_TYPE_PROXY ? "ProxyEnabled" : "ProxyDisabled",  
                 OnlineCheckURI, OnlineCheckInterval.ToString(), OnlineCheckInterval, ScanningMode == null ? "NULL" : ScanningMode.ToString());
         
             return sb.ToString();

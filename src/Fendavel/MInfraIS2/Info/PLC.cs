@@ -387,7 +387,7 @@ namespace Fendavel.MInfraIS2.Info
                                           ?
                                           " (-)"
                                           :
-                                          ((int)el.Value.VisibilityOnUPnP == 0)
+                                          (el.Value.VisibilityOnUPnP == Visibility.NotInit)
                                           ?
                                           " (n)"
                                           :

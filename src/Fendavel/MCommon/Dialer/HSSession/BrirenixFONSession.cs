@@ -520,7 +520,7 @@ namespace MCommon.Dialer.HSSession
             {
               if (0 != (int)wParam)
               {
-                Trace(string.Format("*** _ProviderSessManagResult error signal WLANCONNSTATE.DISCONNECTED ({0}), {1}", (0x75 == (int)wParam ? lParam : wParam), lParam.ToString()));
+                Trace(string.Format("*** _ProviderSessManagResult error signal WLANCONNSTATE.DISCONNECTED ({0}), {1}", ((int)WLANERRES.UNEXP_NET_ERR == (int)wParam ? lParam : wParam), lParam.ToString()));
                 if (_dialerSessionCB != null)
                 {
                   _dialerSessionCB.OnSessionAliveError((int)wParam);

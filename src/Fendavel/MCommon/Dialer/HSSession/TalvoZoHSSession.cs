@@ -482,7 +482,7 @@ namespace MCommon.Dialer.HSSession
                     if (WLANCONNSTATE.CONNECTED == GetState() && (WLANERRES)wParam != WLANERRES.NONE)
                     {
                         Trace(String.Format("*** _ProviderSessManagResult error signal WLANCONNSTATE.DISCONNECTED ({0}), {1}",
-                            (117 == wParam) ? lParam : wParam, lParam.ToString()));
+                            ((int)WLANERRES.UNEXP_NET_ERR == wParam) ? lParam : wParam, lParam.ToString()));
                         if (_dialerSessionCB != null)
                         {
                             _dialerSessionCB.OnSessionAliveError((int)wParam);
