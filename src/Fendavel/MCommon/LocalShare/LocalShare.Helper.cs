@@ -506,9 +506,9 @@ namespace MCommon.LocalShare
             {
                 // 1223 is ERROR_CANCELLED, returned when the user declines the elevation prompt. 2
                 // is ERROR_FILE_NOT_FOUND, returned when the executable cannot be found.
-                if (winExp.NativeErrorCode == 1223)
+                if (winExp.NativeErrorCode == (int)SystemErrorCodes.ERROR_CANCELLED)
                     ret = LocalShareHelper_ReturnValues.UserBreak;
-                else if (winExp.NativeErrorCode == 2)
+                else if (winExp.NativeErrorCode == (int)SystemErrorCodes.ERROR_FILE_NOT_FOUND)
                     ret = LocalShareHelper_ReturnValues.ExeNotFound;
                 else
                     ret = LocalShareHelper_ReturnValues.Unknown_Failure;

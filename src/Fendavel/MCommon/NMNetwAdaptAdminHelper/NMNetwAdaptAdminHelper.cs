@@ -109,7 +109,7 @@ namespace MCommon.NMNetwAdaptAdminHelper
             {
                 // 1223 is the Win32 code for a cancelled operation, raised when the user declines
                 // the elevation prompt.
-                if (wex.NativeErrorCode == 1223)
+                if (wex.NativeErrorCode == (int)SystemErrorCodes.ERROR_CANCELLED)
                 {
                     ret = NMNetwAdaptAdmin_ReturnValues.UserBreak;
                 }
