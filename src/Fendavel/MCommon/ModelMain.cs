@@ -39,8 +39,7 @@ namespace MCommon
         {
             if (MISClientMain != null)
             {
-                var x = getter(MISClientMain);
-                return x;
+                return getter(MISClientMain);
             }
 
             return default(T);

@@ -257,8 +257,7 @@ namespace MWindowsFormsHlp
 
       Rectangle rectVal = new Rectangle((int)rect.Left, (int)rect.Top, (int)rect.Width, (int)rect.Height);
 
-      bool contained = Screen.PrimaryScreen.WorkingArea.Contains(rectVal);
-      if (contained)
+      if (Screen.PrimaryScreen.WorkingArea.Contains(rectVal))
       {
         return ret;
       }
@@ -310,8 +309,7 @@ namespace MWindowsFormsHlp
       Rectangle rectVal = new Rectangle((int)rect.Left, (int)rect.Top, (int)rect.Width, (int)rect.Height);
 
       Screen screen = Screen.FromRectangle(rectVal);
-      bool contained = screen.WorkingArea.Contains(rectVal);
-      if (contained)
+      if (screen.WorkingArea.Contains(rectVal))
       {
         return false;
       }

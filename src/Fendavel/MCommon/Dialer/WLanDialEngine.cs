@@ -758,8 +758,7 @@ namespace MCommon.Dialer
 
         private SystemErrorCodes QueryConnectionState(Guid guid, out WlanConnectionAttributes? connAttributes)
         {
-            SystemErrorCodes iRet = _WlanApiHelper.WlanQueryCurrentConnection(guid, out connAttributes);
-            return iRet;
+            return _WlanApiHelper.WlanQueryCurrentConnection(guid, out connAttributes);
         }
 
         /// <summary>

@@ -586,8 +586,7 @@ namespace MCommon.Dialer.HSSession
         /// </summary>
         public long GetFormErrorCode(string strErrText)
         {
-            long ret = 0;
-            return ret;
+            return 0;
         }
 
 
