@@ -1239,7 +1239,7 @@ namespace NotificationSystem
                     goto error;
 
                 // Delete zip file on success
-                SystemErrorCodes rcDelete = FileHelper.DeleteFile(strZipFile);
+                FileHelper.DeleteFile(strZipFile);
             } // try
             catch (System.Exception)
             {

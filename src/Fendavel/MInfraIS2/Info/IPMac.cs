@@ -675,7 +675,7 @@ namespace Fendavel.MInfraIS2.Info
 				else
 				{
 					// The returned bool is not used; only the counter records changes.
-					bool b = x.Merge(y, ref contentChanged);
+					x.Merge(y, ref contentChanged);
 				}
 			}
 			return x;

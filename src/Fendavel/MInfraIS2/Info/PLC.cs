@@ -430,7 +430,7 @@ namespace Fendavel.MInfraIS2.Info
 
                     foreach (KeyValuePair<string, UPnP_Ref> el in toberemovedElements)
                     {
-                        bool removed = this.upnpdevices.Remove(el);
+                        this.upnpdevices.Remove(el);
                     }
                 }
             }

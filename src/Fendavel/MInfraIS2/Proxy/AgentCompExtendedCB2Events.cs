@@ -290,7 +290,7 @@ namespace Fendavel.MInfraIS2.Proxy
                     lock (m_lockSyncDelegate)
                     {
                         // If Handler is in the **Thread not Safe** List remove it
-                        bool xx = m_syncEventHandler.Remove(value);
+                        m_syncEventHandler.Remove(value);
                     }
                 }               
             }
@@ -359,7 +359,7 @@ namespace Fendavel.MInfraIS2.Proxy
                     lock (m_lockSyncDelegate)
                     {
                         // If Handler is in the **Thread not Safe** List remove it
-                        bool xx = m_syncEventsFiredEventHandler.Remove(value);
+                        m_syncEventsFiredEventHandler.Remove(value);
                     }
                 }
             }
@@ -420,7 +420,7 @@ namespace Fendavel.MInfraIS2.Proxy
                     lock (m_lockSyncDelegate)
                     {
                         // If Handler is in the **Thread not Safe** List remove it
-                        bool xx = m_changeEventEventHandler.Remove(value);
+                        m_changeEventEventHandler.Remove(value);
                     }
                 }
             }
