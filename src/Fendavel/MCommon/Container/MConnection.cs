@@ -130,9 +130,7 @@ namespace MCommon.Container
     /// </summary>
     public override int GetHashCode()
     {
-      Int32 hash = (Int32)this.Type;
-
-      return hash;
+      return (Int32)this.Type;
     }
 
     /// <summary>

@@ -50,9 +50,7 @@ namespace MCommon.Dialer.HSSession
         public override WLANERRES SignalTimerSec(long wParam, long lParam, out long pResult)
         {
             pResult = 0;
-            WLANERRES eRes = WLANERRES.NONE;
-
-            return eRes;
+            return WLANERRES.NONE;
         }
 
         public override WLANERRES HandleTickerOnTimer()

@@ -863,9 +863,7 @@ namespace MCommon.Dialer.HSSession
 
         public long GetFormErrorCode(string strErrText)
         {
-            long returnerror = 0;
-
-            return returnerror;
+            return 0;
         }
 
 

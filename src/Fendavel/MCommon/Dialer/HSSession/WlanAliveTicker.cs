@@ -215,9 +215,7 @@ namespace MCommon.Dialer.HSSession
         /// <returns></returns>
         public virtual WLANERRES HandleTickerOnTimer()
         {
-            WLANERRES eRes = WLANERRES.NONE;
-
-            return eRes;
+            return WLANERRES.NONE;
         }
 
         //*********************************  Timer ***************************
