@@ -1,4 +1,4 @@
-// STAND-IN (shared/PLAN.md, "Hidden strings and resources"): the program's global text table is missing; like the
+// STAND-IN: the program's global text table is missing; like the
 // decoders of 053 it decodes nothing, each text reads "#" + its name. The README names it.
 namespace BELVOLIA
 {

@@ -1,4 +1,4 @@
-// STAND-IN (shared/PLAN.md, "Hidden strings and resources"): the message table the router helper reads is missing;
+// STAND-IN: the message table the router helper reads is missing;
 // like the decoders of 053 it decodes nothing, each text reads "#" + its name. The README names it.
 namespace BELVOLIA
 {

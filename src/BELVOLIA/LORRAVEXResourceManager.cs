@@ -1,4 +1,4 @@
-// STAND-IN (shared/PLAN.md, "Hidden strings and resources"): the named resource tables that 034 reads are missing;
+// STAND-IN: the named resource tables that 034 reads are missing;
 // like the decoders of 053 it decodes nothing, each text reads "#" + its name. The README names it.
 namespace BELVOLIA
 {

@@ -1,4 +1,4 @@
-// STAND-IN (shared/PLAN.md, "Hidden strings and resources"): the online manager's resource table (router redirect
+// STAND-IN: the online manager's resource table (router redirect
 // page texts) is missing; like the decoders of 053 it decodes nothing, each text reads "#" + its name.
 // The README names it.
 namespace BELVOLIA

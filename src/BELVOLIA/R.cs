@@ -1,4 +1,4 @@
-// STAND-IN (shared/PLAN.md, "Hidden strings and resources"): the program hides its texts behind numbered
+// STAND-IN: the program hides its texts behind numbered
 // decoders whose classes are missing. This stand-in decodes nothing: each text reads "#" + its id (or name),
 // so every id stays distinct. The README names it.
 

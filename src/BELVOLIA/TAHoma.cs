@@ -1,4 +1,4 @@
-// STAND-IN (shared/PLAN.md, "Hidden strings and resources"): the program's name as its missing text table holds it;
+// STAND-IN: the program's name as its missing text table holds it;
 // like the decoders of 053 it decodes nothing, the text reads "#" + its name. The README names it.
 namespace BELVOLIA
 {

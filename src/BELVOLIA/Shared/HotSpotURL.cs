@@ -1,4 +1,4 @@
-// STAND-IN (shared/PLAN.md, "Hidden strings and resources"): the table of the hotspot operators' login host names
+// STAND-IN: the table of the hotspot operators' login host names
 // is missing; like the decoders of 053 it decodes nothing, each entry reads "#" + its name. The README names it.
 namespace BELVOLIA.Shared
 {

@@ -1,4 +1,4 @@
-// STAND-IN (shared/PLAN.md, "Hidden strings and resources"): the hidden-string decoder this card calls as
+// STAND-IN: the hidden-string decoder this card calls as
 // A.Load(id) and A.LoadWD(id). It decodes nothing and hands on to the global R stand-in of 053 ("#" + id).
 namespace BELVOLIA.Pages.Card_Network_Speed_Pwd
 {

@@ -1,4 +1,4 @@
-// STAND-IN (shared/PLAN.md, "Hidden strings and resources"): the missing partial half with the converter's texts;
+// STAND-IN: the missing partial half with the converter's texts;
 // like the decoders of 053 it decodes nothing, each text reads "#" + its name. The README names it.
 namespace BELVOLIA.Shared.View.ValueConverter
 {
