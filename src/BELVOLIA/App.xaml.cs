@@ -940,7 +940,7 @@ namespace BELVOLIA
 				// counts as offline.
 				bool showPopup = this._lasobleNorState != null ? (!(bool) this._lasobleNorState) : true;
 
-				this._notificationSystemManager.StartPushNotificationSystem((IPushinfoDataCallback) this._pushinfoDataCallback, showPopup);
+				this._notificationSystemManager.StartPushNotificationSystem(this._pushinfoDataCallback, showPopup);
 			}
 		}
 
@@ -1402,7 +1402,7 @@ namespace BELVOLIA
 
 			HotspotDB.UpdateResult += new HotspotDB.UpdateResultEventHandler(this.HotspotDB_UpdateResult);
 
-			this._serviceScanMode = ServiceScanMode.GetInstance((IConfiguration) this._userConfig, (IClientInfoMainForceScanMode) this._modelMain.MISClientMain);
+			this._serviceScanMode = ServiceScanMode.GetInstance(this._userConfig, this._modelMain.MISClientMain);
 			this._serviceScanMode.SetScanModeFromConfiguration();
 
 			IRegisterForTransferRate transferRate = this.InitializeTransferRateManagement();
@@ -2474,7 +2474,7 @@ namespace BELVOLIA
 				this._dispatcher.BeginInvoke(DispatcherPriority.Normal, new DispatcherOperationCallback(
 					(a) =>
 					{
-						this.UpdateSystrayIconAndInetAvailabilityIndicatorToolTip((bool?) ((IOM2b_ModelMain) this).IsINetAvailable());
+						this.UpdateSystrayIconAndInetAvailabilityIndicatorToolTip(((IOM2b_ModelMain) this).IsINetAvailable());
 
 						return null;
 					}

@@ -53,8 +53,8 @@ namespace BELVOLIA.Adaptor
                 // half-replaced pair.
                 lock (delLock)
                 {
-                    Received = (CalcDelegate)(() => this._lastReceived); 
-                    Sent = (CalcDelegate)(() => this._lastSent);
+                    Received = () => this._lastReceived; 
+                    Sent = () => this._lastSent;
                 }
             }
         }
@@ -72,7 +72,7 @@ namespace BELVOLIA.Adaptor
                 {
                     // Invoked under the same lock that AvailabilityChanged uses to replace the
                     // delegate.
-                    return (long)Received.Invoke(); 
+                    return Received.Invoke(); 
                 }
             }
             catch(Exception ex)
@@ -90,7 +90,7 @@ namespace BELVOLIA.Adaptor
             {
                 lock (delLock)
                 {
-                    return (long)Sent.Invoke(); 
+                    return Sent.Invoke(); 
                 }
             }
             catch(Exception ex)

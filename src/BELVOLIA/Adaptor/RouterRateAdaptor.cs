@@ -306,7 +306,7 @@ namespace BELVOLIA.Adaptor
         {
             if (mainState.bestRtrVMD != null)
             {
-                ((ITAHMAppMisMain)_om2bMM).MisMain(mis =>
+                _om2bMM.MisMain(mis =>
                 {
                     mis.SetRouterTransferRateScanning(mainState.bestRtrVMD.DeviceID, mainState.RouterTransferRateScanning);
                 });
@@ -334,8 +334,8 @@ namespace BELVOLIA.Adaptor
                     // The byte counters are cast to long; a counter above long.MaxValue would wrap
                     // negative.
                     CheckRouterRates(
-                                (long)sent,
-                                (long)received,
+                                sent,
+                                received,
                                 uptime,
                                 isWAN,
                                 transfRateSource);

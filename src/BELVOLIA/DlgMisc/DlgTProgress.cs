@@ -109,7 +109,7 @@ namespace DlgMisc
         {
             get
             {
-                return CheckAccess() ? _text.Text : (string)Dispatcher.Invoke(new Func<string>(() => _text.Text));
+                return CheckAccess() ? _text.Text : Dispatcher.Invoke(new Func<string>(() => _text.Text));
             }
             set
             {

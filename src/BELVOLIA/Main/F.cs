@@ -128,7 +128,7 @@ namespace BELVOLIA.Main
 
 			// With no Application.Current or a mismatched type, m_AppModel is null and this cast
 			// call throws.
-			m_Config = ((IOM2b_ModelMain)m_AppModel).GetIConfiguration ();
+			m_Config = m_AppModel.GetIConfiguration ();
 
 			this.m_NetAvailWrapper.Init (this.m_Config, this);
 
@@ -349,13 +349,13 @@ namespace BELVOLIA.Main
 		/// </summary>
 		internal void JB()
 		{
-			VMDMain vMDMain = ((IOM2b_ModelMain)this.m_AppModel).MainState_Snap;
+			VMDMain vMDMain = this.m_AppModel.MainState_Snap;
 			if (vMDMain.AppUpdate == null)
 				return;
 
 			if (vMDMain.AppUpdate.UpdateAvailable == true)
 			{
-				((IOM2b_ModelMain)this.m_AppModel).GetMainStateMgmt().AppUpdateSessionState(ApplicationUpdateSessionState.AutomaticUpdateRequired, SystemErrorCodes.ERROR_SUCCESS);
+				this.m_AppModel.GetMainStateMgmt().AppUpdateSessionState(ApplicationUpdateSessionState.AutomaticUpdateRequired, SystemErrorCodes.ERROR_SUCCESS);
 				INetAvailManager.ActionUpdater_DoUpdate actUpdate = this.m_NetAvailWrapper.Comp_UpdateIni_DoUpdate;
 				SystemErrorCodes resAct = actUpdate();
 				if (resAct == SystemErrorCodes.ERROR_SUCCESS)
@@ -363,7 +363,7 @@ namespace BELVOLIA.Main
 					// die Anwendung beenden da Update gestartet wurde ohne Fehlercode
 					this.m_AppModel.ShutdownAppWithoutDisconnectingEstablishedConnections(0);
 				}
-				((IOM2b_ModelMain)this.m_AppModel).GetMainStateMgmt().AppUpdateSessionState(ApplicationUpdateSessionState.Off, SystemErrorCodes.ERROR_SUCCESS);
+				this.m_AppModel.GetMainStateMgmt().AppUpdateSessionState(ApplicationUpdateSessionState.Off, SystemErrorCodes.ERROR_SUCCESS);
 			}
 		}
 
@@ -415,17 +415,17 @@ namespace BELVOLIA.Main
 		#region interface methods
 		bool IINetAvailManagerSignal.GetInstallSilentFlag()
 		{
-			VMDMain mState = ((IOM2b_ModelMain)m_AppModel).MainState_Snap;
+			VMDMain mState = m_AppModel.MainState_Snap;
 			if (mState.AppBaseData == null)
 				return false;
 
 			// A null Silent flag counts as false.
-			return (bool) mState.AppBaseData.Silent.GetValueOrDefault (false);
+			return mState.AppBaseData.Silent.GetValueOrDefault (false);
 		}
 
 		bool IINetAvailManagerSignal.GetInstallUpgradeFlag ()
 		{
-			VMDMain mState = ((IOM2b_ModelMain)m_AppModel).MainState_Snap;
+			VMDMain mState = m_AppModel.MainState_Snap;
 			if (mState.AppBaseData == null)
 				return false;
 
@@ -454,7 +454,7 @@ namespace BELVOLIA.Main
 
 		string IINetAvailManagerSignal.GetInstallVersionString()
 		{
-			VMDMain mState = ((IOM2b_ModelMain)m_AppModel).MainState_Snap;
+			VMDMain mState = m_AppModel.MainState_Snap;
 			if (mState.AppBaseData == null)
 				return string.Empty;
 			return mState.AppBaseData.InstallVersion;
@@ -464,7 +464,7 @@ namespace BELVOLIA.Main
 		  string spaceIdentifier,
 		  int onlineCheckTimeout)
 		{
-			((IOM2b_ModelMain)m_AppModel).GetModelMain().MISClientMain.SeobleNorCheckParams(spaceIdentifier, onlineCheckTimeout);
+			m_AppModel.GetModelMain().MISClientMain.SeobleNorCheckParams(spaceIdentifier, onlineCheckTimeout);
 		}
 
 		bool IINetAvailManagerSignal.IsFirstSession
@@ -488,7 +488,7 @@ namespace BELVOLIA.Main
 			{
 				if (componentState == ComponentState.finished)
 				{
-					((IOM2b_ModelMain)this.m_AppModel).GetMainStateMgmt().AppUpdateSessionState(ApplicationUpdateSessionState.UpdateCheckRunning, SystemErrorCodes.ERROR_SUCCESS);
+					this.m_AppModel.GetMainStateMgmt().AppUpdateSessionState(ApplicationUpdateSessionState.UpdateCheckRunning, SystemErrorCodes.ERROR_SUCCESS);
 
 					this.m_NetAvailWrapper.SwitchUsedDorrolorComponent (true);
 
@@ -658,7 +658,7 @@ namespace BELVOLIA.Main
 			private SystemInteraction (ITAHMAppModelMain model, INetAvailManager.ActionUpdater_DoUpdate updater)
 			{
 				ParameterTester.TestObjectArgumentsOnNull (model, updater);
-				this.mIConfig = ((IOM2b_ModelMain)model).GetIConfiguration();
+				this.mIConfig = model.GetIConfiguration();
 
 				m_Model = model;
 				this.mAUpdater = updater;
@@ -802,7 +802,7 @@ namespace BELVOLIA.Main
 
 			bool res = true;
 			updateResult = UpdateManager.ActionResult.SUCCESS;
-			((IOM2b_ModelMain)this.m_AppModel).GetMainStateMgmt().AppUpdateSessionState (this.H ? ApplicationUpdateSessionState.AutomaticUpdateCheckFinished : ApplicationUpdateSessionState.UpdateCheckFinished, ErrorCode, iniContainer);
+			this.m_AppModel.GetMainStateMgmt().AppUpdateSessionState (this.H ? ApplicationUpdateSessionState.AutomaticUpdateCheckFinished : ApplicationUpdateSessionState.UpdateCheckFinished, ErrorCode, iniContainer);
 
 			object param = null;
 			// Invoke is synchronous, so updateResult has been written by the lambda before it is

@@ -55,15 +55,15 @@ namespace BELVOLIA.Main
             this._vmlNavigLeftManagApp = new VMLNavigLeftManagApp();
             this._vmlNavigTopManagApp = new VMLNavigTopManagApp();
             this._vmlPageManagApp = new VMLPageManagApp();
-            this._vmlNavigLeftManagApp.SetVMLMainBase((VMLMainBase)this);
-            this._vmlNavigTopManagApp.SetVMLMainBase((VMLMainBase)this);
-            this._vmlPageManagApp.SetVMLMainBase((VMLMainBase)this);
+            this._vmlNavigLeftManagApp.SetVMLMainBase(this);
+            this._vmlNavigTopManagApp.SetVMLMainBase(this);
+            this._vmlPageManagApp.SetVMLMainBase(this);
             this._vmlNavigLeftManagApp.SetVMFactory(this._ivmFactory);
             this._vmlNavigTopManagApp.SetVMFactory(this._ivmFactory);
             this._vmlPageManagApp.SetVMFactory(this._ivmFactory);
-            Boolean flag1 = this.AddPageManager((VMLPageManagBase)this._vmlNavigLeftManagApp);
-            Boolean flag2 = this.AddPageManager((VMLPageManagBase)this._vmlNavigTopManagApp);
-            Boolean flag3 = this.AddPageManager((VMLPageManagBase)this._vmlPageManagApp);
+            Boolean flag1 = this.AddPageManager(this._vmlNavigLeftManagApp);
+            Boolean flag2 = this.AddPageManager(this._vmlNavigTopManagApp);
+            Boolean flag3 = this.AddPageManager(this._vmlPageManagApp);
             flag = this._vmlNavigLeftManagApp.Create();
             if (!flag)
             {

@@ -22,7 +22,7 @@ namespace BELVOLIA.Main
             base(main._PM.GetVMLMainBase())
         {
             #region create pages for navigation..
-            _pVMLPageOM2b_meinSpeedport = (VMLPageOM2b_meinSpeedport)main;
+            _pVMLPageOM2b_meinSpeedport = main;
             #endregion create pages for navigation..
         }
 

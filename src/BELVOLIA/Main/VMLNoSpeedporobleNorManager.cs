@@ -57,31 +57,31 @@ namespace BELVOLIA.Main
             if (iOrder == 0)
             {
                 VMLCardApollo vmlcardApollo = new VMLCardApollo();
-                vmlcardApollo._PM = (VML_OM2b_CardManagBase) this;
-                this.AddPage((VMLPageBase) vmlcardApollo, 211);
+                vmlcardApollo._PM = this;
+                this.AddPage(vmlcardApollo, 211);
             }
             if (iOrder == 1)
             {
                 VMLCard_Mobile_Services mobileServices = new VMLCard_Mobile_Services();
-                mobileServices._PM = (VML_OM2b_CardManagBase) this;
-                this.AddPage((VMLPageBase) mobileServices, 218);
+                mobileServices._PM = this;
+                this.AddPage(mobileServices, 218);
                 VMLCard_HotSpot_Services hotSpotServices = new VMLCard_HotSpot_Services();
-                hotSpotServices._PM = (VML_OM2b_CardManagBase) this;
-                this.AddPage((VMLPageBase) hotSpotServices, 215);
+                hotSpotServices._PM = this;
+                this.AddPage(hotSpotServices, 215);
             }
             // This second iOrder == 0 block keeps HotSpot details registered after Apollo, so
             // insertion order follows the cards added for 0.
             if (iOrder == 0)
             {
                 VMLCard_HotSpot_Details hotSpotDetails = new VMLCard_HotSpot_Details();
-                hotSpotDetails._PM = (VML_OM2b_CardManagBase) this;
-                this.AddPage((VMLPageBase) hotSpotDetails, 214);
+                hotSpotDetails._PM = this;
+                this.AddPage(hotSpotDetails, 214);
             }
             if (iOrder == 2)
             {
                 VMLCard_Network_WLAN_AP networkWlanAp = new VMLCard_Network_WLAN_AP();
-                networkWlanAp._PM = (VML_OM2b_CardManagBase) this;
-                this.AddPage((VMLPageBase) networkWlanAp, 207);
+                networkWlanAp._PM = this;
+                this.AddPage(networkWlanAp, 207);
             }
             PageIDApp[] startPages = null;
             if (this._ivmFactory != null)

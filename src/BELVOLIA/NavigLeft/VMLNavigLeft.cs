@@ -59,7 +59,7 @@ namespace BELVOLIA.NavigLeft
       // page activated again would receive each event twice.
       AppParam.currentRealPage.PropertyChanged += new PropertyChangedEventHandler(currentRealPage_PropertyChanged);
 
-      ((ITAHMAppMisMain)_om2bMM).CBMain((x) => { x.InfoCMIOB_TR64Router_Changed += new EventHandler<MCommon.MISCBCustomEventArgs<Fendavel.MInfraIS2.Info.CMIOB_TR64Router>>(cb_InfoCMIOB_TR64Router_Changed); });
+      _om2bMM.CBMain((x) => { x.InfoCMIOB_TR64Router_Changed += new EventHandler<MCommon.MISCBCustomEventArgs<Fendavel.MInfraIS2.Info.CMIOB_TR64Router>>(cb_InfoCMIOB_TR64Router_Changed); });
       _om2bMM.GetMainStateMgmt().MainStateChanged += new EventHandler<ObmeRia.MView.VMDMainStateEventArgs>(VMLNavigLeft_MainStateChanged);
 
       return base.PageCalledOnSetActive(this);
@@ -88,7 +88,7 @@ namespace BELVOLIA.NavigLeft
       // Removing with a new delegate works because delegate equality compares the target and
       // method, not the instance.
       AppParam.currentRealPage.PropertyChanged -= new PropertyChangedEventHandler(currentRealPage_PropertyChanged);
-      ((ITAHMAppMisMain)_om2bMM).CBMain((x) => { x.InfoCMIOB_TR64Router_Changed -= new EventHandler<MCommon.MISCBCustomEventArgs<Fendavel.MInfraIS2.Info.CMIOB_TR64Router>>(cb_InfoCMIOB_TR64Router_Changed); });
+      _om2bMM.CBMain((x) => { x.InfoCMIOB_TR64Router_Changed -= new EventHandler<MCommon.MISCBCustomEventArgs<Fendavel.MInfraIS2.Info.CMIOB_TR64Router>>(cb_InfoCMIOB_TR64Router_Changed); });
       _om2bMM.GetMainStateMgmt().MainStateChanged -= new EventHandler<ObmeRia.MView.VMDMainStateEventArgs>(VMLNavigLeft_MainStateChanged);
 
       return base.PageCalledOnKillActive(this);
@@ -228,7 +228,7 @@ namespace BELVOLIA.NavigLeft
       // If no entry lists the page ID, the title stays at this default text. If several entries
       // list it, the last one wins.
       string Title = BELVOLIA.Strings.Strings.NotParameterizedType;
-      var MenuEntries = ((System.Collections.IEnumerable)vm.ListBox.ItemsSource).GetEnumerator();
+      var MenuEntries = vm.ListBox.ItemsSource.GetEnumerator();
       while (MenuEntries.MoveNext())
       {
         // Assumes every item in ItemsSource is a MViewType of OM2MenuItem. Any other item type

@@ -47,7 +47,7 @@ namespace BELVOLIA.NavigLeft
 
     public VMLNavigLeft vml
     {
-      get { return (VMLNavigLeft)base.GetVML<VMLNavigLeft>(); }
+      get { return base.GetVML<VMLNavigLeft>(); }
     }
 
     /// <summary>

@@ -324,7 +324,7 @@ namespace BELVOLIA.Shared
                 // Only if no pending
                 if (dialResult.RasResult != RasError.PENDING)
                 {
-                    if (dialResult.ErrorRxxNumber != ((UInt32)0x00000000))
+                    if (dialResult.ErrorRxxNumber != 0x00000000)
                         dialResult.ErrorMessage = string.Format("Verbindungsaufbau Profil {0} fehlgeschlagen. Grund ist {1}\n\n{2}",
                             param.ProfileName, dialResult.ErrorTextDesc, dialResult.ErrorTextHint);
                     else
@@ -394,7 +394,7 @@ namespace BELVOLIA.Shared
             else if (dialResult.WLanResult != Fendavel.MSystemHlp.OS.SystemErrorCodes.SUCCESS)
             {
                 // WinAPI Error
-                if (dialResult.ErrorRxxNumber != ((UInt32)0x00000000))
+                if (dialResult.ErrorRxxNumber != 0x00000000)
                     dialResult.ErrorMessage = string.Format("Verbindungsaufbau Profil {0} fehlgeschlagen. Grund ist {1}\n\n{2}",
                         param.ProfileName, dialResult.ErrorTextDesc, dialResult.ErrorTextHint);
                 else
@@ -404,7 +404,7 @@ namespace BELVOLIA.Shared
             else if (dialResult.DialError != DialError.S_OK)
             {
                 // some other error
-                if (dialResult.ErrorRxxNumber != ((UInt32)0x00000000))
+                if (dialResult.ErrorRxxNumber != 0x00000000)
                     dialResult.ErrorMessage = string.Format("Verbindungsaufbau Profil {0} fehlgeschlagen. Grund ist {1}\n\n{2}",
                         param.ProfileName, dialResult.ErrorTextDesc, dialResult.ErrorTextHint);
                 else
@@ -444,7 +444,7 @@ namespace BELVOLIA.Shared
                     // user can finish the portal login in a browser.
                     dialResult.ErrorActionFlags &= ErrorActionFlags.Hangup_PortalLogin;
                     StringBuilder sb = new StringBuilder("Es konnte keine Internetverbindung aufgebaut werden.\r\n\r\n");
-                    if (dialResult.ErrorRxxNumber != ((UInt32)0x00000000))
+                    if (dialResult.ErrorRxxNumber != 0x00000000)
                     {
                         sb.AppendFormat("Grund ist {0}", dialResult.ErrorTextDesc);
                         // A hint of three characters or fewer is treated as empty and is not
@@ -467,7 +467,7 @@ namespace BELVOLIA.Shared
                 }
                 else
                 {
-                    if (dialResult.ErrorRxxNumber != ((UInt32)0x00000000))
+                    if (dialResult.ErrorRxxNumber != 0x00000000)
                         dialResult.ErrorMessage = string.Format("Verbindungsaufbau Profil {0} fehlgeschlagen. Grund ist {1}\n\n{2}",
                             param.ProfileName, dialResult.ErrorTextDesc, dialResult.ErrorTextHint);
                     else

@@ -119,7 +119,7 @@ namespace BELVOLIA.Shared
                     // Setting the shared dialer to null first ends any running process, and the
                     // read on the next line then supplies the engine used for this hangup.
                     Connecting.TalvoZoDialer = null;           // shutdown any running process
-                    _iHanguper = (IDialer)Connecting.TalvoZoDialer;
+                    _iHanguper = Connecting.TalvoZoDialer;
 
                     break;
 

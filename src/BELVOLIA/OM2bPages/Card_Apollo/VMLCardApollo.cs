@@ -530,7 +530,7 @@ namespace BELVOLIA.OM2bPages.Card_Apollo
 				// identical snapshots do not redraw the ring.
 				if (vm.pusedDataVolumen.Value != usedPercentage)
 				{
-					vm.pusedDataVolumen.Value = (double)usedPercentage;
+					vm.pusedDataVolumen.Value = usedPercentage;
 					vm.ApolloProgress.UpdateLayout();
 				}
 

@@ -203,7 +203,7 @@ namespace BELVOLIA.OM2bPages.Card_MeinSpeedport_Devices
                 {
                     SetRouterName(_router);
 
-                    ((ITAHMAppMisMain)_om2bMM).MisMain(mMain =>
+                    _om2bMM.MisMain(mMain =>
                     {                       
                         // Requests a fresh host list for this device ID. The list is only rebuilt
                         // here when UpdateState runs again.

@@ -296,7 +296,7 @@ namespace BELVOLIA.OM2bPages.Card_NetworkOverview
                 switch ( category.ListViewGroupHelper )
                 {
                     case MVNetworkDeviceListViewGroupHelper.NetworkDevice:
-                        result = ((MViewB.VMDNetworkDeviceCategory)category).ConnectionName;
+                        result = category.ConnectionName;
                         break;
 
                     case MVNetworkDeviceListViewGroupHelper.SignalStrength:
@@ -313,7 +313,7 @@ namespace BELVOLIA.OM2bPages.Card_NetworkOverview
                 }
 
                 // Sub Cats
-                if ( ((MViewB.VMDNetworkDeviceCategory)category).IsInfrastructure )
+                if ( category.IsInfrastructure )
                 {
                     result = A.R.B(51243);
                 }
@@ -405,7 +405,7 @@ namespace BELVOLIA.OM2bPages.Card_NetworkOverview
                 switch ( category.ListViewGroupHelper )
                 {
                     case MVNetworkDeviceListViewGroupHelper.NetworkDevice:
-                        if ( ((MViewB.VMDNetworkDeviceCategory)category).IsWLAN )
+                        if ( category.IsWLAN )
                         {
                             iex.Image = ImagesEnum.Class_24x24_WLAN;
                         }
@@ -428,7 +428,7 @@ namespace BELVOLIA.OM2bPages.Card_NetworkOverview
                 }
 
                 // Sub Cats
-                if ( ((MViewB.VMDNetworkDeviceCategory)category).IsInfrastructure )
+                if ( category.IsInfrastructure )
                 {
                     iex.Image = null;
                 }
@@ -467,7 +467,7 @@ namespace BELVOLIA.OM2bPages.Card_NetworkOverview
             }
 
             // if the value is of the correct type, double-check before we call method
-            if ( value is MViewB.VMDNetworkDeviceListCategory && ((MViewB.VMDNetworkDeviceCategory)((MViewB.VMDNetworkDeviceListCategory)value)).IsInfrastructure )
+            if ( value is MViewB.VMDNetworkDeviceListCategory && ((MViewB.VMDNetworkDeviceListCategory)value).IsInfrastructure )
             {
                 return System.Windows.Visibility.Visible;
             }

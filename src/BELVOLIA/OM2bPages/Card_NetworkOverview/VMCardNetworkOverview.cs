@@ -958,7 +958,7 @@ namespace BELVOLIA.OM2bPages.Card_NetworkOverview
             }
             // A hard cast: a device that does not implement IVMDFilterVisibility throws
             // InvalidCastException here instead of being kept.
-            IVMDFilterVisibility itemFilterVisibility = (IVMDFilterVisibility)itemNwD.Value;
+            IVMDFilterVisibility itemFilterVisibility = itemNwD.Value;
             if (null != itemFilterVisibility)
             {
                 bRet = itemFilterVisibility.GetFilterVisibility();

@@ -238,7 +238,7 @@ namespace BELVOLIA.OM2bPages.Card_Settings_General
             this.AppUpdate_Visibility = new MViewType<Visibility>(Visibility.Collapsed);
             // Starts with the download image; the other update fields stay empty or collapsed
             // until they are set elsewhere.
-            this.AppUpdate_ImageSrc = new MViewType<ImageSource>((ImageSource)ObmeRia.View.Helper.ImageLoaderExt.GetImageFromEnum(ImagesEnum.download_96x96));
+            this.AppUpdate_ImageSrc = new MViewType<ImageSource>(ObmeRia.View.Helper.ImageLoaderExt.GetImageFromEnum(ImagesEnum.download_96x96));
             this.AppUpdate_HeaderText = new MViewType<string>("");
             this.AppUpdate_OMVersionText = new MViewType<string>("");
             this.AppUpdate_DescrVisibility = new MViewType<Visibility>(Visibility.Collapsed);

@@ -228,8 +228,8 @@ namespace BELVOLIA.OM2bPages.Card_Settings_General
                 {
                     if (i >= number_of_values_to_calculate_damping)
                         break;
-                    Sum += rate * Math.Pow(2.0, (double)i);
-                    weight_Sum += Math.Pow(2.0, (double)i);
+                    Sum += rate * Math.Pow(2.0, i);
+                    weight_Sum += Math.Pow(2.0, i);
                     i++;
                 }
             }

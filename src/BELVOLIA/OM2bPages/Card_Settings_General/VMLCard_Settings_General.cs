@@ -628,7 +628,7 @@ namespace BELVOLIA.OM2bPages.Card_Settings_General
 				var image = ImageLoaderExt.GetImageFromEnum(ImagesEnum.ImagesEnum_Login_Card_Settings_General_Application_Update_Failure);
 				StopAnimation(vm.SpinnerUpdate);
 
-				vm.AppUpdate_ImageSrc.Value = (ImageSource)image;
+				vm.AppUpdate_ImageSrc.Value = image;
 				// "Unable" while the internet is not known to be available gets the message asking
 				// for a connection. Any other error gets the generic failure header.
 				if (update.ErrorCode == SystemErrorCodes.ERROR_NO_NETWORK && state.INetAvailable != true)

@@ -44,7 +44,7 @@ namespace BELVOLIA.OM2bPages.PageOM2b_Loading
         {
             get
             {
-                return (VMLPageOM2b_Loading)base.GetVML<VMLPageOM2b_Loading>();
+                return base.GetVML<VMLPageOM2b_Loading>();
             }
         }
 

@@ -89,7 +89,7 @@ namespace BELVOLIA.OM2bPages.PageOM2b_feedback
             // The left copy text is two resources separated by a blank line, with a trailing line
             // break.
             this.text_Copytext_left = new MViewType<string>(A.R.B(90950) + Environment.NewLine + Environment.NewLine + A.R.B(91216) + Environment.NewLine);
-            this.Image_Src_right = new MViewType<ImageSource>((ImageSource)ImageLoaderExt.GetImageFromEnum(ObmeRia.View.Helper.ImagesEnum.Image_OM2B_Email_QR_Code));
+            this.Image_Src_right = new MViewType<ImageSource>(ImageLoaderExt.GetImageFromEnum(ObmeRia.View.Helper.ImagesEnum.Image_OM2B_Email_QR_Code));
             this.text_Copytext_right = new MViewType<string>(A.R.B(91341));
             this.text_URL_right = new MViewType<string>(A.R.B(91487));
             this.text_ButtonLable = new MViewType<string>(A.R.B(91538));

@@ -73,8 +73,8 @@ namespace BELVOLIA.Pages.Card_HotSpot_Details
             // Copies the configuration's changed flag into the view model each time the page
             // becomes active, so the unsaved state survives switching pages.
             vm.isDataChanged = cf.HotSpotDataChanged;
-            vm.ImageSrc = new MViewType<ImageSource>((ImageSource)ImageLoaderExt.GetImageFromEnum(ImagesEnum.attentionsymbol_green));
-            vm.ImageHoverSrc = new MViewType<ImageSource>((ImageSource)ImageLoaderExt.GetImageFromEnum(ImagesEnum.attentionsymbol_green));
+            vm.ImageSrc = new MViewType<ImageSource>(ImageLoaderExt.GetImageFromEnum(ImagesEnum.attentionsymbol_green));
+            vm.ImageHoverSrc = new MViewType<ImageSource>(ImageLoaderExt.GetImageFromEnum(ImagesEnum.attentionsymbol_green));
 
             return base.OnSetActive();
             }
@@ -292,8 +292,8 @@ namespace BELVOLIA.Pages.Card_HotSpot_Details
             vm.cardSubText.Value = subtext;
             vm.cardSubTextSecondLine.Value = string.Empty;
 
-            vm.ImageHoverSrc.Value = (ImageSource)ImageLoaderExt.GetImageFromEnum(ImagesEnum.user_green);
-            vm.ImageSrc.Value = (ImageSource)ImageLoaderExt.GetImageFromEnum(ImagesEnum.user_green);
+            vm.ImageHoverSrc.Value = ImageLoaderExt.GetImageFromEnum(ImagesEnum.user_green);
+            vm.ImageSrc.Value = ImageLoaderExt.GetImageFromEnum(ImagesEnum.user_green);
             }
 
         private void setHsActivDetail()
@@ -302,8 +302,8 @@ namespace BELVOLIA.Pages.Card_HotSpot_Details
             vm.cardSubText.Value = R.B(88061)/* You don't have to do anything. */;
             vm.cardSubTextSecondLine.Value = R.B(88156) /* The login will be done automatically. */;
 
-            vm.ImageSrc.Value = (ImageSource)ImageLoaderExt.GetImageFromEnum(ImagesEnum.attentionsymbol_green);
-            vm.ImageHoverSrc.Value = (ImageSource)ImageLoaderExt.GetImageFromEnum(ImagesEnum.attentionsymbol_green);
+            vm.ImageSrc.Value = ImageLoaderExt.GetImageFromEnum(ImagesEnum.attentionsymbol_green);
+            vm.ImageHoverSrc.Value = ImageLoaderExt.GetImageFromEnum(ImagesEnum.attentionsymbol_green);
             }
 
         private void setHsInactivDetail()
@@ -312,8 +312,8 @@ namespace BELVOLIA.Pages.Card_HotSpot_Details
             vm.cardSubText.Value = R.B(88244) /* Change the TalvoZo Hotspot settings to */;
             vm.cardSubTextSecondLine.Value = R.B(88335) /* enable the automatic login. */;
 
-            vm.ImageSrc.Value = (ImageSource)ImageLoaderExt.GetImageFromEnum(ImagesEnum.attentionsymbol_mango);
-            vm.ImageHoverSrc.Value = (ImageSource)ImageLoaderExt.GetImageFromEnum(ImagesEnum.attentionsymbol_mango);
+            vm.ImageSrc.Value = ImageLoaderExt.GetImageFromEnum(ImagesEnum.attentionsymbol_mango);
+            vm.ImageHoverSrc.Value = ImageLoaderExt.GetImageFromEnum(ImagesEnum.attentionsymbol_mango);
             }
         #endregion // Methods to manipulate VMCard_HotSpot_Details members
 

@@ -489,7 +489,7 @@ internal class VMLCard_Network_Devices : VMLOM2PageBase<VMLCard_Network_Devices,
         {
             vm.refreshBtn.SetValue(AnimationHelper.AnimationRepeatBehavior, new RepeatBehavior(10d));
         }
-        vm.RotateImage.Source = (ImageSource)ImageLoaderExt.GetImageFromEnum(ImagesEnum.Icon_Refresh);
+        vm.RotateImage.Source = ImageLoaderExt.GetImageFromEnum(ImagesEnum.Icon_Refresh);
         vm.RefreschBtnCont.Value = vm.RotateImage;
         RotateImage.SetValue(AnimationHelper.IsAnimationActive, true);
     }

@@ -17,7 +17,7 @@ namespace BELVOLIA.Pages.Card_Network_Notification {
     public partial class VCard_Network_Notification : Page {
         private VMCard_Network_Notification _vm = null;
 
-        private SolidColorBrush takingInputBrush = new SolidColorBrush(Color.FromArgb(255, (byte)0xd1, 0x00, 0x6c));
+        private SolidColorBrush takingInputBrush = new SolidColorBrush(Color.FromArgb(255, 0xd1, 0x00, 0x6c));
         private SolidColorBrush focusBrush = new SolidColorBrush(Color.FromArgb(255, 0xe2, 0x00, 0x74));
         private ImageBrush imgbProgressBackground = new ImageBrush(ImageLoaderExt.GetImageFromEnum(ImagesEnum.ProgressbarBckgrndDefault));
         private ImageBrush imgbProgressHoverBackground = new ImageBrush(ImageLoaderExt.GetImageFromEnum(ImagesEnum.ProgressbarBckgrndHover));

@@ -106,7 +106,7 @@ namespace BELVOLIA.Pages.Card_Network_Notification
                 // DeviceID, not the _router field.
                 _doOnGuiDispatcher.Invoke(() =>
                 {
-                    ((ITAHMAppMisMain)_om2bMM).MisMain(mMain => { mMain.ForceRouterAcquireEasySupportState(Device_ID); });
+                    _om2bMM.MisMain(mMain => { mMain.ForceRouterAcquireEasySupportState(Device_ID); });
                 });
             }
                 
@@ -341,7 +341,7 @@ namespace BELVOLIA.Pages.Card_Network_Notification
                 // Runs on the GUI dispatcher and reads _router when the delegate executes.
                 _doOnGuiDispatcher.Invoke(() => {
                     if (!_router.IsFritzbox)
-                        ((ITAHMAppMisMain)_om2bMM).MisMain(mMain => { mMain.ForceRouterAcquireEasySupportState(_router.DeviceID); });
+                        _om2bMM.MisMain(mMain => { mMain.ForceRouterAcquireEasySupportState(_router.DeviceID); });
                 });
 
                 HideManualDownloadHintAndShowFirmware();
@@ -899,7 +899,7 @@ namespace BELVOLIA.Pages.Card_Network_Notification
 
                             if(_router.IsTR064_I2)
                             {
-                                ((ITAHMAppMisMain)_om2bMM).MisMain(mMain => mMain.SetRouterCredentials(_router.MAC, new Fendavel.MInfraIS2.RouterCredentials
+                                _om2bMM.MisMain(mMain => mMain.SetRouterCredentials(_router.MAC, new Fendavel.MInfraIS2.RouterCredentials
                                 {
                                     User = null,
                                     Password = newRTRPwd
@@ -909,7 +909,7 @@ namespace BELVOLIA.Pages.Card_Network_Notification
                         // Password was set succesfully
                         var retvalbegin = _guiDispatcher.BeginInvoke(DispatcherPriority.Normal, new DispatcherOperationCallback((a) =>
                         {
-                            ((ITAHMAppMisMain)_om2bMM).MisMain(mMain => { mMain.ForceRouterAcquireEasySupportState(_router.DeviceID); });
+                            _om2bMM.MisMain(mMain => { mMain.ForceRouterAcquireEasySupportState(_router.DeviceID); });
                             return null;
                         }), null);
                     }
@@ -928,7 +928,7 @@ namespace BELVOLIA.Pages.Card_Network_Notification
                 // can show the new state.
                 if (_router != null)
                 {
-                    ((ITAHMAppMisMain)_om2bMM).MisMain(mMain => { mMain.ForceRouterAcquireEasySupportState(_router.DeviceID); });
+                    _om2bMM.MisMain(mMain => { mMain.ForceRouterAcquireEasySupportState(_router.DeviceID); });
                 }
             }
         }

@@ -775,7 +775,7 @@ namespace BELVOLIA.Pages.Card_Network_Speed_Pwd
             if (_router.IsFritzbox && _TR64_ReturnValues is TR64_ReturnValues.Success)
             {
                 // update user and pwd for EasySupport Detection load page
-                ((ObmeRia.Model.ITAHMAppMisMain)_om2bMM).MisMain(delegate (MCommon.MInfraISClientInfoMain mMain)
+                _om2bMM.MisMain(delegate (MCommon.MInfraISClientInfoMain mMain)
                 {
                     mMain.SetRouterCredentials(_router.MAC, new Fendavel.MInfraIS2.RouterCredentials
                     {

@@ -367,7 +367,7 @@ namespace BELVOLIA.Pages.Card_Network_Speedport_Offline
 			try
 			{
 				VMDRouter router2 = router;
-				this._doOnGuiDispatcher.Invoke((Action)delegate { this.checkNewCardState(router2); });
+				this._doOnGuiDispatcher.Invoke(delegate { this.checkNewCardState(router2); });
 			}
 			catch (Exception ex)
 			{

@@ -143,7 +143,7 @@ namespace BELVOLIA.Pages.Card_Network_Speedport_Offline_Help
                     {
                         // The dialog is modal. Any result other than Accept falls through and
                         // keeps the page open.
-                        result = (DlgOM_om_exit_overlayResult)DlgOM_om_exit_overlay.Show(this.SafeOwner());
+                        result = DlgOM_om_exit_overlay.Show(this.SafeOwner());
 
                         if (result == DlgOM_om_exit_overlayResult.DiscardingConfirmed)
                         {
@@ -218,7 +218,7 @@ namespace BELVOLIA.Pages.Card_Network_Speedport_Offline_Help
 
             try
             {
-                var result = (DlgOM_om_exit_overlayResult)DlgOM_om_exit_overlay.Show(this.SafeOwner());
+                var result = DlgOM_om_exit_overlay.Show(this.SafeOwner());
 
                 if (result == DlgOM_om_exit_overlayResult.DiscardingConfirmed)
                 {

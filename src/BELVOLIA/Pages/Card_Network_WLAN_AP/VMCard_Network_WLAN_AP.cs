@@ -34,7 +34,7 @@ namespace BELVOLIA.Pages.Card_Network_WLAN_AP
         {
             get
             {
-                return (VMLCard_Network_WLAN_AP)base.GetVML<VMLCard_Network_WLAN_AP>();
+                return base.GetVML<VMLCard_Network_WLAN_AP>();
             }
         }
 

@@ -382,7 +382,7 @@ namespace BELVOLIA.Pages.PageConnCnfNetw2
             //NOTE consider that if the connection is being torn down then this action is executed
             //if the connection is just partitally connected also, BEWARE
             if (SelectedConnectionMyConnections.Value != null && SelectedConnectionMyConnections.Value.Value != null)
-                ((VMLPageConnCnfNetw2)vml).CMDConnectSelectedConn(SelectedConnectionMyConnections.Value.Value);
+                vml.CMDConnectSelectedConn(SelectedConnectionMyConnections.Value.Value);
         }
 
         internal void SelectedWLANElementDoubleClicked()
@@ -394,10 +394,10 @@ namespace BELVOLIA.Pages.PageConnCnfNetw2
                     switch (SelectedConnectionWLAN.Value.Value.ConnState)
                     {
                         case VMConnectionState.Connecting:
-                            ((VMLPageConnCnfNetw2)vml).CMDDisconnectSelectedConn(SelectedConnectionWLAN.Value.Value);
+                            vml.CMDDisconnectSelectedConn(SelectedConnectionWLAN.Value.Value);
                             break;
                         case VMConnectionState.Disconnected:
-                            ((VMLPageConnCnfNetw2)vml).CMDConnectSelectedConnWLAN(SelectedConnectionWLAN.Value.Value);
+                            vml.CMDConnectSelectedConnWLAN(SelectedConnectionWLAN.Value.Value);
                             break;
                         case VMConnectionState.Disconnecting:
                             //if it says that it's disconnecting we aren't going to do anything
@@ -406,7 +406,7 @@ namespace BELVOLIA.Pages.PageConnCnfNetw2
                 }
                 else
                 {
-                    ((VMLPageConnCnfNetw2)vml).CMDDisconnectSelectedConn(SelectedConnectionWLAN.Value.Value);
+                    vml.CMDDisconnectSelectedConn(SelectedConnectionWLAN.Value.Value);
                 }
             }
         }

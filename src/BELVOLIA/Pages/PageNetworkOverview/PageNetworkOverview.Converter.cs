@@ -266,7 +266,7 @@ namespace BELVOLIA.Pages.PageNetworkOverview
 				switch (nwGroup.ListViewGroupHelper)
 				{
 					case MVNetworkDeviceListViewGroupHelper.FirstGroup:
-						ret = ((VMDNetworkDeviceCategory)nwGroup).ConnectionName;
+						ret = nwGroup.ConnectionName;
 						break;
 					case MVNetworkDeviceListViewGroupHelper.SecondGroup:
 						ret = PAGENETOVERVIEWRES.NetworkOverviewListViewGroupHeaderUnknown;
@@ -280,7 +280,7 @@ namespace BELVOLIA.Pages.PageNetworkOverview
 
 				// The value is cast to VMDNetworkDeviceCategory here, so it must convert to that
 				// type or the cast throws.
-				if (((VMDNetworkDeviceCategory)nwGroup).IsInfrastructure)
+				if (nwGroup.IsInfrastructure)
 				{
 					ret = PAGENETOVERVIEWRES.NetworkOverviewNetworkCategoryAllNetworks;
 				}
@@ -363,7 +363,7 @@ namespace BELVOLIA.Pages.PageNetworkOverview
 				switch (nwGroup.ListViewGroupHelper)
 				{
 					case MVNetworkDeviceListViewGroupHelper.FirstGroup:
-						if (((VMDNetworkDeviceCategory)nwGroup).IsWLAN)
+						if (nwGroup.IsWLAN)
 						{
 							imgLoader.Image = ImagesEnum.csd16x16_wifi;
 
@@ -383,7 +383,7 @@ namespace BELVOLIA.Pages.PageNetworkOverview
 						break;
 				}// end switch
 
-				if (((VMDNetworkDeviceCategory)nwGroup).IsInfrastructure)
+				if (nwGroup.IsInfrastructure)
 				{
 					// Infrastructure groups get no icon unless they are also internet devices.
 					imgLoader.Image = null;
@@ -422,7 +422,7 @@ namespace BELVOLIA.Pages.PageNetworkOverview
 			if (value is VMDNetworkDeviceListCategory)
 			{
 				VMDNetworkDeviceListCategory nwGroup = (VMDNetworkDeviceListCategory)value;
-				VMDNetworkDeviceCategory category = (VMDNetworkDeviceCategory)nwGroup;
+				VMDNetworkDeviceCategory category = nwGroup;
 
 				if (category.IsInfrastructure)
 				{

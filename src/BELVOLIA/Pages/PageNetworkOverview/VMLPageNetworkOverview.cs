@@ -966,7 +966,7 @@ namespace BELVOLIA.Pages.PageNetworkOverview
                             {
                                 if (mcenter.isSignaled)
                                 {
-                                    bool? isInetAvailable = ((IOM2b_ModelMain)iLORRAVEXApp).IsINetAvailable();                                    
+                                    bool? isInetAvailable = iLORRAVEXApp.IsINetAvailable();                                    
 
                                     // In list view the cloud storage is an extra device entry; in
                                     // topology view it is not a node, it is marked on every

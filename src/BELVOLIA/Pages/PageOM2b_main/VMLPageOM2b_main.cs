@@ -140,7 +140,7 @@ namespace BELVOLIA.Pages.PageOM2b_main
                 {
                     if (null != _mainState.bestRtrVMD)
                     {
-                        ((ITAHMAppMisMain)_om2bMM).MisMain((mMain) =>
+                        _om2bMM.MisMain((mMain) =>
                         {
                             mMain.ForceRouterAcquireHostList(_mainState.bestRtrVMD.DeviceID);
                         });
@@ -275,8 +275,8 @@ namespace BELVOLIA.Pages.PageOM2b_main
                 if (null != _router && _router.IsFritzbox)
                 {
                     inetAvailability.SecondColumnWidth.Value = new System.Windows.GridLength(1, System.Windows.GridUnitType.Auto);
-                    vm.PageBackground.imgBrushOfflineBackground = (Brush)vm.imgBrush_Default_Offline.Value;
-                    vm.PageBackground.imgBrushOnlineBackground = (Brush)vm.imgBrush_Default_Online.Value;
+                    vm.PageBackground.imgBrushOfflineBackground = vm.imgBrush_Default_Offline.Value;
+                    vm.PageBackground.imgBrushOnlineBackground = vm.imgBrush_Default_Online.Value;
                 }
                 else
                 {
@@ -292,7 +292,7 @@ namespace BELVOLIA.Pages.PageOM2b_main
                                 string Device_ID = _router.DeviceID;
                                 _doOnGuiDispatcher.Invoke(delegate
                                 {
-                                    ((ITAHMAppMisMain)_om2bMM).MisMain((mMain) =>
+                                    _om2bMM.MisMain((mMain) =>
                                     {
                                         mMain.ForceRouterAcquireEasySupportState(Device_ID);
                                     });
@@ -301,8 +301,8 @@ namespace BELVOLIA.Pages.PageOM2b_main
                         }
                     }
                     inetAvailability.SecondColumnWidth.Value = new System.Windows.GridLength(1, System.Windows.GridUnitType.Star);
-                    vm.PageBackground.imgBrushOfflineBackground = (Brush)vm.imgBrushSpeedport_Offline.Value;
-                    vm.PageBackground.imgBrushOnlineBackground = (Brush)vm.imgBrushSpeedport_Online.Value;
+                    vm.PageBackground.imgBrushOfflineBackground = vm.imgBrushSpeedport_Offline.Value;
+                    vm.PageBackground.imgBrushOnlineBackground = vm.imgBrushSpeedport_Online.Value;
                 }
             });            
             explore_NewCurrent_Cards();

@@ -48,7 +48,7 @@ namespace BELVOLIA.Pages.PageOM2b_main
             {
                 // The logic layer is fetched from the base class on every access rather than
                 // stored here.
-                return (VMLPageOM2b_main)base.GetVML<VMLPageOM2b_main>();
+                return base.GetVML<VMLPageOM2b_main>();
             }
         }
 

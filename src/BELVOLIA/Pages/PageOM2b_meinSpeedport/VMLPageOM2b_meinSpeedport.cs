@@ -380,7 +380,7 @@ namespace BELVOLIA.Pages.PageOM2b_meinSpeedport
 			// card that is already shown.
 			if (swId != (int)id)
 			{
-				FillPageFrame((PageIDApp)id, vm.frameCardCenter);
+				FillPageFrame(id, vm.frameCardCenter);
 			}
 		}
 

@@ -58,7 +58,7 @@ namespace BELVOLIA.Pages.PageOM2b_nospeedport
             var               ApolloSimulate = vm.TESTApolloSimulate_IsChecked.Value;
             var          ApolloSimulateForce = vm.TESTApolloRequest_IsChecked.Value;
             var                   ApolloINETOFFL = vm.TESTApolloINETOFFL_IsChecked.Value;
-            ((ITAHMAppMisMain)_om2bMM).MisMain(mis => mis.SetalvoZoOverrideUrl(ApolloSimulate, ApolloSimulateForce, ApolloINETOFFL));
+            _om2bMM.MisMain(mis => mis.SetalvoZoOverrideUrl(ApolloSimulate, ApolloSimulateForce, ApolloINETOFFL));
         }
 
         public override void OnInitPage()
@@ -160,7 +160,7 @@ namespace BELVOLIA.Pages.PageOM2b_nospeedport
             // handlers twice.
             if (Fendavel.MSystemHlp.AppBaseIniData.EnableApolloTest)
             {
-                ((ITAHMAppMisMain)_om2bMM).CBMain(cb => { cb.InfoServiceState_Changed += Cb_InfoServiceState_Changed; });
+                _om2bMM.CBMain(cb => { cb.InfoServiceState_Changed += Cb_InfoServiceState_Changed; });
             }
             _om2bMM.GetMainStateMgmt().MainStateChanged += VMLPageOM2b_nospeedport_MainStateChanged;//update callback
             vm.Init_VM_Resources();
@@ -186,7 +186,7 @@ namespace BELVOLIA.Pages.PageOM2b_nospeedport
         {
             if (Fendavel.MSystemHlp.AppBaseIniData.EnableApolloTest)
             {
-                ((ITAHMAppMisMain)_om2bMM).CBMain(cb => { cb.InfoServiceState_Changed -= Cb_InfoServiceState_Changed; });
+                _om2bMM.CBMain(cb => { cb.InfoServiceState_Changed -= Cb_InfoServiceState_Changed; });
             }
             _om2bMM.GetMainStateMgmt().MainStateChanged -= VMLPageOM2b_nospeedport_MainStateChanged;
 
@@ -384,7 +384,7 @@ namespace BELVOLIA.Pages.PageOM2b_nospeedport
         {
             if (Fendavel.MSystemHlp.AppBaseIniData.EnableApolloTest)
             {
-                var url = ((ITAHMAppMisMain)_om2bMM).MisMain<string>(mis => mis.GetPanel_TESTApolloForce());
+                var url = _om2bMM.MisMain<string>(mis => mis.GetPanel_TESTApolloForce());
                 bool isOverride = !string.IsNullOrEmpty(url);
 
                 _doOnGuiDispatcher(() =>

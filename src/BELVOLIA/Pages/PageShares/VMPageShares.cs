@@ -321,7 +321,7 @@ namespace BELVOLIA.Pages.PageShares
             if (  this.ViewSelectorOwnShares          != null
                && this.TextLinkCMDChangeViewOwnShares != null)
             {
-                this.ViewSelectorOwnShares.Value           = (int)0;
+                this.ViewSelectorOwnShares.Value           = 0;
                 this.TextLinkCMDChangeViewOwnShares.Value  = this._kachelView2DetailBtnText;
             }
         }
@@ -333,7 +333,7 @@ namespace BELVOLIA.Pages.PageShares
             if (  this.ViewSelectorNetworkShares      != null
                && this.TextLinkCMDChangeViewNetworkShares != null)
             {
-                this.ViewSelectorOwnShares.Value           = (int)1;
+                this.ViewSelectorOwnShares.Value           = 1;
                 this.TextLinkCMDChangeViewOwnShares.Value  = this._kachelView2KachelBtnText;
             }
         }
@@ -385,7 +385,7 @@ namespace BELVOLIA.Pages.PageShares
             if (  this.ViewSelectorNetworkShares      != null
                && this.TextLinkCMDChangeViewNetworkShares != null)
             {
-                this.ViewSelectorNetworkShares.Value            = (int)0;
+                this.ViewSelectorNetworkShares.Value            = 0;
                 this.TextLinkCMDChangeViewNetworkShares.Value   = this._kachelView2DetailBtnText;
             }
         }
@@ -399,7 +399,7 @@ namespace BELVOLIA.Pages.PageShares
             {
                 if (this.TextLinkCMDChangeViewNetworkShares != null)
                 {
-                    this.ViewSelectorNetworkShares.Value            = (int)1;
+                    this.ViewSelectorNetworkShares.Value            = 1;
                     this.TextLinkCMDChangeViewNetworkShares.Value   = this._kachelView2KachelBtnText;
                 }
             }

@@ -198,7 +198,7 @@ namespace BELVOLIA.Shared.MView
                     if (!conn.WLanProfileExists)
                     {
                         bool deleted = VMLOM2Helper.DeleteWlanProfile(conn.WlanDevGuid.Value, conn.WLANSSID);
-                        ((ITAHMAppMisMain)_lorravexAppModelMain).MisMain(mm => mm.ForceWLanRefreshCommand(conn.DeviceID, conn.WLANSSID));
+                        _lorravexAppModelMain.MisMain(mm => mm.ForceWLanRefreshCommand(conn.DeviceID, conn.WLANSSID));
                     }
                     handleDialError(result);
                 }

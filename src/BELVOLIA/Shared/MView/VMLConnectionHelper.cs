@@ -373,7 +373,7 @@ namespace BELVOLIA.Shared.MView
             WLanBssidFlatEncType cProfEncType = ObmeRia.View.ValueConverter.ConverterWLanBssidEncType2Image.ConvertCMIOB_WLanBssidEncryptType2WLANBssidEncType(hotspot.EncryptType);
 
             return Connect_DialHotspot(connectionName, hotspot.Ssid,
-                                       (Guid)hotspot.AdapterGuid,
+                                       hotspot.AdapterGuid,
                                        hasProfile, hotspot.DeviceID,
                                        cProfEncType, hotspot.DeviceName, hotspot.HotspotAuth, true, true);
         }

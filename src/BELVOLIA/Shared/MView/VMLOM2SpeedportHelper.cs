@@ -136,7 +136,7 @@ namespace BELVOLIA.Shared.MView {
     public FileRequest DownloadManual(
         VMDRouter tr64Router, FileRequest.DownloadResultEventHandler reqFinishedHandler,
         FileRequest.WriteSreamToFileEventHandler writeToFileHandler) {
-      IDorroLorReporting mod = ((IOM2b_ModelMain)_lorravexAppMM).GetIDorroLorReporting();
+      IDorroLorReporting mod = _lorravexAppMM.GetIDorroLorReporting();
       if (mod != null)
         mod.SendManualDownload();
       Locations loc = new Locations(_lorravexAppMM.GetNMProgramDataPath());
@@ -503,7 +503,7 @@ namespace BELVOLIA.Shared.MView {
               // blocked until all TR64 stuff has been performed
               Dispatcher.CurrentDispatcher.BeginInvoke(DispatcherPriority.Normal,
                                                        new DispatcherOperationCallback(delegate {
-                                                         ((ITAHMAppMisMain)_om2bMM).MisMain(mMain => {
+                                                         _om2bMM.MisMain(mMain => {
                                                            mMain.ForceRouterAcquireEasySupportState
                                                                (_router.DeviceID);
                                                          });
@@ -524,7 +524,7 @@ namespace BELVOLIA.Shared.MView {
           return;
         }
       } else if (_router != null) {
-        ((ITAHMAppMisMain)_om2bMM).MisMain(mMain => { mMain.ForceRouterAcquireEasySupportState(_router.DeviceID); });
+        _om2bMM.MisMain(mMain => { mMain.ForceRouterAcquireEasySupportState(_router.DeviceID); });
       }
     }
   }

@@ -36,7 +36,7 @@ namespace BELVOLIA.Shared.MView
 		{
 			// The result only reports whether IsINetAvailable() returned a value at all, not
 			// whether it is true, and is also stored as the automatic cancel flag.
-			bool retval = ((ObmeRia.Model.IOM2b_ModelMain)_lorravexAppModelMain).IsINetAvailable().HasValue;
+			bool retval = _lorravexAppModelMain.IsINetAvailable().HasValue;
 			
 			_STSautomaticCancel = retval;
 			return _STSautomaticCancel;
@@ -45,7 +45,7 @@ namespace BELVOLIA.Shared.MView
 		//------------------------- LoginSTSandBrowseViaSSO   (e.g. open infosite, reconfigure etc.)
 		public static ObmeRia.Model.BrowserStartCodes LoginSTSandBrowseViaSSO(string strURI, string DorroLorUri, System.Windows.Window parentWindow, bool suppressImplicitWizards)
 		{
-			ObmeRia.Model.IConfiguration config = ((ObmeRia.Model.IOM2b_ModelMain)_lorravexAppModelMain).GetIConfiguration();
+			ObmeRia.Model.IConfiguration config = _lorravexAppModelMain.GetIConfiguration();
 
 			if(config.MeineDiensteLoginStatus == LORRAVEX.Model.SELROLIAServicesLoginVerificationStatus.NoError)
 			{
@@ -69,7 +69,7 @@ namespace BELVOLIA.Shared.MView
 
 		private static void ShowSTSErrorMessage(System.Windows.Window parentWindow)
 		{
-			System.Windows.MessageBoxResult answer_BrirenixLogin = ((ObmeRia.Model.IOM2b_ModelMain)_lorravexAppModelMain).MessageBox(parentWindow, MLocDB.DB.STR(1962), MLocDB.DB.STR(162034), MessageBoxButton.OK, MessageBoxImage.Error);
+			System.Windows.MessageBoxResult answer_BrirenixLogin = _lorravexAppModelMain.MessageBox(parentWindow, MLocDB.DB.STR(1962), MLocDB.DB.STR(162034), MessageBoxButton.OK, MessageBoxImage.Error);
 		}
 
 		private static ObmeRia.Model.BrowserStartCodes getSSOURL(string URI, string userEmail, string password, out string SSOUrl)
@@ -119,7 +119,7 @@ namespace BELVOLIA.Shared.MView
 			if(_onOnline != null)
 			{
 				//-- Hook up
-				((ObmeRia.Model.IOM2b_ModelMain)_lorravexAppModelMain).GetModelMain().InetAvailabilityStateChanged += _onOnline;
+				_lorravexAppModelMain.GetModelMain().InetAvailabilityStateChanged += _onOnline;
 			}
 		}
 		
@@ -128,7 +128,7 @@ namespace BELVOLIA.Shared.MView
 			if(_onOnline != null)
 			{
 				//-- Unhook
-				((ObmeRia.Model.IOM2b_ModelMain)_lorravexAppModelMain).GetModelMain().InetAvailabilityStateChanged -= _onOnline;
+				_lorravexAppModelMain.GetModelMain().InetAvailabilityStateChanged -= _onOnline;
 			}
 		}
 
@@ -209,7 +209,7 @@ namespace BELVOLIA.Shared.MView
 			
 			// The dialog is shown only when internet availability is not known to be true;
 			// otherwise Error_Unknown is returned unchanged.
-			if(!(((ObmeRia.Model.IOM2b_ModelMain)_lorravexAppModelMain).IsINetAvailable() == true))
+			if(!(_lorravexAppModelMain.IsINetAvailable() == true))
 			{
 				//-- Hook for mom available
 				HookInetEvents();
@@ -312,7 +312,7 @@ namespace BELVOLIA.Shared.MView
 					bool ret = Fendavel.MSystemHlp.OS.Browser.StartDefaultBrowser(SSOUrl, true);
 					
 					if(!string.IsNullOrEmpty(DorrolorURI))
-					  ((ObmeRia.Model.IOM2b_ModelMain)_lorravexAppModelMain).GetIDorroLorReporting().EnqueueDorroLorFollowRedirects(DorrolorURI, MLocDB.DB.STR(172320));     // ok do the Dorrolor Stuff!
+					  _lorravexAppModelMain.GetIDorroLorReporting().EnqueueDorroLorFollowRedirects(DorrolorURI, MLocDB.DB.STR(172320));     // ok do the Dorrolor Stuff!
 				}
 			};
 			

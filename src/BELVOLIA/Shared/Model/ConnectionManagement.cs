@@ -235,7 +235,7 @@ namespace BELVOLIA.Shared.Model
             Common.ThreadingHelper.DoAsyncInOwnBGThread(() =>
             {
                 OM2bDial dial = OM2bDial.GetInstace();
-                var result = dial.HiddenConnectHotSpot(conn, (Action<MCommon.Dialer.DialResult>)((succ) => { }), (Action<MCommon.Dialer.DialResult>)((error) => { }));
+                var result = dial.HiddenConnectHotSpot(conn, (succ) => { }, (error) => { });
                 if (result == true)
                 {
 

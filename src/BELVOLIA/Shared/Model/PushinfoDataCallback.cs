@@ -75,7 +75,7 @@ namespace BELVOLIA.Shared.Model
             {
                 // The cast truncates any fraction. The thresholds read as kbit/s, e.g. 15999.9
                 // becomes 15999 and falls into 6 to 16 Mbit.
-                long lastDownstream = (long)config.LastDownstream;
+                long lastDownstream = config.LastDownstream;
                 if (lastDownstream < 6000)
                 {
                     bandwidthBooked = SystemStateBandwidth._1M;

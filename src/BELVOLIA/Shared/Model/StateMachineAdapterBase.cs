@@ -28,7 +28,7 @@ namespace BELVOLIA.Shared.Model
         {
             _tFactory = tFactory;
             // The constraint SETTINGS : ISETTINGS makes this cast always succeed.
-            _settings = (ISETTINGS)new SETTINGS();
+            _settings = new SETTINGS();
             _tracer = tFactory.GetDebugTracer(String.Format("Adapter:{0}", label));
             _doOnGuiDispatcher = DispatcherHelper.CreateDoOnDispatcher(toRunOn, DispatcherPriority.Normal);
             OpenTracker(toRunOn);
