@@ -84,22 +84,22 @@ namespace BELVOLIA.Main
                 return;
 
             // Targets -1 to -4 mean back stack depth 0 to 3, not page IDs.
-            if (targetID == -1 || targetID == -2 || targetID == -3 || targetID == -4)
+            if (targetID == (Int32)PageIDApp.NavTopLink1 || targetID == (Int32)PageIDApp.NavTopLink2 || targetID == (Int32)PageIDApp.NavTopLink3 || targetID == (Int32)PageIDApp.NavTopLink4)
             {
                 Int32 backstackid = 0;
 
                 switch (targetID.Value)
                 {
-                    case -1:
+                    case (Int32)PageIDApp.NavTopLink1:
                         backstackid = 0;
                         break;
-                    case -2:
+                    case (Int32)PageIDApp.NavTopLink2:
                         backstackid = 1;
                         break;
-                    case -3:
+                    case (Int32)PageIDApp.NavTopLink3:
                         backstackid = 2;
                         break;
-                    case -4:
+                    case (Int32)PageIDApp.NavTopLink4:
                         backstackid = 3;
                         break;
                 }

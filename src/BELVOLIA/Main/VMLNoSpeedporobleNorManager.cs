@@ -58,16 +58,16 @@ namespace BELVOLIA.Main
             {
                 VMLCardApollo vmlcardApollo = new VMLCardApollo();
                 vmlcardApollo._PM = this;
-                this.AddPage(vmlcardApollo, 211);
+                this.AddPage(vmlcardApollo, (int)PageIDApp.Card_Apollo);
             }
             if (iOrder == 1)
             {
                 VMLCard_Mobile_Services mobileServices = new VMLCard_Mobile_Services();
                 mobileServices._PM = this;
-                this.AddPage(mobileServices, 218);
+                this.AddPage(mobileServices, (int)PageIDApp.Card_Mobile_Services);
                 VMLCard_HotSpot_Services hotSpotServices = new VMLCard_HotSpot_Services();
                 hotSpotServices._PM = this;
-                this.AddPage(hotSpotServices, 215);
+                this.AddPage(hotSpotServices, (int)PageIDApp.Card_HotSpot_Services);
             }
             // This second iOrder == 0 block keeps HotSpot details registered after Apollo, so
             // insertion order follows the cards added for 0.
@@ -75,13 +75,13 @@ namespace BELVOLIA.Main
             {
                 VMLCard_HotSpot_Details hotSpotDetails = new VMLCard_HotSpot_Details();
                 hotSpotDetails._PM = this;
-                this.AddPage(hotSpotDetails, 214);
+                this.AddPage(hotSpotDetails, (int)PageIDApp.Card_HotSpot_Details);
             }
             if (iOrder == 2)
             {
                 VMLCard_Network_WLAN_AP networkWlanAp = new VMLCard_Network_WLAN_AP();
                 networkWlanAp._PM = this;
-                this.AddPage(networkWlanAp, 207);
+                this.AddPage(networkWlanAp, (int)PageIDApp.Card_Network_WLAN_AP);
             }
             PageIDApp[] startPages = null;
             if (this._ivmFactory != null)

@@ -37,10 +37,10 @@ namespace BELVOLIA.Main
             }
             VMLCard_Settings_Hotspot settingsHotspot = new VMLCard_Settings_Hotspot();
             settingsHotspot._PM = this;
-            this.AddPage(settingsHotspot, 212);
+            this.AddPage(settingsHotspot, (int)PageIDApp.Card_Settings_Hotspot);
             VMLCard_Settings_General settingsGeneral = new VMLCard_Settings_General();
             settingsGeneral._PM = this;
-            this.AddPage(settingsGeneral, 213);
+            this.AddPage(settingsGeneral, (int)PageIDApp.Card_Settings_General);
             PageIDApp[] startPages = null;
             if (this._ivmFactory != null)
             {

@@ -31,7 +31,7 @@ namespace BELVOLIA.Main
         {
             // Routes the back command to page 202 through the application. The result code is not
             // checked.
-            ObmeRia.Model.NMRcPageChangeErrorCode rchResult = ((Application.Current as ObmeRia.Model.IOM2b_ModelMain) as ObmeRia.Model.IAppXWindowHandling).TryToSwitchToPage(202);
+            ObmeRia.Model.NMRcPageChangeErrorCode rchResult = ((Application.Current as ObmeRia.Model.IOM2b_ModelMain) as ObmeRia.Model.IAppXWindowHandling).TryToSwitchToPage((int)BELVOLIA.Shared.View.Helper.PageIDApp.PageOM2b_main);
         }
 
 

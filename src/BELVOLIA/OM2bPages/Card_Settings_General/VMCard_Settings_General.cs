@@ -202,7 +202,7 @@ namespace BELVOLIA.OM2bPages.Card_Settings_General
             FlowDocument content = null;
             // Loads the privacy text from the language resources; when the entry is not a
             // FlowDocument, content is null and the privacy text stays empty.
-            content = ((ILanguageResourceManager)BELVOLIA.Shared.MView.TAHMVMStatic.ViewModelFactory.LanguageResourceManager).GetRDEntry(236, "FlowDocument_DataPrivacy") as FlowDocument;
+            content = ((ILanguageResourceManager)BELVOLIA.Shared.MView.TAHMVMStatic.ViewModelFactory.LanguageResourceManager).GetRDEntry((int)BELVOLIA.Shared.View.Helper.PageIDApp.PageOM2b_Settings, "FlowDocument_DataPrivacy") as FlowDocument;
             this.DataPrivacy_Text = new MViewType<FlowDocument>(content);
 
             this.Bandwidth_Visisbility = new MViewType<Visibility>(Visibility.Collapsed);

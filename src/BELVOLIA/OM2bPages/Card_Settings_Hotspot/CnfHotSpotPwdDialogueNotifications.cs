@@ -12,7 +12,7 @@ namespace BELVOLIA.OM2bPages.Card_Settings_Hotspot
         /// <summary>
         /// Page id passed to the language resource manager when looking up the message texts.
         /// </summary>
-        static int? _pageID = 212;
+        static int? _pageID = (int)BELVOLIA.Shared.View.Helper.PageIDApp.Card_Settings_Hotspot;
         /// <summary>
         /// Base state: no parent, empty name, empty text and image, and the flag off; every other
         /// entry passes this as its parent.

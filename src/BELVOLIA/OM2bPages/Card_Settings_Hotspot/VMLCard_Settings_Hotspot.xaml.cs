@@ -661,7 +661,7 @@ namespace BELVOLIA.OM2bPages.Card_Settings_Hotspot
                                              LORRAVEXAppParameter param = (LORRAVEXAppParameter)this._param;
                                              param._OM2b_PageSwitch_deeplink = PageIDApp.Card_Settings_Hotspot;
                                              param.Hotspot_Wrong_Userdata = true;
-                                             (this._om2bMM as IAppXWindowHandling).TryToSwitchToPage(236);
+                                             (this._om2bMM as IAppXWindowHandling).TryToSwitchToPage((int)PageIDApp.PageOM2b_Settings);
                                          }
                                      });
                              }

@@ -276,7 +276,7 @@ namespace BELVOLIA.Pages.Card_HotSpot_Details
             {
             (_param as LORRAVEXAppParameter)._OM2b_PageSwitch_deeplink = PageIDApp.Card_Settings_Hotspot;
             (_param as LORRAVEXAppParameter).Hotspot_Wrong_Userdata = false;
-            var switchresult = (_om2bMM as IAppXWindowHandling).TryToSwitchToPage(236);
+            var switchresult = (_om2bMM as IAppXWindowHandling).TryToSwitchToPage((int)PageIDApp.PageOM2b_Settings);
             }
 
         #endregion // ViewHelper - Internals

@@ -175,7 +175,7 @@ namespace BELVOLIA.Pages.Card_HotSpot_Services
                             // here we can navigate to user-error-page
                             ((LORRAVEXAppParameter)_param)._OM2b_PageSwitch_deeplink = PageIDApp.Card_Settings_Hotspot;
                             ((LORRAVEXAppParameter)_param).Hotspot_Wrong_Userdata = true;
-                            (_om2bMM as IAppXWindowHandling).TryToSwitchToPage(236);
+                            (_om2bMM as IAppXWindowHandling).TryToSwitchToPage((int)PageIDApp.PageOM2b_Settings);
                         }
                     });
                 }
@@ -258,7 +258,7 @@ namespace BELVOLIA.Pages.Card_HotSpot_Services
             // Explicit false so a flag left set by an earlier dial error does not show the
             // wrong-user-data view.
             ((LORRAVEXAppParameter)_param).Hotspot_Wrong_Userdata = false;
-            (_om2bMM as IAppXWindowHandling).TryToSwitchToPage(236);
+            (_om2bMM as IAppXWindowHandling).TryToSwitchToPage((int)PageIDApp.PageOM2b_Settings);
         }
         #endregion
 

@@ -268,7 +268,7 @@ internal class VMLCard_Network_Devices : VMLOM2PageBase<VMLCard_Network_Devices,
         ((LORRAVEXAppParameter)_param)._OM2b_PageSwitch_deeplinkTag = selectedItem.Tag;
         // The device's MAC address, stored in Tag, travels as the deep-link tag so the target page
         // can find that device.
-        _appxWindowHandling.TryToSwitchToPage(240);
+        _appxWindowHandling.TryToSwitchToPage((int)PageIDApp.PageOM2b_NetworkOverview);
     }
 
     internal void OnCMDBtn_Refresh_List()

@@ -14,7 +14,7 @@ namespace BELVOLIA.Pages.Card_Network_Speed_Pwd
         /// <summary>
         /// Page id used to look up this page's language resources.
         /// </summary>
-        private static int? _pageID = 205;
+        private static int? _pageID = (int)BELVOLIA.Shared.View.Helper.PageIDApp.Card_Network_Speed_Pwd;
 
         #region NoError
         /// <summary>

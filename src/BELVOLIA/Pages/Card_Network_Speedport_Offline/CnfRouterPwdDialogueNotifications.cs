@@ -9,7 +9,7 @@ namespace BELVOLIA.Pages.Card_Network_Speedport_Offline
       /// <summary>
       /// Page id used to look up the language entries for the error texts.
       /// </summary>
-      private static int? _pageID = 203;
+      private static int? _pageID = (int)BELVOLIA.Shared.View.Helper.PageIDApp.Card_Network_Speedport;
 
       /// <summary>
       /// The no-error state that the others derive from: empty text, null values, and false for the

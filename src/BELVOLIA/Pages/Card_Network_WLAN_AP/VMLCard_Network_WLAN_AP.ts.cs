@@ -317,7 +317,7 @@ namespace BELVOLIA.Pages.Card_Network_WLAN_AP
                     ((LORRAVEXAppParameter)_param)._OM2b_PageSwitch_deeplink = PageIDApp.Card_Settings_Hotspot;
                     ((LORRAVEXAppParameter)_param).Hotspot_Wrong_Userdata = true;
                     ObmeRia.Model.IAppXWindowHandling vmlom2Main = _om2bMM as ObmeRia.Model.IAppXWindowHandling;
-                    var jump = vmlom2Main.TryToSwitchToPage(236);
+                    var jump = vmlom2Main.TryToSwitchToPage((int)PageIDApp.PageOM2b_Settings);
                 });
             }
             finally

@@ -231,7 +231,7 @@ namespace BELVOLIA.Pages.PageOM2b_main
             // Only the offline card, shown as left card page 208, can block leaving the page:
             // while a router action runs there, returning false keeps this page active and skips
             // all teardown below, including the timer and the state subscription.
-            if (208 == _vml_Network_PageManagAppLeft.GetActivePageID())
+            if ((int)PageIDApp.Card_Network_Speedport_Offline == _vml_Network_PageManagAppLeft.GetActivePageID())
             {
                 if (((Pages.Card_Network_Speedport_Offline.VMLCard_Network_Speedport_Offline)_vml_Network_PageManagAppLeft.GetActivePage()).isRouteractioninProgress())
                 {

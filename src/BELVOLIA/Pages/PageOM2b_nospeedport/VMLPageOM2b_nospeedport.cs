@@ -1353,7 +1353,7 @@ namespace BELVOLIA.Pages.PageOM2b_nospeedport
                         //do wizard
                         ((LORRAVEXAppParameter)_param)._OM2b_PageSwitch_deeplink = PageIDApp.Card_Settings_Hotspot;
                         ((LORRAVEXAppParameter)_param).Hotspot_Wrong_Userdata = true;
-                        NMRcPageChangeErrorCode ChangeErrorCode = ((IAppXWindowHandling)_om2bMM).TryToSwitchToPage(236);
+                        NMRcPageChangeErrorCode ChangeErrorCode = ((IAppXWindowHandling)_om2bMM).TryToSwitchToPage((int)PageIDApp.PageOM2b_Settings);
                     }
                  );
             }
@@ -1485,7 +1485,7 @@ namespace BELVOLIA.Pages.PageOM2b_nospeedport
                 // Stores the target card before switching, so the page opened by TryToSwitchToPage
                 // can read it from _param.
                 ((LORRAVEXAppParameter)_param)._OM2b_PageSwitch_deeplink = PageIDApp.Card_Settings_Hotspot;
-                NMRcPageChangeErrorCode ChangeErrorCode = ((IAppXWindowHandling)_om2bMM).TryToSwitchToPage(236);//open tariff selection
+                NMRcPageChangeErrorCode ChangeErrorCode = ((IAppXWindowHandling)_om2bMM).TryToSwitchToPage((int)PageIDApp.PageOM2b_Settings);//open tariff selection
             }
             
         }

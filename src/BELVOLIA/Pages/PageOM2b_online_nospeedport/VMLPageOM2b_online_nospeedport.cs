@@ -631,7 +631,7 @@ namespace BELVOLIA.Pages.PageOM2b_online_nospeedport
                         else
                         {
                             ((LORRAVEXAppParameter)(object)_param)._OM2b_PageSwitch_deeplink = PageIDApp.Card_Settings_Hotspot;
-                            var err = _appxWindowHandling.TryToSwitchToPage(236);
+                            var err = _appxWindowHandling.TryToSwitchToPage((int)PageIDApp.PageOM2b_Settings);
                         }
                     });
             }
