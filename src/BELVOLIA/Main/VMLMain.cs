@@ -61,9 +61,9 @@ namespace BELVOLIA.Main
             this._vmlNavigLeftManagApp.SetVMFactory(this._ivmFactory);
             this._vmlNavigTopManagApp.SetVMFactory(this._ivmFactory);
             this._vmlPageManagApp.SetVMFactory(this._ivmFactory);
-            Boolean flag1 = this.AddPageManager(this._vmlNavigLeftManagApp);
-            Boolean flag2 = this.AddPageManager(this._vmlNavigTopManagApp);
-            Boolean flag3 = this.AddPageManager(this._vmlPageManagApp);
+            this.AddPageManager(this._vmlNavigLeftManagApp);
+            this.AddPageManager(this._vmlNavigTopManagApp);
+            this.AddPageManager(this._vmlPageManagApp);
             flag = this._vmlNavigLeftManagApp.Create();
             if (!flag)
             {

@@ -1032,13 +1032,11 @@ namespace BELVOLIA.Shared.MView
 
         public string Get_HotSpotFakeEntryName4(CMIOB_WLanBssid bssid)
         {
-            string ret = VMDConnection.HotSpotFakeEntryName(bssid.Ssid);
-            return ret;
+            return VMDConnection.HotSpotFakeEntryName(bssid.Ssid);
         }
         public string Get_HotSpotFakeEntryName4(VMDConnection conn)
         {
-            string ret = VMDConnection.HotSpotFakeEntryName(conn.WLANSSID);
-            return ret;
+            return VMDConnection.HotSpotFakeEntryName(conn.WLANSSID);
         }
 
         /// <summary>
@@ -1487,8 +1485,7 @@ namespace BELVOLIA.Shared.MView
                 OutputHelper.WriteLine(string.Format("Exception in ConvertFromSSID: {0}", ae.ToString()));
             }
 
-            HotSpotType em = ConvertFromHotSpotType(ret);
-            return em;
+            return ConvertFromHotSpotType(ret);
         }
 
         /// <summary>
