@@ -12,23 +12,23 @@ using ObmeRia.Model;
 namespace BELVOLIA.Main
 {
     /// <summary>
-    /// The main window as AppX handles it: F (window, view models, update wrapper, reporting) under the
+    /// The main window as AppX handles it: MainStarter (window, view models, update wrapper, reporting) under the
     /// names AppX calls. The window lives as long as the program (closing it hides it or ends the program);
     /// EnsureWindow makes a new one only after it was closed, and shows and activates it.
     /// </summary>
-    internal class LORRAVEXApp : F
+    internal class LORRAVEXApp : MainStarter
     {
         private bool _windowClosed;
 
         public TAHMVMFactory PageManager
         {
-            get { return this.mt; }
+            get { return this.VMFactory; }
         }
 
         public bool Initialize(LORRAVEXAppParameter parameter)
         {
             this.WatchWindow();
-            return this.V(parameter);
+            return this.InitWithParameter(parameter);
         }
 
         public void EnsureWindow()
@@ -40,49 +40,49 @@ namespace BELVOLIA.Main
                 this.WatchWindow();
                 this._vMain.Init();
             }
-            this.Y();
+            this.ActivateWindow();
         }
 
-        public Window GetMainWindow() { return this.EB(); }
+        public Window GetMainWindow() { return this.GetWindow(); }
 
         public bool IsVisible()
         {
-            Window wnd = this.EB();
+            Window wnd = this.GetWindow();
             return wnd != null && wnd.IsVisible;
         }
 
-        public PageIDApp[] GetPageIDStack() { return this.AB(); }
+        public PageIDApp[] GetPageIDStack() { return this.GetMainPageStack(); }
 
-        public VMLPageBase GetActivePage() { return this.BB(); }
+        public VMLPageBase GetActivePage() { return this.GetMainActivePage(); }
 
-        public PageIDApp? GetActivePageID() { return this.CB(); }
+        public PageIDApp? GetActivePageID() { return this.GetMainActivePageID(); }
 
-        public bool ShowPage(int pageId, bool userActivation) { return this.DB(pageId, userActivation); }
+        public bool ShowPage(int pageId, bool userActivation) { return this.SetMainActivePage(pageId, userActivation); }
 
-        public void Activate() { this.Y(); }
+        public void Activate() { this.ActivateWindow(); }
 
-        public bool Close() { return this.Z(); }
+        public bool Close() { return this.CloseWindow(); }
 
         /// <summary>
         /// Logoff: stops the update wrapper and the usage reporting, which keep their state for the next session.
         /// </summary>
         public bool OnSessionEnding()
         {
-            this.W();
+            this.Cleanup();
             return true;
         }
 
-        public void User4UpdateCheck() { this.KB(); }
+        public void User4UpdateCheck() { this.StartUpdateCheck(); }
 
-        public void User4ProcessPendingUpdate() { this.JB(); }
+        public void User4ProcessPendingUpdate() { this.ProcessPendingUpdate(); }
 
-        public bool FinishHSDBUpdateOnShutdown() { return this.LB(); }
+        public bool FinishHSDBUpdateOnShutdown() { return this.WaitForHSDBUpdateFinished(); }
 
-        public IHSDBUpdateSignalExternal GetHSDBUpdateSignalExternal() { return this.NB(); }
+        public IHSDBUpdateSignalExternal GetHSDBUpdateSignalExternal() { return this.GetHSDBUpdateSignal(); }
 
-        public IDorroLorReporting GetDorroLorReporting() { return this.OB(); }
+        public IDorroLorReporting GetDorroLorReporting() { return this.GetReporting(); }
 
-        public void SetINetAvailable(bool online) { this.PB(online); }
+        public void SetINetAvailable(bool online) { this.SignalINetAvailable(online); }
 
         private void WatchWindow()
         {

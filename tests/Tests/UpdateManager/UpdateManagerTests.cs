@@ -16,7 +16,7 @@ using Xunit;
 
 namespace Tests.UpdateManagerTests {
   /// <summary>
-  /// The update manager as the main program's INetAvailManagWrapper and Main.F drive it: the components that run
+  /// The update manager as the main program's INetAvailManagWrapper and Main.MainStarter drive it: the components that run
   /// while the internet is up, against the update server stand-in (stubs/UpdateServer), and the update
   /// decision of UpdateManager.ProcessUpdateResult.
   /// </summary>

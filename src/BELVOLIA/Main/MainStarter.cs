@@ -38,9 +38,9 @@ namespace BELVOLIA.Main
 	/// wrapper and DorroLor reporting, and answers the wrapper's signals about install flags, update
 	/// results and component state.
 	/// </summary>
-	internal class F : MainStarterBase, IINetAvailManagerSignal, IPushInfoUpdateSignal
+	internal class MainStarter : MainStarterBase, IINetAvailManagerSignal, IPushInfoUpdateSignal
 	{
-		public readonly TAHMVMFactory mt;
+		public readonly TAHMVMFactory VMFactory;
 
 		#region privates
 		Dispatcher m_Dispatcher;
@@ -61,16 +61,16 @@ namespace BELVOLIA.Main
 		#endregion // public properties
 
 		/// <summary>
-		/// The dispatcher is captured here, so F must be constructed on the UI thread; update
+		/// The dispatcher is captured here, so MainStarter must be constructed on the UI thread; update
 		/// results from UpdateIniData are marshalled back onto it.
 		/// </summary>
-		public F()
+		public MainStarter()
 		{
 			m_Dispatcher = Dispatcher.CurrentDispatcher;
 
 			m_DorroLorReporting = new DorroLorReporting();
 
-			this.mt = new TAHMVMFactory();
+			this.VMFactory = new TAHMVMFactory();
 
 			// The wrapper gets this instance as its signal sink before Init has set m_AppModel and
 			// m_Config, so no signal may be handled before Init has run.
@@ -87,12 +87,12 @@ namespace BELVOLIA.Main
 		protected void BuildWindow()
 		{
 			VMain vm = new VMain();
-			mt.MainWnd = vm;
+			VMFactory.MainWnd = vm;
 
 			VMMain vmMain = new VMMain();
 			VMLMain vmLMain = new VMLMain();
 
-			IVMFactory iVMfactory = mt;
+			IVMFactory iVMfactory = VMFactory;
 			vm.SetVMFactory(iVMfactory);
 			vmMain.SetVMFactory(iVMfactory);
 			vmLMain.SetVMFactory(iVMfactory);
@@ -109,7 +109,7 @@ namespace BELVOLIA.Main
 		private bool m_IsFirstSession;
 
 		/// <summary>
-		/// On base failure, W tears down the wrapper and reporting before returning false.
+		/// On base failure, Cleanup tears down the wrapper and reporting before returning false.
 		/// Otherwise the app model is taken from Application.Current, so Init needs a running WPF
 		/// application whose object implements both model interfaces.
 		/// </summary>
@@ -118,7 +118,7 @@ namespace BELVOLIA.Main
 			bool initOkay = base.Init();
 			if (!initOkay)
 			{
-				W ();
+				Cleanup ();
 				return initOkay;
 			}
 
@@ -148,14 +148,14 @@ namespace BELVOLIA.Main
 		/// <summary>
 		/// Sets the wizard parameter on the factory and then runs the normal Init.
 		/// </summary>
-		public bool V (ParameterBase param)
+		public bool InitWithParameter (ParameterBase param)
 		{
-			this.mt.SetParameter (param);
+			this.VMFactory.SetParameter (param);
 
 			return this.Init();
 		}
 
-		public void W()
+		public void Cleanup()
 		{
 			this.m_NetAvailWrapper.Cleanup();
 
@@ -166,7 +166,7 @@ namespace BELVOLIA.Main
 		}
 		#endregion
 
-		internal bool X()
+		internal bool ShowWindow()
 		{
 			bool bretv = false;
 			if (_vMain != null)
@@ -193,7 +193,7 @@ namespace BELVOLIA.Main
 		/// activates it. An InvalidOperationException from Show is swallowed so activation is still
 		/// tried.
 		/// </summary>
-		internal void Y()
+		internal void ActivateWindow()
 		{
 			if (_vMain != null)
 			{
@@ -201,7 +201,7 @@ namespace BELVOLIA.Main
 				{
 					try
 					{
-						X();
+						ShowWindow();
 					}
 					catch (System.InvalidOperationException)
 					{
@@ -217,7 +217,7 @@ namespace BELVOLIA.Main
 		/// <summary>
 		/// Returns false when there is no window or Close throws; any exception is swallowed.
 		/// </summary>
-		internal bool Z()
+		internal bool CloseWindow()
 		{
 			bool bretv = false;
 			if (null == _vMain)
@@ -234,7 +234,7 @@ namespace BELVOLIA.Main
 			return bretv;
 		}
 
-		public BELVOLIA.Shared.View.Helper.PageIDApp[] AB()
+		public BELVOLIA.Shared.View.Helper.PageIDApp[] GetMainPageStack()
 		{
 			VMain vMn = _vMain as VMain;
 			if (vMn != null)
@@ -244,7 +244,7 @@ namespace BELVOLIA.Main
 			return (null);
 		}
 
-		public VMLPageBase BB ()
+		public VMLPageBase GetMainActivePage ()
 		{
 			VMain vMn = _vMain as VMain;
 			if (vMn != null)
@@ -254,7 +254,7 @@ namespace BELVOLIA.Main
 			return (null);
 		}
 
-		public Nullable<BELVOLIA.Shared.View.Helper.PageIDApp> CB ()
+		public Nullable<BELVOLIA.Shared.View.Helper.PageIDApp> GetMainActivePageID ()
 		{
 			VMain vMn = _vMain as VMain;
 			if (vMn != null)
@@ -265,7 +265,7 @@ namespace BELVOLIA.Main
 			return (null);
 		}
 
-		public bool DB(int idx, bool userActivation)
+		public bool SetMainActivePage(int idx, bool userActivation)
 		{
 			VMain vMn = _vMain as VMain;
 			if (vMn != null)
@@ -275,7 +275,7 @@ namespace BELVOLIA.Main
 			return (false);
 		}
 
-		public Window EB()
+		public Window GetWindow()
 		{
 			return (_vMain);
 		}
@@ -283,7 +283,7 @@ namespace BELVOLIA.Main
 		/// <summary>
 		/// True only when the main window owns at least one window, such as an open dialog.
 		/// </summary>
-		public bool FB()
+		public bool HasOwnedWindows()
 		{
 			bool bretv = false;
 			if (_vMain != null)
@@ -301,7 +301,7 @@ namespace BELVOLIA.Main
 		/// <summary>
 		/// Returns null rather than an empty collection when no owned windows exist.
 		/// </summary>
-		public WindowCollection GB()
+		public WindowCollection GetOwnedWindows()
 		{
 			if (_vMain != null)
 			{
@@ -320,7 +320,7 @@ namespace BELVOLIA.Main
 		/// Null when the window is missing or hidden. A maximized window reports its current
 		/// position and actual size; otherwise RestoreBounds gives the normal-state rectangle.
 		/// </summary>
-		internal Nullable<Rect> HB()
+		internal Nullable<Rect> GetWindowBounds()
 		{
 			if (_vMain == null)
 				return (null);
@@ -333,7 +333,7 @@ namespace BELVOLIA.Main
 			return (_vMain.RestoreBounds);
 		}
 
-		internal bool IB()
+		internal bool IsWindowActive()
 		{
 			if (_vMain == null)
 				return (false);
@@ -347,7 +347,7 @@ namespace BELVOLIA.Main
 		/// updater starts the update (ERROR_SUCCESS) the app shuts down with code 0 and keeps established
 		/// connections; otherwise the session state is set back to Off.
 		/// </summary>
-		internal void JB()
+		internal void ProcessPendingUpdate()
 		{
 			VMDMain vMDMain = this.m_AppModel.MainState_Snap;
 			if (vMDMain.AppUpdate == null)
@@ -368,13 +368,13 @@ namespace BELVOLIA.Main
 		}
 
 		/// <summary>
-		/// Sets H so the next update-ini result is handled as an automatic check. The dorrolor
+		/// Sets AutomaticUpdateCheck so the next update-ini result is handled as an automatic check. The dorrolor
 		/// component is switched off and the firmware, hotspot-database and update-ini components
 		/// are activated.
 		/// </summary>
-		internal void KB()
+		internal void StartUpdateCheck()
 		{
-			this.H = true;
+			this.AutomaticUpdateCheck = true;
 
 			this.m_NetAvailWrapper.SwitchUsedDorrolorComponent (false);
 
@@ -390,7 +390,7 @@ namespace BELVOLIA.Main
 		/// information box after each negative poll so the user's OK paces the retries. It always
 		/// returns true, finished or not.
 		/// </summary>
-		public bool LB()
+		public bool WaitForHSDBUpdateFinished()
 		{
 			bool bRetv = true;
 			bRetv = this.m_NetAvailWrapper.IsHSDBUpdateFinished();
@@ -697,12 +697,12 @@ namespace BELVOLIA.Main
 		#endregion //local classes
 
 		#region DorroLor
-		public IHSDBUpdateSignalExternal NB ()
+		public IHSDBUpdateSignalExternal GetHSDBUpdateSignal ()
 		{
 			return this.m_NetAvailWrapper;
 		}
 
-		public IDorroLorReporting OB ()
+		public IDorroLorReporting GetReporting ()
 		{
 			return this.m_DorroLorReporting;
 		}
@@ -711,7 +711,7 @@ namespace BELVOLIA.Main
 		/// Forwards a change in internet availability to the wrapper, which drives the pending
 		/// component checks.
 		/// </summary>
-		public void PB (bool newOnline)
+		public void SignalINetAvailable (bool newOnline)
 		{
 			this.InetActionDebugOut (R.B(365) + newOnline + R.B(444) + this.m_NetAvailWrapper.GetPendingComponents ());
 			this.m_NetAvailWrapper.SignalInetAvailState (newOnline);
@@ -746,10 +746,10 @@ namespace BELVOLIA.Main
 
 		#region ApplicationUpdater
 		/// <summary>
-		/// Set by KB for an automatic update check; UpdateIniData reads it for the session state
+		/// Set by StartUpdateCheck for an automatic update check; UpdateIniData reads it for the session state
 		/// and clears it after handling the result.
 		/// </summary>
-		internal bool H;
+		internal bool AutomaticUpdateCheck;
 		#endregion ApplicationUpdater
 
 		#region IPushInfoUpdateSignal
@@ -764,7 +764,7 @@ namespace BELVOLIA.Main
 
 		/// <summary>
 		/// Processes an update-ini result on the UI thread. The session state is set before
-		/// dispatching, while H still shows whether this was an automatic check. Returns false only
+		/// dispatching, while AutomaticUpdateCheck still shows whether this was an automatic check. Returns false only
 		/// when the update manager reports SUCCESS_KILL_SEQUENCE.
 		/// </summary>
 		bool IINetAvailManagerSignal.UpdateIniData(
@@ -774,8 +774,8 @@ namespace BELVOLIA.Main
 		{
 			INetAvailManager.ActionUpdater_DoUpdate actUpdate = actionUpdater_DoUpdate;
 			UpdateManager.ActionResult updateResult;
-			// Both branches use the silent interaction, so no dialog is shown whatever H is; only
-			// the automatic branch clears H.
+			// Both branches use the silent interaction, so no dialog is shown whatever AutomaticUpdateCheck is; only
+			// the automatic branch clears AutomaticUpdateCheck.
 			Func<object, object> loadDo = (x) =>
 			{
 				UpdateManager.ISystemInteraction systemInous = null;
@@ -786,11 +786,11 @@ namespace BELVOLIA.Main
 				UpdateManager.IUserInteraction userInous = null;
 
 				UpdateManager updater = UpdateManager.Create(traceFactory, systemInous);
-				if (this.H == true)
+				if (this.AutomaticUpdateCheck == true)
 				{
 					userInous = SilentUserInteraction.Create (traceFactory.GetDebugTracer(), m_AppModel, m_AppModel as IAppXWindowHandling);
 					updateResult = updater.ProcessUpdateResult(ErrorCode, iniContainer, userInous);
-					this.H = false;
+					this.AutomaticUpdateCheck = false;
 				}
 				else
 				{
@@ -802,7 +802,7 @@ namespace BELVOLIA.Main
 
 			bool res = true;
 			updateResult = UpdateManager.ActionResult.SUCCESS;
-			this.m_AppModel.GetMainStateMgmt().AppUpdateSessionState (this.H ? ApplicationUpdateSessionState.AutomaticUpdateCheckFinished : ApplicationUpdateSessionState.UpdateCheckFinished, ErrorCode, iniContainer);
+			this.m_AppModel.GetMainStateMgmt().AppUpdateSessionState (this.AutomaticUpdateCheck ? ApplicationUpdateSessionState.AutomaticUpdateCheckFinished : ApplicationUpdateSessionState.UpdateCheckFinished, ErrorCode, iniContainer);
 
 			object param = null;
 			// Invoke is synchronous, so updateResult has been written by the lambda before it is
