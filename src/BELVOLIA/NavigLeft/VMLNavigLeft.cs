@@ -137,7 +137,7 @@ namespace BELVOLIA.NavigLeft
     {
       // Runs the refresh on a new thread so the event source is not blocked while the main state
       // snapshot is read and the menu is updated on the GUI dispatcher.
-      Thread doit = new Thread(ow);
+      Thread doit = new Thread(RefreshSpeedportEntryState);
       doit.Start();
     }
     private void DisableSpeedPortEntry()
@@ -329,7 +329,7 @@ namespace BELVOLIA.NavigLeft
     /// disable the router entry. Any exception is swallowed, so a failed refresh leaves the menu
     /// unchanged.
     /// </summary>
-    private void ow(object p)
+    private void RefreshSpeedportEntryState(object p)
     {
       try
       {

@@ -28,7 +28,7 @@ namespace BELVOLIA.OM2bPages.Card_Apollo
 	{
 		private bool ignore_unsaved_changes = false;
 		/// <summary>
-		/// The volatile flags are read by PreventKillAction and tc, so the exit dialog can never be
+		/// The volatile flags are read by PreventKillAction and HandleClosingBlocked, so the exit dialog can never be
 		/// opened twice while one is already showing.
 		/// </summary>
 		private volatile bool isshowBlockDlg = false;
@@ -117,7 +117,7 @@ namespace BELVOLIA.OM2bPages.Card_Apollo
 				return;
 
 			killblocking = true;
-			this.BlockClosing(tc);
+			this.BlockClosing(HandleClosingBlocked);
 		}
 
 		internal void CMB_ApolloDataAvailableOpenBrowser()
@@ -596,7 +596,7 @@ namespace BELVOLIA.OM2bPages.Card_Apollo
 		/// requested and no exit dialog is already open. Exceptions from the dialog are logged and
 		/// then thrown again, and the flag is cleared in finally.
 		/// </summary>
-		void tc(bool isBlock)
+		void HandleClosingBlocked(bool isBlock)
 		{
 			if (!isBlock)
 				return;

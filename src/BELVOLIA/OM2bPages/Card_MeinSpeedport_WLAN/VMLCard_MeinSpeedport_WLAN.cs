@@ -233,7 +233,7 @@ namespace BELVOLIA.OM2bPages.Card_MeinSpeedport_WLAN
             {
                 killblocking = true;
 
-                base.BlockClosing(sr);
+                base.BlockClosing(HandleClosingBlocked);
             }
         }
         private void wrap_FreeClosing()
@@ -286,7 +286,7 @@ namespace BELVOLIA.OM2bPages.Card_MeinSpeedport_WLAN
         /// Callback passed to BlockClosing. When a block is requested it asks the user once;
         /// confirming frees closing and suppresses later prompts.
         /// </summary>
-        private void sr(bool isBlock)
+        private void HandleClosingBlocked(bool isBlock)
         {
             if (isBlock)
             {

@@ -87,7 +87,7 @@ namespace BELVOLIA.Pages.Card_HotSpot_Services
             // After the user has chosen to leave, closing must not be blocked again.
             if (ignore_unsaved_changes) return;
             killblocking = true;
-            BlockClosing(rq);
+            BlockClosing(HandleClosingBlocked);
         }
         private void wrap_FreeClosing()
         {
@@ -297,7 +297,7 @@ namespace BELVOLIA.Pages.Card_HotSpot_Services
         /// Block-closing callback: asks once whether to leave; on confirmation, closing is freed
         /// and later prompts are suppressed.
         /// </summary>
-        private void rq(bool isBlock)
+        private void HandleClosingBlocked(bool isBlock)
         {
             if (isBlock)
             {

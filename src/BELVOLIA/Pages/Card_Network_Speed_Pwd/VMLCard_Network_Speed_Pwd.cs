@@ -365,7 +365,7 @@ namespace BELVOLIA.Pages.Card_Network_Speed_Pwd
 				return;
 
 			killblocking = true;
-			BlockClosing(qx);
+			BlockClosing(HandleClosingBlocked);
 		}
 		private void wrap_FreeClosing()
 		{
@@ -440,7 +440,7 @@ namespace BELVOLIA.Pages.Card_Network_Speed_Pwd
 		/// Callback for BlockClosing: it does nothing for an unblock, and an exception from the
 		/// dialog is logged and then rethrown.
 		/// </summary>
-		private void qx(bool isBlock)
+		private void HandleClosingBlocked(bool isBlock)
 		{
 			if (!isBlock)
 				return;

@@ -70,7 +70,7 @@ namespace BELVOLIA.Pages.Card_Network_Speedport{
         private void wrap_BlockClosing() {
             if (!this.ignore_unsaved_changes) {
                 killblocking = true;
-                this.BlockClosing(rb);
+                this.BlockClosing(HandleClosingBlocked);
             }
         }
         private void wrap_FreeClosing() {
@@ -212,7 +212,7 @@ namespace BELVOLIA.Pages.Card_Network_Speedport{
             }
         }
 
-        private void rb(bool isBlock) {
+        private void HandleClosingBlocked(bool isBlock) {
             if (isBlock && isshowBlockDlg == false) {
                 isshowBlockDlg = true;
                 try{

@@ -1307,7 +1307,7 @@ namespace BELVOLIA.Pages.Card_Network_Speedport_Offline
 			if (ignore_unsaved_changes)
 				return;
 			killblocking = true;
-			BlockClosing(ra);
+			BlockClosing(HandleClosingBlocked);
 		}
 
 		/// <summary>
@@ -1661,7 +1661,7 @@ namespace BELVOLIA.Pages.Card_Network_Speedport_Offline
 		/// has the same effect as in PreventKillAction. Exceptions are logged and rethrown after
 		/// the dialog flag is reset.
 		/// </summary>
-		void ra(bool isBlock)
+		void HandleClosingBlocked(bool isBlock)
 		{
 			if (isBlock)
 			{

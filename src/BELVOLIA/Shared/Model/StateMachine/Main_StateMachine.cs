@@ -160,9 +160,9 @@ namespace BELVOLIA.Shared.Model.StateMachine
             // ChangeState, which replaces _stateobject for the next signal.
             DoLockedOnStateObject("switch state machine start", () =>
             {
-                DebugStateSignals(string.Format("start {0}", ul()));
+                DebugStateSignals(string.Format("start {0}", BaseToString()));
                 AsyncMain_State state = _stateobject.Start(this);
-                DebugStateSignals(string.Format("start2 {0}", ul()));
+                DebugStateSignals(string.Format("start2 {0}", BaseToString()));
             });
         }
 
@@ -173,9 +173,9 @@ namespace BELVOLIA.Shared.Model.StateMachine
         {
             DoLockedOnStateObject("switch state machine stop", () =>
             {
-                DebugStateSignals(string.Format("stop {0}", ul()));
+                DebugStateSignals(string.Format("stop {0}", BaseToString()));
                 AsyncMain_State state = _stateobject.Stop(this);
-                DebugStateSignals(string.Format("stop2 {0}", ul()));
+                DebugStateSignals(string.Format("stop2 {0}", BaseToString()));
             });
         }
 
@@ -186,9 +186,9 @@ namespace BELVOLIA.Shared.Model.StateMachine
         {
             DoLockedOnStateObject("switch state machine started", () =>
             {
-                DebugStateSignals(string.Format("started {0}", ul()));
+                DebugStateSignals(string.Format("started {0}", BaseToString()));
                 AsyncMain_State state = _stateobject.Started(this);
-                DebugStateSignals(string.Format("started2 {0}", ul()));
+                DebugStateSignals(string.Format("started2 {0}", BaseToString()));
             });
         }
 
@@ -199,9 +199,9 @@ namespace BELVOLIA.Shared.Model.StateMachine
         {
             DoLockedOnStateObject("switch state machine inet online", () =>
             {
-                DebugStateSignals(string.Format("inet online {0}", ul()));
+                DebugStateSignals(string.Format("inet online {0}", BaseToString()));
                 AsyncMain_State state = _stateobject.INeobleNor(this);
-                DebugStateSignals(string.Format("inet online2 {0}", ul()));
+                DebugStateSignals(string.Format("inet online2 {0}", BaseToString()));
             });
         }
 
@@ -212,9 +212,9 @@ namespace BELVOLIA.Shared.Model.StateMachine
         {
             DoLockedOnStateObject("switch state machine speedport detect", () =>
             {
-                DebugStateSignals(string.Format("speezport detect {0}", ul()));
+                DebugStateSignals(string.Format("speezport detect {0}", BaseToString()));
                 _stateobject.SpeedportDetected(this);
-                DebugStateSignals(string.Format("speezport detect2 {0}", ul()));
+                DebugStateSignals(string.Format("speezport detect2 {0}", BaseToString()));
             });
         }
 
@@ -225,9 +225,9 @@ namespace BELVOLIA.Shared.Model.StateMachine
         {
             DoLockedOnStateObject("switch state machine offline", () =>
             {
-                DebugStateSignals(string.Format("offline {0}", ul()));
+                DebugStateSignals(string.Format("offline {0}", BaseToString()));
                 _stateobject.Offline(this);
-                DebugStateSignals(string.Format("offline2 {0}", ul()));
+                DebugStateSignals(string.Format("offline2 {0}", BaseToString()));
             });
         }
 
@@ -238,9 +238,9 @@ namespace BELVOLIA.Shared.Model.StateMachine
         {
             DoLockedOnStateObject("switch state machine speedport speedport lost", () =>
             {
-                DebugStateSignals(string.Format("speedport lost {0}", ul()));
+                DebugStateSignals(string.Format("speedport lost {0}", BaseToString()));
                 AsyncMain_State state = _stateobject.SpeedportLost(this);
-                DebugStateSignals(string.Format("speedport lost2 {0}", ul()));
+                DebugStateSignals(string.Format("speedport lost2 {0}", BaseToString()));
             });
         }
 
@@ -251,9 +251,9 @@ namespace BELVOLIA.Shared.Model.StateMachine
         {
             DoLockedOnStateObject("switch state machine last state", () =>
             {
-                DebugStateSignals(string.Format("to Status {0}", ul()));
+                DebugStateSignals(string.Format("to Status {0}", BaseToString()));
                 _stateobject.Switch2Status(this);
-                DebugStateSignals(string.Format("to Status2 {0}", ul()));
+                DebugStateSignals(string.Format("to Status2 {0}", BaseToString()));
             });
         }
 
@@ -264,9 +264,9 @@ namespace BELVOLIA.Shared.Model.StateMachine
         {
             DoLockedOnStateObject("switch state machine einstellung", () =>
             {
-                DebugStateSignals(string.Format("to Einstellung {0}", ul()));
+                DebugStateSignals(string.Format("to Einstellung {0}", BaseToString()));
                 AsyncMain_State state = _stateobject.Switch2Einstellung(this);
-                DebugStateSignals(string.Format("to Einstellung2 {0}", ul()));
+                DebugStateSignals(string.Format("to Einstellung2 {0}", BaseToString()));
             });
         }
 
@@ -277,9 +277,9 @@ namespace BELVOLIA.Shared.Model.StateMachine
         {
             DoLockedOnStateObject("switch state machine networkoverview", () =>
             {
-                DebugStateSignals(string.Format("to NetworkOverview {0}", ul()));
+                DebugStateSignals(string.Format("to NetworkOverview {0}", BaseToString()));
                 AsyncMain_State state = _stateobject.Switch2NetworkOverview(this);
-                DebugStateSignals(string.Format("to NetworkOverview2 {0}", ul()));
+                DebugStateSignals(string.Format("to NetworkOverview2 {0}", BaseToString()));
             });
         }
 
@@ -292,9 +292,9 @@ namespace BELVOLIA.Shared.Model.StateMachine
             // Security and Einstellung carry the same label.
             DoLockedOnStateObject("switch state machine einstellung", () =>
             {
-                DebugStateSignals(string.Format("to Security {0}", ul()));
+                DebugStateSignals(string.Format("to Security {0}", BaseToString()));
                 AsyncMain_State state = _stateobject.Switch2Security(this);
-                DebugStateSignals(string.Format("to Security2 {0}", ul()));
+                DebugStateSignals(string.Format("to Security2 {0}", BaseToString()));
             });
         }
 
@@ -305,9 +305,9 @@ namespace BELVOLIA.Shared.Model.StateMachine
         {
             DoLockedOnStateObject("switch state machine feedback", () =>
             {
-                DebugStateSignals(string.Format("to Feedback {0}", ul()));
+                DebugStateSignals(string.Format("to Feedback {0}", BaseToString()));
                 AsyncMain_State state = _stateobject.Switch2Feedback(this);
-                DebugStateSignals(string.Format("to Feedback2 {0}", ul()));
+                DebugStateSignals(string.Format("to Feedback2 {0}", BaseToString()));
             });
         }
 
@@ -318,9 +318,9 @@ namespace BELVOLIA.Shared.Model.StateMachine
         {
             DoLockedOnStateObject("switch state machine MeinSpeedport", () =>
             {
-                DebugStateSignals(string.Format("to MeinSpeedport {0}", ul()));
+                DebugStateSignals(string.Format("to MeinSpeedport {0}", BaseToString()));
                 AsyncMain_State state = _stateobject.Switch2MeinSpeedport(this);
-                DebugStateSignals(string.Format("to MeinSpeedport2 {0}", ul()));
+                DebugStateSignals(string.Format("to MeinSpeedport2 {0}", BaseToString()));
             });
         }
 
@@ -332,10 +332,10 @@ namespace BELVOLIA.Shared.Model.StateMachine
         {
             DoLockedOnStateObject("switch state machine current state", () =>
             {
-                DebugStateSignals(string.Format("to sm.ChangeWrongStateToCurrentState {0}", ul()));
+                DebugStateSignals(string.Format("to sm.ChangeWrongStateToCurrentState {0}", BaseToString()));
 
                 AsyncMain_State state = _stateobject.WrongPage(this, currentPageId, InsteadOfPageid);
-                DebugStateSignals(string.Format("to sm.ChangeWrongStateToCurrentState2 {0}", ul()));
+                DebugStateSignals(string.Format("to sm.ChangeWrongStateToCurrentState2 {0}", BaseToString()));
             });
         }
 
@@ -358,7 +358,7 @@ namespace BELVOLIA.Shared.Model.StateMachine
             _tracer.Writeline("(" + _ShortSessionID + ") " + str);
         }
 
-        private string ul()
+        private string BaseToString()
         {
             return base.ToString();
         }
