@@ -1,4 +1,4 @@
-// STAND-IN: hidden-string decoder that decodes nothing (see the global R in 053_BELVOLIAResources/src/R.cs).
+// STAND-IN: hidden-string decoder that decodes nothing (see the global R in src/BELVOLIA/R.cs).
 namespace A
 {
     public static class R
