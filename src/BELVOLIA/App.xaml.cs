@@ -3116,7 +3116,7 @@ namespace BELVOLIA
 						if (this.TryToSwitchToMainView(true))
 						{
 							PageIDApp pageid = PushInfoCommandLinkInternal2PageIDApp.GetPageIDForNotificationCommandLinkInternal(pushNotif.CommandLinkInternal);
-							if (pageid == 0)
+							if (pageid == PageIDApp.nothing)
 							{
 								return;
 							}

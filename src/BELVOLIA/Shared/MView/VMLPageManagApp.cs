@@ -184,16 +184,16 @@ namespace BELVOLIA.Shared.MView
                     switch (i)
                     {
                         case 0:
-                            pageID = -1;
+                            pageID = (int)PageIDApp.NavTopLink1;
                             break;
                         case 1:
-                            pageID = -2;
+                            pageID = (int)PageIDApp.NavTopLink2;
                             break;
                         case 2:
-                            pageID = -3;
+                            pageID = (int)PageIDApp.NavTopLink3;
                             break;
                         case 3:
-                            pageID = -4;
+                            pageID = (int)PageIDApp.NavTopLink4;
                             break;
                         default:
                             pageID = null;
