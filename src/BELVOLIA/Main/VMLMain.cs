@@ -104,7 +104,7 @@ namespace BELVOLIA.Main
                         break;
                 }
 
-                bool flagold = this._vmlPageManagApp.SetActivePageFromBackStack(backstackid);
+                this._vmlPageManagApp.SetActivePageFromBackStack(backstackid);
             }
             else
             {
@@ -112,7 +112,7 @@ namespace BELVOLIA.Main
                 PageIDApp pageID = targetID.HasValue ? (PageIDApp)targetID.GetValueOrDefault() : VMLPageManagApp.START_PAGE;
                 // killstack true opens the page without stacking the previous one and clears the
                 // stack; null counts as false.
-                bool flagold = this._vmlPageManagApp.SetActivePage((Int32)pageID, !(killstack ?? false), killstack ?? false);
+                this._vmlPageManagApp.SetActivePage((Int32)pageID, !(killstack ?? false), killstack ?? false);
             }
         }
 

@@ -201,23 +201,23 @@ namespace BELVOLIA.Shared
             {
                 // The owner is set only for the duration of the modal run and removed directly
                 // afterwards.
-                bool b0 = HelperWindow.SetWndOwnerSafe(pWindow, Owner);
+                HelperWindow.SetWndOwnerSafe(pWindow, Owner);
                 // Runs the dial on a background thread while the modal progress window blocks this
                 // thread until the worker finishes or is canceled.
                 bool? dialogResult = pWindow.RunWorkerThread(dialProgressWorker, DlgProgressWorkerThread);
-                bool b1 = HelperWindow.RemoveWndOwnerSafe(pWindow);
+                HelperWindow.RemoveWndOwnerSafe(pWindow);
             }
             dialResult = dialProgressWorker.GetLastResult();
 
             // SetWndOwner must be stopped even if PreCheckDialParams fails
-            bool b2 = HelperWindow.RemoveWndOwnerSafe(pWindow);
+            HelperWindow.RemoveWndOwnerSafe(pWindow);
 
             if (pWindow != null)
                 pWindow = null;
             if (dialProgressWorker != null)
             {
                 // The worker is stopped on every path, including after a failed pre-check.
-                bool b3 = dialProgressWorker.Stop();
+                dialProgressWorker.Stop();
                 dialProgressWorker = null;
             }
             return dialResult;
@@ -793,9 +793,9 @@ namespace BELVOLIA.Shared
 
                         if (hangupProgressWorker.SetHangupParams(MhsDialerEngineType, param, DialRequestReferer))
                         {
-                            bool b0 = HelperWindow.SetWndOwnerSafe(pWindow, Owner);
+                            HelperWindow.SetWndOwnerSafe(pWindow, Owner);
                             pWindow.RunWorkerThread(hangupProgressWorker, DlgHangupWorkerThread);
-                            bool b1 = HelperWindow.RemoveWndOwnerSafe(pWindow);
+                            HelperWindow.RemoveWndOwnerSafe(pWindow);
                         }
                         // For a type other than the hotspot types, this block is skipped and null
                         // is returned.
@@ -805,7 +805,7 @@ namespace BELVOLIA.Shared
                             pWindow = null;
                         if (hangupProgressWorker != null)
                         {
-                            bool b2 = hangupProgressWorker.Stop();
+                            hangupProgressWorker.Stop();
                             hangupProgressWorker = null;
                         }
                     }

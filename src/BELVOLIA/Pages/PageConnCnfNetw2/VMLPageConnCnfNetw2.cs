@@ -209,8 +209,8 @@ namespace BELVOLIA.Pages.PageConnCnfNetw2
         {
             // The results are not used. The selection is kept inside each collection for
             // FindSelectionToRestore.
-            bool b1 = vm.Connections.SaveSelection(vm.SelectedConnectionMyConnections.Value);
-            bool b2 = vm.ConnectionsWLAN.SaveSelection(vm.SelectedConnectionWLAN.Value);
+            vm.Connections.SaveSelection(vm.SelectedConnectionMyConnections.Value);
+            vm.ConnectionsWLAN.SaveSelection(vm.SelectedConnectionWLAN.Value);
         }
 
 
