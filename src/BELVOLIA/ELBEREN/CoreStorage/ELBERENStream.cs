@@ -646,10 +646,7 @@ namespace ELBEREN.CoreStorage
                     response = (HttpWebResponse)((HttpWebRequest)WebRequest.Create(filename)).GetResponse();
                     stream = response.GetResponseStream();
                     MemoryStream ms = new MemoryStream();
-                    byte[] chunk = new byte[4096];
-                    int n;
-                    while ((n = stream.Read(chunk, 0, chunk.Length)) > 0)
-                        ms.Write(chunk, 0, n);
+                    stream.CopyTo(ms);
                     byte[] buffer = ms.ToArray();
                     BaseStream = new MemoryStream(buffer, false);
                     StreamSize = buffer.Length;
