@@ -73,7 +73,7 @@ namespace MInfraIS2Agents.Scan
                 {
                     foreach (GenericEventHandler<ScannerMessageEventArgs> h in handler.GetInvocationList())
                     {
-                        IAsyncResult ar = h.BeginInvoke(new ScannerMessageEventArgs(iTime), null, null);
+                        h.BeginInvoke(new ScannerMessageEventArgs(iTime), null, null);
                     }
                 }
                 catch (ThreadAbortException)
