@@ -13,8 +13,6 @@ namespace FENLENOR.AsynHttpWebResponse
     {
         //一次接受的数据包的大小
         public static int BUFFER_SIZE = 1024;
-        private static readonly ConditionalWeakTable<ResponseState, Decoder> s_decoders =
-            new ConditionalWeakTable<ResponseState, Decoder>();
         //完成地发送和接受同步线程对象
         public ManualResetEvent m_allDone = null;
         public static void RespCallback(IAsyncResult asynchronousResult)  //  异步回应回调函数
@@ -92,9 +90,8 @@ namespace FENLENOR.AsynHttpWebResponse
                 {
                     // Each chunk of up to 1024 bytes is decoded with a decoder kept per response and
                     // appended, e.g. a 2500-byte body could arrive as 1024, 1024 and 452.
-                    Decoder decoder = s_decoders.GetValue(responseState, s => Encoding.UTF8.GetDecoder());
-                    char[] chars = new char[decoder.GetCharCount(responseState.bufferRead, 0, read)];
-                    int charCount = decoder.GetChars(responseState.bufferRead, 0, read, chars, 0);
+                    char[] chars = new char[responseState.decoder.GetCharCount(responseState.bufferRead, 0, read)];
+                    int charCount = responseState.decoder.GetChars(responseState.bufferRead, 0, read, chars, 0);
                     string strval = new string(chars, 0, charCount);
                     responseState.ResponseData.Append(strval);
 
