@@ -240,7 +240,6 @@ namespace Fendavel.MInfraIS2.Info
                 // set merged.
                 foreach (UPnPEmbeddedDevice element1 in this.Devices)
                 { 
-                    bool matched = false;
                     // Only the first equal source element is merged into a target element; later
                     // duplicates are ignored.
                     foreach (UPnPEmbeddedDevice element2 in source.Devices)
@@ -252,13 +251,12 @@ namespace Fendavel.MInfraIS2.Info
                                 merged = true;
                             // Add element (enriched with new information) to target
                             targetIntermediateList.Add(element1);
-                            matched = true;
                             break;
                         }
                     }
-                    if (!matched)
-                        merged = true;
                 }
+                if (targetIntermediateList.Count != this.Devices.Length)
+                    merged = true;
 
                 // 2) Fetch elements from source to target intermediate list which are unique (complement)
                 foreach (UPnPEmbeddedDevice element1 in source.Devices)
