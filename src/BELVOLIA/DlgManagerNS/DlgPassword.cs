@@ -78,9 +78,8 @@ namespace DlgManagerNS
             
             DlgPassword dlgManag = new DlgPassword(owner);
 
-            dlgManag._parameter._windowTitle = title;
-            dlgManag._parameter.Header = header;
-            dlgManag._parameter.Router = Router;
+            // NO_PWD (0) and null are the option and wrong user name the parameter starts with.
+            dlgManag.SetInformation(title, header, Router, DlgPassword_Option.NO_PWD, null);
 
             pwd = String.Empty;
             if (dlgManag.Init())
