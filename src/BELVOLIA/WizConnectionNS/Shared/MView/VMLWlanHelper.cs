@@ -282,13 +282,13 @@ namespace WizConnectionNS.Shared.MView
             {
                 return retVal;
             }
-            if (string.IsNullOrEmpty(actProfName) && ParentWindow != null)
-            {
-                var sMessageString = string.Format("Fehler in der internen Verarbeitung: Für das Speichern muss ein Profilname angegeben werden.");
-                DlgManagerNS.MessageBox.Show(ParentWindow, "Verbindungsassistent", sMessageString, MessageBoxButton.OK, MessageBoxImage.Hand);
-            }
             if (string.IsNullOrEmpty(actProfName))
             {
+                if (ParentWindow != null)
+                {
+                    var sMessageString = string.Format("Fehler in der internen Verarbeitung: Für das Speichern muss ein Profilname angegeben werden.");
+                    DlgManagerNS.MessageBox.Show(ParentWindow, "Verbindungsassistent", sMessageString, MessageBoxButton.OK, MessageBoxImage.Hand);
+                }
                 return retVal;
             }
             if (string.IsNullOrEmpty(rename2ProfName))
