@@ -37,11 +37,8 @@ namespace DlgManagerNS
             SolveWlanProblemsResult result = SolveWlanProblemsResult.None;
             DlgSolveWlanProblems dlg = new DlgSolveWlanProblems(owner);
             // None is returned if Init fails or the dialog sets no result.
-            if (dlg.Init())
-            {
-                result = dlg.ShowDialog();
-                dlg.Cleanup();
-            }
+            if (dlg.Init()) result = dlg.ShowDialog();
+            dlg.Cleanup();
             return result;
         }
     }

@@ -56,11 +56,8 @@ namespace DlgManagerNS
             DlgTemplateResult result = DlgTemplateResult.None;
             var dlg = new DlgTemplate(owner);
             dlg.SetErrorMessage(title, message, msgBoxButton, msgBoxImage);
-            if (dlg.Init())
-            {
-                result = dlg.ShowDialog();
-                dlg.Cleanup();
-            }
+            if (dlg.Init()) result = dlg.ShowDialog();
+            dlg.Cleanup();
             return result;
         }
 
