@@ -1,6 +1,5 @@
 using System;
 using System.Windows;
-using System.Runtime.InteropServices;
 using System.Windows.Interop;
 using System.Windows.Media;
 
@@ -17,9 +16,6 @@ namespace ObmeRia.View.Helper
         private WindowInteropHelper _hwnd;
         private bool _useGlassExt;
         private Window _window;
-
-        [DllImport("gdi32.dll")]
-        private static extern bool DeleteObject(IntPtr hObject);
         #endregion Fields
 
         #region Constructors
@@ -91,7 +87,7 @@ namespace ObmeRia.View.Helper
                     bh.bTransitionOnMaximized = false;
 
                     Win32ApiAeroGlass.DwmEnableBlurBehindWindow(_hwnd.Handle, ref bh);
-                    DeleteObject(hRgn);
+                    Win32ApiAeroGlass.DeleteObject(hRgn);
                 }
             }
         }

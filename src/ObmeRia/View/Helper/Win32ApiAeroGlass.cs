@@ -39,6 +39,9 @@ namespace ObmeRia.View.Helper
         //See http://blogs.msdn.com/b/greg_schechter/archive/2007/02/16/stupid-glass-tricks.aspx
         [DllImport("gdi32.dll", EntryPoint = "CreateRectRgn")]
         public static extern IntPtr CreateRectRgn(int nLeftRect, int nTopRect, int nRightRect, int nBottomRect);
+
+        [DllImport("gdi32.dll")]
+        internal static extern bool DeleteObject(IntPtr hObject);
         #endregion
 
         #region API Call BLUR BEHIND
