@@ -8,8 +8,8 @@ namespace AgentClients
 {
     /// <summary>
     /// Client of the in-process IP/MAC agent (IAgentIPMac) for one adapter: starts its periodic
-    /// scan and hands each result to the session. A watchdog reconnects when no result came for
-    /// three scan intervals.
+    /// scan and hands each result to the session. A watchdog drops the connection and reconnects
+    /// when no result came for three scan intervals.
     /// </summary>
     internal sealed partial class IpMacAgent
     {
@@ -50,7 +50,7 @@ namespace AgentClients
             {
                 watchdogTimer = new Timer(Math.Max(1000, intervalMs) * 3.0);
                 watchdogTimer.AutoReset = false;
-                watchdogTimer.Elapsed += delegate { if (!isDisposed) ((IAgentLifecycle)this).Reconnect(); };
+                watchdogTimer.Elapsed += delegate { if (!isDisposed) { IpMacProxy = null; ((IAgentLifecycle)this).Reconnect(); } };
             }
             watchdogTimer.Stop();
             watchdogTimer.Start();
@@ -64,6 +64,8 @@ namespace AgentClients
 
         void IAgentLifecycle.Reconnect()
         {
+            // an open connection stays as it is; a lost one is made anew and the agent started again
+            if (InProcFactory.IsOpen(IpMacProxy)) return;
             DebugOut("reconnect");
             IpMacProxy = null;
             if (!isDisposed) ((IAgentLifecycle)this).Start();

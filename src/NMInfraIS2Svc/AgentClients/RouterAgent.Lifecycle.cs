@@ -57,6 +57,8 @@ namespace AgentClients
 
         void IAgentLifecycle.Reconnect()
         {
+            // an open connection stays as it is; a lost one is made anew and the agent started again
+            if (InProcFactory.IsOpen(RouterProxy)) return;
             RouterProxy = null;
             if (!isDisposed) ((IAgentLifecycle)this).Start();
         }

@@ -56,6 +56,8 @@ namespace AgentClients
 
         void IAgentLifecycle.Reconnect()
         {
+            // an open connection stays as it is; a lost one is made anew and the agent started again
+            if (InProcFactory.IsOpen(WLanProxy)) return;
             WLanProxy = null;
             if (!isDisposed) ((IAgentLifecycle)this).Start();
         }

@@ -97,6 +97,13 @@ namespace MInfraIS2Core
             return proxy;
         }
 
+        /// <summary>Whether the proxy's connection is open.</summary>
+        public static bool IsOpen(object instance)
+        {
+            ICommunicationObject proxy = instance as ICommunicationObject;
+            return (proxy != null) && (proxy.State == CommunicationState.Opened);
+        }
+
         /// <summary>Closes the proxy; a proxy that cannot close cleanly is aborted.</summary>
         public static void CloseProxy<I>(I instance) where I : class
         {

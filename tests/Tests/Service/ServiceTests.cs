@@ -101,8 +101,10 @@ namespace Tests.Service
             IClientInfo proxy = null;
             try
             {
+                // StopScan returns when every agent has ended, which may wait out an adapter agent
+                // still starting (up to a minute), longer than a call's default time
                 proxy = DuplexChannelFactory<IClientInfo>.CreateChannel(new InstanceContext(client),
-                    new NetTcpBinding(SecurityMode.None), new EndpointAddress(tcp));
+                    new NetTcpBinding(SecurityMode.None) { SendTimeout = TimeSpan.FromMinutes(3) }, new EndpointAddress(tcp));
                 Guid id = Guid.NewGuid();
                 Assert.Equal(ClientRegisterReturn.OK, proxy.Register(id, ClientType.LORRAVEX, "1.0", "user"));
                 Assert.Equal(CommonReturn.OK, proxy.SelectMask(id, CMIOBObjectMask.Adapter | CMIOBObjectMask.ServiceState));

@@ -26,6 +26,20 @@ namespace Tests.ServiceAgents
         public void IsAlive() { }
     }
 
+    /// <summary>Records the statuses an agent client reports to its session.</summary>
+    sealed class StatusSink : AgentClients.IAgentSink
+    {
+        public readonly List<string> Statuses = new List<string>();
+
+        public void ReportStatus(string status) { lock (Statuses) Statuses.Add(status); }
+        public void ReportIpMacResult(IPMacResult result, string agentName) { }
+        public bool IsKnownAgent(string agentName) { return true; }
+        public void ReportMessage(string message) { }
+        public void ApplyPrio(AgentPrio prio) { }
+        public void OnReset() { }
+        public PrioChange RequestPrioChange() { return null; }
+    }
+
     /// <summary>
     /// The IP/MAC agent in-process against the object database of the service manager: the adapter
     /// and the hosts known on it are read from the database, the hosts are asked by the ARP agent
@@ -167,6 +181,24 @@ namespace Tests.ServiceAgents
                 Assert.Equal(3, agent.GetPrio().actPrio.Prio);
                 Assert.Equal(AgentReturn.OK, agent.Cleanup());
                 InProcFactory.CloseProxy(agent);
+            });
+        }
+
+        // The adapter's agent session closes its IP/MAC client (Reconnect, Close, Dispose) without
+        // starting the running scan again.
+        [Fact]
+        public void ClosingTheSessionEndsTheScanWithoutStartingItAgain()
+        {
+            AgentsBTests.WithService(delegate
+            {
+                PutAdapter("127.0.0.2", "255.255.255.248");
+                InProcFactory.Host<AgentIPMacIF, IAgentIPMac>(null);
+                StatusSink sink = new StatusSink();
+                AgentClients.AgentSession session = new AgentClients.AgentSession();
+                session.AddAgent("IpMac", new AgentClients.IpMacAgent(sink, "IpMac", Dev, 600000, null));
+                session.Dispose();
+                lock (sink.Statuses)
+                    Assert.Equal(new[] { "IpMac start: OK" }, sink.Statuses.FindAll(s => s.Contains(" start: ")));
             });
         }
 
