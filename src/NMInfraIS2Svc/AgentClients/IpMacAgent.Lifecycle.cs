@@ -50,7 +50,7 @@ namespace AgentClients
             {
                 watchdogTimer = new Timer(Math.Max(1000, intervalMs) * 3.0);
                 watchdogTimer.AutoReset = false;
-                watchdogTimer.Elapsed += delegate { if (!isDisposed) { IpMacProxy = null; ((IAgentLifecycle)this).Reconnect(); } };
+                watchdogTimer.Elapsed += delegate { if (!isDisposed) Restart(); };
             }
             watchdogTimer.Stop();
             watchdogTimer.Start();
@@ -65,7 +65,11 @@ namespace AgentClients
         void IAgentLifecycle.Reconnect()
         {
             // an open connection stays as it is; a lost one is made anew and the agent started again
-            if (InProcFactory.IsOpen(IpMacProxy)) return;
+            if (!InProcFactory.IsOpen(IpMacProxy)) Restart();
+        }
+
+        private void Restart()
+        {
             DebugOut("reconnect");
             IpMacProxy = null;
             if (!isDisposed) ((IAgentLifecycle)this).Start();
