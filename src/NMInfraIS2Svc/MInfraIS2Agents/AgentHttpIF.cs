@@ -85,9 +85,7 @@ namespace MInfraIS2Agents
 
             if ((ret = base.CheckPause()) != AgentReturn.OK) return ret;
 
-            AgentReturn sret = protRunner.PauseAgent();
-
-            return sret;
+            return protRunner.PauseAgent();
         }
 
         public AgentReturn Resume()
@@ -105,9 +103,7 @@ namespace MInfraIS2Agents
 
             if ((ret = base.CheckAbort()) != AgentReturn.OK) return ret;
 
-            AgentReturn aret = protRunner.AbortAgent();
-
-            return aret;
+            return protRunner.AbortAgent();
         }
 
         /// <summary>
