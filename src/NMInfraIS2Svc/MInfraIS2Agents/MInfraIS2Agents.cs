@@ -186,19 +186,16 @@ namespace MInfraIS2Agents
 		/// <returns>The agent return.</returns>
         public AgentReturn Resume() {
             AgentReturn check = CheckResume();
-            AgentReturn result;
             if (check == AgentReturn.OK) {
                 try {
-                    result = scanContext.Resume();
+                    return scanContext.Resume();
                 }
                 catch (Exception ex) {
                     DebugOut(ex, EmbeddedResources.ap(130));
                     throw;
                 }
-            } else {
-                return check;
             }
-            return result;
+            return check;
         }
 
 		/// <summary>
