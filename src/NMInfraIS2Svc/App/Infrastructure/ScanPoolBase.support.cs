@@ -298,22 +298,19 @@ namespace App.Infrastructure
             {
                 try
                 {
+                    WorkerEventArgs args = new WorkerEventArgs(en, iMsTimeout);
                     // BeginInvoke needs a delegate with a single target, so each handler is started
-                    // on its own. An ArgumentException is logged here rather than propagated.
+                    // on its own.
                     foreach (GenericEventHandler<WorkerEventArgs> h in cn.GetInvocationList())
                     {
                         h.BeginInvoke(
-                            new WorkerEventArgs(en, iMsTimeout),
+                            args,
                             null,
                             null);
                     }
                 }
                 catch (ThreadAbortException)
                 {
-                }
-                catch (ArgumentException ex)
-                {
-                    this.TraceDebug(ResourceBytes.bf(17256) + ex.ToString());
                 }
                 catch (Exception e)
                 {

@@ -71,17 +71,14 @@ namespace MInfraIS2Agents.Scan
             {
                 try
                 {
+                    ScannerMessageEventArgs args = new ScannerMessageEventArgs(iTime);
                     foreach (GenericEventHandler<ScannerMessageEventArgs> h in handler.GetInvocationList())
                     {
-                        h.BeginInvoke(new ScannerMessageEventArgs(iTime), null, null);
+                        h.BeginInvoke(args, null, null);
                     }
                 }
                 catch (ThreadAbortException)
                 {
-                }
-                catch (ArgumentException ex)
-                {
-                    this.whookdebugout(ResourceBytes.bf(2294) + ex.ToString());
                 }
                 catch (Exception e)
                 {
