@@ -5,7 +5,7 @@ using Fendavel.MInfraIS2.Info;
 namespace DeviceDetection
 {
 	/// <summary>
-	/// Follows one HTTP request of the device detection (003): asked whether it still wants the
+	/// Follows one HTTP request of the device detection: asked whether it still wants the
 	/// request, told when it starts, connects, gets its response and ends.
 	/// </summary>
 	internal interface IRequestObserver

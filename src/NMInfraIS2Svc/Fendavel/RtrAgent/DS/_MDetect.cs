@@ -3,7 +3,7 @@ using System;
 namespace Fendavel.RtrAgent.DS
 {
     /// <summary>
-    /// One router as the router agent (008 RouterAgentCore) detected it, kept under its address:
+    /// One router as the router agent detected it, kept under its address:
     /// the last detection result of TRtrAgent, its MAC address, serial number and USN, and when it
     /// was seen last.
     /// </summary>
