@@ -391,7 +391,6 @@ namespace FENLENOR.InternetGatewayDevice.X_VoIP
         /// </summary>
         public CTOTR64ActionResult SetHideNumber([In] uint uiNewPhoneJackNr, [In, MarshalAs(UnmanagedType.U1)] bool bNewHideNumber)
         {
-            bool flag = true;
             CTOTR64ActionResult eResult = null;
             try
             {
@@ -400,7 +399,7 @@ namespace FENLENOR.InternetGatewayDevice.X_VoIP
                 strings2.Insert(1, "NewHideNumber");
                 System.Collections.Specialized.StringCollection strings = new System.Collections.Specialized.StringCollection();
                 strings.Insert(0, Convert.ToString(uiNewPhoneJackNr));
-                if (flag == bNewHideNumber)
+                if (bNewHideNumber)
                 {
                     strings.Insert(1, "1");
                 }
@@ -764,7 +763,6 @@ namespace FENLENOR.InternetGatewayDevice.X_VoIP
         /// </summary>
         public CTOTR64ActionResult GetVoIPEntryEx([In] uint uiNewVoIPTableIndex, [In, Out] ref GetVoIPEntryEx pGetVoIPEntryEx)
         {
-            bool flag = true;
             System.Collections.Specialized.StringCollection strings;
             System.Collections.Specialized.StringCollection strings2;
             CTOTR64ActionResult eResult = null;
@@ -825,7 +823,7 @@ namespace FENLENOR.InternetGatewayDevice.X_VoIP
                     }
                     // DTMF is passed through as text without interpretation.
                     pGetVoIPEntryEx.NewDTMF = strings[10];
-                    if (flag == strings[11].Equals("1"))
+                    if (strings[11].Equals("1"))
                     {
                         pGetVoIPEntryEx.NewVoIPBandwOptiCompress = true;
                     }
@@ -1238,7 +1236,6 @@ namespace FENLENOR.InternetGatewayDevice.X_VoIP
         /// </summary>
         public CTOTR64ActionResult SetVoIPEnableAreaCode([In] uint uiNewVoIPTableIndex, [In, MarshalAs(UnmanagedType.U1)] bool bNewVoIPEnableAreaCode)
         {
-            bool flag = true;
             CTOTR64ActionResult eResult = null;
             try
             {
@@ -1247,7 +1244,7 @@ namespace FENLENOR.InternetGatewayDevice.X_VoIP
                 strings2.Insert(1, "NewVoIPEnableAreaCode");
                 System.Collections.Specialized.StringCollection strings = new System.Collections.Specialized.StringCollection();
                 strings.Insert(0, Convert.ToString(uiNewVoIPTableIndex));
-                if (flag == bNewVoIPEnableAreaCode)
+                if (bNewVoIPEnableAreaCode)
                 {
                     strings.Insert(1, "1");
                 }
@@ -1310,14 +1307,13 @@ namespace FENLENOR.InternetGatewayDevice.X_VoIP
         /// </summary>
         public CTOTR64ActionResult SetVoIPCommonVAD([In, MarshalAs(UnmanagedType.U1)] bool bNewVoIPVAD)
         {
-            bool flag = true;
             CTOTR64ActionResult eResult = null;
             try
             {
                 System.Collections.Specialized.StringCollection strings = new System.Collections.Specialized.StringCollection();
                 strings.Insert(0, "NewVoIPVAD");
                 System.Collections.Specialized.StringCollection strings2 = new System.Collections.Specialized.StringCollection();
-                if (flag == bNewVoIPVAD)
+                if (bNewVoIPVAD)
                 {
                     strings2.Insert(0, "1");
                 }
@@ -1341,7 +1337,6 @@ namespace FENLENOR.InternetGatewayDevice.X_VoIP
         /// </summary>
         public CTOTR64ActionResult GetVoIPVAD([In] uint uiNewVoIPTableIndex, [In, Out] ref GetVoIPVADResponse pGetVoIPVADResponse)
         {
-            bool flag = true;
             CTOTR64ActionResult eResult = null;
             try
             {
@@ -1357,7 +1352,7 @@ namespace FENLENOR.InternetGatewayDevice.X_VoIP
                 if (CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_OK == eResult.eResult)
                 {
                     pGetVoIPVADResponse = new GetVoIPVADResponse();
-                    if (flag == strings[0].Equals("1"))
+                    if (strings[0].Equals("1"))
                     {
                         pGetVoIPVADResponse.NewVoIPVAD = true;
                     }
@@ -1378,7 +1373,6 @@ namespace FENLENOR.InternetGatewayDevice.X_VoIP
 
         public CTOTR64ActionResult SetVoIPVAD([Out] uint uiNewVoIPTableIndex, [In, MarshalAs(UnmanagedType.U1)] bool bNewVoIPVAD)
         {
-            bool flag = true;
             CTOTR64ActionResult eResult = null;
             try
             {
@@ -1387,7 +1381,7 @@ namespace FENLENOR.InternetGatewayDevice.X_VoIP
                 strings2.Insert(1, "NewVoIPVAD");
                 System.Collections.Specialized.StringCollection strings = new System.Collections.Specialized.StringCollection();
                 strings.Insert(0, Convert.ToString(uiNewVoIPTableIndex));
-                if (flag == bNewVoIPVAD)
+                if (bNewVoIPVAD)
                 {
                     strings.Insert(1, "1");
                 }
@@ -1507,7 +1501,6 @@ namespace FENLENOR.InternetGatewayDevice.X_VoIP
         /// </summary>
         public CTOTR64ActionResult SetVoIPBandwOptiCompress([In] uint uiNewVoIPTableIndex, [In, MarshalAs(UnmanagedType.U1)] bool bNewVoIPBandwOptiCompress)
         {
-            bool flag = true;
             CTOTR64ActionResult eResult = null;
             try
             {
@@ -1516,7 +1509,7 @@ namespace FENLENOR.InternetGatewayDevice.X_VoIP
                 strings2.Insert(1, "NewVoIPBandwOptiCompress");
                 System.Collections.Specialized.StringCollection strings = new System.Collections.Specialized.StringCollection();
                 strings.Insert(0, Convert.ToString(uiNewVoIPTableIndex));
-                if (flag == bNewVoIPBandwOptiCompress)
+                if (bNewVoIPBandwOptiCompress)
                 {
                     strings.Insert(1, "1");
                 }
