@@ -238,10 +238,7 @@ namespace FENLENOR
                                 byte flag3 = (elementsByTagName.Count != 0) ? ((byte)1) : ((byte)0);
                                 Debug.Assert(flag3 != 0);
                                 logstring("TOTR064V2_MethodResponseFault.eResult = TOTR064V2_MethodResponseFault.METHODRESULT_CPEERROR;");
-                                if (0 != elementsByTagName.Count)
-                                {
-                                    faults.eResult = TOTR64V2_MethodResponseFault.E_METHODRESULT.METHODRESULT_CPEERROR;
-                                }
+                                faults.eResult = TOTR64V2_MethodResponseFault.E_METHODRESULT.METHODRESULT_CPEERROR;
                             }
                             else
                             {
