@@ -362,7 +362,6 @@ namespace NotificationSystem {
                 sysState.UsageFirst = m_cbPushinfoData.IsFirstUse();
             }
             if ((flags & SystemStateMissingData.UsageCnt) != 0) {
-                // The cast matches the UInt64? property type.
                 sysState.UsageCnt = m_cbPushinfoData.NumberOfOnlineManagerStarts();
             }
             if ((flags & SystemStateMissingData.ServiceMC) != 0) {

@@ -17,7 +17,7 @@ namespace Fendavel.RtrAgent
 	{
 		private ManualResetEvent m_cancelEvent;
 		private System.Collections.Hashtable m_hashUIPages;
-		#region Socket Static members
+		#region Socket members
 
 		//  HTTP over TCP
 		//  RFC 2616, RFC 2068

@@ -127,8 +127,9 @@ namespace LORRAVEX.Model.INetAvailManager
         }
 
         /// <summary>
-        /// Going online starts a worker only if none exists and work is pending; going offline only
-        /// raises the stop event for a running worker.
+        /// Going online starts a worker only if none exists and work is pending; if a worker is still
+        /// there, it resets the stop event, so a stop still pending for that worker is dropped. Going
+        /// offline only raises the stop event for a running worker.
         /// </summary>
         internal void SignalInetAvailState(bool state)
         {
