@@ -331,8 +331,7 @@ namespace BELVOLIA.Adaptor
                             : TransferRate_Source.TR64Fritz
                         : TransferRate_Source.TR64SpeedPort;
 
-                    // The byte counters are cast to long; a counter above long.MaxValue would wrap
-                    // negative.
+                    // The UInt32 counters widen to long.
                     CheckRouterRates(
                                 sent,
                                 received,

@@ -126,8 +126,8 @@ namespace BELVOLIA.Main
 				? Application.Current as ITAHMAppModelMain
 				: null;
 
-			// With no Application.Current or a mismatched type, m_AppModel is null and this cast
-			// call throws.
+			// With no Application.Current or a mismatched type, m_AppModel is null and this call
+			// throws.
 			m_Config = m_AppModel.GetIConfiguration ();
 
 			this.m_NetAvailWrapper.Init (this.m_Config, this);

@@ -290,9 +290,6 @@ namespace BELVOLIA.OM2bPages.Card_NetworkOverview
             {
                 MViewB.VMDNetworkDeviceListCategory category = (MViewB.VMDNetworkDeviceListCategory)value;
 
-                // The casts to VMDNetworkDeviceCategory in this method assume every list category
-                // is also a VMDNetworkDeviceCategory; any other subtype throws
-                // InvalidCastException.
                 switch ( category.ListViewGroupHelper )
                 {
                     case MVNetworkDeviceListViewGroupHelper.NetworkDevice:
@@ -400,8 +397,6 @@ namespace BELVOLIA.OM2bPages.Card_NetworkOverview
             {
                 MViewB.VMDNetworkDeviceListCategory category = (MViewB.VMDNetworkDeviceListCategory)value;
 
-                // Same casting rule as the header converter: the category must also be a
-                // VMDNetworkDeviceCategory.
                 switch ( category.ListViewGroupHelper )
                 {
                     case MVNetworkDeviceListViewGroupHelper.NetworkDevice:

@@ -956,8 +956,6 @@ namespace BELVOLIA.OM2bPages.Card_NetworkOverview
             {
                 return bRet;
             }
-            // A hard cast: a device that does not implement IVMDFilterVisibility throws
-            // InvalidCastException here instead of being kept.
             IVMDFilterVisibility itemFilterVisibility = itemNwD.Value;
             if (null != itemFilterVisibility)
             {

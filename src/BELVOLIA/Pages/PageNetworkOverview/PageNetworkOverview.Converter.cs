@@ -278,8 +278,6 @@ namespace BELVOLIA.Pages.PageNetworkOverview
 						break;
 				}// end switch
 
-				// The value is cast to VMDNetworkDeviceCategory here, so it must convert to that
-				// type or the cast throws.
 				if (nwGroup.IsInfrastructure)
 				{
 					ret = PAGENETOVERVIEWRES.NetworkOverviewNetworkCategoryAllNetworks;

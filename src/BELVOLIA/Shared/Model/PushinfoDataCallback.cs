@@ -73,8 +73,7 @@ namespace BELVOLIA.Shared.Model
             // not meaningful.
             if (config.LastBandbreitenAnalyse != DateTime.MinValue)
             {
-                // The cast truncates any fraction. The thresholds read as kbit/s, e.g. 15999.9
-                // becomes 15999 and falls into 6 to 16 Mbit.
+                // The thresholds read as kbit/s.
                 long lastDownstream = config.LastDownstream;
                 if (lastDownstream < 6000)
                 {

@@ -27,7 +27,6 @@ namespace BELVOLIA.Shared.Model
         public StateMachineAdapterBase(ITraceFactory tFactory, Dispatcher toRunOn, String label)
         {
             _tFactory = tFactory;
-            // The constraint SETTINGS : ISETTINGS makes this cast always succeed.
             _settings = new SETTINGS();
             _tracer = tFactory.GetDebugTracer(String.Format("Adapter:{0}", label));
             _doOnGuiDispatcher = DispatcherHelper.CreateDoOnDispatcher(toRunOn, DispatcherPriority.Normal);

@@ -24,7 +24,7 @@ namespace DlgManagerNS.Pages.PageDlgCreateOwnShare
             var pageshare = new VMLPageDlgCreateOwnShare();
             pageshare.SetPM(this);
 
-            // The id 11 has to match the one passed to SetActivePage below.
+            // The id has to match the one passed to SetActivePage below.
             AddPage(pageshare, (int)PageIDDlgManager.PageDlgCreateOwnShare);
 
             var para = _ivmFactory.GetParameter() as DlgCreateOwnShareParameter;
