@@ -320,8 +320,9 @@ namespace ObmeRia.MView
 
         // In LTE bonding the router's total rate includes the mobile share, so the LTE rate is
         // subtracted to show the line share alone, e.g. 50000 total minus 16000 LTE shows "34000
-        // kBit/s". Without an LTE block the total rate is kept. The LTE rate is converted to
-        // UInt32, so an LTE rate above the total throws instead of showing a value.
+        // kBit/s". Without an LTE block the total rate is kept. The subtraction is unchecked UInt32,
+        // so an LTE rate above the total wraps to a huge value; a non-numeric LTE rate throws
+        // FormatException.
         if ( null != router.LTE_Data && ( router.Tunnel_Data.BondingMode == "LTE" || router.Tunnel_Data.BondingMode == "LTEDSL" ) )
           {
           this.UpstreamBitRate = ( router.UpstreamBitRate - System.Convert.ToUInt32( router.LTE_Data.CurrentUpstreamRate ) ).ToString() + " kBit/s";

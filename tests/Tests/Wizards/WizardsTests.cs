@@ -16,7 +16,7 @@ using Xunit;
 
 namespace Tests.Wizards {
   /// <summary>
-  /// Firmware update (045): the repeater is flashed as VMLPageRepeaterInfo does it — the repeater update handler of
+  /// Firmware update: the repeater is flashed as VMLPageRepeaterInfo does it — the repeater update handler of
   /// FMS with a RepeaterFlashConfig whose steps are RepeaterFWUpgradeHandler's, over HTTP against the repeater stand-in.
   /// </summary>
   public class RepeaterUpdateTests : IDisposable {
@@ -89,7 +89,7 @@ namespace Tests.Wizards {
     }
   }
 
-  /// <summary>Which device is updated next (045 HomePlug2UpdateSelector, Repeater2UpdateSelector).</summary>
+  /// <summary>Which device is updated next (HomePlug2UpdateSelector, Repeater2UpdateSelector).</summary>
   public class UpdateSelectorTests {
     static CMIOB_IPMac Plug(string mac, string nmk, PlcStatus status) {
       var ipmac = new CMIOB_IPMac(MACAddress.Parse(mac), MACAddress.Parse(mac));
@@ -141,7 +141,7 @@ namespace Tests.Wizards {
   }
 
   /// <summary>
-  /// Error assistant (043): AccessErrorDiagnosisLogic gives each adapter of the service data one error code, and
+  /// Error assistant: AccessErrorDiagnosisLogic gives each adapter of the service data one error code, and
   /// keeps the router, DSL and WLAN details the result and solution pages show with it.
   /// </summary>
   public class AccessErrorDiagnosisTests {

@@ -25,7 +25,7 @@ namespace ObmeRia.View.Helper
             }
             else if (iconIndex == (int)NetworkDeviceUserInfoIcon.networkpc_white)
             {
-                // 1001, 1002 and 1015 all map to the computer icon.
+                // ownpc_white, networkpc_white and unknown_white all map to the computer icon.
                 bmap = ImagesEnum.OM2_d3_computer_outline_white;
             }
             else if (iconIndex == (int)NetworkDeviceUserInfoIcon.ownpc_white)
@@ -96,7 +96,7 @@ namespace ObmeRia.View.Helper
             }
             else if (iconIndex == (int)NetworkDeviceUserInfoIcon.networkpc)
             {
-                // 1, 2 and 15 all map to the computer icon.
+                // ownpc, networkpc and unknown all map to the computer icon.
                 bmap = ImagesEnum.OM2_d3_computer_outline;
             }
             else if (iconIndex == (int)NetworkDeviceUserInfoIcon.ownpc)
