@@ -886,9 +886,8 @@ namespace ObmeRia.MView {
                 return false;
             }
             if(VMConnectionType.WLANBssid == this.Type || VMConnectionType.WLANThirdParty == this.Type) {
-                // Because && binds tighter than ||, two null BSSIDs count as a match. Otherwise
-                // the comparison calls Equals on this.WLANBSSID, and a null one matches nothing.
-                if(((null == this.WLANBSSID) && (null == conn.WLANBSSID_Key) || (null != this.WLANBSSID && (this.WLANBSSID).Equals(conn.WLANBSSID_Key)))) {
+                // Two null BSSIDs count as a match; a null one matches no other (MACAddress ==).
+                if(this.WLANBSSID == conn.WLANBSSID_Key) {
                     if(this.DeviceID == conn.WLANorRtrDeviceID) {
                         ret = true;
                     }
