@@ -114,20 +114,18 @@ namespace DlgManagerNS.Pages.PageDlgEditNetworkDevice
                     _iconToSetFromNetworkDevice = GetUserInfoIconFromNetworkDeviceType(param.NetworkDevice.Type, param.NetworkDevice.IsFritzBox);
                 }                
 
-                // When the starting icon is in the list, the selection is cleared rather than set
-                // to that item, so OnKillActive skips the icon branch unless the user picks again
-                // or resets.
+                // The starting icon is selected when it is in the list.
                 foreach(var i in vm.CBImageItems)
                 {
                     if (i.UserInfoIconIndex == (int)_iconToSetFromNetworkDevice)
                     {
-                        vm.SelectedItemSearchComboBox.Value = null;
+                        vm.SelectedItemSearchComboBox.Value = i;
                         break;
                     }
                 }
 
-                // Repeats the visibility set above; the loop between them does not change this
-                // value.
+                // Repeats the visibility set above: the selection in the loop hides the reset
+                // button when a stored user icon equals the type default.
                 if(param.NetworkDevice.UserInfoIconIndex != 0)
                 {
                     vm.ResetImageToDefaultVisibility.Value = Visibility.Visible;
@@ -175,9 +173,8 @@ namespace DlgManagerNS.Pages.PageDlgEditNetworkDevice
                 }
                 else
                 {
-                    // param.NetworkDevice is dereferenced here before the null check on the next
-                    // line runs.
-                    if (vm.SelectedItemSearchComboBox.Value.UserInfoIconIndex == param.NetworkDevice.UserInfoIconIndex)
+                    // The starting icon unchanged keeps the stored index, 0 for a type default.
+                    if (vm.SelectedItemSearchComboBox.Value.UserInfoIconIndex == (int)_iconToSetFromNetworkDevice)
                     {
                         if (param.NetworkDevice != null)
                         {

@@ -243,7 +243,7 @@ namespace DlgManagerNS.Pages.PageDlgEditNetworkDevice
                 UserInfoIconIndex = (int)NetworkDeviceUserInfoIcon.Tablet_PC
             });
 
-            // Starts with no selection; OnSetActive may also clear it.
+            // Starts with no selection; OnSetActive selects the starting icon.
             SelectedItemSearchComboBox    = new MViewType<ComboBoxImageItemWithNetworkDeviceUserInfoIcon>(null);
             // Every selection change, including the programmatic ones from the view logic, calls
             // ChangeResetToDefaultVisibility.
