@@ -3856,7 +3856,8 @@ namespace BELVOLIA
 
 		/// <summary>
 		/// Shows the page now when on the UI thread; otherwise it is queued. If showing fails and a
-		/// different page is active, the state machine is told about the mismatch.
+		/// different page or none is active, the state machine is told about the mismatch (none as
+		/// nothing).
 		/// </summary>
 		private void PageChangeRequestHandler(PageIDApp pageid)
 		{
@@ -3869,7 +3870,7 @@ namespace BELVOLIA
 						PageIDApp? activePage = this.GetActivePageID();
 						if (!activePage.HasValue || activePage.Value != pageid)
 						{
-							this._MainStateMachineAdapter.WrongPage(activePage.Value, pageid);
+							this._MainStateMachineAdapter.WrongPage(activePage ?? PageIDApp.nothing, pageid);
 						}
 					}));
 				}
@@ -3883,7 +3884,7 @@ namespace BELVOLIA
 						PageIDApp? activePage = this.GetActivePageID();
 						if (!activePage.HasValue || activePage.Value != pageid)
 						{
-							this._MainStateMachineAdapter.WrongPage(activePage.Value, pageid);
+							this._MainStateMachineAdapter.WrongPage(activePage ?? PageIDApp.nothing, pageid);
 						}
 					}
 				}));
