@@ -2178,8 +2178,8 @@ namespace Fendavel.RtrAgent
 		{
 			ArrayList	retVal = null;
 
-			// The discoverer is kept in a field only during the search and is cleared afterwards.
-			this.m_sSSDPDiscover = new SSDPDiscover();
+			// A local, so a search started at the same time on this manager cannot replace or clear it.
+			SSDPDiscover pDiscover = new SSDPDiscover();
 
 			// Waits up to 10 s for any other SSDP search, in this or another instance, to finish.
 			if (m_AutoResetEvFindSSDP.WaitOne(10000, false))
@@ -2187,9 +2187,9 @@ namespace Fendavel.RtrAgent
 				try
 				{
 					m_AutoResetEvFindSSDP.Reset();
-					if (this.m_sSSDPDiscover.FindSSDP(strGatewayIP, duration, traceOn))
+					if (pDiscover.FindSSDP(strGatewayIP, duration, traceOn))
 					{
-						retVal = this.m_sSSDPDiscover.GetSSDPDataCntList();
+						retVal = pDiscover.GetSSDPDataCntList();
 					}
 				}
 				finally
@@ -2199,7 +2199,6 @@ namespace Fendavel.RtrAgent
 					m_AutoResetEvFindSSDP.Set();
 				}
 			}
-			this.m_sSSDPDiscover = null;
 			return retVal;
 		}
 
@@ -2320,15 +2319,15 @@ namespace Fendavel.RtrAgent
 		{
 			ArrayList		retVal = null;
 
-			this.m_sSSDPDiscover = new SSDPDiscover();
+			SSDPDiscover pDiscover = new SSDPDiscover();
 			if (m_AutoResetEvFindSSDP.WaitOne(10000, false))
 			{
 				try
 				{
 					m_AutoResetEvFindSSDP.Reset();
-					if (this.m_sSSDPDiscover.FindSSDPEx(strGatewayIP, adapterIP, duration, traceOn))
+					if (pDiscover.FindSSDPEx(strGatewayIP, adapterIP, duration, traceOn))
 					{
-						retVal = this.m_sSSDPDiscover.GetSSDPDataCntList();
+						retVal = pDiscover.GetSSDPDataCntList();
 					}
 				}
 				finally
@@ -2336,7 +2335,6 @@ namespace Fendavel.RtrAgent
 					m_AutoResetEvFindSSDP.Set();
 				}
 			}
-			this.m_sSSDPDiscover = null;
 			return retVal;
 		}
 		#region IDisposable Members

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Net;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
 using System.Xml;
 using FENLENOR;
@@ -215,6 +216,42 @@ namespace Tests.Router
 
             Assert.Equal(E_ACTIONRESULT.CLIENTERROR, result.m_eResult);
             Assert.False(result.m_configready);
+        }
+
+        [Fact]
+        public void SsdpSearchThatGetsTheLockAfterAnotherSearchTimedOutStillRuns()
+        {
+            // while a search of another manager holds the shared lock, the detection thread and a per-MAC request
+            // both start a search on one manager; the first gives up after 10 s, the second gets the lock after it
+            MethodInfo listSsdp = typeof(RtrManagment).GetMethod("ListSSDP", BindingFlags.NonPublic | BindingFlags.Instance);
+            AutoResetEvent ssdpLock = (AutoResetEvent)typeof(RtrManagment).GetField("m_AutoResetEvFindSSDP", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            RtrManagment manager = new RtrManagment(null);
+            Exception[] errors = new Exception[2];
+            Thread[] searches = new Thread[2];
+            Assert.True(ssdpLock.WaitOne(30000));
+            try
+            {
+                for (int i = 0; i < 2; i++)
+                {
+                    int n = i;
+                    searches[n] = new Thread(() =>
+                    {
+                        try { listSsdp.Invoke(manager, new object[] { "127.0.0.1", 1, 1, false }); }
+                        catch (Exception e) { errors[n] = e; }
+                    });
+                    searches[n].Start();
+                    Thread.Sleep(2000);
+                }
+                Assert.True(searches[0].Join(15000));
+            }
+            finally
+            {
+                ssdpLock.Set();
+            }
+            Assert.True(searches[1].Join(15000));
+
+            Assert.Null(errors[0]);
+            Assert.Null(errors[1]);
         }
 
         [Fact]
