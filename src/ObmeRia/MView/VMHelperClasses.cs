@@ -250,15 +250,15 @@ namespace ObmeRia.MView
 				this.UPnPIsRouter = UPnPDeviceHelper.IsRouter(list);
 
 				// Only the first embedded device of each root device is checked, and the first
-				// non-empty PresentationURL found becomes UPnPFirstBestFriendlyName.
+				// non-empty FriendlyName found becomes UPnPFirstBestFriendlyName.
 				foreach (CMIOB_UPnPDevice device in upnpDevices)
 				{
 					if (device.EmbeddedDevices != null
 						&& device.EmbeddedDevices.Devices != null
 						&& (device.EmbeddedDevices.Devices.Length != 0)
-						&& !String.IsNullOrEmpty(device.EmbeddedDevices.Devices[0].PresentationURL))
+						&& !String.IsNullOrEmpty(device.EmbeddedDevices.Devices[0].FriendlyName))
 					{
-						this.UPnPFirstBestFriendlyName = device.EmbeddedDevices.Devices[0].PresentationURL;
+						this.UPnPFirstBestFriendlyName = device.EmbeddedDevices.Devices[0].FriendlyName;
 						break;
 					}
 				}
