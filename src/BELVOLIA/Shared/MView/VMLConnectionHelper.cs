@@ -1501,9 +1501,7 @@ namespace BELVOLIA.Shared.MView
 
             if (customOp == VMCustomDialOptions.UseWin32Dialer)
             {
-                // The result is tagged as a WLan engine result even though this is a RAS dial, so
-                // Decode_ExUI_DialResult sends it to the WLan decoder.
-                dialResult = new DialResult(DialerEngineType.WLanHS);
+                dialResult = new DialResult(DialerEngineType.Ras);
                 dialResult.DialError = DialError.ERROR_USE_WIN32_CLIENT;
                 dialResult.HasDialError = true;
                 string dllName = LocRes.LoadString("sIDS_GalratiaCustomDLLName");
