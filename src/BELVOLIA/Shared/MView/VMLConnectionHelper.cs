@@ -579,15 +579,13 @@ namespace BELVOLIA.Shared.MView
                     CheckProfileMismatchWithErrorMsg(DeviceGuid, ProfName, Ssid, ref wlanBssidFlatEncType) :
                     CheckProfileMismatchWithoutGUI(DeviceGuid, ProfName, Ssid, ref wlanBssidFlatEncType));
 
-                // Unlike Connect_DialWLan, a mismatch does not stop the dial: connected is set to
-                // false here, but the login below still runs and overwrites it.
                 if (CheckProfileMismatchReturn.MismatchAndAbort == ret)
                 {
-                    connected = false;
+                    return false;
                 }
                 else if (CheckProfileMismatchReturn.MismatchAndNoGUI == ret)
                 {
-                    connected = false;
+                    return false;
                 }
                 else if (CheckProfileMismatchReturn.MismatchAndSolve == ret)
                 {
