@@ -22,7 +22,7 @@ using Xunit;
 namespace Tests.App {
   /// <summary>
   /// The main program's jobs through its WPF-free classes: the page each main state shows, the service addresses
-  /// behind the link ids, the dial decision, and the global shutdown event.
+  /// behind the link ids, the dial decision, the global shutdown event, and the manual each Speedport model gets.
   /// </summary>
   public class AppJobsTests {
     [Fact]
@@ -124,6 +124,15 @@ namespace Tests.App {
         .Invoke(VMLOM2bMainManagement.GetInstance(), args);
       Assert.Equal(new[] { "Home" }, list.Select(e => e.WLANSSID).ToArray());
       Assert.True((bool)args[5]);
+    }
+
+    [Fact]
+    public void ASpeedportGetsTheManualOfItsOwnModel() {
+      // as VMLOM2SpeedportHelper.DownloadManual looks the router's model name up and saves the manual under it
+      var urls = (Dictionary<string, string>)typeof(VMLOM2SpeedportHelper).GetField("ModelnameToManualDownloadUrl", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+      Assert.Contains("w_501v", urls["SPEEDPORT W 501V"]);
+      Assert.Contains("w_920v", urls["SPEEDPORT W 920V"]);
+      Assert.Contains("w_700v", urls["SPEEDPORT W 700V + ADSL"]);
     }
   }
 

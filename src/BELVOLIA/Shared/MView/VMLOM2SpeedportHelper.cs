@@ -82,10 +82,10 @@ namespace BELVOLIA.Shared.MView {
                                 "-1-speedport_w_510v__anleitung_46-600-046-10_v1_dt_lay__v2_ns_p" },
       { "SPEEDPORT W 501V", "http://download.isp.example/gepard-0100567037-0100489443-"
                                 + "1-speedport_w_501v_handbuch_46-600-072-06" },
-      { "SPEEDPORT W 700V + ADSL", "http://download.isp.example/gepard-0100567037-0100489443-"
-                                + "1-speedport_w_501v_handbuch_46-600-072-06" },
-      { "SPEEDPORT W 920V", "http://download.isp.example/gepard-0100567037-0100489443-"
-                                + "1-speedport_w_501v_handbuch_46-600-072-06" },
+      { "SPEEDPORT W 700V + ADSL", "http://download.isp.example/gepard-0100567037-0100527567-1"
+                                + "-w_700v_handbuch_kom_46-600-022-08" },
+      { "SPEEDPORT W 920V", "http://download.isp.example/gepard-0100567037-0100430796-"
+                                + "1-4_46-600-056-17-speedport_w_920v_dsl_handbuch" },
       {
         "SPEEDPORT W 921V",
         "http://download.isp.example/gepard-0100567037-0100424268-1-gepard_viewer"
