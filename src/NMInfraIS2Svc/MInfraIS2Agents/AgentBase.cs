@@ -277,33 +277,33 @@ namespace MInfraIS2Agents
         }
 
         /// <summary>
-        /// Same state returns true and sends nothing. A change is refused (false) when the last and
-        /// current states form one of the pairs below; otherwise the current state becomes the last
-        /// state and all clients are informed.
+        /// Same state returns true and sends nothing. A change is refused (false) when the current
+        /// and the new state form one of the pairs below; otherwise the current state becomes the
+        /// last state and all clients are informed.
         /// </summary>
         public bool SetState(AgentState newState)
         {
             if (newState != p_actState)
             {
                 // Check for invalid Transitions
-                if ((p_lastState == AgentState.NotInit) &&
-                    ((AgentState.Initializing == p_actState) ||
-                    (AgentState.TaskRunning  == p_actState) ||
-                    (AgentState.TaskPaused   == p_actState)))
+                if ((p_actState == AgentState.NotInit) &&
+                    ((AgentState.Initializing == newState) ||
+                    (AgentState.TaskRunning  == newState) ||
+                    (AgentState.TaskPaused   == newState)))
                 {
                     return false;
                 }
 
-                if ((AgentState.Idle == p_lastState) &&
-                    ((AgentState.Initializing == p_actState) ||
-                    (AgentState.TaskPaused  == p_actState)))
+                if ((AgentState.Idle == p_actState) &&
+                    ((AgentState.Initializing == newState) ||
+                    (AgentState.TaskPaused  == newState)))
                 {
                     return false;
                 }
 
-                if ((AgentState.Initializing == p_lastState) &&
-                    ((AgentState.TaskRunning == p_actState) ||
-                    (AgentState.TaskPaused  == p_actState)))
+                if ((AgentState.Initializing == p_actState) &&
+                    ((AgentState.TaskRunning == newState) ||
+                    (AgentState.TaskPaused  == newState)))
                 {
                     return false;
                 }

@@ -273,6 +273,38 @@ namespace Tests.ServiceAgents
                 lock (page.Requests) Assert.Equal(5, page.Requests.Count);
             }
         }
+
+        // a state change is checked from the current state to the new one: a fresh agent asked for
+        // Initializing still goes to Idle afterwards and can start.
+        [Fact]
+        public void AgentStateFreshAgentAskedForInitializingStillGoesToIdle()
+        {
+            var agent = new AgentHttpIF();
+            ((ICallbackMgmt<IAgentHttpCallback>)agent.GetCallbackInstance()).SetCallback(new HttpRecorder());
+            agent.SetState(AgentState.Initializing);
+
+            Assert.True(agent.SetState(AgentState.Idle));
+            Assert.Equal(AgentState.Idle, agent.GetState().actState);
+            Assert.True(agent.SetState(AgentState.TaskRunning));
+        }
+
+        // a pause that reaches an agent whose task has just ended (Idle) is refused, so the agent
+        // can still start, pause, resume, stop and be cleaned up.
+        [Fact]
+        public void AgentStatePauseOfAnIdleAgentIsRefusedAndTheAgentStaysUsable()
+        {
+            var agent = NewHttpAgent(new HttpRecorder());
+            Assert.False(agent.SetState(AgentState.TaskPaused));
+            Assert.Equal(AgentState.Idle, agent.GetState().actState);
+
+            Assert.True(agent.SetState(AgentState.TaskRunning));
+            Assert.True(agent.SetState(AgentState.TaskPaused));
+            Assert.True(agent.SetState(AgentState.TaskRunning));
+            Assert.True(agent.SetState(AgentState.Aborting));
+            Assert.True(agent.SetState(AgentState.Idle));
+            Assert.True(agent.SetState(AgentState.NotInit));
+            Assert.Equal(AgentState.NotInit, agent.GetState().actState);
+        }
     
         static RouterDecisionMachine NewMachine(InetRecorder rec)
         {
