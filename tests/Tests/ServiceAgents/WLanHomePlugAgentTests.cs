@@ -145,6 +145,24 @@ namespace Tests.ServiceAgents
             }
         }
 
+        // a scan context that was disposed refuses Cleanup with NotPossible, as it refuses every
+        // other operation.
+        [Fact]
+        public void DisposedScanContextRefusesCleanup()
+        {
+            var agent = new AgentWLanIF();
+            var context = new WLanScanContext(agent);
+            try
+            {
+                context.Dispose();
+                Assert.Equal(AgentReturn.NotPossible, context.Cleanup());
+            }
+            finally
+            {
+                agent.Dispose();
+            }
+        }
+
         // Where the powerline driver is missing the search is refused the same way, and no list exists.
         [Fact]
         public void HomePlugAgentWithoutDriverRefusesTheSearch()

@@ -170,8 +170,8 @@ namespace MInfraIS2Agents.Scan
         public AgentReturn Cleanup()
         {
             // Reads the state before taking the lock. On a disposed object _mainAgent is null, so
-            // this line throws instead of reaching the _disposed check.
-            DebugTrace("去ev.GetState().actState = " + _mainAgent.GetState().actState);
+            // the trace shows no state and the _disposed check below refuses the call.
+            DebugTrace("去ev.GetState().actState = " + _mainAgent?.GetState().actState);
 
             var vRet = AgentReturn.NotPossible;
 
