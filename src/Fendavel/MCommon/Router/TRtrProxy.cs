@@ -189,7 +189,7 @@ namespace MCommon.Router
 
                             if (0 > waitforResultCounter)
                             {
-                                retLastActionResult.eResult = FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_CLIENTERROR;
+                                retLastActionResult = new FENLENOR.CTOTR64ActionResult { eResult = FENLENOR.CTOTR64ActionResult.E_ACTIONRESULT.ACTIONRESULT_CLIENTERROR };
                                 System.Diagnostics.Trace.WriteLine("TRT Ergebnis: Warten Abgebrochen");
                                 if (null != m_SetWLANEventArgs && null != m_SetWLANEventArgs.m_retTActionResultSetWLANConfigResult)
                                 {
