@@ -35,7 +35,7 @@ namespace MCommon.Dialer.HSSession
         private const int m_idxAbort = 0;
 
         /// <summary>
-        /// The wait period in seconds. timerCallback resets it to 2 when the thread starts, and
+        /// The wait period in seconds. Start resets it to 2 before the thread starts, and
         /// SetAction overwrites it afterwards.
         /// </summary>
         private int ActiveInterval = 0;
@@ -232,10 +232,6 @@ namespace MCommon.Dialer.HSSession
             {
                 bool fDone = false;
 
-                // default 
-                ActiveInterval = 2;  // repeat every two seconds to keep the timer alive; 
-                                     //        SetAction lets it run with the wished length
-
                 while (!fDone)
                 {
                     // The interval is read again on every pass, so a change made by SetAction
@@ -301,6 +297,9 @@ namespace MCommon.Dialer.HSSession
 
             if (lRet == 0)
             {
+                // default 
+                ActiveInterval = 2;  // repeat every two seconds to keep the timer alive; 
+                                     //        SetAction lets it run with the wished length
                 timerThread.Start();
                 // The listener is set after the thread starts. The first tick fires only after
                 // ActiveInterval seconds, which gives time for the listener to be attached.
