@@ -7,7 +7,8 @@ namespace Tests.MCommon {
   /// <summary>
   /// Dialing as DialProgressWorker drives it: the dialer that Connecting hands out for an engine type
   /// checks the parameters through its engine and passes the engine's events to the caller's IDialerCallback.
-  /// The mobile broadband engine is used: its parameter checks and its break need no Windows API.
+  /// The mobile broadband engine is used: its parameter checks and its break need no Windows API. The
+  /// WLAN engine without its WLAN API ends a check or a dial with a dial error.
   /// </summary>
   public class DialerTests {
     class Recorder : IDialerCallback {
@@ -45,6 +46,28 @@ namespace Tests.MCommon {
       Assert.Equal(new[] { "result", "online OFFLINE IFT_E_DIAL_BREAKREQUEST" }, callback.Calls);
       Assert.Same(res, callback.Result);
       Connecting.MbnDialer = null;
+    }
+
+    [Fact]
+    public void WLanDialer_DialWithoutAHelper_EndsWithADialError() {
+      // a dialer that was never started, like one that was stopped, has no WLAN helper yet
+      Connecting.WLanDialer = null;
+      IDialer dialer = Connecting.WLanDialer;
+      var param = new DialParameter { ProfileName = "Home", WLanGuid = Guid.NewGuid(), DialRequestReferer = 3 };
+      DialResult res = dialer.Dial(param, new Recorder());
+      Assert.True(res.HasDialError);
+      Assert.Equal(3, res.DialRequestReferer);
+      Connecting.WLanDialer = null;
+    }
+
+    [Fact]
+    public void WLanDialer_CheckWithoutAHelper_EndsWithADialError() {
+      Connecting.WLanDialer = null;
+      IDialer dialer = Connecting.WLanDialer;
+      var param = new DialParameter { ProfileName = "Home", WLanGuid = Guid.NewGuid() };
+      DialResult res = dialer.PreCheckDialParam(param, IntPtr.Zero);
+      Assert.True(res.HasDialError);
+      Connecting.WLanDialer = null;
     }
   }
 }

@@ -286,8 +286,11 @@ namespace MCommon.Dialer
                 {
                     _guid = dialParamter.WLanGuid.Value;
                     _strAdapterName = dialParamter.DeviceName;
-                    // The helper is not created here. Start must already have run, or the profile
-                    // lookup below has no helper to call.
+                    // Stop drops the helper and an engine not yet started has none, so the check makes one.
+                    if (_WlanApiHelper == null)
+                    {
+                        _WlanApiHelper = new WlanApiHelper();
+                    }
                     if ((_WlanApiHelper != null) && (!_WlanApiHelper.IsWlanOpen))
                     {
                         _Res.WLanResult = _WlanApiHelper.WlanOpen(((OSInfo.IsOSWinXP())) ? (WlanClientVersionFlags.WLAN_CLIENT_VERSION_XP_SP2) : WlanClientVersionFlags.WLAN_CLIENT_VERSION_HIGHEST_SUPPORTED);
@@ -359,6 +362,12 @@ namespace MCommon.Dialer
             }
             else
             {
+
+                // Stop drops the helper and an engine not yet started has none, so the dial makes one.
+                if (_WlanApiHelper == null)
+                {
+                    _WlanApiHelper = new WlanApiHelper();
+                }
 
                 // Also reopens when the handle is open but handlers are missing, such as after a
                 // hang-up that opened it with IsDialAction false.
