@@ -69,5 +69,19 @@ namespace Tests.MCommon {
       Assert.True(res.HasDialError);
       Connecting.WLanDialer = null;
     }
+
+    [Fact]
+    public void TalvoZoDialer_StopReportsTheStopNotTheFailedCheck() {
+      Connecting.TalvoZoDialer = null;
+      IDialer dialer = Connecting.TalvoZoDialer;
+      dialer.Start();
+      DialResult check = dialer.PreCheckDialParam(new DialParameter(), IntPtr.Zero);
+      Assert.True(check.HasDialError);
+      DialResult res = dialer.Stop();
+      Assert.NotSame(check, res);
+      Assert.False(res.HasDialError);
+      Assert.Equal(DialerEngineType.TalvoZoHS, res.Type);
+      Connecting.TalvoZoDialer = null;
+    }
   }
 }

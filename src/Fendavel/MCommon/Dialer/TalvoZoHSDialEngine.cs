@@ -61,7 +61,7 @@ namespace MCommon.Dialer
 			{
 				dialRes.TalvoZoHSResult = WLANERRES.NOTCONNECTED;
 			}
-			return _Res;
+			return dialRes;
 		}
 
 		/// <summary>
