@@ -274,6 +274,16 @@ namespace Tests.ServiceAgents
             }
         }
 
+        // the meta http-equiv tags of a device page are all collected, each from its attribute
+        // value up to its '>'.
+        [Fact]
+        public void HtmlAnalyzerCollectsEveryMetaHttpEquivTag()
+        {
+            MInfraIS2Agents.Http.HtmlPage page = MInfraIS2Agents.Http.HtmlContentAnalyzer.Parse(
+                "<html><head><meta http-equiv=\"content-type\" content=\"text/html\"><META HTTP-EQUIV=\"refresh\" content=\"0; url=/home\"></head></html>");
+            Assert.Equal(new[] { "\"content-type\" content=\"text/html\"", "\"refresh\" content=\"0; url=/home\"" }, page.MetaTags);
+        }
+
         // a state change is checked from the current state to the new one: a fresh agent asked for
         // Initializing still goes to Idle afterwards and can start.
         [Fact]

@@ -74,11 +74,17 @@ namespace MInfraIS2Agents.Http
                 if (!string.IsNullOrEmpty(res)) page.Title = res;
 
                 // find meta strings ---------------------------------------------
-                res = extract(Content, 0, "<META http-equiv=");
-                if (!string.IsNullOrEmpty(res))
+                int metaPos = Content.IndexOf("<META http-equiv=", 0, StringComparison.OrdinalIgnoreCase);
+                while (-1 != metaPos)
                 {
-                    if (page.MetaTags == null) page.MetaTags = new List<string>();
-                    if (page.MetaTags != null) page.MetaTags.Add(res);
+                    // the tag's text from the attribute value up to its '>'
+                    res = extract(Content, metaPos, "<META http-equiv=", ">");
+                    if (!string.IsNullOrEmpty(res))
+                    {
+                        if (page.MetaTags == null) page.MetaTags = new List<string>();
+                        if (page.MetaTags != null) page.MetaTags.Add(res);
+                    }
+                    metaPos = Content.IndexOf("<META http-equiv=", metaPos + 1, StringComparison.OrdinalIgnoreCase);
                 }
 
                 // find script strings -------------------------------------------
