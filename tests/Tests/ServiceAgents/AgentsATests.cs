@@ -284,6 +284,15 @@ namespace Tests.ServiceAgents
             Assert.Equal(new[] { "\"content-type\" content=\"text/html\"", "\"refresh\" content=\"0; url=/home\"" }, page.MetaTags);
         }
 
+        // a script tag with attributes before a plain one is collected too, in page order.
+        [Fact]
+        public void HtmlAnalyzerCollectsScriptsWithAndWithoutAttributesInOrder()
+        {
+            MInfraIS2Agents.Http.HtmlPage page = MInfraIS2Agents.Http.HtmlContentAnalyzer.Parse(
+                "<html><head><script type=\"text/javascript\">var a=1;</script></head><body><script>var b=2;</script></body></html>");
+            Assert.Equal(new[] { "type=\"text/javascript\">var a=1;", "var b=2;" }, page.Scripts);
+        }
+
         // a state change is checked from the current state to the new one: a fresh agent asked for
         // Initializing still goes to Idle afterwards and can start.
         [Fact]

@@ -145,7 +145,7 @@ namespace MInfraIS2Agents.Http
         }
 
         /// <summary>
-        /// Tries "first&gt;" and then "first " (a tag with attributes). Attribute text stays in the
+        /// Takes the earlier of "first&gt;" and "first " (a tag with attributes). Attribute text stays in the
         /// result: "&lt;body class=x&gt;hi&lt;/body&gt;" gives "class=x&gt;hi". pos ends just after
         /// the closing tag, e.g. 15 for "&lt;head&gt;ab&lt;/head&gt;". Otherwise pos stays at
         /// start.
@@ -157,7 +157,8 @@ namespace MInfraIS2Agents.Http
 
             string tag_start = string.Format("{0}>", first);
             int spos = cnt.IndexOf(tag_start, start, StringComparison.OrdinalIgnoreCase);
-            if (-1 != spos)
+            int apos = cnt.IndexOf(string.Format("{0} ", first), start, StringComparison.OrdinalIgnoreCase);
+            if (-1 != spos && (-1 == apos || spos < apos))
             {
                 spos = spos + tag_start.Length;
 
