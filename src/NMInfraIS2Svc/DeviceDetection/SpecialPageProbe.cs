@@ -16,7 +16,7 @@ namespace DeviceDetection
         /// </summary>
         private Dictionary<HTTPSpecialDetectType, DetectPattern> patterns = new Dictionary<HTTPSpecialDetectType, DetectPattern>
         {
-            { HTTPSpecialDetectType.Speedport_LTE, new DetectPattern("mac-prefix", "mac-suffix", "mac-suffix") },
+            { HTTPSpecialDetectType.Speedport_LTE, new DetectPattern("mac-prefix", "mac-suffix", "mac-probe") },
             { HTTPSpecialDetectType.Speedport_LTE2, new DetectPattern("power-prefix", "power-suffix", "power-probe") },
             { HTTPSpecialDetectType.none, new DetectPattern(string.Empty, string.Empty, string.Empty) },
         };
