@@ -229,6 +229,46 @@ namespace Tests.UpdateManagerTests {
       Assert.True(settings.LasobleNorUpdateCheck <= DateTime.Now);
     }
 
+    class Checks : IUpdateSignal {
+      public readonly BlockingCollection<SystemErrorCodes> Results = new BlockingCollection<SystemErrorCodes>();
+      public void CheckUpdateResult(SystemErrorCodes rc, InstallAware.UpdateCheckResultEventArgs args) { Results.Add(rc); }
+    }
+
+    [Fact]
+    public void AnUpdateCheckStoppedBeforeItsResultEndsAsFailedAndTheNextCheckRuns() {
+      // a server that takes the connection and never answers, so no result comes before Stop
+      var silent = new TcpListener(IPAddress.Loopback, 0);
+      silent.Start();
+      TimeSpan timeout = Update.UpdateCheckTimeout;
+      Update.UpdateCheckTimeout = TimeSpan.FromSeconds(2);
+      try {
+        using (RegistryKey reg = Registry.LocalMachine.CreateSubKey(RegKey)) {
+          reg.SetValue("ServerUpdatesIniURL", "http://127.0.0.1:" + ((IPEndPoint)silent.LocalEndpoint).Port + "/updates.ini");
+          try {
+            var checks = new Checks();
+            SystemErrorCodes rc;
+            var update = new Update();
+            update.Start(checks);
+            update.StartVersionCheck(new Settings(), "2.0.0", false);
+            update.Stop();
+            Assert.True(checks.Results.TryTake(out rc, 15000));
+            Assert.Equal(SystemErrorCodes.CALL_FAILED, rc);
+
+            var next = new Update();
+            next.Start(checks);
+            next.StartVersionCheck(new Settings(), "2.0.0", false);
+            Assert.True(checks.Results.TryTake(out rc, 15000));
+            next.Stop();
+          } finally {
+            reg.DeleteValue("ServerUpdatesIniURL");
+          }
+        }
+      } finally {
+        Update.UpdateCheckTimeout = timeout;
+        silent.Stop();
+      }
+    }
+
     class SystemSide : UpdateManager.ISystemInteraction {
       public readonly List<string> Calls = new List<string>();
       public void StartUpdate(UpdatesIni iniContainer) { Calls.Add("start " + iniContainer.OnlineManagerUpdateVersion); }

@@ -16,6 +16,11 @@ namespace LORRAVEX.Model.INetAvailManager
         private InstallAware.UpdateCheckResultEventArgs _updateCheckResult = null;
         private static readonly object m_lockUpdateStateChange = new object();
         private static volatile bool m_bUpdateCheckInProgress = false;
+        /// <summary>
+        /// How long a check waits for its result: twice the 30 s the download itself may wait for
+        /// an answer. A result that does not come (e.g. after Stop) fails the check.
+        /// </summary>
+        internal static TimeSpan UpdateCheckTimeout = TimeSpan.FromSeconds(60);
         private IUpdateSignal _cb;
         private const string strUpdateIniUri_RedirReportingOff = "http://redirect.isp.example/access-software/om/updc_off.htm";
         private const string strUpdateIniUri_RedirReportingOn = "http://redirect.isp.example/access-software/om/updc_on.htm";
@@ -185,8 +190,7 @@ namespace LORRAVEX.Model.INetAvailManager
 			rc = InstallAware.StartUpdateCheck(currentVersion, strUpdateIniUri);
 			if (rc == SystemErrorCodes.NO_ERROR)
 			{
-				_updateCheckFinished.WaitOne();
-				result = _updateCheckResult;
+				result = _updateCheckFinished.WaitOne(UpdateCheckTimeout) ? _updateCheckResult : null;
 				rc     = (null != result) ? result.ErrorCode : SystemErrorCodes.CALL_FAILED;
 			}
 			else
