@@ -1,5 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
+using System.Threading;
+using Fendavel.MSystemHlp.WLAN;
 using MCommon.Dialer;
 using Xunit;
 
@@ -82,6 +85,31 @@ namespace Tests.MCommon {
       Assert.False(res.HasDialError);
       Assert.Equal(DialerEngineType.TalvoZoHS, res.Type);
       Connecting.TalvoZoDialer = null;
+    }
+
+    [Fact]
+    public void TalvoZoDialer_ALoginAfterABrokenLoginIsNotBrokenAtOnce() {
+      var engine = new TalvoZoHSDialEngine(new Dialer(DialerEngineType.TalvoZoHS), "Test");
+      var dialEngine = (IDialerEngine)engine;
+      var flags = BindingFlags.Instance | BindingFlags.NonPublic;
+      // the wireless engine inside reports its link through this filter; without the WLAN API it is told here
+      var wlanLink = (IEngineCallback)typeof(TalvoZoHSDialEngine).GetField("_MasterFilter", flags).GetValue(engine);
+      // no portal provider for this authentication, so each login ends at once without a network
+      var param = new DialParameter { ProfileName = "Hotspot", WLanGuid = Guid.NewGuid(), HotspotAuth = WlanHotspotAuthentication.None };
+      try {
+        dialEngine.Start();
+        dialEngine.Dial(param);
+        wlanLink.SignalOnlineStateChanged(DialerEngineType.WLanHS, OnlineState.ONLINE, DialError.S_OK, new DialResult(DialerEngineType.WLanHS));
+        dialEngine.Break();
+
+        dialEngine.Dial(param);
+        wlanLink.SignalOnlineStateChanged(DialerEngineType.WLanHS, OnlineState.ONLINE, DialError.S_OK, new DialResult(DialerEngineType.WLanHS));
+        var breakEvent = (ManualResetEvent)typeof(TalvoZoHSDialEngine).GetField("_BreakEvent", flags).GetValue(engine);
+        Assert.False(breakEvent.WaitOne(0));
+      } finally {
+        dialEngine.Stop();
+        Connecting.TalvoZoHSSession = null;
+      }
     }
   }
 }

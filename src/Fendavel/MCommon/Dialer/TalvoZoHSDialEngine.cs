@@ -514,11 +514,13 @@ namespace MCommon.Dialer
 					if ( this._DialState == TalvoZoDialState.WlanDial )
 					{
 						// The break event is created only once and then reused for later logins.
-						// Break sets it to cancel a login in progress.
+						// Break sets it to cancel a login in progress; each login resets it, so a
+						// break of an earlier login does not cancel this one.
 						if ( _BreakEvent == null )
 						{
 							_BreakEvent = new ManualResetEvent(false);
 						}
+						_BreakEvent.Reset();
 						Debugout(" Dial: _DialState: TalvoZoDialState.TalvoZoLogin");
 						this._DialState = TalvoZoDialState.TalvoZoLogin;
 
