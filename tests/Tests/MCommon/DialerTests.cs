@@ -88,6 +88,17 @@ namespace Tests.MCommon {
     }
 
     [Fact]
+    public void TalvoZoDialer_AnInternalHangupAfterAnExternalOneLeavesTheDialOpen() {
+      Connecting.TalvoZoDialer = null;
+      IDialer dialer = Connecting.TalvoZoDialer;
+      dialer.Start();
+      Assert.True(dialer.Hangup().IsDialFinished);
+      // the internal hangup before a redial keeps the wireless link and the dial open
+      Assert.False(dialer.Hangup(false).IsDialFinished);
+      Connecting.TalvoZoDialer = null;
+    }
+
+    [Fact]
     public void TalvoZoDialer_ALoginAfterABrokenLoginIsNotBrokenAtOnce() {
       var engine = new TalvoZoHSDialEngine(new Dialer(DialerEngineType.TalvoZoHS), "Test");
       var dialEngine = (IDialerEngine)engine;

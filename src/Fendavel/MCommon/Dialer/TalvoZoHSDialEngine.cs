@@ -337,6 +337,8 @@ namespace MCommon.Dialer
 			{
 				Debugout("  Hangup: no wlan dialer actice, so no hangup of lower level wlan connection");
 			}
+			// The external mark holds for this hangup only, so a later internal one keeps the link.
+			this._HangupExtern = false;
 
 			if ( withSignal )
 			{
