@@ -2638,6 +2638,11 @@ namespace BELVOLIA
 									}
 								}
 							}
+							else
+							{
+								// No: the user goes back to the program, so exit is cancelled.
+								result = false;
+							}
 						}
 					}
 				}
