@@ -103,6 +103,26 @@ namespace Tests.App {
       finally { File.Delete(file); }
     }
 
+    static void SetPasswordResetAndSaveAnother() {
+      ELBERENStream.UserKey = Secure((string)AppDomain.CurrentDomain.GetData("key"));
+      SecureStore.Speedport_Entry_1_Device_PWD = "geheim-1234";
+      SecureStore.Reset();
+      SecureStore.Speedport_Entry_1_Device_MAC = "00-11-22-33-44-55";
+      AppDomain.CurrentDomain.SetData("read", SecureStore.Speedport_Entry_1_Device_PWD);
+    }
+
+    [Fact]
+    public void SecureStoreResetForgetsALoadedPassword() {
+      string file = Path.Combine(Fendavel.MSystemHlp.Config.AppDataBaseFolder, System.Environment.UserName.ToLower().Replace('.', '_') + ".data");
+      File.Delete(file);
+      try {
+        // after a reset the password is gone from memory, and a later save does not write it back
+        Assert.Equal("", InProgram(SetPasswordResetAndSaveAnother));
+        Assert.Equal("", InProgram(ReadPassword));
+      }
+      finally { File.Delete(file); }
+    }
+
     [Fact]
     public void HeaderOfAnotherEncryptionIsRefused() {
       string file = Path.Combine(_dir, "secure.dat");

@@ -480,8 +480,8 @@ namespace BELVOLIA.Shared.Settings
 
         /// <summary>
         /// Overwrites the user's settings file with a null document and returns true only when that
-        /// write did not throw. The cached _UserConfig is left as it is, so values read afterwards
-        /// still come from memory until UserConfig is set again.
+        /// write did not throw. The cached document is replaced by the default one, so values read or
+        /// saved afterwards no longer carry the old ones.
         /// </summary>
         public static bool Reset() 
         {
@@ -490,6 +490,11 @@ namespace BELVOLIA.Shared.Settings
             {
                 string fn = ELBEREN.CoreStorage.ELBERENCoreStorage.GetDataFilename(NormalizedUserName);
                 ELBEREN.CoreStorage.ELBERENCoreStorage.WriteDocument(ELBEREN.CoreStorage.ELBERENStorageLocation.ProgramData, fn, null);
+                lock (_ReadWriteLock)
+                {
+                    _UserConfig = ELBEREN.CoreStorage.ELBERENCoreStorage.GetDefaultConfiguration("secure");
+                    ELBEREN.CoreStorage.ELBERENCoreStorage.WriteUser2Datas(NormalizedUserName, _UserConfig, "secure");
+                }
                 bOK = true;
             }
             catch(Exception)
