@@ -322,9 +322,6 @@ namespace WizConnectionNS.Pages.PageCnfWLANProfileManual {
                 vm.Error.Value = WLANProfileManualDialogueNotifications.NoSSID;
             } else {
                 string lPSK = param.VMDPageCnfWLANProfileManual.GivenNetzwerkschluessel;
-                // The given key is used once and cleared here, so a later pass falls back to the
-                // key entered on the page.
-                param.VMDPageCnfWLANProfileManual.GivenNetzwerkschluessel = string.Empty;
 
                 // The key from the page is used only if it was changed, or if no key was known
                 // before and one has now been typed; otherwise lPSK stays the given key.
@@ -424,6 +421,10 @@ namespace WizConnectionNS.Pages.PageCnfWLANProfileManual {
                     // second apply updates that profile instead of creating another.
                     vm.VMDPageCnfWLANProfileManual.ProfileName.Value = lNewProfile;
                     vm.VMDPageCnfWLANProfileManual.CreateNewProfile = false;
+                    // The given key is used until a save succeeds and cleared then, so a later
+                    // pass falls back to the key entered on the page; a failed check keeps it
+                    // for the next try.
+                    param.VMDPageCnfWLANProfileManual.GivenNetzwerkschluessel = string.Empty;
                     // lass uns direkt connecten
                     if (vm.VMDPageCnfWLANProfileManual.ConnectNow.Value) {
                         param.Result = WizConnectionResult.WLAN_Dial;
