@@ -689,9 +689,11 @@ namespace BELVOLIA.Shared.MView
                     break;
                 case VMConnectionType.VPN:
                     {
-                        // There is no null check on bssid, so when no hotspot is visible, the next
-                        // line throws.
+                        // With no matching hotspot visible there is nothing to dial, so the
+                        // connection is reported as not connected.
                         CMIOB_WLanBssid bssid = _lorravexMM.MisMain<CMIOB_WLanBssid>(mm => mm.GetStrongestHotSpot(null, conn.WLANSSID));
+                        if (bssid == null)
+                            break;
                         string connectionName = Get_HotSpotFakeEntryName4(bssid);
                         string name = bssid.Ssid;
                         Guid guid = bssid.AdapterGuid;
@@ -1259,9 +1261,9 @@ namespace BELVOLIA.Shared.MView
         }
 
         /// <summary>
-        /// Only VPN connections are handled; any other type returns null. The supplied conn is
-        /// changed in place: its SSID, adapter GUID, hotspot authentication and name are replaced
-        /// with those of the strongest hotspot found.
+        /// Only VPN connections are handled; any other type, or no matching hotspot in range,
+        /// returns null. The supplied conn is changed in place: its SSID, adapter GUID, hotspot
+        /// authentication and name are replaced with those of the strongest hotspot found.
         /// </summary>
         public DialResult ConnectAsWLAN_ExUI(VMDConnection conn, bool allowTriggerAfterDialAction, bool allowGui)
         {
@@ -1272,9 +1274,11 @@ namespace BELVOLIA.Shared.MView
             
             if (conn.Type == VMConnectionType.VPN)
             {
-                // There is no null check on bssid, so when no matching hotspot is visible, the
-                // next line throws.
+                // With no matching hotspot visible there is nothing to dial, and null is
+                // returned as for a connection that cannot be dialed.
                 CMIOB_WLanBssid bssid = _lorravexMM.MisMain<CMIOB_WLanBssid>(mm => mm.GetStrongestHotSpot(null, conn.WLANSSID));
+                if (bssid == null)
+                    return dialResult;
                 string connectionName = Get_HotSpotFakeEntryName4(bssid);
                 string name = bssid.Ssid;
                 Guid guid = bssid.AdapterGuid;
@@ -1313,6 +1317,10 @@ namespace BELVOLIA.Shared.MView
             if (conn.Type == VMConnectionType.VPN)
             {
                 CMIOB_WLanBssid bssid = _lorravexMM.MisMain<CMIOB_WLanBssid>(mm => mm.GetStrongestHotSpot(null, conn.WLANSSID));
+                // With no matching hotspot visible there is nothing to dial, and null is
+                // returned as for a connection that cannot be dialed.
+                if (bssid == null)
+                    return dialResult;
                 string connectionName = Get_HotSpotFakeEntryName4(bssid);
                 string name = bssid.Ssid;
                 Guid guid = bssid.AdapterGuid;
