@@ -111,16 +111,32 @@ namespace Tests.App {
       AppDomain.CurrentDomain.SetData("read", SecureStore.Speedport_Entry_1_Device_PWD);
     }
 
+    static void SetStartsResetAndSaveAnother() {
+      ConfigUser.NumberOfOnlineManagerStarts = 7;
+      ConfigUser.Reset();
+      ConfigUser.LastAccessType = "LAN";
+      AppDomain.CurrentDomain.SetData("read", ConfigUser.NumberOfOnlineManagerStarts.ToString());
+    }
+
+    static void ReadStarts() {
+      AppDomain.CurrentDomain.SetData("read", ConfigUser.NumberOfOnlineManagerStarts.ToString());
+    }
+
     [Fact]
     public void SecureStoreResetForgetsALoadedPassword() {
       string file = Path.Combine(Fendavel.MSystemHlp.Config.AppDataBaseFolder, System.Environment.UserName.ToLower().Replace('.', '_') + ".data");
+      string settings = Path.Combine(Fendavel.MSystemHlp.Config.AppDataBaseFolder, "user_" + System.Environment.UserName.ToLower().Replace('.', '_') + ".config");
       File.Delete(file);
+      File.Delete(settings);
       try {
         // after a reset the password is gone from memory, and a later save does not write it back
         Assert.Equal("", InProgram(SetPasswordResetAndSaveAnother));
         Assert.Equal("", InProgram(ReadPassword));
+        // the settings store the same way: a reset setting stays reset
+        Assert.Equal("0", InProgram(SetStartsResetAndSaveAnother));
+        Assert.Equal("0", InProgram(ReadStarts));
       }
-      finally { File.Delete(file); }
+      finally { File.Delete(file); File.Delete(settings); }
     }
 
     [Fact]

@@ -709,6 +709,9 @@ namespace BELVOLIA.Shared.Settings
             {
                 string userFilename = ELBERENCoreStorage.GetConfigFilename(NormalizedUserName);
                 ELBERENCoreStorage.WriteDocument(ELBERENStorageLocation.ProgramData, userFilename, null);
+                // the cached documents go back to the defaults, so no old setting is read or saved again
+                _UserConfig = ELBERENCoreStorage.GetDefaultConfiguration(ConfigName);
+                ELBERENCoreStorage.WriteUser2Configuration(NormalizedUserName, _UserConfig, ConfigName);
                 return true;
             }
             catch (Exception) { }
