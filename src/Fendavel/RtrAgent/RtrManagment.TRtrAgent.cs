@@ -22,7 +22,10 @@ namespace Fendavel.RtrAgent
 		/// </summary>
 		public bool TRtrAgentIsValidMac(MacAddress mac)
 		{
-			return null != mac && null != this.m_listProxyOperators && this.m_listProxyOperators.ContainsKey(mac);
+			lock (this.m_lockProxyOperators)
+			{
+				return null != mac && null != this.m_listProxyOperators && this.m_listProxyOperators.ContainsKey(mac);
+			}
 		}
 
 		public void TRtrAgentProtectedAccessCS(MacAddress mac)
@@ -145,8 +148,12 @@ namespace Fendavel.RtrAgent
 		protected bool StartDetectionSub(ThreadingParams threadingParams, int refer)
 		{
 			bool bRetVal = false;
-			ProxyOperator[] pOpsList = new ProxyOperator[this.m_listProxyOperators.Count];
-			this.m_listProxyOperators.Values.CopyTo(pOpsList, 0);
+			ProxyOperator[] pOpsList;
+			lock (this.m_lockProxyOperators)
+			{
+				pOpsList = new ProxyOperator[this.m_listProxyOperators.Count];
+				this.m_listProxyOperators.Values.CopyTo(pOpsList, 0);
+			}
 			foreach (ProxyOperator pOps in pOpsList)
 			{
 				if (null == pOps._TRtAgentTr64 || pOps.notusable)

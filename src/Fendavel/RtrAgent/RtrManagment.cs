@@ -26,6 +26,9 @@ namespace Fendavel.RtrAgent
 		public TRtrAgent m_TRtrAgent;
 		protected SSDPDiscover m_sSSDPDiscover;
 		protected Dictionary<MacAddress, ProxyOperator> m_listProxyOperators;
+		// Guards m_listProxyOperators: request threads for different routers, the detection thread
+		// and callers use it at the same time. Never held while a router is asked.
+		private readonly object m_lockProxyOperators = new object();
         protected RTRAgentWebUi m_TRtAgentWebUi;
         protected bool _bOnlyTR064Detect;
         protected SynchronizationContext context;
@@ -71,11 +74,14 @@ namespace Fendavel.RtrAgent
 
 			// Entries are cleared before the dictionary is dropped. The operators themselves are
 			// not disposed here.
-			Dictionary<MacAddress, ProxyOperator> pList = this.m_listProxyOperators;
-			if (null != pList)
+			lock (this.m_lockProxyOperators)
 			{
-				pList.Clear();
-				this.m_listProxyOperators = null;
+				Dictionary<MacAddress, ProxyOperator> pList = this.m_listProxyOperators;
+				if (null != pList)
+				{
+					pList.Clear();
+					this.m_listProxyOperators = null;
+				}
 			}
 
 			this.m_TRtAgentWebUi = null;
@@ -454,9 +460,12 @@ namespace Fendavel.RtrAgent
             }
             // Only operators that exist now are updated. Agents created later take m_heventBreak
             // when they are built.
-            foreach (ProxyOperator pOps in this.m_listProxyOperators.Values)
+            lock (this.m_lockProxyOperators)
             {
-                pOps._TRtAgentTr64.Set_BreakEvent(breakEvent);
+                foreach (ProxyOperator pOps in this.m_listProxyOperators.Values)
+                {
+                    pOps._TRtAgentTr64.Set_BreakEvent(breakEvent);
+                }
             }
         }
 
@@ -465,11 +474,14 @@ namespace Fendavel.RtrAgent
         {
             // Asks every known TR-064 agent and the web UI to stop its current work. The break
             // event itself is not set here.
-            if ((null != this.m_listProxyOperators) && (this.m_listProxyOperators.Count > 0))
+            lock (this.m_lockProxyOperators)
             {
-                foreach (ProxyOperator pOps in this.m_listProxyOperators.Values)
+                if ((null != this.m_listProxyOperators) && (this.m_listProxyOperators.Count > 0))
                 {
-                    pOps._TRtAgentTr64.Break();
+                    foreach (ProxyOperator pOps in this.m_listProxyOperators.Values)
+                    {
+                        pOps._TRtAgentTr64.Break();
+                    }
                 }
             }
 
@@ -715,37 +727,51 @@ namespace Fendavel.RtrAgent
 		{
 			bool bNotUsable = true;
 			ProxyOperator ops = null;
-			// The dictionary can be null after Dispose, so it is rebuilt here instead of failing.
-			if (null == this.m_listProxyOperators)
+			lock (this.m_lockProxyOperators)
 			{
-				this.m_listProxyOperators = new Dictionary<MacAddress, ProxyOperator>();
-			}
-
-			// get proxy operator for the MAC
-			if (false == this.m_listProxyOperators.TryGetValue(mac, out ops))
-			{
-				ops = new ProxyOperator(mac);
-				this.m_listProxyOperators.Add(mac, ops);
-			}
-			else
-			{
-				if (bNotUsable == ops.notusable)
+				// The dictionary can be null after Dispose, so it is rebuilt here instead of failing.
+				if (null == this.m_listProxyOperators)
 				{
-					// The old agent is told to break before disposal, so work still running on it
-					// stops.
-					ops._TRtAgentTr64.Break();
-					if (ops is IDisposable)
-					{
-						((IDisposable)ops).Dispose();
-					}
+					this.m_listProxyOperators = new Dictionary<MacAddress, ProxyOperator>();
+				}
 
+				// get proxy operator for the MAC
+				if (false == this.m_listProxyOperators.TryGetValue(mac, out ops))
+				{
 					ops = new ProxyOperator(mac);
-					// The indexer overwrites the existing key. Add would throw here, because the
-					// key is already present.
-					this.m_listProxyOperators[mac] = ops;
+					this.m_listProxyOperators.Add(mac, ops);
+				}
+				else
+				{
+					if (bNotUsable == ops.notusable)
+					{
+						// The old agent is told to break before disposal, so work still running on it
+						// stops.
+						ops._TRtAgentTr64.Break();
+						if (ops is IDisposable)
+						{
+							((IDisposable)ops).Dispose();
+						}
+
+						ops = new ProxyOperator(mac);
+						// The indexer overwrites the existing key. Add would throw here, because the
+						// key is already present.
+						this.m_listProxyOperators[mac] = ops;
+					}
 				}
 			}
 			return ops;
+		}
+
+		/// <summary>
+		/// Looks the MAC up under the dictionary's lock, without creating an operator.
+		/// </summary>
+		protected bool TryGetProxyOperator(MacAddress mac, out ProxyOperator ops)
+		{
+			lock (this.m_lockProxyOperators)
+			{
+				return this.m_listProxyOperators.TryGetValue(mac, out ops);
+			}
 		}
 		/// <summary>
 		/// Runs one SSDP search and makes sure every router found has an operator with an
@@ -962,7 +988,7 @@ namespace Fendavel.RtrAgent
 			{
                 // TryGetValue instead of GetOrCreateProxyOperator, so a status check never creates
                 // an operator here.
-                if (this.m_listProxyOperators.TryGetValue(mac, out pOpsERO))
+                if (this.TryGetProxyOperator(mac, out pOpsERO))
                 {
                     RtRAgentTR64 rtAgentRT = pOpsERO._TRtAgentTr64;
                     pResult = rtAgentRT.GetState(mac, refer, pOpsERO.m_eRouterType, pOpsERO.m_strWANAccessMode);
@@ -978,7 +1004,10 @@ namespace Fendavel.RtrAgent
 							// then sees it as unusable, and GetOrCreateProxyOperator would replace
 							// it.
 							pOpsERO.notusable = true;
-							this.m_listProxyOperators.Remove(mac);
+							lock (this.m_lockProxyOperators)
+							{
+								this.m_listProxyOperators.Remove(mac);
+							}
 							rtAgentRT.Break();
 							IDisposable ttt = pOpsERO as IDisposable;
                             if (ttt != null)
@@ -2227,7 +2256,7 @@ namespace Fendavel.RtrAgent
 					(tmpMac.Equals(mac)))
 					)
 				{
-					if ((false == this.m_listProxyOperators.TryGetValue(mac, out pOps)) ||
+					if ((false == this.TryGetProxyOperator(mac, out pOps)) ||
 						(null == pOps._TRtAgentTr64))
 					{
 						// A new operator is added to the dictionary only after its agent is
@@ -2257,7 +2286,15 @@ namespace Fendavel.RtrAgent
 
 						if (true == bAddNecessary)
 						{
-							this.m_listProxyOperators.Add(mac, pOps);
+							// Another thread may have added an operator for this MAC meanwhile; that
+							// one is kept.
+							lock (this.m_lockProxyOperators)
+							{
+								if (false == this.m_listProxyOperators.ContainsKey(mac))
+								{
+									this.m_listProxyOperators.Add(mac, pOps);
+								}
+							}
 						}
 					}
 					retVal = true;
@@ -2281,7 +2318,7 @@ namespace Fendavel.RtrAgent
 			ProxyOperator       pOps = null;
 
 			// get old agent
-			if (this.m_listProxyOperators.TryGetValue(mac, out pOps))
+			if (this.TryGetProxyOperator(mac, out pOps))
 			{
 				tmpVal = pOps._TRtAgentTr64;
 				if (null != tmpVal)
@@ -2295,7 +2332,7 @@ namespace Fendavel.RtrAgent
 			if (false != this.FindSSDP4Mac(strGatewayIP, Refer, mac,10, Ouput.TraceOn))
 			{
 				// Looked up again because FindSSDP4Mac may just have added the operator.
-				if (true == this.m_listProxyOperators.TryGetValue(mac, out pOps))
+				if (true == this.TryGetProxyOperator(mac, out pOps))
 				{
 					retVal = pOps._TRtAgentTr64; 
 				}

@@ -255,6 +255,29 @@ namespace Tests.Router
         }
 
         [Fact]
+        public void RouterManagerKeepsEveryRouterThatThreadsAddAtOnce()
+        {
+            // callers and request threads for different routers add their routers at the same time
+            RtrManagment manager = new RtrManagment(null);
+            Exception[] errors = new Exception[8];
+            Thread[] threads = new Thread[8];
+            for (int i = 0; i < threads.Length; i++)
+            {
+                int n = i;
+                threads[n] = new Thread(() =>
+                {
+                    try { for (int m = 0; m < 2000; m++) manager.doBlock(new MacAddress(string.Format("02:00:{0:X2}:00:{1:X4}", n, m))); }
+                    catch (Exception e) { errors[n] = e; }
+                }) { IsBackground = true };
+            }
+            foreach (Thread thread in threads) thread.Start();
+            foreach (Thread thread in threads) Assert.True(thread.Join(30000));
+
+            Assert.All(errors, Assert.Null);
+            Assert.All(Enumerable.Range(0, threads.Length * 2000), k => Assert.True(manager.TRtrAgentIsValidMac(new MacAddress(string.Format("02:00:{0:X2}:00:{1:X4}", k / 2000, k % 2000)))));
+        }
+
+        [Fact]
         public void TRtrAgentRefusesJobsForARouterThatWasNotDetected()
         {
             TRtrAgent agent = new TRtrAgent(false);
