@@ -459,12 +459,15 @@ namespace Fendavel.RtrAgent
                 this.m_TRtAgentWebUi.Set_BreakEvent(breakEvent);
             }
             // Only operators that exist now are updated. Agents created later take m_heventBreak
-            // when they are built.
+            // when they are built; an operator made by a request or by doBlock has none yet.
             lock (this.m_lockProxyOperators)
             {
                 foreach (ProxyOperator pOps in this.m_listProxyOperators.Values)
                 {
-                    pOps._TRtAgentTr64.Set_BreakEvent(breakEvent);
+                    if (null != pOps._TRtAgentTr64)
+                    {
+                        pOps._TRtAgentTr64.Set_BreakEvent(breakEvent);
+                    }
                 }
             }
         }
@@ -472,15 +475,19 @@ namespace Fendavel.RtrAgent
         // to brake current thread
         public bool Break()
         {
-            // Asks every known TR-064 agent and the web UI to stop its current work. The break
-            // event itself is not set here.
+            // Asks every known TR-064 agent and the web UI to stop its current work. Only the web
+            // UI's Break sets the shared break event.
             lock (this.m_lockProxyOperators)
             {
                 if ((null != this.m_listProxyOperators) && (this.m_listProxyOperators.Count > 0))
                 {
                     foreach (ProxyOperator pOps in this.m_listProxyOperators.Values)
                     {
-                        pOps._TRtAgentTr64.Break();
+                        // An operator without an agent yet has nothing to stop.
+                        if (null != pOps._TRtAgentTr64)
+                        {
+                            pOps._TRtAgentTr64.Break();
+                        }
                     }
                 }
             }

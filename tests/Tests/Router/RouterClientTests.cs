@@ -278,6 +278,20 @@ namespace Tests.Router
         }
 
         [Fact]
+        public void BreakReachesTheWebUIWhenARouterHasNoAgentYet()
+        {
+            // blocking a router the manager does not know yet gives it an operator without an agent
+            RtrManagment manager = new RtrManagment(null);
+            ManualResetEvent breakEvent = new ManualResetEvent(false);
+            manager.doBlock(new MacAddress("02:00:00:00:00:A6"));
+
+            manager.TRtrAgentInit(breakEvent);
+
+            Assert.True(manager.Break());
+            Assert.True(breakEvent.WaitOne(0));
+        }
+
+        [Fact]
         public void TRtrAgentRefusesJobsForARouterThatWasNotDetected()
         {
             TRtrAgent agent = new TRtrAgent(false);
