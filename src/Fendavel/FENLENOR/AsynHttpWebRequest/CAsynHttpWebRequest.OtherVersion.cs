@@ -43,7 +43,7 @@ namespace FENLENOR.AsynHttpWebRequest
 			this.requestState.xmlDocument = xmlDocument;
 			// Clears any earlier signal so a stale completion cannot end this wait.
 			bool flag = this.m_allReqDone.Reset();
-			IAsyncResult asyncResult = objHTTPReq.BeginGetRequestStream(new AsyncCallback(Defaults.de), this.requestState);
+			IAsyncResult asyncResult = objHTTPReq.BeginGetRequestStream(new AsyncCallback(WebRequest_BeginGetRequest.WriteCallBack), this.requestState);
 			if (asyncResult != null)
 			{
 				if (asyncResult.IsCompleted == false)
