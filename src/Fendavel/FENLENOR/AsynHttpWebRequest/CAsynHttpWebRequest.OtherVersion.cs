@@ -46,7 +46,9 @@ namespace FENLENOR.AsynHttpWebRequest
 			IAsyncResult asyncResult = objHTTPReq.BeginGetRequestStream(new AsyncCallback(WebRequest_BeginGetRequest.WriteCallBack), this.requestState);
 			if (asyncResult != null)
 			{
-				if (asyncResult.IsCompleted == false)
+				// The request may report completed while WriteCallBack is still writing the body, so
+				// only the callback's own signal skips the wait.
+				if (this.m_allReqDone.WaitOne(0, false) == false)
 				{
 					WaitHandle[] waitHandles = new WaitHandle[2] { this.m_allReqDone, this.requestState.m_heventBreak };
 					// Waits up to 30000 ms; 0 means the request finished, 1 means the break event
