@@ -292,6 +292,50 @@ namespace Tests.Router
         }
 
         [Fact]
+        public void ResponseReadersKeepACharacterSplitBetweenTwoReads()
+        {
+            // the readers read 1024 bytes at a time; the two bytes of the umlaut come in two reads
+            string body = new string('a', 1023) + "\u00e4b";
+            byte[] bytes = System.Text.Encoding.UTF8.GetBytes(body);
+            TcpListener server = new TcpListener(IPAddress.Loopback, 0);
+            server.Start();
+            Thread serving = new Thread(() =>
+            {
+                for (int i = 0; i < 3; i++)
+                {
+                    using (TcpClient client = server.AcceptTcpClient())
+                    {
+                        System.IO.Stream stream = client.GetStream();
+                        System.IO.StreamReader request = new System.IO.StreamReader(stream);
+                        while (request.ReadLine().Length > 0) { }
+                        byte[] head = System.Text.Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Type: text/plain; charset=utf-8\r\nContent-Length: " + bytes.Length + "\r\nConnection: close\r\n\r\n");
+                        stream.Write(head, 0, head.Length);
+                        stream.Write(bytes, 0, 1024);
+                        stream.Flush();
+                        Thread.Sleep(300);
+                        stream.Write(bytes, 1024, bytes.Length - 1024);
+                    }
+                }
+            }) { IsBackground = true };
+            serving.Start();
+            try
+            {
+                string uri = "http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port + "/";
+                Func<HttpWebRequest> create = () => { HttpWebRequest request = (HttpWebRequest)WebRequest.Create(uri); request.Proxy = new WebProxy(); return request; };
+                int error = -1;
+                Assert.Equal(body, new FENLENOR.AsynHttpWebResponse.CAsynHttpWebResponse(new ManualResetEvent(false)).MakeAsyncResponse(create(), ref error).ReadToEnd());
+                error = -1;
+                Assert.Equal(body, new TRtrAgentI2.AsynHttpWebResponse.CAsynHttpWebResponse(new ManualResetEvent(false)).MakeAsyncResponse(create(), ref error).ReadToEnd());
+                Exception failure = null;
+                Assert.Equal(body, new CAsynHttpWebResponse().MakeAsyncResponse(create(), ref failure, new ManualResetEvent(false)).ReadToEnd());
+            }
+            finally
+            {
+                server.Stop();
+            }
+        }
+
+        [Fact]
         public void TRtrAgentRefusesJobsForARouterThatWasNotDetected()
         {
             TRtrAgent agent = new TRtrAgent(false);
