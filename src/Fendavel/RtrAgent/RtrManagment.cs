@@ -2266,8 +2266,8 @@ namespace Fendavel.RtrAgent
 					if ((false == this.TryGetProxyOperator(mac, out pOps)) ||
 						(null == pOps._TRtAgentTr64))
 					{
-						// A new operator is added to the dictionary only after its agent is
-						// initialized, so no entry without an agent appears here.
+						// An operator that a request made has no agent yet and gets it here; a new
+						// operator is added to the dictionary only after its agent is initialized.
 						bool bAddNecessary = false;
 						if (null == pOps)
 						{
@@ -2293,14 +2293,11 @@ namespace Fendavel.RtrAgent
 
 						if (true == bAddNecessary)
 						{
-							// Another thread may have added an operator for this MAC meanwhile; that
-							// one is kept.
+							// Another thread may have added an operator for this MAC meanwhile (a request's
+							// has no agent yet): the indexer puts this one with its agent in its place.
 							lock (this.m_lockProxyOperators)
 							{
-								if (false == this.m_listProxyOperators.ContainsKey(mac))
-								{
-									this.m_listProxyOperators.Add(mac, pOps);
-								}
+								this.m_listProxyOperators[mac] = pOps;
 							}
 						}
 					}
